@@ -1,0 +1,17 @@
+using Ion.Cloud.Client.Interfaces;
+using System;
+
+namespace Ion.Cloud.Client.Capabilities.Commands.System.Media.Video.Streaming.Playback
+{
+    public class GetRecordedTimelineV1SuccessMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Info.system.media.video.streaming.playback.getRecordedTimeline.v1.messages.success";
+        public IContextMessageParameters MessageParameters { get; set; } = new GetRecordedTimelineV1SuccessMessageParams();
+
+        public override string ToString()
+        {
+            return $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Ion.Cloud.Client.Capabilities.Commands.System.Media.Video.Streaming.Playback
+{
+    public class GetRecordedTimelineV1SuccessMessageParams : EmptyMessageParameters
+    {
+    }
+}

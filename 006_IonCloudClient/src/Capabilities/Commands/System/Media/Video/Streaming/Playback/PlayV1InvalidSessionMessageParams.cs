@@ -1,0 +1,9 @@
+namespace Ion.Cloud.Client.Capabilities.Commands.System.Media.Video.Streaming.Playback
+{
+    /// <summary>
+    /// No parameters; the session id is not echoed.
+    /// </summary>
+    public class PlayV1InvalidSessionMessageParams : EmptyMessageParameters
+    {
+    }
+}

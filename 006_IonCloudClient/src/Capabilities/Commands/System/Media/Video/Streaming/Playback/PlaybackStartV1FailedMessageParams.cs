@@ -1,0 +1,9 @@
+namespace Ion.Cloud.Client.Capabilities.Commands.System.Media.Video.Streaming.Playback
+{
+    /// <summary>
+    /// No parameters are attached to this failure message.
+    /// </summary>
+    public class PlaybackStartV1FailedMessageParams : EmptyMessageParameters
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ion.Cloud.Client.Capabilities.Commands.System.Media.Video.Streaming.Playback
+{
+    /// <summary>
+    /// No parameters are attached to this message.
+    /// </summary>
+    public class SeekV1SuccessMessageParams : EmptyMessageParameters
+    {
+    }
+}

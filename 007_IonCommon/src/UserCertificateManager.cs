@@ -1,0 +1,427 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+
+namespace Ion.Common
+{
+    /// <summary>
+    /// Stores user certificates per role under the configured store path. Only web server changes
+    /// are serialised by the lock; other add paths are not.
+    /// </summary>
+    internal sealed class UserCertificateManager : IUserCertificateManager
+    {
+        private const int MAXIMUM_CERTIFICATE_COUNT = 5;
+        private const string ASSET_SIGNING_FILENAME = "asset_signing.p12";
+
+        private readonly CertificateValidationPolicy m_ValidationPolicy = new CertificateValidationPolicy();
+        private readonly CertificateGenerator m_CertificateGenerator = new CertificateGenerator();
+        private readonly object m_WebServerCertificateSyncRoot = new object();
+
+        private CertificateFileStore m_FileStore;
+        private string m_CertificateStorePath = string.Empty;
+        private string m_DeviceSerialNumber = string.Empty;
+        private CertificateSubject m_WebServerCertificateSubject;
+
+        public event CertificateStateChangedHandler CertificateStateChanged;
+
+        public int MaxCertificateCount => MAXIMUM_CERTIFICATE_COUNT;
+
+        public void Configure(
+            string certificateStorePath,
+            string deviceSerialNumber,
+            IDictionary<CertificateRole, string> roleDirectories,
+            CertificateSubject webServerCertificateSubject)
+        {
+            // State is reset first, so a failed Configure leaves the manager unconfigured rather
+            // than holding the old store.
+            m_CertificateStorePath = string.Empty;
+            m_DeviceSerialNumber = string.Empty;
+            m_FileStore = null;
+            m_WebServerCertificateSubject = null;
+
+            try
+            {
+                if (string.IsNullOrWhiteSpace(certificateStorePath))
+                    throw new ArgumentException("Certificate store path is empty.", nameof(certificateStorePath));
+
+                Directory.CreateDirectory(certificateStorePath);
+                var fileStore = new CertificateFileStore(
+                    certificateStorePath,
+                    roleDirectories);
+
+                m_CertificateStorePath = certificateStorePath;
+                m_DeviceSerialNumber = deviceSerialNumber ?? string.Empty;
+                m_FileStore = fileStore;
+                m_WebServerCertificateSubject = webServerCertificateSubject;
+            }
+            catch (Exception exception)
+            {
+                throw new CertManagerException(
+                    $"Unable to configure the user certificate store: {exception.Message}",
+                    CertManagerExceptionReason.InvalidCertStore);
+            }
+        }
+
+        public List<CertificateInfo> GetCertificates() =>
+            m_FileStore?.GetCertificates() ?? new List<CertificateInfo>();
+
+        public X509Certificate2 GetAcceptableActiveWebServerCertificate()
+        {
+            try
+            {
+                var certificate = GetActiveWebServerCertificate(out _);
+                // An active certificate that fails policy yields null, so the caller falls back to
+                // the production certificate.
+                if (!IsAcceptable(certificate)) return null;
+
+                return CertificateFileStore.LoadTlsCertificate(certificate.File.FullName, CertificatePasswords.Default);
+            }
+            catch (Exception exception)
+            {
+                CertificateNativeMethods.ServiceManagerLogCritical(
+                    $"Unable to load the active user web server certificate for TLS: {exception.Message}");
+                return null;
+            }
+        }
+
+        public bool HasUnusableActiveWebServerCertificate()
+        {
+            try
+            {
+                var certificate = GetActiveWebServerCertificate(out bool hasActiveSelection);
+                // True only when a thumbprint is recorded but the matching certificate is missing
+                // or rejected. Any error counts as unusable.
+                return hasActiveSelection && !IsAcceptable(certificate);
+            }
+            catch (Exception exception)
+            {
+                CertificateNativeMethods.ServiceManagerLogCritical(
+                    $"Unable to validate the active user web server certificate: {exception.Message}");
+                return true;
+            }
+        }
+
+        public void EnsureAcceptableUserWebServerCertificate()
+        {
+            if (m_FileStore == null || !m_FileStore.HasRole(CertificateRole.WebServer)) return;
+
+            lock (m_WebServerCertificateSyncRoot)
+            {
+                try
+                {
+                    var certificates = GetCertificates();
+                    var active = FindWebServerCertificate(certificates, CertificateFlags.Active);
+                    if (IsAcceptable(active)) return;
+
+                    var autoGenerated = FindWebServerCertificate(certificates, CertificateFlags.AutoGenerated);
+                    if (!ReferenceEquals(autoGenerated, active) && IsAcceptable(autoGenerated))
+                    {
+                        m_FileStore.WriteActiveWebServerThumbprint(autoGenerated.Thumbprint);
+                        return;
+                    }
+
+                    // Without an available generator this returns with the unusable state left in
+                    // place.
+                    if (!m_CertificateGenerator.IsAvailable()) return;
+                    GenerateWebServerCertificate(autoGenerated);
+                }
+                catch (Exception exception)
+                {
+                    CertificateNativeMethods.ServiceManagerLogCritical(
+                        $"Unable to generate web server certificate: {exception}");
+                }
+            }
+        }
+
+        public bool AssignWebServerCertificate(string thumbprint)
+        {
+            lock (m_WebServerCertificateSyncRoot)
+            {
+                EnsureRoleConfigured(CertificateRole.WebServer);
+                var matches = FindByThumbprint(thumbprint);
+                if (matches.Count == 0)
+                    throw new CertManagerException("Certificate was not found in the user certificate store.",
+                        CertManagerExceptionReason.CertificateNotFound);
+
+                var certificate = matches.Find(item => item.Role == CertificateRole.WebServer);
+                if (certificate == null)
+                    throw new CertManagerException("Certificate cannot be assigned to the web server because it has a different role.",
+                        CertManagerExceptionReason.InvalidRole);
+
+                m_ValidationPolicy.EnsureOperational(certificate.Certificate, CertificateRole.WebServer);
+                m_FileStore.WriteActiveWebServerThumbprint(certificate.Thumbprint);
+            }
+
+            // Raised outside the lock, so handlers that call back into
+            // EnsureAcceptableUserWebServerCertificate do not run while the lock is held.
+            CertificateStateChanged?.Invoke();
+            return true;
+        }
+
+        private void GenerateWebServerCertificate(CertificateInfo obsolete)
+        {
+            string privatePath = m_CertificateGenerator.GenerateWebServerCertificate(
+                m_FileStore.GetAutoGeneratedWebServerDirectory(),
+                m_DeviceSerialNumber, CertificatePasswords.Default, m_WebServerCertificateSubject);
+
+            try
+            {
+                var generated = m_FileStore.LoadPrivateCertificate(privatePath);
+                m_ValidationPolicy.EnsureOperational(generated, CertificateRole.WebServer);
+                m_FileStore.WriteActiveWebServerThumbprint(generated.Thumbprint);
+            }
+            catch
+            {
+                m_FileStore.DeleteFile(privatePath);
+                throw;
+            }
+
+            if (obsolete != null) m_FileStore.DeleteFile(obsolete.File.FullName);
+        }
+
+        private bool IsAcceptable(CertificateInfo certificate) =>
+            certificate != null && m_ValidationPolicy.IsAcceptableWebServerCertificate(certificate.Certificate, out _);
+
+        private CertificateInfo GetActiveWebServerCertificate(out bool hasActiveSelection)
+        {
+            hasActiveSelection = false;
+            if (m_FileStore == null || !m_FileStore.HasRole(CertificateRole.WebServer)) return null;
+
+            // A recorded thumbprint counts as a selection even when no stored certificate carries
+            // the active flag.
+            hasActiveSelection = !string.IsNullOrEmpty(m_FileStore.ReadActiveWebServerThumbprint());
+            return FindWebServerCertificate(GetCertificates(), CertificateFlags.Active);
+        }
+
+        private static CertificateInfo FindWebServerCertificate(IEnumerable<CertificateInfo> certificates, CertificateFlags flag) =>
+            certificates.FirstOrDefault(certificate => certificate.Role == CertificateRole.WebServer && (certificate.Flags & flag) != 0);
+
+        public string CertificateSigningRequestPath
+        {
+            get
+            {
+                if (!Directory.Exists(m_CertificateStorePath)) return string.Empty;
+                string[] requests = Directory.GetFiles(m_CertificateStorePath, "*.csr", SearchOption.TopDirectoryOnly);
+                return requests.Length > 0 ? requests[0] : string.Empty;
+            }
+        }
+
+        public string GenerateCertificateSigningRequest(string serialNumber, CertificateSubject subject, string password)
+        {
+            return m_CertificateGenerator.GenerateCertificateSigningRequest(
+                m_CertificateStorePath, serialNumber, subject, password);
+        }
+
+        /// <summary>
+        /// The role is checked before existence, so an unsupported role throws even for a missing
+        /// file. A missing file returns false without an event.
+        /// </summary>
+        public bool AddCertificate(string path, string filename, string password, CertificateRole role)
+        {
+            EnsureRoleConfigured(role);
+            if (!File.Exists(path)) return false;
+
+            EnsureConfigured();
+            m_ValidationPolicy.EnsureSupportedContainer(path);
+
+            bool added;
+            switch (role)
+            {
+                case CertificateRole.WebServer:
+                    added = AddPrivateCertificate(path, filename, password, CertificateRole.WebServer);
+                    break;
+                case CertificateRole.AssetSigning:
+                    added = AddAssetSigningCertificate(path, password);
+                    break;
+                case CertificateRole.WifiClient:
+                    added = AddPrivateCertificate(path, filename, password, CertificateRole.WifiClient);
+                    break;
+                case CertificateRole.WifiRoot:
+                    added = AddPublicCertificate(path, filename, CertificateRole.WifiRoot);
+                    break;
+                default:
+                    throw new CertManagerException("Unsupported certificate role.", CertManagerExceptionReason.InvalidRole);
+            }
+
+            Notify(added);
+            return added;
+        }
+
+        public bool AddWifiRootCertificate(string path, string filename)
+        {
+            EnsureRoleConfigured(CertificateRole.WifiRoot);
+            bool added = File.Exists(path) && AddPublicCertificate(path, filename, CertificateRole.WifiRoot);
+            Notify(added);
+            return added;
+        }
+
+        public bool AddMilestoneSslCertificate(string path, string filename)
+        {
+            EnsureRoleConfigured(CertificateRole.MilestoneSsl);
+            bool added = File.Exists(path) && AddPublicCertificate(path, filename, CertificateRole.MilestoneSsl);
+            Notify(added);
+            return added;
+        }
+
+        public bool RemoveCertificate(string thumbprint, CertificateRole role)
+        {
+            bool changed = false;
+            lock (m_WebServerCertificateSyncRoot)
+            {
+                var certificate = FindByThumbprint(thumbprint, role);
+                if (certificate == null) return false;
+
+                if (certificate.Role == CertificateRole.MilestoneSsl) UpdateTrustedRootStore(certificate.Certificate, false);
+                m_FileStore.DeleteFile(certificate.File.FullName);
+                // Removing the active web server certificate also clears the stored selection, so
+                // the next check falls back or regenerates.
+                if (certificate.IsActive) m_FileStore.ClearActiveWebServerThumbprint();
+                changed = true;
+            }
+
+            Notify(changed);
+            return changed;
+        }
+
+        public void InstallStoredMilestoneSslCertificates()
+        {
+            if (m_FileStore == null || !m_FileStore.HasRole(CertificateRole.MilestoneSsl)) return;
+            foreach (CertificateInfo certificate in GetCertificates()
+                .Where(c => c.Role == CertificateRole.MilestoneSsl))
+            {
+                UpdateTrustedRootStore(certificate.Certificate, true);
+            }
+        }
+
+        private bool AddPrivateCertificate(string path, string filename, string password, CertificateRole role)
+        {
+            var certificate = new X509Certificate2(path, password, X509KeyStorageFlags.Exportable);
+            m_ValidationPolicy.EnsureOperational(certificate, role);
+            if (Contains(role, certificate.Thumbprint)) return false;
+
+            // Web server files are always stored with a .p12 extension whatever name was uploaded.
+            string storedFilename = role == CertificateRole.WebServer
+                ? Path.ChangeExtension(filename, ".p12")
+                : filename;
+            string directory = m_FileStore.GetDirectory(role);
+            string destination = Path.Combine(directory, storedFilename);
+            // Rejects names such as "..\x" or absolute paths that would escape the role directory.
+            if (!IsInsideDirectory(directory, destination))
+                throw new ArgumentException("Certificate file name must not leave the certificate directory.", nameof(filename));
+            m_FileStore.SavePrivateCertificate(destination, certificate);
+            return true;
+        }
+
+        private bool AddAssetSigningCertificate(string path, string password)
+        {
+            var certificate = new X509Certificate2(path, password, X509KeyStorageFlags.Exportable);
+            m_ValidationPolicy.EnsureAssetSigning(certificate);
+
+            string destination = Path.Combine(m_FileStore.GetDirectory(CertificateRole.AssetSigning), ASSET_SIGNING_FILENAME);
+            // Only one asset signing certificate exists. A new upload replaces it even if it is
+            // identical, and the method always reports a change.
+            m_FileStore.DeleteFile(destination);
+            m_FileStore.SavePrivateCertificate(destination, certificate);
+            return true;
+        }
+
+        private bool AddPublicCertificate(string path, string filename, CertificateRole role)
+        {
+            var certificate = new X509Certificate2(path);
+            if (Contains(role, certificate.Thumbprint)) return false;
+
+            string directory = m_FileStore.GetDirectory(role);
+            string destination = Path.Combine(directory, filename);
+            if (!IsInsideDirectory(directory, destination))
+                throw new ArgumentException("Certificate file name must not leave the certificate directory.", nameof(filename));
+            Directory.CreateDirectory(directory);
+            File.Copy(path, destination);
+
+            // Video-management certificates are also trusted machine-wide, and RemoveCertificate
+            // takes them out again.
+            if (role == CertificateRole.MilestoneSsl) UpdateTrustedRootStore(certificate, true);
+            return true;
+        }
+
+        public X509Certificate2 GetAssetSigningCert()
+        {
+            if (m_FileStore == null || !m_FileStore.HasRole(CertificateRole.AssetSigning)) return null;
+
+            string filepath = GetCertificateFilePath(CertificateRole.AssetSigning, ASSET_SIGNING_FILENAME);
+            return filepath == null ? null : m_FileStore.LoadPrivateCertificate(filepath);
+        }
+
+        public string GetPrivateCertificatePassword() => CertificatePasswords.Default;
+
+        public List<string> GetCertificateFiles(CertificateRole role)
+        {
+            if (m_FileStore == null || !m_FileStore.HasRole(role)) return new List<string>();
+            string directory = m_FileStore.GetDirectory(role);
+            if (!Directory.Exists(directory)) return new List<string>();
+            return Directory.GetFiles(directory, "*", SearchOption.TopDirectoryOnly).ToList();
+        }
+
+        public string GetCertificateFilePath(CertificateRole role, string filename)
+        {
+            if (m_FileStore == null || !m_FileStore.HasRole(role)) return null;
+            string directory = m_FileStore.GetDirectory(role);
+            string path = Path.Combine(directory, filename);
+            if (!IsInsideDirectory(directory, path)) return null;
+            return File.Exists(path) ? path : null;
+        }
+
+        private static bool IsInsideDirectory(string directory, string path)
+        {
+            // The trailing separator is normalised so a sibling such as "certs2" does not pass as
+            // inside "certs". The length check rejects the directory itself.
+            string root = Path.GetFullPath(directory)
+                .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fullPath = Path.GetFullPath(path);
+            return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) && fullPath.Length > root.Length;
+        }
+
+        private List<CertificateInfo> FindByThumbprint(string thumbprint) =>
+            GetCertificates().FindAll(certificate =>
+                string.Equals(certificate.Thumbprint, thumbprint, StringComparison.OrdinalIgnoreCase));
+
+        private CertificateInfo FindByThumbprint(string thumbprint, CertificateRole role) =>
+            FindByThumbprint(thumbprint).Find(certificate => certificate.Role == role);
+
+        private bool Contains(CertificateRole role, string thumbprint) => FindByThumbprint(thumbprint, role) != null;
+
+        private void EnsureConfigured()
+        {
+            if (m_FileStore == null)
+                throw new CertManagerException("Certificate manager is not configured.", CertManagerExceptionReason.InvalidCertStore);
+        }
+
+        private void EnsureRoleConfigured(CertificateRole role)
+        {
+            EnsureConfigured();
+            if (!m_FileStore.HasRole(role))
+                throw new CertManagerException("Certificate role is not supported on this product.", CertManagerExceptionReason.InvalidRole);
+        }
+
+        private static void UpdateTrustedRootStore(X509Certificate2 certificate, bool install)
+        {
+            var store = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
+            try
+            {
+                store.Open(OpenFlags.ReadWrite);
+                if (install) store.Add(certificate);
+                else store.Remove(certificate);
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
+        private void Notify(bool changed)
+        {
+            if (changed) CertificateStateChanged?.Invoke();
+        }
+    }
+}

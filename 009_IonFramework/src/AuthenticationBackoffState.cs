@@ -1,0 +1,12 @@
+namespace Ion.Framework
+{
+    /// <summary>
+    /// Unlocked marks the move out of a lock; NotLocked means none was active.
+    /// </summary>
+    public enum AuthenticationBackoffState
+    {
+        NotLocked,
+        Locked,
+        Unlocked
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Ion.Framework;
+
+/// <summary>
+/// Unknown is zero, so HasFlag(Unknown) is true for every value.
+/// </summary>
+[Flags]
+public enum CloudRecordingStatus
+{
+    Unknown = 0,
+    NotRecording = 1,
+    Recording = 2,
+    Disabled = 4,
+    NoLicense = 8
+}

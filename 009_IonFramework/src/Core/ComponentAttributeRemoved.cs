@@ -1,0 +1,7 @@
+namespace Ion.Framework.Core
+{
+	/// <summary>
+	/// Component attribute removed.
+	/// </summary>
+	public delegate void ComponentAttributeRemoved (PropertyAttribute propertyAttribute);
+}

@@ -1,0 +1,9 @@
+namespace Ion.Framework
+{
+    public interface IServiceDirectory {
+        /// <summary>
+        /// Returns the service registered under the identifier.
+        /// </summary>
+        IService GetService(string identifier);
+    }
+}

@@ -1,0 +1,19 @@
+namespace Ion.Framework
+{
+	/// <summary>
+	/// Media provider rpc still img mode.
+	/// </summary>
+	public enum MediaProviderRpcStillImgMode
+	{
+		/// <summary>
+		/// DISABLED is 0, the default for an unset field.
+		/// </summary>
+		DISABLED,
+		CHARGING,
+		PRIVACY,
+		NOSENSOR,
+		NO_GATEWAY_LICENCE,
+		STREAM_LIMIT_EXCEEDED,
+		STREAM_NOT_AVAILABLE,
+	}
+}

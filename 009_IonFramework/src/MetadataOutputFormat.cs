@@ -1,0 +1,16 @@
+namespace Ion.Framework
+{
+	/// <summary>
+	/// Metadata output format.
+	/// </summary>
+	public enum MetadataOutputFormat
+	{
+		/// <summary>
+		/// Default is 0, so an unset format reads as Default.
+		/// </summary>
+		Default,
+		Gpx,
+		Json,
+		Custom
+	}
+}

@@ -1,0 +1,17 @@
+namespace Ion.Framework
+{
+	/// <summary>
+	/// Ptz interface.
+	/// </summary>
+	public enum PtzInterface
+	{
+		/// <summary>
+		/// serialport is 0. sensorandserialinterface is its own value, not a combination of flags.
+		/// </summary>
+		serialport,
+		canbus,
+		virtualinterface,
+		sensorinterface,
+		sensorandserialinterface
+	}
+}

@@ -1,0 +1,17 @@
+namespace Ion.Framework
+{
+	/// <summary>
+	/// Recorder type.
+	/// </summary>
+	public enum RecorderType
+	{
+		/// <summary>
+		/// Undefined is 0. All is 1 and is its own value, not a mask of the others.
+		/// </summary>
+		Undefined,
+		All,
+		Media,
+		Metadata,
+		Snapshot,
+	}
+}

@@ -1,0 +1,13 @@
+namespace Ion.Framework
+{
+	/// <summary>
+	/// Storage type.
+	/// </summary>
+	public enum StorageType
+	{
+		/// <summary>
+		/// SD is 0, SSD 1 and HDD 2.
+		/// </summary>
+		SD, SSD, HDD
+	}
+}

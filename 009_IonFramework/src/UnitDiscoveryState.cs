@@ -1,0 +1,16 @@
+namespace Ion.Framework
+{
+	/// <summary>
+	/// Unit discovery state.
+	/// </summary>
+	public enum UnitDiscoveryState
+	{
+		/// <summary>
+		/// Offline is 0 and Unknown is 3, so a default value reads as Offline, not Unknown.
+		/// </summary>
+		Offline,
+		Unresponsive,
+		Online,
+		Unknown
+	}
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using Ion.Framework.Core;
+using Ion.Framework.Config;
+using Ion.Framework.Exceptions;
+using Ion.Framework.Messaging;
+using Ion.Framework.Helpers;
+using Ion.Framework.Redirectors;
+using Ion.Framework.Logging;
+using Ion.Framework.Utilities.Interfaces;
+using Ion.Framework.Interfaces;
+using Ion.Framework.Watchdog;
+
+namespace Ion.Framework.VideoArchive
+{
+	/// <summary>
+	/// Helper class to hold metadata
+	/// </summary>
+	public class VideoTimeRange
+	{
+        /// <summary>
+        /// Input source of this clip
+        /// </summary>
+        public string Input;
+		/// <summary>
+		/// Start time of this time range
+		/// </summary>
+		public DateTime Start;
+		/// <summary>
+		/// End time of this time range
+		/// </summary>
+		public DateTime End;
+		/// <summary>
+		/// File from which this time range was gathered
+		/// </summary>
+		public string File;
+		/// <summary>
+		/// Parent directory of this file
+		/// </summary>
+		public string DirectoryPath;
+		/// <summary>
+		/// Size of this file
+		/// </summary>
+		public long FileSize;
+        /// <summary>
+        /// State of video clip
+        /// </summary>
+        public VideoClipState State;
+        /// <summary>
+        /// State of locking file
+        /// </summary>
+        public LockState LockState;
+
+		/// <summary>
+		/// Calculated property
+		/// </summary>
+		public string FullPath
+		{
+			get
+			{
+				// Path.Combine throws if either part is null, and returns File alone when File is
+				// a rooted path.
+				return Path.Combine( DirectoryPath, File );
+			}
+		}
+
+		/// <summary>
+		/// Copy properties of this object to another instance
+		/// </summary>
+		/// <returns>Clone object</returns>
+		public VideoTimeRange Clone()
+		{
+            // Copies every field one by one, so a field added to this class must be added here
+            // too. Strings are shared by reference but cannot be changed, and the rest are value
+            // types.
+            VideoTimeRange clone = new VideoTimeRange()
+            {                    
+                End = this.End,
+                File = this.File,
+                DirectoryPath = this.DirectoryPath,
+                FileSize = this.FileSize,
+                Input = this.Input,
+                LockState = this.LockState,
+                Start = this.Start,
+                State = this.State
+            };
+
+			return clone;
+		}
+
+	}
+}

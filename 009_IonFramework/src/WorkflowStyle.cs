@@ -1,0 +1,11 @@
+namespace Ion.Framework
+{
+    /// <summary>
+    /// RunOnce is 0, so it is the value of an unset field.
+    /// </summary>
+    public enum WorkflowStyle
+    {
+        RunOnce,
+        Continuous,
+    }
+}

@@ -1,0 +1,15 @@
+namespace Ion.BranoZo.Client
+{
+    /// <summary>
+    /// Cloud Environment to which to connect
+    /// </summary>
+    public enum CloudEnvironment
+    {
+        Development,
+        DevelopmentOld,
+        QA,
+        QAOld,
+        Staging,
+        Production
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ion.BranoZo.Client
+{
+    /// <summary>
+    /// LicenseFileInvalid notification
+    /// </summary>
+    public delegate void LicenseFileInvalid();
+}

@@ -1,0 +1,28 @@
+namespace Ion.BranoZo.Client {
+    /// <summary>
+    /// Defines supported credential types the REST client can use when sending
+    /// requests to the token service.
+    /// </summary>
+    public enum TokenServiceCredentialType {
+        /// <summary>
+        /// No authentication supplied.
+        /// </summary>
+        None = 0,
+        /// <summary>
+        /// Use a Bearer token.
+        /// </summary>
+        Bearer = 1,
+        /// <summary>
+        /// Use an API key.
+        /// </summary>
+        ApiKey = 2,
+        /// <summary>
+        /// Use certificate-based authentication.
+        /// </summary>
+        Certificate = 3,
+        /// <summary>
+        /// Use username/password credentials.
+        /// </summary>
+        Username = 4
+    }
+}

@@ -1,0 +1,9 @@
+using Ion.Common.Protocol.Addins;
+using Ion.Framework;
+
+namespace Ion.BranoZo.Protocol
+{
+    public class Constants
+    {
+    }
+}

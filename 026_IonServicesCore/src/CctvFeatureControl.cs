@@ -1,0 +1,27 @@
+namespace Ion.Services.Core
+{
+    /// <summary>
+    /// Each feature is one bit of a byte, so several can be combined in one value. CameraActivation
+    /// and CameraPower share bit 7 (0x80), so they compare equal and ToString may return either
+    /// name.
+    /// </summary>
+    enum CameraFeatures: byte
+    {
+        CameraActivation        = (byte)(1 << 7),
+        CameraPower             = (byte)(1 << 7),
+        HeaterPower             = (byte)(1 << 6),
+        Wiper                   = (byte)(1 << 5),
+        Washer                  = (byte)(1 << 4),
+        Blower                  = (byte)(1 << 3)
+    }
+
+    /// <summary>
+    /// LenActivation and AutoIris share bit 7, and AutoFocus is bit 6 (0x40).
+    /// </summary>
+    enum LenFeatures: byte
+    {
+        LenActivation   = (byte)(1 << 7),
+        AutoIris        = (byte)(1 << 7),
+        AutoFocus       = (byte)(1 << 6)
+    }
+}

@@ -1,0 +1,121 @@
+using Ion.Framework;
+using Ion.Framework.Core;
+using System;
+using System.Collections.Generic;
+using System.Transactions;
+
+namespace Ion.Services.Core
+{
+    /// <summary>
+    /// This object keeps track of power monitor reading
+    /// </summary>
+    public class PowerMonitor : BaseSensoryDevice
+    {
+        #region In members
+        // Sensor value 
+        private double m_Voltage = 0.0;
+        private double m_Power = 0.0;
+        private double m_Current = 0.0;
+        #endregion
+
+        #region [Constructor / Destructor]
+        public PowerMonitor() : 
+            base("system.powermonitor","PowerMonitor",SensorType.POWER_MONITOR)
+        {
+            base.AddPropertyRegInfo("Voltage");
+            base.AddPropertyRegInfo("Power");
+            base.AddPropertyRegInfo("Current");
+            ServiceManager.GetInstance().RegisterComponentAttributes(this);
+        }
+        #endregion
+
+        #region BaseSensoryDevice
+        public override void UpdateSensoryData(ISensorData data)
+        {
+
+            lock (m_LockObject)
+            {
+                base.UpdateSensoryData(data);
+                SensorDataPowerMonitor data1 = data as SensorDataPowerMonitor;
+                if (data1 != null)
+                {
+                    m_Voltage = data1.Voltage;
+                    m_Power = data1.Power;
+                    m_Current = data1.Current;
+                }
+            }
+        }
+
+        public override string GetSample()
+        {
+            // Unformatted doubles in the sample string, so the decimal separator follows the
+            // current culture.
+            return String.Format("{0};{1};{2};{3}", GetSampleBase(), Voltage, Power, Current);
+        }
+
+        /// <summary>
+        /// ReadOnly is not set here, unlike the other sensors, but the property has only a getter.
+        /// </summary>
+        [Ion.Framework.PropertyAttribute(
+                ComponentAttributeName = "#.voltage"
+            , IsPublic = true
+            , IsExportable = false
+            , ReadAccess = ApiAccessTokenType.Guest
+            , HttpServiceName = "system"
+            , ServiceName = "SystemService"
+            )]
+        public virtual double Voltage
+        {
+            get
+            {
+                lock (m_LockObject)
+                {
+                    return m_Voltage;
+                }
+            }
+        }
+
+        [Ion.Framework.PropertyAttribute(
+                ComponentAttributeName = "#.power"
+            , IsPublic = true
+            , IsExportable = false
+            , ReadAccess = ApiAccessTokenType.Guest
+            , HttpServiceName = "system"
+            , ServiceName = "SystemService"
+            )]
+        public virtual double Power
+        {
+            get
+            {
+                lock (m_LockObject)
+                {
+                    return m_Power;
+                }
+            }
+        }
+        [Ion.Framework.PropertyAttribute(
+                ComponentAttributeName = "#.current"
+            , IsPublic = true
+            , IsExportable = false
+            , ReadAccess = ApiAccessTokenType.Guest
+            , HttpServiceName = "system"
+            , ServiceName = "SystemService"
+            )]
+        public virtual double Current
+        {
+            get
+            {
+                lock (m_LockObject)
+                {
+                    return m_Current;
+                }
+            }
+        }
+        #endregion
+
+        protected override List<int> ParseCalibration(string CalibrationString)
+        {
+            return null;
+        }
+    }
+}

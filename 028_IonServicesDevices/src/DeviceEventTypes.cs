@@ -1,0 +1,10 @@
+using Ion.Framework;
+
+namespace Ion.Services.Devices
+{
+    public sealed class DeviceEventTypes
+    {
+        public DeviceEventTypes()
+        { }
+    }
+}

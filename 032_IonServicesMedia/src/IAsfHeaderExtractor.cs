@@ -1,0 +1,19 @@
+using Ion.Framework;
+using Ion.Framework.AsfFileParser;
+using Ion.Framework.Helpers;
+using Ion.Framework.Service;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Recorder.Mp4Helper;
+using Ion.Services.Media.Common.Factory;
+
+namespace Ion.Services.Media
+{
+    /// <summary>
+    /// Packages a parsed ASF header into HeaderData for MP4 output.
+    /// </summary>
+    public interface IAsfHeaderExtractor
+    {
+        HeaderData HeaderData { get; }
+        void PackageHeaderInfoForMp4(AsfHeaderObject headerObj);
+    }
+}

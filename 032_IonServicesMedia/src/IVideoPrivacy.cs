@@ -1,0 +1,29 @@
+using Ion.Framework;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Ion.Services.Media
+{
+    /// <summary>
+    /// A privacy mask on a video input, which can be exported and pushed to the hardware.
+    /// </summary>
+    public interface IVideoPrivacy
+    {
+        IVideoPrivacyBase Base { get; }
+
+        /// <summary>
+        /// The memory flag is passed through unchanged; its effect is decided by each
+        /// implementation.
+        /// </summary>
+        void Export(StreamWriter writer, bool memory);
+
+        void SetConfigToDestination(PropertyNameList propNameList);
+    }
+
+    public interface IVideoPrivacyBase
+    {
+        IVideoInput ReferencedVideoInput();
+        List<Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
+        List<Service.PropertyDescription> Persist(PropertyNameList propertyNames);
+    }
+}

@@ -1,0 +1,25 @@
+using Ion.Framework;
+using Ion.Services.Media.Common;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Ion.Services.Media
+{
+    public interface IVideoText : ITemporaryText
+    {
+        IVideoTextBase Base { get; }
+
+        bool PositionRequired { get; }
+
+        void Export(StreamWriter writer, bool memory);
+
+        void SetConfigToDestination(PropertyNameList propNameList);
+    }
+
+    public interface IVideoTextBase
+    {
+        IVideoInput ReferencedVideoInput();
+        List<Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
+        List<Service.PropertyDescription> Persist(PropertyNameList propertyNames);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ion.Services.Media.Common
+{
+    /// <summary>
+    /// raw is 0; alaw and ulaw are the two G.711 companding laws.
+    /// </summary>
+    public enum AudioSourceType
+    {
+        raw,
+        alaw,
+        ulaw,
+        aac
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ion.Services.Media.Common
+{
+    /// <summary>
+    /// Visible is 0, so an unset image type reads as visible.
+    /// </summary>
+    public enum CameraImageType
+    {
+        Visible,
+        Infrared
+    }
+}

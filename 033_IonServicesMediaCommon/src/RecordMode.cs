@@ -1,0 +1,29 @@
+using System;
+
+namespace Ion.Services.Media.Common
+{
+    [Flags]
+    public enum RecordMode
+    {
+        NotRecorded = 0,
+        RecordOnConnLost = 1 << 0,
+        RecordContinuous = 1 << 1,
+        RecordOnDemand = 1 << 2,
+        RecordOnIOEvent = 1 << 3,
+        RecordOnMotion = 1 << 4,
+        RecordOnCustomAlarm = 1 << 5,
+        RecordOnRecording = 1 << 6,
+        RecordOnWeaponDrawn = 1 << 7,
+        /// <summary>
+        /// RecordOnAll is every flag set: bits 0 through 7, or 255. Add any new mode here too.
+        /// </summary>
+        RecordOnAll = RecordOnConnLost
+                            | RecordContinuous
+                            | RecordOnDemand
+                            | RecordOnIOEvent
+                            | RecordOnMotion
+                            | RecordOnCustomAlarm
+                            | RecordOnRecording
+                            | RecordOnWeaponDrawn
+    }
+}

@@ -1,0 +1,11 @@
+namespace Ion.Services.Media.Common
+{
+    public enum VideoSensorDayNightMode
+    {
+        /// <summary>
+        /// Day is 0, so an unset mode reads as Day.
+        /// </summary>
+        Day,
+        Night
+    }
+}

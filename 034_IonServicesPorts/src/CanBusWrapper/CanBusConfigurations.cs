@@ -1,0 +1,11 @@
+namespace Ion.Services.Ports.CanBusWrapper
+{
+    // This enumeration must be same source with the one in OSAL.
+    public enum CanBusConfigurations : uint
+    {
+        MODE = 0,
+        FREQUENCY = 1,
+        QUEUE_MASK = 2,
+        QUEUE_FILTER = 3,
+    }
+}

@@ -1,0 +1,10 @@
+using Ion.Services.Core.Common.Services;
+using Ion.Services.Media.Common;
+
+namespace Ion.Services.Ports
+{
+    /// <summary>
+    /// The connected flag tells handlers whether the keyboard was attached or detached.
+    /// </summary>
+    public delegate void PtzKeyboardConnectionChangedHandler(IPtzKeyboard keyboard, bool connected);
+}

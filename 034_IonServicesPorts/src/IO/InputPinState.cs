@@ -1,0 +1,15 @@
+using Ion.Services.Core.Common.Base;
+using Ion.Services.Core.Common.Services;
+
+namespace Ion.Services.Ports.IO
+{
+    public enum InputPinState
+    {
+        /// <summary>
+        /// UNKNOWN is -1, so SET is 0, the default value, not UNKNOWN.
+        /// </summary>
+        INPUT_PIN_UNKNOWN = -1,
+        INPUT_PIN_SET = 0,
+        INPUT_PIN_UNSET = 1
+    }
+}

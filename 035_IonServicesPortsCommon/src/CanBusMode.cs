@@ -1,0 +1,14 @@
+namespace Ion.Services.Ports.Common
+{
+    /// <summary>
+    /// Controller operating modes that can be passed to ICanBus.SetMode.
+    /// </summary>
+    public enum CanBusMode
+    {
+        Normal,
+        Sleep,
+        Loopback,
+        ListenOnly,
+        Configuration
+    }
+}

@@ -1,0 +1,30 @@
+namespace Ion.Services.Ports.Common
+{
+    #region IPtzCustomQuery
+    public enum PtzCustomQueryType
+    {
+        Bool,
+        Int,
+        String
+    }
+
+    /// <summary>
+    /// Describes a driver-specific query whose result arrives as the given MessageType.
+    /// </summary>
+    public interface IPtzCustomQuery
+    {
+        string Name { get; }
+        string FriendlyName { get; }
+        PtzCustomCommandCategory Category { get; }
+
+        PtzCustomQueryType Type { get; }
+
+        IPtzControlDriverMessageType MessageType { get; }
+
+        /// <summary>
+        /// Age in milliseconds after which a cached result counts as stale.
+        /// </summary>
+        int StaleTimeMs { get; }
+    }
+    #endregion
+}

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using Ion.Framework;
+using Ion.Framework.Helpers;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Service;
+
+namespace Ion.Services.Web
+{
+  /// <summary>
+  /// Process-wide registry of HTTP services, keyed by the id given at registration.
+  /// </summary>
+  public class HttpServicesManager : IDisposable
+  {
+    #region Construction & Destruction
+    /// <summary>
+    /// The null check happens outside the lock and is not repeated inside it, so two first callers
+    /// can each create and initialize a manager.
+    /// </summary>
+    public static HttpServicesManager GetInstance()
+    {
+      if (ms_Manager == null)
+      {
+        lock (ms_LockManager)
+        {
+          ms_Manager = new HttpServicesManager();
+          ms_Manager.Initialize();
+        }
+      }
+
+      return ms_Manager;
+    }
+    #endregion
+
+
+    #region Public Method
+    public HttpService GetHttpService(string name)
+    {
+      // Lookups lower-case the name, but RegisterHttpService stores the id unchanged, so ids must
+      // be registered in lower case to be found.
+      if (name != null && name != String.Empty)
+      {
+        string query = name.ToLower();
+        if (m_ServicesCollection.ContainsKey(query))
+        {
+          return m_ServicesCollection[query];
+        }
+      }
+
+      return null;
+    }
+    public string[] GetHttpServiceNames()
+    {
+      string[] array = new string[m_ServicesCollection.Count];
+      m_ServicesCollection.Keys.CopyTo(array, 0);
+
+      return array;
+    }
+
+    /// <summary>
+    /// Failures, including a duplicate id, are logged and swallowed. A duplicate throws on Add,
+    /// before event or statistics registration.
+    /// </summary>
+    public void RegisterHttpService(string typeReference, string id, bool registerForEvents, bool registerForStatistics)
+    {
+      try
+      {
+        m_Logger.Log(TraceModule.webserver, TraceLevel.low, "Register HTTP Service: " + id);
+
+        HttpService httpService = (HttpService)Reflection.CreateInstance(typeReference);
+        m_ServicesCollection.Add(id, httpService);
+
+        if (registerForEvents)
+        {
+          httpService.ProcessEventRegistration(true);
+        }
+        if (registerForStatistics)
+        {
+            Ion.Framework.Core.StatisticManager.GetInstance().Register(httpService);
+        }
+      }
+      catch (Exception e)
+      {
+        m_Logger.Log(TraceModule.webserver, TraceLevel.error, e.Message);
+      }
+    }
+    /// <summary>
+    /// Shuts down every service and clears the singleton, so the next GetInstance builds a fresh,
+    /// empty manager.
+    /// </summary>
+    public void Dispose()
+    {
+      if (ms_Manager != null)
+      {
+        lock (ms_LockManager)
+        {
+          Dictionary<string, HttpService>.KeyCollection.Enumerator enumerator = m_ServicesCollection.Keys.GetEnumerator();
+          while (enumerator.MoveNext())
+          {
+            m_ServicesCollection[enumerator.Current].Shutdown();
+          }
+          m_ServicesCollection.Clear();
+          ms_Manager = null;
+        }
+      }
+    }
+    #endregion
+
+    #region Properties
+
+    public int IonApiVersion
+    {
+      get
+      {
+        return m_IonAPIVersion;
+      }
+    }
+    #endregion
+
+    #region Data Member
+    readonly int m_IonAPIVersion = 100;
+    readonly Dictionary<string, HttpService> m_ServicesCollection = new Dictionary<string, HttpService>();
+    
+    static HttpServicesManager ms_Manager = null;
+    static readonly object ms_LockManager = new object();
+    static readonly ILogger m_Logger = IonLogger.GetInstance();
+    #endregion
+
+    #region Private Method
+    private void Initialize()
+    {
+    }
+    #endregion
+  }
+}

@@ -1,0 +1,27 @@
+namespace Ion.Services.Web.OnVif.Common
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Xml;
+    using System.Xml.Serialization;
+
+    [GeneratedCode("xsd", "4.0.30319.17929"), Serializable, XmlType(Namespace="http://www.onvif.org/ver10/schema"), DesignerCategory("code")]
+    public class PTZStatusFilterOptionsExtension
+    {
+        private XmlElement[] anyField;
+
+        [XmlAnyElement]
+        public XmlElement[] Any
+        {
+            get
+            {
+                return this.anyField;
+            }
+            set
+            {
+                this.anyField = value;
+            }
+        }
+    }
+}

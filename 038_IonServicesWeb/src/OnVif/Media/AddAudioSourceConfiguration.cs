@@ -1,0 +1,150 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Soap = Ion.Soap.Common;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
+using SoapErrorCode = Ion.Soap.Common.SoapErrorCode;
+using SoapErrorSubCode = Ion.Soap.Common.SoapErrorSubCode;
+using System.Text;
+
+namespace Ion.Services.Web.OnVif.Media
+{
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif;
+using Ion.Services.Web.OnVif.Common;
+using Ion.Soap.Common;
+
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
+[System.SerializableAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.onvif.org/ver10/media/wsdl")]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.onvif.org/ver10/media/wsdl", IsNullable=false)]
+[IonApiMappingRequest("/services/configuration.ion", "action=setparams&format=text", true)]
+public class AddAudioSourceConfiguration : OnVifBase, IXmlSerializable
+{
+    private string profileTokenField;
+
+    private string configurationTokenField;
+    
+    #region Implementation of Abstract Methods
+
+    //===================================================================
+    override public string TranslateRequest()
+    {
+        var profileStringMapping = new StringBuilder();
+        m_MustSave = true;
+
+        var config = OnVifHelper.GetMediaInstance().GetAudioSourceConfiguration(configurationTokenField);
+        if (config == null)
+        {
+            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.NoConfig, Soap.SoapFaultDetail.NoConfig);
+        }
+        if (config.IsEnabled == false)
+        {
+            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.ConfigurationConflict, Soap.SoapFaultDetail.ConfigurationConflict);
+        }
+        var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
+        if (profile == null)
+        {
+            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.NoProfile, Soap.SoapFaultDetail.NoProfile);
+        }
+                       
+        OnVifHelper.GetMediaInstance().UpdateProfilesFromMediaAssociation();
+
+        if ((profile != null) && (config != null))
+        {
+            if (profile.AudioSourceConfiguration != null)
+            {
+                profile.AudioSourceConfiguration.UseCount--;
+                profile.AudioSourceConfiguration = null;
+            }
+
+            profile.AudioSourceConfiguration = config;
+            profile.AudioSourceConfiguration.UseCount += 1;
+            OnVifHelper.GetMediaInstance().UpdateProfileConfiguration(profile);
+
+            //only update the media association if the profile has a video source and encoder configured
+            if (profile.@fixed && profile.VideoSourceConfiguration != null && profile.VideoEncoderConfiguration != null)
+            {
+                OnVifHelper.GetMediaInstance().SyncProfileAudio(profile);
+                string mediaAssociation = OnVifHelper.GetMediaInstance().GetMediaAssociationFromProfileConfiguration(profile);
+                profileStringMapping.Append(profile.VideoSourceConfiguration.token + ".mediaassociation=" + mediaAssociation + Environment.NewLine);
+            }
+        }
+
+        return GenerateSetParamsPayload(profileStringMapping.ToString());
+    }
+    //===================================================================
+    override public string SerializeFromActionRequest(string ionApiPayload, HttpRequestArgs args)
+    {
+        OnVifHelper.GetMediaInstance().UpdateProfilesFromMediaAssociation();
+        OnVifHelper.GetMediaInstance().SyncMediaProfiles();
+
+        return SerializeXmlResponse(new AddAudioSourceConfigurationResponse(), 1024);
+    }
+    #endregion
+
+    /// <remarks/>
+    public string ProfileToken
+    {
+        get
+        {
+            return this.profileTokenField;
+        }
+        set
+        {
+            this.profileTokenField = value;
+        }
+    }
+
+    /// <remarks/>
+    public string ConfigurationToken
+    {
+        get
+        {
+            return this.configurationTokenField;
+        }
+        set
+        {
+            this.configurationTokenField = value;
+        }
+    }
+
+    #region Implementation of IXmlSerializable members
+    //===================================================================
+    public System.Xml.Schema.XmlSchema GetSchema()
+    {
+        throw new NotImplementedException();
+    }
+
+    //===================================================================
+    public void ReadXml(XmlReader reader)
+    {
+        while (reader.Read())
+        {
+            if (reader.NodeType == XmlNodeType.Element)
+            {
+                if (reader.LocalName == "ProfileToken")
+                {
+                    this.profileTokenField = reader.ReadString();
+                }
+                else if (reader.LocalName == "ConfigurationToken")
+                {
+                    this.configurationTokenField = reader.ReadString();
+                }
+            }
+        }
+    }
+
+    //===================================================================
+    public void WriteXml(XmlWriter writer)
+    {
+        throw new NotImplementedException();
+    }
+    #endregion        
+}
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Soap = Ion.Soap.Common;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
+
+namespace Ion.Services.Web.OnVif.Media
+{
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif;
+using Ion.Soap.Common;
+
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
+[System.SerializableAttribute()]
+[System.ComponentModel.DesignerCategoryAttribute("code")]
+[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.onvif.org/ver10/media/wsdl")]
+[System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.onvif.org/ver10/media/wsdl", IsNullable=false)]
+[IonApiMappingRequest("/services/configuration.ion", "sel=paramlist&format=text&internal=true", false)]
+    public class RemoveVideoSourceConfiguration : OnVifBase, IXmlSerializable
+    {
+        private string profileTokenField;
+
+        #region Implementation of Abstract Methods
+        //===================================================================
+        override public OnVifAccess GetAccessLevel
+        {
+            get
+            {
+                return OnVifAccess.actuate;
+            }
+        }
+        //===================================================================
+        public override string SerializeFromGetRequest(HttpRequestArgs args)
+        {
+            RemoveVideoSourceConfigurationResponse response = new RemoveVideoSourceConfigurationResponse();
+
+            var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
+            if (profile == null)
+            {
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
+            }
+
+            if (profile.VideoSourceConfiguration != null)
+            {
+                profile.VideoSourceConfiguration.UseCount--;
+                profile.VideoSourceConfiguration = null;
+
+                OnVifHelper.GetMediaInstance().UpdateProfileConfiguration(profile);
+            }
+
+            OnVifHelper.GetMediaInstance().SyncMediaProfiles();
+
+            return SerializeXmlResponse(response, 1024);
+        }
+        #endregion
+
+        /// <remarks/>
+        public string ProfileToken
+        {
+            get
+            {
+                return this.profileTokenField;
+            }
+            set
+            {
+                this.profileTokenField = value;
+            }
+        }
+
+        #region Implementation of IXmlSerializable members
+        //===================================================================
+        public System.Xml.Schema.XmlSchema GetSchema()
+        {
+            throw new NotImplementedException();
+        }
+
+        //===================================================================
+        public void ReadXml(XmlReader reader)
+        {
+            while (reader.Read())
+            {
+                if ((reader.NodeType == XmlNodeType.Element) && (reader.LocalName == "ProfileToken"))
+                {
+                    this.profileTokenField = reader.ReadString();                    
+                }
+            }
+        }
+
+        //===================================================================
+        public void WriteXml(XmlWriter writer)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion        
+    }
+}

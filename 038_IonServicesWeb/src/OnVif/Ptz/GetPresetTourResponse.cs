@@ -1,0 +1,33 @@
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif.Common;
+using System.CodeDom.Compiler;
+using System;
+using System.ComponentModel;
+
+namespace Ion.Services.Web.OnVif.Ptz
+{
+    /// <remarks/>
+    [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
+    [SerializableAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.onvif.org/ver20/ptz/wsdl")]
+    [XmlRootAttribute(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", IsNullable = false)]
+    public class GetPresetTourResponse
+    {
+
+        private PresetTour presetTourField;
+
+        /// <remarks/>
+        public PresetTour PresetTour
+        {
+            get
+            {
+                return this.presetTourField;
+            }
+            set
+            {
+                this.presetTourField = value;
+            }
+        }
+    }
+}

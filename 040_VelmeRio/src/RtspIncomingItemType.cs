@@ -1,0 +1,16 @@
+using ComONE;
+using Ion.DataProcessing.Video;
+using Ion.Framework;
+using System.Security.Cryptography;
+
+namespace VelmeRio
+{
+    /// <summary>
+    /// Tells a parsed RTSP response apart from an interleaved data packet on the same connection.
+    /// </summary>
+    internal enum RtspIncomingItemType
+    {
+        Response,
+        InterleavedPacket
+    }
+}
