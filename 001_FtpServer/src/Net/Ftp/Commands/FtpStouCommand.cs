@@ -1,4 +1,5 @@
 using System;
+using FtpServer.IO;
 
 namespace FtpServer.Net.Ftp.Commands
 {
