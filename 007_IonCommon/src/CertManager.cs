@@ -316,10 +316,17 @@ namespace Ion.Common
             var macs = new List<string>();
             var usbMacs = new List<string>();
 
-            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter WHERE PNPDeviceID LIKE '%USB%'"))
+            try
             {
-                foreach (ManagementBaseObject item in searcher.Get().Cast<ManagementBaseObject>())
-                    usbMacs.Add(Convert.ToString(item["MacAddress"]).ToUpper());
+                using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_NetworkAdapter WHERE PNPDeviceID LIKE '%USB%'"))
+                {
+                    foreach (ManagementBaseObject item in searcher.Get().Cast<ManagementBaseObject>())
+                        usbMacs.Add(Convert.ToString(item["MacAddress"]).ToUpper());
+                }
+            }
+            catch (NotImplementedException)
+            {
+                // Mono on Linux has no WMI; USB adapters are then not told apart.
             }
 
             foreach (NetworkInterface networkInterface in NetworkInterface.GetAllNetworkInterfaces())
@@ -392,6 +399,15 @@ namespace Ion.Common
 
         private static void InstallAltetixRootCertificate()
         {
+            // Without the bundled root nothing is installed, and production certificates that
+            // chain only to it fail validation.
+            byte[] altetixRoot = Resources.altetix;
+            if (altetixRoot == null)
+            {
+                Console.WriteLine("The root certificate is not bundled");
+                return;
+            }
+
             var rootStore = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
             try
             {
@@ -405,7 +421,7 @@ namespace Ion.Common
                         certificate.IssuerName.Name.IndexOf("CN=ALTETIX", 0,
                             StringComparison.InvariantCultureIgnoreCase) >= 0))
                 {
-                    rootStore.Add(new X509Certificate2(Resources.altetix));
+                    rootStore.Add(new X509Certificate2(altetixRoot));
                 }
             }
             finally

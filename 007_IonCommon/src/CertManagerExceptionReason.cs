@@ -12,6 +12,10 @@ namespace Ion.Common {
         CertificateNotFound,
         InvalidCertStore,
         InvalidRole,
-        Unknown
+        Unknown,
+        /// <summary>
+        /// Spelling the web service uses for InvalidRole.
+        /// </summary>
+        InvalidCertificateRole = InvalidRole
     }
 }

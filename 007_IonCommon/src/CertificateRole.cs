@@ -7,6 +7,20 @@ namespace Ion.Common {
         WifiClient,
         WifiRoot,
         AssetSigning,
-        MilestoneSsl
+        MilestoneSsl,
+
+        /// <summary>
+        /// Other spellings the callers use for the roles above.
+        /// </summary>
+        ServerCert = WebServer,
+        Standard = WebServer,
+        ClientCert = WifiClient,
+        Client = WifiClient,
+        Application = WifiClient,
+        RootCert = WifiRoot,
+        RootCa = WifiRoot,
+        OperatingSystem = WifiRoot,
+        SigningCert = AssetSigning,
+        MilestoneCert = MilestoneSsl
     }
 }

@@ -70,5 +70,26 @@ namespace Ion.Common {
         /// </summary>
         PRODUCTIONTESTS_TEST_PARSER_ERROR_CODE_BASE = PRODUCTIONTESTS_TEST_ERROR_CODE_LAST + 0x01,
         PRODUCTIONTESTS_TEST_PARSER_ERROR_CODE_LAST = PRODUCTIONTESTS_TEST_PARSER_ERROR_CODE_BASE + 0x03E7,
+
+        /// <summary>
+        /// Other spellings the callers use for the general codes above.
+        /// </summary>
+        Fine = IONGENERAL_SUCCESS,
+        Success = IONGENERAL_SUCCESS,
+        SUCCESS = IONGENERAL_SUCCESS,
+        OK = IONGENERAL_SUCCESS,
+        NO_ERROR = IONGENERAL_SUCCESS,
+        Error = IONGENERAL_FAILED,
+        ERROR = IONGENERAL_FAILED,
+        Fail = IONGENERAL_FAILED,
+        Failure = IONGENERAL_FAILED,
+        GENERIC_FAILURE = IONGENERAL_FAILED,
+        InvalidParam = IONGENERAL_INVALID_PARAM,
+        InvalidValue = IONGENERAL_INVALID_PARAM,
+        Timeout = IONGENERAL_TIMEOUT,
+        TIMEOUT = IONGENERAL_TIMEOUT,
+        NotImplemented = IONGENERAL_NOT_SUPPORTED,
+        ERROR_PROPERTY_ACCESS = IONGENERAL_DISALLOWED,
+        ERROR_PROPERTY_ADDRESSING = IONGENERAL_BAD_VAR,
     }
 }

@@ -7,6 +7,7 @@ using System.Management;
 using Ionic.Zip;
 using System.Text;
 using System.Collections.Generic;
+using Ion.Common;
 
 namespace Ion.Integration
 {
@@ -84,6 +85,45 @@ namespace Ion.Integration
         }
 
         /// <summary>
+        /// True when a package holding a valid licence for this machine is found.
+        /// </summary>
+        public bool IsValid => LoadLicensingPackage() != null;
+
+        /// <summary>
+        /// Stores the package as the device licence (ionprod/license.lic) if it holds a valid licence
+        /// for this machine. Another package leaves the stored one as it was.
+        /// </summary>
+        public bool SetLicensingPackage(string compressedFilePath)
+        {
+            try
+            {
+                if (!File.Exists(compressedFilePath) || LoadLicensingPackage(compressedFilePath) == null)
+                    return false;
+
+                string storedPackage = GetStoredPackagePath();
+                Directory.CreateDirectory(Path.GetDirectoryName(storedPackage));
+                File.Copy(compressedFilePath, storedPackage, true);
+                return true;
+            }
+            catch { }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Writes the identifiers a licence package is bound to (cpu.id, os.id) into a file and
+        /// returns its path; the licence issuer needs them to build the package.
+        /// </summary>
+        public string GetLicensingActivationInfoPackage()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "license.activation");
+            new XElement("activation",
+                new XAttribute("cpu.id", GetProcessorId() ?? string.Empty),
+                new XAttribute("os.id", GetOSId() ?? string.Empty)).Save(path);
+            return path;
+        }
+
+        /// <summary>
         /// Get an option value from its identifier.
         /// </summary>
         /// <param name="id">Identifier of the option.</param>
@@ -117,7 +157,7 @@ namespace Ion.Integration
         /// Search the license package and return the license descriptor if there is one.
         /// </summary>
         /// <returns></returns>
-        private XDocument LoadLicensingPackage()
+        private XDocument LoadLicensingPackage(string packagePath = null)
         {
             // The search starts from the folder holding this assembly and includes every
             // subfolder.
@@ -149,8 +189,21 @@ namespace Ion.Integration
                         packageFiles.AddRange(dllDirectoryFiles);
                 }
 
+                // The device licence stored by SetLicensingPackage.
+                string storedPackage = GetStoredPackagePath();
+                if (File.Exists(storedPackage))
+                    packageFiles.Add(storedPackage);
+
+                // SetLicensingPackage checks the given package alone.
+                if (packagePath != null)
+                {
+                    packageFiles.Clear();
+                    packageFiles.Add(packagePath);
+                }
+
                 // Packages are tried in this order: install folder, then roaming application data,
-                // then common application data. The first one that passes every check wins.
+                // then common application data, then the stored device licence. The first one that
+                // passes every check wins.
                 foreach (string path in packageFiles)
                 {
                     // The package password is the processor ID, a colon, then the OS serial
@@ -211,6 +264,12 @@ namespace Ion.Integration
         #endregion
 
         #region Helpers
+
+        private static string GetStoredPackagePath()
+        {
+            string directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            return Path.GetFullPath(Path.Combine(directory, LicenseConstants.c_LicensingBasePath, LicenseConstants.c_LicenseFileName));
+        }
 
         private string GetProcessorId()
         {

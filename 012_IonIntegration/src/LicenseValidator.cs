@@ -6,6 +6,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.IO;
 using System.Text;
 using System.Security.Cryptography.Xml;
+using Ion.Common;
 
 
 namespace Ion.Integration

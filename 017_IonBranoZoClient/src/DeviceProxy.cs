@@ -47,7 +47,7 @@ namespace Ion.BranoZo.Client
             {
                 // Set before any check so a failed initialization still reports which device it
                 // concerned.
-                m_DeviceProxyConnectionInfo.DeviceId = deviceInfo.id;
+                m_DeviceProxyConnectionInfo.DeviceId = deviceInfo.Id;
 
                 try
                 {
@@ -69,8 +69,8 @@ namespace Ion.BranoZo.Client
                     m_DeviceInfo = deviceInfo;
                     m_VideoConfiguration = videoConfig;
 
-                    m_DeviceProxyConnectionInfo.OrganizationId = m_DeviceInfo.organizationid;
-                    m_DeviceProxyConnectionInfo.DeviceId = m_DeviceInfo.id;
+                    m_DeviceProxyConnectionInfo.OrganizationId = m_DeviceInfo.OrganizationId;
+                    m_DeviceProxyConnectionInfo.DeviceId = m_DeviceInfo.Id;
 
                     // Passing null ports reserves three consecutive free ports from the shared
                     // port counter; explicit ports must all be free or the call fails.
@@ -79,7 +79,7 @@ namespace Ion.BranoZo.Client
                     {
                         // Each device gets its own data folder named by its id, created on first
                         // use.
-                        m_DeviceProxyDataPath = Path.Combine(deviceProxyBasePath, "iondata\\" + m_DeviceInfo.id);
+                        m_DeviceProxyDataPath = Path.Combine(deviceProxyBasePath, "iondata\\" + m_DeviceInfo.Id);
 
                         if(!Directory.Exists(m_DeviceProxyDataPath))
                         {
@@ -206,8 +206,8 @@ namespace Ion.BranoZo.Client
                                                         m_DeviceProxyConnectionInfo.ConnectionPorts.HttpPort,
                                                         m_DeviceProxyConnectionInfo.ConnectionPorts.HttpsPort,
                                                         m_DeviceProxyConnectionInfo.ConnectionPorts.RtspPort,
-                                                        QuoteArgument(m_DeviceInfo.deviceMacAddress.Replace('-', ':')),
-                                                        QuoteArgument(m_DeviceInfo.id)),
+                                                        QuoteArgument(m_DeviceInfo.DeviceMacAddress.Replace('-', ':')),
+                                                        QuoteArgument(m_DeviceInfo.Id)),
                             CreateNoWindow = true,
                             WorkingDirectory = m_DeviceProxyBinPath
                         },

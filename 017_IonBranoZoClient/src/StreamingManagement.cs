@@ -6,7 +6,7 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Ion.BranoZo.Client
+namespace Ion.BranoZo.Client.StreamingManagement
 {
     /// <summary>
     /// Centralized streaming license management 
@@ -41,7 +41,6 @@ namespace Ion.BranoZo.Client
         {
             m_WaitHandle = new Mutex(false, m_WaitHandleId);
 
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 string commonAppPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "CitySafe");
                 if (!Directory.Exists(commonAppPath))
