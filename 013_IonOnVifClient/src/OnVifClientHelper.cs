@@ -16,6 +16,9 @@ using System.ServiceModel.Channels;
 using System.Net;
 using System.Threading;
 using System.Xml;
+using DateTime = Ion.OnVif.Client.Device.DateTime;
+using SetSynchronizationPoint = Ion.OnVif.Client.Events.SetSynchronizationPoint;
+using SetSynchronizationPointResponse = Ion.OnVif.Client.Events.SetSynchronizationPointResponse;
 
 namespace Ion.OnVif.Client
 {

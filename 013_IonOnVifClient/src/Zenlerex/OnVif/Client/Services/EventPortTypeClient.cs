@@ -1,4 +1,4 @@
-namespace Zenlerex.OnVif.Client.Services {
+namespace Ion.OnVif.Client.Services {
     using System.Xml.Serialization;
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]
