@@ -211,7 +211,7 @@ internal class AzureCloudClientProvider : CloudClientProvider
                 Payload = message.Payload.AsJson()
             };
 
-            await OnCommandEventReceived(commandMessage);
+            await OnCommandEventReceived(commandMessage, CancellationToken.None);
         }
         catch (Exception ex)
         {

@@ -13,6 +13,14 @@ namespace Ion.Cloud.Client
         Connected,
         Disconnected,
         Retrying,
-        Disabled
+        Disabled,
+        /// <summary>
+        /// Set by the host: the cloud service is disabled, so no connection is made.
+        /// </summary>
+        NotStarted,
+        /// <summary>
+        /// Set by the host: the cloud service is enabled and its client is (re)starting.
+        /// </summary>
+        Started
     }
 }

@@ -33,7 +33,10 @@ namespace Ion.Lantedor.Client
         Regular = 1,
 
         [EnumMemberDisplayName("Guest")]
-        Guest = 2
+        Guest = 2,
+
+        [EnumMemberDisplayName("UserActiveDirectory")]
+        UserActiveDirectory = 3
     }
 
     /// <summary>
@@ -67,7 +70,10 @@ namespace Ion.Lantedor.Client
         LegacyGateway = 2,
 
         [EnumMemberDisplayName("InCarSystem")]
-        InCarSystem = 3
+        InCarSystem = 3,
+
+        [EnumMemberDisplayName("AudioVideoUnit")]
+        audioVideoUnit = 4
     }
 
     /// <summary>

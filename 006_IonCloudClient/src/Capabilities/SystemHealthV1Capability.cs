@@ -1,7 +1,6 @@
 using Ion.Cloud.Client.Capabilities.Properties.System;
 using Ion.Cloud.Client.Interfaces;
 using Ion.Cloud.Client.Capabilities.Properties.System.Media.Recording;
-using Ion.Cloud.Client.Configuration.Media.Recording.Settings;
 
 namespace Ion.Cloud.Client.Capabilities
 {

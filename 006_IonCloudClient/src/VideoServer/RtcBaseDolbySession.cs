@@ -132,7 +132,7 @@ namespace Ion.Cloud.Client.VideoServer
 			m_SessionManager.RemoveSession(this);
 		}
 
-		public virtual async Task Start(CancellationToken cancellationToken)
+		public virtual async Task Start(CancellationToken cancellationToken = default)
 		{
 			m_Logger.LogInformation($"Starting Live Dolby RTC Session {m_StreamName}.");
 			// Connecting and sending stop if either the caller's token or the session's own source
@@ -448,6 +448,15 @@ namespace Ion.Cloud.Client.VideoServer
 					throw;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Runs the TLS handshake as client of the media server, validating its certificate
+		/// through the callback the SslStream was created with.
+		/// </summary>
+		private void TlsAuthenticateAsClient(SslStream sslStream, string host)
+		{
+			sslStream.AuthenticateAsClient(host);
 		}
 
 		private async Task<IPAddress[]> ResolveHostAsync(string host, CancellationToken cancellationToken)

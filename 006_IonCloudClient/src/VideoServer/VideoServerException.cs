@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Ion.Cloud.Client.JSON;
 
 namespace Ion.Cloud.Client.VideoServer
 {

@@ -1,5 +1,4 @@
 using System;
-using Ion.Cloud.Client.Models;
 
 namespace Ion.Cloud.Client.Messages.Alerts
 {

@@ -1,6 +1,5 @@
 namespace Ion.Cloud.Client.Messages.Alerts
 {
-    using Ion.Cloud.Client.Messages.Commands.Result;
 
     /// <summary>
     /// Info-level alerts are sent under a separate info code; every other level shares the error

@@ -1,4 +1,3 @@
-using Ion.Cloud.Client.Models;
 
 namespace Ion.Cloud.Client.Messages.Alerts
 {

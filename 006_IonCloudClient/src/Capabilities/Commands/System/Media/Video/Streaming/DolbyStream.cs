@@ -1,4 +1,3 @@
-using Ion.Cloud.Client.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -37,7 +36,7 @@ namespace Ion.Cloud.Client.Capabilities.Commands.System.Media.Video.Streaming
                 }
                 // Throws when Jwt has fewer than two dot-separated parts or the payload is not
                 // valid base64.
-                var jwt = System.Convert.FromBase64String(temp);
+                var jwt = global::System.Convert.FromBase64String(temp);
                 // Encoding.Default is the machine code page on .NET Framework, so non-ASCII claim
                 // text may decode differently from UTF-8.
                 var jobj = JsonNode.Parse(Encoding.Default.GetString(jwt));
