@@ -7,6 +7,7 @@ using System.Xml;
 using System.Xml.Schema;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
+using Version = Ion.Framework.IonVersion;
 
 namespace Ion.Framework
 {
@@ -174,6 +175,9 @@ namespace Ion.Framework
 
         [DllImport("Ion.Unmanaged.dll", SetLastError = true)]
         public static extern BoardInfoBoard GetLocalBoardId();
+
+        [DllImport("Ion.Unmanaged.dll", SetLastError = true)]
+        public static extern BoardInfoBoardFamily GetBoardFamily(BoardInfoBoard BoardId);
 
         [DllImport("Ion.Unmanaged.dll", SetLastError = true)]
         public static extern BoardInfoBoardType GetBoardType(BoardInfoBoard BoardId);
@@ -378,6 +382,41 @@ namespace Ion.Framework
 
         public static readonly BoardInfoBoardCpuInfo INVALID_CPU = new BoardInfoBoardCpuInfo(BoardInfoBoard.BOARDINFO_BOARD_INVALID, BoardInfoCpu.BOARDINFO_CPU_INVALID);
         public static readonly BoardInfoBoardCpuInfo LOCAL_CPU = new BoardInfoBoardCpuInfo(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, BoardInfoCpu.BOARDINFO_CPU_LOCAL);
+
+        /// <summary>
+        /// Called once the agent has started its services.
+        /// </summary>
+        public delegate void SystemBootedDelegate();
+
+        /// <summary>
+        /// Raised once the agent has started its services (system boot completed).
+        /// </summary>
+        public static event SystemBootedDelegate OnSystemBooted;
+
+        internal static void NotifySystemBooted()
+        {
+            SystemBootedDelegate handler = OnSystemBooted;
+            if (handler != null)
+            {
+                handler();
+            }
+        }
+
+        /// <summary>
+        /// Family of the local board.
+        /// </summary>
+        public static BoardInfoBoardFamily GetBoardFamily()
+        {
+            return GetBoardFamily(BoardInfoBoard.BOARDINFO_BOARD_LOCAL);
+        }
+
+        /// <summary>
+        /// True on the x86 decoder boards, which decode in hardware at full rate.
+        /// </summary>
+        public static bool IsHighPerformanceDecoder
+        {
+            get { return GetBoardFamily() == BoardInfoBoardFamily.BOARDINFO_BOARD_FAMILY_DECODER_X86; }
+        }
 
         public static readonly Version E100_BAD_AUDIO_MAX_VER = new Version(1, 0, 0, 5); //v1.0.0.5
 

@@ -19,6 +19,7 @@ namespace Ion.Framework
         /// </summary>
         public static readonly int MaxVolatileLogQueueLength = 500;
         public static readonly int MaxSystemLogLength = 1500000;
+        public static readonly int MaxUserInterfaceLogLength = 500000;
         /// <summary>
         /// Lock wait, presumably in milliseconds as the usual .NET timeout unit.
         /// </summary>
@@ -44,6 +45,10 @@ namespace Ion.Framework
         public static readonly string IonFwUpdDir    = "ionfwupd";
 
         public static readonly string IonProdDir    = "ionprod";
+        /// <summary>
+        /// Folder of the OEM branding files, under the application folder and on the web site.
+        /// </summary>
+        public static readonly string OemDir        = "oem";
         public static readonly string IonProdServerDir = "ionprodserver";
 
         public static readonly string ApplicationDataDir = "applicationdata"; 

@@ -218,6 +218,15 @@ namespace Ion.Framework
 		}
 
 		/// <summary>
+		/// Returns the directory of the plugin assemblies (discovery protocols), which are built
+		/// beside the agent's own assemblies.
+		/// </summary>
+		public static DirectoryInfo GetPluginsDirectory()
+		{
+			return GetBaseDirectory();
+		}
+
+		/// <summary>
 		/// Returns the  thirdapart Directory 
 		/// </summary>
 		/// <returns></returns>

@@ -13,6 +13,7 @@ namespace Ion.Framework
         bool m_IsBackground;
         bool m_SendSmtp;
         MethodInfo m_Method;
+        object m_Target;
         
         /// <summary>
         /// Topic stays null until the Topic setter assigns it.
@@ -35,6 +36,44 @@ namespace Ion.Framework
             m_SendSmtp = sendSmtp;
         }
 
+        /// <summary>
+        /// Subscribes the given handler, so a service can list its subscribers in code
+        /// (IEventSubscribers) instead of decorating methods.
+        /// </summary>
+        public EventSubscriberAttribute(string topicName, Action<object, string, EventArgs> handler)
+            : this(topicName, handler, false)
+        {
+        }
+
+        public EventSubscriberAttribute(string topicName, Action<object, string, EventArgs> handler, bool isBackground)
+        {
+            if (handler == null)
+                throw new ArgumentNullException("handler");
+            m_TopicName = topicName;
+            m_IsBackground = isBackground;
+            m_Method = handler.Method;
+            m_Target = handler.Target;
+        }
+
+        /// <summary>
+        /// Subscribes target, with postTarget run once target has handled the event.
+        /// </summary>
+        public EventSubscriberAttribute(string topicName, Action<object, string, EventArgs> target, Action<object, string, EventArgs> postTarget)
+            : this(topicName, postTarget == null ? target : CombineHandlers(target, postTarget), false)
+        {
+        }
+
+        private static Action<object, string, EventArgs> CombineHandlers(Action<object, string, EventArgs> target, Action<object, string, EventArgs> postTarget)
+        {
+            if (target == null)
+                throw new ArgumentNullException("target");
+            return (sender, topic, args) =>
+            {
+                target(sender, topic, args);
+                postTarget(sender, topic, args);
+            };
+        }
+
         public string Topic
         {
             get { return m_TopicName; }
@@ -54,13 +93,21 @@ namespace Ion.Framework
         }
 
         /// <summary>
-        /// Not set by any constructor. It is filled in afterwards, so one attribute instance can
-        /// carry the method it decorates.
+        /// Set by the handler constructors; otherwise filled in afterwards, so one attribute
+        /// instance can carry the method it decorates.
         /// </summary>
         public MethodInfo Method
         {
             get { return m_Method; }
             set { m_Method = value; }
+        }
+
+        /// <summary>
+        /// The object the handler given to the constructor runs on; null for a decorated method.
+        /// </summary>
+        public object Target
+        {
+            get { return m_Target; }
         }
     }
 }

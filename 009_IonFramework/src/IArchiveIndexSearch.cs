@@ -5,7 +5,7 @@ namespace Ion.Framework;
 
 public interface IArchiveIndexSearch
 {
-    List<IArchiveEntry> QueryForEntries(string filter1, string filter2, DateTime startDate, DateTime endDate, bool includeFilePath);
+    List<IArchiveEntry> QueryForEntries(string filter1, string filter2, DateTime startDate, DateTime endDate, bool includeFilePath = false);
     /// <summary>
     /// mustIncludeAudio defaults to false, so callers omitting it get entries regardless of audio.
     /// </summary>

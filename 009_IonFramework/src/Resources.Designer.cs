@@ -67,5 +67,23 @@ namespace Ion.Framework {
                 return ResourceManager.GetString("configuration", resourceCulture);
             }
         }
+            
+        /// <summary>
+        ///   Looks up a localized string similar to the WS-Discovery Probe for ONVIF devices ({0} message id, {1} probed type).
+        /// </summary>
+        internal static string DiscoveryDevice {
+            get {
+                return ResourceManager.GetString("DiscoveryDevice", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the WS-Discovery Probe for ONVIF network video transmitters ({0} message id, {1} probed type).
+        /// </summary>
+        internal static string DiscoveryNetworkVideoTransmitter {
+            get {
+                return ResourceManager.GetString("DiscoveryNetworkVideoTransmitter", resourceCulture);
+            }
+        }
     }
 }

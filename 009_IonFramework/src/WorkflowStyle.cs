@@ -7,5 +7,9 @@ namespace Ion.Framework
     {
         RunOnce,
         Continuous,
+        /// <summary>
+        /// Driven by the software (started and stopped by its owner).
+        /// </summary>
+        Software,
     }
 }

@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
+using Ion.Framework.Helpers;
 
 namespace Ion.BranoZo.Client.StreamingManagement
 {

@@ -2,6 +2,7 @@ using Ion.Framework.Logging;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Ion.Framework.Helpers;
 
 namespace VelmeRio
 {
@@ -69,22 +70,6 @@ namespace VelmeRio
     }
 
     /// <summary>
-    /// General profile, tier and level. Sub-layer entries are skipped, not stored.
-    /// </summary>
-    public class Ptl // Profile, Tier, Level
-    {
-        public uint GeneralProfileSpace { get; set; }
-        public bool GeneralTierFlag { get; set; }
-        public uint GeneralProfileIdc { get; set; }
-        public bool[] GeneralProfileCompatibilityFlag { get; set; } = new bool[32];
-        public bool GeneralProgressiveSourceFlag { get; set; }
-        public bool GeneralInterlacedSourceFlag { get; set; }
-        public bool GeneralNonPackedConstraintFlag { get; set; }
-        public bool GeneralFrameOnlyConstraintFlag { get; set; }
-        public uint GeneralLevelIdc { get; set; }
-    }
-
-    /// <summary>
     /// One short-term reference picture set. Predicted sets fill only the flag arrays, and explicit
     /// sets fill only the counts and delta arrays.
     /// </summary>
@@ -102,29 +87,6 @@ namespace VelmeRio
         public bool[] UsedByCurrPicS0Flag { get; set; } = new bool[0];
         public uint[] DeltaPocS1Minus1 { get; set; } = new uint[0];
         public bool[] UsedByCurrPicS1Flag { get; set; } = new bool[0];
-    }
-
-    public class VuiParameters
-    {
-        public bool AspectRatioInfoPresentFlag { get; set; }
-        public uint AspectRatioIdc { get; set; }
-        public uint SarWidth { get; set; }
-        public uint SarHeight { get; set; }
-        public bool OverscanInfoPresentFlag { get; set; }
-        public bool OverscanAppropriateFlag { get; set; }
-        public bool VideoSignalTypePresentFlag { get; set; }
-        public uint VideoFormat { get; set; }
-        public bool VideoFullRangeFlag { get; set; }
-        public bool ColourDescriptionPresentFlag { get; set; }
-        public uint ColourPrimaries { get; set; }
-        public uint TransferCharacteristics { get; set; }
-        public uint MatrixCoeffs { get; set; }
-        public bool ChronofIndentPresentFlag { get; set; }
-        public bool TimingInfoPresentFlag { get; set; }
-        public uint NumUnitsInTick { get; set; }
-        public uint TimeScale { get; set; }
-        public bool PocProportionalToTimingFlag { get; set; }
-        public bool HrdParametersPresentFlag { get; set; }
     }
 
     /// <summary>

@@ -63,7 +63,7 @@ namespace Ion.Framework.Archiving
             else
             {
                 // List of all drives on local machine
-                StorageMonitor drm = StorageMonitor.GetInstance();
+                IStorageMonitor drm = StorageMonitor.GetInstance();
                 IEnumerable<DriveDescription> lstDriveDescriptions = drm.GetCurrentDrives();
 
                 // Filter drives by non-internal and non-read-only

@@ -176,6 +176,23 @@ namespace Ion.Framework.Core
             }
         }
 
+        /// <summary>
+        /// Name of the file in the database folder that asks for a configuration reset at the next
+        /// start (the service manager consumes it).
+        /// </summary>
+        public string ResetFileName
+        {
+            get { return "ResetFile.tmp"; }
+        }
+
+        /// <summary>
+        /// Whether a configuration reset is pending (its reset file exists).
+        /// </summary>
+        public bool IsResetConfigurationRequested
+        {
+            get { return File.Exists(Path.Combine(EnvironmentInfo.GetDatabaseDirectory().FullName, ResetFileName)); }
+        }
+
         public bool IsEmulator
         {
             get

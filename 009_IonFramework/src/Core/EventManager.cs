@@ -104,7 +104,8 @@ namespace Ion.Framework.Core
             EventManagerEventInfo ei = FindTopicEntry(subscriber.Topic, true);
             if (ei != null)
             {
-                EventSubscriberInfo subInfo = ei.AddSubscriber(subscriber.Topic, o, subscriber.IsBackground, subscriber.Method);
+                // A handler given in code runs on its own target (a closure for a lambda).
+                EventSubscriberInfo subInfo = ei.AddSubscriber(subscriber.Topic, subscriber.Target ?? o, subscriber.IsBackground, subscriber.Method);
                 // SendSmtp belongs to the topic entry, not to the subscriber, so the last
                 // subscriber registered on a topic decides whether that topic sends mail.
                 ei.SendSmtp = subscriber.SendSmtp;
@@ -708,7 +709,9 @@ namespace Ion.Framework.Core
                 }
                 catch (Exception)
                 {
-                    // all exceptions (except ThreadAbortException) are ignored
+                    // all exceptions (except ThreadAbortException) are ignored; the pause keeps a
+                    // failing native call (a missing library) from spinning the loop.
+                    System.Threading.Thread.Sleep(100);
                 }
             }
         }

@@ -1,5 +1,4 @@
 using Ion.Framework.Archiving;
-using Ion.Framework.DiskManagement;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using System;

@@ -1,5 +1,4 @@
 using Ion.Framework.Helpers;
-using Ion.Framework.Notification;
 using System;
 using System.Collections.Generic;
 

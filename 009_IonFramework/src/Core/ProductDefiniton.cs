@@ -4,6 +4,7 @@ using System.Xml.Linq;
 using System.IO;
 using System.Text.RegularExpressions;
 using Ion.Common;
+using Ion.Integration;
 using Ion.Framework.Helpers;
 using System.Security.Cryptography;
 using System.Collections.Generic;

@@ -13,7 +13,7 @@ namespace Ion.Framework.Core
     /// and m_ServiceList keeps their registration order, which drives restart, export and reverse
     /// shutdown. The static s_LockObject guards both.
     /// </summary>
-    public sealed class ServiceManager : IDisposable
+    public sealed partial class ServiceManager : IDisposable
     {
         /// <summary>
         /// Read only when RegisterUnmanaged creates the native core. To take effect it must be set
@@ -342,6 +342,8 @@ namespace Ion.Framework.Core
                         }
                         // Adds the service desc to the cache
                         m_MapServiceDescription[serviceIdentifier] = desc;
+                        // Publishes the service's settings as component attributes
+                        RegisterServiceComponentAttributes(service, desc);
                     }
                     catch (Exception)
                     {
@@ -433,6 +435,7 @@ namespace Ion.Framework.Core
                     // remove from services
                     m_ServiceCache.Remove(identifier);
                     m_ServiceList.Remove(identifier);
+                    RemoveAttributesOf(s);
                 }
             }
             catch (Exception)
@@ -673,6 +676,7 @@ namespace Ion.Framework.Core
                         ((IServicesProvider)it.Value).RegisterServices();
                     }
                     EventManager.GetInstance().Fire(this, "System/OnServicesRegistered", null);
+                    BoardInfoWrapper.NotifySystemBooted();
                 }
             }
             catch (Exception e)

@@ -11,6 +11,9 @@ using System.Linq;
 
 namespace Ion.Framework.Database
 {
+    // Ion.Framework.Action (the workflow action) would hide the delegate type.
+    using Action = System.Action;
+
     public class SimpleDatabase : ISimpleDatabase
     {
         private const int DEFAULTCOMMIT_INTERVAL_MS= 30000;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Ion.Core;
 
 namespace Ion.Framework.Helpers
 {

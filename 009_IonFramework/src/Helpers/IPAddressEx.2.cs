@@ -30,6 +30,12 @@ namespace Ion.Framework.Helpers
 		private static IPAddressEx s_LoopbackEnd = Parse("127.255.255.255");
 		private static IPAddressEx s_Wildcard = Parse("0.0.0.0");
 		private static IPAddressEx s_Broadcast = Parse("255.255.255.255");
+		private static IPAddressEx s_Reserved1Start = Parse("224.0.0.0");
+		private static IPAddressEx s_Reserved1End = Parse("224.0.0.255");
+		private static IPAddressEx s_Reserved2Start = Parse("240.0.0.0");
+		private static IPAddressEx s_Reserved2End = Parse("255.255.255.255");
+		private static IPAddressEx s_SourceSpecificMulticastStart = Parse("232.0.0.0");
+		private static IPAddressEx s_SourceSpecificMulticastEnd = Parse("232.255.255.255");
 
 		/// <summary>
 		/// Construct a new IPAddressEx from the provided address byte array.
@@ -154,6 +160,44 @@ namespace Ion.Framework.Helpers
 				if (this.Equals(s_Wildcard))
 					return true;
 				return false;
+			}
+		}
+
+		/// <summary>
+		/// Returns the prefix length (number of leading one bits) of the provided IPv4 subnet mask.
+		/// </summary>
+		public static int GetNetworkPrefixLength(string subnetmask)
+		{
+			uint mask = ConvertToUInt(IPAddress.Parse(subnetmask).GetAddressBytes());
+			int length = 0;
+			while ((mask & 0x80000000) != 0)
+			{
+				length++;
+				mask <<= 1;
+			}
+			return length;
+		}
+
+		/// <summary>
+		/// Is this a reserved address (local network control block 224.0.0.x or 240.0.0.0 and above)?
+		/// </summary>
+		public bool IsIPv4Reserved
+		{
+			get
+			{
+				return (this >= s_Reserved1Start && this <= s_Reserved1End) ||
+					(this >= s_Reserved2Start && this <= s_Reserved2End);
+			}
+		}
+
+		/// <summary>
+		/// Is this a source specific multicast address (232.0.0.0/8)?
+		/// </summary>
+		public bool IsIPv4SourceSpecificMulticast
+		{
+			get
+			{
+				return this >= s_SourceSpecificMulticastStart && this <= s_SourceSpecificMulticastEnd;
 			}
 		}
 

@@ -237,6 +237,48 @@ namespace Ion.Framework.Helpers
         }
 
         /// <summary>
+        /// Root folder of the drive holding path: the longest mount point that contains it on
+        /// Unix, the path root on Windows. Unix falls back to "/".
+        /// </summary>
+        public static string GetRootFolder(string path)
+        {
+            if (!EnvironmentInfo.IsUnixPlatform())
+                return Path.GetPathRoot(path);
+
+            IonDriveInfo drive = FindDrive(path);
+            return drive != null ? drive.Name : "/";
+        }
+
+        /// <summary>
+        /// Type of the drive holding path; Unknown when no drive holds it.
+        /// </summary>
+        public static DriveType GetDriveType(string path)
+        {
+            if (!EnvironmentInfo.IsUnixPlatform())
+                return new DriveInfo(Path.GetPathRoot(path)).DriveType;
+
+            IonDriveInfo drive = FindDrive(path);
+            return drive != null ? drive.DriveType : DriveType.Unknown;
+        }
+
+        private static IonDriveInfo FindDrive(string path)
+        {
+            List<IonDriveInfo> drives = GetDrives();
+            if (drives == null || string.IsNullOrEmpty(path))
+                return null;
+
+            IonDriveInfo best = null;
+            foreach (IonDriveInfo drive in drives)
+            {
+                string name = drive.Name;
+                bool contains = path == name || path.StartsWith(name.EndsWith("/") ? name : name + "/");
+                if (contains && (best == null || name.Length > best.Name.Length))
+                    best = drive;
+            }
+            return best;
+        }
+
+        /// <summary>
         /// Helper function to analyze the driveType of a Unix drive
         /// </summary>
         /// <param name="driveType">The OSDriveType of this drive</param>

@@ -23,6 +23,23 @@ namespace Ion.Framework.Helpers
         }
 
         /// <summary>
+        /// Gets the total physical memory in bytes; -1 when the status call fails.
+        /// </summary>
+        public static long TotalPhysicalMemory
+        {
+            get
+            {
+                LibWrap.MEMORYSTATUSEX memStatus = new LibWrap.MEMORYSTATUSEX();
+                if (LibWrap.GlobalMemoryStatusEx(memStatus))
+                {
+                    return (long)memStatus.ullTotalPhys;
+                }
+
+                return -1;
+            }
+        }
+
+        /// <summary>
         /// Gets the currently available percent of free memory
         /// </summary>
         public static int MemFreePercent

@@ -114,5 +114,124 @@ namespace Ion.Framework.Helpers
 			// character, so names shorter than three characters fail.
 			return Regex.IsMatch(hostname, @"(^[A-Za-z0-9])[\-A-Za-z0-9_\.-]+[A-Za-z0-9]$");
 		}
-	}
+	
+		/// <summary>
+		/// Runs the command line with /bin/sh and waits for it. Returns its exit code (-1 when it
+		/// cannot be started), with its standard output and error.
+		/// </summary>
+		public static int ExecuteLinuxCommandEx(string command, ref string stdOut, ref string stdErr)
+		{
+			try
+			{
+				System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo("/bin/sh");
+				startInfo.Arguments = "-c " + QuoteArgument(command);
+				startInfo.UseShellExecute = false;
+				startInfo.RedirectStandardOutput = true;
+				startInfo.RedirectStandardError = true;
+				startInfo.CreateNoWindow = true;
+
+				using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo))
+				{
+					// Standard error is read on another thread so neither pipe can fill up and
+					// block the command.
+					System.Threading.Tasks.Task<string> errorTask = process.StandardError.ReadToEndAsync();
+					stdOut = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
+					stdErr = errorTask.Result;
+					return process.ExitCode;
+				}
+			}
+			catch (Exception e)
+			{
+				stdOut = string.Empty;
+				stdErr = e.Message;
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// Quotes one argument so that the runtime's command line parsing gives it back unchanged:
+		/// quotes are escaped, and so are the backslashes that come before a quote or the end.
+		/// </summary>
+		private static string QuoteArgument(string argument)
+		{
+			System.Text.StringBuilder sb = new System.Text.StringBuilder("\"");
+			int backslashes = 0;
+			foreach (char c in argument)
+			{
+				if (c == '\\')
+				{
+					backslashes++;
+					continue;
+				}
+				if (c == '"')
+				{
+					sb.Append('\\', backslashes * 2 + 1);
+				}
+				else
+				{
+					sb.Append('\\', backslashes);
+				}
+				backslashes = 0;
+				sb.Append(c);
+			}
+			sb.Append('\\', backslashes * 2);
+			sb.Append('"');
+			return sb.ToString();
+		}
+
+		/// <summary>
+		/// Returns the device mounted at the longest mount point that contains path (from
+		/// /proc/mounts), with its file system type; empty when none is found.
+		/// </summary>
+		public static string GetDeviceFromMountPoint(string path, ref string fileSystemType)
+		{
+			string device = string.Empty;
+			int longest = -1;
+			foreach (string[] mount in ReadMounts())
+			{
+				string mountPoint = mount[1];
+				bool contains = path == mountPoint ||
+					path.StartsWith(mountPoint.EndsWith("/") ? mountPoint : mountPoint + "/");
+				if (contains && mountPoint.Length > longest)
+				{
+					longest = mountPoint.Length;
+					device = mount[0];
+					fileSystemType = mount[2];
+				}
+			}
+			return device;
+		}
+
+		/// <summary>
+		/// Returns where the device is mounted (from /proc/mounts); empty when it is not.
+		/// </summary>
+		public static string GetMountPointFromDevice(string device)
+		{
+			foreach (string[] mount in ReadMounts())
+			{
+				if (mount[0] == device)
+					return mount[1];
+			}
+			return string.Empty;
+		}
+
+		/// <summary>
+		/// The device, mount point and type of each line of /proc/mounts; the kernel writes spaces
+		/// in names as \040.
+		/// </summary>
+		private static System.Collections.Generic.List<string[]> ReadMounts()
+		{
+			System.Collections.Generic.List<string[]> mounts = new System.Collections.Generic.List<string[]>();
+			foreach (string line in ReadProcessFile(0, "mounts").Split('\n'))
+			{
+				string[] fields = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				if (fields.Length >= 3)
+				{
+					mounts.Add(new string[] { fields[0].Replace("\\040", " "), fields[1].Replace("\\040", " "), fields[2] });
+				}
+			}
+			return mounts;
+		}
+}
 }

@@ -1,11 +1,19 @@
 namespace Ion.Framework.Helpers
 {
     /// <summary>
+    /// Data item type.
     /// Values are explicit, so reordering the members does not change their numbers.
     /// </summary>
     public enum OnvifItemType
     {
+        /// <summary>
+        /// Value is an element which may or may not contain child element.
+        /// </summary>
         ElementItem = 0,
+
+        /// <summary>
+        /// Value is a simple value.
+        /// </summary>
         SimpleItem = 1
     }
 

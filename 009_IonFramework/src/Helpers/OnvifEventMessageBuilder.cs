@@ -5,22 +5,6 @@ using System.Text;
 namespace Ion.Framework.Helpers
 {
     /// <summary>
-    /// Data item type.
-    /// </summary>
-    public enum OnvifItemType
-    {
-        /// <summary>
-        /// Value is a simple value.
-        /// </summary>
-        SimpleItem,
-
-        /// <summary>
-        /// Value is an element which may or may not contain child element.
-        /// </summary>
-        ElementItem
-    }
-
-    /// <summary>
     /// OnvifEventMessageBuilder builds Onvif event message.
     /// </summary>
     public class OnvifEventMessageBuilder : IResettable, IDisposable

@@ -16,6 +16,11 @@ namespace Ion.Framework.Helpers
     /// </summary>
     public static class VideoClipRangeBuilder
     {
+        /// <summary>
+        /// Profile id given to the audio track of a clip.
+        /// </summary>
+        public const string ProfileId_AudioCodec = "audio";
+
         private static readonly List<IEventVideoTimeRangeBuilder> s_EventVideoTimeRangeBuilders = new List<IEventVideoTimeRangeBuilder>();
         private static readonly List<IClipVideoTimeRangeBuilder> s_ClipVideoTimeRangeBuilders = new List<IClipVideoTimeRangeBuilder>();
         private static readonly object s_LockObject = new object();
@@ -512,7 +517,7 @@ namespace Ion.Framework.Helpers
                                      Bitrate = (int)currentVideoTimeRange.MediaInfo.StreamInfo.VideoBitrate / 1000,
                                      BitrateSpecified = true,
                                      Encoding = (currentVideoTimeRange.MediaInfo.StreamInfo
-                                         .VideoStreamType == AsfVideoSpecificData.CodecType.CODEC_VIDEO_FORMAT_H265 ? VideoClipRangeBuilder.VideoEncoding.H265 : VideoClipRangeBuilder.VideoEncoding.H264),
+                                         .VideoStreamType == AsfVideoSpecificData.CodecType.HEVC ? VideoClipRangeBuilder.VideoEncoding.H265 : VideoClipRangeBuilder.VideoEncoding.H264),
                                      Framerate = currentVideoTimeRange.MediaInfo.StreamInfo.VideoFramerate,
                                      Height = (int)currentVideoTimeRange.MediaInfo.StreamInfo.VideoHeight,
                                      Width = (int)currentVideoTimeRange.MediaInfo.StreamInfo.VideoWidth,
@@ -540,7 +545,7 @@ namespace Ion.Framework.Helpers
                                  // codec id map to G711.
                                  if ((int)currentVideoTimeRange.MediaInfo.StreamInfo.AudioCodecId == 255) {
                                     eventVideoTimeRange.AudioTrackAttribute.AudioAttributes.Encoding = VideoClipRangeBuilder.AudioEncoding.AAC;
-                                 } else if (currentVideoTimeRange.MediaInfo.StreamInfo.AudioCodecId == AsfAudioSpecificData.CodecId.WAVE_FORMAT_MULAW) {
+                                 } else if (currentVideoTimeRange.MediaInfo.StreamInfo.AudioCodecId == AsfAudioSpecificData.CodecId.G711_ULaw) {
                                     eventVideoTimeRange.AudioTrackAttribute.AudioAttributes.Encoding = VideoClipRangeBuilder.AudioEncoding.G711;
                                  } else {
                                      eventVideoTimeRange.AudioTrackAttribute.AudioAttributes.Encoding = VideoClipRangeBuilder.AudioEncoding.G711;

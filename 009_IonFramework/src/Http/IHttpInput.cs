@@ -18,5 +18,13 @@ namespace Ion.Framework.Http
         /// implementations.
         /// </summary>
         bool Contains(String name);
+
+        /// <summary>
+        /// The names of the inputs, in the order they were added.
+        /// </summary>
+        String[] AllKeys
+        {
+            get;
+        }
     }
 }

@@ -8,8 +8,14 @@ namespace Ion.Framework.Logging
     /// through IUserAccessLogger instead, which takes no level and cannot be switched through this
     /// interface.
     /// </summary>
-    public interface ILogger
+    public interface ILogger : IDisposable
     {
+        /// <summary>
+        /// Logs the message unless the same module, level and format were logged less than
+        /// frequency ago; returns the key the message was counted under.
+        /// </summary>
+        int LogOnce(TraceModule module, TraceLevel level, TimeSpan frequency, string msgFmt, params Object[] msgParams);
+
         /// <summary>
         /// When this flag is set, console window logging will be force logged to the
         /// console log buffer.

@@ -300,6 +300,7 @@ namespace Ion.Framework.Logging
             public string m_ThreadName;
             public DateTime m_TimeStamp = DateTime.UtcNow;
             public TraceLevel m_TraceLevel = TraceLevel.Verbose;
+            public TraceModule m_TraceModule = TraceModule.None;
         }
 
         /// <summary>
@@ -903,6 +904,34 @@ namespace Ion.Framework.Logging
         /// <param name="msgParams">
         /// Parameters to format according to the msgFmt parameter.
         /// </param>
+        private readonly Dictionary<int, DateTime> m_LastLogOnceTimes = new Dictionary<int, DateTime>();
+        private const int c_MaxLogOnceEntries = 1000;
+
+        /// <summary>
+        /// Logs the message unless the same module, level and format were logged less than
+        /// frequency ago; returns the key the message was counted under.
+        /// </summary>
+        public int LogOnce(TraceModule module, TraceLevel level, TimeSpan frequency, string msgFmt, params Object[] msgParams)
+        {
+            int key = string.Format("{0}_{1}_{2}", module, level, msgFmt).GetHashCode();
+            DateTime now = DateTime.UtcNow;
+            lock (m_LastLogOnceTimes)
+            {
+                DateTime last;
+                if (m_LastLogOnceTimes.TryGetValue(key, out last) && now - last < frequency)
+                {
+                    return key;
+                }
+                if (m_LastLogOnceTimes.Count >= c_MaxLogOnceEntries && !m_LastLogOnceTimes.ContainsKey(key))
+                {
+                    m_LastLogOnceTimes.Clear();
+                }
+                m_LastLogOnceTimes[key] = now;
+            }
+            Log(module, level, msgFmt, msgParams);
+            return key;
+        }
+
         public void Log(TraceModule module, TraceLevel level, string msgFmt, params Object[] msgParams)
         {
             //Server Only

@@ -39,6 +39,11 @@ namespace Ion.Framework.Logging
         /// <summary>
         /// Internal Logs which will be used by Logger and processes while the system is starting-up
         /// </summary>
-        Internal = 6
+        Internal = 6,
+
+        /// <summary>
+        /// Diagnostic traces, below verbose (the finest level a remote logger can be forced to)
+        /// </summary>
+        Diagnostic = 7
     }
 }

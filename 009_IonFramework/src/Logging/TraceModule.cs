@@ -28,6 +28,7 @@ namespace Ion.Framework.Logging
         Workflow = 0x8000,
         Reporting = 0x10000,
         ThirdParty = 0x20000, //Thrid-Party Integration SDK
+        SimpleDatabase = 0x40000,
 
 
         /// <summary>

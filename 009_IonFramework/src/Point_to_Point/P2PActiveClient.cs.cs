@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Ion.Framework.Helpers;
 using Ion.Framework.Core;
 
@@ -13,6 +14,7 @@ namespace Ion.Framework.Point_to_Point
         /// Matched case-sensitively, so an upper-case scheme is not recognised by this prefix.
         /// </summary>
         protected const string HTTP_PREFIX = "http://";
+        protected const string RTSP_PREFIX = "rtsp://";
 
         /// <summary>
         /// Guards the one-time creation of the shared thread pool and board strings across all
@@ -36,6 +38,10 @@ namespace Ion.Framework.Point_to_Point
         protected uint m_StreamId;
         protected string m_ClientIp = "localhost";
         protected P2PActiveClientStatus m_Status = P2PActiveClientStatus.NotConnected;
+        /// <summary>
+        /// The status the connection ended with, kept after it went back to NotConnected.
+        /// </summary>
+        protected P2PActiveClientStatus m_LastKnownStatus = P2PActiveClientStatus.NotConnected;
         protected bool m_Active = false;
 
         /// <summary>
@@ -44,6 +50,12 @@ namespace Ion.Framework.Point_to_Point
         static protected string m_OemName;
         static protected string m_ProductName;
         static protected string m_Version;
+        static protected string m_Build;
+
+        /// <summary>
+        /// Codecs the consumer of the stream accepts; empty means any.
+        /// </summary>
+        protected readonly List<P2PActiveClientSupportedCodec> m_SupportedCodecList = new List<P2PActiveClientSupportedCodec>();
 
         /// <summary>
         /// Default port for this P2P Active Client protocol
@@ -53,6 +65,15 @@ namespace Ion.Framework.Point_to_Point
         public P2PActiveClient(uint StreamId)
         {
             this.m_StreamId = StreamId;
+        }
+
+        public P2PActiveClient(uint StreamId, List<P2PActiveClientSupportedCodec> SupportedCodecList)
+            : this(StreamId)
+        {
+            if (SupportedCodecList != null)
+            {
+                m_SupportedCodecList.AddRange(SupportedCodecList);
+            }
         }
 
         /// <summary>
@@ -74,6 +95,16 @@ namespace Ion.Framework.Point_to_Point
         /// </summary>
         public static P2PActiveClient CreateP2PActiveClient(string FullUri, uint StreamId, string ClientIp)
         {
+            return CreateP2PActiveClient(FullUri, StreamId, ClientIp, null, 0, true);
+        }
+
+        /// <summary>
+        /// As above; an RTSP client gets the codecs the consumer accepts, the number of stream
+        /// stop timeouts after which it reconnects and whether it feeds the stream manager.
+        /// </summary>
+        public static P2PActiveClient CreateP2PActiveClient(string FullUri, uint StreamId, string ClientIp,
+            List<P2PActiveClientSupportedCodec> SupportedCodecList, uint StreamStopTimeoutCount, bool UseStreamManager)
+        {
             P2PActiveClient activeClient = null;
             P2PActiveClient shellClient = null;
             P2PActiveProtocol protocol;
@@ -90,6 +121,7 @@ namespace Ion.Framework.Point_to_Point
                     BoardInfoWrapper.GetProductName(ref BoardString);
                     m_ProductName = BoardString.ToString();
                     m_Version = BoardInfoWrapper.GetFirmwareVersion().ToString();
+                    m_Build = BoardInfoWrapper.GetFirmwareBuild().ToString();
                 }
             }
 
@@ -102,6 +134,9 @@ namespace Ion.Framework.Point_to_Point
                 {
                     case P2PActiveProtocol.Http:
                         shellClient = new P2PActiveHttpClient(StreamId);
+                        break;
+                    case P2PActiveProtocol.Rtsp:
+                        shellClient = new P2PActiveRtspClient(StreamId, SupportedCodecList, StreamStopTimeoutCount, UseStreamManager);
                         break;
                 }
             }
@@ -119,8 +154,8 @@ namespace Ion.Framework.Point_to_Point
         }
 
         /// <summary>
-        /// Every URI maps to Http, whether or not it starts with the prefix, so any URI currently
-        /// gets an HTTP client. A null URI throws.
+        /// An rtsp:// URI maps to Rtsp; every other URI maps to Http, whether or not it starts
+        /// with the prefix. A null URI throws.
         /// </summary>
         public static P2PActiveProtocol GetProtocolFromUri(string FullUri)
         {
@@ -129,6 +164,10 @@ namespace Ion.Framework.Point_to_Point
             if (FullUri.StartsWith(HTTP_PREFIX))
             {
                 retVal = P2PActiveProtocol.Http;
+            }
+            else if (FullUri.StartsWith(RTSP_PREFIX))
+            {
+                retVal = P2PActiveProtocol.Rtsp;
             }
             return retVal;
         }
@@ -218,6 +257,68 @@ namespace Ion.Framework.Point_to_Point
         public abstract void Shutdown();
 
         /// <summary>
+        /// Codec parameters (sprop-parameter-sets) of the stream; empty when the protocol has none.
+        /// </summary>
+        public virtual string Sprop
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>
+        /// Whether media is flowing.
+        /// </summary>
+        public virtual bool Streaming
+        {
+            get { return m_Status == P2PActiveClientStatus.Connected; }
+        }
+
+        /// <summary>
+        /// Asks the source for a key frame; nothing to do for a protocol without that request.
+        /// </summary>
+        public virtual void RequestIFrame()
+        {
+        }
+
+        /// <summary>
+        /// Asks for unicast transport; false when the protocol has no transport choice.
+        /// </summary>
+        public virtual bool ForceUnicast()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Asks for multicast transport to the given group; false when the protocol has no
+        /// transport choice.
+        /// </summary>
+        public virtual bool ForceMulticast(string IpAddr, UInt16 Port, bool useSSM, string srcAddr)
+        {
+            return false;
+        }
+
+        public virtual void SetFramerateBitrateAndProfileId(double frameRate, int bitRate, string profileId)
+        {
+        }
+
+        public virtual double ShortAverageFrameRate
+        {
+            get { return 0; }
+        }
+
+        public virtual double LongAverageBitRate
+        {
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// Whether the consumer accepts the codec; any codec when the list is empty.
+        /// </summary>
+        protected bool IsCodecSupported(P2PActiveClientSupportedCodec codec)
+        {
+            return m_SupportedCodecList.Count == 0 || m_SupportedCodecList.Contains(codec);
+        }
+
+        /// <summary>
         /// Lower-cased enum name, e.g. NotConnected gives "notconnected".
         /// </summary>
         public string Status
@@ -250,6 +351,36 @@ namespace Ion.Framework.Point_to_Point
 
                 EventManager.GetInstance().Fire(eventName, "VideoOutput/ActiveConnStateChanged", e);
             }
+        }
+
+        /// <summary>
+        /// The server's address: an IP address as given, or a host name resolved to its first
+        /// IPv4 address; IPAddress.None when it cannot be resolved.
+        /// </summary>
+        protected static System.Net.IPAddress ProcessServerName(string server)
+        {
+            System.Net.IPAddress address;
+            if (System.Net.IPAddress.TryParse(server, out address))
+            {
+                return address;
+            }
+            try
+            {
+                foreach (System.Net.IPAddress resolved in System.Net.Dns.GetHostAddresses(server))
+                {
+                    if (resolved.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                    {
+                        return resolved;
+                    }
+                }
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+            }
+            catch (ArgumentException)
+            {
+            }
+            return System.Net.IPAddress.None;
         }
 
         protected bool ParseUri(string FullUri)

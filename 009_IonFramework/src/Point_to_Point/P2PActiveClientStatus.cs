@@ -48,6 +48,11 @@ namespace Ion.Framework.Point_to_Point
         /// The Http request has unsupported compression encoding; for example, the server does not support
         /// compression encoding provided in the HTTP request.
         /// </summary>
-        UnsupportedCompression
+        UnsupportedCompression,
+
+        /// <summary>
+        /// The server has no resources left for the stream.
+        /// </summary>
+        ResourcesUnavailable
     }
 }

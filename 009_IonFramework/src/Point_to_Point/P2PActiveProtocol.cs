@@ -1,7 +1,7 @@
 namespace Ion.Framework.Point_to_Point
 {
     /// <summary>
-    /// Http is the only member, and as 0 it is the default value.
+    /// Http is 0 and so the default value.
     /// </summary>
     public enum P2PActiveProtocol
     {
@@ -9,5 +9,10 @@ namespace Ion.Framework.Point_to_Point
         /// Http protocol.
         /// </summary>
         Http,
+
+        /// <summary>
+        /// Rtsp protocol.
+        /// </summary>
+        Rtsp,
     }
 }

@@ -20,5 +20,10 @@ namespace Ion.Framework.Point_to_Point
         /// This indicates that we have changed the configuration.
         /// </summary>
         ConfigChanged,
+
+        /// <summary>
+        /// No particular reason (a periodic update).
+        /// </summary>
+        None,
     }
 }

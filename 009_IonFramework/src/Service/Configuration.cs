@@ -14,7 +14,7 @@ using Ion.Framework.Helpers;
 
 namespace Ion.Framework.Service
 {
-    public class Configuration:IDisposable
+    public partial class Configuration:IDisposable
     {
         #region Data Members
 
@@ -147,6 +147,13 @@ namespace Ion.Framework.Service
                 // The read path takes no lock, unlike the setter and the abort handler, which both
                 // touch the same cache.
                 XmlNode node = m_RootNode.SelectSingleNode(string.Format("configurationentry[@uniqueId='{0}' and @name='{1}']", m_RootNode.Attributes["uniqueId"].Value, name));
+                if (node != null && node.Attributes["type"] != null && node.Attributes["type"].Value == c_ListType)
+                {
+                    // A list entry holds one item element per list element.
+                    ConfigurationList<string> list = ReadConfigurationList(name, node);
+                    m_NameValueCache[name] = list;
+                    return list;
+                }
                 if (node != null)
                 {
                     // Cache miss: the stored text is parsed back using the TypeCode name held in

@@ -221,10 +221,47 @@ namespace Ion.Framework.Service
         }
 
         /// <summary>
-        /// Gets a set of possible values for a property.
+        /// Gets or sets the minimum value of the property (its attribute's MinValue).
+        /// </summary>
+        public int MinValue
+        {
+            get { return m_PropertyAttribute.MinValue; }
+            set { m_PropertyAttribute.MinValue = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the maximum value of the property (its attribute's MaxValue).
+        /// </summary>
+        public int MaxValue
+        {
+            get { return m_PropertyAttribute.MaxValue; }
+            set { m_PropertyAttribute.MaxValue = value; }
+        }
+
+        /// <summary>
+        /// Uses the attribute instance the service manager registered, so changes made through
+        /// this description (possible values, bounds) last.
+        /// </summary>
+        internal void SetPropertyAttribute(PropertyAttribute propertyAttribute)
+        {
+            if (propertyAttribute != null)
+            {
+                m_PropertyAttribute = propertyAttribute;
+                m_PropertyAttributeIncluded = true;
+            }
+        }
+
+        /// <summary>
+        /// Gets a set of possible values for a property; setting it replaces them with a fixed
+        /// list.
         /// </summary>
         public string PossibleValues
         {
+            set
+            {
+                m_PropertyAttribute.PossibleValues = value;
+                m_PropertyAttribute.IsPossibleValuesDynamic = false;
+            }
             get
             {
                 // m_PropertyAttribute is only assigned by Initialize or CopyFrom; after the

@@ -89,6 +89,15 @@ namespace Ion.Framework.TimerManager
         }
 
         /// <summary>
+        /// Cancels the scheduled expiration; returns false when the timer was not scheduled.
+        /// </summary>
+        public bool CancelTimer()
+        {
+            TimerManager timerManager = TimerManager.GetInstance();
+            return timerManager != null && timerManager.CancelTask(this);
+        }
+
+        /// <summary>
         /// Does nothing when no handler is subscribed.
         /// </summary>
         internal void OnExpired(TimerEventArgs args)

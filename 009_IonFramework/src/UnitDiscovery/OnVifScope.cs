@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using Ion.Framework.Core;
 using Ion.Framework.Http;
 using Ion.Framework.Service;

@@ -11,16 +11,20 @@ using System.Xml.Serialization;
 
 using Ion.Common;
 using Ion.Framework.Core;
-using Ion.Framework.Core.Connection;
 using Ion.Framework.Data;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Framework.UnitDiscovery.Serializers;
 using Ion.Soap.Common;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Framework.UnitDiscovery
 {
+    // The framework has copies of these SOAP enums; SoapException takes the Ion.Soap.Common ones.
+    using SoapErrorCode = Ion.Soap.Common.SoapErrorCode;
+    using SoapDiscoveryErrorSubCode = Ion.Soap.Common.SoapDiscoveryErrorSubCode;
+
     /// <summary>
     /// Announces this unit, answers probe and resolve requests on the multicast group, and runs a
     /// separate probing session that reports other devices through DeviceDiscovered.
@@ -388,7 +392,7 @@ namespace Ion.Framework.UnitDiscovery
                                             // sender gets no reply at all.
                                             if (!matchProbe && probe.Scopes != null && !string.IsNullOrEmpty(probe.Scopes.MatchBy) && string.Compare("onvif://www.onvif.org", probe.Scopes.MatchBy, true) != 0)
                                             {
-                                                throw new SoapException(SoapErrorCode.CLIENT, SoapDiscoveryErrorSubCode.MATCH_BY_NOT_SUPPORTED, SoapFaultReason.SupportedMatchingRules, SoapDiscoveryFaultDetail.SupportedMatchingRules);
+                                                throw new SoapException(SoapErrorCode.Sender, SoapDiscoveryErrorSubCode.MatchingRuleNotSupported, SoapFaultReason.SupportedMatchingRules, SoapDiscoveryFaultDetail.SupportedMatchingRules);
                                             }
 
                                             if (!matchProbe && probe.Scopes?.Text != null && probe.Scopes.Text.Length != 0)

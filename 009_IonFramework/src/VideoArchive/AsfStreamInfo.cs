@@ -7,7 +7,7 @@ namespace Ion.Framework.VideoArchive
         public int AsfStreamId = 0;
         public uint AltetixVideoStreamId = 0U;
         public string VideoProfileId;
-        public AsfVideoSpecificData.CodecType VideoStreamType = AsfVideoSpecificData.CodecType.Unknown;
+        public AsfVideoSpecificData.CodecType VideoStreamType = AsfVideoSpecificData.CodecType.UNKNOWN;
         public uint VideoBitrate = 0U;
         public uint VideoFramerate = 0U;
 

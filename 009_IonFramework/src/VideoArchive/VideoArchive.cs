@@ -1,4 +1,3 @@
-using AsfFileParser;
 
 using System;
 using System.Collections;

@@ -119,6 +119,19 @@ namespace Ion.Framework.VideoArchive {
             return ms_Instance;
         }
 
+        /// <summary>
+        /// The archive indexes that can be searched for video: the local index when it offers
+        /// video search.
+        /// </summary>
+        public static List<IVideoArchiveIndexSearch> GetArchiveIndexSearchInstance() {
+            List<IVideoArchiveIndexSearch> list = new List<IVideoArchiveIndexSearch>();
+            IVideoArchiveIndexSearch local = GetInstance() as IVideoArchiveIndexSearch;
+            if (local != null) {
+                list.Add(local);
+            }
+            return list;
+        }
+
         public void ClearIndex() {
             // The ready flag is cleared before the lock is taken, so readers see the index as not
             // ready before it empties.

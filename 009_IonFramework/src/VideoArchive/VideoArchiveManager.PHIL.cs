@@ -1,13 +1,8 @@
 using System;
 using System.IO;
 using Ion.Framework.Core;
-using Ion.Framework.Config;
-using Ion.Framework.Exceptions;
-using Ion.Framework.Messaging;
 using Ion.Framework.Helpers;
-using Ion.Framework.Redirectors;
 using Ion.Framework.Logging;
-using Ion.Framework.Utilities.Interfaces;
 using Ion.Framework.Interfaces;
 using Ion.Framework.Watchdog;
 
@@ -50,6 +45,22 @@ namespace Ion.Framework.VideoArchive
         /// State of locking file
         /// </summary>
         public LockState LockState;
+        /// <summary>
+        /// Source (track) of the recording
+        /// </summary>
+        public string Source;
+        /// <summary>
+        /// Wearer recorded in the clip header
+        /// </summary>
+        public string WearerId;
+        /// <summary>
+        /// End time of the video itself, which can end before the clip's time range
+        /// </summary>
+        public DateTime VideoEnd;
+        /// <summary>
+        /// Stream and event information read from the clip
+        /// </summary>
+        public VideoArchiveMediaInfo MediaInfo;
 
 		/// <summary>
 		/// Calculated property
@@ -82,7 +93,11 @@ namespace Ion.Framework.VideoArchive
                 Input = this.Input,
                 LockState = this.LockState,
                 Start = this.Start,
-                State = this.State
+                State = this.State,
+                Source = this.Source,
+                WearerId = this.WearerId,
+                VideoEnd = this.VideoEnd,
+                MediaInfo = this.MediaInfo
             };
 
 			return clone;

@@ -3,10 +3,13 @@ using System;
 namespace Ion.Framework.Http.Authentication
 {
     /// <summary>
-    /// AuthenticationHandler(realm, userName, ref password, login)
+    /// AuthenticationHandler(clientAddress, realm, userName, ref password, login)
     /// 
     ///     The app can provide a an AuthenticationHandler to validate users 
     ///     and their password.
+    /// 
+    /// CLIENT_ADDRESS (IN)
+    ///     The address of the client asking to be authenticated.
     /// 
     /// REALM (IN)
     ///     The realm being checked if this is the first time checkAuth
@@ -29,7 +32,8 @@ namespace Ion.Framework.Http.Authentication
     ///     NOTE: This is not tied to the Session object.  Therefore, multiple requests
     ///     to the same URL will use different instances of the login.
     /// </summary>
-    public delegate void AuthenticationHandler(String realm,
+    public delegate void AuthenticationHandler(String clientAddress,
+                                               String realm,
                                                String userName,
                                            ref String password,
                                            out Object login);

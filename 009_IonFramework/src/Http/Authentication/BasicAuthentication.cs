@@ -35,7 +35,7 @@ namespace Ion.Framework.Http.Authentication
         /// Create a WWW-Authentication header, challenging client to submit authentication   
         /// </summary>
         /// <returns>WWW-Authentication header</returns>
-        public override string CreateResponse(string realm, params object[] options)
+        public override string[] CreateResponse(string realm, params object[] options)
         {
             if (string.IsNullOrEmpty(realm))
             {
@@ -43,7 +43,7 @@ namespace Ion.Framework.Http.Authentication
             }
 
             // Example: realm api gives Basic realm="api". Quotes inside realm are not escaped.
-            return "Basic realm=\"" + realm + "\"";
+            return new string[] { "Basic realm=\"" + realm + "\"" };
         }
 
         /// <summary>

@@ -42,6 +42,14 @@ namespace Ion.Framework.Http.FormDecoders
 
         #region Public Properties Methods Functions
 
+        /// <summary>
+        /// The whole body is one part here, so this is Decode with singlePart set.
+        /// </summary>
+        public HttpForm Decode(Stream stream, String contentType, Encoding encoding)
+        {
+            return Decode(stream, contentType, encoding, true);
+        }
+
         public HttpForm Decode(Stream stream, String contentType, Encoding encoding, Boolean singlePart)
         {
             if (stream == null)

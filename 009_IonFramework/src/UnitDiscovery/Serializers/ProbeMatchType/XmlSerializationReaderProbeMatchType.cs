@@ -4,6 +4,14 @@ using System.Xml.Serialization;
 
 namespace Ion.Framework.UnitDiscovery.Serializers.ProbeMatchType
 {
+    // The sibling serializer namespaces (Serializers.ScopesType, ...) hide the data types of the
+    // same names, so these aliases name the data types.
+    using AttributedURIType = Ion.Framework.Data.AttributedURIType;
+    using EndpointReferenceType = Ion.Framework.Data.EndpointReferenceType;
+    using MetadataType = Ion.Framework.Data.MetadataType;
+    using ReferenceParametersType = Ion.Framework.Data.ReferenceParametersType;
+    using ScopesType = Ion.Framework.Data.ScopesType;
+
     /// <summary>
     /// This reads a ProbeMatch reply into ProbeMatchType and its nested address, scopes and
     /// metadata objects. Unknown attributes and child elements are kept rather than rejected.

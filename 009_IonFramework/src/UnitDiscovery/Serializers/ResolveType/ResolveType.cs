@@ -77,17 +77,17 @@ namespace Ion.Framework.UnitDiscovery.Serializers.ResolveType {
                 if (!this.IsXmlnsAttribute(Reader.Name)) {
                     System.Xml.XmlAttribute attr = ((System.Xml.XmlAttribute)(this.Document.ReadNode(Reader)));
 ParseWsdlArrayType(attr);
-                    a_2 = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_2, ca_2, typeof(global::System.Xml.XmlAttribute))));
+                    a_2 = ((global::System.Xml.XmlAttribute[])(EnsureArrayIndex(a_2, ca_2, typeof(global::System.Xml.XmlAttribute))));
                     a_2[ca_2++] = ((global::System.Xml.XmlAttribute)(attr));
                 }
             }
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -104,7 +104,7 @@ o.EndpointReference = this.Read5_EndpointReferenceType(false, false);
                         paramsRead[0] = true;
                     }
                     else {
-                        a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                        a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                         a_0[ca_0++] = ((global::System.Xml.XmlElement)(this.ReadXmlNode(false)));
                     }
                 }
@@ -115,8 +115,8 @@ o.EndpointReference = this.Read5_EndpointReferenceType(false, false);
                 CheckReaderCount(ref whileIterations0, ref readerCount0);
             }
 
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -148,17 +148,17 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
                 if (!this.IsXmlnsAttribute(Reader.Name)) {
                     System.Xml.XmlAttribute attr = ((System.Xml.XmlAttribute)(this.Document.ReadNode(Reader)));
 ParseWsdlArrayType(attr);
-                    a_2 = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_2, ca_2, typeof(global::System.Xml.XmlAttribute))));
+                    a_2 = ((global::System.Xml.XmlAttribute[])(EnsureArrayIndex(a_2, ca_2, typeof(global::System.Xml.XmlAttribute))));
                     a_2[ca_2++] = ((global::System.Xml.XmlAttribute)(attr));
                 }
             }
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -187,7 +187,7 @@ o.Metadata = this.Read4_MetadataType(false, false);
                         paramsRead[2] = true;
                     }
                     else {
-                        a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                        a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                         a_0[ca_0++] = ((global::System.Xml.XmlElement)(this.ReadXmlNode(false)));
                     }
                 }
@@ -198,8 +198,8 @@ o.Metadata = this.Read4_MetadataType(false, false);
                 CheckReaderCount(ref whileIterations1, ref readerCount1);
             }
 
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_2, ca_2, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -231,17 +231,17 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
                 if (!this.IsXmlnsAttribute(Reader.Name)) {
                     System.Xml.XmlAttribute attr = ((System.Xml.XmlAttribute)(this.Document.ReadNode(Reader)));
 ParseWsdlArrayType(attr);
-                    a_1 = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_1, ca_1, typeof(global::System.Xml.XmlAttribute))));
+                    a_1 = ((global::System.Xml.XmlAttribute[])(EnsureArrayIndex(a_1, ca_1, typeof(global::System.Xml.XmlAttribute))));
                     a_1[ca_1++] = ((global::System.Xml.XmlAttribute)(attr));
                 }
             }
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -251,7 +251,7 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
             while (((Reader.NodeType != System.Xml.XmlNodeType.EndElement) 
                         && (Reader.NodeType != System.Xml.XmlNodeType.None))) {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
-                    a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                    a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                     a_0[ca_0++] = ((global::System.Xml.XmlElement)(this.ReadXmlNode(false)));
                 }
                 else {
@@ -261,8 +261,8 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
                 CheckReaderCount(ref whileIterations2, ref readerCount2);
             }
 
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -294,17 +294,17 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
                 if (!this.IsXmlnsAttribute(Reader.Name)) {
                     System.Xml.XmlAttribute attr = ((System.Xml.XmlAttribute)(this.Document.ReadNode(Reader)));
 ParseWsdlArrayType(attr);
-                    a_1 = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_1, ca_1, typeof(global::System.Xml.XmlAttribute))));
+                    a_1 = ((global::System.Xml.XmlAttribute[])(EnsureArrayIndex(a_1, ca_1, typeof(global::System.Xml.XmlAttribute))));
                     a_1[ca_1++] = ((global::System.Xml.XmlAttribute)(attr));
                 }
             }
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -314,7 +314,7 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
             while (((Reader.NodeType != System.Xml.XmlNodeType.EndElement) 
                         && (Reader.NodeType != System.Xml.XmlNodeType.None))) {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
-                    a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                    a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex(a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                     a_0[ca_0++] = ((global::System.Xml.XmlElement)(this.ReadXmlNode(false)));
                 }
                 else {
@@ -324,8 +324,8 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
                 CheckReaderCount(ref whileIterations3, ref readerCount3);
             }
 
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
-o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray(a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -355,15 +355,15 @@ o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlS
                 if (!this.IsXmlnsAttribute(Reader.Name)) {
                     System.Xml.XmlAttribute attr = ((System.Xml.XmlAttribute)(this.Document.ReadNode(Reader)));
 ParseWsdlArrayType(attr);
-                    a_1 = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex(a_1, ca_1, typeof(global::System.Xml.XmlAttribute))));
+                    a_1 = ((global::System.Xml.XmlAttribute[])(EnsureArrayIndex(a_1, ca_1, typeof(global::System.Xml.XmlAttribute))));
                     a_1[ca_1++] = ((global::System.Xml.XmlAttribute)(attr));
                 }
             }
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -392,7 +392,7 @@ o.Value = tmp0;
                 CheckReaderCount(ref whileIterations4, ref readerCount4);
             }
 
-o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray(a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             ReadEndElement();
             return o;
         }

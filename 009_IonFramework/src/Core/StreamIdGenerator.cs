@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Ion.Framework;
 
-namespace Ion.Services.Core
+namespace Ion.Framework.Helpers
 {
     /// <summary>
     /// Builds stream identifiers through the native library and decodes fields back out of them,
@@ -93,6 +93,22 @@ namespace Ion.Services.Core
         public static UInt32 GetDecoderInstance(UInt32 StreamId)
         {
             return (UInt32)((int)(StreamId >> 6) & 0x03f);
+        }
+
+        /// <summary>
+        /// Track token of the video stream of a recording: "video_" and the stream id in hex.
+        /// </summary>
+        public static string GetVideoInstanceString(UInt32 StreamId)
+        {
+            return string.Format("video_{0:x8}", StreamId);
+        }
+
+        /// <summary>
+        /// Track token of the audio stream of a recording: "audio_" and the stream id in hex.
+        /// </summary>
+        public static string GetAudioInstanceString(UInt32 StreamId)
+        {
+            return string.Format("audio_{0:x8}", StreamId);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace Ion.BranoZo.Client
+namespace Ion.Framework.Helpers
 {
   /// <summary>
   /// Summary description: FileRecovery

@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace Ion.BranoZo.Client
+namespace Ion.Framework.Helpers
 {
   /// <summary>entity handled with transacted file operations. </summary>
   public static class TransactedFile

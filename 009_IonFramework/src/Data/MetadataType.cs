@@ -1,0 +1,24 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Framework.Data
+{
+    /// <summary>
+    /// The metadata of an endpoint reference.
+    /// The generated readers and writers under UnitDiscovery/Serializers read and write every field.
+    /// </summary>
+    [Serializable]
+    [XmlType(Namespace = "http://schemas.xmlsoap.org/ws/2004/08/addressing")]
+    [XmlRoot("Metadata", Namespace = "http://schemas.xmlsoap.org/ws/2004/08/addressing", IsNullable = false)]
+    public class MetadataType
+    {
+        /// <summary>Extension elements.</summary>
+        [XmlAnyElement]
+        public XmlElement[] Any;
+
+        /// <summary>Attributes of other namespaces.</summary>
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr;
+    }
+}

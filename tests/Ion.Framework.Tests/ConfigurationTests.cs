@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Transactions;
+using System.Xml;
+using Ion.Framework.Helpers;
+using Ion.Framework.Service;
+using Xunit;
+
+namespace Ion.Framework.Tests
+{
+    /// <summary>
+    /// A configuration type stored in iondata/database/IonFrameworkTests.xml.
+    /// </summary>
+    [XmlDataProvider("IonFrameworkTests.xml", "configuration.xsd")]
+    public class TestConfiguration : Configuration
+    {
+        public TestConfiguration(XmlNode node)
+            : base(node)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Writes configuration entries through a TransactionScope and reads them back from the file
+    /// saved by TransactedXmlDocument.
+    /// </summary>
+    public class ConfigurationTests : IDisposable
+    {
+        private const string ServiceType = "Ion.Framework.Tests.TestService";
+        private readonly string m_File;
+        private readonly DirectoryInfo m_DataDirectory;
+        private readonly bool m_DataDirectoryExisted;
+
+        public ConfigurationTests()
+        {
+            // The data files live in <root>/iondata/database, root being two levels above the
+            // test binaries; the folders are removed again when the test created them.
+            m_DataDirectory = EnvironmentInfo.GetIonDataDirectory();
+            m_DataDirectoryExisted = m_DataDirectory.Exists;
+            m_File = Path.Combine(EnvironmentInfo.GetDatabaseDirectory().FullName, "IonFrameworkTests.xml");
+            Cleanup();
+        }
+
+        public void Dispose()
+        {
+            Cleanup();
+            if (!m_DataDirectoryExisted)
+            {
+                try
+                {
+                    m_DataDirectory.Delete(true);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        private void Cleanup()
+        {
+            Configuration.ClearCache();
+            if (File.Exists(m_File))
+                File.Delete(m_File);
+        }
+
+        [Fact]
+        public void CommittedEntryIsSavedAndReadBack()
+        {
+            using (TransactionScope scope = new TransactionScope())
+            {
+                Configuration config = Configuration.CreateNew("camera-1", ServiceType, typeof(TestConfiguration));
+                Assert.IsType<TestConfiguration>(config);
+                config["Brightness"] = 42;
+                config["Name"] = "Front door";
+                scope.Complete();
+            }
+
+            Assert.True(File.Exists(m_File));
+            XmlDocument saved = new XmlDocument();
+            saved.Load(m_File);
+            XmlNode entry = saved.SelectSingleNode("/data/configuration[@uniqueId='camera-1']/configurationentry[@name='Brightness']");
+            Assert.NotNull(entry);
+            Assert.Equal("42", entry.InnerText);
+            Assert.Equal("Int32", entry.Attributes["type"].Value);
+
+            // Forget the shared document so the values come from the file.
+            Configuration.ClearCache();
+            Configuration read = Configuration.Retrieve("camera-1", ServiceType, typeof(TestConfiguration), false);
+            Assert.NotNull(read);
+            Assert.Equal(42, read["Brightness"]);
+            Assert.Equal("Front door", read["Name"]);
+            Assert.Null(read["Missing"]);
+            Assert.Single(Configuration.RetrieveList(ServiceType, typeof(TestConfiguration)));
+        }
+
+        [Fact]
+        public void UncompletedScopeRestoresTheFile()
+        {
+            using (TransactionScope scope = new TransactionScope())
+            {
+                Configuration.CreateNew("camera-2", ServiceType, typeof(TestConfiguration))["Brightness"] = 10;
+                scope.Complete();
+            }
+
+            Configuration config = Configuration.Retrieve("camera-2", ServiceType, typeof(TestConfiguration), false);
+            bool aborted = false;
+            TransactedXmlDocument.GetDataSource(typeof(TestConfiguration)).TransactionAborted += () => aborted = true;
+
+            using (new TransactionScope())
+            {
+                config.Enlist(true);
+                config["Brightness"] = 99;
+                Assert.Equal(99, config["Brightness"]);
+                // No Complete: the transaction rolls back.
+            }
+
+            Assert.True(aborted);
+            Configuration again = Configuration.Retrieve("camera-2", ServiceType, typeof(TestConfiguration), false);
+            Assert.Equal(10, again["Brightness"]);
+
+            XmlDocument saved = new XmlDocument();
+            saved.Load(m_File);
+            Assert.Equal("10", saved.SelectSingleNode("/data/configuration[@uniqueId='camera-2']/configurationentry[@name='Brightness']").InnerText);
+        }
+    }
+}
