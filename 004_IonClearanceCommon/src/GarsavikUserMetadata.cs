@@ -14,6 +14,11 @@ namespace Ion.Clearance.Common
         /// </summary>
         public const int GARSAVIK_FIELD_SLOTS = 5;
 
+        /// <summary>
+        ///     The same count under the name the body-camera services use.
+        /// </summary>
+        public const int GARSAVIK_FIELD_COUNT = GARSAVIK_FIELD_SLOTS;
+
 
         /// <summary>
         ///     Creates an instance of UserMetadata and initializes its fields.

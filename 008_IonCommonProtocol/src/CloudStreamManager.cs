@@ -269,7 +269,7 @@ namespace Ion.Common.Protocol
 
                     // Don't apply debounce to stop operated internally
                     m_LastStopStreamTime = DateTime.MinValue;
-                    _ = m_Logger.Log(TraceModule.eLOG_COMM, TraceLevel.DEBUG, "MonitorDeviceStreamDuration : Stream stopped after duration limit exceeded.");
+                    m_Logger.Log(TraceModule.eLOG_COMM, TraceLevel.DEBUG, "MonitorDeviceStreamDuration : Stream stopped after duration limit exceeded.");
                 }
             }
             catch (TaskCanceledException)
@@ -278,7 +278,7 @@ namespace Ion.Common.Protocol
             }
             catch (Exception ex)
             {
-                _ = m_Logger.Log(TraceModule.eLOG_COMM, TraceLevel.ERROR, $"MonitorDeviceStreamDuration Error : {ex}");
+                m_Logger.Log(TraceModule.eLOG_COMM, TraceLevel.ERROR, $"MonitorDeviceStreamDuration Error : {ex}");
             }
         }
 

@@ -37,7 +37,15 @@ namespace Ion.Services.Core.Common
         /// This method changes the password for the specified users.
         /// </summary>
         /// <param name="updateInfo">The users password changes information.</param>
-        void ChangePassword(List<IAccessControlPasswordChangeInfo> updateInfo);
+        /// <returns>True if every password was changed.</returns>
+        bool ChangePassword(List<IAccessControlPasswordChangeInfo> updateInfo);
+
+        /// <summary>
+        /// This method resets the password of the specified users.
+        /// </summary>
+        /// <param name="username">The users whose password is reset.</param>
+        /// <returns>True if the reset was successful.</returns>
+        bool ResetPassword(List<string> username);
 
         /// <summary>
         /// This method changes the roles for the specified user.

@@ -309,6 +309,12 @@ namespace Ion.Services.Core.Common
         uint WebrtcDatarateMultiplier { get; }
 
         /// <summary>
+        /// Gets the mail settings: primary and secondary servers enabled, sender address, mails
+        /// sent per minute and retry count.
+        /// </summary>
+        void GetMailConfiguration(out bool primary, out bool secondary, out string from, out int frequency, out int retry);
+
+        /// <summary>
         /// Forces our system to synchronize with ntp servers now.
         /// </summary>
         void TriggerNtpSynchronization();

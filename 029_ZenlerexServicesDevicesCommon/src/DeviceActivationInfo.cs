@@ -1,8 +1,8 @@
-namespace Zenlerex.Services.Devices.Common
+namespace Ion.Services.Devices.Common
 {
 #region Using Directives
 
-using Zenlerex.BranoZo.Client;
+using Ion.BranoZo.Client;
 
 #endregion Using Directives
 

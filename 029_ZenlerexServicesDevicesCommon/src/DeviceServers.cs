@@ -1,9 +1,10 @@
-namespace Zenlerex.Services.Devices.Common
+namespace Ion.Services.Devices.Common
 {
 #region Using Directives
 
 using System.Collections.Generic;
-using Zenlerex.BranoZo.Client;
+using Ion.BranoZo.Client;
+using Ion.Framework;
 
 #endregion Using Directives
 
@@ -56,7 +57,7 @@ public static class HttpServiceIdentifiers
 /// Operations are keyed by organization and device id strings. Neither single-item getter states
 /// what it returns for an unknown id.
 /// </summary>
-public interface IOPSService
+public interface IOPSService : IService
 {
     void ActivateDevice(string organizationId, string deviceId);
 
@@ -76,11 +77,16 @@ public interface IOPSService
 
     CloudOrganizationV1 GetOrganization(string organizationId);
 
+    CloudOrganizationV1 GetOrganizationFromSecurityKey(string securityKey);
+
     List<CloudOrganizationV1> GetOrganizations();
 
     void OpenPlatformLogMessage(LogMessageInfo logMessageInfo);
 
     void RemoveSecurityKey(string securityKey, string organizationId);
+
+    string ValidateSecurityKey(string securityKey);
+
     /// <summary>
     /// Held as free text, not an enum, so nothing here restricts its values.
     /// </summary>

@@ -1,4 +1,4 @@
-namespace Zenlerex.Services.Devices.Common
+namespace Ion.Services.Devices.Common
 {
 #region Using Directives
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Ion.Framework;
 
 namespace Ion.Services.Core.Common.AssetGenerator
@@ -6,6 +7,8 @@ namespace Ion.Services.Core.Common.AssetGenerator
     public abstract class BaseSpanAssetsGenerator : IEventSubscribers, ISpanAssetsGenerator
     {
         public abstract IEnumerator<EventSubscriberAttribute> GetEventSubscribers();
+
+        public abstract Task<bool> OnArchiveStorageInitialized();
 
         protected IEventManager EventManagerInst { get; private set; }
 

@@ -1,3 +1,4 @@
+using Ion.Clearance.Common;
 using Ion.Framework;
 using Ion.Framework.Logging;
 using Ion.Framework.VideoArchive;

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.Xml;
 
-namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
+namespace Ion.Services.Web.OnVif.Analytics.Serializers.CreateRules {
     /// <summary>
     /// Writes a CreateRules request: a ConfigurationToken followed by zero or more Rule elements,
     /// each a Config with Name and Type attributes and a Parameters item list.
@@ -18,10 +18,10 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
                 return;
             }
             TopLevelElement();
-            Write7_CreateRules(@"CreateRules", @"http://www.onvif.org/ver20/analytics/wsdl", ((global::Zenlerex.Services.Web.OnVif.Analytics.CreateRules)o), false, false);
+            Write7_CreateRules(@"CreateRules", @"http://www.onvif.org/ver20/analytics/wsdl", ((global::Ion.Services.Web.OnVif.Analytics.CreateRules)o), false, false);
         }
         
-        private void Write7_CreateRules(string n, string ns, global::Zenlerex.Services.Web.OnVif.Analytics.CreateRules o, bool isNullable, bool needType) {
+        private void Write7_CreateRules(string n, string ns, global::Ion.Services.Web.OnVif.Analytics.CreateRules o, bool isNullable, bool needType) {
             if ((object)(o) == null) {
                 if (isNullable) WriteNullTagLiteral(n, ns);
                 return;
@@ -30,32 +30,32 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
             // instead of being written without its xsi:type.
             if (!needType) {
                 System.Type t = o.GetType();
-                if (t != typeof(global::Zenlerex.Services.Web.OnVif.Analytics.CreateRules)) throw CreateUnknownTypeException(o);
+                if (t != typeof(global::Ion.Services.Web.OnVif.Analytics.CreateRules)) throw CreateUnknownTypeException(o);
             }
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(@"", @"http://www.onvif.org/ver20/analytics/wsdl");
             // Written before the rules because the schema sequence fixes element order; moving it
             // would produce XML a device may reject.
             WriteElementString(@"ConfigurationToken", @"http://www.onvif.org/ver20/analytics/wsdl", ((global::System.String)o.ConfigurationToken));
-            global::Zenlerex.Services.Web.OnVif.Common.Config[] a6 = ((global::Zenlerex.Services.Web.OnVif.Common.Config[])o.Rule);
+            global::Ion.Services.Web.OnVif.Common.Config[] a6 = ((global::Ion.Services.Web.OnVif.Common.Config[])o.Rule);
             // A null Rule array writes no Rule elements, the same as an empty array; null entries
             // inside it are skipped, since isNullable is false.
             if ((object)(a6) != null) {
-                for (int ia6 = 0; ia6 < ((global::Zenlerex.Services.Web.OnVif.Common.Config[])a6).Length; ia6++) {
-                    Write6_Config(@"Rule", @"http://www.onvif.org/ver20/analytics/wsdl", ((global::Zenlerex.Services.Web.OnVif.Common.Config)a6[ia6]), false, false);
+                for (int ia6 = 0; ia6 < ((global::Ion.Services.Web.OnVif.Common.Config[])a6).Length; ia6++) {
+                    Write6_Config(@"Rule", @"http://www.onvif.org/ver20/analytics/wsdl", ((global::Ion.Services.Web.OnVif.Common.Config)a6[ia6]), false, false);
                 }
             }
             WriteEndElement(o);
         }
         
-        private void Write6_Config(string n, string ns, global::Zenlerex.Services.Web.OnVif.Common.Config o, bool isNullable, bool needType) {
+        private void Write6_Config(string n, string ns, global::Ion.Services.Web.OnVif.Common.Config o, bool isNullable, bool needType) {
             if ((object)(o) == null) {
                 if (isNullable) WriteNullTagLiteral(n, ns);
                 return;
             }
             if (!needType) {
                 System.Type t = o.GetType();
-                if (t != typeof(global::Zenlerex.Services.Web.OnVif.Common.Config)) throw CreateUnknownTypeException(o);
+                if (t != typeof(global::Ion.Services.Web.OnVif.Common.Config)) throw CreateUnknownTypeException(o);
             }
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(@"Config", @"http://www.onvif.org/ver10/schema");
@@ -64,18 +64,18 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
             // needed, so the receiver can resolve it.
             WriteAttribute(@"Type", @"", FromXmlQualifiedName(((global::System.Xml.XmlQualifiedName)o.@Type)));
             // A null Parameters list is left out entirely rather than written as an empty element.
-            Write5_ItemList(@"Parameters", @"http://www.onvif.org/ver10/schema", ((global::Zenlerex.Services.Web.OnVif.Common.ItemList)o.Parameters), false, false);
+            Write5_ItemList(@"Parameters", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.ItemList)o.Parameters), false, false);
             WriteEndElement(o);
         }
         
-        private void Write5_ItemList(string n, string ns, global::Zenlerex.Services.Web.OnVif.Common.ItemList o, bool isNullable, bool needType) {
+        private void Write5_ItemList(string n, string ns, global::Ion.Services.Web.OnVif.Common.ItemList o, bool isNullable, bool needType) {
             if ((object)(o) == null) {
                 if (isNullable) WriteNullTagLiteral(n, ns);
                 return;
             }
             if (!needType) {
                 System.Type t = o.GetType();
-                if (t != typeof(global::Zenlerex.Services.Web.OnVif.Common.ItemList)) throw CreateUnknownTypeException(o);
+                if (t != typeof(global::Ion.Services.Web.OnVif.Common.ItemList)) throw CreateUnknownTypeException(o);
             }
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(@"ItemList", @"http://www.onvif.org/ver10/schema");
@@ -88,32 +88,32 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
                     WriteXmlAttribute(ca2, o);
                 }
             }
-            global::Zenlerex.Services.Web.OnVif.Common.ItemListSimpleItem[] a37 = ((global::Zenlerex.Services.Web.OnVif.Common.ItemListSimpleItem[])o.SimpleItem);
+            global::Ion.Services.Web.OnVif.Common.ItemListSimpleItem[] a37 = ((global::Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])o.SimpleItem);
             if ((object)(a37) != null) {
-                for (int ia37 = 0; ia37 < ((global::Zenlerex.Services.Web.OnVif.Common.ItemListSimpleItem[])a37).Length; ia37++) {
-                    Write2_ItemListSimpleItem(@"SimpleItem", @"http://www.onvif.org/ver10/schema", ((global::Zenlerex.Services.Web.OnVif.Common.ItemListSimpleItem)a37[ia37]), false, false);
+                for (int ia37 = 0; ia37 < ((global::Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])a37).Length; ia37++) {
+                    Write2_ItemListSimpleItem(@"SimpleItem", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.ItemListSimpleItem)a37[ia37]), false, false);
                 }
             }
-            global::Zenlerex.Services.Web.OnVif.Common.ItemListElementItem[] a74 = ((global::Zenlerex.Services.Web.OnVif.Common.ItemListElementItem[])o.ElementItem);
+            global::Ion.Services.Web.OnVif.Common.ItemListElementItem[] a74 = ((global::Ion.Services.Web.OnVif.Common.ItemListElementItem[])o.ElementItem);
             if ((object)(a74) != null) {
-                for (int ia74 = 0; ia74 < ((global::Zenlerex.Services.Web.OnVif.Common.ItemListElementItem[])a74).Length; ia74++) {
-                    Write3_ItemListElementItem(@"ElementItem", @"http://www.onvif.org/ver10/schema", ((global::Zenlerex.Services.Web.OnVif.Common.ItemListElementItem)a74[ia74]), false, false);
+                for (int ia74 = 0; ia74 < ((global::Ion.Services.Web.OnVif.Common.ItemListElementItem[])a74).Length; ia74++) {
+                    Write3_ItemListElementItem(@"ElementItem", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.ItemListElementItem)a74[ia74]), false, false);
                 }
             }
             // Extension is written last, after SimpleItem and ElementItem, following the schema
             // sequence order.
-            Write4_ItemListExtension(@"Extension", @"http://www.onvif.org/ver10/schema", ((global::Zenlerex.Services.Web.OnVif.Common.ItemListExtension)o.@Extension), false, false);
+            Write4_ItemListExtension(@"Extension", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.ItemListExtension)o.@Extension), false, false);
             WriteEndElement(o);
         }
         
-        private void Write4_ItemListExtension(string n, string ns, global::Zenlerex.Services.Web.OnVif.Common.ItemListExtension o, bool isNullable, bool needType) {
+        private void Write4_ItemListExtension(string n, string ns, global::Ion.Services.Web.OnVif.Common.ItemListExtension o, bool isNullable, bool needType) {
             if ((object)(o) == null) {
                 if (isNullable) WriteNullTagLiteral(n, ns);
                 return;
             }
             if (!needType) {
                 System.Type t = o.GetType();
-                if (t != typeof(global::Zenlerex.Services.Web.OnVif.Common.ItemListExtension)) throw CreateUnknownTypeException(o);
+                if (t != typeof(global::Ion.Services.Web.OnVif.Common.ItemListExtension)) throw CreateUnknownTypeException(o);
             }
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(@"ItemListExtension", @"http://www.onvif.org/ver10/schema");
@@ -129,14 +129,14 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
             WriteEndElement(o);
         }
         
-        private void Write3_ItemListElementItem(string n, string ns, global::Zenlerex.Services.Web.OnVif.Common.ItemListElementItem o, bool isNullable, bool needType) {
+        private void Write3_ItemListElementItem(string n, string ns, global::Ion.Services.Web.OnVif.Common.ItemListElementItem o, bool isNullable, bool needType) {
             if ((object)(o) == null) {
                 if (isNullable) WriteNullTagLiteral(n, ns);
                 return;
             }
             if (!needType) {
                 System.Type t = o.GetType();
-                if (t != typeof(global::Zenlerex.Services.Web.OnVif.Common.ItemListElementItem)) throw CreateUnknownTypeException(o);
+                if (t != typeof(global::Ion.Services.Web.OnVif.Common.ItemListElementItem)) throw CreateUnknownTypeException(o);
             }
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(@"", @"http://www.onvif.org/ver10/schema");
@@ -147,14 +147,14 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRules {
             WriteEndElement(o);
         }
         
-        private void Write2_ItemListSimpleItem(string n, string ns, global::Zenlerex.Services.Web.OnVif.Common.ItemListSimpleItem o, bool isNullable, bool needType) {
+        private void Write2_ItemListSimpleItem(string n, string ns, global::Ion.Services.Web.OnVif.Common.ItemListSimpleItem o, bool isNullable, bool needType) {
             if ((object)(o) == null) {
                 if (isNullable) WriteNullTagLiteral(n, ns);
                 return;
             }
             if (!needType) {
                 System.Type t = o.GetType();
-                if (t != typeof(global::Zenlerex.Services.Web.OnVif.Common.ItemListSimpleItem)) throw CreateUnknownTypeException(o);
+                if (t != typeof(global::Ion.Services.Web.OnVif.Common.ItemListSimpleItem)) throw CreateUnknownTypeException(o);
             }
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(@"", @"http://www.onvif.org/ver10/schema");

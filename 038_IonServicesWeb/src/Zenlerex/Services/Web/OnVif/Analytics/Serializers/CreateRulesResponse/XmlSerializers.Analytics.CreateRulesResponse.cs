@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using System.Xml;
 using System.Collections;
 
-namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse {
+namespace Ion.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse {
     /// <summary>
     /// Reads the CreateRulesResponse element of the ONVIF analytics namespace; the element carries
     /// no data, so every child node or attribute goes to UnknownNode.
@@ -40,7 +40,7 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
         /// An explicit xsi:type must match the empty type name in the analytics namespace, or the
         /// read throws; a missing xsi:type is accepted.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse Read2_CreateRulesResponse(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Analytics.CreateRulesResponse Read2_CreateRulesResponse(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -51,8 +51,8 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
             // Reached only when the caller passes isNullable true; the top-level call passes
             // false, so xsi:nil is never honoured there.
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse o;
-            o = new global::Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse();
+            global::Ion.Services.Web.OnVif.Analytics.CreateRulesResponse o;
+            o = new global::Ion.Services.Web.OnVif.Analytics.CreateRulesResponse();
             bool[] paramsRead = new bool[0];
             while (Reader.MoveToNextAttribute()) {
                 if (!IsXmlnsAttribute(Reader.Name)) {
@@ -153,7 +153,7 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
 			get {
 				if (readMethods == null) {
 					System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-					_tmp[@"Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse:http://www.onvif.org/ver20/analytics/wsdl::False:"] = @"Read3_CreateRulesResponse";
+					_tmp[@"Ion.Services.Web.OnVif.Analytics.CreateRulesResponse:http://www.onvif.org/ver20/analytics/wsdl::False:"] = @"Read3_CreateRulesResponse";
 					// Re-checked before assigning so a concurrent caller that filled the cache
 					// first keeps its table; two threads may still each build one, which is
 					// harmless as they hold equal content.
@@ -167,7 +167,7 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
 			get {
 				if (writeMethods == null) {
 					System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-					_tmp[@"Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse:http://www.onvif.org/ver20/analytics/wsdl::False:"] = @"Write3_CreateRulesResponse";
+					_tmp[@"Ion.Services.Web.OnVif.Analytics.CreateRulesResponse:http://www.onvif.org/ver20/analytics/wsdl::False:"] = @"Write3_CreateRulesResponse";
 					if (writeMethods == null) writeMethods = _tmp;
 				}
 				return writeMethods;
@@ -180,7 +180,7 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
 					System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
 					// Add, unlike the indexer used above, throws on a duplicate key; it runs only
 					// once per fresh table, so it cannot collide.
-					_tmp.Add(@"Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse:http://www.onvif.org/ver20/analytics/wsdl::False:", new CreateRulesResponseSerializer());
+					_tmp.Add(@"Ion.Services.Web.OnVif.Analytics.CreateRulesResponse:http://www.onvif.org/ver20/analytics/wsdl::False:", new CreateRulesResponseSerializer());
 					if (typedSerializers == null) typedSerializers = _tmp;
 				}
 				return typedSerializers;
@@ -188,7 +188,7 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
 		}
 
 		public override System.Boolean CanSerialize(System.Type type) {
-			if (type == typeof(global::Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse)) return true;
+			if (type == typeof(global::Ion.Services.Web.OnVif.Analytics.CreateRulesResponse)) return true;
 			return false;
 		}
 
@@ -196,7 +196,7 @@ namespace Zenlerex.Services.Web.OnVif.Analytics.Serializers.CreateRulesResponse 
 		/// Returns null for any other type, so callers must test CanSerialize or handle null.
 		/// </summary>
 		public override System.Xml.Serialization.XmlSerializer GetSerializer(System.Type type) {
-			if (type == typeof(global::Zenlerex.Services.Web.OnVif.Analytics.CreateRulesResponse)) return new CreateRulesResponseSerializer();
+			if (type == typeof(global::Ion.Services.Web.OnVif.Analytics.CreateRulesResponse)) return new CreateRulesResponseSerializer();
 			return null;
 		}
 	}

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigurationOptionsResponse {
+namespace Ion.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigurationOptionsResponse {
     using System.Xml.Serialization;
     
     
@@ -103,7 +103,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// namespace. The child elements below it use the ONVIF schema namespace instead, so the
         /// two namespace ids must not be swapped.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse Read15_Item(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse Read15_Item(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             // ReadNull is consulted only when isNullable is true. Every caller in this class
@@ -118,7 +118,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse o = new global::Zenlerex.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse();
+            global::Ion.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse o = new global::Ion.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse();
             // One flag per single-valued child. A second Options element fails the !paramsRead[0]
             // test and is reported as unknown instead of overwriting the first.
             bool[] paramsRead = new bool[1];
@@ -176,7 +176,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// accepted at most once and in any order. The schema's element order is not enforced. A
         /// missing child leaves its property null.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderConfigurationOptions Read14_Item(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.VideoEncoderConfigurationOptions Read14_Item(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -187,7 +187,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderConfigurationOptions o = new global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderConfigurationOptions();
+            global::Ion.Services.Web.OnVif.Common.VideoEncoderConfigurationOptions o = new global::Ion.Services.Web.OnVif.Common.VideoEncoderConfigurationOptions();
             global::System.Xml.XmlAttribute[] attrCache5 = null;
             int attrCount5 = 0;
             // Six flags, although only indexes 0 to 4 are tested below.
@@ -277,7 +277,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// and Extension2 for a nested Extension. Any other child element is kept as raw XML in Any
         /// rather than rejected.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderOptionsExtension Read13_VideoEncoderOptionsExtension(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.VideoEncoderOptionsExtension Read13_VideoEncoderOptionsExtension(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -288,7 +288,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderOptionsExtension o = new global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderOptionsExtension();
+            global::Ion.Services.Web.OnVif.Common.VideoEncoderOptionsExtension o = new global::Ion.Services.Web.OnVif.Common.VideoEncoderOptionsExtension();
             global::System.Xml.XmlElement[] anyCacheturn12 = null;
             int anyCachenextturn12 = 0;
             // Index 0 is never used. The flags follow the slot numbering of the parent options.
@@ -354,7 +354,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// Innermost extension. It has no typed members, so every child element is captured into
         /// Any unchanged and any attribute goes to UnknownNode.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderOptionsExtension2 Read12_VideoEncoderOptionsExtension2(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.VideoEncoderOptionsExtension2 Read12_VideoEncoderOptionsExtension2(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -365,7 +365,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderOptionsExtension2 o = new global::Zenlerex.Services.Web.OnVif.Common.VideoEncoderOptionsExtension2();
+            global::Ion.Services.Web.OnVif.Common.VideoEncoderOptionsExtension2 o = new global::Ion.Services.Web.OnVif.Common.VideoEncoderOptionsExtension2();
             global::System.Xml.XmlElement[] anyCacheturn21 = null;
             int anyCachenextturn21 = 0;
             // A single flag that is never tested, because there are no single-valued children.
@@ -411,7 +411,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// ResolutionsAvailable and H264ProfilesSupported are lists. Every occurrence is appended,
         /// with no duplicate check, so two identical 1920x1080 entries give two array items.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.H264Options2 Read10_H264Options2(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.H264Options2 Read10_H264Options2(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -422,10 +422,10 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.H264Options2 o = new global::Zenlerex.Services.Web.OnVif.Common.H264Options2();
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray = null;
+            global::Ion.Services.Web.OnVif.Common.H264Options2 o = new global::Ion.Services.Web.OnVif.Common.H264Options2();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray = null;
             int ResolutionsAvailableArrayCount = 0;
-            global::Zenlerex.Services.Web.OnVif.Common.H264Profile[] H264ProfilesSupportedArray = null;
+            global::Ion.Services.Web.OnVif.Common.H264Profile[] H264ProfilesSupportedArray = null;
             int H264ProfilesSupportedArrayCount = 0;
             global::System.Xml.XmlElement[] anyCacheturn9 = null;
             int anyCachenextturn9 = 0;
@@ -443,15 +443,15 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             }
             // The four collections are set before the empty-element check, so even a self-closing
             // element leaves them consistent (null when empty).
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-            o.@H264ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@H264ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile), true);
             o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn9, anyCachenextturn9, typeof(global::System.Xml.XmlElement), true);
             o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache48, attrCount48, typeof(global::System.Xml.XmlAttribute), true);
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-                o.@H264ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile), true);
+                o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+                o.@H264ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile), true);
                 o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache48, attrCount48, typeof(global::System.Xml.XmlAttribute), true);
                 o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn9, anyCachenextturn9, typeof(global::System.Xml.XmlElement), true);
                 return o;
@@ -468,7 +468,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                         // The element is read with Read3_VideoResolution before the count is used.
                         // If that read throws, the whole parse fails and the partly filled buffer
                         // is discarded.
-                        ResolutionsAvailableArray = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray[ResolutionsAvailableArrayCount++] = Read3_VideoResolution(false, false);
+                        ResolutionsAvailableArray = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray[ResolutionsAvailableArrayCount++] = Read3_VideoResolution(false, false);
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object)id16_GovLengthRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@GovLengthRange = Read2_IntRange(false, false);
@@ -487,7 +487,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                         // element with child elements makes ReadElementString throw. Unknown text
                         // makes Read9_H264Profile throw, which aborts the entire response, not
                         // just this entry.
-                        H264ProfilesSupportedArray = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])EnsureArrayIndex(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile)); H264ProfilesSupportedArray[H264ProfilesSupportedArrayCount++] = Read9_H264Profile(Reader.ReadElementString());
+                        H264ProfilesSupportedArray = (global::Ion.Services.Web.OnVif.Common.H264Profile[])EnsureArrayIndex(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile)); H264ProfilesSupportedArray[H264ProfilesSupportedArrayCount++] = Read9_H264Profile(Reader.ReadElementString());
                     }
                     else if (!paramsRead[5] && ((object) Reader.LocalName == (object)id20_BitrateRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@BitrateRange = Read2_IntRange(false, false);
@@ -508,8 +508,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             // The final assignments are the authoritative ones. Each array is trimmed to its
             // count, so spare capacity from EnsureArrayIndex never leaks out as trailing nulls or
             // default enum values.
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-            o.@H264ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray, ResolutionsAvailableArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@H264ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray, H264ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile), true);
             o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache48, attrCount48, typeof(global::System.Xml.XmlAttribute), true);
             o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn9, anyCachenextturn9, typeof(global::System.Xml.XmlElement), true);
             ReadEndElement();
@@ -520,7 +520,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// Reads a Min/Max pair. A missing Min or Max leaves that field at its default value (0 for
         /// an int). An element such as &lt;Max/&gt; with no text makes XmlConvert.ToInt32 throw.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.IntRange Read2_IntRange(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.IntRange Read2_IntRange(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -531,7 +531,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.IntRange o = new global::Zenlerex.Services.Web.OnVif.Common.IntRange();
+            global::Ion.Services.Web.OnVif.Common.IntRange o = new global::Ion.Services.Web.OnVif.Common.IntRange();
             // Two flags. A second Min or Max is reported as unknown and does not overwrite the
             // first value.
             bool[] paramsRead = new bool[2];
@@ -582,13 +582,13 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// "baseline" or "Constrained Baseline" throws through CreateUnknownConstantException.
         /// Adding a profile needs both a new enum member and a new case here.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.H264Profile Read9_H264Profile(string s) {
+        private global::Ion.Services.Web.OnVif.Common.H264Profile Read9_H264Profile(string s) {
             switch (s) {
-                case @"Baseline": return global::Zenlerex.Services.Web.OnVif.Common.H264Profile.Baseline;
-                case @"Main": return global::Zenlerex.Services.Web.OnVif.Common.H264Profile.Main;
-                case @"Extended": return global::Zenlerex.Services.Web.OnVif.Common.H264Profile.Extended;
-                case @"High": return global::Zenlerex.Services.Web.OnVif.Common.H264Profile.High;
-                default: throw CreateUnknownConstantException(s, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile));
+                case @"Baseline": return global::Ion.Services.Web.OnVif.Common.H264Profile.Baseline;
+                case @"Main": return global::Ion.Services.Web.OnVif.Common.H264Profile.Main;
+                case @"Extended": return global::Ion.Services.Web.OnVif.Common.H264Profile.Extended;
+                case @"High": return global::Ion.Services.Web.OnVif.Common.H264Profile.High;
+                default: throw CreateUnknownConstantException(s, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile));
             }
         }
         
@@ -596,7 +596,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// Reads one resolution. Width and Height are each read at most once. A missing side stays
         /// 0. No check prevents 0 or negative values.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.VideoResolution Read3_VideoResolution(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.VideoResolution Read3_VideoResolution(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -607,7 +607,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution o = new global::Zenlerex.Services.Web.OnVif.Common.VideoResolution();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution o = new global::Ion.Services.Web.OnVif.Common.VideoResolution();
             bool[] paramsRead = new bool[2];
             while (Reader.MoveToNextAttribute()) {
                 if (!IsXmlnsAttribute(Reader.Name)) {
@@ -654,7 +654,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// H264 profiles, plus BitrateRange, AnyAttr and Any. The same append-without-dedup rule
         /// applies to resolutions and profiles.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Options2 Read7_Mpeg4Options2(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.Mpeg4Options2 Read7_Mpeg4Options2(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -665,10 +665,10 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Options2 o = new global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Options2();
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray5 = null;
+            global::Ion.Services.Web.OnVif.Common.Mpeg4Options2 o = new global::Ion.Services.Web.OnVif.Common.Mpeg4Options2();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray5 = null;
             int ResolutionsAvailableArrayCount5 = 0;
-            global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[] Mpeg4ProfilesSupportedArray = null;
+            global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[] Mpeg4ProfilesSupportedArray = null;
             int Mpeg4ProfilesSupportedArrayCount = 0;
             global::System.Xml.XmlElement[] anyCacheturn14 = null;
             int anyCachenextturn14 = 0;
@@ -684,15 +684,15 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             }
             // These are set before the empty-element check so that a self-closing element yields
             // null lists and null extension buckets.
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-            o.@Mpeg4ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@Mpeg4ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile), true);
             o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn14, anyCachenextturn14, typeof(global::System.Xml.XmlElement), true);
             o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache49, attrCount49, typeof(global::System.Xml.XmlAttribute), true);
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-                o.@Mpeg4ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile), true);
+                o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+                o.@Mpeg4ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile), true);
                 o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache49, attrCount49, typeof(global::System.Xml.XmlAttribute), true);
                 o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn14, anyCachenextturn14, typeof(global::System.Xml.XmlElement), true);
                 return o;
@@ -704,7 +704,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if ((object) Reader.LocalName == (object)id15_ResolutionsAvailable && (object) Reader.NamespaceURI == (object)id6_Item) {
-                        ResolutionsAvailableArray5 = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray5[ResolutionsAvailableArrayCount5++] = Read3_VideoResolution(false, false);
+                        ResolutionsAvailableArray5 = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray5[ResolutionsAvailableArrayCount5++] = Read3_VideoResolution(false, false);
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object)id16_GovLengthRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@GovLengthRange = Read2_IntRange(false, false);
@@ -719,7 +719,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                         paramsRead[3] = true;
                     }
                     else if ((object) Reader.LocalName == (object)id28_Mpeg4ProfilesSupported && (object) Reader.NamespaceURI == (object)id6_Item) {
-                        Mpeg4ProfilesSupportedArray = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])EnsureArrayIndex(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile)); Mpeg4ProfilesSupportedArray[Mpeg4ProfilesSupportedArrayCount++] = Read6_Mpeg4Profile(Reader.ReadElementString());
+                        Mpeg4ProfilesSupportedArray = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])EnsureArrayIndex(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile)); Mpeg4ProfilesSupportedArray[Mpeg4ProfilesSupportedArrayCount++] = Read6_Mpeg4Profile(Reader.ReadElementString());
                     }
                     else if (!paramsRead[5] && ((object) Reader.LocalName == (object)id20_BitrateRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@BitrateRange = Read2_IntRange(false, false);
@@ -737,8 +737,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations13, ref readerCount13);
             }
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-            o.@Mpeg4ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray5, ResolutionsAvailableArrayCount5, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@Mpeg4ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray, Mpeg4ProfilesSupportedArrayCount, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile), true);
             o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache49, attrCount49, typeof(global::System.Xml.XmlAttribute), true);
             o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn14, anyCachenextturn14, typeof(global::System.Xml.XmlElement), true);
             ReadEndElement();
@@ -748,11 +748,11 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// <summary>
         /// Accepts exactly "SP" and "ASP", case-sensitive. Anything else throws.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile Read6_Mpeg4Profile(string s) {
+        private global::Ion.Services.Web.OnVif.Common.Mpeg4Profile Read6_Mpeg4Profile(string s) {
             switch (s) {
-                case @"SP": return global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile.SP;
-                case @"ASP": return global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile.ASP;
-                default: throw CreateUnknownConstantException(s, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile));
+                case @"SP": return global::Ion.Services.Web.OnVif.Common.Mpeg4Profile.SP;
+                case @"ASP": return global::Ion.Services.Web.OnVif.Common.Mpeg4Profile.ASP;
+                default: throw CreateUnknownConstantException(s, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile));
             }
         }
         
@@ -761,7 +761,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// and bitrate ranges, plus the AnyAttr and Any buckets. JPEG has no GOV length or profile
         /// list here.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.JpegOptions2 Read4_JpegOptions2(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.JpegOptions2 Read4_JpegOptions2(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -772,8 +772,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.JpegOptions2 o = new global::Zenlerex.Services.Web.OnVif.Common.JpegOptions2();
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray10 = null;
+            global::Ion.Services.Web.OnVif.Common.JpegOptions2 o = new global::Ion.Services.Web.OnVif.Common.JpegOptions2();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray10 = null;
             int ResolutionsAvailableArrayCount10 = 0;
             global::System.Xml.XmlElement[] anyCacheturn19 = null;
             int anyCachenextturn19 = 0;
@@ -789,13 +789,13 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                     attrCache50 = (global::System.Xml.XmlAttribute[])EnsureArrayIndex(attrCache50, attrCount50, typeof(global::System.Xml.XmlAttribute)); attrCache50[attrCount50++] = attr50;
                 }
             }
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
             o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn19, anyCachenextturn19, typeof(global::System.Xml.XmlElement), true);
             o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache50, attrCount50, typeof(global::System.Xml.XmlAttribute), true);
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
+                o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
                 o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache50, attrCount50, typeof(global::System.Xml.XmlAttribute), true);
                 o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn19, anyCachenextturn19, typeof(global::System.Xml.XmlElement), true);
                 return o;
@@ -808,7 +808,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if ((object) Reader.LocalName == (object)id15_ResolutionsAvailable && (object) Reader.NamespaceURI == (object)id6_Item) {
                         // Resolutions accumulate with no upper limit and no duplicate check.
-                        ResolutionsAvailableArray10 = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray10[ResolutionsAvailableArrayCount10++] = Read3_VideoResolution(false, false);
+                        ResolutionsAvailableArray10 = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray10[ResolutionsAvailableArrayCount10++] = Read3_VideoResolution(false, false);
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object)id17_FrameRateRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@FrameRateRange = Read2_IntRange(false, false);
@@ -834,7 +834,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations16, ref readerCount16);
             }
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray10, ResolutionsAvailableArrayCount10, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
             o.@AnyAttr = (global::System.Xml.XmlAttribute[])ShrinkArray(attrCache50, attrCount50, typeof(global::System.Xml.XmlAttribute), true);
             o.@Any = (global::System.Xml.XmlElement[])ShrinkArray(anyCacheturn19, anyCachenextturn19, typeof(global::System.Xml.XmlElement), true);
             ReadEndElement();
@@ -845,7 +845,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// Base H264 options. There is no bitrate, Any or AnyAttr here, so unknown children and
         /// attributes go to UnknownNode instead of being preserved.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.H264Options Read11_H264Options(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.H264Options Read11_H264Options(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -868,10 +868,10 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             // For an xsi:nil element, the return comes after the type check but before any
             // attribute or child is read.
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.H264Options o = new global::Zenlerex.Services.Web.OnVif.Common.H264Options();
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray15 = null;
+            global::Ion.Services.Web.OnVif.Common.H264Options o = new global::Ion.Services.Web.OnVif.Common.H264Options();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray15 = null;
             int ResolutionsAvailableArrayCount15 = 0;
-            global::Zenlerex.Services.Web.OnVif.Common.H264Profile[] H264ProfilesSupportedArray6 = null;
+            global::Ion.Services.Web.OnVif.Common.H264Profile[] H264ProfilesSupportedArray6 = null;
             int H264ProfilesSupportedArrayCount6 = 0;
             // Five flags. Only 1 to 3 are tested.
             bool[] paramsRead = new bool[5];
@@ -884,8 +884,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
                 // On a self-closing element, both lists become null.
-                o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray15, ResolutionsAvailableArrayCount15, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-                o.@H264ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray6, H264ProfilesSupportedArrayCount6, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile), true);
+                o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray15, ResolutionsAvailableArrayCount15, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+                o.@H264ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray6, H264ProfilesSupportedArrayCount6, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile), true);
                 return o;
             }
             Reader.ReadStartElement();
@@ -895,7 +895,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if ((object) Reader.LocalName == (object)id15_ResolutionsAvailable && (object) Reader.NamespaceURI == (object)id6_Item) {
-                        ResolutionsAvailableArray15 = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray15, ResolutionsAvailableArrayCount15, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray15[ResolutionsAvailableArrayCount15++] = Read3_VideoResolution(false, false);
+                        ResolutionsAvailableArray15 = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray15, ResolutionsAvailableArrayCount15, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray15[ResolutionsAvailableArrayCount15++] = Read3_VideoResolution(false, false);
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object)id16_GovLengthRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@GovLengthRange = Read2_IntRange(false, false);
@@ -912,7 +912,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                     else if ((object) Reader.LocalName == (object)id19_H264ProfilesSupported && (object) Reader.NamespaceURI == (object)id6_Item) {
                         // Unknown profile text throws here too, so one bad value rejects the whole
                         // response.
-                        H264ProfilesSupportedArray6 = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])EnsureArrayIndex(H264ProfilesSupportedArray6, H264ProfilesSupportedArrayCount6, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile)); H264ProfilesSupportedArray6[H264ProfilesSupportedArrayCount6++] = Read9_H264Profile(Reader.ReadElementString());
+                        H264ProfilesSupportedArray6 = (global::Ion.Services.Web.OnVif.Common.H264Profile[])EnsureArrayIndex(H264ProfilesSupportedArray6, H264ProfilesSupportedArrayCount6, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile)); H264ProfilesSupportedArray6[H264ProfilesSupportedArrayCount6++] = Read9_H264Profile(Reader.ReadElementString());
                     }
                     else {
                         // A BitrateRange under the base H264 element is reported here, because
@@ -926,8 +926,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations17, ref readerCount17);
             }
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray15, ResolutionsAvailableArrayCount15, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-            o.@H264ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray6, H264ProfilesSupportedArrayCount6, typeof(global::Zenlerex.Services.Web.OnVif.Common.H264Profile), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray15, ResolutionsAvailableArrayCount15, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@H264ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.H264Profile[])ShrinkArray(H264ProfilesSupportedArray6, H264ProfilesSupportedArrayCount6, typeof(global::Ion.Services.Web.OnVif.Common.H264Profile), true);
             ReadEndElement();
             return o;
         }
@@ -936,7 +936,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// Base MPEG-4 options, structured like Read11_H264Options but with MPEG-4 profiles. It
         /// delegates to Read7_Mpeg4Options2 for xsi:type Mpeg4Options2 when type checking is on.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Options Read8_Mpeg4Options(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.Mpeg4Options Read8_Mpeg4Options(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -952,10 +952,10 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Options o = new global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Options();
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray20 = null;
+            global::Ion.Services.Web.OnVif.Common.Mpeg4Options o = new global::Ion.Services.Web.OnVif.Common.Mpeg4Options();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray20 = null;
             int ResolutionsAvailableArrayCount20 = 0;
-            global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[] Mpeg4ProfilesSupportedArray11 = null;
+            global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[] Mpeg4ProfilesSupportedArray11 = null;
             int Mpeg4ProfilesSupportedArrayCount11 = 0;
             bool[] paramsRead = new bool[5];
             while (Reader.MoveToNextAttribute()) {
@@ -966,8 +966,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray20, ResolutionsAvailableArrayCount20, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-                o.@Mpeg4ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray11, Mpeg4ProfilesSupportedArrayCount11, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile), true);
+                o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray20, ResolutionsAvailableArrayCount20, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+                o.@Mpeg4ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray11, Mpeg4ProfilesSupportedArrayCount11, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile), true);
                 return o;
             }
             Reader.ReadStartElement();
@@ -977,7 +977,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if ((object) Reader.LocalName == (object)id15_ResolutionsAvailable && (object) Reader.NamespaceURI == (object)id6_Item) {
-                        ResolutionsAvailableArray20 = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray20, ResolutionsAvailableArrayCount20, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray20[ResolutionsAvailableArrayCount20++] = Read3_VideoResolution(false, false);
+                        ResolutionsAvailableArray20 = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray20, ResolutionsAvailableArrayCount20, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray20[ResolutionsAvailableArrayCount20++] = Read3_VideoResolution(false, false);
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object)id16_GovLengthRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@GovLengthRange = Read2_IntRange(false, false);
@@ -994,7 +994,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                     else if ((object) Reader.LocalName == (object)id28_Mpeg4ProfilesSupported && (object) Reader.NamespaceURI == (object)id6_Item) {
                         // Profile values are parsed one element at a time. Anything other than SP
                         // or ASP throws.
-                        Mpeg4ProfilesSupportedArray11 = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])EnsureArrayIndex(Mpeg4ProfilesSupportedArray11, Mpeg4ProfilesSupportedArrayCount11, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile)); Mpeg4ProfilesSupportedArray11[Mpeg4ProfilesSupportedArrayCount11++] = Read6_Mpeg4Profile(Reader.ReadElementString());
+                        Mpeg4ProfilesSupportedArray11 = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])EnsureArrayIndex(Mpeg4ProfilesSupportedArray11, Mpeg4ProfilesSupportedArrayCount11, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile)); Mpeg4ProfilesSupportedArray11[Mpeg4ProfilesSupportedArrayCount11++] = Read6_Mpeg4Profile(Reader.ReadElementString());
                     }
                     else {
                         // BitrateRange and any extension element are rejected here, because this
@@ -1008,8 +1008,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations18, ref readerCount18);
             }
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray20, ResolutionsAvailableArrayCount20, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
-            o.@Mpeg4ProfilesSupported = (global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray11, Mpeg4ProfilesSupportedArrayCount11, typeof(global::Zenlerex.Services.Web.OnVif.Common.Mpeg4Profile), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray20, ResolutionsAvailableArrayCount20, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@Mpeg4ProfilesSupported = (global::Ion.Services.Web.OnVif.Common.Mpeg4Profile[])ShrinkArray(Mpeg4ProfilesSupportedArray11, Mpeg4ProfilesSupportedArrayCount11, typeof(global::Ion.Services.Web.OnVif.Common.Mpeg4Profile), true);
             ReadEndElement();
             return o;
         }
@@ -1018,7 +1018,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
         /// Base JPEG options: resolutions, frame rate and encoding interval only. For xsi:type
         /// JpegOptions2 it delegates to the derived reader when type checking is on.
         /// </summary>
-        private global::Zenlerex.Services.Web.OnVif.Common.JpegOptions Read5_JpegOptions(bool isNullable, bool checkType) {
+        private global::Ion.Services.Web.OnVif.Common.JpegOptions Read5_JpegOptions(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
             if (isNullable) isNull = ReadNull();
@@ -1032,8 +1032,8 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 throw CreateUnknownTypeException(xsiType);
             }
             if (isNull) return null;
-            global::Zenlerex.Services.Web.OnVif.Common.JpegOptions o = new global::Zenlerex.Services.Web.OnVif.Common.JpegOptions();
-            global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray24 = null;
+            global::Ion.Services.Web.OnVif.Common.JpegOptions o = new global::Ion.Services.Web.OnVif.Common.JpegOptions();
+            global::Ion.Services.Web.OnVif.Common.VideoResolution[] ResolutionsAvailableArray24 = null;
             int ResolutionsAvailableArrayCount24 = 0;
             // Three flags. Index 0 is unused because resolutions form a list.
             bool[] paramsRead = new bool[3];
@@ -1045,7 +1045,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray24, ResolutionsAvailableArrayCount24, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
+                o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray24, ResolutionsAvailableArrayCount24, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
                 return o;
             }
             Reader.ReadStartElement();
@@ -1057,7 +1057,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                     if ((object) Reader.LocalName == (object)id15_ResolutionsAvailable && (object) Reader.NamespaceURI == (object)id6_Item) {
                         // Resolutions are appended in document order. The resulting array keeps
                         // that order and any duplicates.
-                        ResolutionsAvailableArray24 = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray24, ResolutionsAvailableArrayCount24, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray24[ResolutionsAvailableArrayCount24++] = Read3_VideoResolution(false, false);
+                        ResolutionsAvailableArray24 = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])EnsureArrayIndex(ResolutionsAvailableArray24, ResolutionsAvailableArrayCount24, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution)); ResolutionsAvailableArray24[ResolutionsAvailableArrayCount24++] = Read3_VideoResolution(false, false);
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object)id17_FrameRateRange && (object) Reader.NamespaceURI == (object)id6_Item)) {
                         o.@FrameRateRange = Read2_IntRange(false, false);
@@ -1079,7 +1079,7 @@ namespace Zenlerex.Services.Web.OnVif.Media.Serializers.GetVideoEncoderConfigura
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations19, ref readerCount19);
             }
-            o.@ResolutionsAvailable = (global::Zenlerex.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray24, ResolutionsAvailableArrayCount24, typeof(global::Zenlerex.Services.Web.OnVif.Common.VideoResolution), true);
+            o.@ResolutionsAvailable = (global::Ion.Services.Web.OnVif.Common.VideoResolution[])ShrinkArray(ResolutionsAvailableArray24, ResolutionsAvailableArrayCount24, typeof(global::Ion.Services.Web.OnVif.Common.VideoResolution), true);
             ReadEndElement();
             return o;
         }

@@ -2,9 +2,9 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections;
-using Zenlerex.Services.Web.OnVif.Media2.Common;
+using Ion.Services.Web.OnVif.Media2.Common;
 
-namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesResponse
+namespace Ion.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesResponse
 {
     public class XmlSerializationReaderGetServiceCapabilitiesResponse : XmlSerializationReader
     {
@@ -56,7 +56,7 @@ namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesR
         /// child, even a second Capabilities, goes to UnknownNode, which leaves o.Capabilities as
         /// it was.
         /// </summary>
-        Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse Read5_GetServiceCapabilitiesResponse(bool isNullable, bool checkType)
+        Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse Read5_GetServiceCapabilitiesResponse(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
@@ -72,8 +72,8 @@ namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesR
             // isNullable is false at every call site here, so isNull stays false and this return
             // is not reached by the shown callers.
             if (isNull) return null;
-            Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse o;
-            o = new Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse();
+            Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse o;
+            o = new Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse();
             // paramsRead[i] is set once member i has been read. A repeat of the same member then
             // falls through to the unknown or Any handling, so the first occurrence wins.
             bool[] paramsRead = new bool[1];
@@ -548,7 +548,7 @@ namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesR
                 if (readMethods == null)
                 {
                     global::System.Collections.Hashtable _tmp = new global::System.Collections.Hashtable();
-                    _tmp[@"Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read6_GetServiceCapabilitiesResponse";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read6_GetServiceCapabilitiesResponse";
                     if (readMethods == null) readMethods = _tmp;
                 }
                 return readMethods;
@@ -563,7 +563,7 @@ namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesR
                 if (writeMethods == null)
                 {
                     global::System.Collections.Hashtable _tmp = new global::System.Collections.Hashtable();
-                    _tmp[@"Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write6_GetServiceCapabilitiesResponse";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write6_GetServiceCapabilitiesResponse";
 
                     if (writeMethods == null) writeMethods = _tmp;
                 }
@@ -580,7 +580,7 @@ namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesR
                 if (typedSerializers == null)
                 {
                     global::System.Collections.Hashtable _tmp = new global::System.Collections.Hashtable();
-                    _tmp.Add(@"Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetServiceCapabilitiesResponseSerializer());
+                    _tmp.Add(@"Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetServiceCapabilitiesResponseSerializer());
                     if (typedSerializers == null) typedSerializers = _tmp;
                 }
                 return typedSerializers;
@@ -592,13 +592,13 @@ namespace Zenlerex.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesR
         /// </summary>
         public override System.Boolean CanSerialize(System.Type type)
         {
-            if (type == typeof(Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse)) return true;
+            if (type == typeof(Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse)) return true;
             return false;
         }
 
         public override System.Xml.Serialization.XmlSerializer GetSerializer(System.Type type)
         {
-            if (type == typeof(Zenlerex.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse)) return new GetServiceCapabilitiesResponseSerializer();
+            if (type == typeof(Ion.Services.Web.OnVif.Media2.GetServiceCapabilitiesResponse)) return new GetServiceCapabilitiesResponseSerializer();
             return null;
         }
 

@@ -1,4 +1,4 @@
-namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfigurationResponse {
+namespace Ion.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfigurationResponse {
     using System.Xml.Serialization;
     using System.Xml;
     using System;
@@ -83,7 +83,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// <summary>
         /// Reads the response wrapper. Its only known child is JobConfiguration.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse Read8_Item(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse Read8_Item(bool isNullable, bool checkType) {
             // An xsi:type attribute is accepted only when it is absent or names this exact type.
             // Any other value throws before an object is built.
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
@@ -101,7 +101,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse o = new Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse();
+            Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse o = new Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse();
             bool[] paramsRead0 = new bool[1];
             // Attributes other than xmlns declarations are not kept on this type. They go to
             // UnknownNode, which raises the serializer's unknown-attribute event.
@@ -154,7 +154,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// Reads a RecordingJobConfiguration. RecordingToken, Mode, Priority and Extension are
         /// single-valued. Source may repeat. Attributes it does not recognise are kept in AnyAttr.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Common.RecordingJobConfiguration Read7_RecordingJobConfiguration(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Common.RecordingJobConfiguration Read7_RecordingJobConfiguration(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
             bool isNull = false;
             if (isNullable) {
@@ -170,10 +170,10 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobConfiguration o = new Zenlerex.Services.Web.OnVif.Common.RecordingJobConfiguration();
+            Ion.Services.Web.OnVif.Common.RecordingJobConfiguration o = new Ion.Services.Web.OnVif.Common.RecordingJobConfiguration();
             // Each growable buffer is paired with a fill count: a_10_0 collects Source elements
             // and a_13_0 collects extra attributes. They are trimmed to length once reading ends.
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobSource[] a_10_0 = null;
+            Ion.Services.Web.OnVif.Common.RecordingJobSource[] a_10_0 = null;
             int ca_10_0 = 0;
             System.Xml.XmlAttribute[] a_13_0 = null;
             int ca_13_0 = 0;
@@ -191,12 +191,12 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             // These properties are set here and again on both exit paths. ShrinkArray with
             // nullable true gives null, not an empty array, when nothing was collected. So a
             // configuration with no Source elements ends with Source equal to null.
-            o.Source = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobSource[])(this.ShrinkArray(a_10_0, ca_10_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobSource), true)));
+            o.Source = ((Ion.Services.Web.OnVif.Common.RecordingJobSource[])(this.ShrinkArray(a_10_0, ca_10_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobSource), true)));
             o.AnyAttr = ((System.Xml.XmlAttribute[])(this.ShrinkArray(a_13_0, ca_13_0, typeof(System.Xml.XmlAttribute), true)));
             this.Reader.MoveToElement();
             if (this.Reader.IsEmptyElement) {
                 this.Reader.Skip();
-                o.Source = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobSource[])(this.ShrinkArray(a_10_0, ca_10_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobSource), true)));
+                o.Source = ((Ion.Services.Web.OnVif.Common.RecordingJobSource[])(this.ShrinkArray(a_10_0, ca_10_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobSource), true)));
                 o.AnyAttr = ((System.Xml.XmlAttribute[])(this.ShrinkArray(a_13_0, ca_13_0, typeof(System.Xml.XmlAttribute), true)));
                 return o;
             }
@@ -241,7 +241,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
                                             && (object)(this.Reader.NamespaceURI) == (object)(this.id6_Item))) {
                                     // EnsureArrayIndex returns the same buffer while it has room,
                                     // or a larger copy once the count reaches its length.
-                                    a_10_0 = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobSource[])(this.EnsureArrayIndex(a_10_0, ca_10_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobSource))));
+                                    a_10_0 = ((Ion.Services.Web.OnVif.Common.RecordingJobSource[])(this.EnsureArrayIndex(a_10_0, ca_10_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobSource))));
                                     a_10_0[ca_10_0++] = this.Read5_RecordingJobSource(false, true);
                                 }
                                 else {
@@ -270,7 +270,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             }
             // Final trim of the collected arrays to their real counts. This overwrites the values
             // set before the content was read.
-            o.Source = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobSource[])(this.ShrinkArray(a_10_0, ca_10_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobSource), true)));
+            o.Source = ((Ion.Services.Web.OnVif.Common.RecordingJobSource[])(this.ShrinkArray(a_10_0, ca_10_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobSource), true)));
             o.AnyAttr = ((System.Xml.XmlAttribute[])(this.ShrinkArray(a_13_0, ca_13_0, typeof(System.Xml.XmlAttribute), true)));
             ReadEndElement();
             return o;
@@ -280,7 +280,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// Reads a RecordingJobConfigurationExtension. Every child element is kept in Any without
         /// checking its name. Attributes are not kept.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Common.RecordingJobConfigurationExtension Read6_Item(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Common.RecordingJobConfigurationExtension Read6_Item(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
             bool isNull = false;
             if (isNullable) {
@@ -296,7 +296,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobConfigurationExtension o = new Zenlerex.Services.Web.OnVif.Common.RecordingJobConfigurationExtension();
+            Ion.Services.Web.OnVif.Common.RecordingJobConfigurationExtension o = new Ion.Services.Web.OnVif.Common.RecordingJobConfigurationExtension();
             System.Xml.XmlElement[] a_2_0 = null;
             int ca_2_0 = 0;
             bool[] paramsRead6 = new bool[1];
@@ -341,7 +341,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// Reads one RecordingJobSource. SourceToken, AutoCreateReceiver and Extension are
         /// single-valued. Tracks may repeat. Extra attributes go into AnyAttr.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Common.RecordingJobSource Read5_RecordingJobSource(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Common.RecordingJobSource Read5_RecordingJobSource(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
             bool isNull = false;
             if (isNullable) {
@@ -357,8 +357,8 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobSource o = new Zenlerex.Services.Web.OnVif.Common.RecordingJobSource();
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack[] a_11_0 = null;
+            Ion.Services.Web.OnVif.Common.RecordingJobSource o = new Ion.Services.Web.OnVif.Common.RecordingJobSource();
+            Ion.Services.Web.OnVif.Common.RecordingJobTrack[] a_11_0 = null;
             int ca_11_0 = 0;
             System.Xml.XmlAttribute[] a_13_0 = null;
             int ca_13_0 = 0;
@@ -371,12 +371,12 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
                     a_13_0[ca_13_0++] = attr;
                 }
             }
-            o.Tracks = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack[])(this.ShrinkArray(a_11_0, ca_11_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack), true)));
+            o.Tracks = ((Ion.Services.Web.OnVif.Common.RecordingJobTrack[])(this.ShrinkArray(a_11_0, ca_11_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobTrack), true)));
             o.AnyAttr = ((System.Xml.XmlAttribute[])(this.ShrinkArray(a_13_0, ca_13_0, typeof(System.Xml.XmlAttribute), true)));
             this.Reader.MoveToElement();
             if (this.Reader.IsEmptyElement) {
                 this.Reader.Skip();
-                o.Tracks = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack[])(this.ShrinkArray(a_11_0, ca_11_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack), true)));
+                o.Tracks = ((Ion.Services.Web.OnVif.Common.RecordingJobTrack[])(this.ShrinkArray(a_11_0, ca_11_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobTrack), true)));
                 o.AnyAttr = ((System.Xml.XmlAttribute[])(this.ShrinkArray(a_13_0, ca_13_0, typeof(System.Xml.XmlAttribute), true)));
                 return o;
             }
@@ -411,7 +411,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
                             // RecordingJobTrack in order.
                             if (((object)(this.Reader.LocalName) == (object)(this.id16_Tracks) 
                                         && (object)(this.Reader.NamespaceURI) == (object)(this.id6_Item))) {
-                                a_11_0 = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack[])(this.EnsureArrayIndex(a_11_0, ca_11_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack))));
+                                a_11_0 = ((Ion.Services.Web.OnVif.Common.RecordingJobTrack[])(this.EnsureArrayIndex(a_11_0, ca_11_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobTrack))));
                                 a_11_0[ca_11_0++] = this.Read3_RecordingJobTrack(false, true);
                             }
                             else {
@@ -438,7 +438,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
                 this.CheckReaderCount(ref whileIterations4, ref readerCount4);
             }
             // A source with no Tracks elements ends with Tracks equal to null.
-            o.Tracks = ((Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack[])(this.ShrinkArray(a_11_0, ca_11_0, typeof(Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack), true)));
+            o.Tracks = ((Ion.Services.Web.OnVif.Common.RecordingJobTrack[])(this.ShrinkArray(a_11_0, ca_11_0, typeof(Ion.Services.Web.OnVif.Common.RecordingJobTrack), true)));
             o.AnyAttr = ((System.Xml.XmlAttribute[])(this.ShrinkArray(a_13_0, ca_13_0, typeof(System.Xml.XmlAttribute), true)));
             ReadEndElement();
             return o;
@@ -448,7 +448,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// Reads a RecordingJobSourceExtension. This follows the same rules as the configuration
         /// extension: all child elements go into Any and attributes are not kept.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Common.RecordingJobSourceExtension Read4_RecordingJobSourceExtension(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Common.RecordingJobSourceExtension Read4_RecordingJobSourceExtension(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
             bool isNull = false;
             if (isNullable) {
@@ -464,7 +464,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobSourceExtension o = new Zenlerex.Services.Web.OnVif.Common.RecordingJobSourceExtension();
+            Ion.Services.Web.OnVif.Common.RecordingJobSourceExtension o = new Ion.Services.Web.OnVif.Common.RecordingJobSourceExtension();
             System.Xml.XmlElement[] a_2_0 = null;
             int ca_2_0 = 0;
             bool[] paramsRead8 = new bool[1];
@@ -505,7 +505,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// element, including a repeated SourceTag or Destination, is kept in Any, and extra
         /// attributes are kept in AnyAttr.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack Read3_RecordingJobTrack(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Common.RecordingJobTrack Read3_RecordingJobTrack(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
             bool isNull = false;
             if (isNullable) {
@@ -521,7 +521,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack o = new Zenlerex.Services.Web.OnVif.Common.RecordingJobTrack();
+            Ion.Services.Web.OnVif.Common.RecordingJobTrack o = new Ion.Services.Web.OnVif.Common.RecordingJobTrack();
             System.Xml.XmlElement[] a_2_0 = null;
             int ca_2_0 = 0;
             System.Xml.XmlAttribute[] a_7_0 = null;
@@ -591,7 +591,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// Reads a SourceReference. The unqualified Type attribute becomes Type, the first Token
         /// child becomes Token, and everything else is kept in Any or AnyAttr.
         /// </summary>
-        private Zenlerex.Services.Web.OnVif.Common.SourceReference Read2_SourceReference(bool isNullable, bool checkType) {
+        private Ion.Services.Web.OnVif.Common.SourceReference Read2_SourceReference(bool isNullable, bool checkType) {
             System.Xml.XmlQualifiedName xsiType = checkType ? this.GetXsiType() : null;
             bool isNull = false;
             if (isNullable) {
@@ -607,7 +607,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             if (isNull) {
                 return null;
             }
-            Zenlerex.Services.Web.OnVif.Common.SourceReference o = new Zenlerex.Services.Web.OnVif.Common.SourceReference();
+            Ion.Services.Web.OnVif.Common.SourceReference o = new Ion.Services.Web.OnVif.Common.SourceReference();
             System.Xml.XmlElement[] a_2_0 = null;
             int ca_2_0 = 0;
             System.Xml.XmlAttribute[] a_7_0 = null;

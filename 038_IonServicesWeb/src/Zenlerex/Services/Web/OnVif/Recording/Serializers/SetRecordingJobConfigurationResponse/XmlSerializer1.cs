@@ -1,4 +1,4 @@
-namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfigurationResponse {
+namespace Ion.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfigurationResponse {
     using System.Xml.Serialization;
     
     

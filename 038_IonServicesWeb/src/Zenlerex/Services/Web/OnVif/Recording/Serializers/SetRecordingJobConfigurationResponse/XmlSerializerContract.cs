@@ -1,4 +1,4 @@
-namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfigurationResponse {
+namespace Ion.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfigurationResponse {
     using System.Collections;
     using System.Xml.Serialization;
     using System;
@@ -39,7 +39,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
             get {
                 if ((this.readMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp["Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse:http://www.onvif.org/ver10/recording/wsdl::False:"] = "Read9_Item";
+                    _tmp["Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse:http://www.onvif.org/ver10/recording/wsdl::False:"] = "Read9_Item";
                     // This second null check means the table is assigned only while the field is
                     // still empty. If two threads race, one table is kept and the other is thrown
                     // away. Both tables have the same content, so either result is correct.
@@ -56,7 +56,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
                 if ((this.writeMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // Uses the same key as ReadMethods. The two tables must stay in step.
-                    _tmp["Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse:http://www.onvif.org/ver10/recording/wsdl::False:"] = "Write9_Item";
+                    _tmp["Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse:http://www.onvif.org/ver10/recording/wsdl::False:"] = "Write9_Item";
                     if ((this.writeMethods == null)) {
                         this.writeMethods = _tmp;
                     }
@@ -71,7 +71,7 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // Add throws on a duplicate key. The table is local and holds only this one
                     // entry, so that cannot happen here.
-                    _tmp.Add("Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse:http://www.onvif.org/ver10/recording/wsdl::False:", new SetRecordingJobConfigurationResponseSerializer());
+                    _tmp.Add("Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse:http://www.onvif.org/ver10/recording/wsdl::False:", new SetRecordingJobConfigurationResponseSerializer());
                     if ((this.typedSerializers == null)) {
                         this.typedSerializers = _tmp;
                     }
@@ -84,14 +84,14 @@ namespace Zenlerex.Services.Web.OnVif.Recording.Serializers.SetRecordingJobConfi
         /// Only the exact response type is accepted. Derived types return false.
         /// </summary>
         public override System.Boolean CanSerialize(System.Type type) {
-            if ((type == typeof(Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse))) {
+            if ((type == typeof(Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse))) {
                 return true;
             }
             return false;
         }
         
         public override System.Xml.Serialization.XmlSerializer GetSerializer(System.Type type) {
-            if ((type == typeof(Zenlerex.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse))) {
+            if ((type == typeof(Ion.Services.Web.OnVif.Recording.SetRecordingJobConfigurationResponse))) {
                 return new SetRecordingJobConfigurationResponseSerializer();
             }
             // Any other type gets null, so callers must check the result before using it.

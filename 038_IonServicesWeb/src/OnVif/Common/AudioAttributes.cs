@@ -1,0 +1,26 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class AudioAttributes
+    {
+        public int Bitrate { get; set; }
+
+        [XmlIgnore]
+        public bool BitrateSpecified { get; set; }
+
+        public AudioEncoding Encoding { get; set; }
+
+        public int Samplerate { get; set; }
+
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

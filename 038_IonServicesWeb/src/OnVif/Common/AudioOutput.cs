@@ -1,0 +1,20 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class AudioOutput
+    {
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAttribute]
+        public string token { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

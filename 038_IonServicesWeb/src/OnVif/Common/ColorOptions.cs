@@ -1,0 +1,18 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class ColorOptions
+    {
+        [XmlElement("ColorspaceRange", typeof(ColorspaceRange))]
+        [XmlElement("ColorList", typeof(Color))]
+        public object[] Items { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

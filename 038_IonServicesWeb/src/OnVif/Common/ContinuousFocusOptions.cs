@@ -1,0 +1,12 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class ContinuousFocusOptions
+    {
+        public FloatRange Speed { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class EventCapabilities
+    {
+        public string XAddr { get; set; }
+
+        public bool WSSubscriptionPolicySupport { get; set; }
+
+        public bool WSPullPointSupport { get; set; }
+
+        public bool WSPausableSubscriptionManagerInterfaceSupport { get; set; }
+
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class FindMetadataResultList
+    {
+        public SearchState SearchState { get; set; }
+
+        [XmlElement("Result")]
+        public FindMetadataResult[] Result { get; set; }
+    }
+}

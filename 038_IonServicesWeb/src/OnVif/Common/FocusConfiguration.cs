@@ -1,0 +1,25 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class FocusConfiguration
+    {
+        public AutoFocusMode AutoFocusMode { get; set; }
+
+        public float DefaultSpeed { get; set; }
+
+        public float NearLimit { get; set; }
+
+        public float FarLimit { get; set; }
+
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

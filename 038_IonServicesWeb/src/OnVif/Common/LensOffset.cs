@@ -1,0 +1,26 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class LensOffset
+    {
+        [XmlAttribute]
+        public float x { get; set; }
+
+        [XmlIgnore]
+        public bool xSpecified { get; set; }
+
+        [XmlAttribute]
+        public float y { get; set; }
+
+        [XmlIgnore]
+        public bool ySpecified { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    [XmlRoot(Namespace = "", IsNullable = false)]
+    public class MessageDescription
+    {
+        public ItemListDescription Source { get; set; }
+
+        public ItemListDescription Key { get; set; }
+
+        public ItemListDescription Data { get; set; }
+
+        public MessageDescriptionExtension Extension { get; set; }
+
+        [XmlAttribute]
+        public bool IsProperty { get; set; }
+
+        [XmlIgnore]
+        public bool IsPropertySpecified { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    [XmlRoot(Namespace = "", IsNullable = false)]
+    public class MessageDescriptionExtension
+    {
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+    }
+}

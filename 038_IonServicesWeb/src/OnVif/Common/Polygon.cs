@@ -1,0 +1,13 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class Polygon
+    {
+        [XmlElement("Point")]
+        public Vector[] Point { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class RecordingConfiguration
+    {
+        public RecordingSourceInformation Source { get; set; }
+
+        public string Content { get; set; }
+
+        public string MaximumRetentionTime { get; set; }
+
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class VideoAttributes
+    {
+        public int Bitrate { get; set; }
+
+        [XmlIgnore]
+        public bool BitrateSpecified { get; set; }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public VideoEncoding Encoding { get; set; }
+
+        public float Framerate { get; set; }
+
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

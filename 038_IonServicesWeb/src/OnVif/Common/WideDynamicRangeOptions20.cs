@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Ion.Services.Web.OnVif.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver10/schema")]
+    public class WideDynamicRangeOptions20
+    {
+        [XmlElement("Mode")]
+        public WideDynamicMode[] Mode { get; set; }
+
+        public FloatRange Level { get; set; }
+    }
+}

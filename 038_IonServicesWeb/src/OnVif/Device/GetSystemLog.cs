@@ -1,0 +1,22 @@
+using System;
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif.Common;
+
+namespace Ion.Services.Web.OnVif.Device
+{
+    [Serializable]
+    [XmlType(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
+    [XmlRoot(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
+    public class GetSystemLog
+    {
+        public SystemLogType LogType { get; set; }
+    }
+
+    [Serializable]
+    [XmlType(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
+    [XmlRoot(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
+    public class GetSystemLogResponse
+    {
+        public SystemLog SystemLog { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif.Common;
+
+namespace Ion.Services.Web.OnVif.Device
+{
+    [Serializable]
+    [XmlType(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
+    [XmlRoot(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
+    public class ScanAvailableDot11NetworksResponse
+    {
+        [XmlElement("Networks")]
+        public Dot11AvailableNetworks[] Networks { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif.Common;
+
+namespace Ion.Services.Web.OnVif.Device
+{
+    [Serializable]
+    [XmlType(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
+    [XmlRoot(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
+    public class SetSystemDateAndTime
+    {
+        public SetDateTimeType DateTimeType { get; set; }
+
+        public bool DaylightSavings { get; set; }
+
+        public Ion.Services.Web.OnVif.Common.TimeZone TimeZone { get; set; }
+
+        public Ion.Services.Web.OnVif.Common.DateTime UTCDateTime { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif.Common;
+
+namespace Ion.Services.Web.OnVif.Media2.Common
+{
+    [Serializable]
+    [XmlType(Namespace = "http://www.onvif.org/ver20/media/wsdl")]
+    public class EncoderInstanceInfo
+    {
+        [XmlElement("Codec")]
+        public EncoderInstance[] Codec { get; set; }
+
+        public int Total { get; set; }
+
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+}

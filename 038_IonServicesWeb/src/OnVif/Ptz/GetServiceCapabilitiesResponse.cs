@@ -1,0 +1,14 @@
+using System;
+using System.Xml.Serialization;
+using Ion.Services.Web.OnVif.Common;
+
+namespace Ion.Services.Web.OnVif.Ptz
+{
+    [Serializable]
+    [XmlType(AnonymousType = true, Namespace = "http://www.onvif.org/ver20/ptz/wsdl")]
+    [XmlRoot(Namespace = "http://www.onvif.org/ver20/ptz/wsdl", IsNullable = false)]
+    public class GetServiceCapabilitiesResponse
+    {
+        public Capabilities1 Capabilities { get; set; }
+    }
+}
