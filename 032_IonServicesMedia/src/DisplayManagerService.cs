@@ -4,11 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Ion.Framework;
-using Ion.Services.Core.Certificate;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Common.Exceptions;
-using Ion.Services.Media.Configuration;
-using Ion.Framework.Application;
 using Ion.Framework.Service;
 
 namespace Ion.Services.Media

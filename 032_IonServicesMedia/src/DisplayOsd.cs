@@ -9,13 +9,9 @@ using System.Runtime.CompilerServices;
 
 using Ion.Framework;
 using Ion.Framework.Service;
-using Ion.Framework.Service.DataAccess;
 
 using Ion.Services.Core;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Services;
-using Ion.Framework.Log;
-using Ion.Framework.Types;
 
 #endregion
 

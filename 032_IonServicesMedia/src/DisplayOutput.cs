@@ -9,11 +9,9 @@ using System.Runtime.CompilerServices;
 
 using Ion.Framework;
 using Ion.Framework.Service;
-using Ion.Framework.Service.DataAccess;
 
 using Ion.Services.Core;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Services;
 
 #endregion
 

@@ -3,10 +3,7 @@ using System.Runtime.CompilerServices;
 using Ion.Framework;
 using Ion.Framework.Service;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Common.Exceptions;
-using Ion.Services.Media.Configuration;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Metadata;
 
 namespace Ion.Services.Media
 {

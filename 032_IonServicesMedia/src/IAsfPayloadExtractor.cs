@@ -3,8 +3,7 @@ using Ion.Framework.AsfFileParser;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Recorder.Mp4Helper;
-using Ion.Services.Media.Common.Factory;
+using static Ion.Services.Media.Recorder.Mp4Helper;
 
 namespace Ion.Services.Media
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ion.Framework;
 using Ion.Framework.Service;
 
 namespace Ion.Services.Media

@@ -32,7 +32,7 @@ namespace Ion.Services.Media
     public interface IVideoPtzCustomCommandBase
     {
         IVideoInput ReferencedVideoInput();
-        List<Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
-        List<Service.PropertyDescription> Persist(PropertyNameList propertyNames);
+        List<Framework.Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
+        List<Framework.Service.PropertyDescription> Persist(PropertyNameList propertyNames);
     }
 }

@@ -60,8 +60,8 @@ namespace Ion.Services.Media
         /// Signalled event used to report sensor position changes.
         /// </summary>
         ManualResetEvent PositionChangeEvent { get; }
-        List<Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
-        List<Service.PropertyDescription> Persist(PropertyNameList propertyNames);
+        List<Framework.Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
+        List<Framework.Service.PropertyDescription> Persist(PropertyNameList propertyNames);
 
         bool IsAlive { get; }
 

@@ -163,7 +163,7 @@ namespace Ion.Services.Media
         IVideoInput ReferencedVideoInput();
 
         void Export(System.IO.StreamWriter writer, bool memory);
-        List<Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
-        List<Service.PropertyDescription> Persist(PropertyNameList propertyNames);
+        List<Framework.Service.PropertyDescription> Refresh(PropertyNameList propertyNames);
+        List<Framework.Service.PropertyDescription> Persist(PropertyNameList propertyNames);
     }
 }

@@ -6,6 +6,7 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 
+using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
 
 namespace Ion.Services.Media.Audio
@@ -222,7 +223,7 @@ namespace Ion.Services.Media.Audio
                 // service or the output is not found, and callers such as FullName then throw.
                 if (m_AudioOutput == null)
                 {
-                    AudioOutputManagerService ms = (AudioOutputManagerService)ServiceManager.GetInstance().GetService(MediaConstant.AUDIOOUTPUT_SRV);
+                    AudioOutputManagerService ms = (AudioOutputManagerService)ServiceManager.GetInstance().GetService(MediaServiceIdentifiers.AudioOutputManagerService);
                     if(ms != null)
                         m_AudioOutput = ms.GetAudioOutput(this.AudioOutputUniqueId);
                 }

@@ -367,16 +367,16 @@ namespace Ion.Services.Media.Audio
 
                 if (propNameList["Sampling"] != null)
                 {
-                    config_list.Insert((uint)Sampling, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_SAMPLING);
+                    config_list.Insert((uint)Sampling, (uint)MediaProviderRpcAudioInputConfig.SAMPLING);
                 }
 
                 if (propNameList["Gain"] != null)
                 {
-                    config_list.Insert((uint)Gain, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_GAIN);
+                    config_list.Insert((uint)Gain, (uint)MediaProviderRpcAudioInputConfig.GAIN);
                 }
                 if (propNameList["MicBoost"] != null)
                 {
-                    config_list.Insert((uint)MicBoost, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_MIC_BOOST);
+                    config_list.Insert((uint)MicBoost, (uint)MediaProviderRpcAudioInputConfig.MICBOOST);
                 }
                 if (propNameList["Codec"] != null)
                 {
@@ -394,7 +394,7 @@ namespace Ion.Services.Media.Audio
                     {
                         codec = MediaProviderRpcAudioCodec.G711;;
                     }
-                    config_list.Insert((uint)codec, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_CODEC);
+                    config_list.Insert((uint)codec, (uint)MediaProviderRpcAudioInputConfig.CODEC);
                 }
 
                 // The source word is only sent to Ozone boards; on other boards the Source
@@ -440,7 +440,7 @@ namespace Ion.Services.Media.Audio
                     // << 8) | (1 << 6) | 1 = 12288065; analog gives 44100 << 8 = 11289600.
                     UInt32 source_cfg = (busFreq << 8) | ((side & 0x03) << 6) | (adcRef & 0x3F);
 
-                    config_list.Insert(source_cfg, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_SOURCE);
+                    config_list.Insert(source_cfg, (uint)MediaProviderRpcAudioInputConfig.SELECT_INPUT);
                 }
                 // BusFrequency is not in the default list, so it is only sent when a caller names
                 // it explicitly, and only while an HDMI source is selected.
@@ -454,7 +454,7 @@ namespace Ion.Services.Media.Audio
                             busFreq = (uint)m_BusFrequency;
                         }
 
-                        config_list.Insert(busFreq, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_BUS_FREQUENCY);
+                        config_list.Insert(busFreq, (uint)MediaProviderRpcAudioInputConfig.BUS_SAMPLING);
                     }
                 }
                 // Server-family boards take no PTT or loopback settings, and this check is made
@@ -475,7 +475,7 @@ namespace Ion.Services.Media.Audio
                         ptt_mode = MediaProviderRpcAudioPttMode.PTT_MODE_PTT;
                     }
 
-                    config_list.Insert((uint)ptt_mode, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_PTT_MODE);
+                    config_list.Insert((uint)ptt_mode, (uint)MediaProviderRpcAudioInputConfig.PTT_MODE);
                 }
                 if (propNameList["PttIo"] != null || propNameList["PttPushedState"] != null)
                 {
@@ -505,27 +505,27 @@ namespace Ion.Services.Media.Audio
                             }
                         }
 
-                        config_list.Insert((uint)EmissionState, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_PTT_RESET_INPUT);
+                        config_list.Insert((uint)EmissionState, (uint)MediaProviderRpcAudioInputConfig.PTT_PUSH_STATE);
                     }
                 }
                 if (null != propNameList["Loopback"] && m_BoardFamily != Framework.BoardInfoBoardFamily.Server)
                 {
-                    config_list.Insert((uint)(Loopback ? 1 : 0), (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_PTT_LOOPBACK);
+                    config_list.Insert((uint)(Loopback ? 1 : 0), (uint)MediaProviderRpcAudioInputConfig.LOOPBACK);
                 }
 
                 // Preprocessing, postprocessing and mute are only pushed to DigitalQ boards.
                 if (propNameList["Preprocessing"] != null && Ion.Framework.BoardInfoBoardFamily.DigitalQ == m_BoardFamily)
                 {
-                    config_list.Insert((uint)(Preprocessing ? 1 : 0), (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_PREPROCESSING);
+                    config_list.Insert((uint)(Preprocessing ? 1 : 0), (uint)MediaProviderRpcAudioInputConfig.PREPROCESSING);
                 }
                 if (null != propNameList["Postprocessing"] && Ion.Framework.BoardInfoBoardFamily.DigitalQ == m_BoardFamily)
                 {
-                    config_list.Insert((uint)(Postprocessing ? 1 : 0), (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_POSTPROCESSING);
+                    config_list.Insert((uint)(Postprocessing ? 1 : 0), (uint)MediaProviderRpcAudioInputConfig.POSTPROCESSING);
                 }
 
                 if (propNameList["Mute"] != null && Ion.Framework.BoardInfoBoardFamily.DigitalQ == m_BoardFamily)
                 {
-                    config_list.Insert(Mute ? 1u : 0u, (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_MUTE);
+                    config_list.Insert(Mute ? 1u : 0u, (uint)MediaProviderRpcAudioInputConfig.MUTE);
                 }
 
                 if (config_list.Count > 0)
@@ -546,7 +546,7 @@ namespace Ion.Services.Media.Audio
                 object value;
                 if (Commands.TryGetValue("PttCurrentPushState", out value) && boardFamily != Framework.BoardInfoBoardFamily.Server)
                 {
-                    CommandList.Insert(Convert.ToUInt32(value), (uint)MediaProviderRpcAudioInputConfig.DEVICE_INPUT_PTT_RESET_INPUT);
+                    CommandList.Insert(Convert.ToUInt32(value), (uint)MediaProviderRpcAudioInputConfig.PTT_PUSH_STATE);
                 }
                 if (CommandList.Count > 0)
                 {

@@ -8,7 +8,6 @@ using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
 using Ion.Services.Media.Point_to_Point;
 using Ion.Services.Media.Video;
-using Ion.Services.Core.Wrapper;
 using Ion.Services.Core;
 using System;
 using System.ComponentModel;
@@ -18,7 +17,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Transactions;
-using LibWrap = Ion.Services.Media.Wrapper.LibWrap;
+using LibWrap = Ion.Services.Media.Audio.LibWrap;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Ion.Services.Media.Audio

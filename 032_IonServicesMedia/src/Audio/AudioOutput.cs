@@ -4,10 +4,8 @@ using System.Text;
 
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.IoLocation;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
-using Ion.Framework.Arbitration;
 using Ion.Framework.Point_to_Point;
 
 using Ion.Services.Media.Common;
@@ -658,12 +656,12 @@ namespace Ion.Services.Media.Audio
 
                     if (propNameList["Gain"] != null)
                     {
-                        ConfigList.Insert((uint)this.Gain, (uint)MediaProviderRpcAudioOutputConfig.OUTPUT_PARAMETER_GAIN);
+                        ConfigList.Insert((uint)this.Gain, (uint)MediaProviderRpcAudioOutputConfig.GAIN);
                     }
 
                     if (this.HasDigitalGain() && propNameList["DigitalGainDb"] != null)
                     {
-                        ConfigList.Insert((uint)this.DigitalGainDb, (uint)MediaProviderRpcAudioOutputConfig.OUTPUT_PARAMETER_GAIN_DIGITAL);
+                        ConfigList.Insert((uint)this.DigitalGainDb, (uint)MediaProviderRpcAudioOutputConfig.DIGITAL_GAIN_DB);
                     }
 
                     if (propNameList["Ptl"] != null && family != BoardInfoBoardFamily.BOARD_FAMILY_G4S)
@@ -679,7 +677,7 @@ namespace Ion.Services.Media.Audio
                         {
                             ptl = MediaProviderRpcAudioPtlMode.PTL_MODE_PTL;
                         }
-                        ConfigList.Insert((uint)ptl, (uint)MediaProviderRpcAudioOutputConfig.OUTPUT_PARAMETER_PTL_MODE);
+                        ConfigList.Insert((uint)ptl, (uint)MediaProviderRpcAudioOutputConfig.PTL_MODE);
                     }
 
                     if ((propNameList["PtlIo"] != null) || (propNameList["PtlPushedState"] != null))
@@ -710,7 +708,7 @@ namespace Ion.Services.Media.Audio
                                 pushState = 1; // Input is off | output is on.
                             }
 
-                            ConfigList.Insert((uint)pushState, (uint)MediaProviderRpcAudioOutputConfig.OUTPUT_PARAMETER_PTL_PUSH_STATE);
+                            ConfigList.Insert((uint)pushState, (uint)MediaProviderRpcAudioOutputConfig.PTL_PUSH_STATE);
                         }
                     }
 
@@ -744,7 +742,7 @@ namespace Ion.Services.Media.Audio
 
                     if (isPushStateValid && (family != BoardInfoBoardFamily.BOARD_FAMILY_G4S))
                     {
-                        ConfigList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcAudioOutputConfig.OUTPUT_PARAMETER_PTL_PUSH_STATE);
+                        ConfigList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcAudioOutputConfig.PTL_PUSH_STATE);
                     }
 
                     if (ConfigList.Count > 0)

@@ -14,9 +14,7 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Points;
 using Ion.Framework.Point_to_Point;
-using Ion.Framework.IpDiscovery;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;
 

@@ -3,6 +3,7 @@ using System;
 using Ion.Framework;
 using Ion.Framework.Service;
 using Ion.Framework.Point_to_Point;
+using Ion.Services.Media.Common;
 
 
 
@@ -52,7 +53,7 @@ namespace Ion.Services.Media.Audio
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaConstant.AUDIOINPUT_SRV, IsExportable = false)]
+            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override Boolean Enabled
         {
             get
@@ -97,7 +98,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.description",
             MinSize = 0, MaxSize = 255,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaConstant.AUDIOINPUT_SRV, IsExportable = false)]
+            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override String Description
         {
             get
@@ -112,7 +113,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.srcinput",
             ReadOnly = true,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaConstant.AUDIOINPUT_SRV, IsExportable = false)]
+            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override String SrcInput
         {
             get
@@ -129,7 +130,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.dstaddress",
             MinSize = 0, MaxSize = 15,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaConstant.AUDIOINPUT_SRV, IsExportable = false)]
+            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override String DstAddress
         {
             get
@@ -144,7 +145,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.dstport",
             MinValue = 1, MaxValue = 65535,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaConstant.AUDIOINPUT_SRV, IsExportable = false)]
+            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override UInt16 DstPort
         {
             get

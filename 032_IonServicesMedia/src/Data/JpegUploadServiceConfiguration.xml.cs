@@ -10,7 +10,7 @@ namespace Ion.Services.Media.Data
 		public JpegUploadServiceConfiguration(ConfigurationCreateInfo info) : base(info)
 		{
             // Unlike the other defaults, this runs even when the node has no elements.
-            this.GenericConfigurationGuard<string>("JpegMode", JpegMode.JpegUploadOptimized.ToString());
+            this.GenericConfigurationGuard<string>("JpegMode", JpegUploadJpegMode.JpegUploadOptimized.ToString());
         }
 	}
 }

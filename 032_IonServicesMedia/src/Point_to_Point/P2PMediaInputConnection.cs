@@ -189,6 +189,26 @@ namespace Ion.Services.Media.Point_to_Point
             }
         }
 
+        /// <summary>
+        /// Encoder the connection streams, as stored; video connections derive it from the
+        /// source index.
+        /// </summary>
+        public virtual string SrcEncoder
+        {
+            get
+            {
+                return m_Configuration["SrcEncoder"] as string;
+            }
+            set
+            {
+                if (!object.Equals(value, m_Configuration["SrcEncoder"]))
+                {
+                    m_Configuration["SrcEncoder"] = value;
+                    m_modified = true;
+                }
+            }
+        }
+
         public virtual uint SrcVideoSourceIndex
         {
             get

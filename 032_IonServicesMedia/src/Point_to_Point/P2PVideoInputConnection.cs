@@ -1,7 +1,6 @@
 using System;
 using System.Net.Sockets;
 using Ion.Common;
-using Ion.Framework.Log;
 using Ion.Framework.Service;
 using Ion.Services.Core;
 using Ion.Framework;

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using Ion.Framework.AsfFileParser;
 using Ion.Framework.Logging;
 using Ion.Framework.VideoArchive;
-using Ion.Framework.VideoArchive.AsfHelper;
+using static Ion.Framework.VideoArchive.AsfHelper;
 
 namespace Ion.Services.Media.Recorder;
 

@@ -7,7 +7,6 @@ using Ion.Framework;
 using Ion.Framework.Logging;
 using Ion.Framework.Core;
 using Ion.Framework.Service;
-using Ion.Framework.Settings;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;
 

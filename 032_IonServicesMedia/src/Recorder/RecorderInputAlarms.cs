@@ -390,7 +390,7 @@ namespace Ion.Services.Media.Recorder
 
             stats.AppendLine("<recorder.input.alarms>");
 
-            Action printStats = () =>
+            System.Action printStats = () =>
             {
                 foreach (var alarm in m_RecorderInputAlarms)
                 {

@@ -2,6 +2,7 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 using Ion.Services.Core;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Video;

@@ -46,6 +46,11 @@ namespace Ion.Services.Media.Recorder
     [EventPublisher("System/ArchiveStorageInitialized")]
     public partial class RecorderService : BaseService, Ion.Services.Media.Common.IMediaRecorder, IService, IEventSubscribers, IStatisticProviders, IRecordingStorage, IStorageObserver
     {
+        /// <summary>
+        /// Identifier under which the service is registered and looked up.
+        /// </summary>
+        public const string Name = "RecorderService";
+
         private const int c_ExternalBoardMin = 100; // External boards have id board above 100
         private const int c_MaxFileProcessingCount = 5;
         private const uint c_MinFileDurationGap = 5;
@@ -2176,7 +2181,7 @@ namespace Ion.Services.Media.Recorder
         /// </summary>
         ///
         /// <param name="topic">The optional topic name to limit the recomputing of alarm states to a specific topic.</param>
-        internal void SynchronizeEventStates(string topic)
+        internal void SynchronizeEventStates(string topic = null)
         {
             List<EventManagerArgs> states;
 
@@ -3860,6 +3865,32 @@ namespace Ion.Services.Media.Recorder
             return string.Join("|", profiles);
         }
 
+
+        /// <summary>
+        /// Registers the archive with the groomer (storage and retention of every input), then
+        /// enables the recorder if it is enabled and the storage is usable, and tells the other
+        /// services that the archive is ready. Runs on the InitRec thread started at
+        /// System/CheckStorageAtBootup, and again after a storage change.
+        /// </summary>
+        private void InitializeRecorder()
+        {
+            try
+            {
+                ConfigureGroomer(true, true, null);
+                UpdateRecorderEnableState();
+            }
+            catch (Exception ex)
+            {
+                m_Logger.Log(TraceModule.MODULE_MEDIA, TraceLevel.Error, "Recorder initialization error: {0}", ex.ToString());
+                return;
+            }
+            finally
+            {
+                m_RecorderInitThreadId = -1;
+            }
+
+            EventManager.GetInstance().Fire(this, "System/ArchiveStorageInitialized", null);
+        }
 
         private void ConfigureGroomer(bool setStorageConfig, bool setRetentionConfig, RecorderInput recInput)
         {

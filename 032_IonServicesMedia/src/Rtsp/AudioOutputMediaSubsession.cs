@@ -13,7 +13,6 @@ using Ion.Framework.Point_to_Point;
 using Ion.Framework.Service;
 using Ion.Services.Media.Audio;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Constants;
 
 namespace Ion.Services.Media.Rtsp
 {
@@ -103,7 +102,7 @@ namespace Ion.Services.Media.Rtsp
 
                 if (addrFamily == AddressFamily.InterNetworkV6)
                 {
-                    sdp.AppendFormat("c=IN {0} {1}\r\n", Ion.Services.Media.Constants.Sdp.Network.IpV6, MulticastIPv6Address);
+                    sdp.AppendFormat("c=IN {0} {1}\r\n", Constants.Sdp.Network.IpV6, MulticastIPv6Address);
                 }
                 else
                 {
@@ -232,7 +231,7 @@ namespace Ion.Services.Media.Rtsp
 
                     m_ManagedLock = LibWrap.ManagedLockCreateManagedLock(clientSessionId, 1, uint.MaxValue);
 
-                    UnixEndPoint ep = new UnixEndPoint("\0" + m_SocketName.Substring(1));
+                    Ion.Framework.Android.AbstractUnixEndPoint ep = new Ion.Framework.Android.AbstractUnixEndPoint(m_SocketName.Substring(1));
                     m_TcpRtpServerSocket = new Socket(AddressFamily.Unix, SocketType.Stream, ProtocolType.IP);
                     m_TcpRtpServerSocket.Bind(ep);
                     m_TcpRtpServerSocket.Listen(1);

@@ -10,7 +10,6 @@ using Ion.Framework.VideoArchive;
 using Ion.Framework.Logging;
 using Ion.Framework.AsfFileParser;
 
-using Ion.Services.Media.Constants;
 
 namespace Ion.Services.Media.Rtsp
 {
@@ -113,7 +112,7 @@ namespace Ion.Services.Media.Rtsp
 
                 if (addrFamily == AddressFamily.InterNetworkV6)
                 {
-                    sdp.AppendFormat("c=IN {0} {1}\r\n", Ion.Services.Media.Constants.Sdp.Network.IpV6, MulticastIPv6Address);
+                    sdp.AppendFormat("c=IN {0} {1}\r\n", Constants.Sdp.Network.IpV6, MulticastIPv6Address);
                 }
                 else
                 {

@@ -7,9 +7,41 @@ namespace Ion.Services.Media.Rtsp {
     /// </summary>
     public class Constants {
 
+        /// <summary>
+        /// Time a tunnelled session waits for its POST channel before it closes: the default RTSP
+        /// session timeout (30 s).
+        /// </summary>
+        internal const int SessionTimeoutInMs = 30000;
+
         // RTSP Constants
         internal class Rtsp
         {
+            internal const ushort DefaultPort = 554;
+
+            /// <summary>
+            /// Start of the status line of every RTSP response.
+            /// </summary>
+            internal const string ServerPrefix = "RTSP/";
+
+            /// <summary>
+            /// Header names, lower case as the client compares them.
+            /// </summary>
+            internal class ReservedTokens
+            {
+                internal const string Public = "public";
+            }
+
+            /// <summary>
+            /// Parameters of a WWW-Authenticate challenge.
+            /// </summary>
+            internal class Authenticate
+            {
+                internal const string Key_Realm = "realm";
+                internal const string Key_Nonce = "nonce";
+                internal const string Key_Opaque = "opaque";
+                internal const string Key_Algorithm = "algorithm";
+                internal const string Key_Qop = "qop";
+            }
 
             internal class Commands
             {
@@ -209,6 +241,19 @@ namespace Ion.Services.Media.Rtsp {
                 /// </summary>
                 public static readonly string OnvifMeta = "vnd.onvif.metadata";
             }
+        }
+
+        /// <summary>
+        /// Settings database of the RTSP client service, the names of its entries, and the system
+        /// setting that disables multicast streaming.
+        /// </summary>
+        internal class Configuration
+        {
+            public const string FileName = "RtspClientServiceConfiguration.xml";
+            public const string CollectionName = "RtspClientServiceConfiguration";
+            public const string SendRtcpReports = "SendRtcpReports";
+            public const string SendRtcpReportsComponentAttributeName = "#.sendrtcpreports";
+            public const string DisableMulticastStreaming = "system.disablemulticaststreaming";
         }
 
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using Ion.Framework.Components;
 using Ion.Framework.Core;
 using Ion.Framework;
 using Ion.Framework.Logging;

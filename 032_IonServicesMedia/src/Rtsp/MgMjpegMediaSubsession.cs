@@ -2,12 +2,10 @@ using System;
 using System.Text;
 
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Core;
 using Ion.Services.Media.Common;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.UPnP.Services;
 using Ion.Services.Core;
 
 namespace Ion.Services.Media.Rtsp

@@ -16,7 +16,7 @@ namespace Ion.Services.Media.Rtsp
             m_VideoPlaybackInput = videoPlaybackInput;
 
             // service is null when unit tests instantiate the MediaFactory class.
-            m_PlaybackSvc = (IVideoPlaybackService)ServiceManager.GetInstance().GetService(Ion.Framework.UPnP.Services.UPnPServiceList.VideoPlaybackService);
+            m_PlaybackSvc = (IVideoPlaybackService)ServiceManager.GetInstance().GetService(MediaServiceIdentifiers.VideoPlaybackService);
 
             // A source is requested right away, so the first subsession finds one ready.
             OpenStream();

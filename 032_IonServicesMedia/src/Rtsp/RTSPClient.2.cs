@@ -1,4 +1,3 @@
-using Ion.Framework.Api;
 
 namespace Ion.Services.Media.Rtsp
 {
@@ -12,13 +11,5 @@ namespace Ion.Services.Media.Rtsp
         STOP,
         PAUSE
     }
-    #endregion
-
-    #region Public delegates
-    /// <summary>
-    /// A delegate to request start or stop of all the streams
-    /// .
-    /// </summary>
-    public delegate bool RequestStreamDelegate(MediaSubsession SubSession, bool Start);
     #endregion
 }

@@ -4,10 +4,8 @@ using System.ComponentModel;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
-using Ion.Framework.Network;
 using Ion.Framework.Service;
 using Ion.Services.Media.Data;
-using Ion.Services.Snmp;
 
 namespace Ion.Services.Media.Rtsp
 {

@@ -436,7 +436,7 @@ namespace Ion.Services.Media.Rtsp
             }
             catch (Exception e)
             {
-                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Error, e.ToString());
+                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Error, e.ToString());
             }
         }
 
@@ -457,7 +457,7 @@ namespace Ion.Services.Media.Rtsp
 
         public void OnRtpSocketError()
         {
-            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "OnRtpSocketError, DisableSession");
+            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "OnRtpSocketError, DisableSession");
             DisableSession();
         }
 
@@ -478,12 +478,12 @@ namespace Ion.Services.Media.Rtsp
         {
             var msg = String.Format(msgFmt, msgParams);
             msg = String.Format("{0}: {1}", m_RemoteEP, msg);
-            s_Logger.Log(TraceModuleId.Rtsp, level, msg);
+            s_Logger.Log(TraceModule.Rtsp, level, msg);
         }
 
         private void RtspLogEx(Exception ex)
         {
-            s_Logger.Log(TraceModuleId.Rtsp, m_RemoteEP.ToString(), ex);
+            s_Logger.Log(TraceModule.Rtsp, m_RemoteEP.ToString(), ex);
         }
 
         private void ResetMessageBuffer()
@@ -932,9 +932,9 @@ namespace Ion.Services.Media.Rtsp
                         // for T-Series only, we need to verify if we actually have a lock.  Otherwise, we need to reject the incoming request.
                         if ( (m_BoardType == BoardInfoBoardType.Klv)
                              && (subsession.VideoSource.Base.ReferencedVideoInput() != null)
-                             && (InputLockStateEnum.Unlocked == (InputLockStateEnum)Enum.Parse(typeof(InputLockStateEnum), subsession.VideoSource.Base.ReferencedVideoInput().InputLockState, true)) )
+                             && (InputLockStateEnum.UNLOCK == (InputLockStateEnum)Enum.Parse(typeof(InputLockStateEnum), subsession.VideoSource.Base.ReferencedVideoInput().InputLockState, true)) )
                         {
-                            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "RTSP Describe reject the request because the video is not locked");
+                            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "RTSP Describe reject the request because the video is not locked");
                             session = null;
                             break;
                         }
@@ -1272,7 +1272,7 @@ namespace Ion.Services.Media.Rtsp
                 {
                     if (CellularDataPlan.Current != null && !CellularDataPlan.Current.IsAllowedAudioVideoStreaming(this.LocalEndpoint.Address.ToString()))
                     {
-                        IonLogger.GetInstance().Log(TraceModuleId.Rtsp, TraceLevel.Warning, "RTSP streaming <" + sessionUrl + "> blocked on cellular.");
+                        IonLogger.GetInstance().Log(TraceModule.Rtsp, TraceLevel.Warning, "RTSP streaming <" + sessionUrl + "> blocked on cellular.");
                         HandleCmdServiceUnavailableError(cSeq);
                         return;
                     }
@@ -1542,7 +1542,7 @@ namespace Ion.Services.Media.Rtsp
         {
             if (m_BoardType == BoardInfoBoardType.A5V || (m_BoardType == BoardInfoBoardType.MM200))
             {
-                if (ServiceManager.GetInstance().GetService(DeviceManagerService.Name) is IDeviceManager deviceManager)
+                if (ServiceManager.GetInstance().GetService(Ion.Services.Devices.Common.DeviceServiceIdentifiers.DeviceManagerService) is IDeviceManager deviceManager)
                 {
                     return deviceManager.IsAllowedAudioVideoStreaming(inputId);
                 }
@@ -2006,7 +2006,7 @@ namespace Ion.Services.Media.Rtsp
                                     {
                                         if (m_LogActive)
                                         {
-                                            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "Interleave data for channel {0}, size {1}", m_RequestMessageBuffer[1], ((m_RequestMessageBuffer[2] << 8) + m_RequestMessageBuffer[3]));
+                                            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "Interleave data for channel {0}, size {1}", m_RequestMessageBuffer[1], ((m_RequestMessageBuffer[2] << 8) + m_RequestMessageBuffer[3]));
                                         }
 
                                         lock (ms_State)
@@ -2152,12 +2152,12 @@ namespace Ion.Services.Media.Rtsp
                 {
                     if (m_LogLevel <= 50)
                     {
-                        s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "Receive RTSP request: {0}", debugMsg);
+                        s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "Receive RTSP request: {0}", debugMsg);
                     }
                     else
                     {
                         var loggedRequest = Regex.Replace(requestString, "Authorization: [^\r\n]*", "Authorization: ***");
-                        s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "Receive RTSP request:" + Environment.NewLine + Environment.NewLine + loggedRequest + Environment.NewLine, loggedRequest);
+                        s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "Receive RTSP request:" + Environment.NewLine + Environment.NewLine + loggedRequest + Environment.NewLine, loggedRequest);
                     }
                 }
 
@@ -2172,7 +2172,7 @@ namespace Ion.Services.Media.Rtsp
                 {
                     if (string.Compare(cmdName, Constants.Rtsp.Commands.Options.Name, true) != 0 && m_LogActive)
                     {
-                        s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "[{0}][{1}] - Start to Process the RTSP message: {2}", DateTime.Now.ToString("HH:mm:ss.fff"), Thread.CurrentThread.ManagedThreadId, cmdName);
+                        s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "[{0}][{1}] - Start to Process the RTSP message: {2}", DateTime.Now.ToString("HH:mm:ss.fff"), Thread.CurrentThread.ManagedThreadId, cmdName);
                     }
 
                     if (m_OurRtspServer.ProcessAuthentication(cmdName, cSeq, authorization, m_RemoteEP.Address.ToString(), out IonPrincipal p, out string authChallengeReq))
@@ -2238,7 +2238,7 @@ namespace Ion.Services.Media.Rtsp
 
                 if (m_LogActive && m_LogLevel >= 50)
                 {
-                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Trace, "Sending RTSP response ->\n{0}", responseBuffer);
+                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Trace, "Sending RTSP response ->\n{0}", responseBuffer);
                 }
 
                 int sndSize = 0;
@@ -2402,7 +2402,7 @@ namespace Ion.Services.Media.Rtsp
 
             if (request == null)
             {
-                logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Invalid rtsp request");
+                logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Invalid rtsp request");
                 return false;
             }
 
@@ -2429,28 +2429,28 @@ namespace Ion.Services.Media.Rtsp
             // Get the command and version. Should be done for all the request received by the RTSPServer
             if (requestSplitted == null || requestSplitted.Count == 0)
             {
-                logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
+                logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
                 return false;
             }
 
             var cmdUrlVer = requestSplitted[0].Split(" \t".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             if (cmdUrlVer == null || cmdUrlVer.Length != 3)
             {
-                logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
+                logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
                 return false;
             }
 
             var ver = cmdUrlVer[2].Split("/".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             if (ver == null || ver.Length != 2)
             {
-                logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
+                logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
                 return false;
             }
 
             var version = Convert.ToSingle(Convert.ToString(ver[1][0]));
             if (version != 1.0)
             {
-                logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Rtsp server doesn't supports version %f.", version);
+                logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Rtsp server doesn't supports version %f.", version);
                 return false;
             }
 
@@ -2468,7 +2468,7 @@ namespace Ion.Services.Media.Rtsp
                     var seqNumFromClient = requestHeader.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     if (seqNumFromClient == null || seqNumFromClient.Length != 2)
                     {
-                        logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
+                        logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
                         return false;
                     }
                     seqNum = Convert.ToUInt32(seqNumFromClient[1]);
@@ -2502,7 +2502,7 @@ namespace Ion.Services.Media.Rtsp
 
             if (!cSeqFound)
             {
-                logger.Log(TraceModuleId.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
+                logger.Log(TraceModule.Rtsp, TraceLevel.Critical, "Invalid rtsp request:\n{0}", request);
                 return false;
             }
 
@@ -2567,13 +2567,13 @@ namespace Ion.Services.Media.Rtsp
 
                             if (m_LocalEP.AddressFamily != rDestinationAddr.AddressFamily)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper destination address family");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper destination address family");
                                 success = false;
                             }
                         }
                         catch (FormatException)
                         {
-                            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper destination format");
+                            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper destination format");
                             success = false;
                         }
                     }
@@ -2594,12 +2594,12 @@ namespace Ion.Services.Media.Rtsp
                             }
                             catch (FormatException)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper TCP rtp interleave channel format");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper TCP rtp interleave channel format");
                                 success = false;
                             }
                             catch (OverflowException)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper TCP rtp interleave channel value");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper TCP rtp interleave channel value");
                                 success = false;
                             }
 
@@ -2612,12 +2612,12 @@ namespace Ion.Services.Media.Rtsp
                                 }
                                 catch (FormatException)
                                 {
-                                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper TCP rtcp interleave channel format");
+                                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper TCP rtcp interleave channel format");
                                     success = false;
                                 }
                                 catch (OverflowException)
                                 {
-                                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper TCP rtcp interleave channel value");
+                                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper TCP rtcp interleave channel value");
                                     success = false;
                                 }
                             }
@@ -2635,12 +2635,12 @@ namespace Ion.Services.Media.Rtsp
                         }
                         catch (FormatException)
                         {
-                            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper ttl format");
+                            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper ttl format");
                             success = false;
                         }
                         catch (OverflowException)
                         {
-                            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper ttl format");
+                            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper ttl format");
                             success = false;
                         }
                     }
@@ -2661,12 +2661,12 @@ namespace Ion.Services.Media.Rtsp
                             }
                             catch (FormatException)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client rtp streaming port format");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client rtp streaming port format");
                                 success = false;
                             }
                             catch (OverflowException)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client rtp streaming port value");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client rtp streaming port value");
                                 success = false;
                             }
 
@@ -2679,12 +2679,12 @@ namespace Ion.Services.Media.Rtsp
                                 }
                                 catch (FormatException)
                                 {
-                                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port format");
+                                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port format");
                                     success = false;
                                 }
                                 catch (OverflowException)
                                 {
-                                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port value");
+                                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port value");
                                     success = false;
                                 }
                             }
@@ -2708,12 +2708,12 @@ namespace Ion.Services.Media.Rtsp
                             }
                             catch (FormatException)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client streaming port format");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client streaming port format");
                                 success = false;
                             }
                             catch (OverflowException)
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client streaming port value");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client streaming port value");
                                 success = false;
                             }
 
@@ -2726,12 +2726,12 @@ namespace Ion.Services.Media.Rtsp
                                 }
                                 catch (FormatException)
                                 {
-                                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port format");
+                                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port format");
                                     success = false;
                                 }
                                 catch (OverflowException)
                                 {
-                                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port value");
+                                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Inproper client rtcp streaming port value");
                                     success = false;
                                 }
                             }
@@ -2813,7 +2813,7 @@ namespace Ion.Services.Media.Rtsp
                             }
                             else
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed NPT range header.");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed NPT range header.");
                                 success = false;
                             }
                             break;
@@ -2835,7 +2835,7 @@ namespace Ion.Services.Media.Rtsp
                             }
                             else
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed SMPTE range header.");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed SMPTE range header.");
                                 success = false;
                             }
                             break;
@@ -2849,26 +2849,26 @@ namespace Ion.Services.Media.Rtsp
                             }
                             else
                             {
-                                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed clock range header.");
+                                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed clock range header.");
                                 success = false;
                             }
                             break;
 
                         default:
-                            s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Range header: unknown format.");
+                            s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Range header: unknown format.");
                             success = false;
                             break;
                     }
                 }
                 else
                 {
-                    s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed time range.");
+                    s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed time range.");
                     success = false;
                 }
             } // rangeFields.Length == 2
             else
             {
-                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed range header.");
+                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed range header.");
                 success = false;
             }
 
@@ -2912,7 +2912,7 @@ namespace Ion.Services.Media.Rtsp
             }
             catch (Exception)
             {
-                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed NPT time : {0}.", strTime);
+                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed NPT time : {0}.", strTime);
             }
 
             return time;
@@ -2956,7 +2956,7 @@ namespace Ion.Services.Media.Rtsp
             }
             catch (Exception)
             {
-                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed SMPTE time : {0}.", strTime);
+                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed SMPTE time : {0}.", strTime);
             }
 
             return time;
@@ -2986,7 +2986,7 @@ namespace Ion.Services.Media.Rtsp
             }
             catch (Exception)
             {
-                s_Logger.Log(TraceModuleId.Rtsp, TraceLevel.Warning, "Malformed UTC time : {0}.", strTime);
+                s_Logger.Log(TraceModule.Rtsp, TraceLevel.Warning, "Malformed UTC time : {0}.", strTime);
             }
 
             return time;

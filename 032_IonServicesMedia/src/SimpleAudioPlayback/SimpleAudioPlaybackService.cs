@@ -11,6 +11,7 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Services.Media.Audio;
 using Ion.Services.Media.Playback;
+using LibWrap = Ion.Services.Media.Playback.LibWrap;
 
 namespace Ion.Services.Media.SimpleAudioPlayback
 {

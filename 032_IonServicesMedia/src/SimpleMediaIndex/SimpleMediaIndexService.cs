@@ -10,7 +10,6 @@ using Ion.Framework.Service;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
-using Ion.OnVif.Client.DeviceProxy;
 
 
 namespace Ion.Services.Media.SimpleMediaIndex

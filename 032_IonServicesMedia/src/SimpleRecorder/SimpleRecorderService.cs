@@ -15,10 +15,10 @@ using Ion.Services.Core.Common;
 using Ion.Services.Media.Audio;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Persistence;
 using Ion.Services.Media.Recorder;
 using Ion.Services.Media.Video;
 using Ion.Services.Ports;
+using LibWrap = Ion.Services.Media.Recorder.LibWrap;
 
 namespace Ion.Services.Media.SimpleRecorder
 {

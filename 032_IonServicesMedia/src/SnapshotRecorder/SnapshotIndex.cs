@@ -9,7 +9,6 @@ using System.Runtime;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Ion.Framework;
-using Ion.Framework.ArchiveIndexing;
 using Ion.Framework.Archiving;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;

@@ -1,4 +1,3 @@
-using Ion.Framework.Api;
 using Ion.Framework.Core;
 using System;
 using static Ion.Services.Media.SnapshotRecorder.LockState;

@@ -1,7 +1,6 @@
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Archiving;
-using Ion.Framework.Configuration;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
@@ -957,7 +956,7 @@ namespace Ion.Services.Media.SnapshotRecorder
                 evtArg["enabled"] = value;
                 RaiseEvent("SnapshotRecorder", "SnapshotRecorder/SnapshotRecorderEnabledChanged", evtArg);
 
-                Action f = delegate
+                System.Action f = delegate
                 {
                     // The helper can change m_RecorderState through the ref parameter without
                     // raising an event. Comparing with the previous value and re-assigning through
@@ -1977,6 +1976,40 @@ namespace Ion.Services.Media.SnapshotRecorder
 
                 this.RecorderState = RecorderStatus.Idle;
             }
+        }
+
+        /// <summary>
+        /// Registers the snapshot archive with the groomer (storage and retention), then enables
+        /// the recorder if it is enabled and the storage is usable, and tells the other services
+        /// that the archive is ready. Runs on the InitRec thread started at
+        /// System/CheckStorageAtBootup, and again after a storage change.
+        /// </summary>
+        private void InitializeRecorder()
+        {
+            try
+            {
+                ConfigureGroomer(true, true, null);
+
+                // The helper may change m_RecorderState through its ref argument without an
+                // event; assigning it again through the property publishes the change.
+                var prevWorkingState = m_RecorderState;
+                RecorderHelper.UpdateStorageStatus(Enabled, ref m_ArchiveConfiguration, ref m_RecorderState, () => EnableRecorder(), () => DisableRecorder());
+                if (prevWorkingState != m_RecorderState)
+                {
+                    RecorderState = m_RecorderState;
+                }
+            }
+            catch (Exception ex)
+            {
+                m_Logger.Log(TraceModule.SNAPSHOTRECORDER, TraceLevel.ERROR, string.Format("InitializeRecorder: {0}", ex), new object[0]);
+                return;
+            }
+            finally
+            {
+                m_SnapshotRecorderInitThreadId = -1;
+            }
+
+            EventManager.GetInstance().Fire(this, "System/SnapshotArchiveStorageInitialized", null);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Ion.Framework.Api;
 
 namespace Ion.Services.Media.Video
 {

@@ -1,4 +1,3 @@
-using Ion.ServiceInterfaces;
 using System.Linq;
 
 namespace Ion.Services.Media.Video

@@ -1,4 +1,3 @@
-using static Ion.Services.Media.Video.MediaProvider;
 
 namespace Ion.Services.Media.Video
 {

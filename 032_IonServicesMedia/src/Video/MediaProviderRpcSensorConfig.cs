@@ -151,5 +151,7 @@ namespace Ion.Services.Media.Video
         AE_EXPOSUTE_COMPENSATION,
         TONEMAP_MODE,
         TONEMAP_CURVE,
+        SENSOR_SETUP,
+        SENSOR_SELECT,
     };
 }

@@ -204,7 +204,7 @@ namespace Ion.Services.Media.Video
 		]
 		/// <summary>HDMI encoder input to be used as the source for a connection</summary>
 		/// <exception cref="ConfigurationException">when setting an out of range value</exception>
-		public string SrcEncoder
+		public override string SrcEncoder
 		{
 			get
 			{

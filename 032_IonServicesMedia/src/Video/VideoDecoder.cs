@@ -243,7 +243,7 @@ namespace Ion.Services.Media.Video
               starve = MediaProviderRpcDecoderStarve.BACKGROUND;
             else if (Starve.CompareTo("lastdecoded") == 0)
               starve = MediaProviderRpcDecoderStarve.LAST_DECODE;
-            decoderConfigList.Insert((uint)starve, (uint)MediaProviderRpcDecoderConfig.STARVE);
+            decoderConfigList.Insert((uint)starve, (uint)MediaProviderRpcDecoderConfig.STARVE_ACTION);
           }
           if (propNameList["LowLatency"] != null)
           {

@@ -212,7 +212,7 @@ namespace Ion.Services.Media.Video
             {
                 infiniteLoopBootDetection = true;
             }
-            else if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_4K && videoInputBase.BoardInput == (uint)VideoInputId.VideoInput2)
+            else if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_4K && videoInputBase.BoardInput == (uint)Video.VideoInputId.VideoInput2)
             {
                 // we're using only a I2C-Micro sensor daughterboard and no HJ over HDMI or ALVIUM
                 bool isRevF = ((m_IdInfo.BoardVersion.Subrevision & 0xe0) == 0x00 || (m_IdInfo.BoardVersion.Subrevision & 0xe0) == 0x40);
@@ -227,7 +227,7 @@ namespace Ion.Services.Media.Video
             {
                 // Capture statistics are disabled for this whole board type, whatever the input.
                 m_HasStats = false;
-                if (videoInputBase.BoardInput == (uint)VideoInputId.VideoInput2
+                if (videoInputBase.BoardInput == (uint)Video.VideoInputId.VideoInput2
                     && string.Compare(m_base.InputSelect, "HD") == 0
                     && false == m_HasQuadSd && false == m_HasQuadSdTiling)
                 {
@@ -237,7 +237,7 @@ namespace Ion.Services.Media.Video
             }
             else if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT)
             {
-                if (videoInputBase.BoardInput == (uint)VideoInputId.VideoInput3)
+                if (videoInputBase.BoardInput == (uint)Video.VideoInputId.VideoInput3)
                 {
                     if (false == m_HasHDComponent && false ==
                         m_HasAhdHdTvi)
@@ -245,7 +245,7 @@ namespace Ion.Services.Media.Video
                         rennedorL4dbBootDetection = true;
                     }
                 }
-                else if (videoInputBase.BoardInput == (uint)VideoInputId.VideoInput2)
+                else if (videoInputBase.BoardInput == (uint)Video.VideoInputId.VideoInput2)
                 {
                     // For Rennedor IOT we are booting with the secondary ALVIUM 1800C make sure this is only the case in
                     // dual ALVIUM boards..
@@ -694,7 +694,7 @@ namespace Ion.Services.Media.Video
                     // the opposite result for HD-only features.
                     byte inputsSupport = (byte)((m_IdInfo.BoardVersion.Subrevision >> 3) & 0x03);
                     if ((inputsSupport == 0x01
-                        && m_base.BoardInput != (uint)VideoInputId.VideoInput1)
+                        && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1)
                         || inputsSupport == 0x02)
                     {
                         res = true;
@@ -712,7 +712,7 @@ namespace Ion.Services.Media.Video
                     break;
                 case BoardInfoBoardType.RENNEDOR_L4DB:
                     if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS
-                        && BoardInput == (int)VideoInputId.VideoInput2
+                        && BoardInput == (int)Video.VideoInputId.VideoInput2
                         && string.Compare(InputSelect, "SD", true) == 0)
                         res = true;
                     break;
@@ -854,7 +854,7 @@ namespace Ion.Services.Media.Video
                 case BoardInfoBoardType.RENNEDOR_4K:
                     // subrevision B or C
                     byte inputsSupport = (byte)((m_IdInfo.BoardVersion.Subrevision >> 3) & 0x03);
-                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)VideoInputId.VideoInput1) || inputsSupport == 0x02)
+                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1) || inputsSupport == 0x02)
                     {
                         res = true;
                         break;
@@ -870,7 +870,7 @@ namespace Ion.Services.Media.Video
                     res = false;
                     break;
                 case BoardInfoBoardType.RENNEDOR_L4DB:
-                    if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS && BoardInput == (int)VideoInputId.VideoInput2
+                    if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS && BoardInput == (int)Video.VideoInputId.VideoInput2
                         && string.Compare(InputSelect, "SD", true) == 0)
                         res = true;
                     break;
@@ -888,7 +888,7 @@ namespace Ion.Services.Media.Video
             // The third RENNEDOR_IOT input with the HD component add-on exposes the standard even
             // though AnalogControlAvailable is false there.
             if ((m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT) &&
-                ((int)m_IdInfo.LocalInst == (int)VideoInputId.VideoInput3) && (m_HasHDComponent))
+                ((int)m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3) && (m_HasHDComponent))
                 return true;
 
             return AnalogControlAvailable();
@@ -1086,7 +1086,7 @@ namespace Ion.Services.Media.Video
                     // For the 4K board this is the inverse of the analog test: inputs on the
                     // analog path, and quad add-ons, get no widescreen control. EVIVS, BWC_PLUS
                     // and BEAGLEPLUS fall through into this same test using their own Subrevision.
-                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)VideoInputId.VideoInput1) || inputsSupport == 0x02)
+                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1) || inputsSupport == 0x02)
                     {
                         res = false;
                         break;
@@ -1301,7 +1301,7 @@ namespace Ion.Services.Media.Video
 
                     // subrevision B or C
                     byte inputsSupport = (byte)((m_IdInfo.BoardVersion.Subrevision >> 3) & 0x03);
-                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)VideoInputId.VideoInput1) || inputsSupport == 0x02)
+                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1) || inputsSupport == 0x02)
                     {
                         res = false;
                         break;
@@ -1325,7 +1325,7 @@ namespace Ion.Services.Media.Video
                     {
                         // On ARD_PLUS the second input offers a format only when HD is selected.
                         // Other carriers offer it on every input.
-                        if (BoardInput != (int)VideoInputId.VideoInput2 || string.Compare(InputSelect, "HD", true) == 0)
+                        if (BoardInput != (int)Video.VideoInputId.VideoInput2 || string.Compare(InputSelect, "HD", true) == 0)
                         {
                             res = true;
                         }
@@ -1403,18 +1403,18 @@ namespace Ion.Services.Media.Video
                 }
                 else if (boardType == BoardInfoBoardType.RENNEDOR_4K)
                 {
-                    if (BoardInput == (uint)VideoInputId.VideoInput1)
+                    if (BoardInput == (uint)Video.VideoInputId.VideoInput1)
                     {
                         formatsList = rennedorOther;
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput2)
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput2)
                     {
                         formatsList = "640x512p60";
                     }
                 }
                 else if (boardType == BoardInfoBoardType.RENNEDOR_L4DB)
                 {
-                    if (BoardInput == (uint)VideoInputId.VideoInput1)
+                    if (BoardInput == (uint)Video.VideoInputId.VideoInput1)
                     {
                         if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD)
                         {
@@ -1427,7 +1427,7 @@ namespace Ion.Services.Media.Video
                             formatsList = sony4250;
                         }
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput2
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput2
                         && BoardInfoCarrierType.ARD_PLUS == m_IdInfo.CarrierType)
                     {
                         if (m_HasQuadSd || m_HasQuadSdTiling)
@@ -1457,15 +1457,15 @@ namespace Ion.Services.Media.Video
                 }
                 else if (boardType == BoardInfoBoardType.RENNEDOR_IOT)
                 {
-                    if (BoardInput == (uint)VideoInputId.VideoInput1)
+                    if (BoardInput == (uint)Video.VideoInputId.VideoInput1)
                     {
                         formatsList = cmosOem;
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput2)
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput2)
                     {
                         formatsList = rennedor4KSnimg;
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput3)
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput3)
                     {
                         if (m_HasHDComponent)
                         {
@@ -1604,11 +1604,11 @@ namespace Ion.Services.Media.Video
                         res = true;
                     break;
                 case BoardInfoBoardType.RENNEDOR_L4DB:
-                    if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS && (uint)VideoInputId.VideoInput2 == this.BoardInput)
+                    if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS && (uint)Video.VideoInputId.VideoInput2 == this.BoardInput)
                         res = true;
                     break;
                 case BoardInfoBoardType.RENNEDOR_IOT:
-                    if (m_IdInfo.LocalInst == (int)VideoInputId.VideoInput3 && m_HasHDComponent)
+                    if (m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3 && m_HasHDComponent)
                     {
                         res = true;
                     }
@@ -1627,7 +1627,7 @@ namespace Ion.Services.Media.Video
             {
                 if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT)
                 {
-                    if (m_IdInfo.LocalInst == (int)VideoInputId.VideoInput3 && m_HasHDComponent)
+                    if (m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3 && m_HasHDComponent)
                     {
                         return "SD,HD";
                     }
@@ -1653,7 +1653,7 @@ namespace Ion.Services.Media.Video
                     {
                         return "OV12A10_DUAL";
                     }
-                    else if (m_InputMode == VideoInputModeEnum.NormalCamera)
+                    else if (m_InputMode == VideoInputModeEnum.Normal)
                     {
                         return "OV12A10";
                     }
@@ -1696,7 +1696,7 @@ namespace Ion.Services.Media.Video
                     {
                         return bootSensor == "OV12A10_DUAL";
                     }
-                    else if (m_InputMode == VideoInputModeEnum.NormalCamera)
+                    else if (m_InputMode == VideoInputModeEnum.Normal)
                     {
                         return bootSensor == "OV12A10";
                     }
@@ -1763,7 +1763,7 @@ namespace Ion.Services.Media.Video
                 case BoardInfoBoardType.RENNEDOR_4K:
                     // subrevision B or C
                     byte inputsSupport = (byte)((m_IdInfo.BoardVersion.Subrevision >> 3) & 0x03);
-                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)VideoInputId.VideoInput1) || inputsSupport == 0x02)
+                    if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1) || inputsSupport == 0x02)
                     {
                         res = false;
                         break;
@@ -1795,7 +1795,7 @@ namespace Ion.Services.Media.Video
                     res = true;
                     // Case-sensitive comparison: only an exact "SD" on VideoInput2 hides the
                     // sensor.
-                    if (m_base.BoardInput == (uint)VideoInputId.VideoInput2 && string.Compare(m_base.InputSelect, "SD") == 0)
+                    if (m_base.BoardInput == (uint)Video.VideoInputId.VideoInput2 && string.Compare(m_base.InputSelect, "SD") == 0)
                     {
                         res = false;
                     }
@@ -1804,7 +1804,7 @@ namespace Ion.Services.Media.Video
                 case BoardInfoBoardType.RENNEDOR_IOT:
                     // RENNEDOR_IOT offers the sensor on every input except the third. On the third
                     // it is offered only when neither HD add-on is present.
-                    res = m_IdInfo.LocalInst != (int)VideoInputId.VideoInput3 || (!m_HasHDComponent && !m_HasAhdHdTvi);
+                    res = m_IdInfo.LocalInst != (int)Video.VideoInputId.VideoInput3 || (!m_HasHDComponent && !m_HasAhdHdTvi);
                     break;
 
                 default:
@@ -1879,11 +1879,11 @@ namespace Ion.Services.Media.Video
                 }
                 else if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_4K)
                 {
-                    if (BoardInput == (uint)VideoInputId.VideoInput1)
+                    if (BoardInput == (uint)Video.VideoInputId.VideoInput1)
                     {
                         hdSensorList = "FCB-EH6300,FCB-EH6500,FCB-EH3150,FCB-EV5500,FCB-EV5300,FCB-EV7100,FCB-EV7500,FCB-EV7520,FCB-EV7520A,ATC-CUSTOM,AutoVisca,Custom,None";
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput2)
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput2)
                     {
                         if (((uint)m_IdInfo.BoardVersion & 0x18) == 0x08)
                         {
@@ -1911,11 +1911,11 @@ namespace Ion.Services.Media.Video
                     }
                     else if (m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS)
                     {
-                        if (BoardInput == (uint)VideoInputId.VideoInput1)
+                        if (BoardInput == (uint)Video.VideoInputId.VideoInput1)
                         {
                             hdSensorList = "FCB-ER8530,FCB-ER8550,FCB-ES8230,AutoVisca,Custom,None";
                         }
-                        else if (BoardInput == (uint)VideoInputId.VideoInput2)
+                        else if (BoardInput == (uint)Video.VideoInputId.VideoInput2)
                         {
                             if (m_HasQuadSd || m_HasQuadSdTiling)
                             {
@@ -1956,15 +1956,15 @@ namespace Ion.Services.Media.Video
                 }
                 else if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT)
                 {
-                    if (BoardInput == (uint)VideoInputId.VideoInput1)
+                    if (BoardInput == (uint)Video.VideoInputId.VideoInput1)
                     {
                         hdSensorList = "FCB-EH6300,FCB-EH6500,FCB-EH3150,FCB-EV5500,FCB-EV5300,FCB-EV7100,FCB-EV7500,FCB-EV7520,FCB-EV7520A,FCB-EV9500L,FCB-EV9520L,XBC-KZ10,ATC-HZ7833,MP1010M,MP1110M,MP3010M,24Z21W-10X,ATC-HZ5510,ATC-HZ5512W,AutoVisca,Custom,None";
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput2)
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput2)
                     {
                         hdSensorList = "OV12A10,ALVIUM_1800C291";
                     }
-                    else if (BoardInput == (uint)VideoInputId.VideoInput3)
+                    else if (BoardInput == (uint)Video.VideoInputId.VideoInput3)
                     {
                         if (m_HasHDComponent || m_HasAhdHdTvi)
                         {
@@ -2005,7 +2005,7 @@ namespace Ion.Services.Media.Video
         {
             if (m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT)
             {
-                if (m_IdInfo.LocalInst == (int)VideoInputId.VideoInput2)
+                if (m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput2)
                 {
                     string cameraConfigFileName = "camera_config.xml";
                     if (newSensor == "ALVIUM_1800C291")
@@ -2257,7 +2257,7 @@ namespace Ion.Services.Media.Video
             {
                 // subrevision B or C
                 byte inputsSupport = (byte)((m_IdInfo.BoardVersion.Subrevision >> 3) & 0x03);
-                if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)VideoInputId.VideoInput1) || inputsSupport == 0x02)
+                if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1) || inputsSupport == 0x02)
                 {
                     res = true;
                 }
@@ -2419,7 +2419,7 @@ namespace Ion.Services.Media.Video
                         break;
                     case BoardInfoBoardType.RENNEDOR_4K:
                         byte inputsSupport = (byte)((m_IdInfo.BoardVersion.Subrevision >> 3) & 0x03);
-                        if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)VideoInputId.VideoInput1) || inputsSupport == 0x02)
+                        if ((inputsSupport == 0x01 && m_base.BoardInput != (uint)Video.VideoInputId.VideoInput1) || inputsSupport == 0x02)
                         {
                             res = true;
                         }
@@ -2428,14 +2428,14 @@ namespace Ion.Services.Media.Video
                         // Input 1 auto-detects only when no sensor is configured. Input 2
                         // auto-detects only when its select is exactly "SD".
                         IVideoSensor sensor = m_base.GetVideoSensor();
-                        if ((m_IdInfo.LocalInst == (int)VideoInputId.VideoInput1 && (sensor == null || sensor.SensorType == VideoSensorType.NONE)) ||
-                            (m_IdInfo.LocalInst == (int)VideoInputId.VideoInput2 && string.Compare("SD", InputSelect) == 0))
+                        if ((m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput1 && (sensor == null || sensor.SensorType == VideoSensorType.NONE)) ||
+                            (m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput2 && string.Compare("SD", InputSelect) == 0))
                         {
                             res = true;
                         }
                         break;
                     case BoardInfoBoardType.RENNEDOR_IOT:
-                        if (m_HasHDComponent && m_IdInfo.LocalInst == (int)VideoInputId.VideoInput3 && string.Compare("SD", InputSelect) == 0)
+                        if (m_HasHDComponent && m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3 && string.Compare("SD", InputSelect) == 0)
                         {
                             res = true;
                         }
@@ -2725,7 +2725,7 @@ namespace Ion.Services.Media.Video
 
                 if (boardType == BoardInfoBoardType.BEAGLEPLUS &&
                         boardType == BoardInfoBoardType.RENNEDOR_4K &&
-                        m_base.BoardInput == (uint)VideoInputId.VideoInput1)
+                        m_base.BoardInput == (uint)Video.VideoInputId.VideoInput1)
                 {
                     res = true;
                 }
@@ -3590,7 +3590,7 @@ namespace Ion.Services.Media.Video
                 {
                     motionEnc = 1;
                 }
-                inputVariantList.Insert(motionEnc, (uint)MediaProviderRpcInputConfig.MOTION_ENCODE);
+                inputVariantList.Insert(motionEnc, (uint)MediaProviderRpcInputConfig.MOTION_ENCODER);
             }
 
             if (propNameList["WidescreenConversion"] != null)
@@ -3604,7 +3604,7 @@ namespace Ion.Services.Media.Video
                 {
                     wideCrop = MediaProviderRpcWidescreenConversion.WIDESCREEN_CROP;
                 }
-                inputVariantList.Insert((uint)wideCrop, (uint)MediaProviderRpcInputConfig.WIDESCREEN_CROP);
+                inputVariantList.Insert((uint)wideCrop, (uint)MediaProviderRpcInputConfig.WIDESCREEN_CONVERSION);
             }
 
             if (propNameList["DigitalInputFormat"] != null)
@@ -3650,7 +3650,7 @@ namespace Ion.Services.Media.Video
 
                     if (setAllowed)
                     {
-                        inputVariantList.Insert((uint)dif, (uint)MediaProviderRpcInputConfig.DIG_INPUT_FORMAT);
+                        inputVariantList.Insert((uint)dif, (uint)MediaProviderRpcInputConfig.DIGITAL_FORMAT);
                     }
                 }
             }
@@ -3661,18 +3661,18 @@ namespace Ion.Services.Media.Video
             {
                 //Send it only during intialization.
                 if (!m_InitialSetupCompleted)
-                    inputVariantList.Insert((uint)HorizontalOffset, (uint)MediaProviderRpcInputConfig.HORIZONTALOFFSET);
+                    inputVariantList.Insert((uint)HorizontalOffset, (uint)MediaProviderRpcInputConfig.HORIZONTAL_OFFSET);
             }
 
             if (propNameList["VerticalOffset"] != null)
             {
                 //Send it only during intialization.
                 if (!m_InitialSetupCompleted)
-                    inputVariantList.Insert((uint)VerticalOffset, (uint)MediaProviderRpcInputConfig.VERTICALOFFSET);
+                    inputVariantList.Insert((uint)VerticalOffset, (uint)MediaProviderRpcInputConfig.VERTICAL_OFFSET);
             }
 
             if (propNameList["ColorSpace"] != null)
-                inputVariantList.Insert((uint)ColorSpace, (uint)MediaProviderRpcInputConfig.CAPTURE_COLORSPACE);
+                inputVariantList.Insert((uint)ColorSpace, (uint)MediaProviderRpcInputConfig.COLOR_SPACE);
             if (propNameList["Pan"] != null)
             {
                 // Pan and tilt are masked to 24 bits, which keeps the low 24 bits of the
@@ -3742,7 +3742,7 @@ namespace Ion.Services.Media.Video
             if (propNameList["EdgeEnhanceStrength"] != null)
             {
                 if (boardFamily != BoardInfoBoardFamily.TENUM)
-                    inputVariantList.Insert((uint)EdgeEnhanceStrength, (uint)MediaProviderRpcInputConfig.EDGE_ENH_SHARPNESS);
+                    inputVariantList.Insert((uint)EdgeEnhanceStrength, (uint)MediaProviderRpcInputConfig.EDGE_ENHANCE_STRENGTH);
             }
             if (propNameList["LoopbackEnable"] != null)
             {
@@ -3776,7 +3776,7 @@ namespace Ion.Services.Media.Video
                     {
                         whiteBalance = MediaProviderRpcSensorWhiteBalanceMode.OUTDOOR;
                     }
-                    inputVariantList.Insert((uint)whiteBalance, (uint)MediaProviderRpcInputConfig.WB_MODE);
+                    inputVariantList.Insert((uint)whiteBalance, (uint)MediaProviderRpcInputConfig.WHITE_BALANCE);
                 }
             }
             if (propNameList["QRCode"] != null)
@@ -3784,7 +3784,7 @@ namespace Ion.Services.Media.Video
 
                 // The value comes from SetQrCodeProcessing, which stores the flag before
                 // requesting this push.
-                inputVariantList.Insert((uint)(m_QrCodeRunning ? 1 : 0), (uint)MediaProviderRpcInputConfig.QR_CODE_CONTROL);
+                inputVariantList.Insert((uint)(m_QrCodeRunning ? 1 : 0), (uint)MediaProviderRpcInputConfig.QRCODE_RUNNING);
             }
 
             if (propNameList["StillImgMode"] != null)
@@ -3806,7 +3806,7 @@ namespace Ion.Services.Media.Video
 
             if (propNameList["DewarpingEnabled"] != null)
             {
-                inputVariantList.Insert(Convert.ToUInt32(DewarpingEnabled), (uint)MediaProviderRpcInputConfig.DEWARPING_ENABLED);
+                inputVariantList.Insert(Convert.ToUInt32(DewarpingEnabled), (uint)MediaProviderRpcInputConfig.DEWARPING_ENABLE);
             }
 
             if (propNameList["DistortionRatio"] != null)
@@ -4334,7 +4334,7 @@ namespace Ion.Services.Media.Video
                 // After sorting with VideoResolutionComparer, the first sensor resolution is
                 // chosen that is at least as large as every enabled source and has the same aspect
                 // ratio as each of them. If none qualifies, the sensor format stays unchanged.
-                Array.Sort(resolutionPossibleValues, new VideoResolutionComparer(standard));
+                Array.Sort(resolutionPossibleValues, new Helpers.VideoResolutionComparer(standard));
 
                 for (int i = 0; i < resolutionPossibleValues.Length; i++)
                 {
@@ -4707,17 +4707,17 @@ namespace Ion.Services.Media.Video
         {
             if (idInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT)
             {
-                if (idInfo.LocalInst == (int)VideoInputId.VideoInput1)
+                if (idInfo.LocalInst == (int)Video.VideoInputId.VideoInput1)
                 {
                     cfg["DigitalInputFormat"] = "1080p30";
                     cfg["HdSensor"] = "AutoVisca";
                 }
-                else if (idInfo.LocalInst == (int)VideoInputId.VideoInput2)
+                else if (idInfo.LocalInst == (int)Video.VideoInputId.VideoInput2)
                 {
                     cfg["DigitalInputFormat"] = "2448x2448";
                     cfg["HdSensor"] = "OV12A10";
                 }
-                else if (idInfo.LocalInst == (int)VideoInputId.VideoInput3)
+                else if (idInfo.LocalInst == (int)Video.VideoInputId.VideoInput3)
                 {
                     // The add-on is checked on the CPU that hosts this input.
                     if (BoardInfoWrapper.IsAddonBoardPresent(idInfo.Location.Cpu.BoardId, idInfo.Location.Cpu.CpuId, BoardInfoAddonType.BOARD_ADDON_HD_COMPONENT))
@@ -5064,7 +5064,7 @@ namespace Ion.Services.Media.Video
             else if (boardType == BoardInfoBoardType.RENNEDOR_L4DB)
             {
                 // Quad add-ons take priority over the SD select on the second input.
-                if (vidInput.m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS && vidInput.m_IdInfo.LocalInst == (int)VideoInputId.VideoInput2)
+                if (vidInput.m_IdInfo.CarrierType == BoardInfoCarrierType.ARD_PLUS && vidInput.m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput2)
                 {
                     if (vidInput.m_HasQuadSd || vidInput.m_HasQuadSdTiling)
                     {
@@ -5086,7 +5086,7 @@ namespace Ion.Services.Media.Video
             else if (boardType == BoardInfoBoardType.RENNEDOR_IOT)
             {
                 // Check if SD addon board is detected
-                if ((vidInput.m_IdInfo.LocalInst == (int)VideoInputId.VideoInput3) &&
+                if ((vidInput.m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3) &&
                     (BoardInfoWrapper.IsAddonBoardPresent(vi.RemoteCpu.BoardId, vi.RemoteCpu.CpuId, BoardInfoAddonType.BOARD_ADDON_HD_COMPONENT)) &&
                     (vi.InputSelect.CompareTo("SD") == 0))
                 {

@@ -6,7 +6,6 @@ namespace Ion.Services.Media.Video
 
     using Ion.Framework;
     using com = Ion.Services.Media.Common;
-    using dl = Ion.Framework.Logs.Log;
     using cfgData = Ion.Services.Media.Data;
     using Ion.Framework.Point_to_Point;
     using Ion.Framework.Service;

@@ -330,7 +330,7 @@ namespace Ion.Services.Media.Video
                         }
                         // The protocol goes under the SERIAL_ENABLE key, while the read path asks
                         // for SERIAL_PROTOCOL.
-                        ConfigList.Insert((uint)protocol, (uint)MediaProviderRpcInputCtrlConfig.SERIAL_ENABLE);
+                        ConfigList.Insert((uint)protocol, (uint)MediaProviderRpcInputCtrlConfig.SERIAL_PROTOCOL);
                     }
                     if (propNameList.Contains("SerialLevel") || propNameList.Contains("SerialCtrl"))
                     {
@@ -584,6 +584,26 @@ namespace Ion.Services.Media.Video
                 this.Apply(new List<string>() { Element });
             }
         }
+        /// <summary>
+        /// Fills the value lists from the levels the board offers for this input: each level flag
+        /// set gives one value, e.g. I2C at 1V8 and 3V3 gives "I2C_1V8,I2C_3V3".
+        /// </summary>
+        private void InitPossibleValues()
+        {
+            m_serialCtrlValues = FlagValues(m_inputCfgInfo.SerialI2cLevels, SerialI2c);
+            m_serialCtrlValues.AddRange(FlagValues(m_inputCfgInfo.SerialUartLevels, SerialSerial));
+            m_auxPowerValues = FlagValues(m_inputCfgInfo.AuxPowerLevels, Level);
+            m_dataLevelValues = FlagValues(m_inputCfgInfo.DataLevels, Level2);
+        }
+
+        private static List<string> FlagValues(InputCfgLevelSelect levels, Func<Enum, string> format)
+        {
+            return Enum.GetValues(typeof(InputCfgLevelSelect)).Cast<InputCfgLevelSelect>()
+                .Where(level => (levels & level) == level)
+                .Select(level => format(level))
+                .ToList();
+        }
+
         /// <summary>
         /// These format InputCfgLevelSelect values into possible-value strings. The Enum argument
         /// must hold an InputCfgLevelSelect, or the cast throws.

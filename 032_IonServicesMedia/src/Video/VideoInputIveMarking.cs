@@ -571,7 +571,7 @@ namespace Ion.Services.Media.Video
                 if (propNameList["Enabled"] != null)
                 {
                     uint enabled = (uint)((Enabled == true) ? 1 : 0);
-                    ConfigList.Insert(enabled, (uint)MediaProviderRpcInputBoolConfig.IVE_MARKING);
+                    ConfigList.Insert(enabled, (uint)MediaProviderRpcInputConfig.IVE_MARKING);
                 }
                 if (propNameList["DefaultOrientation"] != null)
                 {
@@ -589,15 +589,15 @@ namespace Ion.Services.Media.Video
                     {
                         orientation = MediaProviderRpcIveOrientation.WALL;
                     }
-                    ConfigList.Insert((uint)orientation, (uint)MediaProviderRpcInputConfig.IVE_ORIENTATION);
+                    ConfigList.Insert((uint)orientation, (uint)MediaProviderRpcInputConfig.IVE_DEFAULT_ORIENTATION);
                 }
                 if (propNameList["LensRPL"] != null)
                 {
-                    ConfigList.InsertAsciiString(LensRPL, (uint)MediaProviderRpcInputTextConfig.IVE_RPL);
+                    ConfigList.InsertAsciiString(LensRPL, (uint)MediaProviderRpcInputConfig.IVE_LENS_RPL);
                 }
                 if (propNameList["LensRPL_1"] != null)
                 {
-                    ConfigList.InsertAsciiString(LensRPL_1, (uint)MediaProviderRpcInputTextConfig.IVE_RPL_1);
+                    ConfigList.InsertAsciiString(LensRPL_1, (uint)MediaProviderRpcInputConfig.IVE_LENS_RPL_1);
                 }
                 // Malformed vectors are skipped silently rather than sent, so a bad stored value
                 // never reaches the camera.
@@ -612,7 +612,7 @@ namespace Ion.Services.Media.Video
                 if (propNameList["OrientationEnabled"] != null)
                 {
                     uint orient_enabled = (uint)((OrientationEnabled == true) ? 1 : 0);
-                    ConfigList.Insert(orient_enabled, (uint)MediaProviderRpcInputConfig.IVE_ORIENTATION_ENABLED);
+                    ConfigList.Insert(orient_enabled, (uint)MediaProviderRpcInputConfig.IVE_ORIENTATION_ENABLE);
                 }
                 if (propNameList["CalibrationRotation"] != null && ms_pattern_1.IsMatch(CalibrationRotation))
                 {

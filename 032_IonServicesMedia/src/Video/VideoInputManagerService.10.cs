@@ -7,14 +7,9 @@ using System.Transactions;
 
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Diagnostics;
-using Ion.Framework.IPC;
 using Ion.Framework.Logging;
-using Ion.Framework.Management;
-using Ion.Framework.Media;
 using Ion.Framework.Service;
 
-using Ion.Common.Shell;
 
 using Ion.Services.Media;
 using Ion.Services.Media.Common;

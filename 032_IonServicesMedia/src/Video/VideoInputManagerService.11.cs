@@ -5,20 +5,15 @@ using System.Linq;
 using System.Timers;
 using System.Transactions;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Core;
-using Ion.Framework.Endpoints;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.MediaBuffer.Packets;
-using Ion.Framework.Multicast;
 using Ion.Framework.Point_to_Point;
 using Ion.Framework.Service;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Interface;
 using Ion.Services.Media.Point_to_Point;
 using Ion.Services.Ports.Common;
 
@@ -86,7 +81,7 @@ namespace Ion.Services.Media.Video
                                     // encoder overlay. Such inputs get sensor text lines from
                                     // CreateVideoSensorText instead, so the two methods must keep
                                     // using the same test.
-                                    if (videoSensorInt.SupportText() && VideoInputManagerService.UseSensorText((BoardInfoBoard)newInput.BoardId))
+                                    if (videoSensorInt.SupportText() && UseSensorText((BoardInfoBoard)newInput.BoardId))
                                     {
                                         createNewVideoTextItem = false;
                                     }
@@ -189,7 +184,7 @@ namespace Ion.Services.Media.Video
                                     // This must stay the same test as the one in CreateVideoText,
                                     // so each input gets either an overlay or sensor text lines,
                                     // never both and never neither.
-                                    createVideoSensorText = videoSensorInt.SupportText() && VideoInputManagerService.UseSensorText((BoardInfoBoard)newInput.BoardId);
+                                    createVideoSensorText = videoSensorInt.SupportText() && UseSensorText((BoardInfoBoard)newInput.BoardId);
                                 }
 
                                 if (createVideoSensorText)
@@ -293,7 +288,7 @@ namespace Ion.Services.Media.Video
                                     // An input with no sensor keeps the default of true and gets a
                                     // plain mask. The test here is the negation of the one in
                                     // CreateVideoPtzPrivacy, so each input gets exactly one kind.
-                                    createVideoPrivacyItem = !videoSensorInt.SupportPtzPrivacy() || !VideoInputManagerService.UsePtzPrivacyZone((BoardInfoBoard)newInput.BoardId);
+                                    createVideoPrivacyItem = !videoSensorInt.SupportPtzPrivacy() || !UsePtzPrivacyZone((BoardInfoBoard)newInput.BoardId);
                                 }
 
                                 if (createVideoPrivacyItem)
@@ -386,7 +381,7 @@ namespace Ion.Services.Media.Video
                                 {
                                     // This must stay the negation of the test in
                                     // CreateVideoPrivacy.
-                                    createPtzPrivacyItems = videoSensorInt.SupportPtzPrivacy() && VideoInputManagerService.UsePtzPrivacyZone((BoardInfoBoard)newInput.BoardId);
+                                    createPtzPrivacyItems = videoSensorInt.SupportPtzPrivacy() && UsePtzPrivacyZone((BoardInfoBoard)newInput.BoardId);
                                 }
 
                                 if (createPtzPrivacyItems)

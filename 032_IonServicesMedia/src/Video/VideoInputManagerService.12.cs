@@ -1,15 +1,12 @@
 namespace Ion.Services.Media.Video
 {
     using Ion.Framework;
-    using Ion.Framework.Config;
     using Ion.Framework.Core;
     using Ion.Framework.Logging;
-    using Ion.Framework.Security;
     using Ion.Framework.Service;
     using Ion.Services.Core;
     using Ion.Services.Media.Common;
     using Ion.Services.Media.Data;
-    using Ion.Services.Media.Event;
     using Ion.Services.Ports.Common;
     using System;
     using System.Collections.Generic;

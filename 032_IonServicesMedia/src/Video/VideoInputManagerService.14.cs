@@ -4,14 +4,11 @@ using System.Net.Sockets;
 using Ion.Framework;
 using Ion.Framework.Data;
 using Ion.Framework.Helpers;
-using Ion.Framework.Networking;
 using Ion.Framework.Service;
 
 using Ion.Services.Core.Common;
-using Ion.Services.Core.Helpers;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Operation;
 using Ion.Services.Ports.Common;
 
 namespace Ion.Services.Media.Video

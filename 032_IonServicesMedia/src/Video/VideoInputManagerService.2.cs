@@ -1,15 +1,10 @@
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.DiagnosticsManager;
-using Ion.Framework.Exceptions;
-using Ion.Framework.Health;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Point_to_Point;
 using Ion.Framework.Service;
-using Ion.Framework.ServiceManager;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Common.Exceptions;
 using Ion.Services.Ports.Common;
 using System;
 using System.Collections.Generic;

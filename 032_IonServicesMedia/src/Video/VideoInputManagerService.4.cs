@@ -9,27 +9,15 @@ using System.Timers;
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Databinding;
-using Ion.Framework.Exceptions;
-using Ion.Framework.Exceptions.Versions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 using Ion.Framework.Service;
-using Ion.Framework.Transactions;
-using Ion.Services.Context.Data;
-using Ion.Services.Hardware;
 using Ion.Services.Media.Audio;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Multicast;
-using Ion.Services.Media.Recording;
-using Ion.Services.Media.Recording.Common;
-using Ion.Services.Media.Streaming;
-using Ion.Services.Media.Streaming.Common;
-using Ion.Services.Media.Video.Common;
 using Ion.Services.Ports.Common;
 using Ion.Services.Media.Common;
 using Ion.Services.Core.Common;
-using Ion.Framework.Rest;
 
 namespace Ion.Services.Media.Video
 {

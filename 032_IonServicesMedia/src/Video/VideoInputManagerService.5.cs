@@ -7,7 +7,6 @@ using System.ComponentModel;
 
 using Ion.Framework;
 using Ion.Framework.Helpers;
-using Ion.Framework.Hosting;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Framework.Core;

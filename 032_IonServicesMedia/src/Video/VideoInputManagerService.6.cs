@@ -4,7 +4,6 @@ using System.Linq;
 using Ion.Framework;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Media;
 using Ion.Framework.Service;
 
 namespace Ion.Services.Media.Video {

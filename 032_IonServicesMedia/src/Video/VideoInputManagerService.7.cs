@@ -15,9 +15,9 @@ using Ion.Framework;
 using Ion.Framework.Service;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 using Ion.Framework.Helpers;
 using Ion.Framework.Point_to_Point;
-using Ion.Framework.Instrumentation;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
@@ -25,9 +25,7 @@ using Ion.Services.Media.Data;
 using System.Collections.Generic;
 using System.IO;
 using Ion.Framework.Helpers;
-using AsfFileParser;
-using OnVif.Client;
-using Ion.Framework.Data.SimpleSQLite;
+using Ion.Framework.AsfFileParser;
 using System.ComponentModel;
 using Ion.Services.Ports.Common;
 using FluentFTP;
@@ -61,7 +59,7 @@ namespace Ion.Services.Media.Video
             List<IVideoInputHwCtrl> tempVideoInputHwCtrlList = null;
             m_Logger.Log(TraceModule.TRACEMODULE_USERAPI, TraceLevel.TRACELEVEL_VERBOSE, "SetupVideo for board: {0}", new object[] { boardId.ToString() });
 
-            MediaProviderRpcStandard videoStandard = VideoStandard;
+            Enum.TryParse(VideoStandard, out MediaProviderRpcStandard videoStandard);
             // We shouldn't configure anything while the board isn't ready (board is coming up)
             // otherwise we would get loads of storage update and would cause timeout and cause
             // the service to be re-initialized
@@ -486,7 +484,7 @@ namespace Ion.Services.Media.Video
                         // If the configured input mode cannot be parsed, the error is logged and
                         // creation falls back to NORMAL.
                         if (Enum.TryParse(this.VideoInputMode, out videoModeEnum))
-                            modeCreationVideoInput = this.ConvertVideoInputToRpc(videoModeEnum);
+                            modeCreationVideoInput = ConvertVideoInputToRpc(videoModeEnum);
                         else
                             m_Logger.Log(TraceModule.TRACEMODULE_USERAPI, TraceLevel.TRACELEVEL_ERROR, "VideoInputManager::SetupVideo: couldn't parse the video input mode: " + this.VideoInputMode + ".", new object[] { });
                     }
@@ -752,7 +750,7 @@ namespace Ion.Services.Media.Video
                     {
                         try
                         {
-                            vt.SetConfigToDestination();
+                            vt.SetConfigToDestination(null);
                         }
                         catch (Exception ex)
                         {

@@ -8,15 +8,13 @@ using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Framework.TimerManager;
-using Ion.Framework.WorkItem;
 using Ion.Framework.Point_to_Point;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
-using Ion.Services.Media.Video.Definitions;
 using Ion.Services.Media.Common;
 using Ion.Services.Ports.Common;
 using Ion.Services.Media.Video.Edid;
-using Ion.Services.Media.Video.BroadcastManager;
+using Constants = Ion.Services.Media.Video.Edid.Constants;
 
 namespace Ion.Services.Media.Video
 {

@@ -8,10 +8,9 @@ using System.Transactions;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 using Ion.Framework.Service;
-using Ion.Framework.Media;
 using Ion.Framework.Point_to_Point;
-using Ion.Framework.Ptz;
 using Ion.Framework.Helpers;
 
 using Ion.Services.Core.Common;
@@ -19,10 +18,6 @@ using Ion.Services.Core;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
 using Ion.Services.Ports.Common;
-using Ion.Services.Media.Common.Helpers;
-using Ion.Services.Media.Video.HwCtrl;
-using Ion.Framework.BoardInfoHelpers;
-using Ion.Services.Media.Common.RecordStatus;
 
 
 namespace Ion.Services.Media.Video
@@ -269,11 +264,11 @@ namespace Ion.Services.Media.Video
                 // Privacy takes precedence over docking. Docked selects its own mode only while
                 // RTSP streaming is disallowed. The mode always targets input "videoinput_1:0".
                 if (privacyMode)
-                    SetStillImgMode("videoinput_1:0", MediaProviderRpcStillImgMode.Privacy);
+                    SetStillImgMode("videoinput_1:0", MediaProviderRpcStillImgMode.PRIVACY);
                 else if (isDocked && !canRecord)
-                    SetStillImgMode("videoinput_1:0", MediaProviderRpcStillImgMode.Docked);
+                    SetStillImgMode("videoinput_1:0", MediaProviderRpcStillImgMode.CHARGING);
                 else
-                    SetStillImgMode("videoinput_1:0", MediaProviderRpcStillImgMode.NoDockNoPrivacy);
+                    SetStillImgMode("videoinput_1:0", MediaProviderRpcStillImgMode.DISABLED);
             }
             catch( Exception e)
             {

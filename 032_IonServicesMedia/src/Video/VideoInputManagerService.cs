@@ -1,15 +1,11 @@
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
-using Ion.Framework.IonFtp;
 using Ion.Framework.Logging;
-using Ion.Framework.MemoryManager;
 using Ion.Framework.Point_to_Point;
-using Ion.Framework.ReflectionManager;
 using Ion.Framework.Service;
 using Ion.Framework.TimerManager;
 using Ion.Services.Core;
-using Ion.Services.FaultManager;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
 using Ion.Services.Ports.Common;
@@ -22,12 +18,8 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
 using System.Timers;
-using Ion.Services.Core.Rpc;
 using Ion.Services.Core.Common;
-using Ion.Framework.Directory;
-using Ion.Framework.Point_to_Point.Common;
-using Ion.Services.FaultManager.Common;
-using AsfFileParser;
+using Ion.Framework.AsfFileParser;
 
 namespace Ion.Services.Media.Video
 {
@@ -54,6 +46,11 @@ namespace Ion.Services.Media.Video
 
     public partial class VideoInputManagerService : BaseService, IVideoInputManager, IBaseVideoInputManager, IEventSubscribers, IStatisticProviders, IImagingControl, IMediaProvider
     {
+        /// <summary>
+        /// Service name under which the input objects publish their properties.
+        /// </summary>
+        public const string SERVICE_NAME = "VideoInputManagerService";
+
         private IPtzManager m_PtzManager;
         private ISerialPortManager m_SerialManager;
 
@@ -183,28 +180,6 @@ namespace Ion.Services.Media.Video
 
             m_LockStateUpdateTimer.Elapsed += TimerLockState;
         }
-
-        public string VideoInputMode { get; set; }
-        public string VideoInputModePossibleValues { get; }
-        public string ImgTypeSelectionBySensor { get; set; }
-
-        public int Count
-        {
-            get { return m_VideoInputs.Count; }
-        }
-
-        public bool ChangeAnalogFormatSupported
-        {
-            get { return ContainsBaseAnalogInput(); }
-        }
-
-        public bool UseOnlyOneInput { get; set; }
-
-        public bool HdmiSpecialMode { get; set; }
-
-        public bool ResolutionThrottling { get; set; }
-        public bool DisableVideoWatchdog { get; set; }
-        public bool DelayedLockProcessing { get; set; }
 
         public override bool InitializeDatabase()
         {
@@ -631,8 +606,8 @@ namespace Ion.Services.Media.Video
                 // Inputs being disabled are applied before inputs being enabled. A batch that
                 // moves the active input from one input to another then never has both enabled at
                 // the same time.
-                disabled.ForEach(x => ApplyVideoInputEnabledState(x));
-                enabled.ForEach(x => ApplyVideoInputEnabledState(x));
+                disabled.ForEach(x => UpdateVideoSourcesEnabled(x));
+                enabled.ForEach(x => UpdateVideoSourcesEnabled(x));
                 if (applyVideoStandard)
                 {
                     ChangeVideoStandard();

@@ -478,7 +478,7 @@ namespace Ion.Services.Media.Video
                         IntPtr resultsBuffer = IntPtr.Zero;
                         string error = string.Empty;
                         
-                        BoardInfo.BoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
+                        BoardInfoBoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
                         p.SerializeToUnmanaged(out destBuffer);
                         // A nonzero return means the receiver rejected something, and
                         // resultsBuffer then holds a list describing it.
@@ -652,7 +652,7 @@ namespace Ion.Services.Media.Video
                     IntPtr resultsBuffer = IntPtr.Zero;
                     string error = string.Empty;
 
-                    BoardInfo.BoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
+                    BoardInfoBoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
                     p.SerializeToUnmanaged(out destBuffer);
                     // Same result handling as the input path. Each release zeroes its pointer, so
                     // the shared release below does not free a buffer twice.
@@ -741,7 +741,7 @@ namespace Ion.Services.Media.Video
                 IntPtr destBuffer = IntPtr.Zero;
                 IntPtr resultsBuffer = IntPtr.Zero;
 
-                BoardInfo.BoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
+                BoardInfoBoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
                 p.SerializeToUnmanaged(out destBuffer);
                 if (LibWrap.VideoInputManagerConfigureInputMotion(remoteCpu.BoardId, remoteCpu.CpuId, this.Base.ReferencedVideoInput().BoardInput, InternalId, destBuffer, ref resultsBuffer) != 0)
                 {
@@ -790,7 +790,7 @@ namespace Ion.Services.Media.Video
                 IntPtr destBuffer = IntPtr.Zero;
                 IntPtr resultsBuffer = IntPtr.Zero;
 
-                BoardInfo.BoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
+                BoardInfoBoardCpuInfo remoteCpu = this.Base.ReferencedVideoInput().RemoteCpu;
                 p.SerializeToUnmanaged(out destBuffer);
                 if (LibWrap.VideoInputManagerConfigureSensor(remoteCpu.BoardId, remoteCpu.CpuId, this.Base.ReferencedVideoInput().BoardInput, destBuffer, ref resultsBuffer) != 0)
                 {

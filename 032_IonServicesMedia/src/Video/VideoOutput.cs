@@ -2,7 +2,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
-using Ion.Framework.XmlConfig;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
@@ -744,7 +743,7 @@ namespace Ion.Services.Media.Video
                                 }
                             }
 
-                            vlParams.Insert((uint)format, (uint)MediaProviderRpcOutputConfig.FORMAT);
+                            vlParams.Insert((uint)format, (uint)MediaProviderRpcOutputConfig.DISPLAY_FORMAT);
                         }
                     }
                     if (propNameList["Brightness"] != null)
@@ -794,7 +793,7 @@ namespace Ion.Services.Media.Video
                         if (!m_Valid)
                             bgColor = MediaProviderRpcVideoOutBgColor.YELLOW;
 
-                        vlParams.Insert((uint)bgColor, (uint)MediaProviderRpcOutputConfig.BG_COLOR);
+                        vlParams.Insert((uint)bgColor, (uint)MediaProviderRpcOutputConfig.BACKGROUND_COLOR);
                     }
                     if (propNameList["Layout"] != null)
                     {
@@ -827,11 +826,11 @@ namespace Ion.Services.Media.Video
                             // at most 16 bits.
                             decoderSeqInt |= (uint.Parse(decoderArray[i]) & 0xF) << i * 4;
                         }
-                        vlParams.Insert(decoderSeqInt, (uint)MediaProviderRpcOutputConfig.DECODER_SEQUENCE);
+                        vlParams.Insert(decoderSeqInt, (uint)MediaProviderRpcOutputConfig.SEQUENCE);
                     }
                     if (propNameList["DecoderSequenceDuration"] != null)
                     {
-                        vlParams.Insert((uint)this.DecoderSequenceDuration, (uint)MediaProviderRpcOutputConfig.DECODER_SEQ_DURATION);
+                        vlParams.Insert((uint)this.DecoderSequenceDuration, (uint)MediaProviderRpcOutputConfig.SEQUENCE_SWITCH_TIME);
                     }
 
                     // If nothing was collected, for example because the list held only names not
@@ -929,7 +928,7 @@ namespace Ion.Services.Media.Video
 
             if (propNameList["Connected"] != null)
             {
-                vlParams.Insert(false, (uint)MediaProviderRpcCmd.CONNECTED);
+                vlParams.Insert(false, (uint)MediaProviderRpcOutputStatus.CONNECTED);
             }
 
             if (vlParams.Count > 0)

@@ -29,7 +29,7 @@ namespace Ion.Services.Media.Video
 		{
 			// The last argument is passed as false. If the configuration service returns an object
 			// of another type, the cast throws here.
-			m_VOConfiguration = (VideoOutputConfiguration)Service.Configuration.Retrieve(Convert.ToString(id), "VideoOutput", typeof(VideoOutputConfiguration), false);
+			m_VOConfiguration = (VideoOutputConfiguration)Framework.Service.Configuration.Retrieve(Convert.ToString(id), "VideoOutput", typeof(VideoOutputConfiguration), false);
 			Resolve();
 		}
 
@@ -52,7 +52,7 @@ namespace Ion.Services.Media.Video
 				id = s_Id++;
 			}
 
-			m_VOConfiguration =  Service.Configuration.CreateNew(Convert.ToString(id), "VideoOutput", typeof(VideoOutputConfiguration)) as VideoOutputConfiguration;
+			m_VOConfiguration =  Framework.Service.Configuration.CreateNew(Convert.ToString(id), "VideoOutput", typeof(VideoOutputConfiguration)) as VideoOutputConfiguration;
 			m_VOConfiguration["BoardId"] = defaultVO.BoardId;
 			m_VOConfiguration["BoardInput"] = LocalBoardInput;
 			m_VOConfiguration["OutputConnector"] = defaultVO.OutputConnector;
@@ -465,10 +465,10 @@ namespace Ion.Services.Media.Video
 			m_VOConfiguration.Export(writer, memory);
 		}
 
-		public List<Service.PropertyDescription> Refresh(
+		public List<Framework.Service.PropertyDescription> Refresh(
 			PropertyNameList propertyNames)
 		{
-			List<Service.PropertyDescription> ret =  m_VOConfiguration.Refresh(propertyNames);
+			List<Framework.Service.PropertyDescription> ret =  m_VOConfiguration.Refresh(propertyNames);
 
 			int i = 0 ;
 			foreach (PropertyName name in propertyNames)
@@ -497,7 +497,7 @@ namespace Ion.Services.Media.Video
 		/// <summary>
 		/// Saves only the named properties, through the configuration service.
 		/// </summary>
-		public List<Service.PropertyDescription> Persist(
+		public List<Framework.Service.PropertyDescription> Persist(
 			PropertyNameList propertyNames)
 		{
 			return m_VOConfiguration.Persist(propertyNames);

@@ -1,10 +1,7 @@
 using Ion.Framework;
-using Ion.Framework.Attributes;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Ports;
-using Ion.Framework.Rpc;
 using Ion.Framework.Service;
 using Ion.Services.Media.Data;
 using System;
@@ -578,24 +575,24 @@ namespace Ion.Services.Media.Video
                     {
                         uint val = Enabled ? (uint)1 : (uint)0;
 
-                        _parameters.Insert(val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDEnabled);
+                        _parameters.Insert(val, (uint)MediaProviderRpcVideoOutOsd.ENABLED);
                     }
 
                     if (propNameList["BackgroundColor"] != null)
                     {
-                        _parameters.Insert(BackgroundColor, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDBackgroundColor);
+                        _parameters.Insert(BackgroundColor, (uint)MediaProviderRpcVideoOutOsd.BACKGROUND_COLOR);
                     }
 
                     if (propNameList["ForegroundColor"] != null)
                     {
-                        _parameters.Insert(ForegroundColor, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDForegroundColor);
+                        _parameters.Insert(ForegroundColor, (uint)MediaProviderRpcVideoOutOsd.FOREGROUND_COLOR);
                     }
 
                     if (propNameList["String1"] != null)
                     {
                         // The text is sent as UTF-8. The 42 limit in the setter counts UTF-16
                         // characters, not encoded bytes.
-                        _parameters.InsertUTF8String(String1, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1);
+                        _parameters.InsertUTF8String(String1, (uint)MediaProviderRpcVideoOutOsd.STRING1_TEXT);
                     }
 
                     if (propNameList["String1Alignment"] != null)
@@ -605,7 +602,7 @@ namespace Ion.Services.Media.Video
                         // is logged and rethrown.
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdAlignment), String1Alignment, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1Alignment);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING1_ALIGNMENT);
                     }
 
                     if (propNameList["String1Offset"] != null)
@@ -622,8 +619,8 @@ namespace Ion.Services.Media.Video
                         // X and Y go in as two entries under the same identifier, X first. The
                         // order of these two inserts is the only thing that tells them apart, so
                         // keep it.
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1Offset);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1Offset);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING1_OFFSET);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING1_OFFSET);
                     }
 
                     if (propNameList["String1Position"] != null)
@@ -637,8 +634,8 @@ namespace Ion.Services.Media.Video
 
                         // X then Y under one identifier; swapping these lines swaps the axes on
                         // the output.
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1Position);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1Position);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING1_POSITION);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING1_POSITION);
                     }
 
                     if (propNameList["String1Size"] != null)
@@ -647,19 +644,19 @@ namespace Ion.Services.Media.Video
                         // "medium" give the same value.
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdSize), String1Size, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString1Size);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING1_SIZE);
                     }
 
                     if (propNameList["String2"] != null)
                     {
-                        _parameters.InsertUTF8String(String2, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2);
+                        _parameters.InsertUTF8String(String2, (uint)MediaProviderRpcVideoOutOsd.STRING2_TEXT);
                     }
 
                     if (propNameList["String2Alignment"] != null)
                     {
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdAlignment), String2Alignment, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2Alignment);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING2_ALIGNMENT);
                     }
 
                     if (propNameList["String2Offset"] != null)
@@ -669,8 +666,8 @@ namespace Ion.Services.Media.Video
                         int valx = (int)(decimal.Parse(s[0]) * 1000);
                         int valy = (int)(decimal.Parse(s[1]) * 1000);
 
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2Offset);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2Offset);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING2_OFFSET);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING2_OFFSET);
                     }
 
                     if (propNameList["String2Position"] != null)
@@ -680,27 +677,27 @@ namespace Ion.Services.Media.Video
                         int valx = (int)(decimal.Parse(s[0]) * 1000);
                         int valy = (int)(decimal.Parse(s[1]) * 1000);
 
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2Position);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2Position);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING2_POSITION);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING2_POSITION);
                     }
 
                     if (propNameList["String2Size"] != null)
                     {
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdSize), String2Size, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString2Size);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING2_SIZE);
                     }
 
                     if (propNameList["String3"] != null)
                     {
-                        _parameters.InsertUTF8String(String3, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3);
+                        _parameters.InsertUTF8String(String3, (uint)MediaProviderRpcVideoOutOsd.STRING3_TEXT);
                     }
 
                     if (propNameList["String3Alignment"] != null)
                     {
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdAlignment), String3Alignment, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3Alignment);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING3_ALIGNMENT);
                     }
 
                     if (propNameList["String3Offset"] != null)
@@ -710,8 +707,8 @@ namespace Ion.Services.Media.Video
                         int valx = (int)(decimal.Parse(s[0]) * 1000);
                         int valy = (int)(decimal.Parse(s[1]) * 1000);
 
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3Offset);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3Offset);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING3_OFFSET);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING3_OFFSET);
                     }
 
                     if (propNameList["String3Position"] != null)
@@ -721,27 +718,27 @@ namespace Ion.Services.Media.Video
                         int valx = (int)(decimal.Parse(s[0]) * 1000);
                         int valy = (int)(decimal.Parse(s[1]) * 1000);
 
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3Position);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3Position);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING3_POSITION);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING3_POSITION);
                     }
 
                     if (propNameList["String3Size"] != null)
                     {
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdSize), String3Size, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString3Size);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING3_SIZE);
                     }
 
                     if (propNameList["String4"] != null)
                     {
-                        _parameters.InsertUTF8String(String4, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4);
+                        _parameters.InsertUTF8String(String4, (uint)MediaProviderRpcVideoOutOsd.STRING4_TEXT);
                     }
 
                     if (propNameList["String4Alignment"] != null)
                     {
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdAlignment), String4Alignment, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4Alignment);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING4_ALIGNMENT);
                     }
 
                     if (propNameList["String4Offset"] != null)
@@ -751,8 +748,8 @@ namespace Ion.Services.Media.Video
                         int valx = (int)(decimal.Parse(s[0]) * 1000);
                         int valy = (int)(decimal.Parse(s[1]) * 1000);
 
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4Offset);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4Offset);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING4_OFFSET);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING4_OFFSET);
                     }
 
                     if (propNameList["String4Position"] != null)
@@ -762,15 +759,15 @@ namespace Ion.Services.Media.Video
                         int valx = (int)(decimal.Parse(s[0]) * 1000);
                         int valy = (int)(decimal.Parse(s[1]) * 1000);
 
-                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4Position);
-                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4Position);
+                        _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING4_POSITION);
+                        _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING4_POSITION);
                     }
 
                     if (propNameList["String4Size"] != null)
                     {
                         int val = (int)Enum.Parse(typeof(MediaProviderRpcVideoOutOsdSize), String4Size, true);
 
-                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.MPEXIOptionOSDString4Size);
+                        _parameters.Insert((uint)val, (uint)MediaProviderRpcVideoOutOsd.STRING4_SIZE);
                     }
 
                     if (_parameters.Count > 0)

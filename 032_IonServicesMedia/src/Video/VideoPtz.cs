@@ -1,9 +1,7 @@
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;
-using Ion.Services.Core.Common.DocSupport;
 using Ion.Services.Media.Common;
 using Ion.Services.Ports.Common;
 using System;

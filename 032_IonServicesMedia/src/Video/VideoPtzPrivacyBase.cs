@@ -7,7 +7,6 @@ using Ion.Framework.Core;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Common.Imaging;
 
 namespace Ion.Services.Media.Video
 {

@@ -12,6 +12,41 @@ namespace Ion.Services.Media.Video
 {
     public abstract class VideoSensorCommon : DataObject, IVideoSensor
     {
+        /// <summary>
+        /// Names of the sensor properties, as registered and as pushed to the destination.
+        /// </summary>
+        protected const string PROP_SENSORFORMAT = "SensorFormat";
+        protected const string PROP_MIRROR = "Mirror";
+        protected const string PROP_AUTOICR = "AutoICR";
+        protected const string PROP_ICR = "ICR";
+        protected const string PROP_AUTOICRTHRLEVEL = "AutoICRThresholdLevel";
+        protected const string PROP_AUTOFOCUS = "AutoFocus";
+        protected const string PROP_WHITEBALANCE = "WhiteBalance";
+        protected const string PROP_AUTOMATICEXPOSURE = "AutomaticExposure";
+        protected const string PROP_WIDEDYNAMICRANGE = "WideDynamicRange";
+        protected const string PROP_USETRANSPARENTSERIALPORT = "UseTransparentSerialPort";
+        protected const string PROP_DIGITAL_ZOOM_ENABLE = "DigitalZoomEnable";
+        protected const string PROP_ZOOM_LEVEL = "ZoomLevel";
+        protected const string PROP_DIGITAL_ZOOM_LEVEL = "DigitalZoomLevel";
+        protected const string PROP_SHARPNESS = "Sharpness";
+        protected const string PROP_GAINLEVEL = "GainLevel";
+        protected const string PROP_MANAGEDCAPRATE = "ManagedCaptureRate";
+        protected const string PROP_EXPOSURETIME = "ExposureTime";
+        protected const string PROP_BOOSTGAINLEVEL = "BoostGainLevel";
+        protected const string PROP_NOISEREDUCTIONMODE = "NoiseReductionMode";
+        protected const string PROP_ANTIBANDINGMODE = "AntiBandingMode";
+        protected const string PROP_AEEXPOSURECOMPENSATION = "AEExposureCompensation";
+        protected const string PROP_TONEMAPMODE = "TonemapMode";
+        protected const string PROP_TONEMAPCURVE = "TonemapCurve";
+        protected const string PROP_TEMPERATURE = "Temperature";
+        protected const string PROP_TEMPERATURE2 = "Temperature2";
+        protected const string PROP_SENSOR_MASTER = "SensorMaster";
+
+        /// <summary>
+        /// Temperature reported when a sensor has no reading.
+        /// </summary>
+        protected const double VIDEO_TEMPERATURE_INVALID = -273;
+
         protected VideoSensorBase m_base;
 
         private IList<PtzCommandType> m_SupportedPtzCommandsInternal;

@@ -32,7 +32,12 @@ namespace Ion.Services.Media.Video
             { "1/2", 1 }, { "1/1", 0 },
         };
     
-        public VideoSensorAlvium1800C291(VideoSensorBase videoSensorBase) : base(videoSensorBase)
+        /// <summary>
+        /// The camera has no lens control, so no PTZ command is supported.
+        /// </summary>
+        protected static readonly List<PtzCommandType> m_SupportedPtzCommands = new List<PtzCommandType>();
+
+        public VideoSensorAlvium1800C291(VideoSensorBase videoSensorBase) : base(videoSensorBase, m_SupportedPtzCommands.AsReadOnly())
         {
             if (!m_base.NoSensorControl)
             {

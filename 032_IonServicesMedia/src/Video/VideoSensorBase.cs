@@ -2781,14 +2781,14 @@ namespace Ion.Services.Media.Video
                     if (doSetPrivacySpec == true)
                     {
                         uint SetPrivacySpec = (uint)Zone;
-                        configList.Insert(SetPrivacySpec, (uint)MediaProviderRpcSensorConfig.PRIVACY_SET_SPEC);
+                        configList.Insert(SetPrivacySpec, (uint)MediaProviderRpcSensorConfig.PRIVACY_APPLY_SIZE);
                     }
 
                     // Apply Zone
                     if (doSetPrivacy == true)
                     {
                         uint SetPrivacy = (uint)Zone;
-                        configList.Insert(SetPrivacy, (uint)MediaProviderRpcSensorConfig.PRIVACY_SET);
+                        configList.Insert(SetPrivacy, (uint)MediaProviderRpcSensorConfig.PRIVACY_APPLY_PTZ);
                     }
 
                     // Activate/Deactivate
@@ -2811,7 +2811,7 @@ namespace Ion.Services.Media.Video
                         doSetPrivacyCurrent = true;
                         uint pan = (uint)(Zone << 24);
                         pan |= (uint)((Convert.ToInt32(Val) & 0xFFFFFF));
-                        configList.Insert(pan, (uint)MediaProviderRpcSensorConfig.PRIVACY_PAN_CURR);
+                        configList.Insert(pan, (uint)MediaProviderRpcSensorConfig.PRIVACY_CURRENT_PAN);
                     }
 
                     if (Commands.TryGetValue("CurrentTilt", out Val))
@@ -2819,14 +2819,14 @@ namespace Ion.Services.Media.Video
                         doSetPrivacyCurrent = true;
                         uint tilt = (uint)(Zone << 24);
                         tilt |= (uint)((Convert.ToInt32(Val) & 0xFFFFFF));
-                        configList.Insert(tilt, (uint)MediaProviderRpcSensorConfig.PRIVACY_TILT_CURR);
+                        configList.Insert(tilt, (uint)MediaProviderRpcSensorConfig.PRIVACY_CURRENT_TILT);
                     }
 
                     if (doSetPrivacyCurrent == true)
                     {
                         // PRIVACY_SET_CURR carries 0, not the zone.
                         uint SetPrivacyCurr = 0;
-                        configList.Insert(SetPrivacyCurr, (uint)MediaProviderRpcSensorConfig.PRIVACY_SET_CURR);
+                        configList.Insert(SetPrivacyCurr, (uint)MediaProviderRpcSensorConfig.PRIVACY_APPLY_CURRENT_POS);
                     }
 
                     if (configList.Count > 0)
@@ -2932,7 +2932,7 @@ namespace Ion.Services.Media.Video
                                     enabled |= 1;
                                 }
 
-                                configList.Insert(enabled, (uint)MediaProviderRpcSensorConfig.TEXT_DISPLAY);
+                                configList.Insert(enabled, (uint)MediaProviderRpcSensorConfig.TEXT_ENABLE);
                             }
 
                             if (commands.TryGetValue("HorizontalOffset", out val))
@@ -2942,7 +2942,7 @@ namespace Ion.Services.Media.Video
                                 // The offset is kept as 24-bit two's complement below the line
                                 // number.
                                 offset |= (uint)((Convert.ToInt32(val) & 0xFFFFFF));
-                                configList.Insert(offset, (uint)MediaProviderRpcSensorConfig.TEXT_OFFSET);
+                                configList.Insert(offset, (uint)MediaProviderRpcSensorConfig.TEXT_HORIZONTAL_OFFSET);
                             }
 
                             if (commands.TryGetValue("String", out val))
@@ -2952,8 +2952,8 @@ namespace Ion.Services.Media.Video
 
                                 // The header entry with the line number must come immediately
                                 // before the string, both under TEXT_CHARS.
-                                configList.Insert(chars, (uint)MediaProviderRpcSensorConfig.TEXT_CHARS);
-                                configList.InsertAsciiString(text, (uint)MediaProviderRpcSensorConfig.TEXT_CHARS);
+                                configList.Insert(chars, (uint)MediaProviderRpcSensorConfig.TEXT_STRING);
+                                configList.InsertAsciiString(text, (uint)MediaProviderRpcSensorConfig.TEXT_STRING);
                             }
 
                             if (configList.Count > 0)
@@ -3055,12 +3055,12 @@ namespace Ion.Services.Media.Video
                     if (Commands.TryGetValue("GotoPreset", out val))
                     {
                         m_SensorMovingEvent?.Set();
-                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.RECALL_PRESET);
+                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.GOTO_PRESET);
                     }
 
                     if (Commands.TryGetValue("SetPreset", out val))
                     {
-                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.STORE_PRESET);
+                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.SET_PRESET);
                     }
 
                     if (Commands.TryGetValue("ClearPreset", out val))
@@ -3071,12 +3071,12 @@ namespace Ion.Services.Media.Video
                     if (Commands.TryGetValue("GotoHome", out val))
                     {
                         m_SensorMovingEvent?.Set();
-                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.RECALL_HOME);
+                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.GOTO_HOME);
                     }
 
                     if (Commands.TryGetValue("SetHome", out val))
                     {
-                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.STORE_HOME);
+                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.SET_HOME);
                     }
 
                     if (Commands.TryGetValue("ClearHome", out val))
@@ -3174,7 +3174,7 @@ namespace Ion.Services.Media.Video
 
                     if (Commands.TryGetValue("TriggerImageCalibration", out val))
                     {
-                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.TRIGGER_IMAGE_CALIBRATION);
+                        configList.Insert(Convert.ToUInt32(val), (uint)MediaProviderRpcSensorConfig.TRIGGER_CALIBRATION);
                     }
 
                     if (Commands.TryGetValue("NoiseReductionMode", out val))

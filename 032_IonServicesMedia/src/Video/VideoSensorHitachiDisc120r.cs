@@ -1349,7 +1349,7 @@ namespace Ion.Services.Media.Video
 					pre.FocusLevel = m_base.PreciseFocus;
 				}
 
-				MediaProviderRpcSensorAutomaticExposureMode ae = AutomaticExposure;
+				MediaProviderRpcSensorAutomaticExposureMode ae = (MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure;
 				pre.AutomaticExposure = (int)ae;
 				switch ( ae )
 				{

@@ -1,17 +1,13 @@
 using Ion.Framework;
 using Ion.Framework.Helpers;
-using Ion.Common.Settings;
 using Ion.Services.Ports.Common;
 
 
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Ports;
 using Ion.Common;
 using Ion.Services.Core.Common;
 
-using WindowView = Ion.Services.Media.Common.WindowView;
-using Ion.Framework.Helpers.PerformanceLogging;
 
 namespace Ion.Services.Media.Video
 {

@@ -1,6 +1,5 @@
 using Ion.Framework;
 using Ion.Framework.Helpers;
-using Ion.Common.Settings;
 using Ion.Services.Ports.Common;
 
 using System.Collections.Generic;
@@ -9,12 +8,9 @@ using System.Text;
 
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Ports;
 using Ion.Common;
 using Ion.Services.Core.Common;
 
-using WindowView = Ion.Services.Media.Common.WindowView;
-using Ion.Framework.Helpers.PerformanceLogging;
 
 namespace Ion.Services.Media.Video
 {

@@ -1,6 +1,5 @@
 using Ion.Framework;
 using Ion.Framework.Helpers;
-using Ion.Common.Settings;
 using Ion.Services.Ports.Common;
 
 using System;
@@ -10,12 +9,9 @@ using System.Text;
 
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Data;
-using Ion.Services.Media.Ports;
 using Ion.Common;
 using Ion.Services.Core.Common;
 
-using WindowView = Ion.Services.Media.Common.WindowView;
-using Ion.Framework.Helpers.PerformanceLogging;
 
 namespace Ion.Services.Media.Video
 {
@@ -500,7 +496,7 @@ namespace Ion.Services.Media.Video
                 needProcessShutterSpeed = true;
                 // The property's ExposureMode value is assigned to the RPC mode type; the cases
                 // below are matched against that.
-                MediaProviderRpcSensorAutomaticExposureMode ae = AutomaticExposure;
+                MediaProviderRpcSensorAutomaticExposureMode ae = (MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure;
                 switch (ae)
                 {
                     case MediaProviderRpcSensorAutomaticExposureMode.MANUAL:

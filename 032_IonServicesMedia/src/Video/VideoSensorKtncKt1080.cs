@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ion.Framework;
+using Ion.Framework.Helpers;
 using Ion.Services.Media.Common;
 
 namespace Ion.Services.Media.Video

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ion.Framework;
+using Ion.Framework.Service;
 using Ion.Services.Media.Data;
 
 namespace Ion.Services.Media.Video

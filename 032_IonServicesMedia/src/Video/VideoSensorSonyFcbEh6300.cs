@@ -9,7 +9,6 @@ using Ion.Framework.Core;
 using Ion.Framework.Data;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Messaging;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.VideoInput;
 

@@ -724,7 +724,7 @@ namespace Ion.Services.Media.Video
                 IonLogger.GetInstance().Log(TraceModule.LIBRARY_BASE, TraceLevel.Verbose,
                         "CurrentAutoIris - AutomaticExposure: {0}", AutomaticExposure);
 
-                switch(AutomaticExposure)
+                switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                 {
                     case MediaProviderRpcSensorAutomaticExposureMode.IRIS:
                     case MediaProviderRpcSensorAutomaticExposureMode.MANUAL:
@@ -807,7 +807,7 @@ namespace Ion.Services.Media.Video
             {
                 updateValues = true;
 
-                switch (AutomaticExposure)
+                switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                 {
                     case MediaProviderRpcSensorAutomaticExposureMode.SHUTTER:
                         if (propNameList["ShutterSpeed"] == null)
@@ -1089,7 +1089,7 @@ namespace Ion.Services.Media.Video
             // Auto iris is switched by moving between exposure modes. Turning it on makes IRIS or
             // MANUAL become AUTO. Turning it off makes AUTO become IRIS and SHUTTER become MANUAL,
             // which keeps the shutter control as it was.
-            switch(AutomaticExposure)
+            switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
             {
                 case MediaProviderRpcSensorAutomaticExposureMode.IRIS:
                 case MediaProviderRpcSensorAutomaticExposureMode.MANUAL:
@@ -1103,7 +1103,7 @@ namespace Ion.Services.Media.Video
                 default:
                     if (!On) // need to change to iris based
                     {
-                        switch(AutomaticExposure)
+                        switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                         {
                             case MediaProviderRpcSensorAutomaticExposureMode.AUTO:
                                 AutomaticExposure = ExposureMode.IRIS;
@@ -1394,14 +1394,14 @@ namespace Ion.Services.Media.Video
                 // Moving the iris needs manual iris control. AUTO becomes IRIS and SHUTTER becomes
                 // MANUAL; this changes the local value and adds the new mode to the batch, but it
                 // is not persisted.
-                switch(AutomaticExposure)
+                switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                 {
                     case MediaProviderRpcSensorAutomaticExposureMode.IRIS:
                     case MediaProviderRpcSensorAutomaticExposureMode.MANUAL:
                         break;
 
                     default:
-                        switch (AutomaticExposure)
+                        switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                         {
                             case MediaProviderRpcSensorAutomaticExposureMode.AUTO:
                                 AutomaticExposure = ExposureMode.IRIS;

@@ -5,6 +5,7 @@ using Ion.Framework;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
 using Ion.Framework.Core;
+using Ion.Services.Media.Common;
 using Ion.Framework.TimerManager;
 
 namespace Ion.Services.Media.Video

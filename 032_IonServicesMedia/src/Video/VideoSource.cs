@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Ion.Framework;
-using Ion.Framework.PropertyManagement;
 using Ion.Framework.Core;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
@@ -16,7 +15,6 @@ using Ion.Services.Media.Common;
 using Ion.Services.Media.Rtsp;
 using Ion.Framework.Point_to_Point;
 using System.Text.RegularExpressions;
-using Point = Ion.Framework.Helpers.Point;
 
 namespace Ion.Services.Media.Video
 {

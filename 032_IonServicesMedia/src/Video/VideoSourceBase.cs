@@ -6,11 +6,7 @@ using Ion.Framework.Data;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
 using Ion.Framework;
-using Ion.Management.Service;
 using Ion.Services.Media.Common;
-using Ion.Ondefend.Services.Common.Protocol;
-using Ion.OnVif.Client.Service.Media;
-using Ion.OnVif.Client.Service;
 using Ion.Services.Media.Rtsp;
 using Ion.Services.Core.Common;
 namespace Ion.Services.Media.Video

@@ -335,7 +335,7 @@ namespace Ion.Services.Media.Video
                 if (propNameList["Enabled"] != null)
                 {
                     uint inEnabled = (uint)(Enabled ? 1 : 0);
-                    inVlist.Insert(inEnabled, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_ENABLE);
+                    inVlist.Insert(inEnabled, (uint)MediaProviderRpcInputTextConfig.ENABLE);
                 }
 
                 if (propNameList["String1Position"] != null)
@@ -345,8 +345,8 @@ namespace Ion.Services.Media.Video
                     // Y 500, both sent under the same identifier in X then Y order.
                     int ulPosX = (int)(decimal.Parse(strPos[0]) * 1000);
                     int ulPosY = (int)(decimal.Parse(strPos[1]) * 1000);
-                    inVlist.Insert((uint)ulPosX, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_POS);
-                    inVlist.Insert((uint)ulPosY, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_POS);
+                    inVlist.Insert((uint)ulPosX, (uint)MediaProviderRpcInputTextConfig.STRING_1_POSITION);
+                    inVlist.Insert((uint)ulPosY, (uint)MediaProviderRpcInputTextConfig.STRING_1_POSITION);
                 }
 
                 if (propNameList["String2Position"] != null)
@@ -354,8 +354,8 @@ namespace Ion.Services.Media.Video
                     string[] strPos = this.String2Position.Split(',');
                     int ulPosX = (int)(decimal.Parse(strPos[0]) * 1000);
                     int ulPosY = (int)(decimal.Parse(strPos[1]) * 1000);
-                    inVlist.Insert((uint)ulPosX, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_POS);
-                    inVlist.Insert((uint)ulPosY, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_POS);
+                    inVlist.Insert((uint)ulPosX, (uint)MediaProviderRpcInputTextConfig.STRING_2_POSITION);
+                    inVlist.Insert((uint)ulPosY, (uint)MediaProviderRpcInputTextConfig.STRING_2_POSITION);
                 }
 
                 if (propNameList["String1Size"] != null)
@@ -365,7 +365,7 @@ namespace Ion.Services.Media.Video
                     if (String1Size.CompareTo("small") == 0) inString1Size = (uint)MediaProviderRpcInputTextSize.SMALL;
                     else if (String1Size.CompareTo("medium") == 0) inString1Size = (uint)MediaProviderRpcInputTextSize.MEDIUM;
                     else if (String1Size.CompareTo("large") == 0) inString1Size = (uint)MediaProviderRpcInputTextSize.LARGE;
-                    inVlist.Insert(inString1Size, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_SIZE);
+                    inVlist.Insert(inString1Size, (uint)MediaProviderRpcInputTextConfig.STRING_1_SIZE);
                 }
 
                 if (propNameList["String2Size"] != null)
@@ -374,7 +374,7 @@ namespace Ion.Services.Media.Video
                     if (String2Size.CompareTo("small") == 0) inString2Size = (uint)MediaProviderRpcInputTextSize.SMALL;
                     else if (String2Size.CompareTo("medium") == 0) inString2Size = (uint)MediaProviderRpcInputTextSize.MEDIUM;
                     else if (String2Size.CompareTo("large") == 0) inString2Size = (uint)MediaProviderRpcInputTextSize.LARGE;
-                    inVlist.Insert(inString2Size, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_SIZE);
+                    inVlist.Insert(inString2Size, (uint)MediaProviderRpcInputTextConfig.STRING_2_SIZE);
                 }
 
                 if (propNameList["String1"] != null)
@@ -382,12 +382,12 @@ namespace Ion.Services.Media.Video
                     // Index 0 or 1 selects which temporary text slot ProcessStringText updates,
                     // and must match the NAME identifier used here.
                     string string1Name = ProcessStringText(String1, 0);
-                    inVlist.InsertUTF8String(string1Name, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_NAME);
+                    inVlist.InsertUTF8String(string1Name, (uint)MediaProviderRpcInputTextConfig.STRING_1);
                 }
                 if (propNameList["String2"] != null)
                 {
                     string string2Name = ProcessStringText(String2, 1);
-                    inVlist.InsertUTF8String(string2Name, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_NAME);
+                    inVlist.InsertUTF8String(string2Name, (uint)MediaProviderRpcInputTextConfig.STRING_2);
                 }
 
                 // Colour is skipped for GENEVA boards even when requested.
@@ -396,7 +396,7 @@ namespace Ion.Services.Media.Video
                     MediaProviderRpcInputTextColor hwColor = MediaProviderRpcInputTextColor.LIGHT_ON_GRAY;
                     if (StringColor.CompareTo("lightongray") == 0) hwColor = MediaProviderRpcInputTextColor.LIGHT_ON_GRAY;
                     else if (StringColor.CompareTo("darkongray") == 0) hwColor = MediaProviderRpcInputTextColor.DARK_ON_GRAY;
-                    inVlist.Insert((uint)hwColor, (uint)MediaProviderRpcInputTextConfig.VI_TEXT_COLOR);
+                    inVlist.Insert((uint)hwColor, (uint)MediaProviderRpcInputTextConfig.STRING_COLOR);
                 }
 
                 if (inVlist.Count > 0)
@@ -464,9 +464,9 @@ namespace Ion.Services.Media.Video
                 {
                     uint id;
                     if (timer.Key == 0)
-                        id = (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_NAME;
+                        id = (uint)MediaProviderRpcInputTextConfig.STRING_1;
                     else
-                        id = (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_NAME;
+                        id = (uint)MediaProviderRpcInputTextConfig.STRING_2;
 
                     list.InsertAsciiString(string.Empty, id);
                     SetValueToDestination(list);
@@ -488,9 +488,9 @@ namespace Ion.Services.Media.Video
                 {
                     uint id = 0;
                     if (i == 0)
-                        id = (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_NAME;
+                        id = (uint)MediaProviderRpcInputTextConfig.STRING_1;
                     else
-                        id = (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_NAME;
+                        id = (uint)MediaProviderRpcInputTextConfig.STRING_2;
 
                     VL.InsertAsciiString(m_TimeoutText[i], id);
                 }
@@ -511,9 +511,9 @@ namespace Ion.Services.Media.Video
                 {
                     uint id = 0;
                     if (i == 0)
-                        id = (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING1_NAME;
+                        id = (uint)MediaProviderRpcInputTextConfig.STRING_1;
                     else
-                        id = (uint)MediaProviderRpcInputTextConfig.VI_TEXT_STRING2_NAME;
+                        id = (uint)MediaProviderRpcInputTextConfig.STRING_2;
 
                     VL.InsertAsciiString(m_TimeoutText[i], id);
                     // The timer exists whenever m_UseTempText is true, since ProcessStringText

@@ -15,6 +15,11 @@ namespace Ion.Services.Media.VideoInput
     /// </summary>
     public class VideoTemperatureSensor : ApiObject, ITemperatureSensor
     {
+        /// <summary>
+        /// Unit in which video sensor temperatures are published.
+        /// </summary>
+        public const string VIDEO_TEMPERATURE_UNIT_OF_MEASUREMENT = "\u00B0C";
+
         private readonly VideoSensorCommon m_VideoSensorCommon;
         private int m_ApiId = -1;
 

@@ -323,7 +323,7 @@ namespace Ion.Services.Media.VideoPlayback
         {
             IVideoPlaybackSource vpsInstance = null;
 
-            int boardId = Core.ServiceManager.GetBoardIdFromComponentName(input.Input);
+            int boardId = Framework.Core.ServiceManager.GetBoardIdFromComponentName(input.Input);
 
             lock (m_LockVPS)
             {
@@ -371,7 +371,7 @@ namespace Ion.Services.Media.VideoPlayback
                 int boardId = 0;
                 if (source.CurrentInput != null)
                 {
-                    boardId = Core.ServiceManager.GetBoardIdFromComponentName(source.CurrentInput.Input);
+                    boardId = Framework.Core.ServiceManager.GetBoardIdFromComponentName(source.CurrentInput.Input);
                 }
                 lock (m_LockVPS)
                 {

@@ -2,7 +2,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Services.Core.Common;
-using Ion.Services.Media.CommandProcessing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -242,7 +241,7 @@ namespace Ion.Services.Media.WebRtc
         /// <summary>
         /// Replacing the callback overwrites the only managed reference to the previous delegate.
         /// </summary>
-        public void RegisterOnReadyCallback(Action onReadyCallback)
+        public void RegisterOnReadyCallback(System.Action onReadyCallback)
         {
             lock (m_Lock)
             {

@@ -11,15 +11,16 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using ListenerModuleProvider = Ion.Framework.ListenerModuleProvider;
 using Ion.Framework;  //IMetadataService
-using AlmeLor.Core.Common;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
 using IServiceManager = Ion.Framework.Core.IServiceManager;
-using LibWrap = AlmeLor.Media.Rtsp.LibWrap;
+using LibWrap = Ion.Services.Media.Rtsp.LibWrap;
 using MemoryStream = System.IO.MemoryStream;
 using Math = System.Math;
 using Buffer = System.Buffer;
 using Stopwatch = System.Diagnostics.Stopwatch;
 
-namespace AlmeLor.Media.Rtsp
+namespace Ion.Services.Media.Rtsp
 {
     public delegate bool RequestStreamDelegate(MediaSubsession subsession, bool play);
 
@@ -577,7 +578,7 @@ namespace AlmeLor.Media.Rtsp
                         UseWeirdMulticast(true, serverIpAddr, destIpAddr);
                     }
 
-                    destInfo = m_State.AddDestination(destRtpEP, rtpSink, rtpSocket, rtcpSocket, isMulticast);
+                    destInfo = m_State.AddDestination(destRtpEP, rtpSink, rtpSocket, rtcpSocket, isMulticast, false);
                 }
             }
             catch
@@ -1124,6 +1125,15 @@ namespace AlmeLor.Media.Rtsp
             return ( m_PlaybackSource != null );
         }
 
+        /// <summary>
+        /// RTP timestamp of a playback position, in the stream's clock; only playback
+        /// subsessions, which override it, are asked (RTP-Info of PLAY).
+        /// </summary>
+        public virtual uint ProcessPlaybackTimestamp(TimeSpan ts)
+        {
+            return 0;
+        }
+
         public virtual bool IsMetadata()
         {
             return ( m_MetadataService != null );
@@ -1133,6 +1143,11 @@ namespace AlmeLor.Media.Rtsp
         {
             return ( m_AudioOutput != null );
         }
+
+        /// <summary>
+        /// First RTP payload type of the dynamic range (RFC 3551); track n uses this + n - 1.
+        /// </summary>
+        protected const uint FIRST_RTP_DYNAMIC_PAYLOAD_TYPE = 96;
 
         private const int STOP_DELAY_TIME = 4;
 

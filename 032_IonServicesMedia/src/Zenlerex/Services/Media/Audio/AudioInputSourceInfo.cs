@@ -1,7 +1,7 @@
 using System;
-using Zenlerex.Framework;
+using Ion.Framework;
 
-namespace Zenlerex.Services.Media.Audio
+namespace Ion.Services.Media.Audio
 {
     /// <summary>
     ///     Container class relative to a single audio input instance.

@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Service;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Media.Data;
-using Zenlerex.Services.Media.Rtsp;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Logging;
+using Ion.Framework.Service;
+using Ion.Services.Core;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Data;
+using Ion.Services.Media.Rtsp;
 
-namespace Zenlerex.Services.Media.Audio
+namespace Ion.Services.Media.Audio
 {
     /// <summary>
     ///     Implements an audio source. This object is the referenced audio input
@@ -22,9 +22,9 @@ namespace Zenlerex.Services.Media.Audio
         #region private variables
 
         /// <summary>
-        ///     Zenlerex logger instance
+        ///     Ion logger instance
         /// </summary>
-        ILogger ms_Logger = ZenlerexLogger.GetInstance();
+        ILogger ms_Logger = IonLogger.GetInstance();
 
         /// <summary>
         ///     Configuration instance that keeps local info related to this
@@ -965,7 +965,7 @@ namespace Zenlerex.Services.Media.Audio
         /// <param name="propNameList">
         ///     List of properties names to be set in destination
         /// </param>
-        /// <exception cref="Zenlerex.Framework.InvalidRangeException"></exception>
+        /// <exception cref="Ion.Framework.InvalidRangeException"></exception>
         public void SetConfigToDestination(PropertyNameList propNameList)
         {
             BoardInfoBoardFamily bif = BoardInfoWrapper.GetBoardFamily(
@@ -1018,7 +1018,7 @@ namespace Zenlerex.Services.Media.Audio
                     if (propNameList["BitRate"] != null)
                     {
                         idList.Insert((uint)BitRate,
-                            (uint)MediaProviderRpcAudioEncoderConfig.BIT_RATE);
+                            (uint)MediaProviderRpcAudioEncoderConfig.BITRATE);
                     }
                     if (propNameList["AacType"] != null)
                     {
@@ -1049,7 +1049,7 @@ namespace Zenlerex.Services.Media.Audio
                             value = MediaProviderRpcAudioChannelType.STEREO;
                         }
                         idList.Insert((uint)value,
-                                    (uint)MediaProviderRpcAudioEncoderConfig.CHANNEL_CFG);
+                                    (uint)MediaProviderRpcAudioEncoderConfig.CHANNEL_TYPE);
                     }
                     if (propNameList["AlwaysOn"] != null)
                     {
@@ -1063,7 +1063,7 @@ namespace Zenlerex.Services.Media.Audio
                             value = 0;
                         }
                         idList.Insert(value,
-                            (uint)MediaProviderRpcAudioEncoderConfig.ALWAYS_ON_TRANSMISSION);
+                            (uint)MediaProviderRpcAudioEncoderConfig.ALWAYS_ON);
                     }
 
                     //
@@ -1227,7 +1227,7 @@ namespace Zenlerex.Services.Media.Audio
                 //
                 // log error
                 //
-                ZenlerexLogger.GetInstance().Log(TraceModule.ModuleAllRemotely,
+                IonLogger.GetInstance().Log(TraceModule.ModuleAllRemotely,
                                TraceLevel.LogDebug,
                                "PushConfigToDestination: no config to send");
             }

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Zenlerex.Framework.AsfFileParser;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Media.Mp4File;
-using Zenlerex.Framework.UriLibrary;
-using Zenlerex.Services.Media.Core.RawStream;
+using Ion.Framework.AsfFileParser;
+using Ion.Framework.Core;
 
-namespace Zenlerex.Services.Media.Recorder
+namespace Ion.Services.Media.Recorder
 {
     public class Mp4Helper
     {
@@ -112,7 +109,7 @@ namespace Zenlerex.Services.Media.Recorder
             public void PackageHeaderInfoForMp4(AsfHeaderObject headerObj)
             {
                 // first extract the important data
-                Zenlerex.Framework.AsfFileParser.AsfFilePropertyObject filePropertyObj = headerObj?.GetHeaderObject<AsfFilePropertyObject>(HeaderObjectType.HEADER_OBJECT_FILE_PROPERTIES);
+                Ion.Framework.AsfFileParser.AsfFilePropertyObject filePropertyObj = headerObj?.GetHeaderObject<AsfFilePropertyObject>(HeaderObjectType.HEADER_OBJECT_FILE_PROPERTIES);
                 // data about video
                 List<AsfStreamPropertyObject> streamVideoRelatedPropertyObjects = headerObj?.GetHeaderObjectList<AsfStreamPropertyObject>(HeaderObjectType.HEADER_OBJECT_STREAM_PROPERTIES);
                 IEnumerable<AsfStreamPropertyObject> streamVideoPropertyObjects = streamVideoRelatedPropertyObjects?.Where(sp => sp.StreamType == StreamType.STREAM_TYPE_VIDEO);

@@ -1,18 +1,18 @@
-namespace Zenlerex.Services.Media.Rtsp
+namespace Ion.Services.Media.Rtsp
 {
-    using Zenlerex.Services.Media.Data;
-    using Zenlerex.Services.Media.Recorder;
-    using Zenlerex.Framework;
-	using Zenlerex.Framework.Core;
-	using Zenlerex.Framework.Helpers;
-    using Zenlerex.Framework.Logging;
-    using Zenlerex.Framework.Service;
-    using Zenlerex.Framework.Http;
-    using Zenlerex.Framework.Http.Authentication;
-    using Zenlerex.Services.Core;
-    using Zenlerex.Services.Core.Authentication;
-    using Zenlerex.Services.Core.Common;
-    using Zenlerex.Services.Media.Common;
+    using Ion.Services.Media.Data;
+    using Ion.Services.Media.Recorder;
+    using Ion.Framework;
+	using Ion.Framework.Core;
+	using Ion.Framework.Helpers;
+    using Ion.Framework.Logging;
+    using Ion.Framework.Service;
+    using Ion.Framework.Http;
+    using Ion.Framework.Http.Authentication;
+    using Ion.Services.Core;
+    using Ion.Services.Core.Authentication;
+    using Ion.Services.Core.Common;
+    using Ion.Services.Media.Common;
     using System;
     using System.ComponentModel;
     using System.Collections.Generic;
@@ -231,7 +231,7 @@ namespace Zenlerex.Services.Media.Rtsp
             set
             {
                 m_Configuration["SendRtcpReports"] = value;
-                Zenlerex.Framework.Point_to_Point.P2PActiveRtspClient.SendRtcpReports = value;
+                Ion.Framework.Point_to_Point.P2PActiveRtspClient.SendRtcpReports = value;
             }
         }
 
@@ -303,11 +303,11 @@ namespace Zenlerex.Services.Media.Rtsp
         {
             try
             {
-                CreateDatabase("RtspServerConfiguration.xml", "RtspServerConfiguration", Resource.ResourceManager);
-                m_Configuration = Zenlerex.Framework.Service.Configuration.Retrieve("RtspServerService", GetType().Name, typeof(RtspServerServiceConfiguration), false);
+                CreateDatabase("RtspServerConfiguration.xml", "RtspServerConfiguration", Media.Resource.ResourceManager);
+                m_Configuration = Ion.Framework.Service.Configuration.Retrieve("RtspServerService", GetType().Name, typeof(RtspServerServiceConfiguration), false);
 
                 // Body cameras use port 48554 instead of the default RTSP port 554.
-                if (Zenlerex.Framework.BoardInfoWrapper.GetBoardType(Zenlerex.Framework.BoardInfoBoard.Host) == Zenlerex.Framework.BoardInfoBoardType.BODYCAMERA)
+                if (Ion.Framework.BoardInfoWrapper.GetBoardType(Ion.Framework.BoardInfoBoard.Host) == Ion.Framework.BoardInfoBoardType.BODYCAMERA)
                 {
                     // The port is rewritten only on the first database creation and only while it
                     // still equals 554, so a port the user configured is never overwritten.
@@ -320,8 +320,8 @@ namespace Zenlerex.Services.Media.Rtsp
             }
             catch
             {
-                Zenlerex.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-                Zenlerex.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceConfigurationFile);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceConfigurationFile);
                 return false;
             }
 
@@ -354,14 +354,14 @@ namespace Zenlerex.Services.Media.Rtsp
                         ServerPort = (ushort)cfg.OverrideRTSPServerPort;
                     }
 
-                    Zenlerex.Framework.Point_to_Point.P2PActiveRtspClient.SendRtcpReports = SendRtcpReports;
+                    Ion.Framework.Point_to_Point.P2PActiveRtspClient.SendRtcpReports = SendRtcpReports;
                     m_RequestStreamDelegate = RequestMediaStreamDelegate;
 
                     lock (m_AuthModulesLock)
                     {
                         if (AuthenticationMode == AuthenticationMode.Digest)
                         {
-                            m_AuthModules.Add(new AccessControlDigestAuthenticationModule((Zenlerex.Framework.Http.IHttpRequest request) => { return AuthenticationMode == AuthenticationMode.Digest; })
+                            m_AuthModules.Add(new AccessControlDigestAuthenticationModule((Ion.Framework.Http.IHttpRequest request) => { return AuthenticationMode == AuthenticationMode.Digest; })
                             {
                                 AllowMD5 = AllowMD5
                             });
@@ -379,8 +379,8 @@ namespace Zenlerex.Services.Media.Rtsp
             }
             catch (Exception e)
             {
-                Zenlerex.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-                Zenlerex.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceOtherInit);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceOtherInit);
                 m_Logger.Log(TraceModule.RTSPSERVICE, "Initialization error", e);
                 return false;
             }
@@ -731,7 +731,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 // used in CreatePlaybackMediaSession.
                 if (trackId == 0 || trackId == 1)
                 {
-                    MediaSubsession VideoPlaybackMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(AssemblyName + ", Zenlerex.Services.Media.Rtsp.VideoPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
+                    MediaSubsession VideoPlaybackMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(AssemblyName + ", Ion.Services.Media.Rtsp.VideoPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
                     if (VideoPlaybackMediaSubsession != null)
                     {
                         subSessionList.Add(VideoPlaybackMediaSubsession);
@@ -747,7 +747,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 }
                 if (trackId == 0 || trackId == 2)
                 {
-                    MediaSubsession AudioPlaybackMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(AssemblyName + ", Zenlerex.Services.Media.Rtsp.AudioPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
+                    MediaSubsession AudioPlaybackMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(AssemblyName + ", Ion.Services.Media.Rtsp.AudioPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
                     if (AudioPlaybackMediaSubsession != null)
                     {
                         subSessionList.Add(AudioPlaybackMediaSubsession);
@@ -769,7 +769,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 // Create Meta media session dynamically at the first client setup request!!
 
                 string AssemblyName = Assembly.GetExecutingAssembly().GetName().Name;
-                MediaSubsession metaMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(AssemblyName + ", Zenlerex.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, m_RequestStreamDelegate);
+                MediaSubsession metaMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(AssemblyName + ", Ion.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, m_RequestStreamDelegate);
                 if (metaMediaSubsession != null)
                 {
                     subSessionList.Add(metaMediaSubsession);
@@ -882,7 +882,7 @@ namespace Zenlerex.Services.Media.Rtsp
         /// <param name="authorization">Athentification string from REST command</param>
         /// <param name="response">Response string to send on error</param>
         /// <returns>true if ok, false otherwise</returns>
-        internal bool ProcessAuthentication(string cmdName, string cSeq, string authorization, string clientAddress, out ZenlerexPrincipal currentPrincipal, out string response)
+        internal bool ProcessAuthentication(string cmdName, string cSeq, string authorization, string clientAddress, out IonPrincipal currentPrincipal, out string response)
         {
             currentPrincipal = null;
             response = null;
@@ -891,7 +891,7 @@ namespace Zenlerex.Services.Media.Rtsp
             // lets clients discover the allowed commands before they authenticate.
             if (String.Equals(cmdName, "OPTIONS", StringComparison.OrdinalIgnoreCase) && String.IsNullOrEmpty(authorization))
             {
-                currentPrincipal = Thread.CurrentPrincipal as ZenlerexPrincipal;
+                currentPrincipal = Thread.CurrentPrincipal as IonPrincipal;
                 return true;
             }
 
@@ -1008,7 +1008,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             // Success returns whatever principal is attached to the current thread. That is the
             // one just set, or whatever the thread already carried when authentication is off.
-            currentPrincipal = Thread.CurrentPrincipal as ZenlerexPrincipal;
+            currentPrincipal = Thread.CurrentPrincipal as IonPrincipal;
             return true;
         }
 
@@ -1083,7 +1083,7 @@ namespace Zenlerex.Services.Media.Rtsp
         {
             if (ShouldAuditLogin("login", clientAddress, userName))
             {
-                ((IUserAccessLogger)ZenlerexLogger.GetInstance()).Log(TraceModule.RTSPSERVICE, UserAccessAction.Login, string.Concat("RTSP : ", clientAddress, " user=", userName));
+                ((IUserAccessLogger)IonLogger.GetInstance()).Log(TraceModule.RTSPSERVICE, UserAccessAction.Login, string.Concat("RTSP : ", clientAddress, " user=", userName));
             }
         }
 
@@ -1091,7 +1091,7 @@ namespace Zenlerex.Services.Media.Rtsp
         {
             if (ShouldAuditLogin("loginfailed", clientAddress, userName))
             {
-                ((IUserAccessLogger)ZenlerexLogger.GetInstance()).Log(TraceModule.RTSPSERVICE, UserAccessAction.LoginFailed, string.Concat("RTSP : ", clientAddress, " user=", userName));
+                ((IUserAccessLogger)IonLogger.GetInstance()).Log(TraceModule.RTSPSERVICE, UserAccessAction.LoginFailed, string.Concat("RTSP : ", clientAddress, " user=", userName));
             }
         }
 
@@ -1475,12 +1475,12 @@ namespace Zenlerex.Services.Media.Rtsp
 
             if (vs != null)
             {
-                Zenlerex.Services.Media.Common.VideoSourceType Type = vs.VideoSourceType;
+                Ion.Services.Media.Common.VideoSourceType Type = vs.VideoSourceType;
                 switch (Type)
                 {
-                    case Zenlerex.Services.Media.Common.VideoSourceType.H265:
+                    case Ion.Services.Media.Common.VideoSourceType.H265:
                         {
-                            MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgH265MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
+                            MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH265MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                             if (mediaSubsession != null)
                             {
                                 mediaSession.AddSubsession(mediaSubsession);
@@ -1494,9 +1494,9 @@ namespace Zenlerex.Services.Media.Rtsp
                         }
                         break;
 
-                    case Zenlerex.Services.Media.Common.VideoSourceType.H264:
+                    case Ion.Services.Media.Common.VideoSourceType.H264:
                         {
-                            MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgH264MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
+                            MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH264MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                             if (mediaSubsession != null)
                             {
                                 mediaSession.AddSubsession(mediaSubsession);
@@ -1510,9 +1510,9 @@ namespace Zenlerex.Services.Media.Rtsp
                         }
                         break;
 
-                    case Zenlerex.Services.Media.Common.VideoSourceType.MJpeg:
+                    case Ion.Services.Media.Common.VideoSourceType.MJpeg:
                         {
-                            MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgMjpegMediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
+                            MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgMjpegMediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                             if (mediaSubsession != null)
                             {
                                 mediaSession.AddSubsession(mediaSubsession);
@@ -1530,7 +1530,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             if (audioSrc != null)
             {
-                MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, audioSrc, m_RequestStreamDelegate);
+                MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, audioSrc, m_RequestStreamDelegate);
                 // If the audio subsession is already registered, the duplicate is not added and
                 // this is logged as a failure.
                 if (mediaSubsession != null && !mediaSession.IsSubsessionRegistered(mediaSubsession))
@@ -1547,7 +1547,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             if (ao != null)
             {
-                MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, ao, m_RequestStreamDelegate);
+                MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, ao, m_RequestStreamDelegate);
                 if (mediaSubsession != null)
                 {
                     mediaSession.AddSubsession(mediaSubsession);
@@ -1562,7 +1562,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             if (metadata != null)
             {
-                MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, m_RequestStreamDelegate);
+                MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, m_RequestStreamDelegate);
                 if (mediaSubsession != null)
                 {
                     mediaSession.AddSubsession(mediaSubsession);
@@ -1589,7 +1589,7 @@ namespace Zenlerex.Services.Media.Rtsp
             MediaSession mediaSession = new MediaSession(ao, ao.Uri, description, SystemServiceInst.StreamingMtu, SystemServiceInst.AddSpsPpsRtpMarker);
             m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_FINE, "Added audio output media session <{0}>.", mediaSession.Name);
 
-            MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, ao, m_RequestStreamDelegate);
+            MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, ao, m_RequestStreamDelegate);
             if (mediaSubsession != null)
             {
                 mediaSession.AddSubsession(mediaSubsession);
@@ -1637,9 +1637,9 @@ namespace Zenlerex.Services.Media.Rtsp
             MediaSession mediaSession = new MediaSession(vi, videoStreamName, streamName, SystemServiceInst.StreamingMtu, SystemServiceInst.AddSpsPpsRtpMarker);
             m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_FINE, "Added video media session <{0}>.", mediaSession.Name);
 
-            if (vs != null && vs.VideoSourceType == Zenlerex.Services.Media.Common.VideoSourceType.H265)
+            if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H265)
             {
-                MediaSubsession h265MediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgH265MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
+                MediaSubsession h265MediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH265MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                 if (h265MediaSubsession != null)
                 {
                     mediaSession.AddSubsession(h265MediaSubsession);
@@ -1651,9 +1651,9 @@ namespace Zenlerex.Services.Media.Rtsp
                     m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::CreateVideoMediaSession: Cannot add h265 media subsession <{0}> to <{1}>.", vs.ToString(), mediaSession.Name);
                 }
             }
-            else if (vs != null && vs.VideoSourceType == Zenlerex.Services.Media.Common.VideoSourceType.H264)
+            else if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H264)
             {
-                MediaSubsession h264MediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgH264MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
+                MediaSubsession h264MediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH264MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                 if (h264MediaSubsession != null)
                 {
                     mediaSession.AddSubsession(h264MediaSubsession);
@@ -1665,9 +1665,9 @@ namespace Zenlerex.Services.Media.Rtsp
                     m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::CreateVideoMediaSession: Cannot add h264 media subsession <{0}> to <{1}>.", vs.ToString(), mediaSession.Name);
                 }
             }
-            else if (vs != null && vs.VideoSourceType == Zenlerex.Services.Media.Common.VideoSourceType.MJpeg)
+            else if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJpeg)
             {
-                MediaSubsession mjpegMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgMjpegMediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
+                MediaSubsession mjpegMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgMjpegMediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                 if (mjpegMediaSubsession != null)
                 {
                     mediaSession.AddSubsession(mjpegMediaSubsession);
@@ -1682,7 +1682,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             if (metadata != null)
             {
-                MediaSubsession metaMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, vi.ComponentName, m_RequestStreamDelegate);
+                MediaSubsession metaMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, vi.ComponentName, m_RequestStreamDelegate);
                 if (metaMediaSubsession != null)
                 {
                     mediaSession.AddSubsession(metaMediaSubsession);
@@ -1728,7 +1728,7 @@ namespace Zenlerex.Services.Media.Rtsp
                                     // Only the first audio source of an associated input is
                                     // streamed.
                                     IAudioSource audioSource = audioInput.AudioSourceList[0];
-                                    MediaSubsession audioMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, audioSource, m_RequestStreamDelegate); if (audioMediaSubsession != null)
+                                    MediaSubsession audioMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, audioSource, m_RequestStreamDelegate); if (audioMediaSubsession != null)
                                     {
                                         mediaSession.AddSubsession(audioMediaSubsession);
 
@@ -1754,7 +1754,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
                                 if (audioOutput != null && audioOutput.Enabled == true)
                                 {
-                                    MediaSubsession audioOutputMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, audioOutput, m_RequestStreamDelegate);
+                                    MediaSubsession audioOutputMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, audioOutput, m_RequestStreamDelegate);
                                     if (audioOutputMediaSubsession != null)
                                     {
                                         mediaSession.AddSubsession(audioOutputMediaSubsession);
@@ -1802,7 +1802,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 MediaSession mediaSession = new MediaSession(ai, source.Uri, streamName, SystemServiceInst.StreamingMtu, SystemServiceInst.AddSpsPpsRtpMarker);
                 m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_FINE, "Added audio media session <{0}>.", mediaSession.Name);
 
-                MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, source, m_RequestStreamDelegate);
+                MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, source, m_RequestStreamDelegate);
                 if (mediaSubsession != null)
                 {
                     mediaSession.AddSubsession(mediaSubsession);
@@ -1833,7 +1833,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             PlaybackMediaSubsessionManager subSessionMgr = new PlaybackMediaSubsessionManager(vpi);
 
-            MediaSubsession mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.VideoPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
+            MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.VideoPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
             if (mediaSubsession != null)
             {
                 mediaSession.AddSubsession(mediaSubsession);
@@ -1846,7 +1846,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::CreatePlaybackMediaSession: Cannot add video playback media subsession <{0}> to <{1}>.", "videoPlayback", mediaSession.Description);
             }
 
-            mediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.AudioPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
+            mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.AudioPlaybackMediaSubsession", subSessionMgr, mediaSession, m_RequestStreamDelegate);
             if (mediaSubsession != null)
             {
                 mediaSession.AddSubsession(mediaSubsession);
@@ -1874,7 +1874,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             mediaSession.IsMediaSubSessionDynamic = true;
 
-            MediaSubsession metaMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, m_RequestStreamDelegate);
+            MediaSubsession metaMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.MetaMediaSubsession", mediaSession, MetadataProvider.All, m_RequestStreamDelegate);
             if (metaMediaSubsession != null)
             {
                 mediaSession.AddSubsession(metaMediaSubsession);
@@ -1996,7 +1996,7 @@ namespace Zenlerex.Services.Media.Rtsp
                                             if (audioInput != null && audioInput.Enabled == true)
                                             {
                                                 IAudioSource audioSource = audioInput.AudioSourceList[0];
-                                                MediaSubsession audioMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Zenlerex.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, audioSource, m_RequestStreamDelegate);
+                                                MediaSubsession audioMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgAudioMediaSubsession", mediaSession, audioSource, m_RequestStreamDelegate);
                                                 if (audioMediaSubsession == null)
                                                 {
                                                     m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::UpdateVideoMediaSession: Cannot create audio input media subsession <{0}> for <{1}>.", audioSource.ToString(), mediaSession.Name);
@@ -2025,7 +2025,7 @@ namespace Zenlerex.Services.Media.Rtsp
                                             IAudioOutput audioOutput = aom.GetAudioOutput(strAssoc);
                                             if (audioOutput != null && audioOutput.Enabled == true)
                                             {
-                                                MediaSubsession audioOutputMediaSubsession = (MediaSubsession)Zenlerex.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Zenlerex.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, audioOutput, m_RequestStreamDelegate);
+                                                MediaSubsession audioOutputMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ", Ion.Services.Media.Rtsp.AudioOutputMediaSubsession", mediaSession, audioOutput, m_RequestStreamDelegate);
                                                 if (audioOutputMediaSubsession == null)
                                                 {
                                                     m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::UpdateVideoMediaSession: Cannot create audio output media subsession <{0}> for <{1}>.", audioOutput.ToString(), mediaSession.Name);
@@ -2060,7 +2060,7 @@ namespace Zenlerex.Services.Media.Rtsp
                     // thread, created on board start, and swallows all exceptions.
                     if (StartListening(ServerPort))
                     {
-                        Zenlerex.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Zenlerex.Framework.HealthCheckState.Good;
+                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Good;
                         break;
                     }
                     Thread.Sleep(2000);
@@ -2115,8 +2115,8 @@ namespace Zenlerex.Services.Media.Rtsp
                 }
 
                 m_StartListenerFailed++;
-                Zenlerex.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Zenlerex.Framework.HealthCheckState.Critical;
-                Zenlerex.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, port.ToString(), HealthCheckErrorCode.ServicePortBind);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Critical;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, port.ToString(), HealthCheckErrorCode.ServicePortBind);
 
                 return false;
             }
@@ -2126,7 +2126,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 m_ProcessTimersThreadStopHandler = new ThreadManagerStopHandler(ProcessIncomingTcpConnectionThreadStop);
             }
 
-            Zenlerex.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.ServicePortBind);
+            Ion.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.ServicePortBind);
             m_IncomingConnectionThreadStopped = false;
             m_IncomingConnectionThreadId = ThreadManager.GetInstance().CreateThread("RtspProcessIncomingCx", ProcessIncomingTcpConnection, true, m_ProcessTimersThreadStopHandler);
 
@@ -2431,7 +2431,7 @@ namespace Zenlerex.Services.Media.Rtsp
 
             // Streams are refused while the ICC network is down, unless the board has a single
             // CPU.
-            if (!SystemServiceInst.IsIccNetworkConnected() && !Zenlerex.Framework.BoardInfoWrapper.IsSingleCpu())
+            if (!SystemServiceInst.IsIccNetworkConnected() && !Ion.Framework.BoardInfoWrapper.IsSingleCpu())
             {
                 return false;
             }
@@ -2524,7 +2524,7 @@ namespace Zenlerex.Services.Media.Rtsp
             if (m_MetadataService == null)
                 m_MetadataService = m_SvcMgr.GetService("MetadataService") as IMetadataService;
 
-            if (!SystemServiceInst.IsIccNetworkConnected() && !Zenlerex.Framework.BoardInfoWrapper.IsSingleCpu())
+            if (!SystemServiceInst.IsIccNetworkConnected() && !Ion.Framework.BoardInfoWrapper.IsSingleCpu())
             {
                 return false;
 			}
@@ -2535,7 +2535,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 {
                     if (SubSession.VideoSource != null)
                     {
-                        m_VideoInputManager.RequestStream(SubSession.VideoSource.Base.ReferencedVideoInput().ToString(), Zenlerex.Services.Media.Common.VideoSourceType.Reencode, SubSession.VideoSource.VideoSourceIndex);
+                        m_VideoInputManager.RequestStream(SubSession.VideoSource.Base.ReferencedVideoInput().ToString(), Ion.Services.Media.Common.VideoSourceType.Reencode, SubSession.VideoSource.VideoSourceIndex);
                     }
                     else if (SubSession.AudioSource != null)
                     {
@@ -2579,7 +2579,7 @@ namespace Zenlerex.Services.Media.Rtsp
                 {
                     if (SubSession.VideoSource != null)
                     {
-                        m_VideoInputManager.ReleaseStream(SubSession.VideoSource.Base.ReferencedVideoInput().ToString(), Zenlerex.Services.Media.Common.VideoSourceType.Reencode, SubSession.VideoSource.VideoSourceIndex);
+                        m_VideoInputManager.ReleaseStream(SubSession.VideoSource.Base.ReferencedVideoInput().ToString(), Ion.Services.Media.Common.VideoSourceType.Reencode, SubSession.VideoSource.VideoSourceIndex);
                     }
                     else if (SubSession.AudioSource != null)
                     {
@@ -2907,8 +2907,8 @@ namespace Zenlerex.Services.Media.Rtsp
             EventManagerArgs arg = e as EventManagerArgs;
             if (arg.Args.ContainsKey("ChangedList"))
             {
-                List<Zenlerex.Framework.Helpers.ConfigurationChangedInfo> cil =
-                    ((Dictionary<string, object>)arg.Args)["ChangedList"] as List<Zenlerex.Framework.Helpers.ConfigurationChangedInfo>;
+                List<Ion.Framework.Helpers.ConfigurationChangedInfo> cil =
+                    ((Dictionary<string, object>)arg.Args)["ChangedList"] as List<Ion.Framework.Helpers.ConfigurationChangedInfo>;
                 if (cil != null)
                 {
                     IVideoInputManager vim = m_SvcMgr.GetService("VideoInputManagerService") as IVideoInputManager;
@@ -2917,7 +2917,7 @@ namespace Zenlerex.Services.Media.Rtsp
                         IVideoInput vi = cil[i].Instance as IVideoInput;
 						// On a SINGLE_NVR board, an audio change with no video input is applied to
 						// "videoinput_1:0".
-						if (Zenlerex.Framework.BoardInfoWrapper.GetBoardType(Zenlerex.Framework.BoardInfoBoard.Host) == Zenlerex.Framework.BoardInfoBoardType.SINGLE_NVR)
+						if (Ion.Framework.BoardInfoWrapper.GetBoardType(Ion.Framework.BoardInfoBoard.Host) == Ion.Framework.BoardInfoBoardType.SINGLE_NVR)
 						{
 							if (cil[i].Instance is IAudioInput || cil[i].Instance is IAudioOutput)
 							{
@@ -2983,7 +2983,7 @@ namespace Zenlerex.Services.Media.Rtsp
                         }
                     }
 
-                    Zenlerex.Framework.Helpers.ConfigurationChangedInfo change = cil.Where(x => string.Compare(x.AttributeName, "recorder.encryptionkey") == 0).FirstOrDefault();
+                    Ion.Framework.Helpers.ConfigurationChangedInfo change = cil.Where(x => string.Compare(x.AttributeName, "recorder.encryptionkey") == 0).FirstOrDefault();
                     if (change != null)
                     {
                         // The new recorder key is read from the changed property and passed to
@@ -3027,7 +3027,7 @@ namespace Zenlerex.Services.Media.Rtsp
             {
                 foreach (KeyValuePair<string, RtspClientInfo> ci in m_ClientDictionary)
                 {
-                    ZenlerexPrincipal principal = ci.Value.ClientSession.CurrentPrincipal as ZenlerexPrincipal;
+                    IonPrincipal principal = ci.Value.ClientSession.CurrentPrincipal as IonPrincipal;
                     if (principal != null && principal.Identity.Name.Equals(userName))
                     {
                         CloseClientList[ci.Key] = ci.Value;
@@ -3213,7 +3213,7 @@ namespace Zenlerex.Services.Media.Rtsp
                             int result = 0;
                             Dictionary<string, string> returnHeaders = new Dictionary<string, string>();
 
-                            if (client.SendOptionsCmd(source, out result, returnHeaders))
+                            if (client.SendOptionsCmd(source, ref result, returnHeaders))
                             {
                                 if (result == Constants.Rtsp.StatusCode.Ok)
                                 {
@@ -3379,7 +3379,7 @@ namespace Zenlerex.Services.Media.Rtsp
                     }
                     catch (System.Exception e)
                     {
-                        m_Logger.Log(TraceModule.RTSPSERVICE, Zenlerex.Framework.Logging.TraceLevel.TRACE_IMPORTANT, e.ToString());
+                        m_Logger.Log(TraceModule.RTSPSERVICE, Ion.Framework.Logging.TraceLevel.TRACE_IMPORTANT, e.ToString());
                     }
                 }
                 return statValues;

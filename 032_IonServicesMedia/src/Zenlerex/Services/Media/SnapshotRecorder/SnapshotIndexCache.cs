@@ -2,10 +2,10 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Threading;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
 
-namespace Zenlerex.Services.Media.SnapshotRecorder
+namespace Ion.Services.Media.SnapshotRecorder
 {
     /// <summary>
     /// Binary index of snapshot files. Each field is a one-byte tag followed by its value; the file

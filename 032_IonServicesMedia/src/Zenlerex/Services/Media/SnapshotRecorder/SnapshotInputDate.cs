@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Diagnostics;
 using System.Collections.Generic;
-using Zenlerex.Framework.Core;
+using Ion.Framework.Core;
 
-namespace Zenlerex.Services.Media.SnapshotRecorder
+namespace Ion.Services.Media.SnapshotRecorder
 {    
     /// <summary>
     /// One day of snapshots for an input, with files keyed by start time.

@@ -1,11 +1,11 @@
 using System;
 using System.IO;
 using System.Diagnostics;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework;
-using Zenlerex.Framework.VideoArchive;
+using Ion.Framework.Core;
+using Ion.Framework;
+using Ion.Framework.VideoArchive;
 
-namespace Zenlerex.Services.Media.SnapshotRecorder
+namespace Ion.Services.Media.SnapshotRecorder
 {
     /// <summary>
     /// One snapshot file on disk as an archive entry; Start is its key in the day's sorted lists.

@@ -1,12 +1,12 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Service;
-using Zenlerex.Services.Media.Data;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Service;
+using Ion.Services.Media.Data;
 using System;
 using System.Collections.Generic;
 
-namespace Zenlerex.Services.Media.SnapshotRecorder
+namespace Ion.Services.Media.SnapshotRecorder
 {
     /// <summary>
     /// Configurable snapshot recorder for one board input, published as component attributes, with
@@ -68,7 +68,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             EventManager.GetInstance().Register(this);
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = GroupId.Operator, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = GroupId.Operator, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public override bool Enabled
         {
             get{ return base.Enabled; }
@@ -80,7 +80,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             get{ return Convert.ToInt32(m_Configuration["BoardInput"]); }
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.retentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.retentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public uint RetentionTime
         {
             get
@@ -102,7 +102,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             }
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.strictretentiontime", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.strictretentiontime", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool StrictRetentionTime
         {
             get{ return Convert.ToBoolean(m_Configuration["StrictRetentionTime"]); }
@@ -113,7 +113,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             }
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.useglobalretentiontime", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.useglobalretentiontime", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool UseGlobalRetentionTime
         {
             get {return Convert.ToBoolean(m_Configuration["UseGlobalRetentionTime"]); }
@@ -124,7 +124,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             }
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodeenabled", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodeenabled", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool BurstModeEnabled
         {
             get { return Convert.ToBoolean(m_Configuration["BurstModeEnabled"]); }
@@ -133,7 +133,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             }
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodetime", MinValue= 1000, MaxValue= 100000, MeasuringUnit = "ms", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodetime", MinValue= 1000, MaxValue= 100000, MeasuringUnit = "ms", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public uint BurstModeTimeMs
         {
             get { return Convert.ToUInt32(m_Configuration["BurstModeTimeMs"]); }
@@ -168,7 +168,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             {
                 if (m_VideoInput != null)
                 {
-                    throw new ZenlerexException("Recorder input already bound to a video input.");
+                    throw new IonException("Recorder input already bound to a video input.");
                 }
 
                 // Only one binding at a time; an input must be unbound before it can be bound
@@ -183,7 +183,7 @@ namespace Zenlerex.Services.Media.SnapshotRecorder
             {
                 if (m_VideoInput == null)
                 {
-                    throw new ZenlerexException("Snapshot Recorder input not bound to a video input.");
+                    throw new IonException("Snapshot Recorder input not bound to a video input.");
                 }
                 m_VideoInput = null;
             }

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Zenlerex.Framework;
-using Zenlerex.Framework.ObjectId;
-using Zenlerex.Framework.Core;
+using Ion.Framework;
+using Ion.Framework.Core;
 
-namespace Zenlerex.Services.Media.SnapshotRecorder
+namespace Ion.Services.Media.SnapshotRecorder
 {    
     /// <summary>
     /// Root of the snapshot store; holds the base path and the per-input index, keyed by input name

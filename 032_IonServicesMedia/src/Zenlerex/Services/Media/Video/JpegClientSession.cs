@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using Zenlerex.Services.Core;
+using Ion.Services.Core;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     public class JpegClientSession : IDisposable
     {

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Services.Media.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Logging;
+using Ion.Services.Media.Common;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     internal abstract class VideoSensorOmnivisionOv12a10Common : VideoSensorCommon
     {
@@ -705,7 +705,7 @@ namespace Zenlerex.Services.Media.Video
             }
             catch (Exception e)
             {
-                ZenlerexLogger.GetInstance().Log(TraceModule.DEVICE_ACCESS, TraceLevel.WARN, "UpdateSensorValues: {0}", e.ToString());
+                IonLogger.GetInstance().Log(TraceModule.DEVICE_ACCESS, TraceLevel.WARN, "UpdateSensorValues: {0}", e.ToString());
             }
         }
 

@@ -1,15 +1,15 @@
 using System;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Media.Data;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Helpers;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Data;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// Adds image stabilization level and spot focus settings on top of the base sensor class, and
@@ -54,7 +54,7 @@ namespace Zenlerex.Services.Media.Video
         /// ImageStabilizationLevelPossibleValues and are read on every check because
         /// IsPossibleValuesDynamic is set.
         /// </summary>
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.imagestabilizationlevel",
             PossibleValues = "ImageStabilizationLevelPossibleValues",
             IsPossibleValuesDynamic = true,
@@ -71,13 +71,13 @@ namespace Zenlerex.Services.Media.Video
             }
             set
             {
-                Zenlerex.Framework.Helpers.AttributeValidation.Validate(this, ComponentName + ".imagestabilizationlevel", value);
+                Ion.Framework.Helpers.AttributeValidation.Validate(this, ComponentName + ".imagestabilizationlevel", value);
                 m_base.ImageStabilizationLevel = value;
             }
         }
 
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.spotfocus",
             ReadAccess = AccessControlLevel.Authenticated,
             WriteAccess = AccessControlLevel.Manage,
@@ -96,7 +96,7 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.spotfocusosd",
             ReadAccess = AccessControlLevel.Authenticated,
             WriteAccess = AccessControlLevel.Manage,
@@ -120,7 +120,7 @@ namespace Zenlerex.Services.Media.Video
         /// Observers may read this, while the other spot focus settings need an authenticated user
         /// to read.
         /// </summary>
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.spotfocusarea",
             MaxSize = 32,
             ReadAccess = AccessControlLevel.Observer,
@@ -171,7 +171,7 @@ namespace Zenlerex.Services.Media.Video
                 // InvalidRangeException.
                 if ((c[i] < 0) || (c[i] > 1))
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
             }
 
@@ -191,7 +191,7 @@ namespace Zenlerex.Services.Media.Video
         /// A null list means push the whole configuration. The order of the list below is the order
         /// in which settings reach the sensor.
         /// </summary>
-        public override void SetConfigToDestination(Zenlerex.Framework.PropertyNameList propNameList)
+        public override void SetConfigToDestination(Ion.Framework.PropertyNameList propNameList)
         {
             if (propNameList == null)
             {

@@ -1,19 +1,16 @@
 using System;
 using System.Collections.Generic;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Interop;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Server.Network.ForwardMessages;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Interop;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Media.Data;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Helpers;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Data;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// A variant of the Ma132 that adds manual focus. Auto focus is forced off at construction, and
@@ -59,13 +56,13 @@ namespace Zenlerex.Services.Media.Video
         /// The public name is "initialfocuslevel". The setter accepts 0..100 only, although the
         /// stored value can also be -1 (see TriggerFocus).
         /// </summary>
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.initialfocuslevel",
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -80,20 +77,20 @@ namespace Zenlerex.Services.Media.Video
             {
                 if (value < 0 || value > 100)
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.BootFocusLevel = value;
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.currentfocuslevel",
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -108,7 +105,7 @@ namespace Zenlerex.Services.Media.Video
             {
                 if (value < 0 || value > 100)
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.FocusLevel = value;
@@ -187,9 +184,9 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        public override void SetConfigToDestination(Zenlerex.Framework.PropertyNameList propNameList)
+        public override void SetConfigToDestination(Ion.Framework.PropertyNameList propNameList)
         {
-            ZenlerexLogger.GetInstance().Log(TraceModule.ITRACE_MODULE_MEDIA_SERVICE, TraceLevel.ITRACE_LEVEL_INFO, "SetConfigToDestination");
+            IonLogger.GetInstance().Log(TraceModule.ITRACE_MODULE_MEDIA_SERVICE, TraceLevel.ITRACE_LEVEL_INFO, "SetConfigToDestination");
             // The default push covers format, mirror and zoom, plus focus only when a manual level
             // is set.
             if (propNameList == null)

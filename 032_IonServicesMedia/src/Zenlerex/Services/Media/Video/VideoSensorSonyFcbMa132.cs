@@ -3,18 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Interop;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Server.Network.ForwardMessages;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Interop;
-using Zenlerex.Services.Media.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Helpers;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// Sony block camera control with zoom-only PTZ, a table-mapped shutter speed, and gain and
@@ -132,13 +129,13 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.mirror",
             PossibleValues = "MirrorValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -156,7 +153,7 @@ namespace Zenlerex.Services.Media.Video
                     value.ToLower();
                 if (!AttributeValidation.CheckStringPossibleValue(stringValue, MirrorValues))
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.Mirror = stringValue;
@@ -174,13 +171,13 @@ namespace Zenlerex.Services.Media.Video
         /// <summary>
         /// The setter bound matches the attribute's 0..100 range. Change both together.
         /// </summary>
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.initialzoomlevel",
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -194,20 +191,20 @@ namespace Zenlerex.Services.Media.Video
             {
                 if (value < 0 || value > 100)
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.BootZoomLevel = value;
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.currentzoomlevel",
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -222,20 +219,20 @@ namespace Zenlerex.Services.Media.Video
             {
                 if (value < 0 || value > 100)
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.ZoomLevel = value;
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.whitebalance",
             PossibleValues = "WhiteBalancePossibleValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -251,7 +248,7 @@ namespace Zenlerex.Services.Media.Video
                 // There is no case folding here, unlike Mirror, so "Auto" is rejected.
                 if (!AttributeValidation.CheckStringPossibleValue(value.ToString(), WhiteBalancePossibleValues))
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.WhiteBalance = value;
@@ -266,13 +263,13 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.shutterspeed",
             PossibleValues = "ShutterSpeedPossibleValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -304,7 +301,7 @@ namespace Zenlerex.Services.Media.Video
                 // Only exact table keys are accepted. "1/30" works, but "0.033" and "1/7" throw.
                 if (!m_ShutterSpeedLut.ContainsKey(value))
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
                 else
                 {
@@ -335,13 +332,13 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.gainlevel",
             MinValue = 0,
             MaxValue = 65535,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -359,20 +356,20 @@ namespace Zenlerex.Services.Media.Video
             {
                 if (value < 0 || value > 65535)
                 {
-                    throw new Zenlerex.Framework.InvalidRangeException();
+                    throw new Ion.Framework.InvalidRangeException();
                 }
 
                 m_base.GainLevel = value;
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.automaticexposure",
             PossibleValues = "AutomaticExposurePossibleValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -384,7 +381,7 @@ namespace Zenlerex.Services.Media.Video
             }
             set
             {
-                ZenlerexLogger.GetInstance().Log(
+                IonLogger.GetInstance().Log(
                     TraceModule.ITRACE_MODULE_MEDIA_PROVIDER_SAA7165,
                     TraceLevel.ITRACE_LEVEL_DEBUG,
                     "Change AutomaticExposure: {0}",
@@ -409,11 +406,11 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.imagestabilization",
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -468,7 +465,7 @@ namespace Zenlerex.Services.Media.Video
             }
         }
 
-        public override void SetConfigToDestination(Zenlerex.Framework.PropertyNameList propNameList)
+        public override void SetConfigToDestination(Ion.Framework.PropertyNameList propNameList)
         {
             bool syncSensorRequired = false;
             if (propNameList == null)
@@ -486,9 +483,9 @@ namespace Zenlerex.Services.Media.Video
             if (propNameList["AutomaticExposure"] != null)
             {
 				syncSensorRequired = true;
-				// Compares against MediaProviderRpcSensorAutomaticExposureMode, although the
-				// property is typed ExposureMode. Any unmatched mode adds nothing.
-				switch (AutomaticExposure) 
+				// Compares against MediaProviderRpcSensorAutomaticExposureMode (same values as the
+				// ExposureMode the property has). Any unmatched mode adds nothing.
+				switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure) 
 				{
 					case MediaProviderRpcSensorAutomaticExposureMode.SHUTTER:
 						// Checked first to avoid adding a duplicate name when the caller already

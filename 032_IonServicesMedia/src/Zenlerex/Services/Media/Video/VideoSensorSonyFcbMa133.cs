@@ -1,16 +1,13 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Interop;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Server.Network.ForwardMessages;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Interop;
-using Zenlerex.Services.Media.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Helpers;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
 
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// Identical behaviour to the Ma132. It exists only as a separate sensor type.

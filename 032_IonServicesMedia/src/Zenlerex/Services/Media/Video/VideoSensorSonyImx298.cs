@@ -1,19 +1,16 @@
 using System;
 using System.Collections.Generic;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Interop;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Server.Network.ForwardMessages;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Interop;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Media.Data;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Helpers;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Data;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// A sensor with no PTZ commands, three formats, and adjustable analog gain ceiling and black
@@ -59,13 +56,13 @@ namespace Zenlerex.Services.Media.Video
         /// The range 1024..8192 is enforced through AttributeValidation from these attribute
         /// bounds.
         /// </summary>
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.maxanaloggain",
             MinValue = 1024, 
             MaxValue = 8192,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -77,19 +74,19 @@ namespace Zenlerex.Services.Media.Video
             }
             set
             {
-                Zenlerex.Framework.Helpers.AttributeValidation.Validate(this, ComponentName + ".maxanaloggain", value);
+                Ion.Framework.Helpers.AttributeValidation.Validate(this, ComponentName + ".maxanaloggain", value);
                 m_base.MaxAnalogGain = value;
             }
         }
 
 
-        [Zenlerex.Framework.Property(
+        [Ion.Framework.Property(
             ComponentAttributeName = "#.blacklevel",
             MinValue = 200,
             MaxValue = 600,
 
-            ReadAccess = Zenlerex.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Zenlerex.Framework.AccessControlLevel.Manage,
+            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
+            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -101,7 +98,7 @@ namespace Zenlerex.Services.Media.Video
             }
             set
             {
-                Zenlerex.Framework.Helpers.AttributeValidation.Validate(this, ComponentName + ".blacklevel", value);
+                Ion.Framework.Helpers.AttributeValidation.Validate(this, ComponentName + ".blacklevel", value);
                 m_base.BlackLevel = value;
             }
         }

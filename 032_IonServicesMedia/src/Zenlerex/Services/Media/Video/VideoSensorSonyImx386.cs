@@ -1,19 +1,16 @@
 using System;
 using System.Collections.Generic;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Interop;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Server.Network.ForwardMessages;
-using Zenlerex.Services.Core;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Interop;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Media.Data;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Framework.Helpers;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Data;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// A fixed-format sensor whose only dynamic value is temperature. That value is read from a
@@ -42,7 +39,7 @@ namespace Zenlerex.Services.Media.Video
                 if (m_ThermalZone != null)
                 {
                     m_HasTemperature = true;
-                    m_VideoTemperatureSensor = new Zenlerex.Services.Media.VideoInput.VideoTemperatureSensor(this);
+                    m_VideoTemperatureSensor = new Ion.Services.Media.VideoInput.VideoTemperatureSensor(this);
                 }
             }
 
@@ -181,7 +178,7 @@ namespace Zenlerex.Services.Media.Video
             {
                 // Errors are logged and not rethrown, so a failed read leaves the previous
                 // temperature in place.
-                ZenlerexLogger.GetInstance().Log(
+                IonLogger.GetInstance().Log(
                     TraceModule.ITRACE_MODULE_MEDIA_SERVICE,
                     TraceLevel.ITRACE_LEVEL_ERROR,
                     "UpdateSensorValues: {0}", ex.ToString());

@@ -1,11 +1,11 @@
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Services.Media.Data;
-using Zenlerex.Services.Media.VideoInput;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Services.Media.Data;
+using Ion.Services.Media.VideoInput;
 using System;
 using System.Collections.Generic;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// Derived MediaService video source wrapper for an imx415 sensor interface.
@@ -26,7 +26,7 @@ namespace Zenlerex.Services.Media.Video
         {
             if (Framework.BoardInfoWrapper.GetBoardType(videoSensorBase.ReferencedVideoInput().BoardId) == Framework.BoardInfoBoardType.Intisar_CVT)
             {
-                m_ThermalZone = Zenlerex.Framework.Helpers.LinuxThermalZone.FindZone("camera-usr");
+                m_ThermalZone = Ion.Framework.Helpers.LinuxThermalZone.FindZone("camera-usr");
                 if (m_ThermalZone != null)
                     m_HasTemperature = true;
             }
@@ -150,7 +150,7 @@ namespace Zenlerex.Services.Media.Video
             }
             catch (Exception e)
             {
-                Framework.Logging.ZenlerexLogger.GetInstance().Log(TraceModule.MEDIAPR, TraceLevel.TRACE_STDERROR, "UpdateSensorValues: {0}", e.ToString());
+                Framework.Logging.IonLogger.GetInstance().Log(TraceModule.MEDIAPR, TraceLevel.TRACE_STDERROR, "UpdateSensorValues: {0}", e.ToString());
             }
         }
     }

@@ -1,14 +1,14 @@
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Media.Data;
-using Zenlerex.Services.Media.VideoInput;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Logging;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Ion.Services.Media.Data;
+using Ion.Services.Media.VideoInput;
 using System;
 using System.Collections.Generic;
 
-namespace Zenlerex.Services.Media.Video
+namespace Ion.Services.Media.Video
 {
     /// <summary>
     /// Derived MediaService video source wrapper for an imx675 sensor interface.
@@ -70,7 +70,7 @@ namespace Zenlerex.Services.Media.Video
             }
             else
             {
-                ZenlerexLogger.GetInstance().Log(TraceModule.MEDIAPR, TraceLevel.TRACE_WARN, "VideoSensorSonyImx675: No thermal zone found.");
+                IonLogger.GetInstance().Log(TraceModule.MEDIAPR, TraceLevel.TRACE_WARN, "VideoSensorSonyImx675: No thermal zone found.");
             }
         }
 
@@ -451,7 +451,7 @@ namespace Zenlerex.Services.Media.Video
 
         public void UpdateThreatLevel(Framework.HealthConditionType type, Framework.HealthCondition oldHealthCondition, Framework.HealthCondition newHealthCondition, Framework.EventManagerArgs args)
         {
-            if (type == Zenlerex.Framework.HealthConditionType.Health || type == Zenlerex.Framework.HealthConditionType.Temperature)
+            if (type == Ion.Framework.HealthConditionType.Health || type == Ion.Framework.HealthConditionType.Temperature)
             {
                 if (!Convert.ToBoolean(args["overheat"]))
                 {
@@ -505,7 +505,7 @@ namespace Zenlerex.Services.Media.Video
             }
             catch (Exception e)
             {
-                Framework.Logging.ZenlerexLogger.GetInstance().Log(TraceModule.MEDIAPR, TraceLevel.TRACE_STDERROR, "UpdateSensorValues: {0}", e.ToString());
+                Framework.Logging.IonLogger.GetInstance().Log(TraceModule.MEDIAPR, TraceLevel.TRACE_STDERROR, "UpdateSensorValues: {0}", e.ToString());
             }
         }
     }
