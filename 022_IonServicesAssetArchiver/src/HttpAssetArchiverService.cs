@@ -153,7 +153,7 @@ namespace Ion.Services.AssetArchiver
 
             payload.Append(ExecuteAssetArchiverService(args, action));
 
-            if (args.RequestOutputFormat == ResquestOutputFormat.XML)
+            if (args.RequestOutputFormat == ResquestOutputFormat.xml)
             {
                 // XML output regroups the component fragments, while HTML and text output is
                 // returned unchanged.
@@ -256,7 +256,7 @@ namespace Ion.Services.AssetArchiver
             if (string.IsNullOrEmpty(displayName))
             {
                 // Asset types Video, Snapshot, Package:  use EventId (if available)
-                if (assetFile.Type == AssetType.VIDEO || assetFile.Type == AssetType.SNAPSHOT || assetFile.Type == AssetType.PACKAGE)
+                if (assetFile.Type == AssetType.Video || assetFile.Type == AssetType.Image || assetFile.Type == AssetType.PACKAGE)
                 {
                     // Attempt reading the EventId from relationship if available
                     var relations = assetFile.Relations.FirstOrDefault(r => r.Key == AssetRelation.EVENTID).Value;
@@ -320,7 +320,7 @@ namespace Ion.Services.AssetArchiver
             if (m_AssetArchiverService is null)
                 throw new IonException("E_SERVICE_NOT_AVAILABLE", 503);
 
-            ValidateSecurity(args, IonRole.DISPLAY);
+            ValidateSecurity(args, IonRole.User);
 
             ParseQueryDateRange(args, out var start, out var end);
             var spanAssets = m_AssetArchiverService.QuerySpanAssets(start, end);
@@ -366,7 +366,7 @@ namespace Ion.Services.AssetArchiver
             if (m_AssetArchiverService is null)
                 throw new IonException("E_SERVICE_NOT_AVAILABLE", 503);
 
-            ValidateSecurity(args, IonRole.WRITE);
+            ValidateSecurity(args, IonRole.Poweruser);
 
             // The method check comes after the security check, so a caller lacking write rights is
             // refused before the HTTP method is considered.
@@ -428,7 +428,7 @@ namespace Ion.Services.AssetArchiver
         public string AutoUploadPendingStatus(HttpContext context, HttpRequestArgs args)
         {
             // This is an admin endpoint.
-            ValidateSecurity(args, IonRole.ADMIN);
+            ValidateSecurity(args, IonRole.Administrator);
 
             // The uploader diagnostics service is resolved on every call, so its availability is
             // checked per request rather than at construction.

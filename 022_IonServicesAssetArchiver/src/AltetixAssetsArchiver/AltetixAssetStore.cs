@@ -258,8 +258,8 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsArchiver
             sessionId = m_AssetIndex.GetSpanIdFromAsset(sourceAsset);
             List<IAssetFile> indexedAssets = m_AssetIndex.QueryAssets(sessionId).ToList();
             List<IAssetFile> linkedAssets = indexedAssets.Where(candidate =>
-                    (candidate.Type == AssetType.VIDEO_METADATA || candidate.Type == AssetType.SNAPSHOT_METADATA) &&
-                    candidate.Relations.TryGetValue(AssetRelation.SOURCE, out var sources) &&
+                    (candidate.Type == AssetType.VideoMetadata || candidate.Type == AssetType.ImageMetadata) &&
+                    candidate.Relations.TryGetValue(AssetRelation.Links, out var sources) &&
                     sources.Contains(sourceAssetId))
                 .ToList();
             // Folders are deleted before any index change. If Directory.Delete throws, the index
@@ -301,7 +301,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsArchiver
             // RemoveAll edits each asset's SOURCE relation list in place. Only assets that
             // actually lost a link are written back to the index.
             List<IAssetFile> sessionAssets = m_AssetIndex.QueryAssets(sessionId).Where(asset =>
-                    asset.Relations.TryGetValue(AssetRelation.SOURCE, out var sources) &&
+                    asset.Relations.TryGetValue(AssetRelation.Links, out var sources) &&
                     sources.RemoveAll(removed.Contains) > 0)
                 .ToList();
             // An empty change set skips the index write. A failed write throws, so callers never
@@ -350,7 +350,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsArchiver
         internal static bool IsMedia(IAssetFile asset)
         {
             AssetType type = asset.Type;
-            return type == AssetType.VIDEO || type == AssetType.IMAGE_SNAPSHOT;
+            return type == AssetType.Video || type == AssetType.Image;
         }
 
         private IReadOnlyList<AltetixAssetDirectory.StoredAsset> ReadStoredAssets(string sessionPath)

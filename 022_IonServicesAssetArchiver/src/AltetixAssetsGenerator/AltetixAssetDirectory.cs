@@ -47,8 +47,8 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             /// Either half can identify the kind, because Source is null whenever the media file
             /// was missing.
             /// </summary>
-            public bool IsVideo => Metadata is { Type: AssetType.Video } || Source is { Type: AssetType.VideoFile };
-            public bool IsSnapshot => Metadata is { Type: AssetType.Snapshot } || Source is { Type: AssetType.SnapshotFile };
+            public bool IsVideo => Metadata is { Type: AssetType.VideoMetadata } || Source is { Type: AssetType.Video };
+            public bool IsSnapshot => Metadata is { Type: AssetType.ImageMetadata } || Source is { Type: AssetType.Image };
 
             /// <summary>
             /// The null Source is filtered out, so this yields one or two assets.
@@ -103,7 +103,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             // The size is taken after the write, so it reflects the bytes just written.
             return CreatePair(new AltetixFileAsset(
                 metadataId,
-                AssetType.Video,
+                AssetType.VideoMetadata,
                 AssetFileFormat.Json,
                 path,
                 new FileInfo(path).Length,
@@ -155,7 +155,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 
             return CreatePair(new AltetixFileAsset(
                 metadataId,
-                AssetType.Snapshot,
+                AssetType.ImageMetadata,
                 AssetFileFormat.Json,
                 path,
                 new FileInfo(path).Length,
@@ -183,11 +183,11 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             var startTimeUtc = assets.Min(asset => asset.StartDateUtc);
             var endTimeUtc = assets.Max(asset => asset.EndDateUtc);
             var assetSourceIds = assets
-                .Where(asset => asset.Type is AssetType.VideoFile or AssetType.SnapshotFile or AssetType.LogFile)
+                .Where(asset => asset.Type is AssetType.Video or AssetType.Image or AssetType.LogFile)
                 .Select(asset => asset.AssetGuid.ToString())
                 .ToList();
             var assetMetadataIds = assets
-                .Where(asset => asset.Type is AssetType.Video or AssetType.Log or AssetType.Snapshot)
+                .Where(asset => asset.Type is AssetType.VideoMetadata or AssetType.Log or AssetType.ImageMetadata)
                 .Select(asset => asset.AssetGuid.ToString())
                 .ToList();
 
@@ -277,7 +277,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                     var endTimeUtc = isVideo ? ParseUtc(metadata.EndedAt) : startTimeUtc;
                     var metadataFile = new AltetixFileAsset(
                         metadataId,
-                        isVideo ? AssetType.Video : AssetType.Snapshot,
+                        isVideo ? AssetType.VideoMetadata : AssetType.ImageMetadata,
                         AssetFileFormat.Json,
                         path,
                         metadataSize,
@@ -374,15 +374,15 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 
         private static StoredAsset CreatePair(AltetixFileAsset metadata, Guid sourceId)
         {
-            var isVideo = metadata.Type == AssetType.Video;
+            var isVideo = metadata.Type == AssetType.VideoMetadata;
             // The media file is paired only if it exists on disk. Only then are the two assets
             // linked to each other in both directions. Otherwise Source stays null and the
             // metadata is returned unlinked.
             var sourceFile = File.Exists(metadata.LocalPath)
                 ? new AltetixFileAsset(
                     sourceId,
-                    isVideo ? AssetType.VideoFile : AssetType.SnapshotFile,
-                    isVideo ? AssetFileFormat.MP4 : AssetFileFormat.JPEG,
+                    isVideo ? AssetType.Video : AssetType.Image,
+                    isVideo ? AssetFileFormat.Mp4 : AssetFileFormat.Jpg,
                     metadata.LocalPath,
                     new FileInfo(metadata.LocalPath).Length,
                     metadata.SourceId,
@@ -418,7 +418,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 
             return CreatePair(new AltetixFileAsset(
                 asset.Metadata.AssetGuid,
-                AssetType.Video,
+                AssetType.VideoMetadata,
                 AssetFileFormat.Json,
                 asset.Metadata.Path,
                 new FileInfo(asset.Metadata.Path).Length,
@@ -457,7 +457,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
         private static void WriteAtomically<T>(string path, T value)
         {
             using var writer = new StreamWriter(
-                TransactedFile.CreateFileStream(path, TransactedFile.CreationOption.CreateOrTruncate),
+                TransactedFile.CreateFileStream(path, TransactedFile.CreationOption.CreateAlways),
                 new UTF8Encoding(false));
             writer.Write(System.Text.Json.JsonSerializer.Serialize(value, s_JsonOptions));
         }

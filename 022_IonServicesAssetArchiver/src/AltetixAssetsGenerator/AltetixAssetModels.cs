@@ -34,7 +34,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 				format,
 				size,
 				path,
-				Path.GetFileNameWithoutExtension(path),
+				System.IO.Path.GetFileNameWithoutExtension(path),
 				startDateUtc,
 				endDateUtc,
 				null,
@@ -61,10 +61,10 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 		public void AddLinks(List<Guid> guids)
 		{
 			List<Guid> links;
-			if (!Relations.TryGetValue(AssetRelation.Link, out links))
+			if (!Relations.TryGetValue(AssetRelation.Links, out links))
 			{
 				links = new List<Guid>();
-				Relations[AssetRelation.Link] = links;
+				Relations[AssetRelation.Links] = links;
 			}
 
 			links.AddRange(guids);
@@ -109,14 +109,14 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 
 					string value;
 					var result = helper.GetSessionId(out value);
-					if (result == AltetixExifResult.NoSessionId)
+					if (result == AltetixExifResult.MetadataNotFound)
 					{
 						return false;
 					}
 
 					// A value that parses but is all zeros is treated as invalid. This keeps
 					// Guid.Empty meaning "no session" for callers.
-					if (result != AltetixExifResult.Ok || !Guid.TryParse(value, out sessionId) || sessionId == Guid.Empty)
+					if (result != AltetixExifResult.Success || !Guid.TryParse(value, out sessionId) || sessionId == Guid.Empty)
 					{
 						m_Logger.Log(
 							Ion.Framework.Logging.TraceModule.TRACE_ASSETARCHIVER,
@@ -168,7 +168,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 					}
 
 					var result = helper.SetSessionId(sessionId.ToString());
-					if (result != AltetixExifResult.Ok)
+					if (result != AltetixExifResult.Success)
 					{
 						m_Logger.Log(
 							Ion.Framework.Logging.TraceModule.TRACE_ASSETARCHIVER,
@@ -179,7 +179,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 
 					string updateError;
 					result = helper.UpdateFile(jpegPath, out updateError);
-					if (result != AltetixExifResult.Ok)
+					if (result != AltetixExifResult.Success)
 					{
 						m_Logger.Log(
 							Ion.Framework.Logging.TraceModule.TRACE_ASSETARCHIVER,
@@ -235,14 +235,14 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 		/// </summary>
 		public DateTime StartTimeUtc =>
 			m_Assets
-				.Where(asset => asset.Type == AssetType.VideoStream)
+				.Where(asset => asset.Type == AssetType.Video)
 				.Select(asset => asset.StartDateUtc)
 				.DefaultIfEmpty(DateTime.MinValue)
 				.Min();
 
 		public DateTime EndTimeUtc =>
 			m_Assets
-				.Where(asset => asset.Type == AssetType.VideoStream)
+				.Where(asset => asset.Type == AssetType.Video)
 				.Select(asset => asset.EndDateUtc)
 				.DefaultIfEmpty(DateTime.MinValue)
 				.Max();

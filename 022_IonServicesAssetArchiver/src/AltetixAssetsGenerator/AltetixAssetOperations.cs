@@ -179,7 +179,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             bool audio = false, clipFlag = false;
             // True only when the ASF header reads as Ok and reports audio; any other clip state
             // gives false.
-            var exists = m_AsfHelper.GetAsfFileInfo(new System.IO.FileInfo(sourcePath), ref clipStart, ref clipEnd, ref clipDuration, ref audio, ref clipFlag) == Ion.Framework.VideoArchive.VideoClipState.Ok && audio;
+            var exists = m_AsfHelper.GetAsfFileInfo(new System.IO.FileInfo(sourcePath), out clipStart, out clipEnd, out clipDuration, out audio, out clipFlag) == Ion.Framework.VideoArchive.VideoClipState.Present && audio;
             // The wearer id comes from the ASF file itself, so it is filled even while recovering.
             return AltetixAssetDirectory.CreateSegmentMetadata(metadataId, sourceId, input, sourcePath, startTimeUtc, endTimeUtc, sessionId, directoryPath, m_AsfHelper.GetAsfWearerId(new System.IO.FileInfo(sourcePath)), PropertyValue("system.serialnum"), PropertyValue("system.macaddress"), iveMarking?.LensRPL ?? string.Empty, gpsPosition?.Latitude ?? 0, gpsPosition?.Longitude ?? 0, recovering ? null : m_SystemService.GetSimCardStatus(), exists);
         }
@@ -385,8 +385,8 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             // Span records are used only to recover the source id, then dropped. With no media
             // left, no summary is written.
             var assets = (sessionAssets ?? m_AssetIndex.QueryAssets(sessionId)).ToList();
-            sourceId ??= assets.FirstOrDefault(asset => asset.Type == Ion.Services.AssetArchiver.Common.Assets.AssetType.Span)?.SourceId;
-            assets.RemoveAll(asset => asset.Type == Ion.Services.AssetArchiver.Common.Assets.AssetType.Span);
+            sourceId ??= assets.FirstOrDefault(asset => asset.Type == Ion.Services.AssetArchiver.Common.Assets.AssetType.Metadata)?.SourceId;
+            assets.RemoveAll(asset => asset.Type == Ion.Services.AssetArchiver.Common.Assets.AssetType.Metadata);
             if (assets.Count == 0)
             {
                 return;
@@ -485,9 +485,9 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
 
         private static bool MatchesVideoPair(AltetixAssetDirectory.StoredAsset asset, System.Guid sessionId, string input, string sourcePath, System.DateTime startTimeUtc, System.DateTime endTimeUtc)
         {
-            // Anything other than a full source plus a record of type Metadata never matches, so
+            // Anything other than a full source plus a record of type VideoMetadata never matches, so
             // it gets rebuilt.
-            if (asset?.Source == null || asset.Metadata?.Type != Ion.Services.AssetArchiver.Common.Assets.AssetType.Metadata)
+            if (asset?.Source == null || asset.Metadata?.Type != Ion.Services.AssetArchiver.Common.Assets.AssetType.VideoMetadata)
             {
                 return false;
             }

@@ -335,15 +335,15 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 // type.
                 if (!isVideo
                     && asset.Type != AssetType.VideoMetadata
-                    && asset.Type != AssetType.SnapshotMetadata
-                    || asset.Format != (isVideo ? (isVideoPair ? AssetFileFormat.Mp4 : AssetFileFormat.Jpeg)
+                    && asset.Type != AssetType.ImageMetadata
+                    || asset.Format != (isVideo ? (isVideoPair ? AssetFileFormat.Mp4 : AssetFileFormat.Jpg)
                         : AssetFileFormat.Json))
                 {
                     return false;
                 }
 
                 List<Guid> relations;
-                asset.Relations.TryGetValue(AssetRelation.DerivedFrom, out relations);
+                asset.Relations.TryGetValue(AssetRelation.Links, out relations);
                 // A media file with no DerivedFrom link is allowed here, but a metadata file with
                 // none is not. A video whose pair is missing therefore passes this step, while an
                 // unlinked metadata entry fails the session.
@@ -366,9 +366,9 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 if (relations.Count != 1
                     || !indexed.TryGetValue(relations[0], out parent)
                     || parent.Type != (isVideo
-                        ? (isVideoPair ? AssetType.VideoMetadata : AssetType.SnapshotMetadata)
-                        : (isVideoPair ? AssetType.Video : AssetType.Snapshot))
-                    || !parent.Relations.TryGetValue(AssetRelation.DerivedFrom, out parentRelations)
+                        ? (isVideoPair ? AssetType.VideoMetadata : AssetType.ImageMetadata)
+                        : (isVideoPair ? AssetType.Video : AssetType.Image))
+                    || !parent.Relations.TryGetValue(AssetRelation.Links, out parentRelations)
                     || parentRelations.Count != 1
                     || parentRelations[0] != asset.AssetGuid)
                 {
@@ -394,7 +394,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 }
             }
 
-            foreach (IAssetFile snapshot in assets.Where(asset => asset.Type == AssetType.Snapshot))
+            foreach (IAssetFile snapshot in assets.Where(asset => asset.Type == AssetType.Image))
             {
                 if (!canContinue() || !m_SnapshotIndex.ContainsSnapshot(snapshot.Path))
                 {

@@ -327,7 +327,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                         // loop keeps running for the rest of the queue.
                         workItem?.Completion?.TrySetException(workError);
                         m_Logger.Log(
-                            PelleVioServices.MODULE_ID_ASSETARCHIVER,
+                            TraceModule.AssetArchiver,
                             TraceLevel.Error,
                             $"AltetixAssetWorkflow::ProcessWork: worker iteration failed: {workError}");
                     }
@@ -336,7 +336,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             catch (Exception error)
             {
                 m_Logger.Log(
-                    PelleVioServices.MODULE_ID_ASSETARCHIVER,
+                    TraceModule.AssetArchiver,
                     TraceLevel.Error,
                     $"AltetixAssetWorkflow::ProcessWork: worker stopped unexpectedly: {error}");
             }
@@ -486,7 +486,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 else
                 {
                     m_Logger.Log(
-                        PelleVioServices.MODULE_ID_ASSETARCHIVER,
+                        TraceModule.AssetArchiver,
                         TraceLevel.Error,
                         $"AltetixAssetWorkflow::Process: {item.Kind} failed: {itemError}");
                 }
@@ -520,11 +520,11 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                     }
                     ScheduleRecovery(startup);
                 }
-                else if (result != AltetixAssetRecovery.RecoveryResult.Completed
+                else if (result != AltetixAssetRecovery.RecoveryResult.Succeeded
                          && !m_Cancellation.IsCancellationRequested)
                 {
                     m_Logger.Log(
-                        PelleVioServices.MODULE_ID_ASSETARCHIVER,
+                        TraceModule.AssetArchiver,
                         TraceLevel.Warning,
                         $"AltetixAssetWorkflow::AttemptRecovery: recovery result: {result}");
                 }
@@ -535,7 +535,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 if (!m_Cancellation.IsCancellationRequested)
                 {
                     m_Logger.Log(
-                        PelleVioServices.MODULE_ID_ASSETARCHIVER,
+                        TraceModule.AssetArchiver,
                         TraceLevel.Error,
                         $"AltetixAssetWorkflow::AttemptRecovery: recovery pass abandoned: {error}");
                 }
@@ -556,7 +556,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                         }
                     }
                     if (sourceHistoryChanged)
-                        NotifyRecoveryStateChanged(result != AltetixAssetRecovery.RecoveryResult.Completed);
+                        NotifyRecoveryStateChanged(result != AltetixAssetRecovery.RecoveryResult.Succeeded);
                 }
             }
         }
@@ -570,7 +570,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             catch (Exception error)
             {
                 m_Logger.Log(
-                    PelleVioServices.MODULE_ID_ASSETARCHIVER,
+                    TraceModule.AssetArchiver,
                     TraceLevel.Error,
                     $"AltetixAssetWorkflow::NotifyRecoveryStateChanged: failed to publish recovery state: {error}");
             }
