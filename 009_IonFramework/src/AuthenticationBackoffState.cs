@@ -7,6 +7,10 @@ namespace Ion.Framework
     {
         NotLocked,
         Locked,
-        Unlocked
+        Unlocked,
+
+        // A lock that has run out: the move out of the lock.
+        LockoutExpired = Unlocked,
+        Expired = Unlocked,
     }
 }

@@ -16,7 +16,7 @@ namespace Ion.Framework
     /// per-board XML config parser that fills a BoardDescription, and helpers that complete the
     /// factory data file and decide recording support.
     /// </summary>
-    public class BoardInfoWrapper
+    public partial class BoardInfoWrapper
     {
         #region "BoardInfo constants"
 

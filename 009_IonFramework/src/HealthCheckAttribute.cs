@@ -48,6 +48,32 @@ namespace Ion.Framework
             m_State = state;
         }
 
+        /// <summary>
+        /// The service's health entry as the services declare it: its name, and the group it is
+        /// shown in (groupQualifier, with groupQualifierDisplayName as the group's name).
+        /// </summary>
+        public HealthCheckAttribute(String identifier, String displayName, String groupQualifier, String groupQualifierDisplayName)
+            : this(identifier, displayName, groupQualifier)
+        {
+            m_SubCategory = groupQualifierDisplayName;
+        }
+
+        public HealthCheckAttribute(String identifier, String displayName, String groupQualifier, String groupQualifierDisplayName, HealthCheckState state)
+            : this(identifier, displayName, groupQualifier, state)
+        {
+            m_SubCategory = groupQualifierDisplayName;
+        }
+
+        /// <summary>
+        /// Name of the group (Category) the entry is shown in.
+        /// </summary>
+        public String SubCategory
+        {
+            get { return m_SubCategory; }
+        }
+
+        string m_SubCategory = string.Empty;
+
         public String Identifier
         {
             get { return m_Identifier; }

@@ -36,6 +36,14 @@ namespace Ion.Framework
         /// </summary>
         List<PropertyDescription> SaveProperties(PropertyNameList propertyNames);
         /// <summary>
+        /// Save all the properties
+        /// </summary>
+        List<PropertyDescription> SaveProperties();
+        /// <summary>
+        /// Set and verify one property
+        /// </summary>
+        PropertyDescription SetProperty(PropertyDescription property);
+        /// <summary>
         /// Reload the specifed properties from persistent configuration database
         /// </summary>
         List<PropertyDescription> ReloadProperties(PropertyNameList propertyNames);

@@ -15,5 +15,11 @@ namespace Ion.Framework
 		LevelId1V8 = 1 << 1,
 		LevelId3V3 = 1 << 2,
 		LevelId5V = 1 << 3,
+
+		// Names the services use for the same levels.
+		LEVEL_OPEN = LevelIdOpen,
+		LEVEL_1_8V = LevelId1V8,
+		LEVEL_3_3V = LevelId3V3,
+		LEVEL_5V = LevelId5V,
 	}
 }

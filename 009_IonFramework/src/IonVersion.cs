@@ -11,6 +11,14 @@ namespace Ion.Framework
     {
         private readonly uint m_Packed;
 
+        /// <summary>
+        /// Version 0.0.0.0.
+        /// </summary>
+        public IonVersion()
+            : this(0u)
+        {
+        }
+
         public IonVersion(uint packed)
         {
             m_Packed = packed;
@@ -46,6 +54,12 @@ namespace Ion.Framework
         public int Build { get { return (int)((m_Packed >> 8) & 0xFF); } }
 
         public int Revision { get { return (int)(m_Packed & 0xFF); } }
+
+        /// <summary>
+        /// The last part of a board version: the hardware sub-revision bits
+        /// (BoardInfoSubRevMask).
+        /// </summary>
+        public int Subrevision { get { return Revision; } }
 
         private static uint Pack(int major, int minor, int build, int revision)
         {

@@ -12,7 +12,8 @@ namespace Ion.Framework
     /// <remarks>
     /// ReadAccess and WriteAccess hold the numeric role value that a user must have (the role
     /// store keeps roles as numbers, and the web layer tests them with IsInRole on the number's
-    /// text).
+    /// text). They accept a role enum member (IonRole.Poweruser) as well as the number (4), and
+    /// read back as the number.
     /// </remarks>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Method, AllowMultiple = true, Inherited = true)]
     public class PropertyAttribute : Attribute
@@ -50,6 +51,14 @@ namespace Ion.Framework
 
         public PropertyAttribute()
         {
+        }
+
+        /// <summary>
+        /// Attribute known by its name only ("component.attribute").
+        /// </summary>
+        public PropertyAttribute(string componentAttributeName)
+        {
+            m_ComponentAttributeName = componentAttributeName;
         }
 
         #region Properties
@@ -92,19 +101,19 @@ namespace Ion.Framework
         /// <summary>
         /// Role value needed to read the attribute.
         /// </summary>
-        public int ReadAccess
+        public object ReadAccess
         {
             get { return m_ReadAccess; }
-            set { m_ReadAccess = value; }
+            set { m_ReadAccess = Convert.ToInt32(value); }
         }
 
         /// <summary>
         /// Role value needed to write the attribute.
         /// </summary>
-        public int WriteAccess
+        public object WriteAccess
         {
             get { return m_WriteAccess; }
-            set { m_WriteAccess = value; }
+            set { m_WriteAccess = Convert.ToInt32(value); }
         }
 
         /// <summary>
@@ -289,6 +298,64 @@ namespace Ion.Framework
         {
             get { return m_RaiseConfigChanged; }
             set { m_RaiseConfigChanged = value; }
+        }
+        /// <summary>
+        /// Last part of the attribute name: "enabled" for "videoinput_1.h264_1.enabled".
+        /// </summary>
+        public string AttributeName
+        {
+            get
+            {
+                int dot = m_ComponentAttributeName.LastIndexOf('.');
+                return dot >= 0 ? m_ComponentAttributeName.Substring(dot + 1) : m_ComponentAttributeName;
+            }
+        }
+
+        /// <summary>
+        /// First part of the attribute name: "videoinput_1" for "videoinput_1.h264_1.enabled".
+        /// </summary>
+        public string ComponentName
+        {
+            get
+            {
+                int dot = m_ComponentAttributeName.IndexOf('.');
+                return dot >= 0 ? m_ComponentAttributeName.Substring(0, dot) : string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Middle part of the attribute name, empty when there is none: "h264_1" for
+        /// "videoinput_1.h264_1.enabled".
+        /// </summary>
+        public string SubComponentName
+        {
+            get
+            {
+                int first = m_ComponentAttributeName.IndexOf('.');
+                int last = m_ComponentAttributeName.LastIndexOf('.');
+                return first >= 0 && last > first ? m_ComponentAttributeName.Substring(first + 1, last - first - 1) : string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Name of the property the attribute is registered for (set by the service manager).
+        /// </summary>
+        public string PropertyName
+        {
+            get { return m_PropertyName; }
+        }
+
+        private string m_PropertyName = string.Empty;
+
+        /// <summary>
+        /// Copy registered under its full name ("#" replaced) for the named property.
+        /// </summary>
+        internal PropertyAttribute Resolve(string componentAttributeName, string propertyName)
+        {
+            PropertyAttribute resolved = (PropertyAttribute)MemberwiseClone();
+            resolved.m_ComponentAttributeName = componentAttributeName;
+            resolved.m_PropertyName = propertyName;
+            return resolved;
         }
         #endregion
     }

@@ -33,5 +33,6 @@ namespace Ion.Framework
 		ShellUnresponsive,
 		CertModeChanged,
 		AndroidManagerCrash,
+		UserInitiatedReboot,
 	}
 }

@@ -10,10 +10,18 @@ namespace Ion.Framework
     {
         string m_type = string.Empty;
 
-        public ServiceConfigurationAttribute(string type)
+        public ServiceConfigurationAttribute(string configurationTypeName)
         {
             // The type is kept as a name string, not a System.Type.
-            m_type = type;
+            m_type = configurationTypeName;
+        }
+
+        /// <summary>
+        /// The configuration type itself, kept as its "Namespace.Type, Assembly" name.
+        /// </summary>
+        public ServiceConfigurationAttribute(System.Type configurationType)
+            : this(configurationType.FullName + ", " + configurationType.Assembly.GetName().Name)
+        {
         }
 
         public string Type

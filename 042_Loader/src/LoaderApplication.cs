@@ -2,6 +2,8 @@ using System;
 using System.Threading;
 using Ion.Agent;
 using Ion.Framework;
+using Mono.Unix;
+using Mono.Unix.Native;
 
 namespace Loader
 {    
@@ -22,6 +24,12 @@ namespace Loader
             // Registered before launch so errors raised while the agent starts are also printed.
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             Thread.CurrentThread.Name = "Main";
+            if (Ion.Framework.EnvironmentInfo.IsUnixPlatform())
+            {
+                // No console control handler here: Ctrl-C (SIGINT) and SIGTERM reach ConsoleEventHandler.
+                UnixSignal[] signals = { new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGTERM) };
+                new Thread(() => ConsoleEventHandler(UnixSignal.WaitAny(signals) == 0 ? ConsoleHandlerEventCode.CTRL_C_EVENT : ConsoleHandlerEventCode.CTRL_CLOSE_EVENT)) { IsBackground = true, Name = "Signals" }.Start();
+            }
             IonAgent.Launch(args, new LoaderApplication(), false);
         }
 

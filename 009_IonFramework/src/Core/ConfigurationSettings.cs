@@ -13,7 +13,7 @@ namespace Ion.Framework.Core
     /// Holds settings read from the configuration file, with field defaults used for anything the
     /// file does not set. One shared instance is reached through GetInstance.
     /// </summary>
-    public class ConfigurationSettings : IDisposable
+    public class ConfigurationSettings : IConfigurationSettings, IDisposable
     {
         #region Constructor /Destructor
 
@@ -191,6 +191,168 @@ namespace Ion.Framework.Core
         public bool IsResetConfigurationRequested
         {
             get { return File.Exists(Path.Combine(EnvironmentInfo.GetDatabaseDirectory().FullName, ResetFileName)); }
+        }
+
+        /// <summary>
+        /// Reads the start arguments: each "-name" is followed by its value, or stands alone as a
+        /// flag (stored with an empty value). A later argument of the same name wins.
+        /// </summary>
+        public void ParseGlobalArguments(string[] args)
+        {
+            if (args == null)
+            {
+                return;
+            }
+
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (!args[i].StartsWith("-"))
+                {
+                    continue;
+                }
+
+                string name = args[i];
+                string value = string.Empty;
+                if (i + 1 < args.Length && !args[i + 1].StartsWith("-"))
+                {
+                    value = args[++i];
+                }
+                SetGlobalArgument(name, value);
+            }
+        }
+
+        /// <summary>
+        /// Returns the value given to a start argument ("-id"), an empty string for a flag without
+        /// value, or null when the argument was not given.
+        /// </summary>
+        public string GetGlobalArguments(string name)
+        {
+            lock (m_GlobalArguments)
+            {
+                string value;
+                return m_GlobalArguments.TryGetValue(name, out value) ? value : null;
+            }
+        }
+
+        /// <summary>
+        /// Sets or replaces a start argument, as if it had been given on the command line.
+        /// </summary>
+        public void SetGlobalArgument(string name, string value)
+        {
+            lock (m_GlobalArguments)
+            {
+                m_GlobalArguments[name] = value;
+            }
+        }
+
+        /// <summary>
+        /// Start with "-dev": development mode.
+        /// </summary>
+        public bool IsDevMode
+        {
+            get { return GetGlobalArguments("-dev") != null; }
+        }
+
+        /// <summary>
+        /// Start with "-cert": certification mode.
+        /// </summary>
+        public bool IsCertMode
+        {
+            get { return GetGlobalArguments("-cert") != null; }
+        }
+
+        /// <summary>
+        /// Start with "-gps": positions come from the GPS emulator.
+        /// </summary>
+        public bool IsGpsEmulator
+        {
+            get { return GetGlobalArguments("-gps") != null; }
+        }
+
+        /// <summary>
+        /// Start with "-wcf": the discovery protocol uses WCF.
+        /// </summary>
+        public bool UseWcf
+        {
+            get { return GetGlobalArguments("-wcf") != null; }
+        }
+
+        /// <summary>
+        /// "-sr" argument, else null (the board's serial number is used).
+        /// </summary>
+        public string OverrideSerialNumber
+        {
+            get { return GetGlobalArguments("-sr"); }
+        }
+
+        /// <summary>
+        /// "-mac" argument, else the emulator's mac attribute.
+        /// </summary>
+        public string OverrideMacAddress
+        {
+            get { return GetGlobalArguments("-" + EmulatorAttribute) ?? m_EmulatorMacAddress; }
+        }
+
+        /// <summary>
+        /// "-wls.mac" argument, else the emulator's wls.mac attribute.
+        /// </summary>
+        public string OverrideWlsMacAddress
+        {
+            get { return GetGlobalArguments("-" + EmulatorWlsMacAttribute) ?? m_EmulatorWlsMacAddress; }
+        }
+
+        /// <summary>
+        /// "-http" argument, else the emulator's http attribute, else -1 (no override).
+        /// </summary>
+        public int OverrideWebServerPort
+        {
+            get { return GetPortArgument(EmulatorWebServerPortAttribute, m_EmulatorWebServerPort); }
+        }
+
+        /// <summary>
+        /// "-rtsp" argument, else the emulator's rtsp attribute, else -1 (no override).
+        /// </summary>
+        public int OverrideRTSPServerPort
+        {
+            get { return GetPortArgument(EmulatorRTSPServerPortAttribute, m_EmulatorRTSPServerPort); }
+        }
+
+        /// <summary>
+        /// "-ssl" argument, else the emulator's ssl attribute, else -1 (no override).
+        /// </summary>
+        public int OverrideSSLServerPort
+        {
+            get { return GetPortArgument(EmulatorSSLServerPortAttribute, m_EmulatorSSLServerPort); }
+        }
+
+        /// <summary>
+        /// "-console" argument, else the emulator's console attribute, else -1 (no override).
+        /// </summary>
+        public int OverrideConsoleServerPort
+        {
+            get { return GetPortArgument(EmulatorConsoleServerPortAttribute, m_EmulatorConsoleServerPort); }
+        }
+
+        /// <summary>
+        /// "-serial.port" argument, else the emulator's serial.port attribute, else -1 (no override).
+        /// </summary>
+        public int OverrideSerialPortPort
+        {
+            get { return GetPortArgument(EmulatorSerialPortPortAttribute, m_EmulatorSerialPortPort); }
+        }
+
+        /// <summary>
+        /// "-overlay" argument, else the emulator's overlay attribute, else -1 (no override).
+        /// </summary>
+        public int OverrideOverlayPort
+        {
+            get { return GetPortArgument(EmulatorOverlayPortAttribute, m_EmulatorOverlayPort); }
+        }
+
+        private int GetPortArgument(string attribute, int emulatorPort)
+        {
+            string value = GetGlobalArguments("-" + attribute);
+            return string.IsNullOrEmpty(value) ? emulatorPort : Convert.ToInt32(value);
         }
 
         public bool IsEmulator
@@ -459,6 +621,106 @@ namespace Ion.Framework.Core
 		}
   
         /// <summary>
+        /// True when the local board, the product and the OEM are all the given ones.
+        /// </summary>
+        public bool IsPlatform(BoardInfoBoardType boardType, BoardInfoProductId productId, BoardInfoOemId oemId)
+        {
+            return Plateform(boardType) && BoardInfoWrapper.GetProductId() == productId && BoardInfoWrapper.GetOemId() == oemId;
+        }
+
+        /// <summary>
+        /// A provider the settings file does not list is optional: its absence stops nothing.
+        /// </summary>
+        public bool IsServiceProviderOptional(string name)
+        {
+            return GetServiceProviderType(name) == null;
+        }
+
+        public bool ServiceManagementEnabled
+        {
+            get { return true; }
+        }
+
+        public TraceLevel TraceUserInterfaceLevel
+        {
+            get { return m_TraceUserInterfaceLevel; }
+        }
+
+        public int UserInterfaceMaximumLength
+        {
+            get { return m_UserInterfaceMaximumLength; }
+        }
+
+        /// <summary>
+        /// Version of the firmware image, as the board reports it.
+        /// </summary>
+        public string ImageVersion
+        {
+            get { return BoardInfoWrapper.GetFirmwareVersion().ToString(); }
+        }
+
+        /// <summary>
+        /// No other VMS or access control product is configured here: all null.
+        /// </summary>
+        public string VMSCompany { get { return null; } }
+        public string VMSProduct { get { return null; } }
+        public string VMSProductExtension { get { return null; } }
+        public string VMSVersion { get { return null; } }
+        public string VMSVersionExtension { get { return null; } }
+        public string AccessControlCompany { get { return null; } }
+        public string AccessControlProduct { get { return null; } }
+        public string AccessControlProductExtension { get { return null; } }
+        public string AccessControlVersion { get { return null; } }
+        public string AccessControlVersionExtension { get { return null; } }
+
+        public PackagesLocation PackagesLocation
+        {
+            get { return PackagesLocation.production; }
+        }
+
+        public bool PlatformConfigurationWizardMode
+        {
+            get { return m_PlatformConfigurationWizardMode; }
+            set { m_PlatformConfigurationWizardMode = value; }
+        }
+
+        /// <summary>
+        /// Product name reported by the board.
+        /// </summary>
+        public string ProductName
+        {
+            get
+            {
+                BoardInfoString name = new BoardInfoString();
+                BoardInfoWrapper.GetProductName(ref name);
+                return name.ToString();
+            }
+        }
+
+        public double InstallationFactor
+        {
+            get { return 1.0; }
+        }
+
+        public bool ShellWatchdogEnabled
+        {
+            get { return m_ShellWatchdogEnabled; }
+            set { m_ShellWatchdogEnabled = value; }
+        }
+
+        public double ShellWatchdogWarningThresholdLevel
+        {
+            get { return m_ShellWatchdogWarningThresholdLevel; }
+            set { m_ShellWatchdogWarningThresholdLevel = value; }
+        }
+
+        public double ShellWatchdogCriticalThresholdLevel
+        {
+            get { return m_ShellWatchdogCriticalThresholdLevel; }
+            set { m_ShellWatchdogCriticalThresholdLevel = value; }
+        }
+
+        /// <summary>
         /// Dispose of the resources used by this ConfigurationSettings.
         /// </summary>
         public void Dispose()
@@ -598,6 +860,8 @@ namespace Ion.Framework.Core
         const string EmulatorConsoleServerPortAttribute = "console";
         const string EmulatorFTPServerPortAttribute = "ftp";
         const string EmulatorSerialPortPortAttribute = "serial.port";
+        const string EmulatorWlsMacAttribute = "wls.mac";
+        const string EmulatorOverlayPortAttribute = "overlay";
         private void ParseEmulator(XmlReader reader)
         {
             // Any emulator element turns emulator mode on. Missing port attributes become 0, while
@@ -610,6 +874,8 @@ namespace Ion.Framework.Core
             m_EmulatorFTPServerPort = Convert.ToInt32(reader.GetAttribute(EmulatorFTPServerPortAttribute));
             m_EmulatorConsoleServerPort = Convert.ToInt32(reader.GetAttribute(EmulatorConsoleServerPortAttribute));
             m_EmulatorSerialPortPort = Convert.ToInt32(reader.GetAttribute(EmulatorSerialPortPortAttribute));
+            m_EmulatorWlsMacAddress = reader.GetAttribute(EmulatorWlsMacAttribute);
+            m_EmulatorOverlayPort = Convert.ToInt32(reader.GetAttribute(EmulatorOverlayPortAttribute));
         }
 
 		private void ParseSystem(XmlReader reader)
@@ -666,13 +932,25 @@ namespace Ion.Framework.Core
         private int m_MaxThreadsPooled = 100;
 
         private bool m_IsEmulator;
-        private int m_EmulatorWebServerPort;
-        private int m_EmulatorRTSPServerPort;
-        private int m_EmulatorSSLServerPort;
-        private int m_EmulatorFTPServerPort;
-        private int m_EmulatorConsoleServerPort;
-        private int m_EmulatorSerialPortPort;
+        // -1: no override (the ports stored by each service are used).
+        private int m_EmulatorWebServerPort = -1;
+        private int m_EmulatorRTSPServerPort = -1;
+        private int m_EmulatorSSLServerPort = -1;
+        private int m_EmulatorFTPServerPort = -1;
+        private int m_EmulatorConsoleServerPort = -1;
+        private int m_EmulatorSerialPortPort = -1;
+        private int m_EmulatorOverlayPort = -1;
         private string m_EmulatorMacAddress = string.Empty;
+        private string m_EmulatorWlsMacAddress = string.Empty;
+
+        private Dictionary<string, string> m_GlobalArguments = new Dictionary<string, string>();
+
+        private TraceLevel m_TraceUserInterfaceLevel = TraceLevel.Info;
+        private int m_UserInterfaceMaximumLength = 500;
+        private bool m_PlatformConfigurationWizardMode;
+        private bool m_ShellWatchdogEnabled = true;
+        private double m_ShellWatchdogWarningThresholdLevel = 80;
+        private double m_ShellWatchdogCriticalThresholdLevel = 90;
 
         private bool m_Disposed;
 

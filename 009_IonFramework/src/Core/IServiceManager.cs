@@ -49,13 +49,16 @@ namespace Ion.Framework.Core
 
         bool IsComponentValid(string componentName);
 
-        List<string> GetPropertyInstanceNames(string componentName, bool useWildcard);
+        /// <summary>
+        /// Called with a prefix alone ("cellcarrier_"), it matches by prefix.
+        /// </summary>
+        List<string> GetPropertyInstanceNames(string componentName, bool useWildcard = true);
 
         List<string> GetPropertyInstanceNames(string componentName, bool useWildcard, bool validateEnabledAttribute);
 
-        List<string> GetPropertyInstanceNamesByBoard(int boardId, string componentName, bool useWildcard, bool validateEnabledAttribute, bool strict);
+        List<string> GetPropertyInstanceNamesByBoard(int boardId, string componentName, bool useWildcard, bool validateEnabledAttribute, bool strict = false);
 
-        List<string> GetPropertySubComponentNames(string componentName, string subComponent, bool useWildcard);
+        List<string> GetPropertySubComponentNames(string componentName, string subComponent, bool useWildcard = true);
 
         Dictionary<string, List<PropertyDescription>> GetComponentPropertyDescription(string componentName, bool useWildcard);
 
@@ -112,6 +115,17 @@ namespace Ion.Framework.Core
         None = 0,
         Config = 1,
         Network = 2,
-        Data = 4
+        Data = 4,
+
+        // Names the services test. Config is set on every reset, so All, AllSettings, Services and
+        // RestoreFactoryDefault hold for any settings reset; Full also needs the network part.
+        All = Config,
+        CleanUserData = Data,
+        AllSettings = Config,
+        Dorbelia = Network,
+        Services = Config,
+        Full = Config | Network,
+        Cellular = Network,
+        RestoreFactoryDefault = Config,
     }
 }

@@ -30,6 +30,7 @@ namespace Ion.Framework.Core
             public string Name;
             public string ComponentName;
             public int BoardId;
+            public bool IncludeBoardId;
             public object Owner;
             public PropertyInfo Property;
             public PropertyAttribute Attribute;
@@ -117,46 +118,40 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
-        /// Asks for a configuration reset at the next start; eraseUserData also has the services
-        /// clean the user data now (OnCleanUserData).
+        /// Asks for a configuration reset at the next start (the reset file's byte: 1 for the
+        /// network, 4 for the user data); eraseUserData also has the services clean the user data
+        /// now (OnCleanUserData).
         /// </summary>
         public void PrepareResetConfiguration(bool resetNetwork, bool eraseUserData)
         {
             PrepareResetConfiguration(resetNetwork);
-            if (eraseUserData)
+            if (!eraseUserData)
+                return;
+
+            try
             {
-                CleanUserData handler = m_OnCleanUserData;
-                if (handler != null)
-                    handler();
+                using (FileStream f = File.Create(ResetFilePath))
+                {
+                    f.WriteByte((byte)((resetNetwork ? 1 : 0) | (int)ResetSettingsFlags.Data));
+                }
             }
+            catch (Exception e)
+            {
+                s_Logger.Log(TraceModule.Framework, "Reset configuration failed", e);
+            }
+
+            CleanUserData handler = m_OnCleanUserData;
+            if (handler != null)
+                handler();
         }
 
         /// <summary>
-        /// What the pending reset covers: the configuration, and the network when the reset file
-        /// asks for it.
+        /// What the reset of this start covers (None without reset): the configuration, the
+        /// network when the reset asked for it, the user data when it asked to erase them.
         /// </summary>
         public ResetSettingsFlags ResetSettingsFlags
         {
-            get
-            {
-                string resetFile = ResetFilePath;
-                if (!File.Exists(resetFile))
-                    return ResetSettingsFlags.None;
-
-                ResetSettingsFlags flags = ResetSettingsFlags.Config;
-                try
-                {
-                    using (FileStream f = File.OpenRead(resetFile))
-                    {
-                        if (f.ReadByte() != 0)
-                            flags |= ResetSettingsFlags.Network;
-                    }
-                }
-                catch (IOException)
-                {
-                }
-                return flags;
-            }
+            get { return m_ResetSettingsFlags; }
         }
 
         public bool IsRenderUselessActive()
@@ -229,7 +224,7 @@ namespace Ion.Framework.Core
                 if (regInfo == null || regInfo.PropInfo == null)
                     continue;
                 object owner = regInfo.PropInfo.DeclaringType.IsInstanceOfType(registered) ? registered : dataObject;
-                AddAttributes(dataObject.ComponentName, dataObject.BoardId, owner, regInfo.PropInfo, regInfo, dataObject);
+                AddAttributes(dataObject.ComponentName, dataObject.BoardId, dataObject.IncludeBoardId, owner, regInfo.PropInfo, regInfo, dataObject);
             }
         }
 
@@ -241,18 +236,28 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
-        /// Registers the [Property] properties of a service under its component name.
+        /// Registers the [Property] properties of a service under its component name. A service
+        /// built with a component name registers the attributes it lists when it is published
+        /// (BaseService(name, true)); otherwise it registers them itself.
         /// </summary>
         private void RegisterServiceComponentAttributes(IService service, ServiceDescription desc)
         {
             if (service == null || desc == null || string.IsNullOrEmpty(desc.Identifier))
                 return;
 
+            BaseService baseService = service as BaseService;
+            if (baseService != null && !string.IsNullOrEmpty(baseService.ComponentName))
+            {
+                if (baseService.IsPublished)
+                    RegisterComponentAttributes(baseService);
+                return;
+            }
+
             string componentName = GetServiceComponentName(desc.Identifier);
             foreach (PropertyInfo property in service.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (property.IsDefined(typeof(PropertyAttribute), true))
-                    AddAttributes(componentName, 0, service, property, null, service);
+                    AddAttributes(componentName, 0, false, service, property, null, service);
             }
         }
 
@@ -264,22 +269,28 @@ namespace Ion.Framework.Core
             return name.ToLowerInvariant();
         }
 
-        private void AddAttributes(string componentName, int boardId, object owner, PropertyInfo property, PropertyRegInfo regInfo, object source)
+        /// <summary>
+        /// A board in the component name ("videoinput_1:1000") overrides the object's board and
+        /// makes the board part of the instance name.
+        /// </summary>
+        private void AddAttributes(string componentName, int boardId, bool includeBoardId, object owner, PropertyInfo property, PropertyRegInfo regInfo, object source)
         {
             foreach (PropertyAttribute attribute in property.GetCustomAttributes(typeof(PropertyAttribute), true))
             {
                 if (string.IsNullOrEmpty(attribute.ComponentAttributeName))
                     continue;
 
-                string name = attribute.ComponentAttributeName.Replace("#", componentName ?? string.Empty).TrimStart('.');
+                int nameBoardId;
+                string name = ParseName(attribute.ComponentAttributeName.Replace("#", componentName ?? string.Empty).TrimStart('.'), out nameBoardId);
                 ComponentAttribute entry = new ComponentAttribute
                 {
                     Name = name,
                     ComponentName = ComponentOf(name),
-                    BoardId = boardId,
+                    BoardId = nameBoardId >= 0 ? nameBoardId : boardId,
+                    IncludeBoardId = includeBoardId || nameBoardId >= 0,
                     Owner = owner,
                     Property = property,
-                    Attribute = attribute,
+                    Attribute = attribute.Resolve(name, property.Name),
                     RegInfo = regInfo,
                     Source = source
                 };
@@ -292,32 +303,16 @@ namespace Ion.Framework.Core
                         entries = new List<ComponentAttribute>();
                         m_ComponentAttributes[name] = entries;
                     }
-                    entries.RemoveAll(e => e.BoardId == boardId);
+                    entries.RemoveAll(e => e.BoardId == entry.BoardId);
                     entries.Add(entry);
                 }
-                NotifyAttribute(name, ComponentAttributeAction.added);
+                NotifyAttribute(AlternateNameOf(entry), ComponentAttributeAction.added);
             }
         }
 
         private void RemoveAttributesOf(object source)
         {
-            List<string> removed = new List<string>();
-            lock (m_AttributesLock)
-            {
-                foreach (KeyValuePair<string, List<ComponentAttribute>> pair in m_ComponentAttributes.ToList())
-                {
-                    if (pair.Value.RemoveAll(e => ReferenceEquals(e.Source, source)) > 0)
-                    {
-                        removed.Add(pair.Key);
-                        if (pair.Value.Count == 0)
-                            m_ComponentAttributes.Remove(pair.Key);
-                    }
-                }
-            }
-            foreach (string name in removed)
-            {
-                NotifyAttribute(name, ComponentAttributeAction.removed);
-            }
+            RemoveEntries(e => ReferenceEquals(e.Source, source));
         }
 
         private void NotifyAttribute(string name, ComponentAttributeAction action)
@@ -345,20 +340,54 @@ namespace Ion.Framework.Core
             return dot > 0 ? attributeName.Substring(0, dot) : attributeName;
         }
 
+        /// <summary>
+        /// Takes the board out of a name: "view_1:2.name" and "view_1.name:2" give "view_1.name"
+        /// and board 2, "videoinput_1:1000" gives "videoinput_1" and 1000; boardId is -1 without
+        /// a board and for "*" (every board).
+        /// </summary>
+        internal static string ParseName(string name, out int boardId)
+        {
+            boardId = -1;
+            int colon = name.IndexOf(':');
+            if (colon < 0)
+                return name;
+
+            int dot = name.IndexOf('.', colon);
+            string term = dot < 0 ? name.Substring(colon + 1) : name.Substring(colon + 1, dot - colon - 1);
+            int parsed;
+            if (int.TryParse(term, out parsed))
+                boardId = parsed;
+            else if (term != "*")
+                return name;
+            return name.Substring(0, colon) + (dot < 0 ? string.Empty : name.Substring(dot));
+        }
+
+        /// <summary>
+        /// The component name as callers address it: "videoinput_1:1000" when the board is part
+        /// of it, else "videoinput_1".
+        /// </summary>
+        private static string InstanceNameOf(ComponentAttribute entry, string component)
+        {
+            if (!entry.IncludeBoardId)
+                return component;
+            int dot = component.IndexOf('.');
+            return dot < 0
+                ? component + ":" + entry.BoardId
+                : component.Substring(0, dot) + ":" + entry.BoardId + component.Substring(dot);
+        }
+
+        private static string AlternateNameOf(ComponentAttribute entry)
+        {
+            return InstanceNameOf(entry, entry.Name);
+        }
+
         private ComponentAttribute FindAttribute(string componentAttName)
         {
             if (string.IsNullOrEmpty(componentAttName))
                 return null;
 
-            string name = componentAttName;
-            int boardId = -1;
-            int colon = name.LastIndexOf(':');
-            int parsedBoard;
-            if (colon > 0 && int.TryParse(name.Substring(colon + 1), out parsedBoard))
-            {
-                boardId = parsedBoard;
-                name = name.Substring(0, colon);
-            }
+            int boardId;
+            string name = ParseName(componentAttName, out boardId);
 
             lock (m_AttributesLock)
             {
@@ -382,9 +411,9 @@ namespace Ion.Framework.Core
             if (entry == null)
                 return null;
 
-            PropertyDescription description = new PropertyDescription(entry.Property, new PropertyName(entry.Name), entry.Owner, true);
+            PropertyDescription description = new PropertyDescription(entry.Property, new PropertyName(entry.Property.Name, AlternateNameOf(entry)), entry.Owner, true);
             description.BoardId = entry.BoardId;
-            description.SetPropertyAttribute(entry.Attribute);
+            description.SetPropertyAttribute(entry.Attribute.Resolve(entry.Name, entry.Property.Name));
             return description;
         }
 
@@ -424,7 +453,8 @@ namespace Ion.Framework.Core
             Dictionary<IService, PropertyNameList> toSave = new Dictionary<IService, PropertyNameList>();
             foreach (PropertyDescription property in properties)
             {
-                ComponentAttribute entry = FindAttribute(property.Name);
+                // A description from GetPropertyDescription names the attribute in AlternateName.
+                ComponentAttribute entry = FindAttribute(string.IsNullOrEmpty(property.AlternateName) ? property.Name : property.AlternateName);
                 if (entry == null || !entry.Property.CanWrite)
                 {
                     property.Status = entry == null ? AttributeStatus.unknown : AttributeStatus.notwritable;
@@ -495,7 +525,7 @@ namespace Ion.Framework.Core
             }
         }
 
-        public List<string> GetPropertyInstanceNames(string componentName, bool useWildcard)
+        public List<string> GetPropertyInstanceNames(string componentName, bool useWildcard = true)
         {
             return GetPropertyInstanceNames(componentName, useWildcard, false);
         }
@@ -514,7 +544,7 @@ namespace Ion.Framework.Core
         /// As GetPropertyInstanceNames, for the components of the board (and of board 0 unless
         /// strict is set).
         /// </summary>
-        public List<string> GetPropertyInstanceNamesByBoard(int boardId, string componentName, bool useWildcard, bool validateEnabledAttribute, bool strict)
+        public List<string> GetPropertyInstanceNamesByBoard(int boardId, string componentName, bool useWildcard, bool validateEnabledAttribute, bool strict = false)
         {
             return GetInstanceNames(boardId, componentName, useWildcard, validateEnabledAttribute, strict);
         }
@@ -527,16 +557,21 @@ namespace Ion.Framework.Core
                 attributes = m_ComponentAttributes.Values.SelectMany(e => e).ToList();
             }
 
+            int nameBoardId;
+            string wanted = ParseName(componentName ?? string.Empty, out nameBoardId);
             List<string> names = new List<string>();
             foreach (ComponentAttribute entry in attributes)
             {
                 if (boardId >= 0 && entry.BoardId != boardId && (strict || entry.BoardId != 0))
                     continue;
+                if (nameBoardId >= 0 && entry.BoardId != nameBoardId)
+                    continue;
                 bool match = useWildcard
-                    ? entry.ComponentName.StartsWith(componentName ?? string.Empty, StringComparison.OrdinalIgnoreCase)
-                    : string.Equals(entry.ComponentName, componentName, StringComparison.OrdinalIgnoreCase);
-                if (match && !names.Contains(entry.ComponentName, StringComparer.OrdinalIgnoreCase))
-                    names.Add(entry.ComponentName);
+                    ? entry.ComponentName.StartsWith(wanted, StringComparison.OrdinalIgnoreCase)
+                    : string.Equals(entry.ComponentName, wanted, StringComparison.OrdinalIgnoreCase);
+                string instanceName = InstanceNameOf(entry, entry.ComponentName);
+                if (match && !names.Contains(instanceName, StringComparer.OrdinalIgnoreCase))
+                    names.Add(instanceName);
             }
 
             if (validateEnabledAttribute)
@@ -553,44 +588,54 @@ namespace Ion.Framework.Core
 
         /// <summary>
         /// The sub-components of the component whose names are subComponent (or start with it when
-        /// useWildcard is set): ("system", "networkinterface_", true) gives "networkinterface_1", ...
+        /// useWildcard is set; several comma-separated names are allowed): ("system",
+        /// "networkinterface_", true) gives "networkinterface_1", ...
         /// </summary>
-        public List<string> GetPropertySubComponentNames(string componentName, string subComponent, bool useWildcard)
+        public List<string> GetPropertySubComponentNames(string componentName, string subComponent, bool useWildcard = true)
         {
-            string prefix = componentName + ".";
-            List<string> names = new List<string>();
-            foreach (string component in GetPropertyInstanceNames(prefix, true))
+            int boardId;
+            string prefix = ParseName(componentName ?? string.Empty, out boardId) + ".";
+            string[] wanted = (subComponent ?? string.Empty).Split(',');
+            List<ComponentAttribute> attributes;
+            lock (m_AttributesLock)
             {
-                string rest = component.Substring(prefix.Length);
+                attributes = m_ComponentAttributes.Values.SelectMany(e => e).ToList();
+            }
+
+            List<string> names = new List<string>();
+            foreach (ComponentAttribute entry in attributes)
+            {
+                if (boardId >= 0 && entry.BoardId != boardId)
+                    continue;
+                if (!entry.ComponentName.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                string rest = entry.ComponentName.Substring(prefix.Length);
                 int dot = rest.IndexOf('.');
                 string sub = dot >= 0 ? rest.Substring(0, dot) : rest;
-                bool match = useWildcard
-                    ? sub.StartsWith(subComponent ?? string.Empty, StringComparison.OrdinalIgnoreCase)
-                    : string.Equals(sub, subComponent, StringComparison.OrdinalIgnoreCase);
+                bool match = wanted.Any(w => useWildcard
+                    ? sub.StartsWith(w.Trim(), StringComparison.OrdinalIgnoreCase)
+                    : string.Equals(sub, w.Trim(), StringComparison.OrdinalIgnoreCase));
                 if (match && !names.Contains(sub, StringComparer.OrdinalIgnoreCase))
                     names.Add(sub);
             }
+            names.Sort(StringComparer.OrdinalIgnoreCase);
             return names;
         }
 
         /// <summary>
-        /// The descriptions of the attributes of each matching component.
+        /// The descriptions of the attributes of each matching component, keyed by the component's
+        /// instance name.
         /// </summary>
         public Dictionary<string, List<PropertyDescription>> GetComponentPropertyDescription(string componentName, bool useWildcard)
         {
             Dictionary<string, List<PropertyDescription>> result = new Dictionary<string, List<PropertyDescription>>(StringComparer.OrdinalIgnoreCase);
-            List<string> attributeNames;
-            lock (m_AttributesLock)
-            {
-                attributeNames = m_ComponentAttributes.Keys.ToList();
-            }
             HashSet<string> components = new HashSet<string>(GetPropertyInstanceNames(componentName, useWildcard), StringComparer.OrdinalIgnoreCase);
-            foreach (string name in attributeNames)
+            foreach (ComponentAttribute entry in GetEntries())
             {
-                string component = ComponentOf(name);
+                string component = InstanceNameOf(entry, entry.ComponentName);
                 if (!components.Contains(component))
                     continue;
-                PropertyDescription description = GetPropertyDescription(name);
+                PropertyDescription description = GetPropertyDescription(AlternateNameOf(entry));
                 if (description == null)
                     continue;
                 List<PropertyDescription> list;
@@ -605,16 +650,12 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
-        /// Writes "name=value" for every attribute, sorted by name; passwords are masked, and
-        /// private attributes too when maskPrivateValue is set.
+        /// Writes "name=value" for every attribute (of every board), sorted by name; passwords are
+        /// masked, and private attributes too when maskPrivateValue is set.
         /// </summary>
         public void GetFullParamListTxt(CancellationToken token, StreamWriter streamWriter, bool maskPrivateValue = false)
         {
-            List<string> names;
-            lock (m_AttributesLock)
-            {
-                names = m_ComponentAttributes.Keys.OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToList();
-            }
+            List<string> names = GetEntries().Select(AlternateNameOf).OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToList();
             foreach (string name in names)
             {
                 token.ThrowIfCancellationRequested();
@@ -633,29 +674,16 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
-        /// Forgets the attributes of the component; permanently also tells the owning objects'
-        /// listeners that they are gone for good.
+        /// Forgets the attributes of the component and of its sub-components (of its board only
+        /// when the name carries one).
         /// </summary>
         public void RemoveComponent(string componentName, bool permanently)
         {
-            List<string> removed = new List<string>();
-            lock (m_AttributesLock)
-            {
-                foreach (string name in m_ComponentAttributes.Keys.ToList())
-                {
-                    string component = ComponentOf(name);
-                    if (string.Equals(component, componentName, StringComparison.OrdinalIgnoreCase) ||
-                        component.StartsWith(componentName + ".", StringComparison.OrdinalIgnoreCase))
-                    {
-                        m_ComponentAttributes.Remove(name);
-                        removed.Add(name);
-                    }
-                }
-            }
-            foreach (string name in removed)
-            {
-                NotifyAttribute(name, ComponentAttributeAction.removed);
-            }
+            int boardId;
+            string name = ParseName(componentName, out boardId);
+            RemoveEntries(e => (boardId < 0 || e.BoardId == boardId) &&
+                (string.Equals(e.ComponentName, name, StringComparison.OrdinalIgnoreCase) ||
+                 e.ComponentName.StartsWith(name + ".", StringComparison.OrdinalIgnoreCase)));
         }
 
         public void RemoveAttribute(string attributeName)
@@ -663,15 +691,219 @@ namespace Ion.Framework.Core
             RemoveAttribute(attributeName, false);
         }
 
+        /// <summary>
+        /// Forgets the attribute (of its board only when the name carries one).
+        /// </summary>
         public void RemoveAttribute(string attributeName, bool permanently)
         {
-            bool removed;
+            int boardId;
+            string name = ParseName(attributeName, out boardId);
+            RemoveEntries(e => (boardId < 0 || e.BoardId == boardId) && string.Equals(e.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private List<ComponentAttribute> GetEntries()
+        {
             lock (m_AttributesLock)
             {
-                removed = m_ComponentAttributes.Remove(attributeName);
+                return m_ComponentAttributes.Values.SelectMany(e => e).ToList();
             }
-            if (removed)
-                NotifyAttribute(attributeName, ComponentAttributeAction.removed);
+        }
+
+        private void RemoveEntries(Predicate<ComponentAttribute> match)
+        {
+            List<string> removed = new List<string>();
+            lock (m_AttributesLock)
+            {
+                foreach (KeyValuePair<string, List<ComponentAttribute>> pair in m_ComponentAttributes.ToList())
+                {
+                    foreach (ComponentAttribute entry in pair.Value.FindAll(match))
+                        removed.Add(AlternateNameOf(entry));
+                    pair.Value.RemoveAll(match);
+                    if (pair.Value.Count == 0)
+                        m_ComponentAttributes.Remove(pair.Key);
+                }
+            }
+            foreach (string name in removed)
+            {
+                NotifyAttribute(name, ComponentAttributeAction.removed);
+            }
+        }
+        #endregion
+
+        #region Component names and boards
+        /// <summary>
+        /// The board of a component name: 1000 for "videoinput_1:1000", 0 without a board.
+        /// </summary>
+        public static int GetBoardIdFromComponentName(string componentName)
+        {
+            int boardId;
+            ParseName(componentName ?? string.Empty, out boardId);
+            return boardId < 0 ? 0 : boardId;
+        }
+
+        /// <summary>
+        /// The board rounded down to its thousand (2345 gives 2000); boards below 1000 give 0.
+        /// </summary>
+        public static int GetRoundedBoardId(int boardId)
+        {
+            return boardId >= 1000 ? (boardId / 1000) * 1000 : 0;
+        }
+
+        public static int GetRoundedBoardIdFromComponentName(string componentName)
+        {
+            return GetRoundedBoardId(GetBoardIdFromComponentName(componentName));
+        }
+
+        /// <summary>
+        /// The cloud stream of a device's component: its board plus its instance number, as the
+        /// device builds its stream tokens ("videoplayback_3:1000" gives 1003).
+        /// </summary>
+        public static int GetCloudBoardIdFromComponentName(string componentName)
+        {
+            int boardId;
+            string name = ParseName(componentName ?? string.Empty, out boardId);
+            int underscore = name.LastIndexOf('_');
+            int instance;
+            if (underscore < 0 || !int.TryParse(name.Substring(underscore + 1), out instance))
+                instance = 0;
+            return (boardId < 0 ? 0 : boardId) + instance;
+        }
+
+        /// <summary>
+        /// Whether the component belongs to the board's thousand; without strict, components
+        /// without a board (the local ones) belong to every board.
+        /// </summary>
+        public static bool IsComponentInstanceNameCompatibleWithBoard(string componentName, int boardId, bool strict)
+        {
+            int componentBoardId = GetRoundedBoardIdFromComponentName(componentName);
+            return componentBoardId == GetRoundedBoardId(boardId) || (!strict && componentBoardId == 0);
+        }
+
+        /// <summary>
+        /// Collection name of a component: "videoinput" for "videoinput_1:1000.h264_1".
+        /// </summary>
+        private static string CollectionOf(string name)
+        {
+            int boardId;
+            string top = TopComponentOf(ParseName(name, out boardId));
+            int underscore = top.LastIndexOf('_');
+            int instance;
+            return underscore > 0 && int.TryParse(top.Substring(underscore + 1), out instance) ? top.Substring(0, underscore) : top;
+        }
+
+        private static string TopComponentOf(string name)
+        {
+            int dot = name.IndexOf('.');
+            return dot >= 0 ? name.Substring(0, dot) : name;
+        }
+
+        /// <summary>
+        /// Whether attributes are registered for the component ("videoinput_1", "system").
+        /// </summary>
+        public static bool IsAlternateComponentExists(string componentName)
+        {
+            ServiceManager manager = m_Manager;
+            int boardId;
+            string name = ParseName(componentName ?? string.Empty, out boardId);
+            return manager != null && manager.GetEntries().Any(e => string.Equals(TopComponentOf(e.Name), name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Whether attributes are registered for a component of the collection ("videoinput" for
+        /// "videoinput_1", "videoinput_2", ...).
+        /// </summary>
+        public static bool IsAlternateComponentCollectionExists(string collectionName)
+        {
+            ServiceManager manager = m_Manager;
+            return manager != null && manager.GetEntries().Any(e => string.Equals(CollectionOf(e.Name), collectionName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The collection names of all registered components.
+        /// </summary>
+        public static IEnumerable<string> GetAlternatePropertyAttributeNames()
+        {
+            ServiceManager manager = m_Manager;
+            if (manager == null)
+                return new List<string>();
+            return manager.GetEntries().Select(e => CollectionOf(e.Name)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+        }
+
+        /// <summary>
+        /// One tree per component instance (and board) of the named component or collection: the
+        /// component's attributes, with its sub-components below; null when none is registered.
+        /// </summary>
+        public static IEnumerable<AlternatePropertyAttribute> GetAlternatePropertyAttributes(string name)
+        {
+            ServiceManager manager = m_Manager;
+            if (manager == null || string.IsNullOrEmpty(name))
+                return null;
+
+            int boardId;
+            string wanted = ParseName(name, out boardId);
+            Dictionary<string, AlternatePropertyAttribute> components = new Dictionary<string, AlternatePropertyAttribute>(StringComparer.OrdinalIgnoreCase);
+            foreach (ComponentAttribute entry in manager.GetEntries().OrderBy(e => e.Name, StringComparer.OrdinalIgnoreCase))
+            {
+                string top = TopComponentOf(entry.Name);
+                if (!string.Equals(top, wanted, StringComparison.OrdinalIgnoreCase) && !string.Equals(CollectionOf(entry.Name), wanted, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                if (boardId >= 0 && entry.BoardId != boardId)
+                    continue;
+
+                AlternatePropertyAttribute component;
+                string key = InstanceNameOf(entry, top);
+                if (!components.TryGetValue(key, out component))
+                {
+                    component = NewAlternatePropertyAttribute(entry, top);
+                    components[key] = component;
+                }
+
+                // Walk down to the entry's own (sub-)component.
+                string[] parts = entry.ComponentName.Split('.');
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    if (component.SubAlternateAttributes == null)
+                        component.SubAlternateAttributes = new Dictionary<string, AlternatePropertyAttribute>(StringComparer.OrdinalIgnoreCase);
+                    AlternatePropertyAttribute sub;
+                    if (!component.SubAlternateAttributes.TryGetValue(parts[i], out sub))
+                    {
+                        sub = NewAlternatePropertyAttribute(entry, parts[i]);
+                        component.SubAlternateAttributes[parts[i]] = sub;
+                    }
+                    component = sub;
+                }
+                component.Attributes.Add(entry.Attribute);
+            }
+            return components.Count == 0 ? null : components.Values.ToList();
+        }
+
+        private static AlternatePropertyAttribute NewAlternatePropertyAttribute(ComponentAttribute entry, string name)
+        {
+            return new AlternatePropertyAttribute
+            {
+                Name = name,
+                BoardId = entry.BoardId,
+                HttpServiceName = entry.Attribute.HttpServiceName,
+                ServiceName = entry.Attribute.ServiceName,
+                MustIncludeBoardId = entry.IncludeBoardId,
+                IsInstance = name.Contains('_')
+            };
+        }
+
+        /// <summary>
+        /// The registered service of the identifier ("SystemService"), or of the component name
+        /// it publishes ("system"); null when none.
+        /// </summary>
+        public IService ResolveServiceName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            IService service = GetService(name);
+            if (service != null)
+                return service;
+            return GetServices().FirstOrDefault(s =>
+                s.Description != null && string.Equals(GetServiceComponentName(s.Description.Identifier), name, StringComparison.OrdinalIgnoreCase) ||
+                s is BaseService && string.Equals(((BaseService)s).ComponentName, name, StringComparison.OrdinalIgnoreCase));
         }
         #endregion
     }

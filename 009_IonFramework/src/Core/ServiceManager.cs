@@ -42,6 +42,8 @@ namespace Ion.Framework.Core
         private bool m_ResetConfiguration = false;
         // Should we reset the configuration to the default
         private bool m_ResetConfigurationToDefault = false;
+        // What the reset of this start covers
+        private ResetSettingsFlags m_ResetSettingsFlags = ResetSettingsFlags.None;
         // Wait Handle for stop services
         public static EventWaitHandle s_StopServicesWaitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
         // service cache
@@ -87,7 +89,11 @@ namespace Ion.Framework.Core
                         // read the content of the file to check if we should reset default the network
                         System.IO.FileStream f = System.IO.File.OpenRead(resetFile);
                         int b = f.ReadByte();
-                        if (b == 0)
+                        if (b > 0 && (b & (int)ResetSettingsFlags.Data) != 0)
+                        {
+                            m_Manager.m_ResetSettingsFlags |= ResetSettingsFlags.Data;
+                        }
+                        if (b >= 0 && (b & 1) == 0)
                         {
                             m_Manager.m_ResetConfigurationToDefault = false;
                             IonLogger.GetInstance().Log(TraceModule.System, TraceLevel.Warn, "ServiceManager won't reset the networking configuration");
@@ -95,6 +101,11 @@ namespace Ion.Framework.Core
                         f.Close();
                     }
                     catch { }
+                    m_Manager.m_ResetSettingsFlags |= ResetSettingsFlags.Config;
+                    if (m_Manager.m_ResetConfigurationToDefault)
+                    {
+                        m_Manager.m_ResetSettingsFlags |= ResetSettingsFlags.Network;
+                    }
                     // delete the file
                     System.IO.File.Delete (resetFile);
                 }
@@ -117,10 +128,9 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
-        /// With a null id every configured provider is created, including the system provider
-        /// already loaded by StartMinimal. RegisterService then replaces that provider's earlier
-        /// entry and moves it to the end of the ordered list. Its identifier is already in
-        /// m_DefaultReloadedServices, so this second initialization runs without reset.
+        /// Loads every configured provider not loaded yet (the system provider already runs from
+        /// StartMinimal) and registers the services of all of them; the system provider then
+        /// adds the services its minimal start left out.
         /// </summary>
         public void Start()
         {
@@ -147,6 +157,7 @@ namespace Ion.Framework.Core
             s_StopServicesWaitHandle.Set();
             m_ResetConfiguration = true;
             m_ResetConfigurationToDefault = toDefault;
+            m_ResetSettingsFlags = ResetSettingsFlags.Config | (toDefault ? ResetSettingsFlags.Network : ResetSettingsFlags.None);
             m_DefaultReloadedServices.Clear();
             ThreadManager.GetInstance().CreateThread("ResetServices", new ThreadStart(ResetServices), true);
         }
@@ -311,6 +322,12 @@ namespace Ion.Framework.Core
                     // Registers the subscribers
                     foreach (EventSubscriberAttribute att in desc.Subscribers)
                         eMgr.Register(service, att);
+
+                    // Registers the subscribers the service lists in code
+                    IEventSubscribers eventSubscribers = service as IEventSubscribers;
+                    IEnumerator<EventSubscriberAttribute> subscribers = eventSubscribers != null ? eventSubscribers.GetEventSubscribers() : null;
+                    while (subscribers != null && subscribers.MoveNext())
+                        eMgr.Register(service, subscribers.Current);
 
                     // Registers the statistics
                     IStatisticsManager statMgr = StatisticManager.GetInstance();
@@ -533,10 +550,16 @@ namespace Ion.Framework.Core
         #region Private methods
 
         /// <summary>
+        /// The services the minimal start brings up before the other providers are loaded.
+        /// </summary>
+        private static readonly string[] s_EssentialServices = { "AccessControlService", "SystemService" };
+
+        /// <summary>
         /// Only a provider whose configured id matches "SystemServicesProvider", ignoring case, is
-        /// loaded. The result of LoadServiceProviders is not checked, and the lookup uses the
-        /// provider's description identifier. When no entry has that exact key, no system services
-        /// are registered and true is still returned.
+        /// loaded, and only its essential services are registered. The result of
+        /// LoadServiceProviders is not checked, and the lookup uses the provider's description
+        /// identifier. When no entry has that exact key, no system services are registered and
+        /// true is still returned.
         /// </summary>
         private bool StartMinimal()
         {
@@ -551,7 +574,15 @@ namespace Ion.Framework.Core
                 if (m_AvailableServiceProvidersCache.ContainsKey("SystemServicesProvider"))
                 {
                     serviceProvider = m_AvailableServiceProvidersCache["SystemServicesProvider"];
-                    serviceProvider.RegisterServices();
+                    BaseServiceProvider baseProvider = serviceProvider as BaseServiceProvider;
+                    if (baseProvider != null)
+                    {
+                        baseProvider.RegisterServices(new List<string>(s_EssentialServices));
+                    }
+                    else
+                    {
+                        serviceProvider.RegisterServices();
+                    }
                 }
             }
             catch (Exception e)
@@ -619,6 +650,10 @@ namespace Ion.Framework.Core
                     if (string.IsNullOrEmpty(serviceProviderId) || string.Compare(serviceProviderId, id, true) == 0)
                     {
                         type = Type.GetType(settings.GetServiceProviderType(id));
+                        if (type != null && IsServiceProviderLoaded(type))
+                        {
+                            continue;
+                        }
                         if (type != null)
                         {
                             IServicesProvider provider = Reflection.CreateInstance(type.AssemblyQualifiedName) as IServicesProvider;
@@ -655,6 +690,18 @@ namespace Ion.Framework.Core
             return true;
         }
 
+        private bool IsServiceProviderLoaded(Type type)
+        {
+            foreach (IServicesProvider provider in m_AvailableServiceProvidersCache.Values)
+            {
+                if (provider.GetType() == type)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         // instantiate all services
         private bool RegisterServices()
         {
@@ -663,15 +710,12 @@ namespace Ion.Framework.Core
                 // start the essential services
                 lock (s_LockObject)
                 {
-                    // The system provider's services were registered by StartMinimal and are
-                    // skipped here. This match is case-sensitive, unlike the one in
-                    // LoadServiceProviders. An exception from any provider stops the loop, skips
-                    // the OnServicesRegistered event and returns false.
+                    // The system provider registered only its essential services in StartMinimal;
+                    // it adds the others here. An exception from any provider stops the loop,
+                    // skips the OnServicesRegistered event and returns false.
                     System.Collections.IDictionaryEnumerator it = (System.Collections.IDictionaryEnumerator)m_AvailableServiceProvidersCache.GetEnumerator();
                     while(it.MoveNext())
                     {
-                        // the System provider was already registered
-                        if ((string)it.Key == "SystemServicesProvider") continue;
                         // Register all provider
                         ((IServicesProvider)it.Value).RegisterServices();
                     }

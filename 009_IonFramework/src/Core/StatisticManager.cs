@@ -88,6 +88,16 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
+        /// Milliseconds between two recordings of the monitored resources: RecordFrequency in
+        /// milliseconds.
+        /// </summary>
+        public int MonitorFrequency
+        {
+            get { return RecordFrequency * 1000; }
+            set { RecordFrequency = value / 1000; }
+        }
+
+        /// <summary>
         /// Number of records kept per element.
         /// </summary>
         public int Samples

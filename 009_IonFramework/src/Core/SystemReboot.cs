@@ -95,6 +95,21 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
+        /// Powers the device off after delay seconds, on a thread of its own.
+        /// </summary>
+        public static void ShutdownSystem(int delay)
+        {
+            Thread thread = new Thread(() =>
+            {
+                Thread.Sleep(Math.Max(0, delay) * 1000);
+                Reboot(true, RebootInfo.Unknown);
+            });
+            thread.Name = "ShutdownSystem";
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>
         /// Lets the hardware watchdog expire (force set), which resets the board.
         /// </summary>
         public static void WatchdogForceReboot(bool force)

@@ -8,7 +8,7 @@ namespace Ion.Framework.Helpers
     /// Olson name on Linux) and its bias, the minutes to add to local standard time to get UTC
     /// (UTC-05:00 has a bias of 300).
     /// </summary>
-    public class IonTimeZoneInfo
+    public partial class IonTimeZoneInfo
     {
         private readonly TimeZoneInfo m_TimeZone;
 

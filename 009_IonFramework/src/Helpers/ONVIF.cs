@@ -14,7 +14,12 @@ namespace Ion.Framework.Helpers
         /// <summary>
         /// Value is a simple value.
         /// </summary>
-        SimpleItem = 1
+        SimpleItem = 1,
+
+        // Names the services pass for a simple (string) value.
+        ValueString = SimpleItem,
+        Simple = SimpleItem,
+        DataItem = SimpleItem,
     }
 
     public enum OnvifMessageType

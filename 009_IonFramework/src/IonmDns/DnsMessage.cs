@@ -16,7 +16,13 @@ namespace Ion.IonmDns
         public const ushort TYPE_PTR = 12;
         public const ushort TYPE_TXT = 16;
         public const ushort TYPE_SRV = 33;
+        public const ushort TYPE_ANY = 255;
         public const ushort CLASS_IN = 1;
+        /// <summary>
+        /// Top bit of a record's class: the record replaces what caches hold for its name and type
+        /// (RFC 6762 10.2). In a question, the same bit asks for a unicast answer.
+        /// </summary>
+        public const ushort CLASS_FLUSH = 0x8000;
 
         internal class Record
         {
@@ -27,6 +33,116 @@ namespace Ion.IonmDns
             public int Port;               // SRV
             public IPAddress Address;      // A
             public Dictionary<string, string> Properties;   // TXT
+            public int Priority;           // SRV
+            public int Weight;             // SRV
+            public bool CacheFlush;        // unique records of a responder
+        }
+
+        internal class Question
+        {
+            public string Name;
+            public ushort Type;
+        }
+
+        public static ushort ReadId(byte[] data)
+        {
+            return ReadUInt16(data, 0);
+        }
+
+        /// <summary>
+        /// The questions of a query; null for a response or a malformed message.
+        /// </summary>
+        public static List<Question> ParseQuestions(byte[] data, int length)
+        {
+            try
+            {
+                if (length < 12 || (ReadUInt16(data, 2) & 0x8000) != 0)
+                    return null;
+                int count = ReadUInt16(data, 4);
+                int offset = 12;
+                List<Question> list = new List<Question>(count);
+                for (int i = 0; i < count; i++)
+                {
+                    Question question = new Question();
+                    question.Name = ReadName(data, length, ref offset);
+                    if (offset + 4 > length)
+                        return null;
+                    question.Type = ReadUInt16(data, offset);
+                    offset += 4;
+                    list.Add(question);
+                }
+                return list;
+            }
+            catch (InvalidDataException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// An authoritative response (flags 0x8400) carrying the answers and additional records.
+        /// </summary>
+        public static byte[] CreateResponse(ushort id, IList<Record> answers, IList<Record> additionals)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                WriteUInt16(ms, id);
+                WriteUInt16(ms, 0x8400);
+                WriteUInt16(ms, 0);
+                WriteUInt16(ms, (ushort)answers.Count);
+                WriteUInt16(ms, 0);
+                WriteUInt16(ms, (ushort)additionals.Count);
+                foreach (Record record in answers)
+                    WriteRecord(ms, record);
+                foreach (Record record in additionals)
+                    WriteRecord(ms, record);
+                return ms.ToArray();
+            }
+        }
+
+        private static void WriteRecord(MemoryStream ms, Record record)
+        {
+            WriteName(ms, record.Name);
+            WriteUInt16(ms, record.Type);
+            WriteUInt16(ms, (ushort)(CLASS_IN | (record.CacheFlush ? CLASS_FLUSH : 0)));
+            WriteUInt16(ms, (ushort)(record.Ttl >> 16));
+            WriteUInt16(ms, (ushort)record.Ttl);
+
+            using (MemoryStream rdata = new MemoryStream())
+            {
+                switch (record.Type)
+                {
+                    case TYPE_PTR:
+                        WriteName(rdata, record.Target);
+                        break;
+                    case TYPE_SRV:
+                        WriteUInt16(rdata, (ushort)record.Priority);
+                        WriteUInt16(rdata, (ushort)record.Weight);
+                        WriteUInt16(rdata, (ushort)record.Port);
+                        WriteName(rdata, record.Target);
+                        break;
+                    case TYPE_A:
+                        byte[] address = record.Address.GetAddressBytes();
+                        rdata.Write(address, 0, address.Length);
+                        break;
+                    case TYPE_TXT:
+                        if (record.Properties == null || record.Properties.Count == 0)
+                            rdata.WriteByte(0);
+                        else
+                        {
+                            foreach (KeyValuePair<string, string> property in record.Properties)
+                            {
+                                byte[] entry = Encoding.UTF8.GetBytes(property.Key + "=" + property.Value);
+                                int entryLength = Math.Min(entry.Length, 255);
+                                rdata.WriteByte((byte)entryLength);
+                                rdata.Write(entry, 0, entryLength);
+                            }
+                        }
+                        break;
+                }
+                WriteUInt16(ms, (ushort)rdata.Length);
+                rdata.WriteTo(ms);
+            }
         }
 
         /// <summary>

@@ -49,26 +49,65 @@ namespace Ion.IonmDns
         private volatile bool m_Closed;
         #endregion
 
+        /// <summary>
+        /// A socket that cannot be opened leaves the instance CANCELED (and closed) rather than
+        /// throwing, so that the caller can try again.
+        /// </summary>
         protected mDNS(IPAddress interfaceAddress, bool anyInterface)
         {
             m_Interface = anyInterface || interfaceAddress == null ? IPAddress.Any : interfaceAddress;
+            m_QueryTimer = new Timer(OnQueryTimer, null, Timeout.Infinite, Timeout.Infinite);
 
             m_Client = new UdpClient();
-            m_Client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            m_Client.Client.Bind(new IPEndPoint(IPAddress.Any, c_Port));
-            if (m_Interface.Equals(IPAddress.Any))
+            try
             {
-                m_Client.JoinMulticastGroup(s_MulticastGroup);
+                m_Client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                m_Client.Client.Bind(new IPEndPoint(IPAddress.Any, c_Port));
+                if (m_Interface.Equals(IPAddress.Any))
+                {
+                    m_Client.JoinMulticastGroup(s_MulticastGroup);
+                }
+                else
+                {
+                    m_Client.JoinMulticastGroup(s_MulticastGroup, m_Interface);
+                    m_Client.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, m_Interface.GetAddressBytes());
+                }
+                m_Client.MulticastLoopback = true;
             }
-            else
+            catch (SocketException ex)
             {
-                m_Client.JoinMulticastGroup(s_MulticastGroup, m_Interface);
-                m_Client.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, m_Interface.GetAddressBytes());
+                IonHelper.Log(IonHelper.HelpTraceLevel.Error, "mDNS: cannot open the socket on {0}: {1}", m_Interface, ex.Message);
+                State = DNSState.CANCELED;
+                m_Closed = true;
+                return;
             }
-            m_Client.MulticastLoopback = true;
 
-            m_QueryTimer = new Timer(OnQueryTimer, null, Timeout.Infinite, Timeout.Infinite);
-            m_ThreadId = ThreadManager.GetInstance().CreateThread("mDNS", new ThreadStart(ReceiveThread), true, ReceiveThreadStopHandler);
+            State = DNSState.ANNOUNCED;
+            m_ThreadId = IonHelper.CreateThread("mDNS", ReceiveThread, ReceiveThreadStopHandler);
+        }
+
+        /// <summary>
+        /// CANCELED when the socket could not be opened, CLOSED after Close.
+        /// </summary>
+        public DNSState State { get; protected set; }
+
+        protected bool IsClosed
+        {
+            get { return m_Closed; }
+        }
+
+        /// <summary>
+        /// Records the browser holds (services, texts, addresses).
+        /// </summary>
+        protected int CachedRecordCount
+        {
+            get
+            {
+                lock (m_LockObj)
+                {
+                    return m_Services.Count + m_Texts.Count + m_Addresses.Count;
+                }
+            }
         }
 
         /// <summary>
@@ -77,6 +116,24 @@ namespace Ion.IonmDns
         public static mDNS Create(IPAddress interfaceAddress, bool anyInterface)
         {
             return new mDNS(interfaceAddress, anyInterface);
+        }
+
+        /// <summary>
+        /// Opens an mDNS responder that answers for the host name ("name" gives "name.local.") at
+        /// the address and for the services registered on it.
+        /// </summary>
+        public static mDNS Create(IPAddress address, string hostName, bool anyInterface)
+        {
+            return new mDNSImpl(address, hostName, anyInterface);
+        }
+
+        /// <summary>
+        /// Announces the service and answers the queries for it until Close. Only a responder
+        /// (made with a host name) has a host to announce.
+        /// </summary>
+        public virtual void RegisterService(ServiceInfo info)
+        {
+            throw new NotSupportedException("An mDNS browser has no host to announce services on.");
         }
 
         /// <summary>
@@ -138,15 +195,36 @@ namespace Ion.IonmDns
             RestartQueries();
         }
 
-        public void Close()
+        public virtual void Close()
         {
             if (m_Closed)
+            {
+                m_QueryTimer.Dispose();
+                m_Client.Close();
                 return;
+            }
             m_Closed = true;
+            State = DNSState.CLOSED;
             m_QueryTimer.Dispose();
             m_Client.Close();
-            ThreadManager.GetInstance().StopThread(m_ThreadId, 2000);
+            IonHelper.StopThread(m_ThreadId, 2000);
             m_ThreadId = -1;
+        }
+
+        /// <summary>
+        /// Sends the message to the mDNS group, or to the end point given.
+        /// </summary>
+        protected void Send(byte[] message, IPEndPoint to)
+        {
+            if (!m_Closed)
+                m_Client.Send(message, message.Length, to ?? new IPEndPoint(s_MulticastGroup, c_Port));
+        }
+
+        /// <summary>
+        /// The questions of a query received; a responder answers them.
+        /// </summary>
+        internal virtual void HandleQuery(ushort id, List<DnsMessage.Question> questions, IPEndPoint remote)
+        {
         }
 
         #region Queries
@@ -240,6 +318,20 @@ namespace Ion.IonmDns
                 List<DnsMessage.Record> records = DnsMessage.ParseResponse(data, data.Length);
                 if (records != null && records.Count > 0)
                     HandleRecords(records);
+
+                List<DnsMessage.Question> questions = DnsMessage.ParseQuestions(data, data.Length);
+                if (questions != null && questions.Count > 0)
+                {
+                    try
+                    {
+                        HandleQuery(DnsMessage.ReadId(data), questions, remote);
+                    }
+                    catch (Exception ex)
+                    {
+                        if (!m_Closed)
+                            IonHelper.Log(IonHelper.HelpTraceLevel.Warning, "mDNS: cannot answer a query: {0}", ex.Message);
+                    }
+                }
             }
         }
 

@@ -885,7 +885,7 @@ namespace Ion.Framework.Logging
             // they are written only when that level is Verbose or above.
             if (TraceAllowed(TraceDestination.UserAccess, module, TraceLevel.Verbose))
             {
-                InternalLogUserAccess(DateTime.UtcNow, module.ToString(), msg);
+                InternalLogUserAccess(DateTime.UtcNow, TraceNames.Of(module), msg);
             }
         }
 
@@ -944,7 +944,7 @@ namespace Ion.Framework.Logging
             /* compile when required */
             DateTime timestamp = DateTime.UtcNow;
             string sMsg = string.Empty;
-            string mod = module.ToString();
+            string mod = TraceNames.Of(module);
             sMsg = this.FormatLog(msgFmt, msgParams);
 
             // Levels up to 5 go to the network queue whatever the module mask or other levels are.
@@ -1555,9 +1555,9 @@ namespace Ion.Framework.Logging
         /// </summary>
         void LogNetwork(DateTime timestamp, TraceModule module, TraceLevel level, string msg)
         {
-            string mod = module.ToString().PadRight(Constants.MaxLogModuleName, ' ');
+            string mod = TraceNames.Of(module).PadRight(Constants.MaxLogModuleName, ' ');
             string thd = string.Empty;
-            string lvl = level.ToString();
+            string lvl = TraceNames.Of(level);
             lock (m_NetLogsQueue)
             {
                 // Milliseconds since midnight of the timestamp, e.g. 01:02:03.004 gives 4 + (3 +
@@ -1661,8 +1661,8 @@ namespace Ion.Framework.Logging
             }
 
             /* Extract information about module and tracelevel. */
-            string mod = module.ToString().PadRight(Constants.MaxLogModuleName, ' ');
-            string lvl = level.ToString().PadRight(Constants.MaxLogLevelName, ' ');
+            string mod = TraceNames.Of(module).PadRight(Constants.MaxLogModuleName, ' ');
+            string lvl = TraceNames.Of(level).PadRight(Constants.MaxLogLevelName, ' ');
 
             // The date is printed only on the first line and when the day of year changes; the
             // separator then also goes straight to the console.
@@ -1769,7 +1769,7 @@ namespace Ion.Framework.Logging
                         m_Writer.WriteAttributeString("thread.name", Thread.CurrentThread.Name);
                         m_Writer.WriteAttributeString("thread.id", Thread.CurrentThread.ManagedThreadId.ToString());
                         m_Writer.WriteAttributeString("logger", logger);
-                        m_Writer.WriteAttributeString("trace.level", level.ToString());
+                        m_Writer.WriteAttributeString("trace.level", TraceNames.Of(level));
                         m_Writer.WriteCData(message);
                         m_Writer.WriteEndElement();
 
@@ -1834,7 +1834,7 @@ namespace Ion.Framework.Logging
                             m_BootupWriter.WriteAttributeString("thread.name", Thread.CurrentThread.Name);
                             m_BootupWriter.WriteAttributeString("thread.id", Thread.CurrentThread.ManagedThreadId.ToString());
                             m_BootupWriter.WriteAttributeString("logger", logger);
-                            m_BootupWriter.WriteAttributeString("trace.level", level.ToString());
+                            m_BootupWriter.WriteAttributeString("trace.level", TraceNames.Of(level));
                             m_BootupWriter.WriteString(message);
                             m_BootupWriter.WriteEndElement();
                         }
@@ -1882,7 +1882,7 @@ namespace Ion.Framework.Logging
                             m_InternalWriter.WriteAttributeString("thread.name", Thread.CurrentThread.Name);
                             m_InternalWriter.WriteAttributeString("thread.id", Thread.CurrentThread.ManagedThreadId.ToString());
                             m_InternalWriter.WriteAttributeString("logger", logger);
-                            m_InternalWriter.WriteAttributeString("trace.level", level.ToString());
+                            m_InternalWriter.WriteAttributeString("trace.level", TraceNames.Of(level));
                             m_InternalWriter.WriteString(message);
                             m_InternalWriter.WriteEndElement();
                         }
@@ -2102,7 +2102,7 @@ namespace Ion.Framework.Logging
                                     logItem.m_ThreadId.ToString(),
                                     logItem.m_ThreadName,
                                     logItem.m_LoggerName,
-                                    logItem.m_TraceLevel.ToString(),
+                                    TraceNames.Of(logItem.m_TraceLevel),
                                     logItem.m_Message);
                 }
                 // Native entries follow the managed ones in the same output.

@@ -71,7 +71,7 @@ namespace Ion.Framework.Logging
             // Forced to Diagnostic if ForceDiagnosticLevel is set. Otherwise use the given
             // level.
             logItem.m_TraceLevel = ForceDiagnosticLevel ? TraceLevel.Diagnostic : level;
-            logItem.m_LoggerName = module.ToString();
+            logItem.m_LoggerName = TraceNames.Of(module);
             try
             {
                 // The message is formatted only when arguments are given, so a bare message

@@ -179,6 +179,40 @@ namespace Ion.Framework.Point_to_Point
             return lResult;
         }
 
+        /// <summary>
+        /// Connects to FullUri once and reports how far it got, as the lower-case status name
+        /// ("connected", "servernotfound", "unauthorized", "urinotfound", ...): waits while the
+        /// client is still connecting (at most the connect timeout), then lets the first request
+        /// answer, and shuts the client down.
+        /// </summary>
+        public string TestConnection(string FullUri)
+        {
+            if (!Activate(FullUri))
+            {
+                return P2PActiveClientStatus.Invalid.ToString().ToLower();
+            }
+
+            int deadline = Environment.TickCount + SLEEPING_CONNECT_TIMEOUT;
+            Thread.Sleep(SLEEPING_TIME_MS);
+            while ((m_Status == P2PActiveClientStatus.NotConnected || m_Status == P2PActiveClientStatus.Connecting) &&
+                   (deadline - Environment.TickCount) > 0)
+            {
+                Thread.Sleep(SLEEPING_TIME_MS);
+            }
+
+            // A connected client learns from the first answer whether the server refuses it.
+            if (m_Status == P2PActiveClientStatus.Connected)
+            {
+                Thread.Sleep(4 * SLEEPING_TIME_MS);
+            }
+
+            string retVal = m_Status.ToString().ToLower();
+
+            Shutdown();
+
+            return retVal;
+        }
+
         /* Shutdown
          */
         public override void Shutdown()

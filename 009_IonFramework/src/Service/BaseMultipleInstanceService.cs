@@ -28,6 +28,19 @@ namespace Ion.Framework.Service
 
       #endregion Members
 
+      #region Constructors
+
+      protected BaseMultipleInstanceService()
+      {
+      }
+
+      protected BaseMultipleInstanceService(string componentName, bool boolIsPublished)
+         : base(componentName, boolIsPublished)
+      {
+      }
+
+      #endregion Constructors
+
       #region methods
 
       /// <summary>

@@ -19,8 +19,64 @@ namespace Ion.Framework.Service
    /// <summary>
    /// Must be derived from to create a service
    /// </summary>
-   public abstract class BaseService : WatchdogClient, IService
+   public abstract class BaseService : ApiObject, IService, IWatchdogClient, IDisposable
    {
+      #region Constructors
+
+      protected BaseService()
+      {
+         m_WatchdogClient = new ServiceWatchdogClient(this);
+      }
+
+      /// <summary>
+      /// A service published under a component name: when boolIsPublished is set, the service
+      /// manager registers its attributes (those added with AddPropertyRegInfo, else its
+      /// [Property] properties) when it registers the service; otherwise the service registers
+      /// them itself.
+      /// </summary>
+      protected BaseService(string componentName, bool boolIsPublished)
+         : base(0, componentName, false)
+      {
+         m_WatchdogClient = new ServiceWatchdogClient(this);
+         m_IsPublished = boolIsPublished;
+      }
+
+      #endregion Constructors
+
+      #region Watchdog
+
+      /// <summary>
+      /// The watchdog entry of the service: the watchdog validates the service through it.
+      /// </summary>
+      private sealed class ServiceWatchdogClient : WatchdogClient
+      {
+         private readonly BaseService m_Service;
+
+         public ServiceWatchdogClient(BaseService service)
+         {
+            m_Service = service;
+         }
+
+         public override bool Validate()
+         {
+            return m_Service.Validate();
+         }
+
+         public override string WatchdogClientName
+         {
+            get { return m_Service.WatchdogClientName; }
+         }
+      }
+
+      private readonly ServiceWatchdogClient m_WatchdogClient;
+
+      /// <summary>
+      /// Validate the service (the watchdog calls it periodically).
+      /// </summary>
+      public abstract bool Validate();
+
+      #endregion Watchdog
+
       #region Events
 
       /// <summary>
@@ -60,7 +116,17 @@ namespace Ion.Framework.Service
       protected ServiceDescription m_sd;
 
       // Configuration object
-      protected Configuration m_configuration;
+      protected Configuration m_Configuration;
+
+      /// <summary>
+      /// Reset flag of the current InitializeDatabase call, used by the CreateDatabase overloads
+      /// without one.
+      /// </summary>
+      private bool m_ResetConfiguration;
+
+      private bool m_IsPublished;
+
+      private bool m_Enabled = true;
 
       protected Ion.Framework.Logging.ILogger m_Logger = Ion.Framework.Logging.IonLogger.GetInstance();
 
@@ -79,7 +145,7 @@ namespace Ion.Framework.Service
       /// WatchDogName
       /// </summary>
 
-      public override string WatchdogClientName
+      public virtual string WatchdogClientName
       {
          get
          {
@@ -129,20 +195,31 @@ namespace Ion.Framework.Service
       /// </summary>
       public virtual void ExportConfiguration(StreamWriter writer, bool memory)
       {
-         if (m_configuration == null)
+         if (m_Configuration == null)
          {
             return;
          }
-         m_configuration.Export(writer, memory);
+         m_Configuration.Export(writer, memory);
       }
 
       /// <summary>
-      /// Initialise the database : perform some initialisation processes.
+      /// Initialise the database : perform some initialisation processes. The service manager
+      /// calls this form; it keeps the reset flag for the CreateDatabase overloads without one and
+      /// runs the parameterless InitializeDatabase.
       /// </summary>
       /// <param name="resetConfiguration">if true, reset the configuration and set it to default.</param>
       /// <param name="toDefault">if true, the database will default</param>
       /// <returns>true is the method succeeded</returns>
       public virtual bool InitializeDatabase(bool resetConfiguration, bool toDefault)
+      {
+         m_ResetConfiguration = resetConfiguration;
+         return InitializeDatabase();
+      }
+
+      /// <summary>
+      /// Creates the service's database (CreateDatabase) and retrieves its configuration.
+      /// </summary>
+      public virtual bool InitializeDatabase()
       {
          return true;
       }
@@ -152,33 +229,45 @@ namespace Ion.Framework.Service
       }
 
       /// <summary>
-      /// Handlers are attached on every call, so calling Initialize twice subscribes them twice and
-      /// each change is then reported twice.
+      /// The service manager calls this form: it keeps the description and runs the
+      /// parameterless Initialize.
       /// </summary>
       public virtual bool Initialize(ServiceDescription serviceDescription)
       {
          lock (m_LockService)
          {
             m_sd = serviceDescription;
+         }
 
-            if (m_configuration != null)
+         return Initialize();
+      }
+
+      /// <summary>
+      /// Handlers are attached on every call, so calling Initialize twice subscribes them twice and
+      /// each change is then reported twice.
+      /// </summary>
+      public virtual bool Initialize()
+      {
+         lock (m_LockService)
+         {
+            if (m_Configuration != null)
             {
-               m_configuration.PropertyChanged += new PropertyChangedEventHandler(OnConfigurationChanged);
-               m_configuration.ReloadPropertyChanged += new PropertyChangedEventHandler(OnReloadConfigurationChanged);
+               m_Configuration.PropertyChanged += new PropertyChangedEventHandler(OnConfigurationChanged);
+               m_Configuration.ReloadPropertyChanged += new PropertyChangedEventHandler(OnReloadConfigurationChanged);
             }
 
             // Persisting runs only when CreateDatabase wrote at least one file from defaults, or
             // was never called, so the fresh file receives the in-memory values.
-            if (!m_DatabaseAlreadyCreated && m_configuration != null)
+            if (!m_DatabaseAlreadyCreated && m_Configuration != null)
             {
-               m_configuration.Persist();
+               m_Configuration.Persist();
             }
 
          }
 
          // The health check is set outside the lock, and only for services that are not their own
          // provider.
-         if (serviceDescription.ProviderIdentifier != serviceDescription.Identifier)
+         if (m_sd != null && m_sd.ProviderIdentifier != m_sd.Identifier)
          {
             Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
          }
@@ -186,6 +275,60 @@ namespace Ion.Framework.Service
          return true;
       }
 
+      /// <summary>
+      /// A health condition (temperature, signal, ...) changed.
+      /// </summary>
+      public virtual void HealthConditionChanged(HealthConditionType type, HealthCondition oldHealthCondition, HealthCondition newHealthCondition, EventManagerArgs args)
+      {
+      }
+
+      /// <summary>
+      /// Whether the service is switched on; kept in the "Enabled" entry of the configuration when
+      /// the service has one.
+      /// </summary>
+      public virtual bool Enabled
+      {
+         get
+         {
+            if (m_Configuration != null && m_Configuration["Enabled"] != null)
+            {
+               return Convert.ToBoolean(m_Configuration["Enabled"]);
+            }
+            return m_Enabled;
+         }
+         set
+         {
+            m_Enabled = value;
+            if (m_Configuration != null)
+            {
+               m_Configuration["Enabled"] = value;
+            }
+         }
+      }
+
+      /// <summary>
+      /// Whether the product enables the service (its feature).
+      /// </summary>
+      public virtual bool IsServiceEnabled()
+      {
+         return true;
+      }
+
+      /// <summary>
+      /// Whether the service manager registers the service's attributes itself.
+      /// </summary>
+      public bool IsPublished
+      {
+         get { return m_IsPublished; }
+      }
+
+      /// <summary>
+      /// Fires the event topic through the event manager.
+      /// </summary>
+      public void RaiseEvent(object sender, string topicName, EventArgs e)
+      {
+         EventManager.GetInstance().Fire(sender, topicName, e);
+      }
 
       /// <summary>
       /// Shutdown the service and do some cleaning
@@ -300,8 +443,9 @@ namespace Ion.Framework.Service
                      value = Convert.ChangeType(iterator.Current.Value, p.PropertyType);
                   }
 
-                  // if there's no change on the old value, mark the status as such
-                  if (!p.GetValue(childInstance, null).Equals(value))
+                  // if there's no change on the old value, mark the status as such (unless the
+                  // caller forces the update)
+                  if (iterator.Current.ForceUpdate || !p.GetValue(childInstance, null).Equals(value))
                   {
                      p.SetValue(childInstance, value, null);
                      iterator.Current.Status = AttributeStatus.ok;
@@ -334,13 +478,37 @@ namespace Ion.Framework.Service
       /// </summary>
       public virtual List<PropertyDescription> SaveProperties(PropertyNameList propertyNames)
       {
-         if (m_configuration != null)
+         if (m_Configuration != null)
          {
             // Without a configuration object nothing is saved and null is returned, not an empty
             // list.
-            return m_configuration.Persist(propertyNames);
+            return m_Configuration.Persist(propertyNames);
          }
          return null;
+      }
+
+      /// <summary>
+      /// Update the database with all the property values hold on the service
+      /// </summary>
+      public List<PropertyDescription> SaveProperties()
+      {
+         return SaveProperties(null);
+      }
+
+      /// <summary>
+      /// Saves the listed entries of the configuration (all of them for null).
+      /// </summary>
+      protected List<PropertyDescription> Persist(PropertyNameList propertyNames)
+      {
+         return m_Configuration != null ? m_Configuration.Persist(propertyNames) : null;
+      }
+
+      /// <summary>
+      /// Set one property (SetProperties with a single description).
+      /// </summary>
+      public virtual PropertyDescription SetProperty(PropertyDescription property)
+      {
+         return SetProperties(new List<PropertyDescription> { property })[0];
       }
 
       /// <summary>
@@ -351,11 +519,11 @@ namespace Ion.Framework.Service
       public virtual List<PropertyDescription> ReloadProperties(PropertyNameList propertyNames)
       {
          List<PropertyDescription> propDescs = null;
-         if (m_configuration != null)
+         if (m_Configuration != null)
          {
             // The refreshed list is indexed in step with propertyNames, so Refresh must return one
             // entry per name, in the same order.
-            propDescs = m_configuration.Refresh(propertyNames);
+            propDescs = m_Configuration.Refresh(propertyNames);
             int index = 0;
             foreach (PropertyName pn in propertyNames)
             {
@@ -382,6 +550,24 @@ namespace Ion.Framework.Service
          return null;
       }
 
+      /// <summary>
+      /// Instance names of the component; by default those of GetInstanceNames().
+      /// </summary>
+      public virtual string[] GetInstanceNames(string componentName)
+      {
+         return GetInstanceNames();
+      }
+
+      /// <summary>
+      /// The description of one property (GetProperties with a single name).
+      /// </summary>
+      public virtual PropertyDescription GetProperty(PropertyName propertyName, bool includePropertyAttribute)
+      {
+         PropertyNameList propertyNames = new PropertyNameList();
+         propertyNames.AddPropertyName(propertyName.Name, propertyName.AlternateName);
+         return GetProperties(propertyNames, includePropertyAttribute)[0];
+      }
+
       public virtual bool IsComponentValid(string alternatePropertyName)
       {
          return true;
@@ -393,6 +579,7 @@ namespace Ion.Framework.Service
       public override void Dispose()
       {
          base.Dispose();
+         m_WatchdogClient.Dispose();
       }
 
       /// <summary>
@@ -440,6 +627,19 @@ namespace Ion.Framework.Service
          DirectoryInfo databaseDirectory = EnvironmentInfo.GetDatabaseDirectory();
          string fileName = Path.Combine(databaseDirectory.FullName, file);
          return File.Exists(fileName);
+      }
+
+      /// <summary>
+      /// CreateDatabase with the reset flag of the current InitializeDatabase call.
+      /// </summary>
+      protected virtual void CreateDatabase(string file, string resource, ResourceManager resMgr)
+      {
+         CreateDatabase(file, resource, resMgr, m_ResetConfiguration);
+      }
+
+      protected virtual void CreateDatabase(string[] file, string[] resource, ResourceManager resMgr)
+      {
+         CreateDatabase(file, resource, resMgr, m_ResetConfiguration);
       }
 
       protected virtual void CreateDatabase(string file, string resource, ResourceManager resMgr, bool resetConfiguration)

@@ -47,6 +47,15 @@ namespace Ion.Framework.Service
       }
 
       /// <summary>
+      /// Register only the named services (the service manager's minimal start brings up the
+      /// essential ones this way); by default all of them.
+      /// </summary>
+      public virtual void RegisterServices(List<string> identifiers)
+      {
+         RegisterServices();
+      }
+
+      /// <summary>
       /// Unregister a specific service
       /// </summary>
       public virtual void UnregisterService(string identifier)

@@ -116,13 +116,13 @@ namespace Ion.Framework.Service
         /* This method enlists this object to an ambient transaction. If there's no ambient
          * transaction returns false. Caller should take care of doing a save.
          */
-        public bool Enlist(bool automaticSave)
+        public bool Enlist(bool enlistXmlTransactionManager)
         {
             // The root node is set by the constructor, which already dereferences it, so in
             // practice this returns true whether or not there is an ambient transaction.
             if (m_RootNode != null)
             {
-                ((TransactedXmlDocument)m_RootNode.OwnerDocument).Enlist(automaticSave);
+                ((TransactedXmlDocument)m_RootNode.OwnerDocument).Enlist(enlistXmlTransactionManager);
                 return true;
             }
             return false;
@@ -160,7 +160,7 @@ namespace Ion.Framework.Service
                     // the entry's "type" attribute. A missing "type" attribute, or a name that is
                     // not a TypeCode member, throws here. The result is then cached, so later
                     // reads skip the XPath query until an aborted transaction clears the cache.
-                    object val = Convert.ChangeType(node.InnerText, (TypeCode)Enum.Parse(typeof(TypeCode), node.Attributes["type"].Value));
+                    object val = Convert.ChangeType(EntryText(node), (TypeCode)Enum.Parse(typeof(TypeCode), node.Attributes["type"].Value));
                     m_NameValueCache[name] = val;
                     return val;
                 }
@@ -200,7 +200,7 @@ namespace Ion.Framework.Service
                     // No change is reported only when the stored text is non-empty and matches the
                     // new text by ordinal, case-sensitive comparison. Writing an empty value
                     // therefore always counts as a change and raises PropertyChanged again.
-                    if(node.InnerText != null && node.InnerText != string.Empty && string.Compare(node.InnerText,
+                    if(node.InnerText != null && node.InnerText != string.Empty && string.Compare(EntryText(node),
                         Convert.ToString(value),false) == 0)
                     {
                         changed = false;
@@ -208,7 +208,7 @@ namespace Ion.Framework.Service
 
                     if (changed)
                     {
-                        node.InnerText = Convert.ToString(value);
+                        node.InnerText = node.Attributes[c_EncryptedAttribute] != null ? Encrypt(Convert.ToString(value)) : Convert.ToString(value);
                         // The cache keeps the object exactly as written, not the parsed text, so
                         // before an abort an enum still reads back as an enum.
                         m_NameValueCache[name] = value;
@@ -496,8 +496,7 @@ namespace Ion.Framework.Service
                 xmlDoc.Enlist(true);
                 XmlNode newNode = xmlDoc.CreateNode(XmlNodeType.Element, "configuration", null);
 
-                config = Reflection.CreateInstance(configurationType.FullName
-                    + "," + configurationType.Assembly.GetName(), new object[] { newNode }) as Configuration;
+                config = CreateInstance(configurationType, newNode);
                 config.UniqueId = uniqueId;
                 config.ServiceType = serviceType;
                 // The node is appended only after both attributes are set, so queries never see it
@@ -546,7 +545,7 @@ namespace Ion.Framework.Service
                     node.Attributes["uniqueId"].Value = uniqueId;
                 }
 
-                configClone = Reflection.CreateInstance(configurationType.FullName + "," + configurationType.Assembly.GetName(), new object[] { cloneNode }) as Configuration;
+                configClone = CreateInstance(configurationType, cloneNode);
                 configClone.UniqueId = uniqueId;
                 configClone.ServiceType = serviceType;
 
@@ -581,9 +580,7 @@ namespace Ion.Framework.Service
                 {
                     // The configuration type must have a public constructor that takes an XmlNode,
                     // because it is built through reflection from its assembly-qualified name.
-                    config = Reflection.CreateInstance(
-                        configurationType.FullName + "," + configurationType.Assembly.GetName(), new object[] { node }
-                    ) as Configuration;
+                    config = CreateInstance(configurationType, node);
                 }
             }
             return config;
@@ -616,8 +613,7 @@ namespace Ion.Framework.Service
                 {
                     foreach (XmlNode node in nodes)
                     {
-                        Configuration c = Reflection.CreateInstance(configurationType.FullName + "," + configurationType.Assembly.GetName(),
-                                    new object[] { node }) as Configuration;
+                        Configuration c = CreateInstance(configurationType, node);
                         configs.Add(c);
                     }
                 }

@@ -20,6 +20,7 @@ namespace Ion.Framework.Service
         private AttributeStatus m_Status;
         private bool m_PropertyAttributeIncluded;
         private object m_Instance;
+        private PropertyInfo m_PropertyInfo;
 
         private string m_Name = string.Empty;
         private string m_AlternateName = string.Empty;
@@ -157,6 +158,34 @@ namespace Ion.Framework.Service
             m_BoardId = propertyDescription.m_BoardId;
             m_PropertyAttributeIncluded = propertyDescription.PropertyAttributeIncluded;
         }       
+
+        /// <summary>
+        /// The property the description was read from; callers clear it so that SetProperties
+        /// resolves the property by name.
+        /// </summary>
+        public PropertyInfo PropertyInfo
+        {
+            get { return m_PropertyInfo; }
+            set { m_PropertyInfo = value; }
+        }
+
+        /// <summary>
+        /// Set the property even when it already holds the value.
+        /// </summary>
+        public bool ForceUpdate { get; set; }
+
+        /// <summary>
+        /// A value applied for the moment only: the service drops it from what it saves.
+        /// </summary>
+        public bool IsTemporary { get; set; }
+
+        /// <summary>
+        /// The object that holds the property.
+        /// </summary>
+        public object Instance
+        {
+            get { return m_Instance; }
+        }
 
         /// <summary>
         /// Gets or sets the value of the attribute or property.
@@ -374,6 +403,7 @@ namespace Ion.Framework.Service
             m_Name = propertyInfo.Name;
 
             m_Instance = instance;
+            m_PropertyInfo = propertyInfo;
 
             // Without a PropertyName, board id stays 0 and the alternate name stays empty.
             if (propName != null)

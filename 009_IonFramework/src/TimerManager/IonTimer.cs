@@ -89,6 +89,22 @@ namespace Ion.Framework.TimerManager
         }
 
         /// <summary>
+        /// Schedules this timer to expire dueTime seconds from now, then every period seconds
+        /// until it is cancelled.
+        /// </summary>
+        public bool ScheduleTaskInSeconds(int dueTime, int period)
+        {
+            TimerManager timerManager = TimerManager.GetInstance();
+
+            if (timerManager == null)
+            {
+                throw new Exception("TimerManager disposed. Cannot Schedule a new task");
+            }
+
+            return timerManager.ScheduleTask(this, dueTime * 1000, period * 1000);
+        }
+
+        /// <summary>
         /// Cancels the scheduled expiration; returns false when the timer was not scheduled.
         /// </summary>
         public bool CancelTimer()

@@ -7,6 +7,13 @@ namespace Ion.Framework.TimerManager
     {
         private IonTimer m_Timer;
         private int m_ExpirationTime;
+        private int m_Period;
+
+        internal TimerInfo(IonTimer timer, int dueTime, int period)
+            : this(timer, dueTime)
+        {
+            m_Period = period;
+        }
 
         internal TimerInfo(IonTimer timer, int dueTime)
         {
@@ -21,6 +28,17 @@ namespace Ion.Framework.TimerManager
             get
             {
                 return m_Timer;
+            }
+        }
+
+        /// <summary>
+        /// Milliseconds between two expirations of a periodic timer; 0 for a one-shot timer.
+        /// </summary>
+        internal int Period
+        {
+            get
+            {
+                return m_Period;
             }
         }
 

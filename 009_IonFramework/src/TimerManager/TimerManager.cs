@@ -49,14 +49,23 @@ namespace Ion.Framework.TimerManager
         /// </summary>
         public bool ScheduleTask(IonTimer timer, int dueTime)
         {
+            return ScheduleTask(timer, dueTime, 0);
+        }
+
+        /// <summary>
+        /// Has the timer expire dueTime milliseconds from now, then every period milliseconds
+        /// (period 0: once). Returns false for a negative time.
+        /// </summary>
+        public bool ScheduleTask(IonTimer timer, int dueTime, int period)
+        {
             if (timer == null)
                 throw new ArgumentNullException("timer");
-            if (dueTime < 0 || !m_Running)
+            if (dueTime < 0 || period < 0 || !m_Running)
                 return false;
 
             lock (m_LockObj)
             {
-                m_Timers[timer.Id] = new TimerInfo(timer, dueTime);
+                m_Timers[timer.Id] = new TimerInfo(timer, dueTime, period);
             }
             m_Changed.Set();
             return true;
@@ -96,6 +105,15 @@ namespace Ion.Framework.TimerManager
                         {
                             expired.Add(info);
                             m_Timers.Remove(info.Timer.Id);
+                            // A periodic timer is due again one period on; a handler that
+                            // cancels it removes this next expiration.
+                            if (info.Period > 0)
+                            {
+                                TimerInfo next = new TimerInfo(info.Timer, info.Period, info.Period);
+                                m_Timers[info.Timer.Id] = next;
+                                if (wait == Timeout.Infinite || info.Period < wait)
+                                    wait = info.Period;
+                            }
                         }
                         else if (wait == Timeout.Infinite || remaining < wait)
                         {

@@ -132,6 +132,19 @@ namespace Ion.Framework.VideoArchive {
             return list;
         }
 
+        /// <summary>
+        /// The searchable archive index of the device archive of that board; null when none is.
+        /// </summary>
+        public static IVideoArchiveIndexSearch GetArchiveIndexSearchInstance(int boardId) {
+            foreach (IVideoArchiveIndexSearch search in GetArchiveIndexSearchInstance()) {
+                IDeviceArchive deviceArchive = search as IDeviceArchive;
+                if (deviceArchive != null && deviceArchive.BoardId == boardId) {
+                    return search;
+                }
+            }
+            return null;
+        }
+
         public void ClearIndex() {
             // The ready flag is cleared before the lock is taken, so readers see the index as not
             // ready before it empties.

@@ -9,6 +9,9 @@ namespace Ion.Framework.Http.Authentication
         MD5,
         SHA256,
         SHA512,
-        SHA512_256
+        SHA512_256,
+
+        // Name the services use.
+        Md5 = MD5,
     }
 }
