@@ -122,5 +122,27 @@ namespace Ion.Framework.Tests
             saved.Load(m_File);
             Assert.Equal("10", saved.SelectSingleNode("/data/configuration[@uniqueId='camera-2']/configurationentry[@name='Brightness']").InnerText);
         }
+
+        [Fact]
+        public void EncryptedEntryIsStoredCipheredAndReadPlain()
+        {
+            Configuration config;
+            using (TransactionScope scope = new TransactionScope())
+            {
+                config = Configuration.CreateNew("camera-3", ServiceType, typeof(TestConfiguration));
+                config["Password"] = "secret";
+                config.SetEncrypted("Password");
+                scope.Complete();
+            }
+
+            Assert.True(config.IsEncrypted("Password"));
+            Assert.False(config.IsEncrypted("Missing"));
+            XmlDocument saved = new XmlDocument();
+            saved.Load(m_File);
+            Assert.NotEqual("secret", saved.SelectSingleNode("/data/configuration[@uniqueId='camera-3']/configurationentry[@name='Password']").InnerText);
+
+            Configuration.ClearCache();
+            Assert.Equal("secret", Configuration.Retrieve("camera-3", ServiceType, typeof(TestConfiguration))["Password"]);
+        }
     }
 }
