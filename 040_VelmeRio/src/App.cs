@@ -14,11 +14,13 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
 using Ion.Framework;
-using Ion.Framework.BoardInfoCanary;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
-using Ion.Framework.StatusNotification;
 using Ion.Framework.Helpers;
+using Microsoft.Win32.TaskScheduler;
+using Action = System.Action;
+using TaskCreation = Microsoft.Win32.TaskScheduler.TaskCreation;
+using TaskRunLevel = Microsoft.Win32.TaskScheduler.TaskRunLevel;
 
 namespace VelmeRio
 {
@@ -264,14 +266,14 @@ namespace VelmeRio
                                 DisplayLibWrap.SetCurrentVideoModeForDisplayDevice(
                                     screen.DeviceName,
                                     recommendedMode,
-                                    delayApply: false);
+                                    reset: false);
 
                                 DisplayLibWrap.SetCurrentBoundsForDisplayDevice(
                                     screen.DeviceName,
                                     newCorrectBounds,
-                                    delayApply: false);
+                                    reset: false);
 
-                                DisplayLibWrap.SetCurrentBoundsForDisplayDevice(null, null, delayApply: true);
+                                DisplayLibWrap.SetCurrentBoundsForDisplayDevice(null, null, reset: true);
 
                                 // Refresh current display mode after changes
                                 currentMode = DisplayLibWrap.GetCurrentVideoModeForDisplayDevice(screen.DeviceName);

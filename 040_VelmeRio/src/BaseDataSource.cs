@@ -116,7 +116,7 @@ namespace VelmeRio
 
         private string m_ProfileToken = string.Empty;
 
-        private DatasourcePtzCapabilities m_PtzCapabilities = null;
+        private DatasourcePtzCapabilities m_PtzCapabilities = DatasourcePtzCapabilities.None;
 
         private bool m_PtzEnabled = false;
 

@@ -1,5 +1,4 @@
 using Ion.Framework;
-using Ion.Framework.EventLogging;
 using Ion.Framework.Logging;
 using System;
 using System.IO;

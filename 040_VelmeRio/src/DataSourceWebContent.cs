@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Ion.Framework;
-using Ion.Framework.EventLogging;
 
 namespace VelmeRio
 {

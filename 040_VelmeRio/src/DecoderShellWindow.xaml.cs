@@ -1,5 +1,4 @@
 using Ion.Framework;
-using Ion.Framework.Diagnostics;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using IonApi;
@@ -16,6 +15,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using DrawingImaging = System.Drawing.Imaging;
+using Action = System.Action;
 
 namespace VelmeRio
 {

@@ -324,7 +324,7 @@ namespace VelmeRio
         /// <returns>An array of video modes</returns>
         public static VideoMode[] GetVideoModesForDisplayDevice(string displayDevice)
         {
-            s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+            s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                 "|   Getting video modes for display device: " + displayDevice);
             var videoModes = new List<VideoMode>();
             if (displayDevice != null)
@@ -450,7 +450,7 @@ namespace VelmeRio
                     }
                     // Each logged line shows size, frequency, IsBest and IsRecommended in the
                     // final list order.
-                    videoModes.ForEach(x => s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                    videoModes.ForEach(x => s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                         $"|   Available video mode: {x.Width}x{x.Height} {x.Frequency} - {x.IsBest} {x.IsRecommended}"));
                 }
             }
@@ -546,7 +546,7 @@ namespace VelmeRio
                 // bit depth, position and orientation, are passed back unchanged.
                 if (EnumDisplaySettings(displayDevice, ENUM_CURRENT_SETTINGS, ref devMode))
                 {
-                    s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Verbose,
+                    s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Verbose,
                         $"|   Setting video mode from: {devMode.dmPelsWidth}x{devMode.dmPelsHeight} {devMode.dmDisplayFlags} {devMode.dmDisplayFrequency}");
 
                     // Update settings's for new properties.
@@ -577,7 +577,7 @@ namespace VelmeRio
                         flags |= ChangeDisplaySettingsFlags.CDS_NORESET;
                     }
                     var status = ChangeDisplaySettingsEx(displayDevice, ref devMode, IntPtr.Zero, flags, IntPtr.Zero);
-                    s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                    s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                         $"|   Setting video mode to: {devMode.dmPelsWidth}x{devMode.dmPelsHeight} {devMode.dmDisplayFlags} {devMode.dmDisplayFrequency}, Status: {status}");
 
                     // Only DISP_CHANGE.Successful counts as success. Restart and every error code
@@ -589,7 +589,7 @@ namespace VelmeRio
                 }
                 else
                 {
-                    s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic, "|   Unable to set video mode.");
+                    s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic, "|   Unable to set video mode.");
                 }
             }
             else if (reset)
@@ -598,7 +598,7 @@ namespace VelmeRio
                 // and the DEVMODE.
                 var status = ChangeDisplaySettingsEx(IntPtr.Zero, IntPtr.Zero, IntPtr.Zero,
                                                 ChangeDisplaySettingsFlags.CDS_NONE, IntPtr.Zero);
-                s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                     $"|   Reset screens: {status}");
                 if (status == DISP_CHANGE.Successful)
                 {
@@ -650,7 +650,7 @@ namespace VelmeRio
                 devMode.dmDriverExtra = 0;
                 if (EnumDisplaySettings(displayDevice, ENUM_CURRENT_SETTINGS, ref devMode))
                 {
-                    s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                    s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                         $"Setting position/resolution from: {devMode.dmPosition.x}x{devMode.dmPosition.y} {devMode.dmPelsWidth}x{devMode.dmPelsHeight}");
 
                     // Update settings's for new properties.
@@ -674,14 +674,14 @@ namespace VelmeRio
                         flags |= ChangeDisplaySettingsFlags.CDS_NORESET;
                     }
                     var status = ChangeDisplaySettingsEx(displayDevice, ref devMode, IntPtr.Zero, flags, IntPtr.Zero);
-                    s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                    s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                         $"Setting position/resolution to: {devMode.dmPosition.x}x{devMode.dmPosition.y} {devMode.dmPelsWidth}x{devMode.dmPelsHeight}, Status: {status}");
 
                     // This log line repeats the status when reset was requested. The status itself
                     // comes from the same single call above.
                     if (reset)
                     {
-                        s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                        s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                             $"Reset screens: {status}");
                     }
 
@@ -692,7 +692,7 @@ namespace VelmeRio
                 }
                 else
                 {
-                    s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic, "Unable to set resolution.");
+                    s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic, "Unable to set resolution.");
                 }
             }
             else if (reset)
@@ -700,7 +700,7 @@ namespace VelmeRio
                 var status = ChangeDisplaySettingsEx(IntPtr.Zero, IntPtr.Zero, IntPtr.Zero,
                                 ChangeDisplaySettingsFlags.CDS_NONE, IntPtr.Zero);
 
-                s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
+                s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Diagnostic,
                     $"Reset screens: {status}");
 
                 if (status == DISP_CHANGE.Successful)
@@ -783,14 +783,14 @@ namespace VelmeRio
 			foreach (Screen screen in Screen.AllScreens)
 			{
 				// Windows WPF only understands Effective DPI so this is the only valid setting to be concerned about.
-				s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, "DPI for: " + screen.DeviceName);
+				s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, "DPI for: " + screen.DeviceName);
 				uint x, y;
 				screen.GetDpi(DpiType.Angular, out x, out y);
-				s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, $"   Angular DPI - x: {x}, y: {y}");
+				s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, $"   Angular DPI - x: {x}, y: {y}");
 				screen.GetDpi(DpiType.Effective, out x, out y);
-				s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, $"   Effective DPI - x: {x}, y: {y}");
+				s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, $"   Effective DPI - x: {x}, y: {y}");
 				screen.GetDpi(DpiType.Raw, out x, out y);
-				s_Logger.Log(LogModules.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, $"   Raw DPI - x: {x}, y: {y}");
+				s_Logger.Log(Ion.Framework.Logging.TraceModule.DiagnosticApp, Ion.Framework.Logging.TraceLevel.Info, $"   Raw DPI - x: {x}, y: {y}");
 			}
 		}
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Ion.Framework.Data.ConfigFiles;
 using IonApi;
 using VelmeRio.Interfaces;
 

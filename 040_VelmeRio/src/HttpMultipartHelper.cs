@@ -19,7 +19,8 @@ namespace VelmeRio
         Completed,
         Error,
         Cancelled,
-        Multipart
+        Multipart,
+        Invalid
     };
 
     partial class HttpMultipartHelper

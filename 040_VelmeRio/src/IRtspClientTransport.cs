@@ -1,5 +1,3 @@
-using Ion.DataProcessing.Video;
-using Ion.DataProcessing;
 using Ion.Framework;
 using System;
 

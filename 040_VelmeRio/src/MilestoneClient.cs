@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
-using Ion.Com;
 using Ion.Framework.Logging;
 using ServerCommandWrapper;
 using ServerCommandWrapper.Basic;

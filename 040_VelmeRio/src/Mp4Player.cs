@@ -26,6 +26,9 @@ namespace VelmeRio
     public enum DataSourceDecoderError
     {
         Ok,
+        NERR_NoError = Ok,
+        DECODER_NO_ERROR = Ok,
+        DSDE_NO_ERROR = Ok,
         DecoderInitializationFailed,
         DecoderNotStarted,
         DecoderError,

@@ -715,7 +715,7 @@ namespace VelmeRio
             {
                 string subject = certificate == null ? "<none>" : certificate.Subject;
                 ShellContext.GetInstance().Logger.Log(
-                    LogMessageSources.E_LOG_SOURCE_ONVIF, TraceLevel.LEVEL_WARNING,
+                    TraceModule.E_LOG_SOURCE_ONVIF, TraceLevel.LEVEL_WARNING,
                     string.Format("RTSP HTTPS certificate validation failed for {0}: {1}; Subject={2}.",
                         m_TunnelUri.Host, sslPolicyErrors, subject));
             }

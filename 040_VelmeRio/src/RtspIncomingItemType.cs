@@ -1,5 +1,3 @@
-using ComONE;
-using Ion.DataProcessing.Video;
 using Ion.Framework;
 using System.Security.Cryptography;
 
@@ -11,6 +9,11 @@ namespace VelmeRio
     internal enum RtspIncomingItemType
     {
         Response,
-        InterleavedPacket
+        InterleavedPacket,
+        Rtp,
+        /// <summary>
+        /// No data is carried; marks the end of the connection.
+        /// </summary>
+        ConnectionLost
     }
 }
