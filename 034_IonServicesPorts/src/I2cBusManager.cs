@@ -29,6 +29,10 @@ namespace Ion.Services.Ports
 
         private I2cTcpServer                    m_TcpServer = null;
         private IntPtr                          m_UnmanagedInst = IntPtr.Zero;
+        /// <summary>
+        /// Log module of the I2C bus messages.
+        /// </summary>
+        private const TraceModule               LoggerModule = TraceModule.IO;
 
         #endregion
 
@@ -121,7 +125,7 @@ namespace Ion.Services.Ports
                 ServiceManager.GetInstance().RegisterComponentAttributes(this);
 
                 // Retrieve Bus Manager unmanaged instance
-                m_UnmanagedInst = I2CBusWrapper.LibWrap.I2cBusGetUnmanagedInstance();
+                m_UnmanagedInst = I2cBusWrapper.LibWrap.I2cBusGetUnmanagedInstance();
                 if (IntPtr.Zero == m_UnmanagedInst)
                 {
                     m_Logger.Log(LoggerModule, TraceLevel.Error, "I2cBusManager: Unable to retrieve an I2cBus Unmanaged Instance");
@@ -144,7 +148,7 @@ namespace Ion.Services.Ports
                 //free unmanaged
                 if (IntPtr.Zero != m_UnmanagedInst)
                 {
-                    I2CBusWrapper.LibWrap.I2cBusReleaseUnmanagedInstance(m_UnmanagedInst);
+                    I2cBusWrapper.LibWrap.I2cBusReleaseUnmanagedInstance(m_UnmanagedInst);
                     m_UnmanagedInst = IntPtr.Zero;
                 }
             }
@@ -394,7 +398,7 @@ namespace Ion.Services.Ports
             {
                 // Retrieve actual Raw capabilities from the target
                 var pVariants = IntPtr.Zero;
-                if (I2CBusWrapper.LibWrap.I2cBusGetUnmanagedCapabilities(pUnmanagedInstance, boardId, cpuId, ref pVariants) != IonResult.Success)
+                if (I2cBusWrapper.LibWrap.I2cBusGetUnmanagedCapabilities(pUnmanagedInstance, boardId, cpuId, ref pVariants) != IonResult.Success)
                 {
                     m_Logger.Log(LoggerModule, TraceLevel.Notice, "I2cBusGetUnmanagedCapabilities: Failed to get target's capabilities");
                     return outlist;
@@ -403,7 +407,7 @@ namespace Ion.Services.Ports
                 // build VariantList from Raw bitstream
                 var variantList = new VariantList();
                 variantList.DeserializeFromUnmanaged(pVariants);
-                I2CBusWrapper.LibWrap.VariantListReleaseStream(pVariants);
+                I2cBusWrapper.LibWrap.VariantListReleaseStream(pVariants);
                 pVariants = IntPtr.Zero;
 
                 if (variantList.Count < 1)

@@ -21,6 +21,14 @@ namespace Ion.Services.Ports
         void DataReceived(byte[] data, uint dataLen);
     }
 
+    /// <summary>
+    /// A message decoded from the received data and queued for ProcessReceivedMessage; each
+    /// interpreter defines its own message classes.
+    /// </summary>
+    public interface IInterpreterMessage
+    {
+    }
+
     public interface IInterpreterResponseMessage : IInterpreterPublicMsg
     {
         Byte[] Serialize();

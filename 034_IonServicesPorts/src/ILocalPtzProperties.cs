@@ -1,4 +1,3 @@
-using Ion.Services.Core.Common.Services;
 using Ion.Services.Media.Common;
 
 namespace Ion.Services.Ports

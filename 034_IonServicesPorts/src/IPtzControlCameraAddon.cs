@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Ion.Framework;
 using Ion.Services.Ports.Common;
+using Ion.Services.Ports.Ptz;
 
 namespace Ion.Services.Ports
 {

@@ -1,4 +1,5 @@
 using Ion.Services.Media.Common;
+using Ion.Services.Ports.Ptz;
 
 namespace Ion.Services.Ports {
 

@@ -7,5 +7,9 @@ namespace Ion.Services.Ports.CanBusWrapper
         FREQUENCY = 1,
         QUEUE_MASK = 2,
         QUEUE_FILTER = 3,
+        // Names CanBus uses for the same entries.
+        BUS_FREQ = FREQUENCY,
+        RX_MASK = QUEUE_MASK,
+        FILTER = QUEUE_FILTER,
     }
 }

@@ -1,5 +1,4 @@
 using Ion.Framework;
-using Ion.Framework.Commands;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
@@ -11,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Linq;
-using System.Diagnostics;
 using CanBusMode = Ion.Services.Ports.Common.CanBusMode;
 
 namespace Ion.Services.Ports.Data
@@ -19,7 +17,7 @@ namespace Ion.Services.Ports.Data
     /// <summary>
     /// A data object that represents an CANBUS interface 
     /// </summary>
-    public class CanBus : DataObject, ICanBus
+    public class CanBus : DataObject, ICanBus, IApplyContextMember
     {
         #region Variables
 

@@ -1,11 +1,9 @@
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Services.Ports.Common;
-using Ion.Services.Ports.Properties;
 using System;
 using System.Collections.Generic;
 using System.IO;

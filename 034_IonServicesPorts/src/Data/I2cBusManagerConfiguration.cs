@@ -1,6 +1,5 @@
 namespace Ion.Services.Ports.Data{
 	using Ion.Framework;
-	using Ion.Framework.Schema;
 	using Ion.Framework.Service;
 	
 	

@@ -4,7 +4,6 @@ namespace Ion.Services.Ports.Data
     using System.Threading;
 
     using Ion.Framework;
-    using Ion.Framework.Configuration;
     using Ion.Framework.Core;
     using Ion.Framework.Logging;
     using Ion.Framework.Service;

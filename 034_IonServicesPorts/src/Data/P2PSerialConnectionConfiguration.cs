@@ -2,7 +2,6 @@ namespace Ion.Services.Ports.Data{
 	using System;
 	using System.Transactions;
 	using Ion.Framework;
-	using Ion.Framework.Schema;
 	using Ion.Framework.Service;
 	
 	[XmlDataProvider("P2PSerialConnectionConfiguration.xml", "configuration.xsd")]

@@ -1,7 +1,6 @@
 namespace Ion.Services.Ports.Data{
 	using System;
 	using Ion.Framework;
-	using Ion.Framework.Schema;
 	using Ion.Framework.Service;
 
 

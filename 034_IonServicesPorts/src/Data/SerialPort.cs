@@ -1,16 +1,14 @@
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
-using Ion.Framework.IPC;
 using Ion.Framework.Logging;
 using Ion.Framework.Point_to_Point;
-using Ion.Framework.PTZ;
 using Ion.Framework.Service;
-using Ion.Framework.Utilities;
 using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Serial;
 using System;
 using System.Collections.Generic;
+using LogGroups = Ion.Framework.Logging.TraceModule;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;

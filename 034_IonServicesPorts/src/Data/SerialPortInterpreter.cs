@@ -4,7 +4,6 @@ using Ion.Framework.Diagnostic;
 using Ion.Framework.Service;
 using Ion.Services.Ports.Common;
 using System;
-using System.Data.SqlClient;
 
 namespace Ion.Services.Ports.Data
 {

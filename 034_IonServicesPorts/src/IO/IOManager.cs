@@ -10,7 +10,6 @@ using Ion.Framework.Logging;
 using System.Runtime.InteropServices;
 using System.Security;
 using Ion.Framework.Service;
-using Ion.Framework.Exceptions;
 using Ion.Services.Ports.IO;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;

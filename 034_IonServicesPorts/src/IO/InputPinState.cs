@@ -1,5 +1,3 @@
-using Ion.Services.Core.Common.Base;
-using Ion.Services.Core.Common.Services;
 
 namespace Ion.Services.Ports.IO
 {
@@ -10,6 +8,10 @@ namespace Ion.Services.Ports.IO
         /// </summary>
         INPUT_PIN_UNKNOWN = -1,
         INPUT_PIN_SET = 0,
-        INPUT_PIN_UNSET = 1
+        INPUT_PIN_UNSET = 1,
+        /// <summary>
+        /// Name InputPin.State uses for the set state, the one it reports as "on".
+        /// </summary>
+        INPUT_PIN_OFF = INPUT_PIN_SET
     }
 }

@@ -1,5 +1,3 @@
-using Ion.Services.Core.Common.Base;
-using Ion.Services.Core.Common.Services;
 
 namespace Ion.Services.Ports.IO
 {

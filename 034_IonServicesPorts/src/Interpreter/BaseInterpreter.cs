@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Threading;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Settings;
 using Ion.Services.Ports.Common;
 
 namespace Ion.Services.Ports.Interpreter

@@ -15,7 +15,7 @@ namespace Ion.Services.Ports.Interpreter
     [ServiceIdentifier("InterpreterManager")]
     [ServiceVersion("1.0")]
     [HealthCheck("InterpreterManager", "Interpreter Manager", "internalservice", HealthCheckState.Pass)]
-    public class InterpreterManager  : BaseService, IInterpreterManagerCtrl, IEventSubscribers
+    public class InterpreterManager  : BaseService, IInterpreterManagerCtrl, IInterpreterManager, IEventSubscribers
     {
         #region variable
         /// <summary>

@@ -10,7 +10,7 @@ using Ion.Services.Ports.Common;
 
 namespace Ion.Services.Ports.Interpreter
 {
-    public class PrivaRenLook : BaseInterpreter
+    public class PrivaRenLook : BaseInterpreter, IInterpreter
     {
         // General frame description
         // STX OPCODE COUNT (PARAM_DATA) CKSUM ETX

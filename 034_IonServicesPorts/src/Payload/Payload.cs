@@ -4,7 +4,6 @@ using System.Linq;
 using System.Transactions;
 using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Data;
-using Ion.Services.Ports.PanTilt;
 using Ion.Framework;
 using Ion.Framework.Service;
 using Ion.Framework.Core;

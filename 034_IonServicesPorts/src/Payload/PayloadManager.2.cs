@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data.SqlClient;
 
 using Ion.Framework;
 using Ion.Framework.ConfigData;

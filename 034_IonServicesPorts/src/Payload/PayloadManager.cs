@@ -6,7 +6,6 @@ using System.Threading;
 using System.Transactions;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.DataAccess;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Core.Common;
@@ -342,7 +341,7 @@ namespace Ion.Services.Ports.Payload
                             var configuration = payloadConfigurations.Where(cfg => instanceIndex == cfg.GetUniqueIdInt()).FirstOrDefault();
                             if (configuration != null)
                             {
-                                newPayload = new Payload(configuration, updateConfiguration: true);
+                                newPayload = new Payload(configuration, registerProperties: true);
                             }
 
                             if (newPayload == null)

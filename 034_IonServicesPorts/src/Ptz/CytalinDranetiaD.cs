@@ -1,7 +1,6 @@
 using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
 using Ion.Framework;
-using Ion.Framework.Diagnostics;
 using Ion.Services.Media.Common;
 using System.Collections.Generic;
 

@@ -5,7 +5,7 @@ namespace Ion.Services.Ports.Ptz
     /// <summary>
     /// Only the first ValidSize bytes of Buffer are command data; Delay travels with the command.
     /// </summary>
-    public interface IPtzCommandBuffer
+    public interface IPtzCommandBuffer : IResettable
     {
         byte[] Buffer { get; }
         int ValidSize { get; set; }

@@ -3,12 +3,9 @@ using System.Text;
 using System.Linq;
 using System.Collections.Generic;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
-using Ion.Framework.Versioning;
-using Ion.Framework.Versioning.Const;
 using Ion.Services.Ports.Common;
 using Ion.Services.Media.Common;
 

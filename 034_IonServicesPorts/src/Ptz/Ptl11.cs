@@ -3,12 +3,10 @@ using System.IO.Ports;
 using System.Collections.Generic;
 using System.Text;
 using Ion.Framework.Logging;
-using Ion.Framework.Diagnostics;
 using Ion.Framework.Helpers;
 using Ion.Framework;
 using Ion.Services.Ports.Common;
 
-using Ion.Services.Core.Ports.Common;
 namespace Ion.Services.Ports.Ptz
 {
     public class Ptl11 : BasePtzControlDriver, IPtzControlDriver, Ion.Services.Media.Common.IImagingFeatures

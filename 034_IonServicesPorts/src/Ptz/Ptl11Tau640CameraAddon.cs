@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ion.Framework;
 using Ion.Services.Ports.Common;
 using Ion.Framework.Helpers;
-using Ion.Services.Ports.Ptz.Configuration;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -823,6 +822,15 @@ namespace Ion.Services.Ports.Ptz
         #endregion
 
         #region Message Class Implementation
+        /// <summary>
+        /// Message types of the add-on's own query results: the sensor temperature answers the
+        /// "readsensor" custom query.
+        /// </summary>
+        static class Ptl11Tau640CameraAddonMessageType
+        {
+            public const IPtzControlDriverMessageType SensorTempPosition = IPtzControlDriverMessageType.CustomQueryResult1;
+        }
+
         /// <summary>
         /// This is a plain message carrier. Fields are set by object initialiser, and the
         /// properties only expose them.

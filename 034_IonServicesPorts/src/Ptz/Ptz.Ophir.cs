@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Common;

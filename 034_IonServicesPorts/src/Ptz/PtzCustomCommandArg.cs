@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;
 using Ion.Framework;
-using Ion.Framework.Extensions;
 using Ion.Services.Ports.Common;
 
 namespace Ion.Services.Ports.Ptz

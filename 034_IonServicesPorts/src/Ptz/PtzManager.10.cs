@@ -3,23 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Collections;
-using System.Diagnostics;
 
-using Ion.Reflection;
 using Ion.Framework;
 using Ion.Framework.Data;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Threading;
-using Ion.Framework.Exceptions;
-using Ion.Framework.Configuration;
 using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
 using Ion.Services.Ports.Common;
 using Ion.Framework.Core;
 using System.Diagnostics.CodeAnalysis;
 using Ion.Framework.Helpers;
-using Ion.Framework.Data.TypedKeys;
 using Ion.Services.Ports.Data;
 
 namespace Ion.Services.Ports.Ptz
@@ -458,7 +452,7 @@ namespace Ion.Services.Ports.Ptz
         /// </summary>
         /// <param name="buffer">The buffer</param>
         /// <param name="size">The size of the data to be sent in bytes</param>
-        private void SendDataToSerial(PtzProcessorInfo ppi, byte[] buffer, int size, bool forceLog)
+        private void SendDataToSerial(PtzProcessorInfo ppi, byte[] buffer, int size, bool forceLog = false)
         {
             // only if serial port is valid
             if (ppi.SerialPort != null)

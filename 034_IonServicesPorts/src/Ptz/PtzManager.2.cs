@@ -1,11 +1,7 @@
-using Ion.Common.Extensions;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Diagnostic;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Model;
 using Ion.Framework.Service;
 using Ion.Services.Media.Common;
 using Ion.Services.Ports.Common;

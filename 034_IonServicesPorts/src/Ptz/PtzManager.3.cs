@@ -13,9 +13,6 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 
-using Ion.Common.Xml;
-using Ion.Common.Controls;
-using Ion.Common.Licensing;
 
 using Ion.Services.Ports.Common;
 using Ion.Services.Media.Common;
@@ -499,7 +496,7 @@ namespace Ion.Services.Ports.Ptz
                     IPayloadManager pm = ServiceManager.GetInstance().GetService("PayloadManager") as IPayloadManager;
                     if (pm != null)
                     {
-                        IPayload[] payloads = pm.GetPayloads();
+                        IList<IPayload> payloads = pm.GetPayloads();
                         foreach (IPayload payload in payloads)
                         {
                             if (payload.PresetsCount > 0)

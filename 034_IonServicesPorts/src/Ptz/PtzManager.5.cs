@@ -5,23 +5,14 @@ using System.Xml.Linq;
 using System.Linq;
 using Ion.Framework.Core;
 using Ion.Framework.Service;
-using Ion.Framework.Service.Configuration;
 using Ion.Framework;
-using Ion.Framework.Serial;
 using Ion.Framework.Helpers;
-using Ion.Framework.ServiceManager;
 using Ion.Framework.Logging;
-using Ion.Framework.Extensions;
 using Ion.Services.Ports.Data;
 using Ion.Services.Ports.Ptz;
-using Ion.Services.Device;
-using Ion.Services.Device.Helpers;
-using Ion.Framework.TaskQueue;
-using Ion.Services.Device.Data;
 using Ion.Services.Ports.Common;
 using Ion.Services.Media.Common;
 using Ion.Services.Core.Common;
-using Ion.CanBus;
 
 #pragma warning disable 0409
 

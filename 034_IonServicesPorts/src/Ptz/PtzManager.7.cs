@@ -6,17 +6,11 @@ namespace Ion.Services.Ports.Ptz
     using Framework.Service;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
-    using Ion.Framework.Payloads;
-    using Ion.Framework.Xml;
-    using Ion.Services.Common.Audio;
     using Ion.Services.Media.Common;
     using Ion.Services.Ports.Common;
-    using Ion.Services.Ports.Ptz.Configuration;
-    using Ptz.Configuration.Processors;
     using Common;
     using System.Linq;
     using System.Threading;
-    using Ion.Framework.Format;
     using Media;
 
     public partial class PtzManager : BaseService, IPtzManager

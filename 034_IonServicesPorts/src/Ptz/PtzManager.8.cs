@@ -6,9 +6,7 @@ using Ion;
 using Ion.Framework.Service;
 using System.Threading;
 using Ion.Services.Ports.Common;
-using Ion.Services.Ports.Config;
 using Ion.Framework.Logging;
-using Ion.Services.Common;
 using System.Diagnostics.CodeAnalysis;
 using System.ServiceModel.Channels;
 using System.Security.Permissions;
@@ -16,7 +14,6 @@ using Ion.Framework.Helpers;
 using System.Linq;
 using Ion.Framework.Core;
 using Ion.Services.Media.Common;
-using Ion.Framework.Ui;
 
 namespace Ion.Services.Ports.Ptz
 {

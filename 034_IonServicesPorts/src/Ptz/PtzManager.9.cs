@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Ion.Communication;
 using Ion.Framework;
-using Ion.Framework.Communication;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.DataAccess;
 using Ion.Framework.Service;
-using Ion.Framework.Threading;
 using Ion.Services.Ports.Common;
 
 namespace Ion.Services.Ports.Ptz

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Core;
-using Ion.Framework.Diagnostics;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
@@ -18,7 +15,6 @@ using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Data;
 using Ion.Services.Ports.Ptz.PtzDrivers;
 using System.Threading;
-using ComponentAttributePrimitiveValueType = Ion.Framework.PrimitiveValueType;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -587,7 +583,7 @@ namespace Ion.Services.Ports.Ptz
                     ptzProcessorInfo = m_ProcessorInfoIndex[source];
                     ptzProcessorInfo.Payloads.ForEach(p => {
                         if (p.Source == payload.Source && p.PayloadType == payload.PayloadType && 
-                        ((Payload)p).PayloadDescription == ((Payload)payload).PayloadDescription)
+                        ((Payload.Payload)p).Name == ((Payload.Payload)payload).Name)
                             regPayload = p;
                     });
                     if (regPayload != null)

@@ -4,7 +4,6 @@ using System.Linq;
 using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
 using Ion.Framework;
-using Ion.Framework.Diagnostics;
 
 using System.Collections.Generic;
 

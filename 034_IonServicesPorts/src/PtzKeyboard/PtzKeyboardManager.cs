@@ -3,8 +3,6 @@ using System.ComponentModel;
 using Ion.Services.Core.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Devices;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;

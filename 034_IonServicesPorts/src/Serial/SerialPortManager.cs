@@ -1,6 +1,5 @@
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Point_to_Point;

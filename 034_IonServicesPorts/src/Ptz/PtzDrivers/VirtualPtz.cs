@@ -7,13 +7,12 @@ using Ion.Services.Media.Common;
 using Ion.Framework;
 using Ion.Framework.Data;
 using Ion.Framework.Database;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Security;
 using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Data;
 using System.Transactions;
+using Service = Ion.Framework.Service;
 
 
 namespace Ion.Services.Ports.Ptz.PtzDrivers
@@ -220,6 +219,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
         public int MaxPanSpeed
         {
             get { return 100; }
+            set { }
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed",
@@ -232,6 +232,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
         public int MaxTiltSpeed
         {
             get { return 100; }
+            set { }
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed",

@@ -24,8 +24,6 @@ namespace Ion.Framework.Point_to_Point
     using Ion.Framework.Core;
     using Ion.Framework.Service;
     using Ion.Framework.Logging;
-    using Ion.Framework.Attributes;
-    using Ion.Framework.Events;
     using Ion.Services;
 
     /// <summary>

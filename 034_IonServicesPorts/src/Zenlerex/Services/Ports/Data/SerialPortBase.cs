@@ -4,14 +4,14 @@ using System.IO.Ports;
 using System.Reflection;
 using System.Collections.Generic;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Service;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Services.Ports.Common;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Core;
+using Ion.Framework;
+using Ion.Framework.Service;
+using Ion.Framework.Helpers;
+using Ion.Services.Ports.Common;
+using Ion.Framework.Logging;
+using Ion.Framework.Core;
 
-namespace Zenlerex.Services.Ports.Data
+namespace Ion.Services.Ports.Data
 {
     /// <summary>
     /// Persisted settings of one serial port, held in a SerialPortConfiguration keyed by a numeric
@@ -372,11 +372,11 @@ namespace Zenlerex.Services.Ports.Data
         #endregion
         // attributes
         private SerialPortConfiguration m_SPConfiguration;
-        private ILogger m_Logger = ZenlerexLogger.GetInstance();
+        private ILogger m_Logger = IonLogger.GetInstance();
         private bool m_logActive;
 
         private IntPtr m_pSerialPortCtrl = IntPtr.Zero;
-        private SerialPort m_SerialPortDriver = new SerialPort();
+        private System.IO.Ports.SerialPort m_SerialPortDriver = new System.IO.Ports.SerialPort();
 
         protected static object s_LockObject = new object();
         private static int s_Id = 1;

@@ -1,12 +1,12 @@
 using System;
 
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Service;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Services.Ports.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Service;
+using Ion.Framework.Helpers;
+using Ion.Services.Ports.Common;
 
-namespace Zenlerex.Services.Ports.Data
+namespace Ion.Services.Ports.Data
 {
     /// <summary>
     /// Public, validated view of an interpreter entry, registered with the service manager under
@@ -94,15 +94,15 @@ namespace Zenlerex.Services.Ports.Data
             get
             {
                 string interpreter = "";
-                int boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.LocalBoard);
-                int oemId = BoardInfoWrapper.GetOemId();
+                int boardType = (int)BoardInfoWrapper.GetBoardType(BoardInfoBoard.LocalBoard);
+                int oemId = (int)BoardInfoWrapper.GetOemId();
 
                 interpreter = "privarenlook";
                 return interpreter;
             }
         }
 
-        [Zenlerex.Framework.PropertyAttribute(ComponentAttributeName = "#.source",
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.source",
                            IsPublic = true,
                            ReadAccess = ReadAccess.WhileOnline,
                            HttpServiceName = "io",

@@ -3,13 +3,13 @@ using System.IO;
 using System.IO.Ports;
 using System.Reflection;
 using System.Collections.Generic;
-using Zenlerex.Services.Ports.Common;
-using Zenlerex.Framework;
-using Zenlerex.Framework.Service;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
+using Ion.Services.Ports.Common;
+using Ion.Framework;
+using Ion.Framework.Service;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
 
-namespace Zenlerex.Services.Ports.Data
+namespace Ion.Services.Ports.Data
 {
     /// <summary>
     /// Persisted settings of one interpreter entry, tied to a serial port through
@@ -187,10 +187,10 @@ namespace Zenlerex.Services.Ports.Data
         // attributes
         private SerialPortInterpreterConfiguration m_Configuration;
         private ISerialPort m_SerialPort;
-        private ILogger m_Logger = ZenlerexLogger.GetInstance();
+        private ILogger m_Logger = IonLogger.GetInstance();
         private bool m_logActive;
 
-        private SerialPort m_SerialPortDriver = new SerialPort();
+        private System.IO.Ports.SerialPort m_SerialPortDriver = new System.IO.Ports.SerialPort();
 
         protected static object s_LockObject = new object();
         private static int s_Id = 1;

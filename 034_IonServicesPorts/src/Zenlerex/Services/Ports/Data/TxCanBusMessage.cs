@@ -1,7 +1,7 @@
-namespace Zenlerex.Services.Ports.Data
+namespace Ion.Services.Ports.Data
 {
-    using Zenlerex.Framework.Helpers;
-    using Zenlerex.Services.Ports.Common;
+    using Ion.Framework.Helpers;
+    using Ion.Services.Ports.Common;
     using System;
 
     [CLSCompliant(false)]

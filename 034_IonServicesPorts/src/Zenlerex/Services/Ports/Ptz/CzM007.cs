@@ -1,16 +1,16 @@
-using Zenlerex.Services.Media.Common;
+using Ion.Services.Media.Common;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using System.Text.RegularExpressions;
-using Zenlerex.Services.Ports.Common;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework;
+using Ion.Services.Ports.Common;
+using Ion.Framework.Helpers;
+using Ion.Framework.Logging;
+using Ion.Framework;
 
-namespace Zenlerex.Services.Ports.Ptz
+namespace Ion.Services.Ports.Ptz
 {
     public class CzM007 : BasePtzControlDriver, IPtzControlDriver, IImagingFeatures
     {
@@ -174,12 +174,12 @@ namespace Zenlerex.Services.Ports.Ptz
 
                 if (m_ThreadManager.StartThread(m_CzM007ZoomThreadId) == false)
                 {
-                    ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::Initialize: Failed to start the CzM007Zoom Thread");
+                    IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::Initialize: Failed to start the CzM007Zoom Thread");
                     return;
                 }
                 else
                 {
-                    ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::Initialize: CzM007Zoom Thread successfully launched");
+                    IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::Initialize: CzM007Zoom Thread successfully launched");
                 }
 
                 m_CzM007ZoomThreadRunning = true;
@@ -197,11 +197,11 @@ namespace Zenlerex.Services.Ports.Ptz
                 m_ThreadManager.StopThread(m_CzM007ZoomThreadId, 5000);
                 m_CzM007ZoomThreadId = -1;
 
-                ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::Shutdown: CzM007Zoom Thread successfully stopped");
+                IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::Shutdown: CzM007Zoom Thread successfully stopped");
             }
             else
             {
-                ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_WARN, "CzM007Zoom::Shutdown: m_CzM007ZoomThreadRunning wasn't true");
+                IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_WARN, "CzM007Zoom::Shutdown: m_CzM007ZoomThreadRunning wasn't true");
             }
         } //Shutdown
 
@@ -840,7 +840,7 @@ namespace Zenlerex.Services.Ports.Ptz
                         }
                         else
                         {
-                            ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::ProcessMessage: Received an empty zoom string " + String.Join(" ", lines));
+                            IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::ProcessMessage: Received an empty zoom string " + String.Join(" ", lines));
                         }
                     }
                     else if (lines[0].Contains(CommandInstruction.GetFocusUnit.Split(' ')[0]))
@@ -858,7 +858,7 @@ namespace Zenlerex.Services.Ports.Ptz
                         }
                         else
                         {
-                            ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::ProcessMessage: Received an empty focus string " + String.Join(" ", lines));
+                            IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007Zoom::ProcessMessage: Received an empty focus string " + String.Join(" ", lines));
                         }
                     }
                     else if (lines[0].Contains(CommandInstruction.GetVersion.Split(' ')[0]))
@@ -874,7 +874,7 @@ namespace Zenlerex.Services.Ports.Ptz
                 }
                 else
                 {
-                    ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::ProcessMessage: An incomplete message from the camera could not be interpreted.");
+                    IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::ProcessMessage: An incomplete message from the camera could not be interpreted.");
                 }
             }
             else
@@ -882,9 +882,9 @@ namespace Zenlerex.Services.Ports.Ptz
                 // Only logs up to four lines, and only when there are more than three. This avoids
                 // indexing beyond the end of the array.
                 if (lines.Length > 3)
-                    ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::ProcessMessage: A command received by the camera caused an error: " + lines[0] + " " + lines[1] + " " + lines[2] + " " + lines[3]);
+                    IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::ProcessMessage: A command received by the camera caused an error: " + lines[0] + " " + lines[1] + " " + lines[2] + " " + lines[3]);
                 else
-                    ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::ProcessMessage:A command received by the camera caused an error.");
+                    IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, "CzM007Zoom::ProcessMessage:A command received by the camera caused an error.");
             }
 
             // Set after any completed reply, including an error reply. SupportsPositionQuerying
@@ -895,7 +895,7 @@ namespace Zenlerex.Services.Ports.Ptz
         private void DebugConsole(string message)
         {
             if (m_LogLevel > 0)
-                ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007 : {0}", message);
+                IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_INFO, "CzM007 : {0}", message);
         }
 
         /// <summary>
@@ -1032,7 +1032,7 @@ namespace Zenlerex.Services.Ports.Ptz
                 }
                 catch (Exception ex)
                 {
-                    ZenlerexLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, $"CzM007Zoom::CzM007ZoomThread: Unexpected error: {ex}");
+                    IonLogger.GetInstance().Log(TraceModule.IONTM_PORTSERVICE, TraceLevel.IONTL_ERROR, $"CzM007Zoom::CzM007ZoomThread: Unexpected error: {ex}");
                 }
 
                 // Paces the loop, including the passes that replay a repeating move.
