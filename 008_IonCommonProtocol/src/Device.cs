@@ -11,6 +11,7 @@ using Ion.Framework.Core;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
+using Ion.Services.Core.Common;
 #endregion
 
 namespace Ion.Common.Protocol
@@ -71,7 +72,7 @@ namespace Ion.Common.Protocol
 
 		#region Member
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.boardid", IsPublic = true, ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.boardid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public override int BoardId
 		{
 			get
@@ -86,7 +87,7 @@ namespace Ion.Common.Protocol
 
 		static protected int s_Id = -1;
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.deviceguid", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 64)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.deviceguid", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 64)]
 		public string DeviceGuid
 		{
 			get { return Convert.ToString(m_Configuration["DeviceGuid"]); }
@@ -96,7 +97,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-        [Framework.PropertyAttribute(ComponentAttributeName = "#.isinternal", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+        [Framework.PropertyAttribute(ComponentAttributeName = "#.isinternal", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
         public override bool IsInternal
 		{
 			get
@@ -109,7 +110,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public override bool Enabled
 		{
 			get
@@ -148,7 +149,7 @@ namespace Ion.Common.Protocol
 
 		private Framework.ConnectionStatus m_ConnectionStatus = ConnectionStatus.NotStarted;
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.description", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 512)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.description", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 512)]
 		public virtual string Description
 		{
 			get { return Convert.ToString(m_Configuration["Description"]); }
@@ -158,7 +159,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 255)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 255)]
 		public virtual string Name
 		{
 			get { return Convert.ToString(m_Configuration["Name"]); }
@@ -168,7 +169,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.username", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.username", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string Username
 		{
 			get { return Convert.ToString(m_Configuration["Username"]); }
@@ -178,7 +179,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.password", IsPassword = true, ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.password", IsPassword = true, ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string Password
 		{
 			get { return Convert.ToString(m_Configuration["Password"]); }
@@ -188,7 +189,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.host", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 1024)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.host", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 1024)]
 		public virtual string Host
 		{
 			get { return Convert.ToString(m_Configuration["Host"]); }
@@ -198,7 +199,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.port", MinValue = 1, MaxValue = 65535, ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.port", MinValue = 1, MaxValue = 65535, ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public virtual int HttpPort
 		{
 			get { return Convert.ToInt32(m_Configuration["Port"]); }
@@ -208,7 +209,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.secured", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.secured", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public virtual bool Secured
 		{
 			get { return Convert.ToBoolean(m_Configuration["Secured"]); }
@@ -218,14 +219,14 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.protocol", PossibleValues = "OnVif,ALTETIX,SOLRONIX,Generic", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.protocol", PossibleValues = "OnVif,ALTETIX,SOLRONIX,Generic", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public DeviceProtocol Protocol
 		{
 			// This throws if the stored protocol text is not a DeviceProtocol name.
 			get { return (DeviceProtocol)Enum.Parse(typeof(DeviceProtocol), Convert.ToString(m_Configuration["Protocol"])); }
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.heartbeat", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.heartbeat", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public virtual int Heartbeat
 		{
 			get { return Convert.ToInt32(m_Configuration["Heartbeat"]); }
@@ -235,7 +236,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-        [Framework.PropertyAttribute(ComponentAttributeName = "#.model", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 255)]
+        [Framework.PropertyAttribute(ComponentAttributeName = "#.model", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 255)]
         public virtual string Model
 		{
 			get { return Convert.ToString(m_Configuration["Model"]); }
@@ -245,7 +246,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.serialnum", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.serialnum", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string SerialNumber
 		{
 			get { return Convert.ToString(m_Configuration["SerialNumber"]); }
@@ -255,7 +256,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.url", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 1024)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.url", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 1024)]
 		public virtual string Url
 		{
 			get { return Convert.ToString(m_Configuration["Url"]); }
@@ -265,7 +266,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.protocolversion", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.protocolversion", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string ProtocolVersion
 		{
 			get { return Convert.ToString(m_Configuration["ProtocolVersion"]); }
@@ -275,13 +276,13 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.isstarted", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.isstarted", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public virtual bool IsStarted
 		{
 			get { return m_IsStarted; }
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.isconnected", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.isconnected", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public virtual bool IsConnected
 		{
 			get {
@@ -297,7 +298,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.devicestate", PossibleValues = "Unknown,NotStarted,Starting,Connected,ConnectionError,ServerError,NotSupported,Unauthorized,ConnectionClosed", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.devicestate", PossibleValues = "Unknown,NotStarted,Starting,Connected,ConnectionError,ServerError,NotSupported,Unauthorized,ConnectionClosed", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
 		public virtual Framework.ConnectionStatus DeviceState
 		{
 			get
@@ -312,7 +313,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.primaryh264profile", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.primaryh264profile", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string PrimaryH264Profile
 		{
 			get { return Convert.ToString(m_Configuration["PrimaryH264Profile"]); }
@@ -322,7 +323,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.secondaryh264profile", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.secondaryh264profile", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string SecondaryH264Profile
 		{
 			get { return Convert.ToString(m_Configuration["SecondaryH264Profile"]); }
@@ -332,7 +333,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.primarymjpegprofile", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.primarymjpegprofile", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 32)]
 		public virtual string PrimaryMJPEGProfile
 		{
 			get { return Convert.ToString(m_Configuration["PrimaryMJPEGProfile"]); }
@@ -383,7 +384,7 @@ namespace Ion.Common.Protocol
 			}
 		}
 
-		[Framework.PropertyAttribute(ComponentAttributeName = "#.macaddress", ReadAccess = (UInt32)AccessRights.USER_ROLE, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 17)]
+		[Framework.PropertyAttribute(ComponentAttributeName = "#.macaddress", ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService", MaxSize = 17)]
 		public virtual string MacAddress
 		{
 			get { return Convert.ToString(m_Configuration["MacAddress"]); }

@@ -13,6 +13,13 @@ namespace Ion.Framework
         motion = 0x10,
         custom = 0x20,
         tampering = 0x40,
-        weapondrawn = 0x80
+        weapondrawn = 0x80,
+        // Members other parts name.
+        anprplateocrdetected = 0x100,
+        eventlogrule = 0x200,
+        recordinganalyticmetadata = 0x400,
+        trackingtargetdetected = 0x800,
+        recordstart = 0x1000,
+        recordstop = 0x2000,
     }
 }

@@ -6,6 +6,8 @@ namespace Ion.Framework
     public enum BatteryRank
     {
         Primary = 1,
-        Secondary
+        Secondary,
+        // Other spellings of the members above, used by other parts (same values).
+        Main = Primary,
     }
 }

@@ -19,6 +19,14 @@ namespace Ion.Framework
             CpuId = cpuId;
         }
 
+        /// <summary>
+        /// The CPU of a board given by a component's int BoardId.
+        /// </summary>
+        public BoardInfoBoardCpuInfo(int boardId, BoardInfoCpu cpuId)
+            : this((BoardInfoBoard)boardId, cpuId)
+        {
+        }
+
         public override string ToString()
         {
             return string.Format("{0}/{1}", BoardId, CpuId);

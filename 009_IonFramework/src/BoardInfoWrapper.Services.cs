@@ -158,6 +158,28 @@ namespace Ion.Framework
             return GetBoardType(BoardInfoBoard.BOARDINFO_BOARD_LOCAL);
         }
 
+        // The boards as the services keep them: the int BoardId of a component.
+        public static BoardInfoBoardType GetBoardType(int boardId)
+        {
+            return GetBoardType((BoardInfoBoard)boardId);
+        }
+
+        public static BoardInfoBoardFamily GetBoardFamily(int boardId)
+        {
+            return GetBoardFamily((BoardInfoBoard)boardId);
+        }
+
+        public static Version GetBoardVersion(int boardId)
+        {
+            return GetBoardVersion((BoardInfoBoard)boardId);
+        }
+
+        public static bool ResolveAudioOutput(int boardId, uint boardOutput, out BoardInfoMediaIoLocation mediaLocation)
+        {
+            mediaLocation = new BoardInfoMediaIoLocation();
+            return ResolveAudioOutput((BoardInfoBoard)boardId, boardOutput, ref mediaLocation);
+        }
+
         public static Version GetBoardVersion()
         {
             return GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL);

@@ -13,5 +13,8 @@ public enum CloudConnectionStatus
     Connected = 2,
     Disconnected = 4,
     Disabled = 8,
-    NoLicense = 16
+    NoLicense = 16,
+    // Members other parts name.
+    Inactive = 0x20,
+    NotRegistered = 0x40,
 }

@@ -12,5 +12,8 @@ public enum CloudRecordingStatus
     NotRecording = 1,
     Recording = 2,
     Disabled = 4,
-    NoLicense = 8
+    NoLicense = 8,
+    // Members other parts name.
+    Inactive = 0x10,
+    NotRegistered = 0x20,
 }

@@ -14,6 +14,14 @@ namespace Ion.Framework
         ProtocolError,
         InitializationError,
         StreamingError,
-        PartialSync
+        PartialSync,
+        // Members other parts name.
+        BadRecord = 13,
+        ConnectedWithIssue = 14,
+        InvalidUri = 15,
+        Disabled = 16,
+        ErrorPolicy = 17,
+        PARAMS_GOOD = 18,
+        TLSCertificateNotTrusted = 19,
     }
 }

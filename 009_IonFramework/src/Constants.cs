@@ -39,6 +39,17 @@ namespace Ion.Framework
         public static readonly string WwwDir       = "ionapp/bin/www";
         public static readonly string ConfigurationDir = "ionapp/configuration";   
         
+        /// <summary>
+        /// Folders of the user certificate store (EnvironmentInfo.GetUserCertificateDirectory), one
+        /// per certificate role.
+        /// </summary>
+        public static readonly string UserCertificatesDir = "certificates";
+        public static readonly string WebSrvCertsDir = "websrv";
+        public static readonly string WifiPrivCertsDir = "wifipriv";
+        public static readonly string CaRootCertsDir = "caroot";
+        public static readonly string AssetSigningCertsDir = "assetsigning";
+        public static readonly string MilestoneSslCertDir = "milestone";
+        public static readonly string IonData0Dir = "iondata0";
         public static readonly string IonDataDir   = "iondata";
         public static readonly string ScriptsDir   = "scripts";
         public static readonly string IonDatabaseDir = "iondata/database";

@@ -16,6 +16,8 @@ namespace Ion.Framework
         AXIS = 0x20,
         Generic = 0x40,
         Lantedor = 0x80,
-        BranoZo = 0x100
+        BranoZo = 0x100,
+        // Members other parts name.
+        BranoZoGateway = 0x200,
     }
 }

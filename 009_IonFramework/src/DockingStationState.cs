@@ -11,6 +11,8 @@ namespace Ion.Framework
         None = 0,
         Undock = 1,
         Charging = 2,
-        Online = 4
+        Online = 4,
+        // Members other parts name.
+        BatteryPack = 0x8,
     }
 }

@@ -14,6 +14,10 @@ namespace Ion.Framework {
         noaccess         = 5,
         wrongversion     = 6,
         nochange         = 7,
+        // Members other parts name.
+        notsupported = 8,
+        rebootrequired = 9,
+        inprogress = 10,
     }
 
     /// <summary>
@@ -29,6 +33,8 @@ namespace Ion.Framework {
         all,
         memory,
         persistent,
+        // Members other parts name.
+        @public = 0x4,
     }
 
     [Flags]
@@ -42,10 +48,30 @@ namespace Ion.Framework {
         unknown, initialization, internal_error, service_not_found,
         database_creation_failure, network_port_conflict,
         open_failure, invalid_data_format,
+        // Members other parts name.
+        storage_full = 8,
+        hardware_encoder_reset = 9,
+        video_stalled = 10,
+        external_ptz_not_responding = 11,
+        ptz_devices_faulty = 12,
+        certification_mode = 13,
+        corrupt_archive = 14,
+        cpu_temperature_failure = 15,
+        failed_storage_write = 16,
+        invalid_renderer = 17,
+        etx_useful_disabled = 18,
+        no_storage = 19,
+        product_not_defined = 20,
+        unsupported_bootloader_detected = 21,
+        image_quality_invalid = 22,
+        video_signal_loss = 23,
     }
 
     public enum HealthCheckState {
         unknown, healthy, degraded, critical,
+        // Members other parts name.
+        disabled = 4,
+        initializing = 5,
     }
 
     /// <summary>
@@ -103,6 +129,11 @@ namespace Ion.Framework {
     [Flags]
     public enum SystemInfoType {
         all = 0x00, logs = 0x01, deviceinfo = 0x02, statistics = 0x04, configuration = 0x08, audit = 0x10, nvr = 0x20, healthcheck = 0x40,
+        // Members other parts name.
+        profiler = 0x80,
+        services = 0x100,
+        windowsevents = 0x200,
+        alerthistory = 0x400,
     }
 
     #region PTZ
@@ -113,6 +144,34 @@ namespace Ion.Framework {
         none,
         pelcod,
         kalatelascii,
+        // Members other parts name.
+        dranetiad = 3,
+        kedacom = 4,
+        onvifcontinuous = 5,
+        ptcr1000 = 6,
+        ophir = 7,
+        privaren = 8,
+        virtualptz = 9,
+        zenvoniacan = 10,
+        dewarpingovertcp = 11,
+        immeprivarencan = 12,
+        onvif = 13,
+        czm007 = 14,
+        canon = 15,
+        flirgige = 16,
+        harrisdirect = 17,
+        kedacomhd = 18,
+        ophirrf = 19,
+        cbm = 20,
+        wavecontroller = 21,
+        presidio = 22,
+        privaren100 = 23,
+        ptl11 = 24,
+        rceptz = 25,
+        sensor = 26,
+        sensormotiong = 27,
+        sony = 28,
+        wvcu980 = 29,
     }
     #endregion
 }

@@ -285,6 +285,43 @@ namespace Ion.Framework
         }
 
         /// <summary>
+        /// Name of the folder of the video archive under each archive base path.
+        /// </summary>
+        public static readonly string IonVideoArchive = "IonVideoArchive";
+
+        /// <summary>
+        /// OEM files of this device that replace the product's own (iondata/oem).
+        /// </summary>
+        public static DirectoryInfo GetOemOverrideDirectory()
+        {
+            return new DirectoryInfo(System.IO.Path.Combine(GetIonDataDirectory().FullName, Constants.OemDir));
+        }
+
+        /// <summary>
+        /// OEM web pages that replace the product's own (www/oem).
+        /// </summary>
+        public static DirectoryInfo GetAppOemOverrideDirectory()
+        {
+            return new DirectoryInfo(System.IO.Path.Combine(GetWebDirectory().FullName, Constants.OemDir));
+        }
+
+        /// <summary>
+        /// The certificate store of the device's users (iondata/certificates), one folder per role.
+        /// </summary>
+        public static DirectoryInfo GetUserCertificateDirectory()
+        {
+            return new DirectoryInfo(System.IO.Path.Combine(GetIonDataDirectory().FullName, Constants.UserCertificatesDir));
+        }
+
+        /// <summary>
+        /// The first data partition (iondata0), where the platform keeps its environment files.
+        /// </summary>
+        public static DirectoryInfo GetIonData0Directory()
+        {
+            return new DirectoryInfo(System.IO.Path.Combine(GetRootDirectory().FullName, Constants.IonData0Dir));
+        }
+
+        /// <summary>
         /// Returns the DataBase working directory
         /// </summary>
         /// <returns></returns>

@@ -28,6 +28,11 @@ namespace Ion.Framework
         void Fire(Object sender, string topicName, EventArgs args);
 
         /// <summary>
+        /// Fires the event on a pool thread and returns at once.
+        /// </summary>
+        void FireAsync(Object sender, string topicName, EventArgs args);
+
+        /// <summary>
         /// Set SMTP information for sending notification by e-mail
         /// </summary>
         /// <param name="host">The mail server name. Ex:smtp.company.com</param>

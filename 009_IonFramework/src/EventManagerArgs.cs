@@ -64,6 +64,7 @@ namespace Ion.Framework
         public String Source
         {
             get { return m_Source; }
+            set { m_Source = value; }
         }
 
         public BoardInfoBoardCpuInfo SourceCpu

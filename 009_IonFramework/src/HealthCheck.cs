@@ -20,6 +20,15 @@ namespace Ion.Framework
     {
         Temperature,
         Cpu,
-        BatteryCurrent
+        BatteryCurrent,
+        // Members other parts name.
+        NetworkOverload = 3,
+        VideoResolutionThrottle = 4,
+        EN_POWERSAVINGLEVEL = 5,
+        BoardConditionOverall = 6,
+        Health = 7,
+        ImageQuality = 8,
+        MultipleHealthConditions = 9,
+        VideoSignalLoss = 10,
     }
 }

@@ -17,4 +17,6 @@ public interface IDataObject : IApiComponent
     /// Same signature as IConfiguration.Persist with a property name list.
     /// </summary>
     List<PropertyDescription> Persist(PropertyNameList propertyNames);
+
+    bool Remove();
 }

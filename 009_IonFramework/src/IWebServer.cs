@@ -1,3 +1,6 @@
+using System.Net;
+using Ion.Framework.Http;
+
 namespace Ion.Framework
 {
     public enum AuthenticationMode
@@ -5,6 +8,10 @@ namespace Ion.Framework
         None   = 0,
         Basic  = 1,
         Digest = 2,
+        // Members other parts name.
+        AlwaysAuthorized = 3,
+        Encrypted = 4,
+        Windows = 5,
     }
 
     public interface IWebServer
@@ -19,5 +26,29 @@ namespace Ion.Framework
         string Realm { get; }
 
         void Stop();
+
+        ushort SslServerPort { get; }
+
+        /// <summary>
+        /// Failed logins of a client are slowed down (AuthenticationDelayOnFailure ms) once it
+        /// failed AuthenticationFailureAttempts times; AuthenticationBackoffTracker counts them.
+        /// </summary>
+        bool EnableAuthenticationDelayOnFailure { get; }
+        int AuthenticationDelayOnFailure { get; }
+        int AuthenticationFailureAttempts { get; }
+        IAuthenticationBackoffTracker AuthenticationBackoffTracker { get; }
+
+        /// <summary>
+        /// Number of clients watching the MJPEG stream of a video input.
+        /// </summary>
+        int GetMjpegClientCount(string videoInput);
+
+        /// <summary>
+        /// Listens for a board (bid) on its own HTTP and HTTPS ports; UnRegisterHttpListener stops it.
+        /// </summary>
+        void RegisterHttpListener(int bid, IPAddress ipBind, IPAddress ipBindSSL, int port, int sslPort);
+        void UnRegisterHttpListener(int bid);
+
+        void ClearSession(IHttpSession session);
     }
 }

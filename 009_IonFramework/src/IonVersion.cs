@@ -9,7 +9,7 @@ namespace Ion.Framework
     [Serializable]
     public class IonVersion : IComparable<IonVersion>, IEquatable<IonVersion>
     {
-        private readonly uint m_Packed;
+        private uint m_Packed;
 
         /// <summary>
         /// Version 0.0.0.0.
@@ -53,7 +53,11 @@ namespace Ion.Framework
 
         public int Build { get { return (int)((m_Packed >> 8) & 0xFF); } }
 
-        public int Revision { get { return (int)(m_Packed & 0xFF); } }
+        public int Revision
+        {
+            get { return (int)(m_Packed & 0xFF); }
+            set { m_Packed = Pack(Major, Minor, Build, value); }
+        }
 
         /// <summary>
         /// The last part of a board version: the hardware sub-revision bits

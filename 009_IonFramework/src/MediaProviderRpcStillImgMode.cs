@@ -15,5 +15,10 @@ namespace Ion.Framework
 		NO_GATEWAY_LICENCE,
 		STREAM_LIMIT_EXCEEDED,
 		STREAM_NOT_AVAILABLE,
+		// Other spellings of the members above, used by other parts (same values).
+		eRpcStillImgMode_DeviceStreamLimitExceeded = STREAM_LIMIT_EXCEEDED,
+		eRpcStillImgMode_DeviceStreamNotAvailable = STREAM_NOT_AVAILABLE,
+		eRpcStillImgMode_GatewayLicenseDenied = NO_GATEWAY_LICENCE,
+		eRpcStillImgMode_Normal = DISABLED,
 	}
 }

@@ -11,6 +11,9 @@ namespace Ion.Framework
 		Default,
 		Gpx,
 		Json,
-		Custom
+		Custom,
+		// Members other parts name.
+		Xml = 4,
+		CSV = 5,
 	}
 }

@@ -27,6 +27,8 @@ namespace Ion.Framework
 		Radar			 = 1 << 11,
 		All              = Gps | Canbus | SystemResource | Analytic | Events |
 							Accelerometer | Barometer | Gyroscope | Magnetometer |
-							Orientation | TimeOfFlight | Radar
+							Orientation | TimeOfFlight | Radar,
+		// Members other parts name.
+		Custom = 0x1000,
 	}
 }

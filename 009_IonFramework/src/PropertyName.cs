@@ -288,5 +288,14 @@ namespace Ion.Framework
                 return theProperty;
             }
         }
+
+        /// <summary>
+        /// Removes every property of that name (case-sensitive) from the list.
+        /// </summary>
+        /// <returns>Whether a property was removed</returns>
+        public bool RemovePropertyName(string name)
+        {
+            return m_PropertyNames.RemoveAll(property => string.Compare(property.Name, name, false) == 0) > 0;
+        }
     }
 }

@@ -9,6 +9,9 @@ namespace Ion.Framework
 		/// Camera is 0 and IR is 1.
 		/// </summary>
 		Camera,
-		IR
+		IR,
+		// Other spellings of the members above, used by other parts (same values).
+		Visible = Camera,
+		Infrared = IR,
 	}
 }

@@ -59,6 +59,33 @@ namespace Ion.Framework
 		/// <summary>
 		/// Shutter the specified value.
 		/// </summary>
-		Shutter = 0x800
+		Shutter = 0x800,
+		// Members other parts name.
+		Focus = 0x1000,
+		Iris = 0x2000,
+		InternalState = 0x4000,
+		Setup = 0x8000,
+		Status = 0x10000,
+		// Other spellings of the members above, used by other parts (same values).
+		Pan = PanTilt,
+		Tilt = PanTilt,
+		None = Unknown,
+		Preset = Presets,
+		Auxiliaries = Auxiliary,
+		CanAuxiliary = Auxiliary,
+		CanFocus = Focus,
+		CanIris = Iris,
+		CanPan = PanTilt,
+		CanPreset = Presets,
+		CanTilt = PanTilt,
+		CanZoom = Zoom,
+		EncoderQuery = PositionQuerying,
+		FreeRunFocus = Focus,
+		FreeRunIris = Iris,
+		FreeRunZoom = Zoom,
+		NONE = Unknown,
+		Position = PositionQuerying,
+		PositionQuery = PositionQuerying,
+		PositioningControl = PanTilt,
 	}
 }

@@ -12,6 +12,12 @@ namespace Ion.Framework
 		canbus,
 		virtualinterface,
 		sensorinterface,
-		sensorandserialinterface
+		sensorandserialinterface,
+		// Members other parts name.
+		none = 5,
+		analog = 6,
+		dvp = 7,
+		ip = 8,
+		itvptz = 9,
 	}
 }

@@ -10,6 +10,8 @@ namespace Ion.Framework
 		/// </summary>
 		unknown,
 		idle,
-		moving
+		moving,
+		// Members other parts name.
+		position = 3,
 	}
 }

@@ -11,6 +11,8 @@ namespace Ion.Framework
 		Unknown,
 		StringData,
 		BinaryData,
-		Base64
+		Base64,
+		// Members other parts name.
+		HttpTunnel = 4,
 	}
 }

@@ -34,5 +34,10 @@ namespace Ion.Framework
 		CertModeChanged,
 		AndroidManagerCrash,
 		UserInitiatedReboot,
+		// Members other parts name.
+		APPLICATIONSERVICES = 25,
+		ABOOT_REBOOT_STANDBY = 26,
+		CodeUpdate = 27,
+		OVERLAY_FULL = 28,
 	}
 }

@@ -51,5 +51,10 @@ namespace Ion.Framework
 		/// it was checked and an additional check should be executed.
 		/// </summary>
 		RecordingArchiveChanged = 8,
+		// Members other parts name.
+		HWEncoderReset = 9,
+		ActiveStorageChanged = 10,
+		ArchiveChanged = 11,
+		ChangingStorageDevice = 12,
 	}
 }

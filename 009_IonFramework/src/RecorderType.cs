@@ -13,5 +13,9 @@ namespace Ion.Framework
 		Media,
 		Metadata,
 		Snapshot,
+		// Members other parts name.
+		RealTimeSecondary = 5,
+		FileBased = 6,
+		RealTimePrimary = 7,
 	}
 }

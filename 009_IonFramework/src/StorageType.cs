@@ -8,6 +8,10 @@ namespace Ion.Framework
 		/// <summary>
 		/// SD is 0, SSD 1 and HDD 2.
 		/// </summary>
-		SD, SSD, HDD
+		SD, SSD, HDD,
+		// Members other parts name.
+		Archive = 3,
+		LocalStorage = 4,
+		VideoArchive = 5,
 	}
 }

@@ -17,6 +17,10 @@ namespace Ion.Framework
 		MDNS = 1 << 2,
 		HTTP = 1 << 3,
 		HTTPS = 1 << 4,
-		RTSP = 1 << 5
+		RTSP = 1 << 5,
+		// Other spellings of the members above, used by other parts (same values).
+		Default = OnVif,
+		ONVIF = OnVif,
+		IonOnVifFramework = OnVif,
 	}
 }

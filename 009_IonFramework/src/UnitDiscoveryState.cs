@@ -11,6 +11,8 @@ namespace Ion.Framework
 		Offline,
 		Unresponsive,
 		Online,
-		Unknown
+		Unknown,
+		// Other spellings of the members above, used by other parts (same values).
+		NEW = Online,
 	}
 }

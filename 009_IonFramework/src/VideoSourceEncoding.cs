@@ -24,5 +24,7 @@ namespace Ion.Framework
 		/// H265.
 		/// </summary>
 		H265 = 0x04,
+		// Other spellings of the members above, used by other parts (same values).
+		JPEG = MJPEG,
 	}
 }

@@ -11,5 +11,7 @@ namespace Ion.Framework
         /// Driven by the software (started and stopped by its owner).
         /// </summary>
         Software,
+        // Members other parts name.
+        EventDriven = 3,
     }
 }

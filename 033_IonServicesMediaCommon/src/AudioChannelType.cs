@@ -6,6 +6,9 @@ namespace Ion.Services.Media.Common
     public enum AudioChannelType
     {
         MONO,
-        STEREO
+        STEREO,
+
+        // Values that callers name and no member above holds.
+        Mixdown = 2,
     }
 }

@@ -7,6 +7,10 @@ namespace Ion.Services.Media.Common
     {
         PCM,
         G711,
-        AAC
+        AAC,
+
+        // Values that callers name and no member above holds.
+        Disabled = 3,
+        LTFSoftAEC = 4,
     }
 }

@@ -8,6 +8,9 @@ namespace Ion.Services.Media.Common
         raw,
         alaw,
         ulaw,
-        aac
+        aac,
+
+        // Values that callers name and no member above holds.
+        Disabled = 4,
     }
 }

@@ -6,6 +6,9 @@ namespace Ion.Services.Media.Common
     public enum CameraImageType
     {
         Visible,
-        Infrared
+        Infrared,
+
+        // Other spellings callers use for the members above.
+        Thermal = Infrared,
     }
 }

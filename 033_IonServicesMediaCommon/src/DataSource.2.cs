@@ -777,7 +777,7 @@ namespace Ion.Services.Media.Common
 
     public string SecondaryStreamingQueryPath { get; set; }
 
-    public DeviceProtocol Protocol => DeviceProtocol.Onvif;
+    public DeviceProtocol Protocol => DeviceProtocol.OnVif;
 
     public string ProtocolVersion => m_ProtocolVersion;
 

@@ -17,6 +17,7 @@ using Ion.Framework.Logging;
 using Ion.Framework.Point_to_Point;
 using Ion.Framework.Service;
 using Ion.OnVif.Client;
+using Ion.Services.Core.Common;
 using Ion.Services.Media.Common.Data;
 
 #endregion
@@ -146,8 +147,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.name",
             MaxSize = 32,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string Name
@@ -161,8 +162,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public override bool Enabled
@@ -177,8 +178,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.datatype",
             PossibleValues = "DataTypePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string DataType
@@ -198,8 +199,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.sourceuri",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string SourceUri
@@ -255,7 +256,7 @@ namespace Ion.Services.Media.Common
                 }
                 else
                 {
-                    SourceConnectionStatus = P2PActiveClientStatus.Disconnected.ToString();
+                    SourceConnectionStatus = P2PActiveClientStatus.NotConnected.ToString();
                 }
             }
         }
@@ -265,8 +266,8 @@ namespace Ion.Services.Media.Common
             PossibleValues = "SourceConnectionStatusPossibleValues",
             IsPossibleValuesDynamic = true,
             RaiseConfigChanged = false,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
 		public string SourceConnectionStatus
@@ -276,7 +277,7 @@ namespace Ion.Services.Media.Common
                 // A blank SourceUri always reads as Disconnected, whatever status was last stored.
                 if (string.IsNullOrWhiteSpace(SourceUri))
                 {
-                    return P2PActiveClientStatus.Disconnected.ToString();
+                    return P2PActiveClientStatus.NotConnected.ToString();
                 }
                 return m_ConnectionStatus;
             }
@@ -305,8 +306,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.username",
             MaxSize = 32,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string Username
@@ -322,8 +323,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.password",
             MaxSize = 32,
             IsPassword = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService",
             IsExportable = false)]
@@ -340,8 +341,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.rtspstreammode",
             PossibleValues = "RtspStreamModePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string RtspStreamMode
@@ -368,8 +369,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.streammode",
             PossibleValues = "StreamModePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string StreamMode
@@ -391,8 +392,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.streammulticastgroup",
             MaxSize = 16,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string StreamMulticastGroup
@@ -407,8 +408,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.streammulticastsource",
             MaxSize = 16,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string StreamMulticastSource
@@ -424,8 +425,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.streamport",
             MinValue = 1,
             MaxValue = 65535,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public int StreamPort
@@ -439,8 +440,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.ptzcapabilities",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public DatasourcePtzCapabilities PtzCapabilities
@@ -456,8 +457,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.ptzenabled",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public bool PtzEnabled
@@ -480,8 +481,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.ptztoken",
             IsPublic = true,
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzToken
@@ -496,8 +497,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.imagecarousel",
             MaxSize = 10240,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string ImageCarousel
@@ -543,8 +544,8 @@ namespace Ion.Services.Media.Common
             MinValue = 1,
             MaxValue = 60,
             MeasuringUnit = "sec",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public int ImageCarouselInterval
@@ -560,8 +561,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.stretchcarouselimages",
             PossibleValues = "true,false",
             IsPossibleValuesDynamic = false,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public bool StretchCarouselImages
@@ -584,8 +585,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.streamaddress",
             IsPublic = true,
             MaxSize = 256,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string StreamAddress
@@ -607,8 +608,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.host",
             IsPublic = true,
             MaxSize = 15,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string Host
@@ -630,8 +631,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.httpport",
             MinValue = 1,
             MaxValue = 65535,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public int HttpPort
@@ -647,8 +648,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.profiletoken",
             IsPublic = true,
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string ProfileToken
@@ -664,8 +665,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.defaultcodec",
             IsPublic = true,
             PossibleValues = "h264,h265",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string DefaultCodec
@@ -682,8 +683,8 @@ namespace Ion.Services.Media.Common
             MaxSize = 255,
             PossibleValues = "PtzCommandList",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandAux1On
@@ -700,8 +701,8 @@ namespace Ion.Services.Media.Common
             MaxSize = 255,
             PossibleValues = "PtzCommandList",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandAux1Off
@@ -718,8 +719,8 @@ namespace Ion.Services.Media.Common
             MaxSize = 255,
             PossibleValues = "PtzCommandList",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandAux2On
@@ -736,8 +737,8 @@ namespace Ion.Services.Media.Common
             MaxSize = 255,
             PossibleValues = "PtzCommandList",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandAux2Off
@@ -754,8 +755,8 @@ namespace Ion.Services.Media.Common
             MaxSize = 255,
             PossibleValues = "PtzCommandList",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandWiperOn
@@ -772,8 +773,8 @@ namespace Ion.Services.Media.Common
             MaxSize = 255,
             PossibleValues = "PtzCommandList",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandWiperOff
@@ -788,8 +789,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.ptzcommandlist",
             MaxSize = 2048,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string PtzCommandList
@@ -807,8 +808,8 @@ namespace Ion.Services.Media.Common
         #region CMG Component Attributes
 
         [PropertyAttribute(ComponentAttributeName = "#.cloudenabled",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public bool CloudEnabled
@@ -823,8 +824,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.manufacturer",
             MaxSize = 32,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ReadOnly = true,
             ServiceName = "DisplayManagerService")]
@@ -835,8 +836,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.model",
             MaxSize = 32,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ReadOnly = true,
             ServiceName = "DisplayManagerService")]
@@ -847,8 +848,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.serialnumber",
             MaxSize = 32,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ReadOnly = true,
             ServiceName = "DisplayManagerService")]
@@ -859,8 +860,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.url",
             MaxSize = 32,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ReadOnly = true,
             ServiceName = "DisplayManagerService")]
@@ -872,8 +873,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.streamingport",
             MinValue = 1,
             MaxValue = 65535,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public int StreamingPort
@@ -888,8 +889,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.hdprofiletoken",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string HDProfileToken
@@ -907,8 +908,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.hdvideosourcetoken",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string HDVideoSourceConfigurationToken
@@ -924,8 +925,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.hdvideoencodertoken",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string HDVideoEncoderConfigurationToken
@@ -942,8 +943,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.hdstreamingmode",
             PossibleValues = "StreamModePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string HDStreamingMode
@@ -958,8 +959,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.sdprofiletoken",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
@@ -972,8 +973,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.sdvideosourcetoken",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string SDVideoSourceConfigurationToken
@@ -989,8 +990,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.sdvideoencodertoken",
             MaxSize = 1024,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string SDVideoEncoderConfigurationToken
@@ -1007,8 +1008,8 @@ namespace Ion.Services.Media.Common
         [PropertyAttribute(ComponentAttributeName = "#.sdstreamingmode",
             PossibleValues = "StreamModePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string SDStreamingMode
@@ -1022,8 +1023,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.hdstreamdetails",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
@@ -1045,8 +1046,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.sdstreamdetails",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
@@ -1066,8 +1067,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.cameraconnectionstatus",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
@@ -1089,8 +1090,8 @@ namespace Ion.Services.Media.Common
         /// written without restriction.
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.cloudconnectionstatus",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Unrestricted,
+            ReadAccess = IonRole.User,
+            WriteAccess = 0,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
@@ -1106,7 +1107,7 @@ namespace Ion.Services.Media.Common
                     {
                         if(m_isHDDegraded)
                         {
-                            return CloudConnectionStatus.Warning;
+                            return CloudConnectionStatus.ConnectedDegraded;
                         }
                         return CloudConnectionStatus.Connected;
                     }
@@ -1123,8 +1124,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.cloudrecordingstatus",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Unrestricted,
+            ReadAccess = IonRole.User,
+            WriteAccess = 0,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
@@ -1147,8 +1148,8 @@ namespace Ion.Services.Media.Common
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.profilesmanaged",
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public bool ProfilesManaged
@@ -1162,8 +1163,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.codeclist",
             IsPublic = false,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string CodecList
@@ -1174,8 +1175,8 @@ namespace Ion.Services.Media.Common
 
         [PropertyAttribute(ComponentAttributeName = "#.connectiontypelist",
             IsPublic = false,
-            ReadAccess = ReadAccessLevel.Operator,
-            WriteAccess = WriteAccessLevel.Operator,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "DisplayManagerService")]
         public string ConnectionTypeList
@@ -1484,7 +1485,7 @@ namespace Ion.Services.Media.Common
                     // The reply is expected to have a "camera" root with boolean text in
                     // "cloud.recording" and "cloud.connection". When no reply arrives, the
                     // previous statuses are kept.
-                    CloudRecordingStatus = Convert.ToBoolean(cameraDetails.Element("camera").Element("cloud.recording").Value) ? CloudRecordingStatus.Enabled : CloudRecordingStatus.Disabled;
+                    CloudRecordingStatus = Convert.ToBoolean(cameraDetails.Element("camera").Element("cloud.recording").Value) ? CloudRecordingStatus.Recording : CloudRecordingStatus.Disabled;
                     CloudConnectionStatus = Convert.ToBoolean(cameraDetails.Element("camera").Element("cloud.connection").Value) ? CloudConnectionStatus.Connected : CloudConnectionStatus.Disconnected;
                 }
             }
@@ -1506,7 +1507,7 @@ namespace Ion.Services.Media.Common
         {
             // This is always ONVIF, whatever DataType is. Callers that use this as device info
             // expect an ONVIF camera.
-            get { return DeviceProtocol.Onvif; }
+            get { return DeviceProtocol.OnVif; }
         }
 
         public string ProtocolVersion

@@ -14,7 +14,15 @@ namespace Ion.Services.Media.Common
     {
         Video,
         Audio,
-        Other
+        Other,
+
+        // Other spellings callers use for the members above.
+        MEDIA_TYPE_VIDEO = Video,
+        eRecordings = Video,
+        MEDIA_TYPE_AUDIO = Audio,
+        eMusic = Audio,
+        MEDIA_TYPE_UNKOWN = Other,
+        eOther = Other,
     }
 
     public interface ISimpleMediaIndex

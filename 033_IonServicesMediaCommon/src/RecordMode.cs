@@ -24,6 +24,16 @@ namespace Ion.Services.Media.Common
                             | RecordOnMotion
                             | RecordOnCustomAlarm
                             | RecordOnRecording
-                            | RecordOnWeaponDrawn
+                            | RecordOnWeaponDrawn,
+
+        // Values that callers name and no member above holds.
+        EdgePreRecording = 0x100,
+        TIME = 0x200,
+        RECORD_MODE_VCA = 0x400,
+        RECORD_MODE_ANPR = 0x800,
+        RECORD_MODE_STRUCTURED_APPLICATION_DATA = 0x1000,
+        RECORD_MODE_ANALYTIC_META_DATA = 0x2000,
+        RecordOnCamera = 0x4000,
+        ZenlerexRecorderRecordingMode = 0x8000,
     }
 }

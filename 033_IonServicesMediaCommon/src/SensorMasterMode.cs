@@ -15,6 +15,11 @@ namespace Ion.Services.Media.Common
 		master6,
 		master7,
 		master8,
-		master9
+		master9,
+
+		// Values that callers name and no member above holds.
+		BASIC_OPERATIONAL = 11,
+		ADVANCED_OPERATIONAL = 12,
+		HIGH_FRAMERATE_OPERATIONAL = 13,
 	}
 }

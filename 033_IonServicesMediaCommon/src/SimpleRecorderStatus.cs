@@ -10,6 +10,13 @@ namespace Ion.Services.Media.Common
         NoStorage,
         Idle,
         Recording,
-        Full
+        Full,
+
+        // Values that callers name and no member above holds.
+        Unknown = 6,
+        Error = 7,
+
+        // Other spellings callers use for the members above.
+        InitialisationComplete = Idle,
     }
 }

@@ -9,6 +9,22 @@ namespace Ion.Services.Media.Common
         multicast_udp,
         unicast_udp,
         rtsp_tcp,
-        rtsp_http
+        rtsp_http,
+
+        // Values that callers name and no member above holds.
+        ANY = 5,
+        Conference = 6,
+        FeatureRich = 7,
+        InterleavedMulticast = 8,
+        Legacy = 9,
+        P2P = 10,
+        PointToPoint = 11,
+        RPC = 12,
+        RTP = 13,
+        SCT_CloudService = 14,
+        Server = 15,
+        Streaming = 16,
+        TCP = 17,
+        UDP = 18,
     }
 }

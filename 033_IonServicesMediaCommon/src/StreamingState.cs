@@ -7,6 +7,11 @@ namespace Ion.Services.Media.Common
         /// </summary>
         Stopped,
         Started,
-        Suspended
+        Suspended,
+
+        // Other spellings callers use for the members above.
+        Paused = Suspended,
+        Suspend = Suspended,
+        Stop = Stopped,
     }
 }

@@ -10,6 +10,12 @@ namespace Ion.Services.Media.Common
         /// </summary>
         None   = 0,
         Auto   = 1 << 0,
-        Manual = 1 << 1
+        Manual = 1 << 1,
+
+        // Other spellings callers use for the members above.
+        Absolute = Manual,
+        ContinuousFocus = Auto,
+        EITHER = Auto | Manual,
+        NoAvailableFocusModes = None,
     }
 }

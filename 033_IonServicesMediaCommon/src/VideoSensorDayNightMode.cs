@@ -6,6 +6,10 @@ namespace Ion.Services.Media.Common
         /// Day is 0, so an unset mode reads as Day.
         /// </summary>
         Day,
-        Night
+        Night,
+
+        // Other spellings callers use for the members above.
+        DN_DAY = Day,
+        DN_NIGHT = Night,
     }
 }

@@ -59,8 +59,27 @@ namespace Ion.Services.Media.Common
 		alliedvision_alvium_1800c291 = 50,
 		drs_tenum_1280 = 51,
         /// <summary>
-        /// This is the highest value so far, so a new sensor takes 53.
+        /// The highest value of the sensor models above; the next free value follows the last member.
         /// </summary>
         sony_imx675 = 52,
+
+        // Values that callers name and no member above holds.
+        ALVIUM_USB = 53,
+        VIRTUAL = 54,
+        SONY_E100_HD = 55,
+        SONY_BOSON320 = 56,
+        SONY_BOSON320_WLOOP = 57,
+        ot2206 = 58,
+        s_Maggie_Sensor = 59,
+        PanTiltZoom = 60,
+        PanTiltZoomNight = 61,
+        PanTiltZoomThermal = 62,
+        PanTiltZoomThermalExtended = 63,
+        PanTiltZoomThermalNight = 64,
+        FalconCamera = 65,
+        MercuryCamera = 66,
+        ShadowCamera = 67,
+        TitanCamera = 68,
+        WidescreenCamera = 69,
     }
 }

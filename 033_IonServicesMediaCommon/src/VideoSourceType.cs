@@ -13,6 +13,20 @@ namespace Ion.Services.Media.Common
         h265,
         mjpeg,
         mpeg,
-        unknown
+        unknown,
+
+        // Values that callers name and no member above holds.
+        Analog = 5,
+        Associative = 6,
+        Capture = 7,
+        ENHANCED = 8,
+        Error = 9,
+        HighBandwidthVideo = 10,
+        Reencode = 11,
+        SOURCE_PICTURE = 12,
+        VIDEOSOURCE_HDMIIN_INDEX = 13,
+        VIDEOSOURCE_STREAM_INDEX = 14,
+        VIDEOSOURCE_SVGIN_INDEX = 15,
+        VIDEOSOURCE_SVGSTREAM_INDEX = 16,
     }
 }

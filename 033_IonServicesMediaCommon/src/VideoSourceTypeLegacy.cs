@@ -14,6 +14,11 @@ namespace Ion.Services.Media.Common
         mjpeg_1,
         mpeg_1,
         mpeg_2,
-        unknown
+        unknown,
+
+        // Values that callers name and no member above holds.
+        Any = 6,
+        Local = 7,
+        VSTL_Cloud = 8,
     }
 }

@@ -9,6 +9,13 @@ namespace Ion.Services.Ports.Common
         Sleep,
         Loopback,
         ListenOnly,
-        Configuration
+        Configuration,
+
+        // Other spellings callers use for the members above.
+        NORMAL = Normal,
+        SLEEP = Sleep,
+        LOOPBACK = Loopback,
+        LISTENONLY = ListenOnly,
+        CONFIGURATION = Configuration,
     }
 }

@@ -22,6 +22,6 @@ namespace Ion.Services.Ports.Common
         /// </summary>
         void ReleaseMessage(ICanBusMessage Msg);
         ICanBusTxMessage GetEmptyMessage();
-        IonResult SendMessges(System.Collections.Generic.List<ICanBusTxMessage> MsgList, int Timeout);
+        IonResult SendMessges(System.Collections.Generic.List<ICanBusTxMessage> MsgList, int Timeout = 0);
     }
 }

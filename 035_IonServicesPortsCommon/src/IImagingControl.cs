@@ -13,7 +13,14 @@ namespace Ion.Services.Ports.Common
         Auto,
         Manual,
         On,
-        Off
+        Off,
+
+        // Other spellings callers use for the members above.
+        None = Unknown,
+        NotAvailable = Unknown,
+        Absolute = Manual,
+        AvailableAutoOnly = Auto,
+        AvailableAutoAndManual = Auto,
     }
 
     /// <summary>

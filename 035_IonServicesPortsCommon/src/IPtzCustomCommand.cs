@@ -11,7 +11,10 @@ namespace Ion.Services.Ports.Common
         Int,
         String,
         Raw, // Backend needs to verify these
-        Binary
+        Binary,
+
+        // Other spellings callers use for the members above.
+        RawValue = Raw,
     }
     /// <summary>
     /// The lowercase names are kept as they are.
@@ -19,7 +22,17 @@ namespace Ion.Services.Ports.Common
     public enum PtzCustomCommandCategory
     {
         ptz,
-        camera
+        camera,
+
+        // Values that callers name and no member above holds.
+        Imaging = 2,
+        Internal = 3,
+        Maintenance = 4,
+        Movement = 5,
+        OSD = 6,
+        Operation = 7,
+        Setup = 8,
+        Toggle = 9,
     }
     /// <summary>
     /// Describes a driver-specific command that can be listed and invoked by Name.

@@ -5,7 +5,12 @@ namespace Ion.Services.Ports.Common
     {
         Bool,
         Int,
-        String
+        String,
+
+        // Values that callers name and no member above holds.
+        Automatic = 3,
+        Poll = 4,
+        Response = 5,
     }
 
     /// <summary>

@@ -21,5 +21,7 @@ namespace Ion.Services.Ports.Common
         ICommonVideoSensor GetVideoSensor(string source);
 
         void OverrideMaximumNumberOfProgrammablePresets(ICommonVideoPtz videoPtz);
+
+        int HighestProgrammablePresetId(string source);
     }
 }

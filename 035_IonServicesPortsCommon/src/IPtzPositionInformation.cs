@@ -14,6 +14,12 @@ namespace Ion.Services.Ports.Common
         Tilt  = 0x02,
         Zoom  = 0x04,
         Focus = 0x08,
+
+        // Other spellings callers use for the members above.
+        PAN = Pan,
+        TILT = Tilt,
+        ZOOM = Zoom,
+        FOCUS = Focus,
     }
 
     public interface IPtzPositionInformation

@@ -7,13 +7,23 @@ namespace Ion.Services.Ports.Common
     public enum SerialPortInterpreterType
     {
         pelcod,
-        privarenlook
+        privarenlook,
+
+        // Values that callers name and no member above holds.
+        BaudRateInterpreter = 2,
+        Command = 3,
+        GENERIC = 4,
+        // Other spellings callers use for the members above.
+        PrivaRenLook = privarenlook,
     }
 
     public enum SerialPortInterpreterSource
     {
         incoming,
-        outgoing
+        outgoing,
+
+        // Other spellings callers use for the members above.
+        Serial = incoming,
     }
     /// <summary>
     /// Binds an interpreter to its serial port and traffic direction.

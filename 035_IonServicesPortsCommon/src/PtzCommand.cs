@@ -14,6 +14,31 @@ namespace Ion.Services.Ports.Common
         PanSpeed,
         TiltSpeed,
         ZoomSpeed,
+
+        // Other spellings callers use for the members above.
+        PAN = Pan,
+        PTZ_POSITION_ELEMENT_PAN = Pan,
+        PanPosition = Pan,
+        PtzPositionElement_Pan = Pan,
+        TILT = Tilt,
+        PTZ_POSITION_ELEMENT_TILT = Tilt,
+        TiltPosition = Tilt,
+        PtzPositionElement_Tilt = Tilt,
+        ZOOM = Zoom,
+        PTZ_POSITION_ELEMENT_ZOOM = Zoom,
+        ZoomPosition = Zoom,
+        FOCUS = Focus,
+        PTZ_POSITION_ELEMENT_FOCUS = Focus,
+        PTZ_POSITION_ELEMENT_IRIS = Iris,
+        PANSPEED = PanSpeed,
+        PTZ_POSITION_ELEMENT_PAN_SPEED = PanSpeed,
+        XVelocity = PanSpeed,
+        TILTSPEED = TiltSpeed,
+        PTZ_POSITION_ELEMENT_TILT_SPEED = TiltSpeed,
+        YVelocity = TiltSpeed,
+        ZOOMSPEED = ZoomSpeed,
+        PTZ_POSITION_ELEMENT_ZOOM_SPEED = ZoomSpeed,
+        ZVelocity = ZoomSpeed,
     }
 
     /// <summary>
@@ -32,6 +57,65 @@ namespace Ion.Services.Ports.Common
         UpStop    = 0x0020,
         DownStart = 0x0040,
         DownStop  = 0x0080,
+
+        // Values that callers name and no member above holds.
+        BoostLeft = 0x100,
+        BoostRight = 0x200,
+        BoostUp = 0x400,
+        BoostDown = 0x800,
+        CENTER = 0x1000,
+        STEADY = 0x2000,
+        STOP_ZOOM = 0x4000,
+        RangeMoveLeft = 0x8000,
+        RangeMoveRight = 0x10000,
+        RangeMoveUp = 0x20000,
+        RangeMoveDown = 0x40000,
+        RangeMoveMaximumLeft = 0x80000,
+        RangeMoveMaximumRight = 0x100000,
+        RangeMoveMaximumUp = 0x200000,
+        RangeMoveMaximumDown = 0x400000,
+        // Other spellings callers use for the members above.
+        Left = LeftStart,
+        LEFT = LeftStart,
+        LeftMove = LeftStart,
+        MoveLeft = LeftStart,
+        PanLeft = LeftStart,
+        PtzPanLeft = LeftStart,
+        Right = RightStart,
+        RIGHT = RightStart,
+        RightMove = RightStart,
+        MoveRight = RightStart,
+        PanRight = RightStart,
+        PtzPanRight = RightStart,
+        Up = UpStart,
+        UP = UpStart,
+        UpMove = UpStart,
+        MoveUp = UpStart,
+        TiltUp = UpStart,
+        PtzTiltUp = UpStart,
+        Down = DownStart,
+        DOWN = DownStart,
+        DownMove = DownStart,
+        MoveDown = DownStart,
+        TiltDown = DownStart,
+        PtzTiltDown = DownStart,
+        StopLeft = LeftStop,
+        PtzPanLeftStop = LeftStop,
+        StopRight = RightStop,
+        PtzPanRightStop = RightStop,
+        StopUp = UpStop,
+        PtzTiltUpStop = UpStop,
+        StopDown = DownStop,
+        PtzTiltDownStop = DownStop,
+        HorizontalStop = LeftStop | RightStop,
+        PanStop = LeftStop | RightStop,
+        STOP_PAN = LeftStop | RightStop,
+        VerticalStop = UpStop | DownStop,
+        TiltStop = UpStop | DownStop,
+        STOP_TILT = UpStop | DownStop,
+        Stop = LeftStop | RightStop | UpStop | DownStop,
+        STOP = LeftStop | RightStop | UpStop | DownStop,
+        All = LeftStop | RightStop | UpStop | DownStop,
     }
 
     /// <summary>
@@ -61,7 +145,31 @@ namespace Ion.Services.Ports.Common
         Right     = 0x10000,
         Left      = 0x20000,
         Open      = 0x40000,
-        Close     = 0x80000
+        Close     = 0x80000,
+
+        // Values that callers name and no member above holds.
+        PanTiltHome = 0x100000,
+        MenuOpen = 0x200000,
+        PadEnter = 0x400000,
+        FocusFar = 0x800000,
+        FocusNear = 0x1000000,
+        ZoomIn = 0x2000000,
+        ZoomOut = 0x4000000,
+        // Other spellings callers use for the members above.
+        PadOne = One,
+        PadTwo = Two,
+        PadThree = Three,
+        PadFour = Four,
+        PadFive = Five,
+        PadSix = Six,
+        PadSeven = Seven,
+        PadEight = Eight,
+        PadNine = Nine,
+        PadTen = Zero,
+        IrisOpen = Open,
+        IrisClose = Close,
+        PanRightPlus = Right,
+        TiltUpPlus = Up,
     }
 
     public enum PtzMoveType
@@ -71,7 +179,15 @@ namespace Ion.Services.Ports.Common
         Relative,
         Continuous,
         Instantaneous,
-        AbsoluteVariableSpeed
+        AbsoluteVariableSpeed,
+
+        // Values that callers name and no member above holds.
+        PRESET = 6,
+        // Other spellings callers use for the members above.
+        NONE = None,
+        CONTINUOUS = Continuous,
+        ABSOLUTEINSTANT = Instantaneous,
+        INSTANT = AbsoluteVariableSpeed,
     }
 
     /// <summary>
@@ -81,6 +197,12 @@ namespace Ion.Services.Ports.Common
     {
         Unknown,
         Absolute,
-        Relative
+        Relative,
+
+        // Values that callers name and no member above holds.
+        Raw = 3,
+        // Other spellings callers use for the members above.
+        PTZ_POSITION_ABSOLUTE = Absolute,
+        PTZ_POSITION_RELATIVE = Relative,
     }
 }

@@ -84,6 +84,9 @@ namespace Ion.Framework.Android
             TONE_DTMF_B = 13,
             TONE_DTMF_C = 14,
             TONE_DTMF_D = 15,
+            // Tone generator beep and acknowledgement tones.
+            TONE_PROP_BEEP = 24,
+            CONFIRM = 25,
         };
 
         readonly ILogger m_Logger = IonLogger.GetInstance();

@@ -10,5 +10,8 @@ namespace Ion.Framework.Android
 		/// </summary>
 		BAND_2_4GHZ, // 2.4GHz band
 		BAND_5GHZ, // 5GHz band
+		// Other spellings of the members above, used by other parts (same values).
+		Band_5GHz = BAND_5GHZ,
+		Band_2_4GHz = BAND_2_4GHZ,
 	}
 }

@@ -26,6 +26,9 @@ namespace Ion.Framework.AsfFileParser
             /// 16-bit big-endian PCM (the "twos" sample format), tagged "tw".
             /// </summary>
             TWOS = 0x7774,
+            // Names other parts use.
+            WMV_STANDARD_MULTICHANNEL = 0x0164,
+            Invalid = INVALID,
         }
 
         internal AsfAudioSpecificData(BinaryReader reader, int length)

@@ -14,6 +14,8 @@ namespace Ion.Framework.AsfFileParser
         {
             UNKNOWN = 0,
             AES_XTS = 2,
+            // Other spelling used by other parts (same value).
+            XtsAes256 = AES_XTS,
         }
 
         private const int IV_SIZE = 8;

@@ -18,6 +18,9 @@ namespace Ion.Framework.AsfFileParser
             UNKNOWN,
             AVC,
             HEVC,
+            // Other spellings of the members above, used by other parts (same values).
+            H264 = AVC,
+            H265 = HEVC,
         }
 
         internal AsfVideoSpecificData(BinaryReader reader, int length)

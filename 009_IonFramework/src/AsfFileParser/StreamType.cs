@@ -13,5 +13,11 @@ namespace Ion.Framework.AsfFileParser
         DegradableJpegMedia,
         FileTransferMedia,
         BinaryMedia,
+        // Other spellings of the members above, used by other parts (same values).
+        Video = VideoMedia,
+        ASF_VIDEO_MEDIA = VideoMedia,
+        Audio = AudioMedia,
+        STREAM_TYPE_AUDIO = AudioMedia,
+        STREAM_TYPE_VIDEO = VideoMedia,
     }
 }

@@ -10,5 +10,14 @@ namespace Ion.Framework.AsfFileParser
         DataObject,
         SimpleIndexObject,
         IndexObject,
+        // Other spellings of the members above, used by other parts (same values).
+        AsfData = DataObject,
+        HEADER_OBJECT = HeaderObject,
+        Header = HeaderObject,
+        ASF_Header_Object = HeaderObject,
+        AsfHeader = HeaderObject,
+        AsfIndex = IndexObject,
+        Data = DataObject,
+        SimpleIndex = SimpleIndexObject,
     }
 }

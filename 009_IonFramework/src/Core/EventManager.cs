@@ -228,6 +228,24 @@ namespace Ion.Framework.Core
             }
         }
 
+        /// <summary>
+        /// Fires the event on a pool thread, so the caller does not wait for the subscribers.
+        /// </summary>
+        public void FireAsync(object sender, string topicName, EventArgs args)
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(state =>
+            {
+                try
+                {
+                    Fire(sender, topicName, args);
+                }
+                catch (Exception ex)
+                {
+                    IonLogger.GetInstance().Log(TraceModule.Framework, TraceLevel.Warn, "Asynchronous event {0} failed: {1}", topicName, ex.Message);
+                }
+            });
+        }
+
         #endregion - IEventPublishServices Members -
 
         #region - event store -

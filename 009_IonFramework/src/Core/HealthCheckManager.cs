@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Ion.Framework.Core
 {
@@ -8,7 +9,7 @@ namespace Ion.Framework.Core
     /// Tracks health state and error codes for each registered identifier. Every access to the
     /// collection holds m_LockObject.
     /// </summary>
-    public class HealthCheckManager
+    public class HealthCheckManager : IHealthCheckManager
     {
         static HealthCheckManager s_Manager;
         public static HealthCheckManager GetInstance()
@@ -45,11 +46,13 @@ namespace Ion.Framework.Core
             {
                 lock (m_LockObject)
                 {
-                    if (m_HealthCheckInfoCollection.ContainsKey(identifier))
+                    if (!m_HealthCheckInfoCollection.ContainsKey(identifier) || m_HealthCheckInfoCollection[identifier].State == value)
                     {
-                        m_HealthCheckInfoCollection[identifier].State = value;
+                        return;
                     }
+                    m_HealthCheckInfoCollection[identifier].State = value;
                 }
+                RaiseHealthCheckStatusChanged();
             }
         }
 
@@ -144,7 +147,210 @@ namespace Ion.Framework.Core
                     m_HealthCheckInfoCollection[identifier].State = HealthCheckState.healthy;
                 }
             }
+            RaiseHealthCheckStatusChanged();
         }
+
+        #region Health conditions and status
+        /// <summary>
+        /// Every health condition type, to ask for the worst condition of all.
+        /// </summary>
+        public static readonly List<HealthConditionType> ALL_HEALTH_COND_LIST =
+            Enum.GetValues(typeof(HealthConditionType)).Cast<HealthConditionType>().Distinct().ToList();
+
+        private readonly Dictionary<HealthConditionType, HealthCondition> m_Conditions = new Dictionary<HealthConditionType, HealthCondition>();
+        private readonly Dictionary<HealthConditionType, HealthCondition> m_PreviousConditions = new Dictionary<HealthConditionType, HealthCondition>();
+        private readonly Dictionary<HealthConditionType, HealthCondition> m_EmulatedConditions = new Dictionary<HealthConditionType, HealthCondition>();
+        private float[] m_EmulatedTemperatures;
+        private IBatteryFacade m_BatteryFacade;
+
+        /// <summary>
+        /// Raised after a state or the error codes of an entry changed.
+        /// </summary>
+        public event HealthCheckStatusChangedHandler HealthCheckStatusChanged;
+
+        /// <summary>
+        /// Raised when the health condition of a type changes.
+        /// </summary>
+        public event HealthConditionChanged HealthCheckConditionChanged;
+
+        private void RaiseHealthCheckStatusChanged()
+        {
+            HealthCheckStatusChangedHandler handler = HealthCheckStatusChanged;
+            if (handler != null)
+            {
+                handler();
+            }
+        }
+
+        public void Register(string identifier, string category, string description, string subCategory)
+        {
+            Register(identifier, category, description);
+        }
+
+        /// <summary>
+        /// An operating-system service followed as an entry of the "windowsservice" category.
+        /// </summary>
+        public void RegisterWindowsService(string serviceName, string description, string subCategory)
+        {
+            Register(serviceName, "windowsservice", description, subCategory);
+        }
+
+        public void UnregisterWindowsService(string serviceName)
+        {
+            Unregister(serviceName);
+        }
+
+        /// <summary>
+        /// Every error code of every entry with its additional information.
+        /// </summary>
+        public KeyValuePair<HealthCheckErrorCode, string>[] GetAllErrorCodesAndInfo()
+        {
+            lock (m_LockObject)
+            {
+                return m_HealthCheckInfoCollection.Values
+                    .SelectMany(info => info.ErrorCodes.Select(ec => new KeyValuePair<HealthCheckErrorCode, string>(ec.Key, ec.Value.AdditionalInfo)))
+                    .ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The overall state: the worst one of the entries (critical, then degraded, then healthy),
+        /// "unknown" when no entry tells.
+        /// </summary>
+        public string ExportHealthCheckStatus()
+        {
+            HealthCheckState worst = HealthCheckState.unknown;
+            lock (m_LockObject)
+            {
+                foreach (HealthCheckInfo info in m_HealthCheckInfoCollection.Values)
+                {
+                    if (Severity(info.State) > Severity(worst))
+                    {
+                        worst = info.State;
+                    }
+                }
+            }
+            return worst.ToString();
+        }
+
+        private static int Severity(HealthCheckState state)
+        {
+            switch (state)
+            {
+                case HealthCheckState.critical: return 3;
+                case HealthCheckState.degraded: return 2;
+                case HealthCheckState.healthy: return 1;
+                default: return 0;
+            }
+        }
+
+        /// <summary>
+        /// The condition of a type: the emulated one while emulation is on, else the last one set
+        /// (Nothreat until then).
+        /// </summary>
+        public HealthCondition CurrentHealthCondition(HealthConditionType type)
+        {
+            lock (m_LockObject)
+            {
+                HealthCondition condition;
+                if (m_EmulatedConditions.TryGetValue(type, out condition) || m_Conditions.TryGetValue(type, out condition))
+                {
+                    return condition;
+                }
+                return HealthCondition.Nothreat;
+            }
+        }
+
+        /// <summary>
+        /// The worst current condition of the types.
+        /// </summary>
+        public HealthCondition CurrentHealthCondition(List<HealthConditionType> typeList)
+        {
+            return typeList == null || typeList.Count == 0 ? HealthCondition.Nothreat : typeList.Max(type => CurrentHealthCondition(type));
+        }
+
+        public HealthCondition PreviousHealthCondition(HealthConditionType type)
+        {
+            lock (m_LockObject)
+            {
+                HealthCondition condition;
+                return m_PreviousConditions.TryGetValue(type, out condition) ? condition : HealthCondition.Nothreat;
+            }
+        }
+
+        public HealthCondition PreviousHealthCondition(List<HealthConditionType> typeList)
+        {
+            return typeList == null || typeList.Count == 0 ? HealthCondition.Nothreat : typeList.Max(type => PreviousHealthCondition(type));
+        }
+
+        /// <summary>
+        /// Forces the condition of a type (enabled) or gives the real one back (disabled), for tests
+        /// from the command console.
+        /// </summary>
+        public void ChangeHealthConditionEmulation(bool enabled, HealthConditionType type, HealthCondition condition)
+        {
+            HealthCondition before = CurrentHealthCondition(type);
+            lock (m_LockObject)
+            {
+                if (enabled)
+                {
+                    m_EmulatedConditions[type] = condition;
+                }
+                else
+                {
+                    m_EmulatedConditions.Remove(type);
+                }
+            }
+            NotifyConditionChange(type, before);
+        }
+
+        private void NotifyConditionChange(HealthConditionType type, HealthCondition before)
+        {
+            HealthCondition after = CurrentHealthCondition(type);
+            if (after == before)
+            {
+                return;
+            }
+            lock (m_LockObject)
+            {
+                m_PreviousConditions[type] = before;
+            }
+
+            EventManagerArgs args = new EventManagerArgs("HealthCheckManager");
+            args["type"] = type.ToString();
+            args["condition"] = after.ToString();
+            HealthConditionChanged handler = HealthCheckConditionChanged;
+            if (handler != null)
+            {
+                handler(type, before, after, args);
+            }
+        }
+
+        /// <summary>
+        /// Temperatures (system, sensor, battery, in degrees) to report instead of the measured ones.
+        /// </summary>
+        public void ChangeTemperatureEmulation(float system, float sensor, float battery)
+        {
+            lock (m_LockObject)
+            {
+                m_EmulatedTemperatures = new float[] { system, sensor, battery };
+            }
+        }
+
+        /// <summary>
+        /// The battery access the battery conditions are read from.
+        /// </summary>
+        public void SetBatteryFacade(IBatteryFacade helper)
+        {
+            m_BatteryFacade = helper;
+        }
+
+        public void Dispose()
+        {
+            HealthCheckStatusChanged = null;
+            HealthCheckConditionChanged = null;
+        }
+        #endregion
 
         public HealthCheckErrorCode[] GetErrorCodes(string identifier)
         {

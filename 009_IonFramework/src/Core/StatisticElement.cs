@@ -14,6 +14,8 @@ namespace Ion.Framework.Core
         private readonly bool m_IsCData;
         private readonly bool m_IsRecorded;
         private object m_Value;
+        private bool m_NeedTrap;
+        private bool m_ResetOnServiceReboot;
         #endregion
 
         public StatisticElement(string name)
@@ -58,6 +60,29 @@ namespace Ion.Framework.Core
             StatisticElement element = new StatisticElement(name);
             element.Value = value;
             return element;
+        }
+
+        /// <summary>
+        /// A value for the statistics of a service: needTrap asks for a trap (SNMP notification)
+        /// when it changes, resetOnServiceReboot says it counts from zero again when the service
+        /// restarts.
+        /// </summary>
+        public static StatisticElement CreateValue(string name, object value, bool needTrap, bool resetOnServiceReboot)
+        {
+            StatisticElement element = CreateValue(name, value);
+            element.m_NeedTrap = needTrap;
+            element.m_ResetOnServiceReboot = resetOnServiceReboot;
+            return element;
+        }
+
+        public bool NeedTrap
+        {
+            get { return m_NeedTrap; }
+        }
+
+        public bool ResetOnServiceReboot
+        {
+            get { return m_ResetOnServiceReboot; }
         }
 
         public string Name

@@ -12,37 +12,6 @@ namespace Ion.Framework.Core
     using Ion.Framework.Logging;
 
     /// <summary>
-    /// Observer for the storage.
-    /// </summary>
-    public interface IStorageObserver
-    {
-        /// <summary>
-        /// Gets an array of monitored storage paths.
-        /// </summary>
-        string[] StoragePaths { get; }
-
-        /// <summary>
-        /// Suspend storage operation.
-        /// </summary>
-        void SuspendStorage();
-
-        /// <summary>
-        /// Resume storage operation.
-        /// </summary>
-        void ResumeStorage();
-
-        /// <summary>
-        /// Upon data store update.
-        /// </summary>
-        void DataStoreUpdated();
-        
-        /// <summary>
-        /// Upon data store rebase.
-        /// </summary>
-        void StorageRebase(string oldPath, string newPath);
-    }
-
-    /// <summary>
     /// StorageManager manages all stortage related functionaties
     /// </summary>
     public class StorageManager : IStorageManager, IDisposable, IEventSubscribers, IRecordingStorageHandler

@@ -18,6 +18,29 @@ namespace Ion.Framework.Helpers
         [DllImport("libIon.Unmanaged", SetLastError = true)]
         public static extern UInt32 GetVideoInputStreamId(BoardInfoBoard BoardId, UInt32 LocalInst, StreamIdGeneratorVideoCompression Compression, StreamIdGeneratorVideoDataType Type);
 
+        [DllImport("libIon.Unmanaged", SetLastError = true, EntryPoint = "GetVideoSourceStreamId")]
+        private static extern UInt32 GetVideoSourceStreamId(BoardInfoBoard BoardId, UInt32 LocalInst, UInt32 VideoSourceIndex, StreamIdGeneratorVideoCompression Compression, StreamIdGeneratorVideoDataType Type);
+
+        /// <summary>
+        /// Id of the stream of one video source (encoder, 0-based VideoSourceIndex) of a video input.
+        /// </summary>
+        public static UInt32 GetVideoInputStreamId(BoardInfoBoard BoardId, UInt32 LocalInst, UInt32 VideoSourceIndex, StreamIdGeneratorVideoCompression Compression, StreamIdGeneratorVideoDataType Type = StreamIdGeneratorVideoDataType.STREAMID_DATATYPE_VIDEO)
+        {
+            return GetVideoSourceStreamId(BoardId, LocalInst, VideoSourceIndex, Compression, Type);
+        }
+
+        /// <summary>
+        /// The 0-based video source (encoder) index of a video input stream id.
+        /// </summary>
+        [DllImport("libIon.Unmanaged", SetLastError = true)]
+        public static extern UInt32 GetVideoSourceIndex(UInt32 StreamId);
+
+        /// <summary>
+        /// Id of the video or audio track stream of one playback instance.
+        /// </summary>
+        [DllImport("libIon.Unmanaged", SetLastError = true)]
+        public static extern UInt32 GetPlaybackStreamId(UInt32 PlaybackInstance, StreamIdGeneratorTrackId Track);
+
         [DllImport("libIon.Unmanaged", SetLastError = true)]
         public static extern UInt32 GetVideoOutputStreamId(BoardInfoBoard BoardId, UInt32 LocalInst, UInt32 DecInst);
 

@@ -34,7 +34,9 @@ namespace Ion.Framework.Helpers
         Teardown,
 
         /// <remarks />
-        Unknown
+        Unknown,
+        // Other spellings of the members above, used by other parts (same values).
+        PLAY = Play,
     }
 
     /// <remarks /> 
@@ -50,6 +52,11 @@ namespace Ion.Framework.Helpers
         Playing,
 
         /// <remarks />
-        Recording
+        Recording,
+        // Members other parts name.
+        SETUP = 4,
+        // Other spellings of the members above, used by other parts (same values).
+        PLAY = Playing,
+        READY = Ready,
     }
 }

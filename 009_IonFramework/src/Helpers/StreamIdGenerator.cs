@@ -26,6 +26,8 @@ namespace Ion.Framework.Helpers
 
         /// <remarks />
         STREAMID_TYPE_VIDEO_PLAYBACK,
+        // Members other parts name.
+        AggregatorIp = 7,
     }
 
     #region Video Stream Id generation
@@ -43,6 +45,18 @@ namespace Ion.Framework.Helpers
 
         /// <remarks />
         STREAMID_COMPRESSION_VIDEO_H265,
+        // Members other parts name.
+        STREAMID_COMPRESSION_VIDEO_UNDEFINED = 3,
+        STREAMID_COMPRESSION_VIDEO_RAW = 4,
+        // Other spellings of the members above, used by other parts (same values).
+        H264 = STREAMID_COMPRESSION_VIDEO_H264,
+        Undefined = STREAMID_COMPRESSION_VIDEO_UNDEFINED,
+        YUV = STREAMID_COMPRESSION_VIDEO_RAW,
+        MJpeg = STREAMID_COMPRESSION_VIDEO_MJPEG,
+        COMPRESSION_JPEGS = STREAMID_COMPRESSION_VIDEO_MJPEG,
+        H265 = STREAMID_COMPRESSION_VIDEO_H265,
+        Jpeg = STREAMID_COMPRESSION_VIDEO_MJPEG,
+        RGB = STREAMID_COMPRESSION_VIDEO_RAW,
     }
 
     #endregion
@@ -75,6 +89,11 @@ namespace Ion.Framework.Helpers
 
         /// <remarks />
         STREAMID_DATATYPE_OBJECTS,
+        // Other spellings of the members above, used by other parts (same values).
+        Encoder = STREAMID_DATATYPE_VIDEO,
+        Live = STREAMID_DATATYPE_VIDEO,
+        RAW_OUTPUT_VIDEO_DATA = STREAMID_DATATYPE_VIDEO,
+        RECTANGULAR = STREAMID_DATATYPE_OBJECTS,
     }
 
     #endregion
@@ -88,6 +107,11 @@ namespace Ion.Framework.Helpers
 
         /// <remarks />
         STREAMID_TRACKID_AUDIO,
+        // Other spellings of the members above, used by other parts (same values).
+        Audio = STREAMID_TRACKID_AUDIO,
+        Video = STREAMID_TRACKID_VIDEO,
+        Primary = STREAMID_TRACKID_VIDEO,
+        Secondary = STREAMID_TRACKID_AUDIO,
     }
     #endregion
 }

@@ -11,7 +11,9 @@ namespace Ion.Framework.Helpers
       CreateNew,
       OpenAlways,
       OpenExisting,
-      Truncate
+      Truncate,
+      // Other spelling used by other parts (same value).
+      OverwriteOldFile = CreateAlways,
     }
 
     public static bool Exists(string filePath)

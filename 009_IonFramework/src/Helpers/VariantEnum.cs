@@ -21,6 +21,11 @@ namespace Ion.Framework.Helpers
         VT_STRING8,             // Null-terminated, UTF-8 encoded string
         VT_STRING16,            // Null-terminated, UTF-16 encoded string
         VT_BYTEARRAY,           // byte array for buffer type
-        VT_SERIALIZEDVARIANT    // this variant encodes another variant
+        VT_SERIALIZEDVARIANT,    // this variant encodes another variant
+        // Members other parts name.
+        DictionaryString = 16,
+        ENUM_U32 = 17,
+        VariantList = 18,
+        VARIANTENUM_DATA_PKT = 19,
     }
 }

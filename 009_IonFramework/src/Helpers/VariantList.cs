@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Ion.Framework.Helpers;
@@ -147,6 +148,29 @@ namespace Ion.Framework.Helpers
             v.Size = (uint)value.Length + 1;
             v.String = value;
             Add(v);
+        }
+
+        /// <summary>
+        /// A null-terminated string sent as its UTF-8 bytes (VT_STRING8), so text beyond ASCII
+        /// keeps its characters; Size counts the bytes and the terminator.
+        /// </summary>
+        public void InsertUTF8String(string value, uint Identifier)
+        {
+            Variant v = new Variant();
+            v.VariantType = VariantEnum.VT_STRING8;
+            v.Identifier = Identifier;
+            byte[] bytes = Encoding.UTF8.GetBytes(value ?? string.Empty);
+            v.Size = (uint)bytes.Length + 1;
+            v.Data = bytes;
+            Add(v);
+        }
+
+        /// <summary>
+        /// A 32-bit value without identifier (0).
+        /// </summary>
+        public void Insert(UInt32 value)
+        {
+            Insert(value, 0);
         }
 
         public void InsertUnicodeString(string value, uint Identifier)
@@ -313,7 +337,18 @@ namespace Ion.Framework.Helpers
                         // Size for this element is Length + 1, which matches the bytes written
                         // only when every character is ASCII, since ASCII encoding writes one byte
                         // per character.
-                        us.WriteString8(element.String);
+                        if (element.Value is byte[])
+                        {
+                            // UTF-8 text from InsertUTF8String: the bytes as they are.
+                            byte[] utf8 = (byte[])element.Value;
+                            us.WriteUInt16((ushort)(utf8.Length + 1));
+                            us.WriteByte(utf8, 0, utf8.Length);
+                            us.WriteByte(0);
+                        }
+                        else
+                        {
+                            us.WriteString8(element.String);
+                        }
                         break;
 
                     case VariantEnum.VT_STRING16:

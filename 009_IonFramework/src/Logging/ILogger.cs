@@ -136,5 +136,10 @@ namespace Ion.Framework.Logging
         /// log a message using the ILogger
         /// </summary>
         void Log(TraceModule module, String msgFmt, params Object[] msgParams);
+
+        /// <summary>
+        /// Logs what a user did (action) with its details.
+        /// </summary>
+        void Log(TraceModule module, UserAccessAction action, String details);
     }
 }

@@ -872,6 +872,11 @@ namespace Ion.Framework.Logging
         /// <param name="msgParams">
         /// Parameters to format according to the msgFmt parameter.
         /// </param>
+        void IUserAccessLogger.Log(TraceModule module, UserAccessAction action, string details)
+        {
+            ((IUserAccessLogger)this).Log(module, "{0}: {1}", action, details);
+        }
+
         void IUserAccessLogger.Log(TraceModule module, string msgFmt, params object[] msgParams)
         {
             //User Access requires a server

@@ -18,5 +18,7 @@ namespace Ion.Framework.Logging
         Internal    = 0x0020,
 
         All         = 0x0021,
+        // Other spellings of the members above, used by other parts (same values).
+        TraceOnGui = Console,
     }
 }

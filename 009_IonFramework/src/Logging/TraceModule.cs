@@ -38,6 +38,8 @@ namespace Ion.Framework.Logging
 
         // Module names the services log under. Each one is the module it logs for, so the mask still
         // filters them bit by bit; names with no module of their own log under System.
+        DiagnosticApp = System,
+        E_LOG_SOURCE_ONVIF = System,
         BUSSTANDARD = SerialPort,
         RTSPSERVICE = Rtsp,
         MODULE_RTSPCLIENT = Rtsp,

@@ -105,6 +105,15 @@ namespace Ion.Framework.Point_to_Point
         }
 
         /// <summary>
+        /// 1-based index of the video source (encoder) of the input the connection sends.
+        /// </summary>
+        uint SrcVideoSourceIndex
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
         /// This is video stream destination address to which this connection is bind.
         /// <para></para>
         /// Range: []

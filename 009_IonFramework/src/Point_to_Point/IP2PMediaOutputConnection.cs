@@ -120,6 +120,11 @@ namespace Ion.Framework.Point_to_Point
         /// <para></para>
         /// </summary>
         string DstOutput { get; }
+
+        /// <summary>
+        /// Whether the remote end may send audio back over the connection.
+        /// </summary>
+        bool BackChannelControl { get; set; }
         /// <summary>
         /// DstOutput and DstDecoder are both read-only here, whereas IP2PVideoConnection lets both
         /// be set.

@@ -53,6 +53,13 @@ namespace Ion.Framework.Point_to_Point
         /// <summary>
         /// The server has no resources left for the stream.
         /// </summary>
-        ResourcesUnavailable
+        ResourcesUnavailable,
+        // Members other parts name.
+        Active = 9,
+        ConnectionRefused = 10,
+        EncodingSizeChanged = 11,
+        INACTIVE = 12,
+        Initializing = 13,
+        Stopping = 14,
     }
 }

@@ -10,5 +10,14 @@ namespace Ion.Framework.Point_to_Point
         MJPEG,
         MPEG2,
         MPEG4,
+        // Members other parts name.
+        AUDIO_G711U = 5,
+        AUDIO_MPA = 6,
+        AUDIO_MPA_L1 = 7,
+        PixelAspectRatio = 8,
+        // Other spellings of the members above, used by other parts (same values).
+        P2P_AUDIO_VIDEO_H264 = H264,
+        H264P2pActiveClientSupportedCodec = H264,
+        JPEG = MJPEG,
     }
 }

@@ -6,7 +6,7 @@ namespace Ion.Framework.Point_to_Point
     /// This class holds plain state for one point-to-point link: its direction, whether it is
     /// connected or modified, the id assigned by unmanaged code, the media type and the stream id.
     /// </summary>
-    public class P2PConnection : IP2PConnection
+    public class P2PConnection : Ion.Framework.Service.DataObject, IP2PConnection
     {
         /// <summary>
         ///  true if the connection is an accepting (input) connection, false otherwise
@@ -96,6 +96,24 @@ namespace Ion.Framework.Point_to_Point
         {
             get { return m_streamId; }
             set { m_streamId = value; }
+        }
+
+        /// <summary>
+        /// Name of the connection as a component ("videoinput_1.p2pconnection_2"); the
+        /// connection kinds give their own form.
+        /// </summary>
+        public virtual string FullName
+        {
+            get { return ComponentName; }
+        }
+
+        /// <summary>
+        /// Publishes the connection's attributes; the connection kinds first set their
+        /// configuration, component name and attribute list.
+        /// </summary>
+        protected virtual void RegisterDataObject()
+        {
+            Ion.Framework.Core.ServiceManager.GetInstance().RegisterComponentAttributes(this);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Ion.Framework.Point_to_Point
     /// Creates and tears down native point-to-point connections and keeps each connection's
     /// Connected flag and unmanaged id in step with what the native library holds.
     /// </summary>
-    public class P2PConnectionManager
+    public class P2PConnectionManager : IP2PConnectionManager
     {
         public const int P2PCONNECTION_MAX_PER_INPUT = 3;
         public const int P2PCONNECTION_MAX_PER_OUTPUT = 1;

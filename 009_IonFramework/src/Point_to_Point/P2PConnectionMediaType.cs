@@ -18,6 +18,13 @@ namespace Ion.Framework.Point_to_Point
         /// <summary>
         /// Audio connection
         /// </summary>
-        Audio
+        Audio,
+        // Other spellings of the members above, used by other parts (same values).
+        VideoOutput = Video,
+        AUDIO = Audio,
+        AUDIO_OUTPUT = Audio,
+        MEDIA_AUDIO_PACKET_TYPE = Audio,
+        MPEG4_Video_Connection = Video,
+        P2P_AUDIO_VIDEO = Video,
     }
 }

@@ -25,5 +25,26 @@ namespace Ion.Framework.Point_to_Point
         /// No particular reason (a periodic update).
         /// </summary>
         None,
+        // Other spellings of the members above, used by other parts (same values).
+        PeerChanged = ConfigChanged,
+        DstUpdated = ConfigChanged,
+        Shutdown = HardwareShutdown,
+        UpdateConfig = ConfigChanged,
+        Connect = HardwareBringUp,
+        Deinitialize = HardwareShutdown,
+        Disconnect = HardwareShutdown,
+        FullRestart = HardwareBringUp,
+        Create = HardwareBringUp,
+        Destroy = HardwareShutdown,
+        INPUT_AUDIO_VIDEO_REMOVED = HardwareShutdown,
+        Initialize = HardwareBringUp,
+        IpChange = ConfigChanged,
+        MulticastPortRangeChanged = ConfigChanged,
+        NEWBOARD = HardwareBringUp,
+        P2PUpdateReasonVinAdded = HardwareBringUp,
+        Reconnect = HardwareBringUp,
+        Start = HardwareBringUp,
+        Update = ConfigChanged,
+        UpdateProp = ConfigChanged,
     }
 }

@@ -267,6 +267,15 @@ namespace Ion.Framework.Service
 				return null;
         }
 
+		/// <summary>
+		/// Saves the whole configuration to persistent storage.
+		/// </summary>
+		public void Persist()
+		{
+			if (m_Configuration != null)
+				m_Configuration.Persist();
+		}
+
 		/// @InitTag: IAPI.DATAOBJECT.REMOVE
         // Remove configuration from persistent storage.
         public virtual Boolean Remove()

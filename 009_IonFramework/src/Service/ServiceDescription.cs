@@ -210,6 +210,11 @@ namespace Ion.Framework.Service
 
         // Summary:
         //     Gets if this service is mandatory
+        /// <summary>
+        /// Whether the service manager has started the service (after its post-initialization).
+        /// </summary>
+        public Boolean IsStarted { get; set; }
+
         public Boolean IsMandatory
         {
             get

@@ -14,7 +14,7 @@ namespace Ion.Framework.VideoArchive {
     /// In-memory index of archived clips, organised as base path, then unit:input, then day, then
     /// clips keyed by start. Every read and write of that tree goes through m_IndexLock.
     /// </summary>
-    public class VideoArchiveIndex {
+    public partial class VideoArchiveIndex {
 
         // Archive index cache
         private const string INDEXCACHE_NAME = "index.cache";

@@ -11,7 +11,7 @@ namespace Ion.Framework.VideoArchive
 	/// <summary>
 	/// Helper class to hold metadata
 	/// </summary>
-	public class VideoTimeRange
+	public class VideoTimeRange : IArchiveEntry
 	{
         /// <summary>
         /// Input source of this clip
@@ -61,6 +61,12 @@ namespace Ion.Framework.VideoArchive
         /// Stream and event information read from the clip
         /// </summary>
         public VideoArchiveMediaInfo MediaInfo;
+        public bool HasAudio;
+        public Guid RecordingSessionId;
+        /// <summary>
+        /// Whether the clip opens with the current archive password (VideoArchiveIndex.RefreshEncryptionStatusOnAllArchive).
+        /// </summary>
+        public bool IsDecryptable = true;
 
 		/// <summary>
 		/// Calculated property
@@ -79,6 +85,14 @@ namespace Ion.Framework.VideoArchive
 		/// Copy properties of this object to another instance
 		/// </summary>
 		/// <returns>Clone object</returns>
+		// The archive entry view of the clip's fields.
+		DateTime ITimeEvent.Start { get { return Start; } }
+		DateTime ITimeEvent.End { get { return End; } }
+		DateTime ITimeEvent.VideoEnd { get { return VideoEnd; } }
+		string IArchiveEntry.Source { get { return Source; } }
+		string IArchiveEntry.DirectoryPath { get { return DirectoryPath; } }
+		long IArchiveEntry.FileSize { get { return FileSize; } }
+
 		public VideoTimeRange Clone()
 		{
             // Copies every field one by one, so a field added to this class must be added here
@@ -97,7 +111,10 @@ namespace Ion.Framework.VideoArchive
                 Source = this.Source,
                 WearerId = this.WearerId,
                 VideoEnd = this.VideoEnd,
-                MediaInfo = this.MediaInfo
+                MediaInfo = this.MediaInfo,
+                HasAudio = this.HasAudio,
+                RecordingSessionId = this.RecordingSessionId,
+                IsDecryptable = this.IsDecryptable
             };
 
 			return clone;
