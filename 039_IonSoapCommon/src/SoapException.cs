@@ -10,7 +10,9 @@ namespace Ion.Soap.Common
     public enum SoapErrorCode
     {
         Receiver,
-        Sender
+        Sender,
+        // Members other parts name.
+        OK = 2,
     }
 
     /// <summary>
@@ -26,7 +28,9 @@ namespace Ion.Soap.Common
         Action,
         NotAuthorized,
         UnknownAction,
-        OperationProhibited
+        OperationProhibited,
+        // Members other parts name.
+        TlsNegoFailure = 8,
     }
 
     /// <summary>
@@ -91,7 +95,9 @@ namespace Ion.Soap.Common
         NotDot11,
         NotConnectedDot11,
         BadMode,
-        InvalidMessageContentExpressionFault
+        InvalidMessageContentExpressionFault,
+        // Members other parts name.
+        InvalidPresetName,
     }
 
     /// <summary>

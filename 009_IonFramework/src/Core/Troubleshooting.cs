@@ -40,6 +40,22 @@ namespace Ion.Framework.Core
             m_CPLDVer = version;
         }
 
+        /// <summary>
+        /// Whether a recorder has checked its storage since the start (the recorders set it once
+        /// their storage status is known).
+        /// </summary>
+        public static void SetRecorderStorageCheck(bool isChecked)
+        {
+            s_RecorderStorageCheck = isChecked;
+        }
+
+        public static bool RecorderStorageCheck
+        {
+            get { return s_RecorderStorageCheck; }
+        }
+
+        private static bool s_RecorderStorageCheck;
+
         public string GetLogs(LogFilter filter)
         {
             return WriteLogsToStorage(filter);

@@ -21,5 +21,13 @@ namespace Ion.Framework.Helpers
         {
             return string.Format("{0}-{1}", Min, Max);
         }
+
+        /// <summary>
+        /// "Min{separator}Max".
+        /// </summary>
+        public string ToString(string separator)
+        {
+            return string.Format("{0}{1}{2}", Min, separator, Max);
+        }
     }
 }

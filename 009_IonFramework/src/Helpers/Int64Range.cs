@@ -19,7 +19,7 @@ namespace Ion.Framework.Helpers
 
         public override string ToString()
         {
-            return ToString(" - ");
+            return ToString("-");
         }
     }
 }

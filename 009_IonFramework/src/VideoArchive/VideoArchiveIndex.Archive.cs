@@ -21,6 +21,14 @@ namespace Ion.Framework.VideoArchive
         private readonly object m_SessionLock = new object();
         private AsfHelper m_SessionReader;
 
+        /// <summary>
+        /// The recording sessions of the video archive.
+        /// </summary>
+        public static IArchiveIndexRecordingSession GetArchiveIndexRecordingSessionInstance()
+        {
+            return GetInstance();
+        }
+
         public List<IArchiveEntry> QueryForEntries(string filter1, string filter2, DateTime startDate, DateTime endDate, bool includeFilePath = false)
         {
             return QueryAvailableVideo(filter1, filter2, startDate, endDate, includeFilePath).Cast<IArchiveEntry>().ToList();
