@@ -365,7 +365,7 @@ namespace Ion.Clearance.GARSAVIK
                     {
                         foreach (var alarm in clip.Alarms.Events)
                         {
-                            if ((alarm.Alarm.Type == AlarmType.RecordingStartButton) || (alarm.Alarm.Type == AlarmType.ManualRecordingStart))
+                            if ((alarm.Alarm.Type == AlarmType.recordstart) || (alarm.Alarm.Type == AlarmType.ondemand))
                             {
                                 if (alarm.On)
                                 {

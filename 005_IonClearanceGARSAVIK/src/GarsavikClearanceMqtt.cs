@@ -2,7 +2,6 @@ using MQTTnet;
 using MQTTnet.Client;
 using MQTTnet.Formatter;
 using MQTTnet.Protocol;
-using MQTTnet.Server;
 using System;
 using System.Text;
 using System.Security.Authentication;

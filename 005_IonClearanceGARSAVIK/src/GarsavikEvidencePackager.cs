@@ -3,7 +3,7 @@ using Ion.Clearance.Common;
 using Ion.Framework.Helpers;
 using Ion.Framework;
 using Ion.Framework.Logging;
-using Ion.Services.Core;
+using Ion.Services.Core.Common;
 using Ion.Services.Media.Recorder;
 
 namespace Ion.Clearance.GARSAVIK
@@ -31,7 +31,7 @@ namespace Ion.Clearance.GARSAVIK
             Mp4Converter.Mp4File generatedFile = null;
             try
             {
-                generatedFile = Mp4Converter.GetMp4FileFromAsf(segmentStructure.RessourcesList);
+                generatedFile = Mp4Converter.ConvertMp4FileFromAsfFiles(segmentStructure.RessourcesList);
                 generatedFile.Rename($"{m_SystemService.SerialNum}_" +
                                     $"{segmentStructure.EvidenceStructure.StartDateUtc:yyyyMMddHHmmss}e" +
                                     $"{segmentStructure.Index/1000}_{segmentStructure.StartDateUtc:yyyyMMddHHmmss}_01_" +
@@ -39,7 +39,7 @@ namespace Ion.Clearance.GARSAVIK
             }
             catch
             {
-                generatedFile?.Dispose();
+                generatedFile?.DeleteFile();
                 throw;
             }
 

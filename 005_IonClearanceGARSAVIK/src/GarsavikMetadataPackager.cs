@@ -9,7 +9,7 @@ using Ion.Framework.Helpers;
 using Ion.Framework.AsfFileParser;
 using Ion.Framework.Logging;
 using Ion.Framework.VideoArchive;
-using Ion.Services.Core;
+using Ion.Services.Core.Common;
 
 namespace Ion.Clearance.GARSAVIK
 {
@@ -49,7 +49,7 @@ namespace Ion.Clearance.GARSAVIK
             // inter clearance metadata from xml save into nested Metadata Db metadata
             var metadataResult = m_MetadataRecorderService.Query(MetadataProvider.SaveToTag,
                                                                     startTime, endTime, true,
-                                                                    MetadataOutputFormat.XML);
+                                                                    MetadataOutputFormat.Xml);
             if (!String.IsNullOrEmpty(metadataResult))
             {
                 // Despite the parameter's name, this is the query result itself, and XmlTextReader
@@ -83,7 +83,7 @@ namespace Ion.Clearance.GARSAVIK
                     // Every clip's file is parsed, but ExtractMetadataFromAsfFiles reads only the
                     // first header.
                     var asfParser = new Ion.Framework.AsfFileParser.AsfFileParser(m_ArchiveIndex.GetEntryFullPath(timeRange));
-                    asfParser.ParseFile(true);
+                    asfParser.ParseFile(true, true, false);
                     asfHeaders.Add(asfParser.GetTopLevelObject<AsfHeaderObject>(TopLevelObjectType.ASF_Header_Object));
                 }
             }
@@ -327,8 +327,8 @@ namespace Ion.Clearance.GARSAVIK
                 {
                     foreach (var archiveEvent in alarms.Events)
                     {
-                        if (archiveEvent.Alarm.Type == AlarmType.RECORD_START ||
-                            archiveEvent.Alarm.Type == AlarmType.RECORD_STOP)
+                        if (archiveEvent.Alarm.Type == AlarmType.recordstart ||
+                            archiveEvent.Alarm.Type == AlarmType.recordstop)
                         {
                             if (archiveEvent.On)
                                 return archiveEvent.Timestamp;

@@ -1,6 +1,6 @@
 using System;
 using Ion.Clearance.Common;
-using Ion.Services.Media.Recorder.Mp4Converter;
+using static Ion.Services.Media.Recorder.Mp4Converter;
 
 namespace Ion.Clearance.GARSAVIK
 {
@@ -24,14 +24,14 @@ namespace Ion.Clearance.GARSAVIK
         /// </summary>
         public void Dispose()
         {
-            m_File.Dispose();
+            m_File.DeleteFile();
         }
         public override string ToString()
         {
             return $"GARSAVIK VideoEvidence: Size: {Size} / Path: {Path} / StartDateUtc: {StartDateUtc} / EndDateUtc: {EndDateUtc} / SegmentNumber: {SegmentNumber}";
         }
 
-        public SegmentFormat Format => SegmentFormat.Overlaid;
+        public SegmentFormat Format => SegmentFormat.MP4_FILE;
 
         public long Size => m_File.FileLength;
 

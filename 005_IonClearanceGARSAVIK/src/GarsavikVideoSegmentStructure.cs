@@ -56,7 +56,7 @@ namespace Ion.Clearance.GARSAVIK
         /// </summary>
         public DateTime StartDateUtc => m_VideoTimeRanges.First().Start;
         public DateTime EndDateUtc => m_VideoTimeRanges.Last().End;
-        public SegmentFormat Format => SegmentFormat.Overlaid;
+        public SegmentFormat Format => SegmentFormat.MP4_FILE;
 
         public string[] RessourcesList => m_FileList.ToArray();
     }

@@ -1,7 +1,6 @@
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
-using Ion.Framework.Serialization;
 using Ion.Services.Web.Core;
 using Ion.Services.Web;
 using System;

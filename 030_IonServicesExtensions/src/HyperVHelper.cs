@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Ion.Cloud.Client.Extensions;
 using Ion.Framework.Helpers;
 using System.Threading;
 using System.Diagnostics;

@@ -2,7 +2,6 @@ using HyperV;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Serialization;
 using Ion.Services.Extensions.Common;
 using System;
 using System.Diagnostics;

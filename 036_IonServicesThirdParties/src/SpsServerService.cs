@@ -63,8 +63,8 @@ namespace Ion.Services.ThirdParties
             catch (Exception exception)
             {
                 m_Logger.Log(TraceModule.ModuleService, exception);
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.BROKEN;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DATABASE_INITIALIZATION_ERROR);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -79,8 +79,8 @@ namespace Ion.Services.ThirdParties
         {
             if (!base.Initialize())
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.BROKEN;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.INITIALIZATION_BASE_ERROR);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 return false;
             }
 
@@ -178,7 +178,7 @@ namespace Ion.Services.ThirdParties
         /// Gets or sets the SPS communication port
         /// </summary>
         [Property(ComponentAttributeName = "#.spscommunicationport",
-            PossibleValues = "0 - 65535", IsPublic = true, ReadAccess = AttributeContextType.FACTORY_CONTEXT,
+            PossibleValues = "0 - 65535", IsPublic = true, ReadAccess = IonRole.System,
             HttpServiceName = "thirdparties", ServiceName = "spsserverservice")]
         public int SpsCommunicationPort
         {
@@ -346,7 +346,7 @@ namespace Ion.Services.ThirdParties
                             var enabled = new PropertyDescription(new PropertyName("Enabled", "videoinput_1:0.p2pconnection_1.enabled"),
                                 request.Value == "1"/*0="OFF";1="ON"*/ ? true : false);
                             var result = m_VideoInputMgr.SetProperties(new List<PropertyDescription>() { enabled });
-                            if (result[0].Status == AttributeStatus.SUCCESS || result[0].Status == AttributeStatus.UP_TO_DATE)
+                            if (result[0].Status == AttributeStatus.ok || result[0].Status == AttributeStatus.nochange)
                             {
                                 m_VideoInputMgr.SaveProperties(null);
                             }
@@ -365,7 +365,7 @@ namespace Ion.Services.ThirdParties
                         {
                             var dstAddress = new PropertyDescription(new PropertyName("DstAddress", "videoinput_1:0.p2pconnection_1.dstaddress"), request.Value);
                             var result = m_VideoInputMgr.SetProperties(new List<PropertyDescription>() { dstAddress });
-                            if (result[0].Status == AttributeStatus.SUCCESS || result[0].Status == AttributeStatus.UP_TO_DATE)
+                            if (result[0].Status == AttributeStatus.ok || result[0].Status == AttributeStatus.nochange)
                             {
                                 m_VideoInputMgr.SaveProperties(null);
                             }
@@ -385,7 +385,7 @@ namespace Ion.Services.ThirdParties
                         {
                             var dstPortProperty = new PropertyDescription(new PropertyName("DstPort", "videoinput_1:0.p2pconnection_1.dstport"), dstPort);
                             var result = m_VideoInputMgr.SetProperties(new List<PropertyDescription>() { dstPortProperty });
-                            if (result[0].Status == AttributeStatus.SUCCESS || result[0].Status == AttributeStatus.UP_TO_DATE)
+                            if (result[0].Status == AttributeStatus.ok || result[0].Status == AttributeStatus.nochange)
                             {
                                 m_VideoInputMgr.SaveProperties(null);
                             }
@@ -416,7 +416,7 @@ namespace Ion.Services.ThirdParties
                         {
                             var quality = new PropertyDescription(new PropertyName("Quality", "videoinput_1:0.mjpeg_3.quality"), jpegQuality);
                             var result = m_VideoInputMgr.SetProperties(new List<PropertyDescription>() { quality });
-                            if (result[0].Status == AttributeStatus.SUCCESS || result[0].Status == AttributeStatus.UP_TO_DATE)
+                            if (result[0].Status == AttributeStatus.ok || result[0].Status == AttributeStatus.nochange)
                             {
                                 m_VideoInputMgr.SaveProperties(null);
                             }
@@ -439,7 +439,7 @@ namespace Ion.Services.ThirdParties
                             {
                                 var resolutionProperty = new PropertyDescription(new PropertyName("Resolution", "videoinput_1:0.mjpeg_3.resolution"), resolution);
                                 var result = m_VideoInputMgr.SetProperties(new List<PropertyDescription>() { resolutionProperty });
-                                if (result[0].Status == AttributeStatus.SUCCESS || result[0].Status == AttributeStatus.UP_TO_DATE)
+                                if (result[0].Status == AttributeStatus.ok || result[0].Status == AttributeStatus.nochange)
                                 {
                                     m_VideoInputMgr.SaveProperties(null);
                                 }
@@ -463,7 +463,7 @@ namespace Ion.Services.ThirdParties
                             {
                                 var resolutionProperty = new PropertyDescription(new PropertyName("Resolution", "videoinput_1:0.mjpeg_3.resolution"), resolution);
                                 var result = m_VideoInputMgr.SetProperties(new List<PropertyDescription>() { resolutionProperty });
-                                if (result[0].Status == AttributeStatus.SUCCESS || result[0].Status == AttributeStatus.UP_TO_DATE)
+                                if (result[0].Status == AttributeStatus.ok || result[0].Status == AttributeStatus.nochange)
                                 {
                                     m_VideoInputMgr.SaveProperties(null);
                                 }

@@ -323,11 +323,19 @@ namespace Ion.Framework.Core
                     foreach (EventSubscriberAttribute att in desc.Subscribers)
                         eMgr.Register(service, att);
 
-                    // Registers the subscribers the service lists in code
+                    // Registers the subscribers the service lists in code; a handler that is also
+                    // marked with [EventSubscriber] for the same topic is registered once.
                     IEventSubscribers eventSubscribers = service as IEventSubscribers;
                     IEnumerator<EventSubscriberAttribute> subscribers = eventSubscribers != null ? eventSubscribers.GetEventSubscribers() : null;
                     while (subscribers != null && subscribers.MoveNext())
-                        eMgr.Register(service, subscribers.Current);
+                    {
+                        EventSubscriberAttribute listed = subscribers.Current;
+                        bool marked = false;
+                        foreach (EventSubscriberAttribute att in desc.Subscribers)
+                            marked |= att.Method == listed.Method && string.Equals(att.Topic, listed.Topic, StringComparison.OrdinalIgnoreCase);
+                        if (!marked)
+                            eMgr.Register(service, listed);
+                    }
 
                     // Registers the statistics
                     IStatisticsManager statMgr = StatisticManager.GetInstance();

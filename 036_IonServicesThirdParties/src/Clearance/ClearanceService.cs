@@ -26,7 +26,7 @@ namespace Ion.Services.ThirdParties.Clearance
     [Ion.Framework.ServiceIdentifier("ClearanceService")]
     [ServiceCategory("2EDE5593-D377-4113-ABCA-EEB74F940E09")]
     [ServiceVersion("1.0")]
-    [HealthCheck("ClearanceService", "Clearance", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("ClearanceService", "Clearance", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class ClearanceService : BaseService, IClearanceService, IEventSubscribers
     {
         /// <summary>
@@ -58,7 +58,7 @@ namespace Ion.Services.ThirdParties.Clearance
         /// <summary>
         /// Starts as Removed, so no upload begins until a docking event reports Placed or Charged.
         /// </summary>
-        private DockingStationState m_BodyCamDockingState = DockingStationState.Removed;
+        private DockingStationState m_BodyCamDockingState = DockingStationState.Undock;
         /// <summary>
         /// Initial and maximum count of 1, so at most one fetch-and-upload job is started while the
         /// slot is held.
@@ -174,8 +174,8 @@ namespace Ion.Services.ThirdParties.Clearance
             {
                 // A failed base initialization marks the health check Failed and adds CheckFailed
                 // before returning false.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CheckFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
 
@@ -203,8 +203,8 @@ namespace Ion.Services.ThirdParties.Clearance
                 m_Logger.Log(TraceModule.THIRDPARTIES, ex);
 
                 // system error
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.XMLCorrupt);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
 
                 return false;
             }
@@ -386,7 +386,7 @@ namespace Ion.Services.ThirdParties.Clearance
 
                 // Flag tests, so a state combining Placed or Charged with other flags still
                 // qualifies.
-                if (m_BodyCamDockingState.HasFlag(DockingStationState.Placed) || m_BodyCamDockingState.HasFlag(DockingStationState.Charged))
+                if (m_BodyCamDockingState.HasFlag(DockingStationState.Online) || m_BodyCamDockingState.HasFlag(DockingStationState.Online))
                 {
                     // Waits up to 100 ms for the single slot. If it is held, this call starts
                     // nothing and gives no retry.

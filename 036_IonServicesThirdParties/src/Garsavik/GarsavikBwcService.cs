@@ -22,7 +22,7 @@ namespace Ion.Services.ThirdParties.Garsavik
     [ServiceCategory("8F3A2B91-4C5D-4E2A-9B7F-1A3D5E7C9F21")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.ThirdParties.GarsavikBwcConfiguration, Ion.Services.ThirdParties")]
-    [HealthCheck("GarsavikBwcService", "GARSAVIK BWC Service", "internalservice", "Internal Services", HealthCheckState.Undefined)]
+    [HealthCheck("GarsavikBwcService", "GARSAVIK BWC Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class GarsavikBwcService : BaseService, IEventSubscribers
     {
         private GarsavikSpanAssetsGenerator m_GarsavikAssetsGenerator;
@@ -57,8 +57,8 @@ namespace Ion.Services.ThirdParties.Garsavik
             catch (Exception ex)
             {
                 this.m_Logger.Log(TraceModule.IONIX, ex);
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Quarantined;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.ConfigurationFailed);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
             return true;
@@ -68,8 +68,8 @@ namespace Ion.Services.ThirdParties.Garsavik
         {
             if (!base.Initialize())
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Quarantined;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.ServiceConfigFailed);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
 

@@ -7,7 +7,8 @@ using Ion.Framework.VideoArchive;
 using Ion.Lantedor.Client;
 using Ion.Lantedor.Client.Data;
 using Ion.Services.Core;
-using Ion.Services.Media.Recorder.Mp4Converter;
+using Ion.Services.Media.Recorder;
+using static Ion.Services.Media.Recorder.Mp4Converter;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -240,7 +241,7 @@ namespace Ion.Services.ThirdParties.Lantedor
             {
                 m_IonLogger.Log(TraceModule.FILE, TraceLevel.INFORM, String.Format("BWC Role - Docking station state changed: {0}", state));
 
-                if (state.HasFlag(DockingStationState.DockingAndSynchronized))
+                if (state.HasFlag(DockingStationState.Online))
                 {
                     m_IsOffloadMode = true;
                 }
@@ -709,7 +710,7 @@ namespace Ion.Services.ThirdParties.Lantedor
                     using (FileStream readStream = new FileStream(mp4File.Path, FileMode.Open, FileAccess.Read))
                     {
                         readStream.Seek(0L, SeekOrigin.Begin);
-                        Resource resource = new Resource()
+                        Ion.Lantedor.Client.Data.Resource resource = new Ion.Lantedor.Client.Data.Resource()
                         {
                             Name = clipRange.Clips[vtrIndex].File.Substring(0, clipRange.Clips[vtrIndex].File.LastIndexOf('.')),
                             MimeType = "video/mp4",

@@ -23,7 +23,7 @@ namespace Ion.Services.ThirdParties.Lantedor
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.ThirdParties.LantedorIntegrationConfiguration, Ion.Services.ThirdParties")]
     [HealthCheck("LantedorIntegrationManagerService", "Lantedor Integration Manager Service", "internalservice",
-        "Internal Services", HealthCheckState.Good)]
+        "Internal Services", HealthCheckState.healthy)]
     public class LantedorIntegrationManagerService : BaseService, IEventSubscribers, ILantedorBWCRoleIntegration
     {
         private LantedorBWCRole? m_BWCRole;
@@ -99,8 +99,8 @@ namespace Ion.Services.ThirdParties.Lantedor
                 this.m_Logger.Log(TraceModule.ThirdParties, exception);
                 // On any failure the health check is marked Bad with an Unknown error code and
                 // false is returned instead of throwing.
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Bad;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.Unknown);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.unknown);
                 return false;
             }
 
@@ -112,8 +112,8 @@ namespace Ion.Services.ThirdParties.Lantedor
             // read the common settings
             if (!base.Initialize())
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Bad;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier,HealthCheckErrorCode.ConfigurationError);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier,HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
 

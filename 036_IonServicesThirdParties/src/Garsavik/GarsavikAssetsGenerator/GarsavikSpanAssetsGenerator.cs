@@ -1,5 +1,6 @@
 using Ion.Clearance.Common;
 using Ion.Framework;
+using Action = System.Action;
 using Ion.Framework.Logging;
 using Ion.Framework.VideoArchive;
 using Ion.Services.AssetArchiver.Common.Assets;

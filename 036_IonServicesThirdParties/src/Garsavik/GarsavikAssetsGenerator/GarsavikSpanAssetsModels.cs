@@ -191,7 +191,7 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
             }
         }
 
-        public override AssetType Type => AssetType.MetaData;
+        public override AssetType Type => AssetType.Session;
 
         public override AssetFileFormat Format => AssetFileFormat.XmlB;
 
