@@ -36,6 +36,7 @@ namespace Ion.Framework
         /// Maximum string length for board, cpu and firmware names.
         /// </summary>
         public const int BOARDINFO_NAMELEN_MAX = 64;
+        public const int BOARDINFO_LONGNAMELEN_MAX = 256;
         /// <summary>
         /// Maximum string length for cpu, device and storage path descriptions.
         /// </summary>
@@ -147,7 +148,7 @@ namespace Ion.Framework
         public static extern void GetProductName(ref BoardInfoString name);
 
         [DllImport("Ion.Unmanaged.dll", SetLastError = true)]
-        public static extern void GetProductFullName(ref BoardInfoString fullName);
+        public static extern void GetProductFullName(ref BoardInfoLongString fullName);
 
         [DllImport("Ion.Unmanaged.dll", SetLastError = true)]
         public static extern void GetBoardSerialNumber(BoardInfoBoard BoardId, ref BoardInfoSerialNumber serial);

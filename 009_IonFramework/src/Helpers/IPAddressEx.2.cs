@@ -38,11 +38,27 @@ namespace Ion.Framework.Helpers
 		private static IPAddressEx s_SourceSpecificMulticastEnd = Parse("232.255.255.255");
 
 		/// <summary>
+		/// The well-known addresses as IPAddressEx instances; they hide the IPAddress ones so the
+		/// range checks are available on them too.
+		/// </summary>
+		public static new readonly IPAddressEx Any = s_Wildcard;
+		public static new readonly IPAddressEx Broadcast = s_Broadcast;
+		public static new readonly IPAddressEx Loopback = s_LoopbackStart;
+		public static new readonly IPAddressEx None = s_Wildcard;
+
+		/// <summary>
 		/// Construct a new IPAddressEx from the provided address byte array.
 		/// </summary>
 		/// <param name="address"></param>
 		public IPAddressEx(byte[] address) : 
 			base(address)
+		{}
+
+		/// <summary>
+		/// Construct a new IPAddressEx holding the same address as the provided one.
+		/// </summary>
+		public IPAddressEx(IPAddress address) :
+			base(address.GetAddressBytes())
 		{}
 
 		/// <summary>

@@ -50,6 +50,7 @@
 
 /* The C# structs (009 BoardInfo*.cs, *Description.cs), field for field. */
 typedef struct { char value[NAMELEN_MAX]; } BoardInfoString;
+typedef struct { char value[256]; } BoardInfoLongString;
 typedef struct { char value[SHORTSTRING_MAX]; } BoardInfoShortString;
 typedef struct { char data[SERIALNUMBER_LEN]; } BoardInfoSerialNumber;
 typedef struct { uint8_t data[MACADDRESS_LEN]; } BoardInfoMacAddress;
@@ -261,8 +262,8 @@ ION_EXPORT int32_t GetProductCategory(void) { return PRODCAT_VIDEO_SERVER; }
 ION_EXPORT uint32_t GetProductVersionInternal(void) { return VERSION_1_0_0_0; }
 /* void GetProductName(ref BoardInfoString) */
 ION_EXPORT void GetProductName(BoardInfoString *name) { copy_string(name->value, sizeof(name->value), "IonServer"); }
-/* void GetProductFullName(ref BoardInfoString) */
-ION_EXPORT void GetProductFullName(BoardInfoString *fullName) { copy_string(fullName->value, sizeof(fullName->value), "Ion Server"); }
+/* void GetProductFullName(ref BoardInfoLongString) */
+ION_EXPORT void GetProductFullName(BoardInfoLongString *fullName) { copy_string(fullName->value, sizeof(fullName->value), "Ion Server"); }
 /* uint GetFirmwareVersionInternal() */
 ION_EXPORT uint32_t GetFirmwareVersionInternal(void) { return VERSION_1_0_0_0; }
 /* uint GetFirmwareBuild() */
