@@ -921,7 +921,8 @@ namespace Ion.Framework
         // Board names the services query: this board (LOCAL), the first slot (BOARD0), ALL or INVALID;
         // the boards of their own (docking station, battery, carrier, ...) have ids outside the slots.
         Local = BOARDINFO_BOARD_LOCAL,
-        Main = BOARDINFO_BOARD_LOCAL,
+        // The main board is slot 0: its System/BoardStarted event carries board id 0.
+        Main = BOARDINFO_BOARD0,
         MainBoard = BOARDINFO_BOARD_LOCAL,
         Index0 = BOARDINFO_BOARD0,
         INTERNAL = BOARDINFO_BOARD_LOCAL,

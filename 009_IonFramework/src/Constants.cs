@@ -71,6 +71,11 @@ namespace Ion.Framework
         public static readonly string CommonStoreId      = "0A7B2D14-8346-4b90-B063-203E2EBC54F5";
         public static readonly string FwPrivateStoreId   = "FD5F48BE-D7B4-4f8e-BE72-460B70154363";
         public static readonly string FwUpdateLogsFile   = "FwUpdateLogs.txt";
+        /// <summary>
+        /// File in which the video input of the Rennedor IoT mini board leaves the sensor variant
+        /// (1 OV12A10, 2 IMX415) that the next start is to load.
+        /// </summary>
+        public static readonly string RennedorMicroDesiredVariantVersionFile = "ionprod/desiredvariantversion";
 
         public static readonly string SlaveVolatileStoreId      = "BE8A8940-5EAE-4412-8B88-E3EB08D7FFAE";
 

@@ -86,6 +86,11 @@ namespace Ion.Framework
         string[] GetInstanceNames();
 
         /// <summary>
+        /// Get the instance names of one component of the service
+        /// </summary>
+        string[] GetInstanceNames(string componentName);
+
+        /// <summary>
         /// Check the validity of a service based on a specifc component
         /// </summary>
         bool IsComponentValid(string alternatePropertyName);

@@ -147,7 +147,7 @@ namespace Ion.Framework
         /// an owner or alternate name.
         /// </summary>
         /// <param name="propertyNames">A set of property names.</param>
-        public PropertyNameList(string[] propertyNames)
+        public PropertyNameList(params string[] propertyNames)
         {
             foreach (string propertyName in propertyNames)
             {

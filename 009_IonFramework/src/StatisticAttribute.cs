@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using Ion.Framework.Core;
 
 namespace Ion.Framework
 {
@@ -11,6 +13,7 @@ namespace Ion.Framework
         string m_Category;
         PropertyInfo m_Method;
         bool m_Dynamic;
+        object m_Source;
 
         /// <summary>
         /// Category stays null here and has no setter, so it can only be given through the other
@@ -31,6 +34,18 @@ namespace Ion.Framework
             m_Dynamic = dynamic;
         }
 
+        /// <summary>
+        /// A statistic that an IStatisticProviders hands out: the getter gives the category's
+        /// elements in place of a [Statistic] property of the registered object.
+        /// </summary>
+        public StatisticAttribute(string category, bool dynamic, Func<List<StatisticElement>> getter)
+        {
+            m_Category = category;
+            m_Dynamic = dynamic;
+            m_Source = new GetterSource(getter);
+            m_Method = typeof(GetterSource).GetProperty("Elements");
+        }
+
         public string Category
         {
             get { return m_Category; }
@@ -47,6 +62,29 @@ namespace Ion.Framework
         {
             get { return m_Method; }
             set { m_Method = value; }
+        }
+
+        /// <summary>
+        /// Object that Method is read on; null means the registered object itself.
+        /// </summary>
+        public object Source
+        {
+            get { return m_Source; }
+        }
+
+        private class GetterSource
+        {
+            private readonly Func<List<StatisticElement>> m_Getter;
+
+            public GetterSource(Func<List<StatisticElement>> getter)
+            {
+                m_Getter = getter;
+            }
+
+            public List<StatisticElement> Elements
+            {
+                get { return m_Getter(); }
+            }
         }
     }
 }

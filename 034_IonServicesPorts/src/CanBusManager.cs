@@ -10,6 +10,7 @@ using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Data;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports
 {
@@ -21,7 +22,7 @@ namespace Ion.Services.Ports
     [System.ComponentModel.Description("This is the CANBus Manager IonService")]
     [ServiceIdentifier("CanBusManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("CanBusManager", "Can Bus Manager", "internalservice", HealthCheckState.Ok)]
+    [HealthCheck("CanBusManager", "Can Bus Manager", "internalservice", HealthCheckState.healthy)]
     public class CanBusManager : BaseMultipleInstanceService<ICanBus>, ICanBusInfo, ICanBusManager, IService, IEventSubscribers
     {
         #region Data Members
@@ -64,8 +65,8 @@ namespace Ion.Services.Ports
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseInitializationFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
             return true;
@@ -246,7 +247,7 @@ namespace Ion.Services.Ports
         #endregion
 
         #region Properties
-        [PropertyAttribute(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = PropertyReadAccess.ReadOnly, HttpServiceName = "io", ServiceName = "CanBusManager")]
+        [PropertyAttribute(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "CanBusManager")]
         public int Count
         {
             get

@@ -15,6 +15,7 @@ using Ion.Framework.Service;
 
 using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Data;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports
 {
@@ -22,7 +23,7 @@ namespace Ion.Services.Ports
     [Description("This is the I2CBus Manager IonService; exposing I2C buses")]
     [ServiceIdentifier("I2cBusManager")]
     [ServiceVersion("1.0")]    
-    [HealthCheck("I2cBusManager", "I2c Bus Manager", "internalservice", HealthCheckState.NA)]
+    [HealthCheck("I2cBusManager", "I2c Bus Manager", "internalservice", HealthCheckState.unknown)]
     public class I2cBusManager : BaseMultipleInstanceService<II2cBus>, II2cBusManager
     {
         #region Locals
@@ -46,15 +47,15 @@ namespace Ion.Services.Ports
 
         #region TcpPortEnabled
 
-        [Property(ComponentAttributeName = "#.tcpportenabled", ReadAccess = HttpReadAccess.Unauthenticated,
+        [Property(ComponentAttributeName = "#.tcpportenabled", ReadAccess = IonRole.User,
             HttpServiceName = "io", ServiceName = "I2cBusManager")]
         public bool TcpPortEnabled
         {
-            get { return Convert.ToBoolean(DataConfiguration["TcpPortEnabled"]); }
+            get { return Convert.ToBoolean(m_Configuration["TcpPortEnabled"]); }
 
             set
             {
-                DataConfiguration["TcpPortEnabled"] = value;
+                m_Configuration["TcpPortEnabled"] = value;
                 I2cTcpServerConfigChangeHandler();
             }
         }
@@ -64,15 +65,15 @@ namespace Ion.Services.Ports
         #region TcpPort
 
         [Property(ComponentAttributeName = "#.tcpport", MinValue = 1, MaxValue = 65535,
-         ReadAccess = HttpReadAccess.Unauthenticated,
+         ReadAccess = IonRole.User,
          HttpServiceName = "io", ServiceName = "I2cBusManager")]
         public virtual ushort TcpPort
         {
-            get { return Convert.ToUInt16(DataConfiguration["TcpPort"]); }
+            get { return Convert.ToUInt16(m_Configuration["TcpPort"]); }
 
             set
             {
-                DataConfiguration["TcpPort"] = value;
+                m_Configuration["TcpPort"] = value;
                 I2cTcpServerConfigChangeHandler();
             }
         }
@@ -94,8 +95,8 @@ namespace Ion.Services.Ports
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseInitFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -111,8 +112,8 @@ namespace Ion.Services.Ports
             var ret = base.Initialize();
             if (ret)
             {
-                DataConfiguration = Configuration.Retrieve<Data.I2cBusManagerConfiguration>("I2cBusManager", "I2cBusManager", true);
-                if (DataConfiguration == null)
+                m_Configuration = Configuration.Retrieve<Data.I2cBusManagerConfiguration>("I2cBusManager", "I2cBusManager", true);
+                if (m_Configuration == null)
                 {
                     m_Logger.Log(LoggerModule, TraceLevel.Error, "I2cBusManager: No Configuration found !");
                     ret = false;
@@ -463,9 +464,9 @@ namespace Ion.Services.Ports
                 m_TcpServer = null;
             }
 
-            if (!terminate && Convert.ToBoolean(DataConfiguration["TcpPortEnabled"]))
+            if (!terminate && Convert.ToBoolean(m_Configuration["TcpPortEnabled"]))
             {
-                var newPort = Convert.ToUInt16(DataConfiguration["TcpPort"]);
+                var newPort = Convert.ToUInt16(m_Configuration["TcpPort"]);
                 m_Logger.Log(LoggerModule, TraceLevel.Info, "I2cBusManager: Starting I2cTcpServer on port {0}", newPort);
                 m_TcpServer = new I2cTcpServer(this, newPort);
             }

@@ -27,5 +27,10 @@ namespace Ion.Services.Ports
 		IOType IOType { get; }
 
         InputPinTriggeringType TriggeringType { get; }
+
+        /// <summary>
+        /// Removes the pin's stored settings.
+        /// </summary>
+        bool Remove();
 	}
 }

@@ -11,7 +11,7 @@ namespace Ion.Services.Ports
 	[ServiceIdentifier("InputPinManager")]
 	[ServiceVersion("1.0")]
 	[EventPublisher("InputPin/StateChange")]
-	[HealthCheck("InputPinManager", "Input Pin Manager", "internalservice", HealthCheckState.Operational)]
+	[HealthCheck("InputPinManager", "Input Pin Manager", "internalservice", HealthCheckState.healthy)]
 	public class InputPinManager : BaseMultipleInstanceService<IInputPin>, IInputPinManager
 	{
 

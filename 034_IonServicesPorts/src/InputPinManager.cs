@@ -11,6 +11,7 @@ using Ion.Framework.Service;
 
 using Ion.Services.Ports.Data;
 using Ion.Services.Ports.IO;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports
 {
@@ -22,7 +23,7 @@ namespace Ion.Services.Ports
     [Description("This is the InputPin Manager IonService")]
     [ServiceIdentifier("InputPinManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("InputPinManager", "Input Pin Manager", "internalservice", HealthCheckState.Normal)]
+    [HealthCheck("InputPinManager", "Input Pin Manager", "internalservice", HealthCheckState.healthy)]
     [EventPublisher("InputPin/StateChange")]
     public class InputPinManager : BaseMultipleInstanceService<IInputPin>, IInputPinManager
     {
@@ -247,8 +248,8 @@ namespace Ion.Services.Ports
             {
                 // Any failure is reported as a missing-file health fault, whatever the actual
                 // cause.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Faulted;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FileNotFoundException);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.open_failure);
                 return false;
             }
             return true;
@@ -297,7 +298,7 @@ namespace Ion.Services.Ports
         /// <value>
         /// <para>The count.</para>
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = ReadAccessType.Anonymous, HttpServiceName="io", ServiceName="InputPinManager")]
+        [PropertyAttribute(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = IonRole.User, HttpServiceName="io", ServiceName="InputPinManager")]
         public int Count
         {
             get

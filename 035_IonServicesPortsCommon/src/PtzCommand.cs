@@ -59,10 +59,6 @@ namespace Ion.Services.Ports.Common
         DownStop  = 0x0080,
 
         // Values that callers name and no member above holds.
-        BoostLeft = 0x100,
-        BoostRight = 0x200,
-        BoostUp = 0x400,
-        BoostDown = 0x800,
         CENTER = 0x1000,
         STEADY = 0x2000,
         STOP_ZOOM = 0x4000,
@@ -75,6 +71,11 @@ namespace Ion.Services.Ports.Common
         RangeMoveMaximumUp = 0x200000,
         RangeMoveMaximumDown = 0x400000,
         // Other spellings callers use for the members above.
+        // DranetiaD names the start of each direction Boost<direction>.
+        BoostLeft = LeftStart,
+        BoostRight = RightStart,
+        BoostUp = UpStart,
+        BoostDown = DownStart,
         Left = LeftStart,
         LEFT = LeftStart,
         LeftMove = LeftStart,

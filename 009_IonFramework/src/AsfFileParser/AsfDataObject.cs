@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace Ion.Framework.AsfFileParser
@@ -13,6 +14,8 @@ namespace Ion.Framework.AsfFileParser
         /// </summary>
         private const int DATA_OBJECT_HEADER_SIZE = 50;
 
+        private List<IDataPacket> m_DataPackets;
+
         internal AsfDataObject(Guid id, ulong size, long position, BinaryReader reader)
             : base(id, size, position)
         {
@@ -24,6 +27,34 @@ namespace Ion.Framework.AsfFileParser
         public Guid FileId { get; private set; }
 
         public ulong TotalDataPackets { get; private set; }
+
+        /// <summary>
+        /// The file's parser, which reads the packets of DataPackets on first use.
+        /// </summary>
+        internal AsfFileParser Parser { get; set; }
+
+        /// <summary>
+        /// All packets of the data object, read from the file on first use (the header must have
+        /// been parsed).
+        /// </summary>
+        public IReadOnlyList<IDataPacket> DataPackets
+        {
+            get
+            {
+                if (m_DataPackets == null)
+                {
+                    List<IDataPacket> packets = new List<IDataPacket>();
+                    AsfHeaderObject header = Parser.GetTopLevelObject<AsfHeaderObject>(TopLevelObjectType.HeaderObject);
+                    using (FileStream stream = new FileStream(Parser.Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    {
+                        for (ulong i = 0; i < TotalDataPackets; i++)
+                            packets.Add(ParsePacket((int)i, stream, header));
+                    }
+                    m_DataPackets = packets;
+                }
+                return m_DataPackets;
+            }
+        }
 
         /// <summary>
         /// Reads packet number index of the file; the packet size comes from the header's file
@@ -47,7 +78,7 @@ namespace Ion.Framework.AsfFileParser
             stream.Position = packetStart;
             BinaryReader reader = new BinaryReader(stream);
 
-            AsfDataPacket packet = new AsfDataPacket { Index = index };
+            AsfDataPacket packet = new AsfDataPacket { Index = index, Offset = packetStart, Size = (ulong)packetSize };
 
             byte flags = reader.ReadByte();
             if ((flags & 0x80) != 0)

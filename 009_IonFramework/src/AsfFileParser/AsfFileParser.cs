@@ -27,8 +27,9 @@ namespace Ion.Framework.AsfFileParser
 
         /// <summary>
         /// Reads the top-level objects. parseHeaderObject reads the objects of the header,
-        /// parseHeaderExtension also those inside its header extension, and parseDataObject reads
-        /// the data object's packet count. Returns false when the file does not start with an
+        /// parseHeaderExtension also those inside its header extension; the data object (packet
+        /// count) and the simple index (its entries) are always recorded, the data packets are read
+        /// on demand, so parseDataObject changes nothing. Returns false when the file does not start with an
         /// ASF header object or a parsed object is malformed.
         /// </summary>
         public bool ParseFile(bool parseHeaderObject, bool parseHeaderExtension, bool parseDataObject)
@@ -60,12 +61,13 @@ namespace Ion.Framework.AsfFileParser
                         }
                         else if (id == AsfGuids.DataObject)
                         {
-                            if (parseDataObject)
-                                m_TopLevelObjects[TopLevelObjectType.DataObject] = new AsfDataObject(id, size, position, reader);
+                            // The data object is recorded whatever parseDataObject says: its
+                            // packets are read on demand (DataPackets, ParsePacket).
+                            m_TopLevelObjects[TopLevelObjectType.DataObject] = new AsfDataObject(id, size, position, reader) { Parser = this };
                         }
                         else if (id == AsfGuids.SimpleIndexObject)
                         {
-                            m_TopLevelObjects[TopLevelObjectType.SimpleIndexObject] = new AsfObject(id, size, position);
+                            m_TopLevelObjects[TopLevelObjectType.SimpleIndexObject] = new AsfSimpleIndexObject(id, size, position, reader);
                         }
                         else if (id == AsfGuids.IndexObject)
                         {
@@ -88,6 +90,22 @@ namespace Ion.Framework.AsfFileParser
                     stream.Position = next;
                 }
                 return !first && (!parseHeaderObject || m_TopLevelObjects.ContainsKey(TopLevelObjectType.HeaderObject));
+            }
+        }
+
+        /// <summary>
+        /// Reads packet number index of the data object (ParseFile must have read the header and
+        /// the data object).
+        /// </summary>
+        public IDataPacket ParsePacket(int index)
+        {
+            AsfDataObject data = GetTopLevelObject<AsfDataObject>(TopLevelObjectType.DataObject);
+            AsfHeaderObject header = GetTopLevelObject<AsfHeaderObject>(TopLevelObjectType.HeaderObject);
+            if (data == null)
+                throw new InvalidOperationException("The ASF data object was not parsed.");
+            using (FileStream stream = new FileStream(m_Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                return data.ParsePacket(index, stream, header);
             }
         }
 

@@ -22,5 +22,13 @@ namespace Ion.Framework.AsfFileParser
         /// Offset of the object's GUID in the file.
         /// </summary>
         public long Position { get; private set; }
+
+        /// <summary>
+        /// Same as Position.
+        /// </summary>
+        public long Offset
+        {
+            get { return Position; }
+        }
     }
 }

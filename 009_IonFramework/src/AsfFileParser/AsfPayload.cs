@@ -5,7 +5,7 @@ namespace Ion.Framework.AsfFileParser
     /// <summary>
     /// One payload of a data packet: a part of a media object of one stream.
     /// </summary>
-    public class AsfPayload
+    public class AsfPayload : IDataPacketPayload
     {
         public int StreamNumber { get; internal set; }
 
@@ -28,5 +28,30 @@ namespace Ion.Framework.AsfFileParser
         public long DataPosition { get; internal set; }
 
         public int DataLength { get; internal set; }
+
+        byte IDataPacketPayload.StreamNumber
+        {
+            get { return (byte)StreamNumber; }
+        }
+
+        bool IDataPacketPayload.IsKey
+        {
+            get { return IsKeyFrame; }
+        }
+
+        uint IDataPacketPayload.OffsetInMediaObject
+        {
+            get { return OffsetIntoMediaObject; }
+        }
+
+        ulong IDataPacketPayload.PayloadDataOffset
+        {
+            get { return (ulong)DataPosition; }
+        }
+
+        uint IDataPacketPayload.PayloadDataSize
+        {
+            get { return (uint)DataLength; }
+        }
     }
 }

@@ -171,11 +171,11 @@ namespace Ion.Framework.Core
                 StatisticInfo info;
                 if (m_Categories.TryGetValue(sa.Category, out info))
                 {
-                    info.RegisterSource(sa.Method, obj, sa.Dynamic);
+                    info.RegisterSource(sa.Method, sa.Source ?? obj, sa.Dynamic);
                 }
                 else
                 {
-                    m_Categories[sa.Category] = new StatisticInfo(sa.Category, sa.Method, obj, sa.Dynamic);
+                    m_Categories[sa.Category] = new StatisticInfo(sa.Category, sa.Method, sa.Source ?? obj, sa.Dynamic);
                 }
             }
         }

@@ -24,6 +24,20 @@ namespace Ion.Framework.Helpers
 			m_QueueSize = size;
 		}
 
+		/// <summary>
+		/// Number of items waiting in the queue.
+		/// </summary>
+		public int Count
+		{
+			get
+			{
+				lock (m_Queue)
+				{
+					return m_Queue.Count;
+				}
+			}
+		}
+
 		public void Enqueue(T data)
 		{
 			if (data == null)

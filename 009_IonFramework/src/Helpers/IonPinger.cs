@@ -27,7 +27,8 @@ namespace Ion.Framework.Helpers
         /// <param name="update">The text to pass to the caller</param>
         /// <param name="alive">Is the pinged device alive?</param>
         /// <param name="fatal">Did a fatal error occur?</param>
-        public delegate void OnPingUpdate(string update, bool alive, bool fatal);
+        /// <returns>False to stop pinging</returns>
+        public delegate bool OnPingUpdate(string update, bool alive, bool fatal);
 
         /// <summary>
         /// Static ping function that defaults to 4 pings at a 1000ms interval
@@ -108,6 +109,14 @@ namespace Ion.Framework.Helpers
             int end = 0;
             int replyTime = 0;
             isTimedOut = false;
+
+            // A callback that returns false ends the ping loop.
+            bool keepPinging = true;
+            OnPingUpdate callerUpdate = onUpdate;
+            if (callerUpdate != null)
+            {
+                onUpdate = (u, alive, fatal) => keepPinging = callerUpdate(u, alive, fatal) && keepPinging;
+            }
             
             // The runtime raises ThreadAbortException again at the end of each empty catch below,
             // so an abort still ends the call.
@@ -183,9 +192,9 @@ namespace Ion.Framework.Helpers
                     return isAlive;
                 }
 
-                // -1 never reaches 0, so it pings until an abort or an escaping exception; 0 sends
-                // nothing and returns false.
-                while (pingCount != 0)
+                // -1 never reaches 0, so it pings until an abort, an escaping exception or a
+                // callback returning false; 0 sends nothing and returns false.
+                while (pingCount != 0 && keepPinging)
                 {
                     // Reset packet for next send
                     packet.CheckSum = 0;

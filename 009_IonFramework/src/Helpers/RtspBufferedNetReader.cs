@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Text;
 
@@ -29,6 +30,27 @@ namespace Ion.Framework.Helpers
         private byte[] m_MessageEnd = { 0x0D, 0x0A, 0x0D, 0x0A };
         private static int DEFAULT_BUFFER_SIZE = 1024;
         private static int DEFAULT_DATA_BUFFER_SIZE = 2048;
+
+        /// <summary>
+        /// RTSP over HTTP: the requests come base64 encoded on this stream (the body of the
+        /// client's POST), and m_TunnelText holds the characters not yet decoded.
+        /// </summary>
+        private Stream m_TunnelStream;
+        private StringBuilder m_TunnelText = new StringBuilder();
+        private byte[] m_TunnelDecoded = new byte[0];
+        private int m_TunnelDecodedOffset;
+
+        /// <summary>
+        /// Why ReadData returned false.
+        /// </summary>
+        public enum ReadFailureType
+        {
+            NoFailure,
+            /// <summary>
+            /// No complete message arrived within the socket's receive timeout.
+            /// </summary>
+            Timeout,
+        }
 
         /// <summary>
         /// State of the data in the reader
@@ -73,6 +95,20 @@ namespace Ion.Framework.Helpers
         { }
 
         /// <summary>
+        /// Reader of the base64 encoded requests of an RTSP over HTTP tunnel
+        /// </summary>
+        /// <param name="tunnelStream">Stream that carries the encoded requests</param>
+        /// <param name="initialTunnelData">Encoded bytes already read from the tunnel, or null</param>
+        public RtspBufferedNetReader(Stream tunnelStream, byte[] initialTunnelData) : this((Socket)null, DEFAULT_DATA_BUFFER_SIZE)
+        {
+            m_TunnelStream = tunnelStream;
+            if (initialTunnelData != null)
+            {
+                m_TunnelText.Append(Encoding.ASCII.GetString(initialTunnelData));
+            }
+        }
+
+        /// <summary>
         /// Close all open resources for the reader
         /// </summary>
         public void Dispose()
@@ -92,6 +128,11 @@ namespace Ion.Framework.Helpers
             if (m_CurrOffset != m_CurrSize)
             {
                 // Data is already available in buffer for processing
+                wasDisconnected = true;
+            }
+            else if (m_Socket == null)
+            {
+                // A tunnel stream has no poll: the read blocks until data comes.
                 wasDisconnected = true;
             }
             else
@@ -129,7 +170,7 @@ namespace Ion.Framework.Helpers
                     m_CurrSize = 0;
                     // Receive returns 0 only when the peer has shut down the connection, which
                     // ends the read with a null result.
-                    m_CurrSize = m_Socket.Receive(m_Buffer, m_BufferSize, SocketFlags.None);
+                    m_CurrSize = Receive();
                     if (0 == m_CurrSize)
                     {
                         finished = true;
@@ -395,6 +436,77 @@ namespace Ion.Framework.Helpers
                 Data = m_DataBuffer;
                 DataSize = currDataSize;
             }
+        }
+
+        /// <summary>
+        /// Reads the next message into Data, as ReadData(out, out) does. Returns true with a null
+        /// Data when the peer has closed the connection, and false with failure Timeout when the
+        /// socket's receive timeout expired.
+        /// </summary>
+        public bool ReadData(ref byte[] Data, ref int DataSize, ref ReadFailureType failure)
+        {
+            failure = ReadFailureType.NoFailure;
+            try
+            {
+                ReadData(out Data, out DataSize);
+                return true;
+            }
+            catch (SocketException ex) when (ex.SocketErrorCode == SocketError.TimedOut || ex.SocketErrorCode == SocketError.WouldBlock)
+            {
+                failure = ReadFailureType.Timeout;
+                Data = null;
+                DataSize = 0;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Reads the next message; the data type says how it comes (HttpTunnel: base64 encoded on
+        /// the tunnel stream given to the constructor).
+        /// </summary>
+        public bool ReadData(ReadDataType dataType, ref byte[] Data, ref int DataSize, ref ReadFailureType failure)
+        {
+            return ReadData(ref Data, ref DataSize, ref failure);
+        }
+
+        /// <summary>
+        /// Fills m_Buffer from the socket, or with decoded bytes of the tunnel; 0 when the peer
+        /// has closed the connection.
+        /// </summary>
+        private int Receive()
+        {
+            if (m_Socket != null)
+            {
+                return m_Socket.Receive(m_Buffer, m_BufferSize, SocketFlags.None);
+            }
+
+            byte[] raw = new byte[m_BufferSize];
+            while (m_TunnelDecodedOffset == m_TunnelDecoded.Length)
+            {
+                // Decode the whole groups of 4 characters received so far (whitespace dropped).
+                string text = m_TunnelText.ToString().Replace("\r", string.Empty).Replace("\n", string.Empty).Replace(" ", string.Empty);
+                int usable = text.Length - (text.Length % 4);
+                if (usable > 0)
+                {
+                    m_TunnelDecoded = Convert.FromBase64String(text.Substring(0, usable));
+                    m_TunnelDecodedOffset = 0;
+                    m_TunnelText.Clear();
+                    m_TunnelText.Append(text.Substring(usable));
+                    continue;
+                }
+
+                int read = m_TunnelStream.Read(raw, 0, raw.Length);
+                if (read <= 0)
+                {
+                    return 0;
+                }
+                m_TunnelText.Append(Encoding.ASCII.GetString(raw, 0, read));
+            }
+
+            int size = Math.Min(m_BufferSize, m_TunnelDecoded.Length - m_TunnelDecodedOffset);
+            Array.Copy(m_TunnelDecoded, m_TunnelDecodedOffset, m_Buffer, 0, size);
+            m_TunnelDecodedOffset += size;
+            return size;
         }
 
         /// <summary>

@@ -504,6 +504,28 @@ namespace Ion.Framework.Service
       }
 
       /// <summary>
+      /// Fires Configuration/ConfigurationChanged with these changes once more after delayMs
+      /// milliseconds (for values the system recomputes after a change).
+      /// </summary>
+      protected void SendDelayedConfigurationChanged(List<ConfigurationChangedInfo> changes, int delayMs)
+      {
+         System.Threading.Tasks.Task.Delay(delayMs).ContinueWith(t =>
+         {
+            EventManagerArgs args = new EventManagerArgs(ToString());
+            args["ChangedList"] = changes;
+            EventManager.GetInstance().Fire(this, "Configuration/ConfigurationChanged", args);
+         });
+      }
+
+      /// <summary>
+      /// Saves the whole configuration.
+      /// </summary>
+      protected List<PropertyDescription> Persist()
+      {
+         return Persist(null);
+      }
+
+      /// <summary>
       /// Set one property (SetProperties with a single description).
       /// </summary>
       public virtual PropertyDescription SetProperty(PropertyDescription property)

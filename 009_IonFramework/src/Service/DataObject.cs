@@ -268,12 +268,12 @@ namespace Ion.Framework.Service
         }
 
 		/// <summary>
-		/// Saves the whole configuration to persistent storage.
+		/// Saves the whole configuration to persistent storage, through Persist(PropertyNameList)
+		/// with no list; returns what that returns.
 		/// </summary>
-		public void Persist()
+		public List<PropertyDescription> Persist()
 		{
-			if (m_Configuration != null)
-				m_Configuration.Persist();
+			return Persist((PropertyNameList)null);
 		}
 
 		/// @InitTag: IAPI.DATAOBJECT.REMOVE

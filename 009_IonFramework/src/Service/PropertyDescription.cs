@@ -63,6 +63,16 @@ namespace Ion.Framework.Service
         }
 
         /// <summary>
+        /// Constructs a PropertyDescription with a name and alternate name, and no value yet.
+        /// </summary>
+        /// <param name="name">Name of a property</param>
+        /// <param name="alternateName">Alternate name</param>
+        public PropertyDescription(string name, string alternateName)
+            : this(name, alternateName, (object)null)
+        {
+        }
+
+        /// <summary>
         /// Constructs a PropertyDescription.
         /// </summary>
         /// <param name="name">Name of a property</param>
@@ -74,6 +84,21 @@ namespace Ion.Framework.Service
             m_AlternateName = alternateName;
             m_Value = value;
             // A supplied value always implies a successful read, so the status is forced to ok.
+            m_Status = AttributeStatus.ok;
+        }
+
+        /// <summary>
+        /// Sets the name, alternate name and value of a PropertyDescription built with the
+        /// default constructor, as the (name, alternateName, value) constructor does.
+        /// </summary>
+        /// <param name="name">Name of a property</param>
+        /// <param name="alternateName">Alternate name</param>
+        /// <param name="value">Value object</param>
+        public void Initialize(string name, string alternateName, object value)
+        {
+            m_Name = name;
+            m_AlternateName = alternateName;
+            m_Value = value;
             m_Status = AttributeStatus.ok;
         }
 
@@ -212,6 +237,29 @@ namespace Ion.Framework.Service
         {
             get { return m_AlternateName; }
             set { m_AlternateName = value; }
+        }
+
+        /// <summary>
+        /// First part of the alternate name "component.subcomponent.attribute".
+        /// </summary>
+        public string AlternateComponentName
+        {
+            get { return AlternateNamePart(0); }
+        }
+
+        /// <summary>
+        /// Middle part of the alternate name "component.subcomponent.attribute", empty when the
+        /// name has no subcomponent.
+        /// </summary>
+        public string AlternateSubComponentName
+        {
+            get { return AlternateNamePart(1); }
+        }
+
+        private string AlternateNamePart(int index)
+        {
+            string[] parts = (m_AlternateName ?? string.Empty).Split('.');
+            return (parts.Length > index + 1) ? parts[index] : string.Empty;
         }
 
         /// <summary>

@@ -67,6 +67,10 @@ namespace Ion.Framework.VideoArchive
         /// Whether the clip opens with the current archive password (VideoArchiveIndex.RefreshEncryptionStatusOnAllArchive).
         /// </summary>
         public bool IsDecryptable = true;
+        /// <summary>
+        /// Alarm transitions recorded in the clip, or null when none are known
+        /// </summary>
+        public VideoArchiveEventsInfo Alarms;
 
 		/// <summary>
 		/// Calculated property
@@ -114,7 +118,8 @@ namespace Ion.Framework.VideoArchive
                 MediaInfo = this.MediaInfo,
                 HasAudio = this.HasAudio,
                 RecordingSessionId = this.RecordingSessionId,
-                IsDecryptable = this.IsDecryptable
+                IsDecryptable = this.IsDecryptable,
+                Alarms = this.Alarms
             };
 
 			return clone;

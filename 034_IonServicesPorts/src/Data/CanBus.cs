@@ -511,7 +511,7 @@ namespace Ion.Services.Ports.Data
 
             IntPtr ptrOutData = IntPtr.Zero;
 
-            outData.SerializeToUnmanaged(ref ptrOutData);
+            outData.SerializeToUnmanaged(out ptrOutData);
 
             // The messages return to the Tx pool only after their data has been serialized into
             // the buffer handed to the library, and the caller's list is emptied, so the caller
@@ -575,7 +575,7 @@ namespace Ion.Services.Ports.Data
             IntPtr ptrInData = IntPtr.Zero;
             IntPtr ptrOutData = IntPtr.Zero;
 
-            inData.SerializeToUnmanaged(ref ptrInData);
+            inData.SerializeToUnmanaged(out ptrInData);
 
             IonResult result = LibWrap.CanBusConfigure(m_BusInfo.Unamanged, (BoardInfoBoard)BoardId, (BoardInfoCpu)CpuId, InternalId, ptrInData, ref ptrOutData);
 

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Data
 {
@@ -91,10 +92,10 @@ namespace Ion.Services.Ports.Data
             return "i2cbus_" + this.BusId;
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.busfrequency", MeasuringUnit = "Hz", IsPublic = true, ReadAccess = AccessLevel.EVERYONE, HttpServiceName = WebServiceName.IO, ServiceName = "I2cBusManager", ReadOnly = true)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.busfrequency", MeasuringUnit = "Hz", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = WebServiceName.IO, ServiceName = "I2cBusManager", ReadOnly = true)]
         public uint BusFrequency { get => m_Frequency; }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.reservedslaves", IsPublic = true, ReadAccess = AccessLevel.EVERYONE, HttpServiceName = WebServiceName.IO, ServiceName = "I2cBusManager", ReadOnly = true)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.reservedslaves", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = WebServiceName.IO, ServiceName = "I2cBusManager", ReadOnly = true)]
         public String BusReservedSlaves
         {
             get
@@ -194,7 +195,7 @@ namespace Ion.Services.Ports.Data
             // sent.
             vList.Insert(registerData.GetBuffer(), (uint)registerData.Length, (uint)0);
 
-            vList.SerializeToUnmanaged(ref p_Datas);
+            vList.SerializeToUnmanaged(out p_Datas);
             IonResult ret = I2cBusWrapper.LibWrap.I2cBusWriteRegister(p_Inst, m_BoardId, m_CpuId, m_BusInternalIndex, p_Datas);
             // The input stream is released whatever the native call returned.
             I2cBusWrapper.LibWrap.VariantListReleaseStream(p_Datas);
@@ -267,7 +268,7 @@ namespace Ion.Services.Ports.Data
             datas.Insert(registerAddress, (uint)0);
             datas.Insert(registerCount, (uint)0); // number of registers to read
             datas.Insert(typeof(T) == typeof(UInt16), (uint)0);  // register addressing 1: 16bits 0: 8bits
-            datas.SerializeToUnmanaged(ref p_DatasIn);
+            datas.SerializeToUnmanaged(out p_DatasIn);
 
             ret = I2cBusWrapper.LibWrap.I2cBusReadRegister(p_Inst, m_BoardId, m_CpuId, m_BusInternalIndex, p_DatasIn, ref p_DatasOut);
             I2cBusWrapper.LibWrap.VariantListReleaseStream(p_DatasIn);
@@ -284,7 +285,7 @@ namespace Ion.Services.Ports.Data
                 // shape is reported as ERROR even though the native call succeeded.
                 if (datas.Count == 1)
                 {
-                    registerData = new MemoryStream((datas[0] as Variant).Data);
+                    registerData = new MemoryStream(datas[0].Data);
                 }
                 else
                 {

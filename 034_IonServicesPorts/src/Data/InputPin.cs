@@ -5,6 +5,7 @@ using Ion.Framework.Core;
 using Ion.Framework.Logging;
 using Ion.Services.Ports.IO;
 using Ion.Services.Ports.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Data
 {
@@ -94,7 +95,7 @@ namespace Ion.Services.Ports.Data
             }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.state", PossibleValues = "on,off", ReadOnly = true, IsPublic = true, ReadAccess = AccessLevel.EVERYONE, HttpServiceName = WebServiceName.IO, ServiceName = "InputPinManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.state", PossibleValues = "on,off", ReadOnly = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = WebServiceName.IO, ServiceName = "InputPinManager", IsExportable = false)]
         public string State
         {
             get
@@ -156,13 +157,13 @@ namespace Ion.Services.Ports.Data
             }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.type", PossibleValues = "input", ReadOnly = true, IsPublic = false, ReadAccess = AccessLevel.EVERYONE, HttpServiceName = WebServiceName.IO, ServiceName = "InputPinManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.type", PossibleValues = "input", ReadOnly = true, IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = WebServiceName.IO, ServiceName = "InputPinManager", IsExportable = false)]
         public IOType IOType
         {
             get { return IOType.input; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.triggeringtype", PossibleValues = "high", IsPublic = false, ReadAccess = AccessLevel.EVERYONE, HttpServiceName = WebServiceName.IO, ServiceName = "InputPinManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.triggeringtype", PossibleValues = "high", IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = WebServiceName.IO, ServiceName = "InputPinManager", IsExportable = false)]
         public InputPinTriggeringType TriggeringType
         {
             get { return InputPinTriggeringType.high; }

@@ -4,6 +4,7 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Services.Ports.Common;
 using System;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Data
 {
@@ -128,7 +129,7 @@ namespace Ion.Services.Ports.Data
         /// Names are checked against the attribute's limits (0 to 20 characters) before they are
         /// stored.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.name", IsPublic = true, ReadAccess = SecurityClass.Observer,
+        [PropertyAttribute(ComponentAttributeName = "#.name", IsPublic = true, ReadAccess = IonRole.User,
             HttpServiceName = "io", ServiceName = "PayloadManagerService",
             MinSize = 0, MaxSize = 20)]
         public string Name {
@@ -141,7 +142,7 @@ namespace Ion.Services.Ports.Data
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.value", IsPublic = true, ReadAccess = SecurityClass.Observer,
+        [PropertyAttribute(ComponentAttributeName = "#.value", IsPublic = true, ReadAccess = IonRole.User,
             HttpServiceName = "io", ServiceName = "PayloadManagerService", IsPossibleValuesDynamic = true,
             PossibleValues = "ParameterValueRange")]
         public int Value {
@@ -168,7 +169,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.maxvalue", IsPublic = true,
-            ReadAccess = SecurityClass.Observer,
+            ReadAccess = IonRole.User,
             HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int MaxValue {
             get {

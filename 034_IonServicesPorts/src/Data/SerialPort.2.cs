@@ -349,10 +349,10 @@ namespace Ion.Services.Ports.Data
                 // Order matters: a closed port reports CLOSED even if a comm thread object is
                 // still held; an open port with no running thread reports NOT_OPERATING.
                 if ( !IsOpen() )
-                    return SerialPortState.CLOSED;
+                    return SerialPortState.closed;
                 if(serialCommThread == null || !serialCommThread.IsRunning)
-                    return SerialPortState.NOT_OPERATING;
-                return SerialPortState.RUNNING;
+                    return SerialPortState.closed;
+                return SerialPortState.open;
             }
         }
         #endregion

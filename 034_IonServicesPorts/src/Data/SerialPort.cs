@@ -13,6 +13,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Ion.Services.Core.Common;
 
 
 namespace Ion.Services.Ports.Data
@@ -137,7 +138,7 @@ namespace Ion.Services.Ports.Data
             get { return m_Base.InternalId; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = SnmpAccess.ReadOnly
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = IonRole.User
             , HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public override bool Enabled
         {
@@ -163,7 +164,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.duplexmode", PossibleValues = "full" , IsPublic = false,
-            IsExportable = false, ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            IsExportable = false, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual SerialPortDuplexMode DuplexMode
         {
             get
@@ -173,7 +174,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.direction", PossibleValues = "bidirectional", IsPublic = false,
-            IsExportable = false, ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            IsExportable = false, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual SerialPortDirectionMode DirectionMode
         {
             get
@@ -191,7 +192,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.tcpport", MinValue = 1, MaxValue = ushort.MaxValue,
-            ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual ushort TcpPort 
         {
             get
@@ -246,7 +247,7 @@ namespace Ion.Services.Ports.Data
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.tcpportenabled", ReadAccess = SnmpAccess.ReadOnly
+        [PropertyAttribute(ComponentAttributeName = "#.tcpportenabled", ReadAccess = IonRole.User
             , HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public bool TcpPortEnabled 
         {
@@ -275,7 +276,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.mode", PossibleValues = "ModePossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual string Mode
         {
             get
@@ -336,7 +337,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.baudrate", PossibleValues = "BaudRatePossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual int BaudRate
         {
             get
@@ -417,7 +418,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.databits", PossibleValues =  "DataBitsValues", IsPossibleValuesDynamic = true,
-            ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual int DataBits
         {
             get
@@ -459,7 +460,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.stopbits", PossibleValues = "StopBitsValues", IsPossibleValuesDynamic = true,
-            ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual string StopBits
         {
             get
@@ -500,7 +501,7 @@ namespace Ion.Services.Ports.Data
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.parity", PossibleValues = "ParityValues", IsPossibleValuesDynamic = true,
-            ReadAccess = SnmpAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+            ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public virtual string Parity
         {
             get
@@ -579,7 +580,7 @@ namespace Ion.Services.Ports.Data
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.state", IsPublic = true, ReadAccess = SnmpAccess.ReadOnly
+        [PropertyAttribute(ComponentAttributeName = "#.state", IsPublic = true, ReadAccess = IonRole.User
             , HttpServiceName = "io", ServiceName = "SerialPortManager", ReadOnly = true)]
         public virtual SerialPortState State
         {
@@ -591,7 +592,7 @@ namespace Ion.Services.Ports.Data
                     return m_Physical.State;
                 }
 
-                return SerialPortState.NotInitialized;
+                return SerialPortState.closed;
             }
         }
 
@@ -767,16 +768,16 @@ namespace Ion.Services.Ports.Data
             {
                 if (m_Physical.Start() == false)
                 {
-                    HealthCheckManager.GetInstance()["SerialPortManager"] = HealthCheckState.Critical;
+                    HealthCheckManager.GetInstance()["SerialPortManager"] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode("SerialPortManager", "COM port",
-                        HealthCheckErrorCode.SerialPortStartError);
+                        HealthCheckErrorCode.open_failure);
 
                     return false;
                 }
                 else
                 {
                     HealthCheckManager.GetInstance().RemoveErrorCode("SerialPortManager",
-                        HealthCheckErrorCode.SerialPortStartError);
+                        HealthCheckErrorCode.open_failure);
                 }
             }
 
@@ -787,16 +788,16 @@ namespace Ion.Services.Ports.Data
                 //Create thread that listens for incoming connections on TCP port.
                 if (StartListeningOverIp(TcpPort) == false)
                 {
-                    HealthCheckManager.GetInstance()["SerialPortManager"] = HealthCheckState.Critical;
+                    HealthCheckManager.GetInstance()["SerialPortManager"] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode("SerialPortManager", TcpPort.ToString(),
-                        HealthCheckErrorCode.SerialPortListenError);
+                        HealthCheckErrorCode.open_failure);
 
                     return false;
                 }
                 else
                 {
                     HealthCheckManager.GetInstance().RemoveErrorCode("SerialPortManager", 
-                        HealthCheckErrorCode.SerialPortListenError);
+                        HealthCheckErrorCode.open_failure);
                 }
             }
 
@@ -865,16 +866,16 @@ namespace Ion.Services.Ports.Data
 
                     if (m_Physical.Start() == false)
                     {
-                        HealthCheckManager.GetInstance()["SerialPortManager"] = HealthCheckState.Critical;
+                        HealthCheckManager.GetInstance()["SerialPortManager"] = HealthCheckState.critical;
                         HealthCheckManager.GetInstance().AddErrorCode("SerialPortManager", "COM port",
-                            HealthCheckErrorCode.SerialPortStartError);
+                            HealthCheckErrorCode.open_failure);
 
                         retVal = false;
                     }
                     else
                     {
                         HealthCheckManager.GetInstance().RemoveErrorCode("SerialPortManager",
-                            HealthCheckErrorCode.SerialPortStartError);
+                            HealthCheckErrorCode.open_failure);
                     }
                 }
             }

@@ -47,7 +47,7 @@ namespace Ion.Services.Ports.Data
                 // read in the middle of a send.
                 lock (m_SerialPortDriver)
                 {
-                    return m_SerialPortDriver.IsOpen ? SerialPortState.connected : SerialPortState.disconnected;
+                    return m_SerialPortDriver.IsOpen ? SerialPortState.open : SerialPortState.closed;
                 }
             }
         }

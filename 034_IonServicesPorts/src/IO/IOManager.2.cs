@@ -21,7 +21,7 @@ namespace Ion.Services.Ports.IO
     /// </summary>
     [DisplayName("IOManager")]
     [Description("This is the I/O Manager IonService")]
-    [HealthCheck("IOManager", "IO Manager", "internalservice", HealthCheckState.Pending)]
+    [HealthCheck("IOManager", "IO Manager", "internalservice", HealthCheckState.initializing)]
     [ServiceVersion("1.0")]
     [ServiceIdentifier("IOManager")]
     /// <summary>

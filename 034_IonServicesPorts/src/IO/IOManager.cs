@@ -13,6 +13,7 @@ using Ion.Framework.Service;
 using Ion.Services.Ports.IO;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.IO
 {
@@ -23,7 +24,7 @@ namespace Ion.Services.Ports.IO
     [Description("This is the I/O Manager IonService")]
     [ServiceIdentifier("IOManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("IOManager", "IO Manager", "internalservice", HealthCheckState.Pass)]
+    [HealthCheck("IOManager", "IO Manager", "internalservice", HealthCheckState.healthy)]
     public class IOManager : BaseMultipleInstanceService<OutputRelay>, IIOManager, IEventSubscribers
     {
         #region Variables
@@ -230,8 +231,8 @@ namespace Ion.Services.Ports.IO
             }
             catch
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Fail;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.DatabaseFailure);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -254,7 +255,7 @@ namespace Ion.Services.Ports.IO
 
                 if (base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Pass;
+                    HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -263,8 +264,8 @@ namespace Ion.Services.Ports.IO
                 this.m_Logger.Log(TraceModule.ALTETIX_ALL, "Initialization error", e);
             }
 
-            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Fail;
-            HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.ResourceInitialization);
+            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.initialization);
             return false;
         }
 
@@ -281,12 +282,12 @@ namespace Ion.Services.Ports.IO
             {
                 PropertyDescription prop = outputProperties[i];
 
-                if (prop.Status == AttributeStatus.Operational)
+                if (prop.Status == AttributeStatus.ok)
                 {
                     OutputRelay outputRelay = prop.Instance as OutputRelay;
                     // Wait for all changes to be set to read & change the relay
                     if (outputRelay == null)
-                        GetInstance(prop.AlternateName, ref outputRelay);
+                        GetInstance(prop.AlternateName, out outputRelay);
 
                     if (outputRelay != null)
                     {
@@ -342,7 +343,7 @@ namespace Ion.Services.Ports.IO
 
         #region Public Properties
 
-        [Property(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = UserRole.USER, ServiceName = "IOManager", HttpServiceName = "io")]
+        [Property(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = IonRole.User, ServiceName = "IOManager", HttpServiceName = "io")]
         public int Count
         {
             get

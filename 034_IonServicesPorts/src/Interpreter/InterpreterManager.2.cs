@@ -22,7 +22,7 @@ namespace Ion.Services.Ports.Interpreter
     [Description("This is the Interpreter Manager IonService")]
     [DisplayName("InterpreterManager")]
     [ServiceIdentifier("InterpreterManager")]
-    [HealthCheck("InterpreterManager", "Interpreter Manager", "internalservice", HealthCheckState.Pending)]
+    [HealthCheck("InterpreterManager", "Interpreter Manager", "internalservice", HealthCheckState.initializing)]
     [ServiceVersion("1.0")]
     public class InterpreterManager : BaseService, IInterpreterManagerCtrl, IInterpreterManager, IEventSubscribers
     {

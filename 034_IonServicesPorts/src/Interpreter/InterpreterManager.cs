@@ -14,7 +14,7 @@ namespace Ion.Services.Ports.Interpreter
     [Description("This is the Interpreter Manager IonService")]
     [ServiceIdentifier("InterpreterManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("InterpreterManager", "Interpreter Manager", "internalservice", HealthCheckState.Pass)]
+    [HealthCheck("InterpreterManager", "Interpreter Manager", "internalservice", HealthCheckState.healthy)]
     public class InterpreterManager  : BaseService, IInterpreterManagerCtrl, IInterpreterManager, IEventSubscribers
     {
         #region variable

@@ -1227,7 +1227,7 @@ namespace Ion.Services.Ports.Interpreter
             IList<string> storages = m_MediaIndex.GetIndexedStorages();
             for (int i = 0; i < storages.Count; i++)
             {
-                long lFreeSpace = m_StorageMonitor.GetFreeSpace(storages[i]);
+                long lFreeSpace = m_StorageMonitor.GetFreeSpace(storages[i], out long lTotalSpace);
                 freeMem += (int)(lFreeSpace / 1024L);
             }
 

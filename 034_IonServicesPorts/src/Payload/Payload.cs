@@ -97,7 +97,7 @@ namespace Ion.Services.Ports.Payload
             var oemId = Ion.Framework.BoardInfoWrapper.GetOemId();
             if (boardType == Ion.Framework.BoardInfoBoardType.Cu650 && productId == Ion.Framework.BoardInfoProductId.Oem)
             {
-                m_Configuration["PtzProtocol"] = PtzProtocol.WVCU980;
+                m_Configuration["PtzProtocol"] = PtzProtocol.wvcu980;
             }
             LoadPresets();
             RegisterDataObject(registerProperties);
@@ -163,7 +163,7 @@ namespace Ion.Services.Ports.Payload
             }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.boardid", IsPublic=true, ReadAccess=AccessLevel.ANY_CMD, HttpServiceName="io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.boardid", IsPublic=true, ReadAccess=IonRole.User, HttpServiceName="io", ServiceName = "PayloadManagerService")]
         public override int BoardId
         {
             get { return base.BoardId; }
@@ -181,28 +181,28 @@ namespace Ion.Services.Ports.Payload
             }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.name", MaxSize = 20, IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.name", MaxSize = 20, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public virtual string Name
         {
             get { return Convert.ToString(m_Configuration["Name"]); }
             set { m_Configuration["Name"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.portid", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.portid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public ushort PortId
         {
             get { return Convert.ToUInt16(m_Configuration["PortId"]); }
             set { m_Configuration["PortId"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.payloadtype", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.payloadtype", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public ushort PayloadType
         {
             get { return Convert.ToUInt16(m_Configuration["PayloadType"]); }
             set { m_Configuration["PayloadType"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.serialmode", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.serialmode", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public SerialPortMode SerialMode
         {
             // Enum.Parse throws if the stored text does not name a SerialPortMode member; the same
@@ -211,140 +211,140 @@ namespace Ion.Services.Ports.Payload
             set { m_Configuration["SerialMode"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.baudrate", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.baudrate", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int BaudRate
         {
             get { return Convert.ToInt32(m_Configuration["BaudRate"]); }
             set { m_Configuration["BaudRate"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.databits", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.databits", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int DataBits
         {
             get { return Convert.ToInt32(m_Configuration["DataBits"]); }
             set { m_Configuration["DataBits"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.stopbits", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.stopbits", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int StopBits
         {
             get { return Convert.ToInt32(m_Configuration["StopBits"]); }
             set { m_Configuration["StopBits"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.parity", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.parity", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public string Parity
         {
             get { return Convert.ToString(m_Configuration["Parity"]); }
             set { m_Configuration["Parity"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.readtimeout", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.readtimeout", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int ReadTimeout
         {
             get { return Convert.ToInt32(m_Configuration["ReadTimeout"]); }
             set { m_Configuration["ReadTimeout"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.writetimeout", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.writetimeout", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int WriteTimeout
         {
             get { return Convert.ToInt32(m_Configuration["WriteTimeout"]); }
             set { m_Configuration["WriteTimeout"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.protocol", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.protocol", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public PtzProtocol PtzProtocol
         {
             get { return (PtzProtocol)Enum.Parse(typeof(PtzProtocol), Convert.ToString(m_Configuration["PtzProtocol"])); }
             set { m_Configuration["PtzProtocol"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.source", MaxSize = 32, IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.source", MaxSize = 32, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public string Source
         {
             get { return Convert.ToString(m_Configuration["Source"]); }
             set { m_Configuration["Source"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog1type", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog1type", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public AnalogType Analog1Type
         {
             get { return (AnalogType)Enum.Parse(typeof(AnalogType), Convert.ToString(m_Configuration["Analog1Type"])); }
             set { m_Configuration["Analog1Type"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog1minspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog1minspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog1MinSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog1MinSpeed"]); }
             set { m_Configuration["Analog1MinSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog1maxspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog1maxspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog1MaxSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog1MaxSpeed"]); }
             set { m_Configuration["Analog1MaxSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog2type", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog2type", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public AnalogType Analog2Type
         {
             get { return (AnalogType)Enum.Parse(typeof(AnalogType), Convert.ToString(m_Configuration["Analog2Type"])); }
             set { m_Configuration["Analog2Type"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog2minspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog2minspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog2MinSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog2MinSpeed"]); }
             set { m_Configuration["Analog2MinSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog2maxspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog2maxspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog2MaxSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog2MaxSpeed"]); }
             set { m_Configuration["Analog2MaxSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog3type", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog3type", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public AnalogType Analog3Type
         {
             get { return (AnalogType)Enum.Parse(typeof(AnalogType), Convert.ToString(m_Configuration["Analog3Type"])); }
             set { m_Configuration["Analog3Type"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog3minspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog3minspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog3MinSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog3MinSpeed"]); }
             set { m_Configuration["Analog3MinSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog3maxspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog3maxspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog3MaxSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog3MaxSpeed"]); }
             set { m_Configuration["Analog3MaxSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog4type", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog4type", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public AnalogType Analog4Type
         {
             get { return (AnalogType)Enum.Parse(typeof(AnalogType), Convert.ToString(m_Configuration["Analog4Type"])); }
             set { m_Configuration["Analog4Type"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog4minspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog4minspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog4MinSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog4MinSpeed"]); }
             set { m_Configuration["Analog4MinSpeed"] = value; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog4maxspeed", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.analog4maxspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int Analog4MaxSpeed
         {
             get { return Convert.ToInt32(m_Configuration["Analog4MaxSpeed"]); }
@@ -355,13 +355,13 @@ namespace Ion.Services.Ports.Payload
         /// Counts the presets actually loaded, not a stored value, so there is no setter. Assigning
         /// the "PresetsCount" key in configuration does not change what this returns.
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.presetscount", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.presetscount", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int PresetsCount
         {
             get { return m_PresetIndex.Count; }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.parameterscount", IsPublic = true, ReadAccess = AccessLevel.ANY_CMD, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.parameterscount", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManagerService")]
         public int ParametersCount
         {
             get { return m_ParameterIndex.Count; }

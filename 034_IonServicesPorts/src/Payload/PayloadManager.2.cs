@@ -19,7 +19,7 @@ namespace Ion.Services.Ports.Payload
     /// through the multiple-instance base keyed by IPayload.
     /// </summary>
     [ServiceIdentifier("PayloadManager")]
-    [HealthCheck("PayloadManager", "Payload Manager", "internalservice", HealthCheckState.Pending)]
+    [HealthCheck("PayloadManager", "Payload Manager", "internalservice", HealthCheckState.initializing)]
     [ServiceVersion("1.0")]
     [DisplayName("PayloadManager")]
     [Description("Payload Manager Service")]

@@ -20,7 +20,7 @@ namespace Ion.Services.Ports.Payload
     [Description("Payload Manager Service")]
     [ServiceIdentifier("PayloadManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("PayloadManager", "Payload Manager", "internalservice", HealthCheckState.Initializing)]
+    [HealthCheck("PayloadManager", "Payload Manager", "internalservice", HealthCheckState.initializing)]
     public class PayloadManager : BaseMultipleInstanceService<IPayload>, IPayloadManager, IEventSubscribers
     {
         private bool m_SyncPresetLabelThreadActive;
@@ -46,8 +46,8 @@ namespace Ion.Services.Ports.Payload
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -63,7 +63,7 @@ namespace Ion.Services.Ports.Payload
 
                 if (base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -72,8 +72,8 @@ namespace Ion.Services.Ports.Payload
                 m_Logger.Log(TraceModule.Framework, "Initialization error", ex);
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigurationFailure);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
             return false;
         }
 
@@ -183,7 +183,7 @@ namespace Ion.Services.Ports.Payload
         #endregion
 
         #region properties
-        [Property(ComponentAttributeName = "#.count", IsPublic = true, ReadAccess = ApiSecurityAccess.Anybody, HttpServiceName = "io", ServiceName = "PayloadManager")]
+        [Property(ComponentAttributeName = "#.count", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PayloadManager")]
         public int Count
         {
             get

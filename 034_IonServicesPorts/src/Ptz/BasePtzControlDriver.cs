@@ -9,6 +9,7 @@ using Ion.Framework.Logging;
 using Ion.Services.Media.Common;
 using Ion.Framework;
 using Ion.Framework.Service;
+using Ion.Services.Core.Common;
 #endregion
 
 namespace Ion.Services.Ports.Ptz
@@ -572,7 +573,7 @@ namespace Ion.Services.Ports.Ptz
         /// </summary>
         [Property(ComponentAttributeName = "#.supportsinstantaneousmovement",
                 IsPublic = true,
-                ReadAccess = VerbRoleType.PUBLIC,
+                ReadAccess = IonRole.User,
                 HttpServiceName = "io",
                 ServiceName = "PtzManager",
                 IsExportable = false,
@@ -618,7 +619,7 @@ namespace Ion.Services.Ports.Ptz
         /// <returns>Names separated by commas of the analogs available from the PTZ implementation</returns>
         [Property(ComponentAttributeName = "#.analogtypes",
                 IsPublic = true,
-                ReadAccess = VerbRoleType.PUBLIC,
+                ReadAccess = IonRole.User,
                 HttpServiceName = "io",
                 ServiceName = "PtzManager",
                 IsExportable = false,

@@ -3,6 +3,7 @@ using Ion.Services.Ports.Common;
 using Ion.Framework;
 using Ion.Services.Media.Common;
 using System.Collections.Generic;
+using Ion.Services.Core.Common;
 
 
 namespace Ion.Services.Ports.Ptz
@@ -68,7 +69,7 @@ namespace Ion.Services.Ports.Ptz
         (
         ComponentAttributeName = @"#.highestprogrammablepresetid",
         IsPublic = true,
-        ReadAccess = AccessDomain.AccessUser,
+        ReadAccess = IonRole.User,
         HttpServiceName = "io",
         ServiceName = "PtzManager",
         IsExportable = false,

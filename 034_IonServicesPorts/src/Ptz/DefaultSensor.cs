@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Ion.Framework.Helpers;
 using Ion.Framework;
 using Ion.Services.Media.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -82,7 +83,7 @@ namespace Ion.Services.Ports.Ptz
         /// </summary>
         public Ion.Framework.PtzProtocol Protocol
         {
-            get { return Ion.Framework.PtzProtocol.Default; }
+            get { return Ion.Framework.PtzProtocol.none; }
         }
         public int PtzId
         {
@@ -101,7 +102,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Highest Programmable PresetId.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.highestprogrammablepresetid")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.highestprogrammablepresetid")]
         public int HighestProgrammablePresetId
         {
             get 
@@ -119,7 +120,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Preset Quantity.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxnumberofpresets")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxnumberofpresets")]
         public int MaximumNumberOfPresets
         {
             // The count of 8 is fixed and does not follow m_OverridedNumberOfProgrammablePresets.
@@ -130,7 +131,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Preset Tour Quantity.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxnumberofpresettours")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxnumberofpresettours")]
         public int MaximumNumberOfPresetTours
         {
             get { return 0; }
@@ -138,7 +139,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Gets the MaxPanSpeed.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxpanspeed")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxpanspeed")]
         public int MaxPanSpeed
         {
             // Writes are accepted and discarded, so reads always return 0, even though the
@@ -149,7 +150,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Gets the MaxTiltSpeed.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxtiltspeed")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxtiltspeed")]
         public int MaxTiltSpeed
         {
             // Same as MaxPanSpeed: the setter ignores the value and reads always return 0.
@@ -159,7 +160,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Gets the MaxZoomSpeed.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxzoomspeed")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxzoomspeed")]
         public int MaxZoomSpeed
         {
             // Zoom and focus report a maximum speed of 100 while pan and tilt report 0, even
@@ -169,12 +170,12 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Gets the MaxFocusSpeed.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxfocusspeed")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.maxfocusspeed")]
         public int MaxFocusSpeed
         {
             get { return 100; }
         }
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.lowerpresetid")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.lowerpresetid")]
         public int LowerPresetId
         {
             get { return m_LowerPresetId; }
@@ -182,7 +183,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Higher PresetId.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.higherpresetid")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.higherpresetid")]
         public int HigherPresetId
         {
             get { return m_HigherPresetId; }
@@ -190,7 +191,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Home Position is supported.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.homesupported")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.homesupported")]
         public bool HomePositionSupported
         {
             // Home is reported as supported, yet SetHomePosition and MoveToHomePosition return
@@ -200,7 +201,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports EFlip Supported.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.eflipsupported")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.eflipsupported")]
         public bool EFlipSupported
         {
             get { return true; }
@@ -208,7 +209,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Reverse Supported. 
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.reversesupported")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.reversesupported")]
         public bool ReverseSupported
         {
             get { return false; }
@@ -216,7 +217,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Reports Auxiliary Supported.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.auxiliarysupported")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.auxiliarysupported")]
         public bool AuxiliarySupported
         {
             get { return false; }
@@ -224,13 +225,13 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Maximum number of Auxiliary.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.auxiliarycount")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.auxiliarycount")]
         public int MaximumNumberOfAuxiliary
         {
             get { return 0; }
         }
 
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.supportspositionquerying")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, ReadOnly = true, IsPublic = true, ComponentAttributeName = "#.supportspositionquerying")]
         public virtual bool SupportsPositionQuerying
         {
             get { return false; }
@@ -240,10 +241,10 @@ namespace Ion.Services.Ports.Ptz
         /// Unlike the other exported properties, this one has no ReadOnly flag in its attribute,
         /// but it has no setter.
         /// </summary>
-        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = AccessLevel.ACS_USER, IsPublic = true, ComponentAttributeName = "#.interfaceused")]
+        [Property(HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadAccess = IonRole.User, IsPublic = true, ComponentAttributeName = "#.interfaceused")]
         public virtual PtzInterface InterfaceUsed
         {
-            get { return PtzInterface.Undefined; }
+            get { return PtzInterface.none; }
         }
         #endregion Public Properties
 

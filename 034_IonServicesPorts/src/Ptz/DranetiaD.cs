@@ -6,6 +6,7 @@ using Ion.Services.Media.Common;
 using System;
 using System.Text;
 using System.Collections.Generic;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -223,7 +224,7 @@ namespace Ion.Services.Ports.Ptz
 
         public PtzProtocol Protocol
         {
-            get { return PtzProtocol.DranetiaD; }
+            get { return PtzProtocol.dranetiad; }
         }
 
         public int PtzId
@@ -247,7 +248,7 @@ namespace Ion.Services.Ports.Ptz
         }
         
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public virtual int HighestProgrammablePresetId
         {
             get {
@@ -261,20 +262,20 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaximumNumberOfPresets
         {
             // With the defaults this is 254 - 0 + 1 = 255 presets.
             get { return (m_HigherPresetId - m_LowerPresetId + 1); }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaximumNumberOfPresetTours
         {
             get { return 0; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaxPanSpeed
         {
             // 0x3F is the top of the pan speed range that Move scales percentages to.
@@ -282,78 +283,78 @@ namespace Ion.Services.Ports.Ptz
             set {  }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaxTiltSpeed
         {
             get { return 0x3F; }
             set { }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaxZoomSpeed
         {
             // There are four lens speeds, Low..Turbo = 0..3, hence 4.
             get { return (int)DranetiaLensSpeed.Turbo + 1; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaxFocusSpeed
         {
             get { return (int)DranetiaLensSpeed.Turbo + 1; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int LowerPresetId
         {
             get { return m_LowerPresetId; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int HigherPresetId
         {
             get { return m_HigherPresetId; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public bool HomePositionSupported
         {
             get { return true; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public bool EFlipSupported
         {
             get { return true; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public bool ReverseSupported
         {
             get { return false; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public bool AuxiliarySupported
         {
             get { return true; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaximumNumberOfAuxiliary
         {
             get { return 8; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadOnly = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public virtual bool SupportsPositionQuerying
         {
             get { return m_GotPositionMessage; }
         }
 
-        [Ion.Framework.Property(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = Privilege.Public, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [Ion.Framework.Property(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public virtual PtzInterface InterfaceUsed
         {
-            get { return PtzInterface.Local; }
+            get { return PtzInterface.virtualinterface; }
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
 using System;
 using System.Collections.Generic;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -131,22 +132,22 @@ namespace Ion.Services.Ports.Ptz
 
 #region ImagingFeatures
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaxPanSpeed { get { return m_PanSpeedMax; } set { m_PanSpeedMax = value; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public int MaxTiltSpeed { get { return m_TiltSpeedMax; } set { m_TiltSpeedMax = value; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxZoomSpeed { get { return 1; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxFocusSpeed { get { return 1; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int LowerPresetId { get { return m_LowerPresetId; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int HighestProgrammablePresetId
         {
             get
@@ -164,45 +165,45 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int HigherPresetId { get { return m_HigherPresetId; } }
 
         /// <summary>
         /// This is fixed at 255 whatever m_HigherPresetId holds.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfPresets { get { return 255; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfPresetTours { get { return 4; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool HomePositionSupported { get { return true; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool EFlipSupported { get { return false; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool ReverseSupported { get { return false; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool AuxiliarySupported { get { return false; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfAuxiliary { get { return 0; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool SupportsPositionQuerying { get { return false; } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = AccessVerbosity.AccessPublic, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
-        public virtual PtzInterface InterfaceUsed { get { return PtzInterface.None; } }
+        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        public virtual PtzInterface InterfaceUsed { get { return PtzInterface.none; } }
 
         #endregion
 
         #region Commands
 
 
-        public PtzProtocol Protocol { get { return PtzProtocol.Kalatel; } }
+        public PtzProtocol Protocol { get { return PtzProtocol.kalatelascii; } }
         
         public int PtzId { get { return m_PtzId; } }
 

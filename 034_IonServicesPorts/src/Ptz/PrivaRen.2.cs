@@ -182,7 +182,7 @@ namespace Ion.Services.Ports.Ptz
             get
             {
                 // Identifies this driver to the port service as the PrivaRen protocol.
-                return PtzProtocol.PrivaRen;
+                return PtzProtocol.privaren;
             }
         }
         public int PtzId

@@ -5,6 +5,7 @@ using Ion.Services.Ports.Common;
 using Ion.Services.Media.Common;
 using Ion.Framework;
 using Ion.Framework.Helpers;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -350,7 +351,7 @@ namespace Ion.Services.Ports.Ptz
         /// </summary>
         public PtzProtocol Protocol
         {
-            get { return PtzProtocol.Privaren; }
+            get { return PtzProtocol.privaren; }
         }
 
         /// <summary>
@@ -383,7 +384,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="HighestProgrammablePresetId"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.highestprogrammablepresetid",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -405,7 +406,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaximumNumberOfPresets"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.maxnumberofpresets",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -421,7 +422,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaximumNumberOfPresetTours"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.maxnumberofpresettours",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -437,7 +438,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaxPanSpeed"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.maxpanspeed",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -452,7 +453,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaxTiltSpeed"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.maxtiltspeed",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -466,7 +467,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaxZoomSpeed"/>
         /// </summary>
           [Property(ComponentAttributeName = "#.maxzoomspeed",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -479,7 +480,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaxFocusSpeed"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.maxfocusspeed",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -492,7 +493,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="LowerPresetId"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.lowerpresetid",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -505,7 +506,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="HigherPresetId"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.higherpresetid",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -518,7 +519,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="HomePositionSupported"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.homesupported",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -531,7 +532,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="SupportsPositionQuerying"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.supportspositionquerying",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -544,7 +545,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="InterfaceUsed"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.interfaceused",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -552,7 +553,7 @@ namespace Ion.Services.Ports.Ptz
         {
             get
             {
-                return PtzInterface.Analog ;
+                return PtzInterface.analog ;
             }
         }
 
@@ -560,7 +561,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="EFlipSupported"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.eflipsupported",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -573,7 +574,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="ReverseSupported"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.reversesupported",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -586,7 +587,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="AuxiliarySupported"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.auxiliarysupported",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]
@@ -599,7 +600,7 @@ namespace Ion.Services.Ports.Ptz
         /// Property obligated <see cref="MaximumNumberOfAuxiliary"/>
         /// </summary>
         [Property(ComponentAttributeName = "#.auxiliarycount",
-                IsPublic = true, ReadAccess = UserAccessLevels.User,
+                IsPublic = true, ReadAccess = IonRole.User,
                 HttpServiceName = "io", ServiceName = "PtzManager",
                  IsExportable = false,
                 ReadOnly = true)]

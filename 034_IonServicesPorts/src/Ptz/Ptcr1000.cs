@@ -8,6 +8,7 @@ using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
 using Ion.Services.Media.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -358,7 +359,7 @@ namespace Ion.Services.Ports.Ptz
 
         public PtzProtocol Protocol
         {
-            get { return PtzProtocol.PTCR1000; }
+            get { return PtzProtocol.ptcr1000; }
         }
 
         public int PtzId
@@ -384,24 +385,24 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfPresets
         {
             get { return m_HigherPresetId + 1; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int HighestProgrammablePresetId
         {
             get { return 31; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfPresetTours
         {
             get { return 0; }
         }
-        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxPanSpeed
         {
             get
@@ -414,7 +415,7 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxTiltSpeed
         {
             get
@@ -427,67 +428,67 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxZoomSpeed
         {
             get { return MAX_PAN_TILT_SPEED; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxFocusSpeed
         {
             get { return MAX_PAN_TILT_SPEED; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxirisspeed", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxirisspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxIrisSpeed
         {
             get { return MAX_PAN_TILT_SPEED; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int LowerPresetId
         {
             get { return m_LowerPresetId; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int HigherPresetId
         {
             get { return m_HigherPresetId; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool HomePositionSupported
         {
             get { return true; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool EFlipSupported
         {
             get { return false; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool ReverseSupported
         {
             get { return false; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool AuxiliarySupported
         {
             get { return true; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfAuxiliary
         {
             get { return 4; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.analogtypes", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.analogtypes", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public override string AnalogTypes
         {
             get
@@ -510,7 +511,7 @@ namespace Ion.Services.Ports.Ptz
             return AnalogType.Unknown;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public virtual bool SupportsPositionQuerying
         {
             get
@@ -519,10 +520,10 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = (uint)AccessGroup.Viewers, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public virtual PtzInterface InterfaceUsed
         {
-            get { return PtzInterface.Serial1; }
+            get { return PtzInterface.serialport; }
         }
 
         /// <summary>
@@ -1386,7 +1387,7 @@ namespace Ion.Services.Ports.Ptz
         private PtzCommandBufferList SyncPayloadPresets(Dictionary<String, String> args, ref int waitTimeMs)
         {
             EventManagerArgs e = new EventManagerArgs("ptcr1000");
-            e["protocol"] = PtzProtocol.PTCR1000;
+            e["protocol"] = PtzProtocol.ptcr1000;
             EventManager.GetInstance().Fire(this, "Payload/SyncPresets", e);
 
             return null;
@@ -1401,7 +1402,7 @@ namespace Ion.Services.Ports.Ptz
         private PtzCommandBufferList SyncPayloadParameters(Dictionary<String, String> args, ref int waitTimeMs)
         {
             EventManagerArgs e = new EventManagerArgs("ptcr1000");
-            e["protocol"] = PtzProtocol.PTCR1000;
+            e["protocol"] = PtzProtocol.ptcr1000;
             EventManager.GetInstance().Fire(this, "Payload/SyncParameters", e);
 
             return null;

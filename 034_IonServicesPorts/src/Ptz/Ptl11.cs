@@ -400,7 +400,7 @@ namespace Ion.Services.Ports.Ptz
 
         public Ion.Framework.PtzProtocol Protocol
         {
-            get { return PtzProtocol.Ptl11; }
+            get { return PtzProtocol.ptl11; }
         }
 
         public int PtzId
@@ -570,7 +570,7 @@ namespace Ion.Services.Ports.Ptz
         {
             get
             {
-                return PtzInterface.None;
+                return PtzInterface.none;
             }
         }
 

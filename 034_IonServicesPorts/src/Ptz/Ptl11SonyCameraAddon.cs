@@ -41,7 +41,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "agc",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Agc,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -51,7 +51,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "awb",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Awb,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -61,7 +61,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "autoicrmode",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = AutoICR,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -73,7 +73,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "irislevel",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = IrisLevel,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -83,7 +83,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "gainlevel",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = GainLevel,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -93,7 +93,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "shutterlevel",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = ShutterLevel,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -103,7 +103,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "wbredgain",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = WbRGain,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -113,7 +113,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "wbbluegain",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = WbBGain,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -123,7 +123,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "picflip",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = PicFlip,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -133,7 +133,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "imagestabilizer",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = ImageStabilizer,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -143,7 +143,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "negative",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Negative,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -153,7 +153,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "icrmode",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = IcrMode,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -163,7 +163,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "digitalzoom",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = DigitalZoom,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -173,7 +173,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "dzoomlevel",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = DZoomLevel,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -183,7 +183,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "campower",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Power,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -193,7 +193,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "wdr",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = WDR,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -203,7 +203,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "aperture",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Aperture,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -214,7 +214,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "exposurecomp",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = ExposureComp,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -224,7 +224,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "exposurecomplevel",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = ExposureLevel,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -234,7 +234,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "autoslowshutter",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = AutoSlowShutter,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -244,7 +244,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "backlightcompensation",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = BacklightCompensation,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -254,7 +254,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "shutter",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Shutter,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -264,7 +264,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "defog",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Defog,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -275,7 +275,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "hlc",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = Hlc,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {
@@ -285,7 +285,7 @@ namespace Ion.Services.Ports.Ptz
       m_BaseCtrl.RegisterCustomCommand(new CustomPtzCommandInfo
       {
         CommandName = "hlcmask",
-        CmdCategory = PtzCustomCommandCategory.Ptz,
+        CmdCategory = PtzCustomCommandCategory.ptz,
         GenerateDelegate = HlcMask,
         Arguments = new Dictionary<string, IPtzCustomCommandArg>
         {

@@ -101,7 +101,7 @@ namespace Ion.Services.Ports.Ptz
 
 		public PtzProtocol Protocol
 		{
-			get { return PtzProtocol.OPHIR; }
+			get { return PtzProtocol.ophir; }
 		}
 
 		public int PtzId
@@ -130,68 +130,68 @@ namespace Ion.Services.Ports.Ptz
 			get { return MAX_ABSOLUTE_ZOOM_VALUE; }
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int HighestProgrammablePresetId
 		{
 			get { return 0; }
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaximumNumberOfPresets
 		{
 			get { return 0; }
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaximumNumberOfPresetTours
 		{
 			get { return 0; }
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaxZoomSpeed
 		{
 			get { return 4; }
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaxFocusSpeed
 		{
 			get { return 4; }
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int LowerPresetId { get { return 0; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int HigherPresetId { get { return 0; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public bool HomePositionSupported { get { return false; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public bool EFlipSupported { get { return false; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public bool ReverseSupported { get { return false; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public bool AuxiliarySupported { get { return false; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaximumNumberOfAuxiliary { get { return 0; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public bool SupportsPositionQuerying { get { return m_GotPositionMessage; } }
 
-		[PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
-		public virtual PtzInterface InterfaceUsed { get { return PtzInterface.SERIAL; } }
+		[PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		public virtual PtzInterface InterfaceUsed { get { return PtzInterface.serialport; } }
 
 
-		[PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaxPanSpeed { get { return 0; } set{} }
 
-		[PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public int MaxTiltSpeed { get { return 0; } set { } }
 		#endregion properties
 
@@ -865,7 +865,7 @@ namespace Ion.Services.Ports.Ptz
 			m_HigherPresetId = 254;
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadOnly = true, ReadAccess = (uint)MethodAccess.AUTH_NONE, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+		[PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
 		public override int HighestProgrammablePresetId
 		{
 			get

@@ -21,7 +21,7 @@ using Ion.Services.Ports.Routing;
 
 
 namespace Ion.Services.Ports.Ptz {
-    [HealthCheck("PtzManager", "PTZ Manager", "internalservice", HealthCheckState.Unknown)]
+    [HealthCheck("PtzManager", "PTZ Manager", "internalservice", HealthCheckState.unknown)]
     [ServiceVersion("1.0")]
     [DisplayName("PtzManager")]
     [EventPublisher("Ptz/StatusChanged")]

@@ -77,7 +77,7 @@ namespace Ion.Services.Ports.Ptz
                 videoSensor = null;
             }
 
-            if (videoPtz.ControlProtocol == PtzProtocol.DranetiaD)
+            if (videoPtz.ControlProtocol == PtzProtocol.dranetiad)
             {
                 // Checked in this order, so if several OEM flags are set the first match wins.
                 // With no flag set, plain DranetiaD is used.
@@ -117,27 +117,27 @@ namespace Ion.Services.Ports.Ptz
                     driver = new DranetiaD(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
                 }
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.HarrisDirect)
+            else if (videoPtz.ControlProtocol == PtzProtocol.harrisdirect)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create PTL-11 Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new Ptl11(source, m_OnlyCamera, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.Ptcr1000)
+            else if (videoPtz.ControlProtocol == PtzProtocol.ptcr1000)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create PTCR1000 Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new Ptcr1000(source, m_OnlyCamera, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.KalatelAscii)
+            else if (videoPtz.ControlProtocol == PtzProtocol.kalatelascii)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create Kalatel Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new KalatelAscii(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.PrivaRen)
+            else if (videoPtz.ControlProtocol == PtzProtocol.privaren)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create PrivaRen Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new PrivaRen(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.ZenvoniaCan)
+            else if (videoPtz.ControlProtocol == PtzProtocol.zenvoniacan)
             {
                 // Registration stops when the CAN bus is not available, since this driver cannot
                 // work without one.
@@ -152,22 +152,22 @@ namespace Ion.Services.Ports.Ptz
                     return;
                 }
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.ImmeprivarenCan)
+            else if (videoPtz.ControlProtocol == PtzProtocol.immeprivarencan)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create Immeprivaren Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new VirtualPtz(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool, videoPtz.GetPtzZoom, videoPtz.GetPtzPosition, videoPtz.SetPtzZoom, videoPtz.SetPtzPosition);
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.Ophir)
+            else if (videoPtz.ControlProtocol == PtzProtocol.ophir)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create Ophir Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new Ophir(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool) { VideoSensor = videoSensor, SendDataToSerialAction = SendDataToSerial };
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.CzM007) 
+            else if (videoPtz.ControlProtocol == PtzProtocol.czm007) 
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create CzM007 Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new CzM007(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool) { VideoSensor = videoSensor, SendDataToSerialAction = SendDataToSerial };
             }
-            else if (videoPtz.ControlProtocol == PtzProtocol.None && videoSensor != null)
+            else if (videoPtz.ControlProtocol == PtzProtocol.none && videoSensor != null)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Info, "Create Sensor Ptz: videoinput: {0}, PtzId: {1}", videoPtz.ToString(), videoPtz.PtzId);
                 driver = new SonySensor(source, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
@@ -175,7 +175,7 @@ namespace Ion.Services.Ports.Ptz
 
             // CAN-based protocols are exempt from needing a serial port or sensor. Every other
             // driver needs one of the two.
-            if ((serialPort == null && videoSensor == null && videoPtz.ControlProtocol != PtzProtocol.ZenvoniaCan && videoPtz.ControlProtocol != PtzProtocol.ImmeprivarenCan) || driver == null)
+            if ((serialPort == null && videoSensor == null && videoPtz.ControlProtocol != PtzProtocol.zenvoniacan && videoPtz.ControlProtocol != PtzProtocol.immeprivarencan) || driver == null)
             {
                 m_Logger.Log(TraceModule.Ptz, TraceLevel.Error, "Try to register a PTZ Video Source: {0} with an inexistant serial port and no sensor", videoPtz.FullName);
                 return;

@@ -31,7 +31,7 @@ namespace Ion.Services.Ports.Ptz
         public PtzAttibuteInfo GetPtzAttributeInfo(PtzProtocol protocol)
         {
             IPtzControlDriver driver = null;
-            if (protocol == PtzProtocol.DranetiaD)
+            if (protocol == PtzProtocol.dranetiad)
             {
                 if (m_DranetiaDOem.HasFlag(DranetiaDOem.ValrolorDranetiaD))
                 {
@@ -62,43 +62,43 @@ namespace Ion.Services.Ports.Ptz
                     driver = new DranetiaD(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
                 }
             }
-            else if (protocol == PtzProtocol.Ptl1_1)
+            else if (protocol == PtzProtocol.ptl11)
             {
                 driver = new Ptl11(string.Empty, m_OnlyCamera, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.PTCR_1000)
+            else if (protocol == PtzProtocol.ptcr1000)
             {
                 driver = new Ptcr1000(string.Empty, m_OnlyCamera, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.KalatelAscii)
+            else if (protocol == PtzProtocol.kalatelascii)
             {
                 driver = new KalatelAscii(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.PrivaRen)
+            else if (protocol == PtzProtocol.privaren)
             {
                 driver = new PrivaRen(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.Sony)
+            else if (protocol == PtzProtocol.sony)
             {
                 driver = new SonySensor(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.ZenvoniaCan)
+            else if (protocol == PtzProtocol.zenvoniacan)
             {
                 driver = new ZenvoniaCanPtzDriver(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool, null);
             }
-            else if (protocol == PtzProtocol.Ophir)
+            else if (protocol == PtzProtocol.ophir)
             {
                 driver = new Ophir(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.Virtual)
+            else if (protocol == PtzProtocol.virtualptz)
             {
                 driver = new PtzDrivers.VirtualPtz(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool, null, null, null, null);
             }
-            else if (protocol == PtzProtocol.Cz_M007)
+            else if (protocol == PtzProtocol.czm007)
             {
                 driver = new CzM007(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }
-            else if (protocol == PtzProtocol.FLIR_GigE)
+            else if (protocol == PtzProtocol.flirgige)
             {
                 driver = new DefaultSensor(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
             }

@@ -211,7 +211,7 @@ namespace Ion.Services.Ports.Ptz
                                 if( payloadPreset == null ) throw new IonException( "E_INVALID_ARGUMENT" );
 
                                 payloadPreset.PresetName = name;
-                                payloadPreset.Persist( );
+                                payloadPreset.Persist( null );
 
                                 lock( m_CommandQueueLockObject )
                                 {
@@ -256,7 +256,7 @@ namespace Ion.Services.Ports.Ptz
                                 preset.PresetName = name;
                                 preset.OverridePresetId = overridePresetId;
                                 preset.OverridePresetSource = overridePresetSource;
-                                preset.Persist( );
+                                preset.Persist( null );
 
                                 // Override presets are stored only in persistence. Only a preset
                                 // with no override (-1) is also programmed into the device.
@@ -376,7 +376,7 @@ namespace Ion.Services.Ports.Ptz
                             resetPresetAssignmentInDriver = true;
                         }
                         preset.OverridePresetId = -1;
-                        preset.Persist( );
+                        preset.Persist( null );
                         // A persist failure is logged and swallowed. The rollback then happens,
                         // but the driver command below is still queued.
                         scope.Complete( );
@@ -556,7 +556,7 @@ namespace Ion.Services.Ports.Ptz
             {
                 // Onvif devices have no serial data processor, so they skip the serial message
                 // cache altogether.
-                if( processor.PtzControlDriver.Protocol != PtzProtocol.Onvif )
+                if( processor.PtzControlDriver.Protocol != PtzProtocol.onvif )
                 {
                     if( !m_DataProcessorIndex.TryGetValue( source, out comPort ) )
                     {
@@ -578,7 +578,7 @@ namespace Ion.Services.Ports.Ptz
             bool usePanTiltMessages = true;
 
             // Due to an expectancy of values being a specific range for the protocols below, we need to translate the min/max values
-            if( processor != null && processor.PtzControlDriver.Protocol == PtzProtocol.Canon )
+            if( processor != null && processor.PtzControlDriver.Protocol == PtzProtocol.canon )
             {
                 sensorHighestZoomValue = CzM007.MaxZoomValue;
                 sensorLowestZoomValue = CzM007.MinZoomValue;
@@ -586,7 +586,7 @@ namespace Ion.Services.Ports.Ptz
                 sensorLowestFocusValue = CzM007.MinFocusValue;
                 usePanTiltMessages = false;
             }
-            else if( processor != null && processor.PtzControlDriver.Protocol == PtzProtocol.Ophir )
+            else if( processor != null && processor.PtzControlDriver.Protocol == PtzProtocol.ophir )
             {
                 sensorHighestZoomValue = Ophir.MaxZoomValue;
                 sensorLowestZoomValue = Ophir.MinZoomValue;
@@ -605,7 +605,7 @@ namespace Ion.Services.Ports.Ptz
                 IPtzControlDriverMessage tiltMessage = null;
                 IPtzControlDriverMessage zoomMessage = null;
                 IPtzControlDriverMessage focusMessage = null;
-                if( processor.PtzControlDriver.Protocol != PtzProtocol.Onvif )
+                if( processor.PtzControlDriver.Protocol != PtzProtocol.onvif )
                 {
                     foundPan = comPort.CurrentMessages.TryGetValue( IPtzControlDriverMessageType.Pan, out panMessage );
                     foundTilt = comPort.CurrentMessages.TryGetValue( IPtzControlDriverMessageType.Tilt, out tiltMessage );

@@ -231,7 +231,7 @@ namespace Ion.Services.Ports.Ptz
             }
          }
 
-         return PtzMoveStatus.Idle;
+         return PtzMoveStatus.idle;
       }
 
       /// <summary>
@@ -248,7 +248,7 @@ namespace Ion.Services.Ports.Ptz
             }
          }
 
-         return PtzMoveStatus.Idle;
+         return PtzMoveStatus.idle;
       }
 
       #region IPtzControl methods
@@ -761,19 +761,19 @@ namespace Ion.Services.Ports.Ptz
 
          switch (ptzInfo.PtzControlDriver.InterfaceUsed)
          {
-            case PtzInterface.IP:
+            case PtzInterface.ip:
                retVal = true;
                break;
-            case PtzInterface.Serial:
+            case PtzInterface.serialport:
                retVal = ptzInfo.SerialPort != null;
                break;
-            case PtzInterface.CAN:
+            case PtzInterface.canbus:
                retVal = ptzInfo.CanBus != null;
                break;
-            case PtzInterface.VideoService:
+            case PtzInterface.sensorinterface:
                retVal = ptzInfo.VideoSensor != null;
                break;
-            case PtzInterface.SerialVideo:
+            case PtzInterface.sensorandserialinterface:
                retVal = (ptzInfo.SerialPort != null) && (ptzInfo.VideoSensor != null);
                break;
             default:

@@ -757,7 +757,7 @@ namespace Ion.Services.Ports.Ptz
                     }
                     // Drivers using the ItvPtz interface do not get the buffer written to the
                     // serial port. The buffer is read as three 32-bit integers, which is 12 bytes.
-                    if (ptzInfo.PtzControlDriver.InterfaceUsed == PtzInterface.ItvPtz)
+                    if (ptzInfo.PtzControlDriver.InterfaceUsed == PtzInterface.itvptz)
                     {
                         var tmp_commands = new int[3];
                         Buffer.BlockCopy(cmd.Buffer, 0, tmp_commands, 0, tmp_commands.Length * 4);

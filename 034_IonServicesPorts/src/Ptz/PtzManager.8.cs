@@ -68,7 +68,7 @@ namespace Ion.Services.Ports.Ptz
                 if (Type == PtzPositionType.PTZ_POSITION_RELATIVE && ppi.PtzControlDriver.SupportsPositionQuerying)
                 {
                     // Si on communique en DVP alors on retourne utiliser les valeurs internes
-                    if (ppi.PtzControlDriver.InterfaceUsed == PtzInterface.DVP)
+                    if (ppi.PtzControlDriver.InterfaceUsed == PtzInterface.dvp)
                     {
                         // TryGetValue leaves the offset at 0 when an element is missing, so a
                         // missing axis keeps its current position.
@@ -248,7 +248,7 @@ namespace Ion.Services.Ports.Ptz
                 {
                     int zoom;
 
-                    if (ppi.PtzControlDriver.Protocol == PtzProtocol.PTZ_PROTOCOL_WAVE_CONTROLLER && Values.TryGetValue(PtzPositionElement.PTZ_POSITION_ELEMENT_ZOOM, out zoom))
+                    if (ppi.PtzControlDriver.Protocol == PtzProtocol.wavecontroller && Values.TryGetValue(PtzPositionElement.PTZ_POSITION_ELEMENT_ZOOM, out zoom))
                     {
                         // Wave controller: 0..32767 is scaled into the Ophir zoom range, and
                         // anything above is pinned to ushort.MaxValue. The sensor then receives
@@ -256,7 +256,7 @@ namespace Ion.Services.Ports.Ptz
                         Values[PtzPositionElement.PTZ_POSITION_ELEMENT_ZOOM] = zoom > 32767 ? ushort.MaxValue : (zoom * (Ophir.MaxZoomValue - Ophir.MinZoomValue) / 32767) + Ophir.MinZoomValue;
                         newZoomVal = zoom <= 32767 ? 0 : (zoom - 32767) * 2;
                     }
-                    else if (ppi.PtzControlDriver.Protocol == PtzProtocol.PTZ_PROTOCOL_CBM && Values.TryGetValue(PtzPositionElement.PTZ_POSITION_ELEMENT_ZOOM, out int zoomVal))
+                    else if (ppi.PtzControlDriver.Protocol == PtzProtocol.cbm && Values.TryGetValue(PtzPositionElement.PTZ_POSITION_ELEMENT_ZOOM, out int zoomVal))
                     {
                         // CBM doubles the value and caps it at 65535. Example: 20000 gives 40000.
                         // The sensor gets the part above 32767, doubled.

@@ -53,7 +53,7 @@ namespace Ion.Services.Ports.Ptz
                             initialState = false;
                             if (GetStatusUpdatePos(ppi, sdp, waitObj, ppui))
                             {
-                                ppi.PanTiltMoveStatus = PtzMoveStatus.Position;
+                                ppi.PanTiltMoveStatus = PtzMoveStatus.position;
                                 // The short sleep paces repeated polls while the camera is still
                                 // moving. When the position stops changing, the event is reset
                                 // instead, which ends the fast polling.
@@ -61,7 +61,7 @@ namespace Ion.Services.Ports.Ptz
                             }
                             else
                             {
-                                ppi.PanTiltMoveStatus = PtzMoveStatus.Ready;
+                                ppi.PanTiltMoveStatus = PtzMoveStatus.idle;
                                 ppi.PositionChangedEvent.Reset();
                             }
 
@@ -79,11 +79,11 @@ namespace Ion.Services.Ports.Ptz
                             {
                                 if (GetStatusUpdatePos(ppi, sdp, waitObj, ppui))
                                 {
-                                    ppi.PanTiltMoveStatus = PtzMoveStatus.Position;
+                                    ppi.PanTiltMoveStatus = PtzMoveStatus.position;
                                 }
                                 else
                                 {
-                                    ppi.PanTiltMoveStatus = PtzMoveStatus.Ready;
+                                    ppi.PanTiltMoveStatus = PtzMoveStatus.idle;
                                 }
 
                             }
@@ -100,8 +100,8 @@ namespace Ion.Services.Ports.Ptz
                         {
                             if (ppi.PtzControlDriver.IsPtzFaulty)
                             {
-                                hcm[Description.Identifier] = HealthCheckState.Unhealthy;
-                                hcm.AddErrorCode(Description.Identifier, HealthCheckErrorCode.c_PTZDevicesFaulty);
+                                hcm[Description.Identifier] = HealthCheckState.critical;
+                                hcm.AddErrorCode(Description.Identifier, HealthCheckErrorCode.ptz_devices_faulty);
                                 faultyPtzState = true;
                             }
                             else
@@ -109,7 +109,7 @@ namespace Ion.Services.Ports.Ptz
                                 if (faultyPtzState)
                                 {
                                     hcm[Description.Identifier] = defaultState;
-                                    hcm.RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.c_PTZDevicesFaulty);
+                                    hcm.RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.ptz_devices_faulty);
                                     faultyPtzState = false;
                                 }
                             }
@@ -123,18 +123,18 @@ namespace Ion.Services.Ports.Ptz
                                 // responding after more than 2000 ms with no incoming data.
                                 if (DateTime.UtcNow.Subtract(ppi.PtzControlDriver.LastIncomingPtzCommunication).TotalMilliseconds > KeepAliveInterval * 2)
                                 {
-                                    hcm[Description.Identifier] = HealthCheckState.Unhealthy;
-                                    hcm.AddErrorCode(Description.Identifier, HealthCheckErrorCode.c_ExternalPTZNotResponding);
+                                    hcm[Description.Identifier] = HealthCheckState.critical;
+                                    hcm.AddErrorCode(Description.Identifier, HealthCheckErrorCode.external_ptz_not_responding);
                                 }
                                 else
                                 {
                                     // Only an Unhealthy state is restored here. Any other state is
                                     // left alone, because it may have been set outside this
                                     // thread.
-                                    if (hcm[Description.Identifier] == HealthCheckState.Unhealthy)
+                                    if (hcm[Description.Identifier] == HealthCheckState.critical)
                                     {
                                         hcm[Description.Identifier] = defaultState;
-                                        hcm.RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.c_ExternalPTZNotResponding);
+                                        hcm.RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.external_ptz_not_responding);
                                     }
                                 }
                             }
@@ -296,7 +296,7 @@ namespace Ion.Services.Ports.Ptz
                                                     ppui.oldPan = -1;
                                                     ppui.oldTilt = -1;
                                                     ppui.counter = 0;
-                                                    ppi.PanTiltMoveStatus = PtzMoveStatus.Ready;
+                                                    ppi.PanTiltMoveStatus = PtzMoveStatus.idle;
 
                                                     m_Logger.Log(TraceModule.c_IONCommunication, TraceLevel.Debug, "QueryPosition done from PtzPosUpdateThread {0}", ppi.VideoInputId);
                                                 }
@@ -306,7 +306,7 @@ namespace Ion.Services.Ports.Ptz
                                                 ppui.oldPan = pan;
                                                 ppui.oldTilt = tilt;
                                                 ppui.counter = 0;
-                                                ppi.PanTiltMoveStatus = PtzMoveStatus.Position;
+                                                ppi.PanTiltMoveStatus = PtzMoveStatus.position;
                                             }
                                         }
 

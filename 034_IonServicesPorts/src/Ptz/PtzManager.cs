@@ -22,7 +22,7 @@ namespace Ion.Services.Ports.Ptz
     [Description("This is the Ptz Manager IonService")]
     [ServiceIdentifier("PtzManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("PtzManager", "PTZ Manager", "internalservice", HealthCheckState.Unknown)]
+    [HealthCheck("PtzManager", "PTZ Manager", "internalservice", HealthCheckState.unknown)]
     [EventPublisher("Ptz/StatusChanged")]
     public partial class PtzManager : BaseService, IPtzManager, IPtzControl, IImagingControl, IEventSubscribers, IStatisticProviders,IPayloadControl
     {
@@ -100,8 +100,8 @@ namespace Ion.Services.Ports.Ptz
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseCorrupt);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 m_Logger.Log(TraceModule.Service, TraceLevel.Error, "PtzManager::InitializeDatabase: Exception {0}",ex);
                 return false;
             }
@@ -113,7 +113,7 @@ namespace Ion.Services.Ports.Ptz
             // Cleared before the command thread is created, so the thread does not see a stop
             // request on its first check.
             m_StopProcessPtzCommand = false;
-            m_ProcessPtzCommandThreadId = m_ThreadManager.CreateThread("ProcessPtzCommand", ProcessPtzCommand);
+            m_ProcessPtzCommandThreadId = m_ThreadManager.CreateThread("ProcessPtzCommand", ProcessPtzCommand, true);
 
 
             BoardInfoBoardType bt = BoardInfoWrapper.GetBoardType(BoardInfoBoard.MASTER);
@@ -207,47 +207,47 @@ namespace Ion.Services.Ports.Ptz
 
             // Each protocol has exactly one driver instance, created with an empty name and the
             // shared pools. A later assignment to the same key would replace the earlier driver.
-            m_Protocols[PtzProtocol.DranetiaD] = driver;
+            m_Protocols[PtzProtocol.dranetiad] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new KalatelAscii(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.KalatelASCII] = driver;
+            m_Protocols[PtzProtocol.kalatelascii] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new PrivaRen(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.Privaren100] = driver;
+            m_Protocols[PtzProtocol.privaren100] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new SonySensor(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.SensorMotionG] = driver;
+            m_Protocols[PtzProtocol.sensormotiong] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new Ptl11(string.Empty, m_OnlyCamera, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.ProPtzPtl11] = driver;
+            m_Protocols[PtzProtocol.ptl11] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new Ptcr1000(string.Empty, m_OnlyCamera, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.PTCR1000] = driver;
+            m_Protocols[PtzProtocol.ptcr1000] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new ZenvoniaCanPtzDriver(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool, null);
-            m_Protocols[PtzProtocol.CAN] = driver;
+            m_Protocols[PtzProtocol.zenvoniacan] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new VirtualPtz(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool, null, null, null, null);
-            m_Protocols[PtzProtocol.VirtualPtz] = driver;
+            m_Protocols[PtzProtocol.virtualptz] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new Ophir(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.OphirRf] = driver;
+            m_Protocols[PtzProtocol.ophirrf] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new CzM007(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.CZM007] = driver;
+            m_Protocols[PtzProtocol.czm007] = driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
 
             driver = new DefaultSensor(string.Empty, m_PtzCmdBufferListPool, m_PtzCmdBufferPool);
-            m_Protocols[PtzProtocol.Sensor]=driver;
+            m_Protocols[PtzProtocol.sensor]=driver;
             manager.RegisterComponentAttributes(driver as IApiComponent);
         }
 
@@ -348,13 +348,13 @@ namespace Ion.Services.Ports.Ptz
             return base.GetProperties(propertyNames, includePropertyAttribute);
         }
       
-        [Property(ComponentAttributeName = "#.count",  IsPublic = true, ReadAccess= ComponentAttributeAccess.Get, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable= false )]
+        [Property(ComponentAttributeName = "#.count",  IsPublic = true, ReadAccess= IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable= false )]
         public int Count
         {
             get { return m_ProcessorInfoIndex.Count; }  
         }
 
-        [Property(ComponentAttributeName = "#.includebuiltincustomcommands", IsPublic = true, ReadAccess=ComponentAttributeAccess.Get, HttpServiceName = "io", ServiceName = "PtzManager")]
+        [Property(ComponentAttributeName = "#.includebuiltincustomcommands", IsPublic = true, ReadAccess=IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager")]
         public bool IncludeBuiltInCustomCommands
         {
             get
@@ -368,7 +368,7 @@ namespace Ion.Services.Ports.Ptz
         }
 
         [Property(ComponentAttributeName = "#.twowirecommanddelay", MeasuringUnit="ms",
-            MinValue = 10, MaxValue = 150, IsPublic = true, ReadAccess = ComponentAttributeAccess.Get, HttpServiceName = "io", ServiceName = "PtzManager")]
+            MinValue = 10, MaxValue = 150, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager")]
         public int TwoWireCommandDelay
         {
             get { return Convert.ToInt32(m_Configuration["TwoWireCommandDelay"]); }
@@ -383,7 +383,7 @@ namespace Ion.Services.Ports.Ptz
         }
 
         [Property(ComponentAttributeName = "#.keepaliveinterval", MeasuringUnit = "ms",
-            MinValue = 100, MaxValue = 30000, IsPublic = true, ReadAccess = ComponentAttributeAccess.Get, HttpServiceName = "io", ServiceName = "PtzManager", IsAttributeActiveProperty = "IsKeepAliveIntervalActive")]
+            MinValue = 100, MaxValue = 30000, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsAttributeActiveProperty = "IsKeepAliveIntervalActive")]
         public int KeepAliveInterval
         {
             get { return Convert.ToInt32(m_Configuration["KeepAliveInterval"]); }
@@ -406,7 +406,7 @@ namespace Ion.Services.Ports.Ptz
         }
 
 
-        [Property(ComponentAttributeName = "#.enablemovecommandtimeout", IsPublic = true, ReadAccess = ComponentAttributeAccess.Get, HttpServiceName = "io", ServiceName = "PtzManager")]
+        [Property(ComponentAttributeName = "#.enablemovecommandtimeout", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager")]
         public bool EnableMoveCommandTimeout
         {
             get
@@ -420,7 +420,7 @@ namespace Ion.Services.Ports.Ptz
         }
        
 
-        [Property(ComponentAttributeName = "#.movecommandtimeout", MeasuringUnit = "s",MinValue = 1, MaxValue = 30, IsPublic = true, ReadAccess = ComponentAttributeAccess.Get, HttpServiceName = "io", ServiceName = "PtzManager" )]
+        [Property(ComponentAttributeName = "#.movecommandtimeout", MeasuringUnit = "s",MinValue = 1, MaxValue = 30, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager" )]
         public int MoveCommandTimeout
         {
             get { return Convert.ToInt32(m_Configuration["MoveCommandTimeout"]); }
@@ -553,7 +553,7 @@ namespace Ion.Services.Ports.Ptz
                     {
                         // Errors are logged, not thrown, so a failure partway through returns the
                         // entries collected so far.
-                        m_Logger.ExceptionLogger.LogException((ex));
+                        m_Logger.Log(TraceModule.Service, ex);
                     }
                 }
                 return statsList;

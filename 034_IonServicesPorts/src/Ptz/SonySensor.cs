@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ion.Framework;
 using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -63,7 +64,7 @@ namespace Ion.Services.Ports.Ptz
 
         public PtzProtocol Protocol
         {
-            get { return PtzProtocol.SonySensor; }
+            get { return PtzProtocol.sony; }
         }
 
         public int PtzId
@@ -85,7 +86,7 @@ namespace Ion.Services.Ports.Ptz
 
         #region IPtzControlDriver Members
 
-        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int HighestProgrammablePresetId
         {
             get
@@ -101,7 +102,7 @@ namespace Ion.Services.Ports.Ptz
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfPresets
         {
             // Eight presets, ids 0 through 7, agreeing with the default lower and higher preset
@@ -109,13 +110,13 @@ namespace Ion.Services.Ports.Ptz
             get { return 8; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfPresetTours
         {
             get { return 0; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxPanSpeed
         {
             get { return 0; }
@@ -123,77 +124,77 @@ namespace Ion.Services.Ports.Ptz
             set { }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxTiltSpeed
         {
             get { return 0; }
             set { }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxZoomSpeed
         {
             get { return 100; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxFocusSpeed
         {
             get { return 100; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int LowerPresetId
         {
             get { return m_LowerPresetId; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int HigherPresetId
         {
             get { return m_HigherPresetId; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.homesupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool HomePositionSupported
         {
             get { return true; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool EFlipSupported
         {
             get { return true; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool ReverseSupported
         {
             get { return false; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public bool AuxiliarySupported
         {
             get { return false; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaximumNumberOfAuxiliary
         {
             get { return 0; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public virtual bool SupportsPositionQuerying
         {
             get { return false; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = AccessLevel.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false)]
         public virtual PtzInterface InterfaceUsed
         {
-            get { return PtzInterface.Rs485; }
+            get { return PtzInterface.serialport; }
         }
 
         public IPtzCommandBuffer SetHomePosition()

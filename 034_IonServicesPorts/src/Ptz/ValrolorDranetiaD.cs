@@ -9,6 +9,7 @@ using System.Collections.Generic;
 
 
 using Ion.Services.Media.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -55,7 +56,7 @@ namespace Ion.Services.Ports.Ptz
         (
         ComponentAttributeName = @"#.supportspositionquerying",
         IsPublic = true,
-        ReadAccess = AccessDomain.AccessUser,
+        ReadAccess = IonRole.User,
         HttpServiceName = "io",
         ServiceName = "PtzManager",
         IsExportable = false,

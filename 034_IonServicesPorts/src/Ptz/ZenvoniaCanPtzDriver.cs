@@ -10,6 +10,7 @@ using Ion.Services.Media.Common;
 using Ion.Services.Ports.Common;
 using Ion.Common;
 using System.IO;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Ptz
 {
@@ -376,7 +377,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The protocol.
         /// </value>
-        public PtzProtocol Protocol { get { return PtzProtocol.ZENVONIACAN; } }
+        public PtzProtocol Protocol { get { return PtzProtocol.zenvoniacan; } }
         /// <summary>
         /// Gets the ptz id.
         /// </summary>
@@ -422,7 +423,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The highest programmable preset id.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int HighestProgrammablePresetId
         {
             get
@@ -436,7 +437,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum number of presets.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaximumNumberOfPresets
         {
             get
@@ -450,7 +451,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum number of preset tours.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaximumNumberOfPresetTours
         {
             get
@@ -464,7 +465,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum pan speed.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaxPanSpeed
         {
             get
@@ -481,7 +482,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum tilt speed.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaxTiltSpeed
         {
             get
@@ -498,7 +499,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum zoom speed.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaxZoomSpeed
         {
             get
@@ -512,7 +513,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum focus speed.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaxFocusSpeed
         {
             get
@@ -526,7 +527,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The lower preset identifier.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int LowerPresetId
         {
             get
@@ -540,7 +541,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The higher preset identifier.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.higherpresetid", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int HigherPresetId
         {
             get
@@ -554,7 +555,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         ///   <c>true</c> if [home position supported]; otherwise, <c>false</c>.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.homesupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.homesupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public bool HomePositionSupported
         {
             get
@@ -568,7 +569,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         ///   <c>true</c> if [electronic image flip supported]; otherwise, <c>false</c>.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.eflipsupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public bool EFlipSupported
         {
             get
@@ -582,7 +583,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         ///   <c>true</c> if [reverse supported]; otherwise, <c>false</c>.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.reversesupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public bool ReverseSupported
         {
             get
@@ -596,7 +597,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         ///   <c>true</c> if [auxiliary supported]; otherwise, <c>false</c>.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public bool AuxiliarySupported
         {
             get
@@ -610,7 +611,7 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The maximum number of auxiliary.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public int MaximumNumberOfAuxiliary
         {
             get
@@ -621,7 +622,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         ///  Gets a value indicating if the driver is capable of querying the current PTZ position
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User)]
         public virtual bool SupportsPositionQuerying
         {
             get
@@ -635,12 +636,12 @@ namespace Ion.Services.Ports.Ptz
         /// <value>
         /// The interface used.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadAccess = UserGroup.Community)]
+        [PropertyAttribute(ComponentAttributeName = "#.interfaceused", HttpServiceName = "io", ServiceName = "PtzManager", IsPublic = true, IsExportable = false, ReadAccess = IonRole.User)]
         public virtual PtzInterface InterfaceUsed
         {
             get
             {
-                return PtzInterface.Serial;
+                return PtzInterface.serialport;
             }
         }
 

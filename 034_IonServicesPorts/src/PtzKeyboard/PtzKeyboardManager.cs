@@ -40,8 +40,8 @@ namespace Ion.Services.Ports.PtzKeyboard
             ComponentAttributeName = "#.keyboardtype",
             PossibleValues = "KeyboardTypePossibleValues",
             IsPossibleValuesDynamic = true,             
-            ReadAccess = PrivilegeLevels.Installer,
-            WriteAccess = PrivilegeLevels.Configurator,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = ServicesCommon.Io,
             ServiceName = ServicesCommon.PtzKeyboardManager,
             IsExportable = true)]
@@ -75,8 +75,8 @@ namespace Ion.Services.Ports.PtzKeyboard
 
         [PropertyAttribute(
             ComponentAttributeName = "#.keyboardipaddress",
-            ReadAccess = PrivilegeLevels.Installer,
-            WriteAccess = PrivilegeLevels.Installer,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             MaxSize = 16,
             HttpServiceName = ServicesCommon.Io,
             ServiceName = ServicesCommon.PtzKeyboardManager,
@@ -111,8 +111,8 @@ namespace Ion.Services.Ports.PtzKeyboard
             ComponentAttributeName = "#.communicationkey",
             MaxSize = 8,
             IsPassword = true,
-            ReadAccess = PrivilegeLevels.Installer,
-            WriteAccess = PrivilegeLevels.Configurator,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = ServicesCommon.Io,
             ServiceName = ServicesCommon.PtzKeyboardManager,
             IsExportable = false)]
@@ -131,7 +131,7 @@ namespace Ion.Services.Ports.PtzKeyboard
 
         [PropertyAttribute(
             ComponentAttributeName = "#.connected",
-            ReadAccess = PrivilegeLevels.Installer,
+            ReadAccess = IonRole.Poweruser,
             ReadOnly = true,
             HttpServiceName = ServicesCommon.Io,
             ServiceName = ServicesCommon.PtzKeyboardManager)]
@@ -190,10 +190,10 @@ namespace Ion.Services.Ports.PtzKeyboard
             {
                 // A database failure marks the service's health check Failed with a load-failure
                 // code, and false is returned to the caller.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(
                     Description.Identifier,
-                    HealthCheckErrorCode.DatabaseLoadFailure);
+                    HealthCheckErrorCode.database_creation_failure);
 
                 return false;
             }
@@ -210,20 +210,20 @@ namespace Ion.Services.Ports.PtzKeyboard
                 // both record the same failure state and code. Only the exception is also logged.
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode(
                         Description.Identifier,
-                        HealthCheckErrorCode.InitializationFailure);
+                        HealthCheckErrorCode.initialization);
 
                     return false;
                 }
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(
                     Description.Identifier,
-                    HealthCheckErrorCode.InitializationFailure);
+                    HealthCheckErrorCode.initialization);
 
                 m_Logger.Log(TraceModule.ServiceManager, "Initialization error", e);
 
@@ -231,7 +231,7 @@ namespace Ion.Services.Ports.PtzKeyboard
             }
 
             // Health is set to Passed only once base initialisation has succeeded.
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Passed;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 
             return true;
         }

@@ -175,10 +175,10 @@ namespace Ion.Services.Ports.PtzKeyboard
 
                 // Must be true before the thread starts, or its loop ends on entry.
                 m_PtzCommandThreadRunning = true;
-                m_PtzCommandThreadId = ThreadManager.GetInstance().CreateThread("PtzCommand", PtzCommandThreadProc);
+                m_PtzCommandThreadId = ThreadManager.GetInstance().CreateThread("PtzCommand", PtzCommandThreadProc, true);
 
                 // Create communication thread
-                m_CommThreadId = ThreadManager.GetInstance().CreateThread("PtzKeyboard", CommThread);
+                m_CommThreadId = ThreadManager.GetInstance().CreateThread("PtzKeyboard", CommThread, true);
 
                 m_Logger.Log(TraceModule.PORTS, TraceLevel.VERBOSE, "PtzKeyboard communication thread started.");
 

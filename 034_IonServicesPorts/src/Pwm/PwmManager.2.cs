@@ -12,7 +12,7 @@ namespace Ion.Services.Ports.Pwm
 	[Description("This is the Pwm Manager IonService")]
 	[ServiceIdentifier("PwmManager")]
 	[DisplayName("PwmManager")]
-	[HealthCheck("PwmManager", "Pwm Manager", "internalservice", HealthCheckState.Operational)]
+	[HealthCheck("PwmManager", "Pwm Manager", "internalservice", HealthCheckState.healthy)]
 	public class PwmManager : BaseMultipleInstanceService<PwmOutput>, IPwmManager
 	{
 		#region Properties

@@ -9,6 +9,7 @@ using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Ports.Data;
 using System.ComponentModel;
+using Ion.Services.Core.Common;
 
 
 namespace Ion.Services.Ports.Pwm
@@ -21,7 +22,7 @@ namespace Ion.Services.Ports.Pwm
     [Description("This is the Pwm Manager IonService")]
     [ServiceIdentifier("PwmManager")]
     [ServiceVersion("1.0")]
-    [HealthCheck("PwmManager", "Pwm Manager", "internalservice", HealthCheckState.NA)]
+    [HealthCheck("PwmManager", "Pwm Manager", "internalservice", HealthCheckState.unknown)]
     public class PwmManager : BaseMultipleInstanceService<PwmOutput>, IPwmManager, IEventSubscribers
     {
         private bool m_UpdatedUniqueId;
@@ -190,8 +191,8 @@ namespace Ion.Services.Ports.Pwm
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FALURE;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ERROR_PROBLEM_WITH_DATABASE);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
             
@@ -204,7 +205,7 @@ namespace Ion.Services.Ports.Pwm
             {
                 if (base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -213,8 +214,8 @@ namespace Ion.Services.Ports.Pwm
                 m_Logger.Log(TraceModule.TRACE_SERVICES, "Initialization error", ex);
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FALURE;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ERROR_INITIALIZATION_FAILURE);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             return false;
         }
 
@@ -226,7 +227,7 @@ namespace Ion.Services.Ports.Pwm
             for (int i = 0, c = result.Count; i < c; i++)
             {
                 PropertyDescription description = result[i];
-                if (description.Status == AttributeStatus.SUCCESS)
+                if (description.Status == AttributeStatus.ok)
                 {
                     PwmOutput pwm = description.Instance as PwmOutput;
                     if (pwm == null)
@@ -272,7 +273,7 @@ namespace Ion.Services.Ports.Pwm
 
         #region Properties
 
-        [Property(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = ReadAccess.Admin, HttpServiceName = "io", ServiceName = "PwmManager")]
+        [Property(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = IonRole.Administrator, HttpServiceName = "io", ServiceName = "PwmManager")]
         public int Count
         {
             get

@@ -4,6 +4,7 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Services.Ports.Data;
+using Ion.Services.Core.Common;
 
 
 namespace Ion.Services.Ports.Pwm
@@ -80,7 +81,7 @@ namespace Ion.Services.Ports.Pwm
             }
         }
         
-        [Property(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = ReadAccess.Admin, HttpServiceName = "io", ServiceName = "PwmManager")]
+        [Property(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = IonRole.Administrator, HttpServiceName = "io", ServiceName = "PwmManager")]
         public override bool Enabled
         {
             get { return Convert.ToBoolean(m_PwmConfiguration["Enabled"]); }
@@ -90,7 +91,7 @@ namespace Ion.Services.Ports.Pwm
         /// <summary>
         /// Range 1 to 100000 Hz is enforced by Validate before storing.
         /// </summary>
-        [Property(ComponentAttributeName = "#.frequency", MinValue = 1, MaxValue = 100000, IsPublic = true, ReadAccess = ReadAccess.Admin, HttpServiceName = "io", ServiceName = "PwmManager", MeasuringUnit = "Hz")]
+        [Property(ComponentAttributeName = "#.frequency", MinValue = 1, MaxValue = 100000, IsPublic = true, ReadAccess = IonRole.Administrator, HttpServiceName = "io", ServiceName = "PwmManager", MeasuringUnit = "Hz")]
         public uint Frequency {
             get { return Convert.ToUInt32(m_PwmConfiguration["Frequency"]); }
             set
@@ -103,7 +104,7 @@ namespace Ion.Services.Ports.Pwm
         /// <summary>
         /// Duty is in hundredths of a percent, so 10000 is full duty and 2500 is 25%.
         /// </summary>
-        [Property(ComponentAttributeName = "#.duty", MinValue = 0, MaxValue = 10000, IsPublic = true, ReadAccess = ReadAccess.Admin, HttpServiceName = "io", ServiceName = "PwmManager", MeasuringUnit = "‱")]
+        [Property(ComponentAttributeName = "#.duty", MinValue = 0, MaxValue = 10000, IsPublic = true, ReadAccess = IonRole.Administrator, HttpServiceName = "io", ServiceName = "PwmManager", MeasuringUnit = "‱")]
         public uint Duty {
             get { return Convert.ToUInt32(m_PwmConfiguration["Duty"]); }
             set

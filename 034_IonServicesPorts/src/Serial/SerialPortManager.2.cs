@@ -15,7 +15,7 @@ namespace Ion.Services.Ports.Serial
 	[DisplayName("SerialPortManager")]
 	[ServiceIdentifier("SerialPortManager")]
 	[ServiceVersion("1.0")]
-	[HealthCheck("SerialPortManager", "Serial Port Manager", "internalservice", HealthCheckState.Operational)]
+	[HealthCheck("SerialPortManager", "Serial Port Manager", "internalservice", HealthCheckState.healthy)]
 	public class SerialPortManager : BaseMultipleInstanceService<ISerialPort>, ISerialPortManager
 	{
 		/// <summary>

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Serial
 {
@@ -20,7 +21,7 @@ namespace Ion.Services.Ports.Serial
     [DisplayName("SerialPortManager")]
     [Description("This is the Serial Port Manager IonService")]
     [ServiceIdentifier("SerialPortManager"), ServiceVersion("1.0")]
-    [HealthCheck("SerialPortManager", "Serial Port Manager", "internalservice", HealthCheckState.NoState)]
+    [HealthCheck("SerialPortManager", "Serial Port Manager", "internalservice", HealthCheckState.unknown)]
     public class SerialPortManager : BaseMultipleInstanceService<ISerialPort>, ISerialPortManager
     {
         #region Private Member Variables
@@ -974,8 +975,8 @@ namespace Ion.Services.Ports.Serial
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Configuration);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
             return true;
@@ -1002,7 +1003,7 @@ namespace Ion.Services.Ports.Serial
             
                 if (base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -1011,8 +1012,8 @@ namespace Ion.Services.Ports.Serial
                 m_Logger.Log(TraceModule.Service, "Initialization error", ex);
             }
             
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Initialization);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
             return false;
         }
@@ -1341,7 +1342,7 @@ namespace Ion.Services.Ports.Serial
         /// <summary>
         /// Count the number of serial ports in this board.
         /// </summary>
-        [Property(ComponentAttributeName = "#.count", IsPublic = true, ReadAccess = (int)LevelType.Operator, HttpServiceName = "io", ServiceName = "SerialPortManager")]
+        [Property(ComponentAttributeName = "#.count", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager")]
         public int Count 
         {
             get

@@ -33,6 +33,7 @@
 
 #define BOARD_LOCAL 0xfffd
 #define CPU_LOCAL 0xfffd
+#define CPU_ALL 0xfffe
 #define INVALID (-1)
 
 #define BOARDID_ION_SERVER 11
@@ -412,18 +413,34 @@ ION_EXPORT uint32_t GetCpuMemory(BoardInfoBoardCpuInfo CpuId)
     return (uint32_t)((unsigned long long)pages * (unsigned long long)pageSize / (1024 * 1024));
 }
 
+/* The inputs (or outputs) of a cpu; for CPU_ALL those of every cpu of the board. */
+static uint32_t count_io(BoardInfoBoardCpuInfo CpuId, int outputs)
+{
+    const CpuDescription *cpu;
+    uint32_t count = 0;
+    if (CpuId.CpuId != CPU_ALL)
+    {
+        cpu = cpu_of(CpuId);
+        return cpu == NULL ? 0 : outputs ? cpu->IoOutputs : cpu->IoInputs;
+    }
+    for (CpuId.CpuId = 0; CpuId.CpuId < MAX_CPUS; CpuId.CpuId++)
+    {
+        cpu = cpu_of(CpuId);
+        count += cpu == NULL ? 0 : outputs ? cpu->IoOutputs : cpu->IoInputs;
+    }
+    return count;
+}
+
 /* uint GetNbIoInputs(BoardInfoBoardCpuInfo) */
 ION_EXPORT uint32_t GetNbIoInputs(BoardInfoBoardCpuInfo CpuId)
 {
-    const CpuDescription *cpu = cpu_of(CpuId);
-    return cpu != NULL ? cpu->IoInputs : 0;
+    return count_io(CpuId, 0);
 }
 
 /* uint GetNbIoOutputs(BoardInfoBoardCpuInfo) */
 ION_EXPORT uint32_t GetNbIoOutputs(BoardInfoBoardCpuInfo CpuId)
 {
-    const CpuDescription *cpu = cpu_of(CpuId);
-    return cpu != NULL ? cpu->IoOutputs : 0;
+    return count_io(CpuId, 1);
 }
 
 /* ---- media inputs and outputs: the used receptors of the cpu's encoders (inputs) and

@@ -79,6 +79,102 @@ void ionstub_vl_add_string8(IonVariantWriter *w, uint32_t id, const char *value)
     vl_put(w, "", 1);
 }
 
+void ionstub_vl_add_int32(IonVariantWriter *w, uint32_t id, int32_t value)
+{
+    vl_head(w, id, VT_INT32);
+    vl_put(w, &value, sizeof(value));
+}
+
+void ionstub_vl_add_uint32(IonVariantWriter *w, uint32_t id, uint32_t value)
+{
+    vl_head(w, id, VT_UINT32);
+    vl_put(w, &value, sizeof(value));
+}
+
+void ionstub_vl_add_int64(IonVariantWriter *w, uint32_t id, int64_t value)
+{
+    vl_head(w, id, VT_INT64);
+    vl_put(w, &value, sizeof(value));
+}
+
+void ionstub_vl_add_boolean(IonVariantWriter *w, uint32_t id, int value)
+{
+    uint8_t b = value ? 1 : 0;
+    vl_head(w, id, VT_BOOLEAN);
+    vl_put(w, &b, sizeof(b));
+}
+
+void ionstub_vl_add_bytes(IonVariantWriter *w, uint32_t id, const void *value, uint32_t size)
+{
+    vl_head(w, id, VT_BYTEARRAY);
+    vl_put(w, &size, sizeof(size));
+    vl_put(w, value, size);
+}
+
+/* Size of the value of an element of the given type at p (end: first byte past the stream),
+ * or 0 when it runs past the end. */
+static size_t vl_value_size(const uint8_t *p, const uint8_t *end, uint16_t type)
+{
+    uint16_t len16;
+    uint32_t len32;
+    switch (type)
+    {
+    case VT_INT16: case VT_UINT16: case VT_CHAR16:
+        return 2;
+    case VT_INT32: case VT_UINT32: case VT_RESULT:
+        return 4;
+    case VT_INT64: case VT_UINT64:
+        return 8;
+    case VT_BOOLEAN: case VT_CHAR: case VT_BYTE:
+        return 1;
+    case VT_STRING8: case VT_STRING16:
+        if (p + 2 > end)
+            return 0;
+        memcpy(&len16, p, 2);
+        return 2 + (size_t)len16;
+    case VT_BYTEARRAY: case VT_SERIALIZEDVARIANT:
+        if (p + 4 > end)
+            return 0;
+        memcpy(&len32, p, 4);
+        return 4 + (size_t)len32;
+    default:
+        return 0;
+    }
+}
+
+uint32_t ionstub_vl_count(const void *stream)
+{
+    uint32_t count = 0;
+    if (stream != NULL)
+        memcpy(&count, (const uint8_t *)stream + 4, sizeof(count));
+    return count;
+}
+
+int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_t *type)
+{
+    const uint8_t *p, *end;
+    int32_t size;
+    uint32_t i;
+    if (stream == NULL || index >= ionstub_vl_count(stream))
+        return -1;
+    memcpy(&size, stream, sizeof(size));
+    p = (const uint8_t *)stream + 8;
+    end = (const uint8_t *)stream + size;
+    for (i = 0; p + 6 <= end; i++)
+    {
+        size_t n;
+        memcpy(id, p, 4);
+        memcpy(type, p + 4, 2);
+        if (i == index)
+            return 0;
+        n = vl_value_size(p + 6, end, *type);
+        if (n == 0)
+            return -1;
+        p += 6 + n;
+    }
+    return -1;
+}
+
 void *ionstub_vl_end(IonVariantWriter *w)
 {
     int32_t size = (int32_t)w->size;

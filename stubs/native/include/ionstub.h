@@ -39,8 +39,26 @@ typedef struct
 
 ION_INTERNAL void ionstub_vl_begin(IonVariantWriter *w);
 ION_INTERNAL void ionstub_vl_add_string8(IonVariantWriter *w, uint32_t id, const char *value);
+ION_INTERNAL void ionstub_vl_add_int32(IonVariantWriter *w, uint32_t id, int32_t value);
+ION_INTERNAL void ionstub_vl_add_uint32(IonVariantWriter *w, uint32_t id, uint32_t value);
+ION_INTERNAL void ionstub_vl_add_int64(IonVariantWriter *w, uint32_t id, int64_t value);
+ION_INTERNAL void ionstub_vl_add_boolean(IonVariantWriter *w, uint32_t id, int value);
+ION_INTERNAL void ionstub_vl_add_bytes(IonVariantWriter *w, uint32_t id, const void *value, uint32_t size);
 /* Finishes the header and returns the stream (to hand to managed code). */
 ION_INTERNAL void *ionstub_vl_end(IonVariantWriter *w);
+
+/* Reader of a VariantList stream written by VariantList.SerializeToUnmanaged: the number of
+ * elements, and the identifier and type of element i (-1 past the end or on a malformed
+ * stream). */
+ION_INTERNAL uint32_t ionstub_vl_count(const void *stream);
+ION_INTERNAL int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_t *type);
+
+/* Native event queue (Ion.Framework.Unmanaged only): the next EventManagerGetEvent hands the
+ * event to the managed EventManager, which fires topic with the given arguments. The streams
+ * are the names and values of the arguments, in the same order (ownership passes to the
+ * queue). */
+ION_INTERNAL void ionstub_event_post(const char *eventName, const char *topic, int32_t board, int32_t cpu,
+                                     void *argumentNames, void *argumentValues);
 
 /* Install root of the running agent: the grandparent of the folder holding this library
  * (<root>/ionapp/bin), as EnvironmentInfo derives it. Writes into buf, returns buf. */

@@ -12,6 +12,7 @@ using Ion.Framework.Logging;
 using Ion.Services.Ports.Common;
 using Ion.Services.Ports.Data;
 using System.Transactions;
+using Ion.Services.Core.Common;
 using Service = Ion.Framework.Service;
 
 
@@ -146,7 +147,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
         #region Properties
         public PtzProtocol Protocol
         {
-            get { return PtzProtocol.Ptz; }
+            get { return PtzProtocol.virtualptz; }
         }
 
         public int PtzId
@@ -166,7 +167,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -187,7 +188,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresets",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -200,7 +201,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.maxnumberofpresettours",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -211,7 +212,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false,
@@ -224,7 +225,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false,
@@ -237,7 +238,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false,
@@ -249,7 +250,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -260,7 +261,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.lowerpresetid",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -271,7 +272,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.higherpresetid",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -282,7 +283,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.homesupported",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -293,7 +294,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.eflipsupported",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -304,7 +305,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.reversesupported",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -315,7 +316,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.auxiliarysupported",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -326,7 +327,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.auxiliarycount",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -337,7 +338,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.supportspositionquerying",
                             IsPublic = true,
-                            ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                            ReadAccess = IonRole.User,
                             HttpServiceName = "io",
                             ServiceName = "PtzManager",
                             IsExportable = false)]
@@ -348,13 +349,13 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
         [PropertyAttribute(ComponentAttributeName = "#.interfaceused",
                    IsPublic = true,
-                   ReadAccess = SecurityValue.SecurityUserTypeApplication,
+                   ReadAccess = IonRole.User,
                    HttpServiceName = "io",
                    ServiceName = "PtzManager",
                    IsExportable = false)]
         public virtual PtzInterface InterfaceUsed
         {
-            get { return PtzInterface.RS232; }
+            get { return PtzInterface.serialport; }
         }
         #endregion
 

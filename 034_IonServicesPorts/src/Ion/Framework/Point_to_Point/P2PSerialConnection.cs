@@ -11,6 +11,7 @@ using Ion.Services.Ports.Serial;
 using Ion.Framework.Helpers;
 using Ion.Framework;
 using System.IO;
+using Ion.Services.Core.Common;
 
 namespace Ion.Framework.Point_to_Point
 {
@@ -127,7 +128,7 @@ namespace Ion.Framework.Point_to_Point
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = PropertyReadAccess.ReadOnly, WriteAccess = PropertyWriteAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false)]
         public override bool Enabled
         {
             get
@@ -152,7 +153,7 @@ namespace Ion.Framework.Point_to_Point
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.instance", ReadAccess = PropertyReadAccess.ReadOnly, WriteAccess = PropertyWriteAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.instance", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false)]
         public int Instance
         {
             get
@@ -180,7 +181,7 @@ namespace Ion.Framework.Point_to_Point
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.description", ReadAccess = PropertyReadAccess.ReadOnly, WriteAccess = PropertyWriteAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false, MaxSize = 255)]
+        [PropertyAttribute(ComponentAttributeName = "#.description", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false, MaxSize = 255)]
         public string Description
         {
             get
@@ -230,7 +231,7 @@ namespace Ion.Framework.Point_to_Point
                 }
             }
         }
-        [PropertyAttribute(ComponentAttributeName = "#.srcinput", ReadAccess = PropertyReadAccess.ReadOnly, WriteAccess = PropertyWriteAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false, MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.srcinput", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false, MaxSize = 32)]
         public string SrcInput
         {
             get
@@ -248,7 +249,7 @@ namespace Ion.Framework.Point_to_Point
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.dstaddress", ReadAccess = PropertyReadAccess.ReadOnly, WriteAccess = PropertyWriteAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false, MaxSize = 15)]
+        [PropertyAttribute(ComponentAttributeName = "#.dstaddress", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false, MaxSize = 15)]
         public string DstAddress
         {
             get
@@ -278,7 +279,7 @@ namespace Ion.Framework.Point_to_Point
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.dstport", MinValue = 1, MaxValue = 65535, ReadAccess = PropertyReadAccess.ReadOnly, WriteAccess = PropertyWriteAccess.ReadOnly, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.dstport", MinValue = 1, MaxValue = 65535, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "io", ServiceName = "SerialPortManager", IsExportable = false)]
         public ushort DstPort
         {
             get
@@ -511,7 +512,7 @@ namespace Ion.Framework.Point_to_Point
             int idx = 0;
             foreach (Ion.Framework.PropertyName name  in propertyNames)
             {
-                if (p[idx].Status == Ion.Framework.AttributeStatus.ReadOnly)
+                if (p[idx].Status == Ion.Framework.AttributeStatus.notwritable)
                 {
                    // Refresh IVariableObject cache
                    PropertyInfo info = this.GetType().GetProperty(name.Name);

@@ -5,6 +5,7 @@ using Ion.Framework.Core;
 using Ion.Framework.Service;
 using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Ports.Data
 {
@@ -61,7 +62,7 @@ namespace Ion.Services.Ports.Data
 
         [PropertyAttribute(ComponentAttributeName = "#.interpreter",
                            IsPublic = true,
-                           ReadAccess = ReadAccess.WhileOnline,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "io",
                            ServiceName = "SerialPortManager",
                            PossibleValues = "InterpreterPossibleValues",
@@ -104,7 +105,7 @@ namespace Ion.Services.Ports.Data
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.source",
                            IsPublic = true,
-                           ReadAccess = ReadAccess.WhileOnline,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "io",
                            ServiceName = "SerialPortManager",
                            PossibleValues = "SourcePossibleValues",

@@ -139,7 +139,7 @@ namespace Ion.Services.Ports.Data
             int i = 0;
             foreach (PropertyName name in propertyNames)
             {
-                if (result[i].Status == AttributeStatus.Valid)
+                if (result[i].Status == AttributeStatus.ok)
                 {
                     PropertyInfo pi = this.GetType().GetProperty(name.Name);
                     if (pi != null && pi.CanWrite)

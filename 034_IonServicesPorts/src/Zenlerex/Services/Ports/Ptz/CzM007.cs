@@ -227,7 +227,7 @@ namespace Ion.Services.Ports.Ptz
 
         public PtzProtocol Protocol
         {
-            get { return PtzProtocol.PTZ_CZM007; }
+            get { return PtzProtocol.czm007; }
         }
 
         public int PtzId
@@ -428,7 +428,7 @@ namespace Ion.Services.Ports.Ptz
         ReadOnly = true)]
         public virtual PtzInterface InterfaceUsed
         {
-            get { return PtzInterface.PTZIF_RS422; }
+            get { return PtzInterface.serialport; }
         }
 
         [PropertyAttribute(

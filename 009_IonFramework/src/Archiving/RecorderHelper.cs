@@ -1,0 +1,66 @@
+using System;
+
+namespace Ion.Framework.Archiving
+{
+    /// <summary>
+    /// Storage checks shared by the recorders (media, snapshot, metadata): whether their archive
+    /// can be written, and the recorder state that follows.
+    /// </summary>
+    public static class RecorderHelper
+    {
+        /// <summary>
+        /// Makes the next available profile active when the active one is gone. Returns true when
+        /// no archive can be written; recorderState is then StorageNotAvailable, or
+        /// StorageNotConfigured when a recording drive is there but no profile lies on it.
+        /// Returns false and leaves recorderState as it is when the archive is ready.
+        /// </summary>
+        public static bool CheckStorageStatus(ref ArchiveConfiguration archiveConfiguration, ref RecorderStatus recorderState, bool recordingDriveDetected)
+        {
+            if (archiveConfiguration != null && !archiveConfiguration.IsActiveArchiveAvailable && archiveConfiguration.IsArchiveAvailable)
+            {
+                archiveConfiguration.ActiveArchiveProfile = archiveConfiguration.NextArchiveProfile;
+            }
+
+            if (archiveConfiguration == null || !archiveConfiguration.IsActiveArchiveAvailable)
+            {
+                recorderState = recordingDriveDetected ? RecorderStatus.StorageNotConfigured : RecorderStatus.StorageNotAvailable;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Starts the recorder (enableRecorder) when it is enabled and its archive can be written,
+        /// else stops it (disableRecorder) and leaves recorderState at Disabled or at the storage
+        /// state CheckStorageStatus gives.
+        /// </summary>
+        public static void UpdateStorageStatus(bool enabled, ref ArchiveConfiguration archiveConfiguration, ref RecorderStatus recorderState, System.Action enableRecorder, System.Action disableRecorder)
+        {
+            if (!enabled)
+            {
+                disableRecorder();
+                recorderState = RecorderStatus.Disabled;
+                return;
+            }
+
+            RecorderStatus storageState = recorderState;
+            if (CheckStorageStatus(ref archiveConfiguration, ref storageState, false))
+            {
+                disableRecorder();
+                recorderState = storageState;
+                return;
+            }
+            enableRecorder();
+        }
+
+        /// <summary>
+        /// Folder of this unit's recordings under an archive: the board serial number in lower case.
+        /// </summary>
+        public static string SerialNumberBasePath()
+        {
+            BoardInfoString boardSerial = new BoardInfoString();
+            BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoBoard.USER_PARTITION, ref boardSerial);
+            return boardSerial.ToString().ToLower();
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Service;
+using Xunit;
+
+// The tests share the singletons (service manager, event manager) and the data folder.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ion.Services.Ports.Tests
+{
+    /// <summary>
+    /// The start of the port services as the agent and the board make it: the board described
+    /// by its config (two inputs, two relays, two RS-232 ports on pseudo-terminals),
+    /// PortServicesProviders registering the services of the product's features, the agent
+    /// started and the main board started.
+    /// </summary>
+    public sealed class PortServices : IDisposable
+    {
+        private static readonly string[] s_Databases = { "SerialPortConfiguration.xml", "InputPinConfiguration.xml", "OutputRelayConfiguration.xml",
+            "P2PSerialConnectionConfiguration.xml", "SerialPortInterpreterConfiguration.xml", "PtzManagerConfiguration.xml",
+            "PtzPresetConfiguration.xml", "PtzPresetPositionConfiguration.xml", "PtzKeyboardManagerConfiguration.xml" };
+
+        private readonly string m_BoardConfig;
+
+        public PortServices()
+        {
+            DeleteDatabases();
+            Configuration.ClearCache();
+
+            // Short names: the board's port path holds 15 characters.
+            string link = "/dev/ttyUSB" + (System.Diagnostics.Process.GetCurrentProcess().Id % 1000).ToString("D3");
+            Port1 = new PtyLine(link + "a");
+            Port2 = new PtyLine(link + "b");
+
+            BoardInfoString name = new BoardInfoString();
+            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            DirectoryInfo configuration = EnvironmentInfo.GetConfigurationDirectory();
+            configuration.Create();
+            m_BoardConfig = Path.Combine(configuration.FullName, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config");
+            File.WriteAllText(m_BoardConfig,
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"2\" NbIoOutputs=\"2\">" +
+                "<SerialPort Id=\"0\" BoardNo=\"0\" Path=\"" + Port1.Path + "\" SerialCommunicationType=\"RS-232\" />" +
+                "<SerialPort Id=\"1\" BoardNo=\"1\" Path=\"" + Port2.Path + "\" SerialCommunicationType=\"RS-232\" />" +
+                "</Cpu></BoardInfoConfig>");
+            string message;
+            Assert.True(BoardInfoWrapper.Init(out message), message);
+
+            ServiceProvider provider = new ServiceProvider();
+            ServiceManager.GetInstance().RegisterService(provider, string.Empty);
+            provider.RegisterServices();
+            EventManager.GetInstance().Fire(ServiceManager.GetInstance(), "System/PostOnAgentStarted", null);
+
+            // As the board's native core announces it.
+            EventManagerArgs started = new EventManagerArgs("System");
+            started.Args.Add(EventArgsNames.BoardId, (int)BoardInfoBoard.BOARDINFO_BOARD0);
+            started.Args.Add(EventArgsNames.IsNew, true);
+            EventManager.GetInstance().Fire("System", "System/BoardStarted", started);
+        }
+
+        /// <summary>
+        /// The far ends of the board's serial ports serialport_1:0 and serialport_2:0.
+        /// </summary>
+        public PtyLine Port1 { get; private set; }
+
+        public PtyLine Port2 { get; private set; }
+
+        public void Dispose()
+        {
+            ServiceManager.GetInstance().UnregisterService("PortServicesProviders", true, true);
+            Port1.Dispose();
+            Port2.Dispose();
+            File.Delete(m_BoardConfig);
+            DeleteDatabases();
+        }
+
+        private static void DeleteDatabases()
+        {
+            foreach (string file in s_Databases)
+            {
+                File.Delete(Path.Combine(EnvironmentInfo.GetDatabaseDirectory().FullName, file));
+            }
+        }
+    }
+
+    [CollectionDefinition("PortServices")]
+    public class PortServicesCollection : ICollectionFixture<PortServices>
+    {
+    }
+}
