@@ -13,7 +13,7 @@ namespace Ion.Services.Core
     class Accelerometer : Base3AxisVector
     {
 
-        public Accelerometer() : base("system.accelerometer", "Accelerometer", SensorType.SENSOR_ACCELEROMETER)
+        public Accelerometer() : base("system.accelerometer", "Accelerometer", SensorType.ACCELEROMETER)
         {
             ServiceManager.GetInstance().RegisterComponentAttributes(this);
         }

@@ -4,9 +4,6 @@ using System.Xml.Serialization;
 
 using Ion.Framework;
 using Ion.Framework.Service;
-using Ion.Services.Common.Exceptions;
-using Ion.Kernel;
-using Ion.Kernel.Configuration;
 using System.Runtime.CompilerServices;
 using Ion.Services.Core.Data;
 
@@ -144,6 +141,15 @@ namespace Ion.Services.Core
         public string AlarmUniqueId { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
 
         public int AlarmUniqueIdHash { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+
+        /// <summary>
+        /// Whether the alarm waits for its trigger-off event before it can trigger again (AlarmConfiguration guards it to false).
+        /// </summary>
+        public bool TriggerBalancingEn
+        {
+            get { return System.Convert.ToBoolean(m_Configuration["TriggerBalancingEn"]); }
+            set { m_Configuration["TriggerBalancingEn"] = value; }
+        }
 
         /// <summary>
         /// Retention is limited to the range 1 to 365 days.

@@ -7,7 +7,6 @@ namespace Ion.Services.Core
     using Ion.Framework;
     using Ion.Framework.Service;
     using Ion.Services.Core.Data;
-    using Ion.Services.Core.Reporting;
 
     /// <summary>
     /// Alarm manager service, which reports system alarms.

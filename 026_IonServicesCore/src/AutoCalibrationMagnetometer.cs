@@ -21,7 +21,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public AutoCalibrationMagnetometer() : 
-            base("system.magnetometer","Magnetometer",SensorType.MAGNETOMETER)
+            base("system.magnetometer","Magnetometer",SensoryDeviceManager.SensorType.MAGNETOMETER)
         {
             base.AddPropertyRegInfo("IsCalibrated");
             ServiceManager.GetInstance().RegisterComponentAttributes(this);

@@ -1,10 +1,10 @@
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
-using Ion.Framework.Net;
 using Ion.Framework.Service;
 using System;
 using System.Collections.Generic;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -115,7 +115,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -132,7 +132,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -152,7 +152,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -172,7 +172,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]

@@ -2,13 +2,13 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
-using Ion.Framework.Service.Enums;
 using Ion.Services.Core.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -102,7 +102,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -122,7 +122,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -145,7 +145,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -169,7 +169,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -192,7 +192,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -214,8 +214,8 @@ namespace Ion.Services.Core
               ComponentAttributeName = "#.calibrationdata"
              , IsPublic = true
              , IsExportable = false
-             , ReadAccess = ApiAccessTokenType.Guest
-             , WriteAccess = ApiAccessTokenType.Administration
+             , ReadAccess = IonRole.User
+             , WriteAccess = IonRole.Administrator
              , HttpServiceName = "system"
              , ServiceName = "SystemService"
              , MaxSize = 64

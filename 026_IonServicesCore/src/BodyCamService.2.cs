@@ -23,7 +23,7 @@ namespace Ion.Services.Core
 {
     [ServiceCategory("8CA45392-D3E3-4A90-BC36-EB9E8300F9BC")]
     [ServiceVersion("1.0")]
-    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.ClearPositive)]
+    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.healthy)]
     [DisplayName("Body Camera Service")]
     [Description("Body Camera Service")]
     [ServiceIdentifier("BodyCamService")]

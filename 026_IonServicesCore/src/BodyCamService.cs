@@ -26,7 +26,7 @@ namespace Ion.Services.Core
     [ServiceIdentifier("BodyCamService")]
     [ServiceCategory("8CA45392-D3E3-4A90-BC36-EB9E8300F9BC")]
     [ServiceVersion("1.0")]
-    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.Undefined)]
+    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class BodyCamService : BaseService, IBodyCamService, IEventSubscribers, IDataTransfertWatcher
     {
         #region Private fields
@@ -156,7 +156,7 @@ namespace Ion.Services.Core
             }
             catch
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Notified;
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.degraded;
                 HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.NO_STORAGE);
                 return false;
             }
@@ -245,7 +245,7 @@ namespace Ion.Services.Core
             {
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Notified;
+                    HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.degraded;
                     HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.NOT_INITIALIZED);
 
                     return false;
@@ -292,13 +292,13 @@ namespace Ion.Services.Core
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Notified;
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.degraded;
                 HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.NOT_INITIALIZED);
                 m_Logger.Log(TraceModule.TRCMOD_ALWAYSLOG, "BodyCamService initialization error:", e);
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Active;
+            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.healthy;
 
             return true;
         }

@@ -15,8 +15,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Maintenance;
-using Ion.Framework.SdkHlProtocol.Commands;
 using Ion.Framework.VideoArchive;
 using Ion.Services.Cloud.Common;
 using Ion.Services.Core.Common;
@@ -105,6 +103,9 @@ namespace Ion.Services.Core
             if (null == m_Instance)
             {
                 m_Instance = new CommandConsole();
+                // The console is no service: its [EventSubscriber] handlers (the network
+                // initialized event starts it) are registered here.
+                EventManager.GetInstance().Register(m_Instance);
             }
 
             return m_Instance;
@@ -336,7 +337,7 @@ namespace Ion.Services.Core
 
         public void Stop()
         {
-            m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Information, "Start to stop the Command Console.");
+            m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Information, "Start to stop the Command Console.");
 
             if (m_BCScenarioSimulatorThreadId != -1)
             {
@@ -375,7 +376,7 @@ namespace Ion.Services.Core
             }
 
             m_IsStarted = false;
-            m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Information, "Command Console stopped.");
+            m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Information, "Command Console stopped.");
         }
 
         /// <summary>
@@ -428,7 +429,7 @@ namespace Ion.Services.Core
                 }
                 catch (Exception ex)
                 {
-                    m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Error, string.Format("Command console exception: {0}", ex));
+                    m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Error, string.Format("Command console exception: {0}", ex));
                 }
                 m_ClientSocket.Close();
                 m_ClientSocket = null;
@@ -472,7 +473,7 @@ namespace Ion.Services.Core
                             return false;
                         }
                         IonPrincipal ionPrincipal = new IonPrincipal(new System.Security.Principal.GenericIdentity(m_Username), roles);
-                        if (!ionPrincipal.IsInRole((byte)AccessSecurity.SecurityOperator))
+                        if (!ionPrincipal.IsInRole((byte)IonRole.Poweruser))
                         {
                             m_Username = null;
                             m_Password = null;
@@ -552,7 +553,7 @@ namespace Ion.Services.Core
                     }
                     catch (Exception e)
                     {
-                        m_Logger.Log(LoggerModules.CommandConsole, e);
+                        m_Logger.Log(TraceModule.CommandConsole, e);
                     }
                 }
                 else if (m_ClientSocket != null && m_ClientSocket.Connected)
@@ -811,16 +812,16 @@ namespace Ion.Services.Core
                     }
                 }
             }
-            m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Notice, "Command console rebooting System.");
+            m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Notice, "Command console rebooting System.");
 
             SystemService svc = ServiceManager.GetInstance().GetService("SystemService") as SystemService;
             if (svc != null)
             {
-                svc.Reboot(0, RebootInfo.CommandShutdown);
+                svc.Reboot(0, RebootInfo.CommandConsole);
             }
             else
             {
-                SystemReboot.DelayedReboot(100, RebootInfo.CommandShutdown);
+                SystemReboot.DelayedReboot(100, RebootInfo.CommandConsole);
             }
 
             s.Close(); // We don't care about the Telnet session anymore.
@@ -829,8 +830,8 @@ namespace Ion.Services.Core
         private void CmdPowerDown(string arg, Socket s)
         {
             s.Send(Encoding.UTF8.GetBytes("Powering down device ...\r\n"));
-            m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Notice, "Command console is powering down the system.");
-            SystemReboot.Reboot(true, RebootInfo.CommandShutdown);
+            m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Notice, "Command console is powering down the system.");
+            SystemReboot.Reboot(true, RebootInfo.CommandConsole);
             s.Close(); // We don't care about the Telnet session anymore.
         }
 
@@ -850,15 +851,15 @@ namespace Ion.Services.Core
                     {
                         es["perm"] = true;
                     }
-                    EventManager.GetInstance().Fire(SystemConstants.System, EventTopicNames.SystemStartAndroidLog, es);
+                    EventManager.GetInstance().Fire("System", EventTopicNames.SystemStartAndroidLog, es);
                 }
                 else if (arg.StartsWith("stop"))
                 {
-                    EventManager.GetInstance().Fire(SystemConstants.System, EventTopicNames.SystemStopAndroidLog, es);
+                    EventManager.GetInstance().Fire("System", EventTopicNames.SystemStopAndroidLog, es);
                 }
                 else if (arg.StartsWith("clear"))
                 {
-                    EventManager.GetInstance().Fire(SystemConstants.System, EventTopicNames.SystemClearAndroidLog, es);
+                    EventManager.GetInstance().Fire("System", EventTopicNames.SystemClearAndroidLog, es);
                 }
             }
         }
@@ -943,7 +944,7 @@ namespace Ion.Services.Core
                         EventManagerArgs e = new ("board_" + boardId + "/videoinput_" + (videoInput - 1) + "/roi_" + (roiId - 1));
                         e.Args.Add(EventArgsNames.Level, levelValue);
                         e.Args.Add(EventArgsNames.Motion, eventValue);
-                        EventManager.GetInstance().Fire(SystemConstants.VideoInput, EventTopicNames.VideoInputMotionEventInternal, e);
+                        EventManager.GetInstance().Fire("VideoInput", EventTopicNames.VideoInputMotionEventInternal, e);
                     }
                     else
                     {
@@ -954,7 +955,7 @@ namespace Ion.Services.Core
                         }
                         EventManagerArgs a = new (args[0]);
                         a.Args.Add(EventArgsNames.State, args[1]);
-                        EventManager.GetInstance().Fire(SystemConstants.VideoInput, EventTopicNames.VideoInputVideoSignal, a);
+                        EventManager.GetInstance().Fire("VideoInput", EventTopicNames.VideoInputVideoSignal, a);
                     }
                 }
                 if (args[0].StartsWith("board"))
@@ -966,7 +967,7 @@ namespace Ion.Services.Core
                     }
                     EventManagerArgs a = new (args[0]);
                     a.Args.Add(EventArgsNames.State, args[1]);
-                    EventManager.GetInstance().Fire(SystemConstants.VideoInput, EventTopicNames.VideoInputVideoSignal, a);
+                    EventManager.GetInstance().Fire("VideoInput", EventTopicNames.VideoInputVideoSignal, a);
                 }
                 if (args[0].StartsWith("inputpin"))
                 {
@@ -977,7 +978,7 @@ namespace Ion.Services.Core
                     }
                     EventManagerArgs a = new (args[0]);
                     a.Args.Add(EventArgsNames.State, args[1]);
-                    EventManager.GetInstance().Fire(SystemConstants.InputPin, EventTopicNames.InputPinStateChangeInternal, a);
+                    EventManager.GetInstance().Fire("InputPin", EventTopicNames.InputPinStateChangeInternal, a);
                 }
                 else if (args[0].StartsWith("system"))
                 {
@@ -985,20 +986,20 @@ namespace Ion.Services.Core
                     {
                         EventManagerArgs args2 = new (args[0]);
                         args2.Args.Add(EventArgsNames.Value, Convert.ToInt32(args[2]));
-                        EventManager.GetInstance().Fire(SystemConstants.System, "System/OnLowMemory", args2);
+                        EventManager.GetInstance().Fire("System", "System/OnLowMemory", args2);
                     }
                     else if (args[1] == "temp")
                     {
                         EventManagerArgs args2 = new (args[0]);
                         args2.Args.Add(EventArgsNames.Value, Convert.ToInt32(args[2]));
-                        EventManager.GetInstance().Fire(SystemConstants.System, "System/OnTemperatureError", args2);
+                        EventManager.GetInstance().Fire("System", "System/OnTemperatureError", args2);
                     }
                     else
                     {
                         EventManagerArgs args2 = new (args[0]);
                         args2.Args.Add(EventArgsNames.Type, (int)Enum.Parse(typeof(SystemFailure), args[1]));
                         args2.Args.Add("info", args[2]);
-                        EventManager.GetInstance().Fire(SystemConstants.System, "System/SystemFailure", args2);
+                        EventManager.GetInstance().Fire("System", "System/SystemFailure", args2);
                     }
                 }
                 else if (args[0].StartsWith("device"))
@@ -1007,17 +1008,17 @@ namespace Ion.Services.Core
                     if (args[2] == "tampering")
                     {
                         ev.Args.Add(EventArgsNames.State, bool.TrueString);
-                        EventManager.GetInstance().Fire(SystemConstants.DeviceManagerService, "Devices/TamperingTriggered", ev);
+                        EventManager.GetInstance().Fire("DeviceManagerService", "Devices/TamperingTriggered", ev);
                     }
                     else if (args[2] == "connectionlost")
                     {
                         ev.Args.Add("connectionState", "off");
-                        EventManager.GetInstance().Fire(SystemConstants.DeviceManagerService, "Devices/SimpleConnectionStateChanged", ev);
+                        EventManager.GetInstance().Fire("DeviceManagerService", "Devices/SimpleConnectionStateChanged", ev);
                     }
                     else if (args[2] == "connectionrestored")
                     {
                         ev.Args.Add("connectionState", "on");
-                        EventManager.GetInstance().Fire(SystemConstants.DeviceManagerService, "Devices/SimpleConnectionStateChanged", ev);
+                        EventManager.GetInstance().Fire("DeviceManagerService", "Devices/SimpleConnectionStateChanged", ev);
                     }
                 }
             }
@@ -1148,11 +1149,11 @@ namespace Ion.Services.Core
             BoardInfoString productName = new();
             BoardInfoString productOptionName = new();
             BoardInfoMacAddress macAddress = new();
-            _ = BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoWrapper.GetLocalBoardId(), ref serialNumber);
-            _ = BoardInfoWrapper.GetProductName(ref productName);
+            BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoWrapper.GetLocalBoardId(), ref serialNumber);
+            BoardInfoWrapper.GetProductName(ref productName);
             _ = BoardInfoWrapper.GetProductOptionName(ref productOptionName);           
             IonVersion version = BoardInfoWrapper.GetFirmwareVersion();
-            _ = BoardInfoWrapper.GetMacAddress(BoardInfoBoard.First, BoardInfoCpu.Local, BoardInfoNetIf.First, ref macAddress);
+            BoardInfoWrapper.GetMacAddress(BoardInfoBoard.First, BoardInfoCpu.Local, BoardInfoNetIf.First, ref macAddress);
             
             builder.AppendLine(string.Format("Product name = {0}", productName.ToString()));
             builder.AppendLine(string.Format("Option name = {0}", productOptionName.ToString()));
@@ -1334,7 +1335,7 @@ namespace Ion.Services.Core
             if (arg != null && "network" == arg)
                 str = "on";
             e["network"] = str;
-            EventManager.GetInstance().Fire(SystemConstants.Console, EventTopicNames.ConfigurationReloadConfiguration, e);
+            EventManager.GetInstance().Fire("Console", EventTopicNames.ConfigurationReloadConfiguration, e);
         }
 
         /// <summary>
@@ -1348,7 +1349,7 @@ namespace Ion.Services.Core
             if (arg != null)
                 val = arg;
             e["client"] = val;
-            EventManager.GetInstance().Fire(SystemConstants.Console, EventTopicNames.SystemUnmanagedWatchdog, e);
+            EventManager.GetInstance().Fire("Console", EventTopicNames.SystemUnmanagedWatchdog, e);
         }
 
         /// <summary>
@@ -1359,7 +1360,7 @@ namespace Ion.Services.Core
         private void CmdSysInfo(string arg, Socket s)
         {
             int maxInstance = 0;
-            SystemInfoType infoType = SystemInfoType.None;
+            SystemInfoType infoType = SystemInfoType.all;
             string[] categories = null;
             int frequency = 0;
             bool dumpToConsole = false;
@@ -1484,7 +1485,7 @@ namespace Ion.Services.Core
 
                         // output sysinfo to archive
                         BoardInfoString serial = new BoardInfoString();
-                        _ = BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoWrapper.GetLocalBoardId(), ref serial);
+                        BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoWrapper.GetLocalBoardId(), ref serial);
                         string serialStr = serial.ToString();
                         string filename = Path.Combine(m_SysInfoStore, "sysinfo_" + serialStr + "_" + DateTime.Now.ToString("yyyy-MM-ddTHH.mm.ss.fff") + ".gz");
                         string password = (serialStr + m_Salt.ToString()).ToUpper();   // uppercase to remain compatible with android phones
@@ -1588,7 +1589,7 @@ namespace Ion.Services.Core
                     EventManagerArgs e = new ("CommandConsole");
                     var decoderStreamId = (uint)StreamIdGenerator.GetVideoOutputStreamId(BoardInfoBoard.First, 0, (uint)(idList[i] - 1));
                     e.Args.Add(EventArgsNames.DecId, decoderStreamId);
-                    eventManager.Fire(SystemConstants.CommandConsole, EventTopicNames.VideoOutputDecoderStalled, e);
+                    eventManager.Fire("CommandConsole", EventTopicNames.VideoOutputDecoderStalled, e);
                 }
             }
             else
@@ -2076,13 +2077,13 @@ namespace Ion.Services.Core
                 {
                     if (period != -1)
                     {
-                        m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Information,
+                        m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Information,
                                           "Thread profiling period {0}", period);
                         m_SysService.ThreadProfilingPeriod = period;
                     }
                     if (isEnableDefined)
                     {
-                        m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Information,
+                        m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Information,
                                           "Thread profiling enable {0}", enableProf);
                         m_SysService.ThreadProfiling = enableProf;
                     }
@@ -2371,10 +2372,10 @@ namespace Ion.Services.Core
             .Where(t => t != null && t.Keys?.Count > 0)
             .OrderByDescending(t => t.IsAllowed)
             .ThenBy(t => (
-                (t.MatchType != FKKeyMatchType.Exact), // Prefer exact matches over just "any"
+                (t.MatchType != FKKeyMatchType.ExactPress), // Prefer exact matches over just "any"
                 t.Keys.Count, // Prefer fewer keys
                 t.MinDelay, // Prefer smaller delays
-                t.TriggerMode != FKTriggerRunMode.EntryToExit // Prefer entry-to-exit triggers
+                t.TriggerMode != FKTriggerRunMode.OnRelease // Prefer entry-to-exit triggers
             ))
             .FirstOrDefault();
         }
@@ -2384,14 +2385,14 @@ namespace Ion.Services.Core
             IFKTriggerDescription trig = SelectTriggerFK(desc);
             if (trig == null)
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Warning,
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Warning,
                     $"Simulation aborted: No valid triggers found for scenario '{desc.Identifier}'.");
                 return;
             }
 
             if (!trig.IsAllowed)
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Warning,
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Warning,
                     $"Simulation aborted: No allowed trigger for '{desc.Identifier}'. Check device state (docked, privacy mode, recording state, etc.).");
                 return;
             }
@@ -2400,7 +2401,7 @@ namespace Ion.Services.Core
             int maxPress = Math.Max(trig.MinDelay, trig.MaxDelay - 100);
             int timePressedMaxDisplayed = Math.Min(minPress, maxPress);
 
-            IReadOnlyList<int> keys = trig.MatchType != FKKeyMatchType.Exact
+            IReadOnlyList<int> keys = trig.MatchType != FKKeyMatchType.ExactPress
                 ? trig.Keys
                 : new[] { trig.Keys[0] };
 
@@ -2411,7 +2412,7 @@ namespace Ion.Services.Core
                     var args = new EventManagerArgs($"inputpin_{key}:0");
                     args.Args.Add("state", state);
                     args.Args.Add("emulator", true);
-                    EventManager.GetInstance().Fire(SystemConstants.InputPin,
+                    EventManager.GetInstance().Fire("InputPin",
                         EventTopicNames.InputPinStateChangeInternal, args);
                     Thread.Sleep(100);
                 }
@@ -2430,7 +2431,7 @@ namespace Ion.Services.Core
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Error, $"RunSimulation exception: {ex}");
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Error, $"RunSimulation exception: {ex}");
             }
             finally
             {
@@ -2448,12 +2449,12 @@ namespace Ion.Services.Core
                     return;
                 }
 
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Verbose,
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Verbose,
                     $"bcfkrepeat starting scenario '{args.Scenario?.Identifier}' with count={args.Count}, intervalMs={args.IntervalMs}");
 
                 for (int i = 0; i < args.Count && m_BCScenarioSimulatorRunning; i++)
                 {
-                    m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Verbose,
+                    m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Verbose,
                         $"bcfkrepeat iteration {i + 1}/{args.Count} for scenario '{args.Scenario?.Identifier}'");
 
                     // Run the same logic as single simulation.
@@ -2465,12 +2466,12 @@ namespace Ion.Services.Core
                     }
                 }
 
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Verbose,
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Verbose,
                     $"bcfkrepeat completed scenario '{args.Scenario?.Identifier}'");
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Error, $"RunFKRepeatSimulation exception: {ex}");
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Error, $"RunFKRepeatSimulation exception: {ex}");
             }
             finally
             {
@@ -2530,7 +2531,7 @@ namespace Ion.Services.Core
             {
                 try
                 {
-                    HealthCondition condition = HealthCondition.NoThreat;
+                    HealthCondition condition = HealthCondition.Nothreat;
                     HealthConditionType? type = null;
                     bool? isEnabled = null;
                     string[] args = arg.Split(new[] { ' ', '=' }, StringSplitOptions.RemoveEmptyEntries);
@@ -2618,9 +2619,9 @@ namespace Ion.Services.Core
         {
             try
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Notice, "Graphic driver crash detected from telnet.");
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Notice, "Graphic driver crash detected from telnet.");
                 EventManagerArgs ev = new (ToString());
-                EventManager.GetInstance().Fire(SystemConstants.CommandConsole, EventTopicNames.SystemGraphicDriverReset, ev);
+                EventManager.GetInstance().Fire("CommandConsole", EventTopicNames.SystemGraphicDriverReset, ev);
             }
             catch
             {
@@ -2632,7 +2633,7 @@ namespace Ion.Services.Core
         {
             try
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Notice, "Low Virtual Memory simulation from telnet.");
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Notice, "Low Virtual Memory simulation from telnet.");
                 if (!string.IsNullOrWhiteSpace(arg))
                 {
                     double level = 0;
@@ -2647,7 +2648,7 @@ namespace Ion.Services.Core
                     }
                     var ev = new EventManagerArgs(ToString());
                     ev["value"] = level;
-                    EventManager.GetInstance().Fire(SystemConstants.CommandConsole, EventTopicNames.SystemOnLowVirtualMemory, ev);
+                    EventManager.GetInstance().Fire("CommandConsole", EventTopicNames.SystemOnLowVirtualMemory, ev);
                 }
             }
             catch
@@ -2660,7 +2661,7 @@ namespace Ion.Services.Core
         {
             try
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Notice, "Shell crash simulation from telnet.");
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Notice, "Shell crash simulation from telnet.");
                 var shell = System.Diagnostics.Process.GetProcessesByName("VelmeRio").FirstOrDefault();
                 shell?.Kill();
             }
@@ -2674,7 +2675,7 @@ namespace Ion.Services.Core
         {
             try
             {
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Debug, "Asset upload simulation from telnet.");
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Debug, "Asset upload simulation from telnet.");
 
                 string[] args = arg.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 const string c_prmStart = "start=";
@@ -2721,7 +2722,7 @@ namespace Ion.Services.Core
 
         private void CmdAssetUploadStatus(string arg, Socket s)
         {
-            m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Debug, "Asset upload status from telnet.");
+            m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Debug, "Asset upload status from telnet.");
             bool details = false;
             if (arg != null)
             {
@@ -2773,7 +2774,7 @@ namespace Ion.Services.Core
                     builder.AppendLine(String.Format("\t{0} : {1}", kvp.Key, kvp.Value));
                 }
 
-                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Debug, builder.ToString());
+                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Debug, builder.ToString());
             }
 
             public IEnumerator<EventSubscriberAttribute> GetEventSubscribers()
@@ -2838,7 +2839,7 @@ namespace Ion.Services.Core
                                 ConsoleClientEventSubscribers consoleClientEventSubscribers = new ConsoleClientEventSubscribers(topics, this.m_Logger);
                                 EventManager.GetInstance().Register(consoleClientEventSubscribers);
                                 clientCtx.m_EventSubscribers.Add(x, consoleClientEventSubscribers);
-                                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Information, "Register handler for events " + x);
+                                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Information, "Register handler for events " + x);
                             }
                             else
                             {
@@ -2851,7 +2852,7 @@ namespace Ion.Services.Core
                             {
                                 EventManager.GetInstance().Unregister(eventSubscribers);
                                 clientCtx.m_EventSubscribers.Remove(x);
-                                m_Logger.Log(LoggerModules.CommandConsole, TraceLevel.Information, "Unregister handler for events " + x);
+                                m_Logger.Log(TraceModule.CommandConsole, TraceLevel.Information, "Unregister handler for events " + x);
                             }
                             else
                             {
@@ -3019,7 +3020,7 @@ namespace Ion.Services.Core
             }
             else
             {
-                m_Logger.Log(LoggerModules.CommandConsole, "Unexpected error in the ConsoleThread.", e);
+                m_Logger.Log(TraceModule.CommandConsole, "Unexpected error in the ConsoleThread.", e);
                 return false;
             }
         }
@@ -3064,7 +3065,7 @@ namespace Ion.Services.Core
                                     {
                                         if (consoleObj.Authenticate())
                                         {
-                                            m_UALogger.Log(LoggerModules.CommandConsole, UserAccessAction.View, SystemConstants.CLI);
+                                            m_UALogger.Log(TraceModule.CommandConsole, UserAccessAction.View, "CLI");
                                             string line = consoleObj.WaitForData(false);
                                             if (line == null)
                                             {
@@ -3077,7 +3078,7 @@ namespace Ion.Services.Core
                                 }
                                 catch (Exception e)
                                 {
-                                    IonLogger.GetInstance().Log(LoggerModules.CommandConsole, TraceLevel.Error, String.Format("Console Client Thread exception! {0}", e));
+                                    IonLogger.GetInstance().Log(TraceModule.CommandConsole, TraceLevel.Error, String.Format("Console Client Thread exception! {0}", e));
                                 }
                                 finally
                                 {
@@ -3086,7 +3087,7 @@ namespace Ion.Services.Core
                                         IEventManager eventManager = EventManager.GetInstance();
                                         foreach (var kvp in ctx.m_EventSubscribers)
                                         {
-                                            IonLogger.GetInstance().Log(LoggerModules.CommandConsole, TraceLevel.Information, "Console Client disconnected, Unsubscribing " + kvp.Key);
+                                            IonLogger.GetInstance().Log(TraceModule.CommandConsole, TraceLevel.Information, "Console Client disconnected, Unsubscribing " + kvp.Key);
                                             eventManager.Unregister(kvp.Value);
                                         }
                                     }
@@ -3108,7 +3109,7 @@ namespace Ion.Services.Core
                         arg.ListenSocket.Close();
                         arg.ListenSocket = null;
                     }
-                    IonLogger.GetInstance().Log(LoggerModules.CommandConsole, "The ConsoleThread has received an exception on socket listening.", se);
+                    IonLogger.GetInstance().Log(TraceModule.CommandConsole, "The ConsoleThread has received an exception on socket listening.", se);
                     Thread.Sleep(250);
                 }
             }
@@ -3272,7 +3273,7 @@ namespace Ion.Services.Core
 
                         s.Send(Encoding.UTF8.GetBytes($"Certification mode changed, rebooting in 5 seconds\r\n"));
                         Thread.Sleep(5000);
-                        SystemReboot.Reboot(false, RebootInfo.CertificationModeChange);
+                        SystemReboot.Reboot(false, RebootInfo.CertModeChanged);
                     }
                     else
                     {
@@ -3354,7 +3355,7 @@ namespace Ion.Services.Core
                         e[EventArgsNames.Bitrate] = 2000;
                         e[EventArgsNames.ProfileId] = "h264";
                         e[EventArgsNames.VideoStreamId] = 1;
-                        EventManager.GetInstance().FireAsync(SystemConstants.AsfFileWriter, EventTopicNames.SystemRecorderClipUpdated, e);
+                        EventManager.GetInstance().FireAsync("AsfFileWriter", EventTopicNames.SystemRecorderClipUpdated, e);
                     }
                 }
                 catch

@@ -124,7 +124,7 @@ public class ConfigurableHWTemperatureSensor
               MeasuringUnit = "°C",
               PossibleValues = nameof(ShutdownTemperaturePossibleValues),
               IsPossibleValuesDynamic = true,
-              ReadAccess = XMLServerAccessMode.EA_READ_ONLY,
+              ReadAccess = IonRole.User,
               HttpServiceName = "system",
               ServiceName = "TemperatureManagerService",
               PublicValueDynamic = "IsUsedFct")]
@@ -161,7 +161,7 @@ public class ConfigurableHWTemperatureSensor
               MeasuringUnit = "°C",
               PossibleValues = nameof(RecoveryTemperaturePossibleValues),
               IsPossibleValuesDynamic = true,
-              ReadAccess = XMLServerAccessMode.EA_READ_ONLY,
+              ReadAccess = IonRole.User,
               HttpServiceName = "system",
               ServiceName = "TemperatureManagerService",
               PublicValueDynamic = "IsUsedFct")]
@@ -264,11 +264,11 @@ public class ConfigurableHWTemperatureSensor
             {
                 if (shutdownProperty != null)
                 {
-                    shutdownProperty.Status = AttributeStatus.ATTRIBUTE_INVALID;
+                    shutdownProperty.Status = AttributeStatus.invalid;
                 }
                 if (recoveryProperty != null)
                 {
-                    recoveryProperty.Status = AttributeStatus.ATTRIBUTE_INVALID;
+                    recoveryProperty.Status = AttributeStatus.invalid;
                 }
             }
         }

@@ -25,7 +25,7 @@ namespace Ion.Services.Core
     [ServiceIdentifier("DockingStationTestingService")]
     [ServiceCategory("614277C7-F126-4CB9-98DF-12A9A3C433D9")]
     [ServiceVersion("1.0")]
-    [HealthCheck("DockingStationTestingService", "Docking Station Testing Service", "internalservice", "Internal Services", HealthCheckState.Stopped)]
+    [HealthCheck("DockingStationTestingService", "Docking Station Testing Service", "internalservice", "Internal Services", HealthCheckState.disabled)]
     public class DockingStationTestingService : BaseService, IEventSubscribers
     {
         private enum TestStatus
@@ -188,7 +188,7 @@ namespace Ion.Services.Core
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Nok;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitFailed);
                 return false;
             }
@@ -204,7 +204,7 @@ namespace Ion.Services.Core
             {
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Nok;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitInconsistency);
                     return false;
                 }
@@ -241,12 +241,12 @@ namespace Ion.Services.Core
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Nok;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitInconsistency);
                 m_Logger.Log(TraceModule.BODYCAM, "DockingStationTestingService initialization error:", ex);
                 return false;
             }
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
         public override void PostInitialize()

@@ -32,7 +32,7 @@ namespace Ion.Services.Core
     [ServiceCategory(category: "FE22AD27-96C2-4E0d-90B2-C2CEAE645C7D")]
     [ServiceVersion(version: "1.0")]
     [ServiceConfiguration(configurationTypeName: "Ion.Services.Core.Data.EventServiceConfiguration, Ion.Services.Core")]
-    [HealthCheck(identifier: "EventRecorderService", displayName: "Event Recorder Service", groupQualifier: "internalservice", groupQualifierDisplayName: "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck(identifier: "EventRecorderService", displayName: "Event Recorder Service", groupQualifier: "internalservice", groupQualifierDisplayName: "Internal Services", HealthCheckState.unknown)]
     public class EventRecorderService : BaseService, IEventRecorderService, IEventSubscribers
     {
         #region Private Member(s)
@@ -50,7 +50,7 @@ namespace Ion.Services.Core
         /// <summary>
         /// Queue of events waiting to be processed
         /// </summary>
-        private SampleBlockingQueue<EventArgs> m_EvenstQueue = new SampleBlockingQueue<EventArgs>(Capacity: 20);
+        private SampleBlockingQueue<EventArgs> m_EvenstQueue = new SampleBlockingQueue<EventArgs>(capacity: 20);
 
         /// <summary>
         /// Id of the background writer thread. A value of -1 means no thread is running, and
@@ -226,8 +226,8 @@ namespace Ion.Services.Core
             catch
             {
                 // Fail the service
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.EventRecorderFailedToConfigureService);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
                 return false;
             }
@@ -253,7 +253,7 @@ namespace Ion.Services.Core
                     m_ProcessEventReceivedThreadId = ThreadManager.GetInstance().CreateThread("ProcessReceivedEvents",
                         ProcessReceivedEvents, true, null);
 
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 
                     return true;
                 }
@@ -264,8 +264,8 @@ namespace Ion.Services.Core
             }
             #endregion
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.EventRecorderFailedInitializeService);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
             return false;
         }
@@ -309,7 +309,7 @@ namespace Ion.Services.Core
 
         #region EventRecorderService Member(s)
 
-        [Property(ComponentAttributeName = "#.enabled", ReadAccess = AccessLevel.Guest,
+        [Property(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User,
             HttpServiceName = "system", ServiceName = "EventRecorderService")]
         public override bool Enabled
         {
@@ -317,7 +317,7 @@ namespace Ion.Services.Core
             set => base.Enabled = value;
         }
 
-        [Property(ComponentAttributeName = "#.retention", ReadAccess = AccessLevel.Guest,
+        [Property(ComponentAttributeName = "#.retention", ReadAccess = IonRole.User,
             HttpServiceName = "system", ServiceName = "EventRecorderService")]
         public int Retention
         {
@@ -331,7 +331,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.retentiontype", PossibleValues = "days,records",
-            ReadAccess = AccessLevel.Guest, HttpServiceName = "system", ServiceName = "EventRecorderService")]
+            ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "EventRecorderService")]
         public RetentionType RetentionType
         {
             // Throws if the stored text is not a RetentionType name, either "days" or "records".
@@ -347,7 +347,7 @@ namespace Ion.Services.Core
         /// Stored as a comma-separated string of at most 1024 characters. Setting it rebuilds
         /// m_TopicFilters, and empty entries are dropped, so for example "a,,b," yields {a, b}.
         /// </summary>
-        [Property(ComponentAttributeName = "#.topicfilters", ReadAccess = AccessLevel.Guest,
+        [Property(ComponentAttributeName = "#.topicfilters", ReadAccess = IonRole.User,
             HttpServiceName = "system", ServiceName = "EventRecorderService", MaxSize = 1024)]
         public string TopicFilters
         {

@@ -43,7 +43,7 @@ namespace Ion.Services.Core
 
         public DateTime Timestamp { get; set; } = DateTime.MinValue;
 
-        public GpsStatus Status { get; set; } = GpsStatus.Valid;
+        public GpsStatus Status { get; set; } = GpsStatus.Online;
 
         #endregion
     }
@@ -158,7 +158,7 @@ namespace Ion.Services.Core
                 }
                 else
                 {
-                    return GpsStatus.Disabled;
+                    return GpsStatus.Offline;
                 }
             }
         }
@@ -242,7 +242,7 @@ namespace Ion.Services.Core
                     m_LastGpsPosition.Status = gpsstatus;
                     m_LastGpsPosition.Timestamp = args.Timestamp;
                     // Clean the current position if the status is disabled...
-                    if (gpsstatus == GpsStatus.Disabled)
+                    if (gpsstatus == GpsStatus.Offline)
                     {
                         m_LastGpsPosition.Latitude = 0;
                         m_LastGpsPosition.Longitude = 0;
@@ -298,7 +298,7 @@ namespace Ion.Services.Core
         /// </summary>
         private void GpsManager_OnNewGpsPosition(IGpsPosition Position)
         {
-            if (Position.Status == GpsStatus.Valid)
+            if (Position.Status == GpsStatus.Online)
             {
                 var args = new EventManagerArgs("system");
                 args["timestamp"] = Position.Timestamp.Ticks;
@@ -354,7 +354,7 @@ namespace Ion.Services.Core
                     lock (s_LockObject)
                     {
                         m_LastGpsPosition = new GpsPosition();
-                        m_LastGpsPosition.Status = GpsStatus.Valid;
+                        m_LastGpsPosition.Status = GpsStatus.Online;
                     }
 
                     // An empty track makes gpx[0] throw here. This is outside the loop's try
@@ -384,7 +384,7 @@ namespace Ion.Services.Core
                         // With no GPX file present, the default object itself is marked Valid,
                         // because the two fields share one instance.
                         m_LastGpsPosition = m_DefaultGpsPosition;
-                        m_LastGpsPosition.Status = GpsStatus.Valid;
+                        m_LastGpsPosition.Status = GpsStatus.Online;
                     }
                 }
             }
@@ -429,11 +429,11 @@ namespace Ion.Services.Core
                                 if (index >= gpx.Count + 10)
                                 {
                                     index = 0;
-                                    m_LastGpsPosition.Status = GpsStatus.Valid;
+                                    m_LastGpsPosition.Status = GpsStatus.Online;
                                 }
                                 else
                                 {
-                                    m_LastGpsPosition.Status = GpsStatus.Acquiring;
+                                    m_LastGpsPosition.Status = GpsStatus.Searching;
                                     m_LastGpsPosition.Speed = 0;
                                     m_LastGpsPosition.Elevation = 0;
                                     m_LastGpsPosition.Satellite = 0;

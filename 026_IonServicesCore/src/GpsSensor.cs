@@ -3,6 +3,7 @@ using Ion.Framework.Core;
 using System;
 using System.Collections.Generic;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -23,7 +24,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public GpsSensor() 
-            : base("system.gpssensor","GpsSensor",SensorType.GPS)
+            : base("system.gpssensor","GpsSensor",SensoryDeviceManager.SensorType.GPS)
         {
             base.AddPropertyRegInfo("Latitude");
             base.AddPropertyRegInfo("Longitude");
@@ -79,7 +80,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -99,7 +100,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -119,7 +120,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -139,7 +140,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -163,7 +164,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = false
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -187,7 +188,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]

@@ -14,7 +14,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public Gyroscope() : 
-            base("system.gyroscope","Gyroscope",SensorType.GYROSCOPE)
+            base("system.gyroscope","Gyroscope",SensoryDeviceManager.SensorType.GYROSCOPE)
         {
             ServiceManager.GetInstance().RegisterComponentAttributes(this);
         }

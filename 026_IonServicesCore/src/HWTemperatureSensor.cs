@@ -90,7 +90,7 @@ public class HWTemperatureSensor
     public string HWSensorId { get; }
 
     [Property(ComponentAttributeName = "#.temperaturesensorid",
-              ReadAccess = XMLServerAccessMode.EA_READ_ONLY,
+              ReadAccess = IonRole.User,
               HttpServiceName = "system",
               ServiceName = "TemperatureManagerService",
               PublicValueDynamic = "IsUsedFct")]
@@ -98,7 +98,7 @@ public class HWTemperatureSensor
 
     [Property(ComponentAttributeName = "#.temperature",
               MeasuringUnit = "°C",
-              ReadAccess = XMLServerAccessMode.EA_READ_ONLY,
+              ReadAccess = IonRole.User,
               HttpServiceName = "system",
               ServiceName = "TemperatureManagerService",
               PublicValueDynamic = "IsUsedFct")]

@@ -37,7 +37,7 @@ namespace Ion.Services.Core
         /// <param name="board">Board ID</param>
         /// <param name="info">Reboot information</param>
         /// <returns>true if successful</returns>
-        bool RebootBoard(Int32 board, RebootInfo info = RebootInfo.Default);
+        bool RebootBoard(Int32 board, RebootInfo info = RebootInfo.Unknown);
 
         List<BoardInfoBoard> BoardInfos { get; }
         List<BoardInfoBoard> BoardDetected { get; }

@@ -15,7 +15,7 @@ namespace Ion.Services.Core
     /// Registers the service under the identifier "MetadataRecorderService", reports its health as
     /// an internal service, and loads settings from MetadataServiceConfiguration.
     /// </summary>
-    [ServiceIdentifier("MetadataRecorderService"), Description("Metadata Recorder Service"), DisplayName("Metadata Recorder Service"), ServiceCategory("784E0669-6C59-4FD4-B6BC-0B8BDB894A02"), HealthCheck("MetadataRecorderService", "Metadata Recorder Service", "internalService", "Internal Services", HealthCheckState.Default), ServiceConfiguration("Ion.Services.Core.Data.MetadataServiceConfiguration, Ion.Services.Core"), ServiceVersion("1.0")]
+    [ServiceIdentifier("MetadataRecorderService"), Description("Metadata Recorder Service"), DisplayName("Metadata Recorder Service"), ServiceCategory("784E0669-6C59-4FD4-B6BC-0B8BDB894A02"), HealthCheck("MetadataRecorderService", "Metadata Recorder Service", "internalService", "Internal Services", HealthCheckState.unknown), ServiceConfiguration("Ion.Services.Core.Data.MetadataServiceConfiguration, Ion.Services.Core"), ServiceVersion("1.0")]
     public class MetadataRecorderService : BaseService, IMetadataRecorderService, IEventSubscribers, IRecordingStorage
     {
         #region fields

@@ -172,6 +172,14 @@ namespace Ion.Services.Core
         protected AuthenticationMode m_Authentication = AuthenticationMode.WPA2Personal_AES;//Default
         protected string m_Username = string.Empty;
         protected int m_AccessPointChannel = 1;//Default
+
+        /// <summary>
+        /// Wi-Fi channels of the access point mode (NetworkConfiguration's default is channel 1).
+        /// </summary>
+        public enum AccessPointChan
+        {
+            CHAN_1 = 1
+        }
         protected bool m_AutomaticDns = true;
         protected bool m_AutomaticDefaultDomain = true;
         protected string m_EapMethod = string.Empty;
@@ -389,7 +397,7 @@ namespace Ion.Services.Core
             // field default.
             if (!IsVpn()) 
             {
-                m_VpnProfileType = VpnTypes.NONE;
+                m_VpnProfileType = VpnTypes.None;
                 return;
             }
 
@@ -2570,13 +2578,13 @@ namespace Ion.Services.Core
             // The levels are bucketed as follows: below 30 is VERY_LOW, 30 to 54 is LOW, 55 to 79
             // is GOOD, and 80 or above is EXCELLENT. For example, 54 gives LOW and 55 gives GOOD.
             if (level < 30)
-                sq = SignalQuality.VERY_LOW;
+                sq = SignalQuality.Poor;
             else if (level < 55)
-                sq = SignalQuality.LOW;
+                sq = SignalQuality.Moderate;
             else if (level < 80)
-                sq = SignalQuality.GOOD;
+                sq = SignalQuality.Good;
             else
-                sq = SignalQuality.EXCELLENT;
+                sq = SignalQuality.Great;
 
             return sq;
         }
@@ -2589,19 +2597,19 @@ namespace Ion.Services.Core
             // keeps the same quality. For example, LOW gives 54, and 54 gives LOW again.
             switch (quality)
             {
-                case SignalQuality.NONE:
+                case SignalQuality.None:
                     level = 0;
                     break;
 
-                case SignalQuality.VERY_LOW:
+                case SignalQuality.Poor:
                     level = 29;
                     break;
 
-                case SignalQuality.LOW:
+                case SignalQuality.Moderate:
                     level = 54;
                     break;
 
-                case SignalQuality.GOOD:
+                case SignalQuality.Good:
                     level = 79;
                     break;
 

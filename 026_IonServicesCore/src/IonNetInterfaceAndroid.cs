@@ -13,7 +13,7 @@ using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
-using Ion.Framework.EventTopics;
+using static Ion.Framework.EventTopics;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using VpnTypes = Ion.Framework.VpnTypes;
@@ -649,10 +649,10 @@ namespace Ion.Services.Core
                             {
                                 switch (VpnProfileType)
                                 {
-                                    case VpnTypes.L2TP:
+                                    case VpnTypes.L2TP_IPSEC_PSK:
                                         VpnProfile vpnProfile = new VpnProfile
                                                                 {
-                                                                    Type = Ion.Framework.Android.VpnTypes.L2TP,
+                                                                    Type = Ion.Framework.Android.VpnTypes.TYPE_L2TP_IPSEC_PSK,
                                                                     Server = m_VpnServer,
                                                                     L2TPSecret = m_L2TPSecret,
                                                                     IpsecIdentifier = m_IpsecIdentifier,
@@ -663,10 +663,10 @@ namespace Ion.Services.Core
 
                                         m_CmdSystemManager.SetupVpn(vpnProfile);
                                         break;
-                                    case VpnTypes.OpenVPN:
+                                    case VpnTypes.OPEN_VPN:
                                         OpenVpnProfile openVpnProfile = new OpenVpnProfile
                                                                         {
-                                                                            Type = Ion.Framework.Android.VpnTypes.OpenVPN,
+                                                                            Type = Ion.Framework.Android.VpnTypes.TYPE_OPEN_VPN,
                                                                             OvpnProfile = m_OvpnVpnProfile,
                                                                             Username = m_OpenVpnUsername,
                                                                             Password = m_OpenVpnPassword
@@ -687,7 +687,7 @@ namespace Ion.Services.Core
                             {
                                 // EthernetConnect can ask for a refresh through the ref flag. The
                                 // interface is then bounced, but only if it is enabled.
-                                m_CmdSystemManager.EthernetConnect(staticIpInfo, ref refreshInformation);
+                                m_CmdSystemManager.EthernetConnect(staticIpInfo, out refreshInformation);
 
                                 if (refreshInformation)
                                     RestartInteface();
@@ -1088,7 +1088,7 @@ namespace Ion.Services.Core
                         {
                             m_IsConnected = connectedNew;
                             dataChanged = true;
-                            statusChangedFlags |= System_NetworkConnectionStatusChangedFlags.IsActive;
+                            statusChangedFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                         }
 
                         // Connectivity is probed only while the link is up. A disconnected link
@@ -1205,10 +1205,10 @@ namespace Ion.Services.Core
                         // own name. This matches the device choice in UpdateLinkProperties.
                         switch (m_VpnProfileType)
                         {
-                            case VpnTypes.L2TP:
+                            case VpnTypes.L2TP_IPSEC_PSK:
                                 statisticsPath = "/sys/class/net/ppp0/statistics/";
                                 break;
-                            case VpnTypes.OpenVPN:
+                            case VpnTypes.OPEN_VPN:
                                 statisticsPath = "/sys/class/net/tun0/statistics/";
                                 break;
                             default:
@@ -1304,11 +1304,11 @@ namespace Ion.Services.Core
                 // disconnected.
                 switch (m_VpnProfileType)
                 {
-                    case VpnTypes.L2TP:
+                    case VpnTypes.L2TP_IPSEC_PSK:
                         m_InterfaceLinkProperties = m_LinkProperties.Where(i => i.InterfaceName == "ppp0").FirstOrDefault();
                         break;
 
-                    case VpnTypes.OpenVPN:
+                    case VpnTypes.OPEN_VPN:
                         m_InterfaceLinkProperties = m_LinkProperties.Where(i => i.InterfaceName == "tun0").FirstOrDefault();
                         break;
 

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.EventTopics;
-using Ion.Framework.Linux;
+using static Ion.Framework.EventTopics;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Cellular;
 
@@ -226,7 +225,7 @@ namespace Ion.Services.Core
         /// </summary>
         public override SignalQuality GetSignalQuality()
         {
-            return SignalQuality.SIGNAL_QUALITY_UNKNOWN;
+            return SignalQuality.None;
         }
 
         protected override AccessPointSecurityProtocol GetSecurity()

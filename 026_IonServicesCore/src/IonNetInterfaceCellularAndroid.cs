@@ -6,10 +6,11 @@ using System.Net.Sockets;
 using Ion.Framework;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
-using Ion.Framework.EventTopics;
-using Ion.Framework.Linux;
+using static Ion.Framework.EventTopics;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Cellular;
+using CellType = Ion.Framework.CellType;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -151,7 +152,7 @@ namespace Ion.Services.Core
         #region Properties
 
         [Property(ComponentAttributeName = "#.celltype",
-                  ReadAccess = Ion.Framework.ReadAccess.InternalRead,
+                  ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system",
                   ServiceName = "SystemService",
                   ReadOnly = true,
@@ -162,7 +163,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.operator",
-            ReadAccess = Ion.Framework.ReadAccess.InternalRead,
+            ReadAccess = IonRole.Poweruser,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true,
@@ -173,7 +174,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.signalquality",
-                  ReadAccess = Ion.Framework.ReadAccess.InternalRead,
+                  ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system",
                   ServiceName = "SystemService",
                   ReadOnly = true,
@@ -185,7 +186,7 @@ namespace Ion.Services.Core
 
         [Property(ComponentAttributeName = "#.signallevel",
                   MeasuringUnit = "dBm",
-                  ReadAccess = Ion.Framework.ReadAccess.InternalRead,
+                  ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system",
                   ServiceName = "SystemService",
                   ReadOnly = true,
@@ -196,7 +197,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.ipaddressv4",
-                  ReadAccess = Ion.Framework.ReadAccess.InternalRead,
+                  ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system",
                   ServiceName = "SystemService",
                   ReadOnly = true,
@@ -399,7 +400,7 @@ namespace Ion.Services.Core
                             m_Logger.Log(TraceModule.TRACE_SYSTEM, TraceLevel.LEVEL_INFO, "  " + old_ipv4Address + " -> " + new_ipv4Address);
                             // Connect and disconnect both set the CONNECTED flag; the "status"
                             // field of the event tells them apart.
-                            flags |= System_NetworkConnectionStatusChangedFlags.CONNECTED;
+                            flags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                             fireGlobalNotification = true;
                         }
 
@@ -418,7 +419,7 @@ namespace Ion.Services.Core
                         {
                             m_Logger.Log(TraceModule.TRACE_SYSTEM, TraceLevel.LEVEL_INFO, "Cellular interface disconnected: " + m_InterfaceName);
                             m_Logger.Log(TraceModule.TRACE_SYSTEM, TraceLevel.LEVEL_INFO, "  " + old_ipv4Address + " -> " + new_ipv4Address);
-                            flags |= System_NetworkConnectionStatusChangedFlags.CONNECTED;
+                            flags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                             fireGlobalNotification = true;
                         }
 
@@ -440,14 +441,14 @@ namespace Ion.Services.Core
                             {
                                 m_Logger.Log(TraceModule.TRACE_SYSTEM, TraceLevel.LEVEL_INFO, "Cellular interface disconnected from the internet: " + InterfaceName);
                             }
-                            flags |= System_NetworkConnectionStatusChangedFlags.INTERNET;
+                            flags |= System_NetworkConnectionStatusChangedFlags.Internet;
                         }
 
                         // A signal change sets only a status flag; it does not raise
                         // System/IpChange.
                         if (new_signalStrength != old_signalStrength)
                         {
-                            flags |= System_NetworkConnectionStatusChangedFlags.SIGNAL_LEVEL;
+                            flags |= System_NetworkConnectionStatusChangedFlags.Level;
                         }
                     }
 
@@ -553,7 +554,7 @@ namespace Ion.Services.Core
                     // are reset. The address, level, cell type and operator keep their last
                     // values.
                     m_IsConnectedCfg = false;
-                    m_SignalQuality = SignalQuality.SIGNAL_QUALITY_UNKNOWN;
+                    m_SignalQuality = SignalQuality.None;
                 }
 
                 // Report whether the connection state or address changed

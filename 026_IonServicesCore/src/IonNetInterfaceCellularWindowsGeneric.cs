@@ -7,13 +7,13 @@ using System.Management;
 using System.Threading;
 
 using Ion.Framework;
-using Ion.Framework.Attributes;
 using Ion.Framework.Core;
-using Ion.Framework.EventTopics;
+using static Ion.Framework.EventTopics;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 
 using Ion.Services.Core.Cellular;
+using Ion.Services.Core.Common;
 
 
 namespace Ion.Services.Core
@@ -66,7 +66,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.celltype",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -83,7 +83,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.operator",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -98,7 +98,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.signalquality",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -114,7 +114,7 @@ namespace Ion.Services.Core
             ComponentAttributeName = "#.signallevel",
             IsExportable = false,
             MeasuringUnit = "dBm",
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -129,7 +129,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.ipaddressv4",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -298,7 +298,7 @@ namespace Ion.Services.Core
                 try
                 {
                     bool changed = false;
-                    System_NetworkConnectionStatusChangedFlags changedFlags = System_NetworkConnectionStatusChangedFlags.NONE;
+                    System_NetworkConnectionStatusChangedFlags changedFlags = System_NetworkConnectionStatusChangedFlags.None;
 
                     bool enabled = false;
                     bool connected = false;
@@ -352,7 +352,7 @@ namespace Ion.Services.Core
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "Interface connected: " + m_InterfaceName);
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "  " + ipv4Address + " -> " + ipAddress);
 
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.INTERFACE_STATUS;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                         changed = true;
                     }
                     if (ipAddress != ipv4Address)
@@ -371,7 +371,7 @@ namespace Ion.Services.Core
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "Interface disconnected: " + m_InterfaceName);
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "  " + ipv4Address + " -> " + ipAddress);
 
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.INTERFACE_STATUS;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                         changed = true;
                     }
                     if (!enabled && prevEnabled)
@@ -386,11 +386,11 @@ namespace Ion.Services.Core
                     {
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, connectedWithInternet ? "Interface connected to the internet: " + InterfaceName : "Interface disconnected from the internet: " + InterfaceName);
 
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.INTERNET_STATUS;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Internet;
                     }
                     if (signalLevel != prevSignalLevel)
                     {
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.SIGNAL_LEVEL;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Level;
                     }
 
                     // IpChange is raised for enable, disable, connect, disconnect or address
@@ -419,7 +419,7 @@ namespace Ion.Services.Core
                         EventManager.GetInstance().Fire(this, "System/IpChange", args);
                     }
 
-                    if (changedFlags != System_NetworkConnectionStatusChangedFlags.NONE)
+                    if (changedFlags != System_NetworkConnectionStatusChangedFlags.None)
                     {
                         // Build the STATECHANGE event information object
                         EventManagerArgs args = new EventManagerArgs(this.GetType().ToString());

@@ -7,13 +7,13 @@ using System.Management;
 using System.Threading;
 
 using Ion.Framework;
-using Ion.Framework.Attributes;
 using Ion.Framework.Core;
-using Ion.Framework.EventTopics;
+using static Ion.Framework.EventTopics;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 
 using Ion.Services.Core.Cellular;
+using Ion.Services.Core.Common;
 
 
 namespace Ion.Services.Core
@@ -80,7 +80,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.celltype",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -95,7 +95,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.operator",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -110,7 +110,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.signalquality",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -126,7 +126,7 @@ namespace Ion.Services.Core
             ComponentAttributeName = "#.signallevel",
             IsExportable = false,
             MeasuringUnit = "dBm",
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -141,7 +141,7 @@ namespace Ion.Services.Core
         [Property(
             ComponentAttributeName = "#.ipaddressv4",
             IsExportable = false,
-            ReadAccess = Ion.Framework.Attributes.FunctionAccess.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             ReadOnly = true)]
@@ -400,7 +400,7 @@ namespace Ion.Services.Core
                 try
                 {
                     bool changed = false;
-                    System_NetworkConnectionStatusChangedFlags changedFlags = System_NetworkConnectionStatusChangedFlags.NONE;
+                    System_NetworkConnectionStatusChangedFlags changedFlags = System_NetworkConnectionStatusChangedFlags.None;
 
                     bool enabled = false;
                     bool connected = false;
@@ -450,7 +450,7 @@ namespace Ion.Services.Core
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "Interface connected: " + m_InterfaceName);
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "  " + ipv4Address + " -> " + ipAddress);
 
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.INTERFACE_STATUS;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                         changed = true;
                     }
                     if (ipAddress != ipv4Address)
@@ -469,7 +469,7 @@ namespace Ion.Services.Core
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "Interface disconnected: " + m_InterfaceName);
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, "  " + ipv4Address + " -> " + ipAddress);
 
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.INTERFACE_STATUS;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                         changed = true;
                     }
                     if (!enabled && prevEnabled)
@@ -484,11 +484,11 @@ namespace Ion.Services.Core
                     {
                         m_Logger.Log(TraceModule.SYSTEM, TraceLevel.INFO, connectedWithInternet ? "Interface connected to the internet: " + InterfaceName : "Interface disconnected from the internet: " + InterfaceName);
 
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.INTERNET_STATUS;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Internet;
                     }
                     if (signalLevel != prevSignalLevel)
                     {
-                        changedFlags |= System_NetworkConnectionStatusChangedFlags.SIGNAL_LEVEL;
+                        changedFlags |= System_NetworkConnectionStatusChangedFlags.Level;
                     }
 
                     // Fired on enable, disable, connect, disconnect or address change, with empty
@@ -517,7 +517,7 @@ namespace Ion.Services.Core
                         EventManager.GetInstance().Fire(this, "System/IpChange", args);
                     }
 
-                    if (changedFlags != System_NetworkConnectionStatusChangedFlags.NONE)
+                    if (changedFlags != System_NetworkConnectionStatusChangedFlags.None)
                     {
                         // Build the STATECHANGE event information object
                         EventManagerArgs args = new EventManagerArgs(this.GetType().ToString());

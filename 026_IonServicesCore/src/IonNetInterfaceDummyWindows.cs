@@ -277,7 +277,7 @@ namespace Ion.Services.Core
 
         public override SignalQuality GetSignalQuality()
         {
-            return SignalQuality.NotAvailable;
+            return SignalQuality.None;
         }
 
         protected override AccessPointSecurityProtocol GetSecurity()

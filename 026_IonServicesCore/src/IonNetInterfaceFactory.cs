@@ -81,6 +81,19 @@ namespace Ion.Services.Core
           s_Logger.Log(TraceModule.SERVICES, TraceLevel.WARN, "  No supported cellular modem found, no cellular network interface created.");
         }
       }
+      else if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+      {
+        // On Linux the interface is driven through systemd-networkd where it runs, otherwise
+        // through its own configuration files and udhcpc.
+        if (System.IO.Directory.Exists("/run/systemd/netif/links"))
+        {
+          newInterface = new IonNetInterfaceLinuxSystemd(netInfo, id, interfaceName, macAddress, isPublic, isIcc, interfaceType, System.IO.File.Exists("/sbin/ip") ? "/sbin/" : "/bin/");
+        }
+        else
+        {
+          newInterface = new IonNetInterfaceLinux(netInfo, id, interfaceName, macAddress, isPublic, isIcc, interfaceType);
+        }
+      }
       else
       {
         // Only this branch passes removable through; the dummy and cellular classes never receive

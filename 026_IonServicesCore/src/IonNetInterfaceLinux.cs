@@ -8,7 +8,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Services.Core.Properties;
 
 namespace Ion.Services.Core
 {
@@ -959,7 +958,7 @@ namespace Ion.Services.Core
                             Console.WriteLine("ApplyAndSaveInternal " + m_NetConfigFile);
                             // ALWAYS_CREATE replaces the file, so the file holds only the latest
                             // settings.
-                            using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_NetConfigFile, TransactedFile.CreationOption.ALWAYS_CREATE)))
+                            using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_NetConfigFile, TransactedFile.CreationOption.CreateAlways)))
                             {
                                 file.Write(content);
                                 file.Flush();
@@ -986,7 +985,7 @@ namespace Ion.Services.Core
                                 // An empty marker file is enough. Only its existence switches the
                                 // search domain to manual mode, and that is checked by
                                 // GetAutomaticDefaultDomain.
-                                using (TransactedFile.CreateFileStream(m_SearchDomainModeManual, TransactedFile.CreationOption.ALWAYS_OPEN_EXISTING))
+                                using (TransactedFile.CreateFileStream(m_SearchDomainModeManual, TransactedFile.CreationOption.OpenExisting))
                                 {
                                 }
                             }
@@ -997,7 +996,7 @@ namespace Ion.Services.Core
                     {
                         updateResolvConf = true;
 
-                        using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_CfgManualSearchDomain, TransactedFile.CreationOption.ALWAYS_CREATE)))
+                        using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_CfgManualSearchDomain, TransactedFile.CreationOption.CreateAlways)))
                         {
                             file.Write(m_DefaultDomainName);
                             file.Flush();
@@ -1020,7 +1019,7 @@ namespace Ion.Services.Core
                             {
                                 // Same marker-file scheme as the search domain. The existence of
                                 // m_DnsModeManual alone means manual DNS.
-                                using (TransactedFile.CreateFileStream(m_DnsModeManual, TransactedFile.CreationOption.ALWAYS_OPEN_EXISTING))
+                                using (TransactedFile.CreateFileStream(m_DnsModeManual, TransactedFile.CreationOption.OpenExisting))
                                 {
                                 }
                             }
@@ -1055,7 +1054,7 @@ namespace Ion.Services.Core
                             }
                         }
 
-                        using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_CfgManualDns, TransactedFile.CreationOption.ALWAYS_CREATE)))
+                        using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_CfgManualDns, TransactedFile.CreationOption.CreateAlways)))
                         {
                             // The file layout is primary on line 1 and secondary on line 2. The
                             // Get*DNS readers skip blank lines and take the first and last
@@ -1342,7 +1341,7 @@ namespace Ion.Services.Core
                     lock (m_ConfigMutex)
                     {
                         bool isDirty = false;
-                        var configUpdate = EventTopics.System_NetworkConnectionStatusChangedFlags.Nothing;
+                        var configUpdate = System_NetworkConnectionStatusChangedFlags.None;
                         var newIsConnectedToInternet = false;
 
                         if (ParseDeviceState(out newEnabled, out newConnected, out newIp, out newSubnet))
@@ -1388,7 +1387,7 @@ namespace Ion.Services.Core
                             {
                                 StartDhcpClient();
                             }
-                            configUpdate |= EventTopics.System_NetworkConnectionStatusChangedFlags.IpChange;
+                            configUpdate |= System_NetworkConnectionStatusChangedFlags.IpChange;
                             isDirty = true;
                         }
                         if (newConnected && oldConnected)
@@ -1424,7 +1423,7 @@ namespace Ion.Services.Core
                             {
                                 StopDhcpClient();
                             }
-                            configUpdate |= EventTopics.System_NetworkConnectionStatusChangedFlags.IpChange;
+                            configUpdate |= System_NetworkConnectionStatusChangedFlags.IpChange;
                             isDirty = true;
                         }
                         if (!newEnabled && oldEnabled)
@@ -1434,7 +1433,7 @@ namespace Ion.Services.Core
                         if (newIsConnectedToInternet != oldIsConnectedToInternet)
                         {
                             m_Logger.Log(TraceModule.TRC_IONSYS_GENERIC, TraceLevel.TRACE_INFO, newIsConnectedToInternet ? "Interface connected to the internet: " + InterfaceName : "Interface disconnected from the internet: " + InterfaceName);
-                            configUpdate |= EventTopics.System_NetworkConnectionStatusChangedFlags.InternetChange;
+                            configUpdate |= System_NetworkConnectionStatusChangedFlags.Internet;
                         }
 
                         //
@@ -1506,7 +1505,7 @@ namespace Ion.Services.Core
                         //
                         // Publish link change event
                         //
-                        if (configUpdate != EventTopics.System_NetworkConnectionStatusChangedFlags.Nothing)
+                        if (configUpdate != System_NetworkConnectionStatusChangedFlags.None)
                         {
                             var arg = new EventManagerArgs(this.GetType().ToString());
                             arg["id"] = m_ConfigUniqueId;
@@ -1603,7 +1602,7 @@ namespace Ion.Services.Core
                                           ShellDoubleQuoteEscape(Netmask),
                                           ShellDoubleQuoteEscape(Gateway),
                                           ShellDoubleQuoteEscape(HostName));
-            using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_NetConfigBoardFile, TransactedFile.CreationOption.ALWAYS_CREATE)))
+            using (StreamWriter file = new StreamWriter(TransactedFile.CreateFileStream(m_NetConfigBoardFile, TransactedFile.CreationOption.CreateAlways)))
             {
                 file.Write(Conf_DHCP);
                 file.Flush();
@@ -1624,7 +1623,7 @@ namespace Ion.Services.Core
 
             VariantList vlState = new VariantList();
             IntPtr buf = IntPtr.Zero;
-            LinuxHelper.IonGetNicInfo(m_DeviceName, ref buf);
+            LinuxHelper.IonGetNicInfo(m_DeviceName, out buf);
             // A null buffer means no state could be read. All outputs stay at their defaults
             // (false or empty) and callers fall back to their own values.
             if (buf == IntPtr.Zero)
@@ -1694,7 +1693,7 @@ namespace Ion.Services.Core
 
         public override SignalQuality GetSignalQuality()
         {
-            return SignalQuality.SIGNAL_QUALITY_UNKNOWN;
+            return SignalQuality.None;
         }
 
         protected override AccessPointSecurityProtocol GetSecurity()
@@ -1710,6 +1709,14 @@ namespace Ion.Services.Core
         protected override bool UpdateAvailableSSIDsInternal(int timeout)
         {
             return false;
+        }
+
+        /// <summary>
+        /// No detailed scan is kept on this interface: GetAvailableSSIDs lists the names.
+        /// </summary>
+        protected override System.Collections.Generic.List<AccessPointInfo> GetAvailableSSIDsExtInternal()
+        {
+            return new System.Collections.Generic.List<AccessPointInfo>();
         }
 
         protected override bool LoadOpenVpnProfileInternal(string ovpnProfile)

@@ -124,7 +124,7 @@ namespace Ion.Services.Core
                     IThreadManager tm = ThreadManager.GetInstance();
                     int threadId = tm.GetPoolThread(tm.SystemThreadPoolId, "NetworkServiceRestart",
                         new ThreadStart(NetworkServiceRestartThread), false, null);
-                    if (threadId != ThreadManager.InvalidPoolThreadId)
+                    if (threadId != -1)
                     {
                         s_RestartThreadRunning = true;
                         s_ResetRequest.Reset();
@@ -785,7 +785,7 @@ namespace Ion.Services.Core
                         cfg.IsDhcp = m_DHCPv4Enabled;
                         cfg.IsDnsDhcp = m_AutomaticDns;
                         cfg.IsDomainsDhcp = m_AutomaticDefaultDomain;
-                        cfg.IsNtpDhcp = m_NetInfo.NtpServerMode == NtpServerMode.Dhcp;
+                        cfg.IsNtpDhcp = m_NetInfo.NtpServerMode == NtpServerMode.fromdhcp;
 
                         if (!m_DHCPv4Enabled)
                         {
@@ -1024,7 +1024,7 @@ namespace Ion.Services.Core
                     lock (m_ConfigMutex)
                     {
                         bool configChanged = false;
-                        EventTopics.System_NetworkConnectionStatusChangedFlags netFlags = EventTopics.System_NetworkConnectionStatusChangedFlags.None;
+                        System_NetworkConnectionStatusChangedFlags netFlags = System_NetworkConnectionStatusChangedFlags.None;
 
                         enabled = false;
                         connected = false;
@@ -1069,7 +1069,7 @@ namespace Ion.Services.Core
                             m_Logger.Log(TraceModule.IonNetworking, connectionTraceLevel,
                                 "  {0}/{1} -> {2}/{3}", oldIp, oldSubnet, newIp, newSubnet);
 
-                            netFlags |= EventTopics.System_NetworkConnectionStatusChangedFlags.Connectivity;
+                            netFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                             configChanged = true;
                         }
 
@@ -1114,7 +1114,7 @@ namespace Ion.Services.Core
                             // block for up to 5 s while waiting for the link.
                             SetNicSpeed(m_NicSpeed);
 
-                            netFlags |= EventTopics.System_NetworkConnectionStatusChangedFlags.Connectivity;
+                            netFlags |= System_NetworkConnectionStatusChangedFlags.Connectivity;
                             configChanged = true;
                         }
 
@@ -1128,7 +1128,7 @@ namespace Ion.Services.Core
                         {
                             m_Logger.Log(TraceModule.IonNetworking, TraceLevel.Notice, connectedToInternet ? "Interface connected to the internet: " + InterfaceName :
                                 "Interface disconnected from the internet: " + InterfaceName);
-                            netFlags |= EventTopics.System_NetworkConnectionStatusChangedFlags.Internet;
+                            netFlags |= System_NetworkConnectionStatusChangedFlags.Internet;
                         }
 
                         // Link-local or placeholder address means DHCP produced nothing usable, so
@@ -1178,7 +1178,7 @@ namespace Ion.Services.Core
                             Save();
                         }
 
-                        if (netFlags != EventTopics.System_NetworkConnectionStatusChangedFlags.None)
+                        if (netFlags != System_NetworkConnectionStatusChangedFlags.None)
                         {
                             EventManagerArgs args = new EventManagerArgs(GetType().ToString());
                             args["id"] = m_ConfigUniqueId;
@@ -1290,7 +1290,7 @@ namespace Ion.Services.Core
             try
             {
                 IntPtr pNicInfo = IntPtr.Zero;
-                LinuxHelper.IonGetNicInfo(m_DeviceName, ref pNicInfo);
+                LinuxHelper.IonGetNicInfo(m_DeviceName, out pNicInfo);
                 if (pNicInfo == IntPtr.Zero)
                 {
                     return false;

@@ -17,8 +17,8 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Common;
-using Ion.Framework.SSL;
 using System.Diagnostics;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Services.Core
 {
@@ -81,7 +81,7 @@ namespace Ion.Services.Core
         #endregion
 
         #region Class Properties
-        [Property(ComponentAttributeName = "#.enabled", ReadAccess = ComponentAccessAttribute.Everyone,
+        [Property(ComponentAttributeName = "#.enabled", ReadAccess = 0,
             HttpServiceName = "system", ServiceName = "SystemService",
             DynamicReadOnly = "DynamicEnabled", IsExportable = false)]
         public override bool Enabled
@@ -1392,12 +1392,12 @@ namespace Ion.Services.Core
 			            // malfunction.
 			            IHealthCheckManager healthCheck = HealthCheckManager.GetInstance();
                     	healthCheck.Register(m_InterfaceName, "internalservice", m_InterfaceName, "Internal Services");
-                    	healthCheck[m_InterfaceName] = HealthCheckState.Failure;
+                    	healthCheck[m_InterfaceName] = HealthCheckState.critical;
 
                     	healthCheck.AddErrorCode(
 	                    	m_InterfaceName,
 	                    	"LAN 1 hardware malfunction detected, interface may not connect.",
-	                    	HealthCheckErrorCode.InterfaceMalfunction);
+	                    	HealthCheckErrorCode.internal_error);
 		            }
 	            }
             }
@@ -1412,8 +1412,8 @@ namespace Ion.Services.Core
                     {
                         // Get data
                         bool firechangestatus = false;
-                        Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags connectionStatus =
-                            (Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags) 0;
+                        System_NetworkConnectionStatusChangedFlags connectionStatus =
+                            (System_NetworkConnectionStatusChangedFlags) 0;
 
                         // Each tick starts from "absent" with the no-value marker, so a vanished
                         // adapter reads as removed with no address.
@@ -1484,7 +1484,7 @@ namespace Ion.Services.Core
                             oldIp = c_IccGateway;
                             m_Logger.Log(TraceModule.IonFramework, dcLogLevel, "Interface connected: {0}", InterfaceName);
                             m_Logger.Log(TraceModule.IonFramework, dcLogLevel, "  {0}/{1} -> {2}/{3}", oldIp, oldSubnet, newIp, newSubnet);
-                            connectionStatus |= Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags.PhysicalLinkChanged;
+                            connectionStatus |= System_NetworkConnectionStatusChangedFlags.PhysicalLinkChanged;
                             firechangestatus = true;
                         }
 
@@ -1521,7 +1521,7 @@ namespace Ion.Services.Core
                             newGateway = c_IccGateway;
                             m_Logger.Log(TraceModule.IonFramework, dcLogLevel, "Interface disconnected: {0}", InterfaceName);
                             m_Logger.Log(TraceModule.IonFramework, dcLogLevel, "  {0}/{1} -> {2}/{3}", oldIp, oldSubnet, newIp, newSubnet);
-                            connectionStatus |= Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags.PhysicalLinkChanged;
+                            connectionStatus |= System_NetworkConnectionStatusChangedFlags.PhysicalLinkChanged;
                             firechangestatus = true;
                         }
                         if (!newExists && oldExists)
@@ -1535,7 +1535,7 @@ namespace Ion.Services.Core
                         {
                             m_Logger.Log(TraceModule.IonFramework, TraceLevel.Debug,
                                 internetConnected ? "Interface connected to the internet: " + InterfaceName : "Interface disconnected from the internet: " + InterfaceName);
-                            connectionStatus |= Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags.InternetConnectionChanged;
+                            connectionStatus |= System_NetworkConnectionStatusChangedFlags.Internet;
                         }
 
                         if (m_IsWireless)
@@ -1558,7 +1558,7 @@ namespace Ion.Services.Core
 
                                 if (signalStrength != oldSignalStrength)
                                 {
-                                    connectionStatus |= Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags.WiFiSignalChanged;
+                                    connectionStatus |= System_NetworkConnectionStatusChangedFlags.Level;
                                     m_SignalStrength = signalStrength;
                                 }
                             }
@@ -1601,7 +1601,7 @@ namespace Ion.Services.Core
                             Save();
                         }
 
-                        if (connectionStatus != Ion.Framework.EventTopics.System_NetworkConnectionStatusChangedFlags.None)
+                        if (connectionStatus != System_NetworkConnectionStatusChangedFlags.None)
                         {
                             EventManagerArgs eventManagerArgs = new EventManagerArgs(GetType().ToString());
                             eventManagerArgs["id"] = m_ConfigUniqueId;
@@ -2536,7 +2536,7 @@ namespace Ion.Services.Core
             }
             else
             {
-                return SignalQuality.NONE;
+                return SignalQuality.None;
             }
         }
 

@@ -21,6 +21,10 @@ namespace Ion.Services.Core
         // Create a dummy interface for Emulator or desktop devices;
         newNetInfo = new IonNetworkInfoDummyWindows();
       }
+      else if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+      {
+        newNetInfo = new IonNetworkInfoLinux();
+      }
       else
       {
         newNetInfo = new IonNetworkInfoWindows();

@@ -549,11 +549,11 @@ namespace Ion.Services.Core
             m_CurrentState.Remove(LedState.DckOnline);
             m_CurrentState.Remove(LedState.DckOffline);
 
-            if (state == DockerState.DOCKER_OFFLINE)
+            if (state == DockerState.CHARGING_STATE)
             {
                 m_CurrentState.Add(LedState.DckOffline);
             }
-            else if (state == DockerState.DOCKER_ONLINE)
+            else if (state == DockerState.OFFLOAD_STATE)
             {
                 m_CurrentState.Add(LedState.DckOnline);
             }

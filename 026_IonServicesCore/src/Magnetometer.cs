@@ -18,7 +18,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public Magnetometer() : 
-            base("system.magnetometer","Magnetometer",SensorType.MAGNETOMETER)
+            base("system.magnetometer","Magnetometer",SensoryDeviceManager.SensorType.MAGNETOMETER)
         {
             base.AddPropertyRegInfo("IsCalibrated");
             base.AddPropertyRegInfo("CalibrationData");

@@ -16,6 +16,7 @@ using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
 using Ion.Services.Core.Data;
 using Ion.Services.Core.Common;
+using VideoArchive = Ion.Framework.VideoArchive;
 
 namespace Ion.Services.Core
 {
@@ -124,7 +125,7 @@ namespace Ion.Services.Core
     [ServiceCategory("784E0669-6C59-4FD4-B6BC-0B8BDB894A02")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Core.Data.MetadataServiceConfiguration, Ion.Services.Core")]
-    [HealthCheck("MetadataRecorderService", "Metadata Recorder Service", "internalService", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("MetadataRecorderService", "Metadata Recorder Service", "internalService", "Internal Services", HealthCheckState.unknown)]
 #pragma warning disable 618
     public class MetadataRecorderService: BaseService, IMetadataRecorderService, IEventSubscribers, IRecordingStorage, IStorageObserver
 #pragma warning restore 618
@@ -132,11 +133,16 @@ namespace Ion.Services.Core
         #region Constructor/Destructor
         const String c_ArchiveName = "IonMetadataArchive";
 
+        /// <summary>
+        /// Topic of the recorder state changes of the metadata recorders.
+        /// </summary>
+        public const string EV_RECORDERSTATECHANGED = "Recorder/RecorderStatusChanged";
+
         ArchiveConfiguration m_ArchiveConfiguration;
         IGroomer m_Groomer;
 
         readonly Dictionary<MetadataProvider, IMetadataRecorder> m_Recorders = new Dictionary<MetadataProvider, IMetadataRecorder>();
-        RecorderStatus m_RecorderState = RecorderStatus.Unknown;
+        RecorderStatus m_RecorderState = RecorderStatus.Initialising;
         int m_RecorderInitThreadId = -1;
 
         /// <summary>
@@ -199,8 +205,8 @@ namespace Ion.Services.Core
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DSErrorOccurred);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
             return true;
@@ -213,7 +219,7 @@ namespace Ion.Services.Core
             {
                 if (base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Good;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -221,8 +227,8 @@ namespace Ion.Services.Core
             {
                 m_Logger.Log(TraceModule.IEMService, "Initialization error", e);
             }
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitFailed);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             return false;
         }
 
@@ -297,7 +303,7 @@ namespace Ion.Services.Core
         /// <value>
         /// The recorders.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.providers", PossibleValues = "gps", ReadAccess = PropertyDescriptor.AccessType.Private, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
+        [PropertyAttribute(ComponentAttributeName = "#.providers", PossibleValues = "gps", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
         public MetadataProvider Providers
         {
             get
@@ -322,7 +328,7 @@ namespace Ion.Services.Core
         /// <value>
         /// The state.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.recorderstate", ReadAccess = PropertyDescriptor.AccessType.Private, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
+        [PropertyAttribute(ComponentAttributeName = "#.recorderstate", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
         public RecorderStatus RecorderState
         {
             get
@@ -347,7 +353,7 @@ namespace Ion.Services.Core
         /// <value>
         /// The storage supported.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.storagesupported", ReadAccess = PropertyDescriptor.AccessType.Private, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
+        [PropertyAttribute(ComponentAttributeName = "#.storagesupported", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
         public bool StorageSupported
         {
             get
@@ -364,7 +370,7 @@ namespace Ion.Services.Core
         /// <value>
         /// The archive profile.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.archiveprofile", ReadAccess = PropertyDescriptor.AccessType.Private, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
+        [PropertyAttribute(ComponentAttributeName = "#.archiveprofile", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
         public string ArchiveProfile
         {
             get { return m_ArchiveConfiguration.ToString(); }
@@ -376,7 +382,7 @@ namespace Ion.Services.Core
         /// <value>
         /// The grooming method.
         /// </value>
-        [PropertyAttribute(ComponentAttributeName = "#.groomingmethod", PossibleValues = "Manual,Chronological,RetentionTime", ReadAccess = PropertyDescriptor.AccessType.Private, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
+        [PropertyAttribute(ComponentAttributeName = "#.groomingmethod", PossibleValues = "Manual,Chronological,RetentionTime", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataRecorderService")]
         public RecorderGroomingMethod GroomingMethod
         {
             get { return (RecorderGroomingMethod)Enum.Parse(typeof(RecorderGroomingMethod), Convert.ToString(m_Configuration["GroomingMethod"])); }
@@ -662,7 +668,7 @@ namespace Ion.Services.Core
                 try
                 {
                     // Set state to unknown then check storage and correct if necessary
-                    RecorderState = RecorderStatus.Unknown;
+                    RecorderState = RecorderStatus.Initialising;
 
                     ((IRecordingStorageHandler)MetadataRecorderIndex.GetInstance()).RegisterRecordingStorage(this);
                     ((IRecordingStorageHandler)m_Groomer).RegisterRecordingStorage(this);
@@ -812,7 +818,7 @@ namespace Ion.Services.Core
                 StartRecorder();
                 // StartRecorder has already set Recording, and this line corrects it to Good when
                 // the service is not enabled.
-                RecorderState = Enabled ? RecorderStatus.Recording : RecorderStatus.Good;
+                RecorderState = Enabled ? RecorderStatus.Recording : RecorderStatus.Recording;
             }
         }
 

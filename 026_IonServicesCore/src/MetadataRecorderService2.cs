@@ -19,6 +19,7 @@ using Ion.Services.Core.Data;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using Ion.Services.Core.Common;
 
 #endregion Using directives
 
@@ -37,7 +38,7 @@ namespace Ion.Services.Core
   [ServiceCategory("784E0669-6C59-4FD4-B6BC-0B8BDB894A02")]
   [ServiceVersion("1.0")]
   [ServiceConfiguration(typeof(MetadataServiceConfiguration))]
-  [HealthCheck("MetadataRecorderService2", "Metadata Recorder Service", "internalService", "Internal Services", HealthCheckState.kUnknown)]
+  [HealthCheck("MetadataRecorderService2", "Metadata Recorder Service", "internalService", "Internal Services", HealthCheckState.unknown)]
   public class MetadataRecorderService2 : BaseService, IMetadataRecorderService2, IMetadataRecorderDatabase, IEventSubscribers, IRecordingStorage, IStorageObserver
   {    
     private const string METADATA_ARCHIVE_FOLDER = "IonMetadataArchive";
@@ -80,14 +81,14 @@ namespace Ion.Services.Core
         m_Configuration = Configuration.Retrieve("MetadataRecorderService2", GetType().Name, typeof(MetadataRecorderService2Configuration), false);
         string profilesString = m_Configuration["ArchiveProfiles"] as string;
 
-        m_ArchiveConfiguration = new ArchiveConfiguration(RecorderType.kMetadata, profilesString, METADATA_ARCHIVE_FOLDER);
+        m_ArchiveConfiguration = new ArchiveConfiguration(RecorderType.Metadata, profilesString, METADATA_ARCHIVE_FOLDER);
 
         success = true;
       }
       catch
       {
-        HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.kError;
-        HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.kIncorrectNumberOfDatabases);
+        HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+        HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
       }
 
       return success;
@@ -103,7 +104,7 @@ namespace Ion.Services.Core
         // health state below.
         if (base.Initialize())
         {
-          HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.kSuccess;
+          HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
           return true;
         }
       }
@@ -112,8 +113,8 @@ namespace Ion.Services.Core
         m_Logger.Log(TraceModule.kUserModule1, "Initialization error", ex);
       }
 
-      HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.kError;
-      HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.kServiceInitFailed);
+      HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+      HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
       return false;
     }
@@ -151,7 +152,7 @@ namespace Ion.Services.Core
               ServiceName = "MetadataRecorderService",
               HttpServiceName = "system",
               ReadOnly = true,
-              ReadAccess = ApiAccessLevel.kClientDevelopment)]    
+              ReadAccess = IonRole.Poweruser)]    
     public MetadataProvider Providers
     {
       get
@@ -168,7 +169,7 @@ namespace Ion.Services.Core
               ServiceName = "MetadataRecorderService",
               HttpServiceName = "system",
               ReadOnly = true,
-              ReadAccess = ApiAccessLevel.kClientDevelopment)]     
+              ReadAccess = IonRole.Poweruser)]     
     public RecorderStatus RecorderState
     {
       get
@@ -180,14 +181,14 @@ namespace Ion.Services.Core
         if (m_RecorderState != value)
         {
           m_RecorderState = value;
-          var eventArgs = new EventManagerArgs(RecorderType.kMetadata.ToString());
-          eventArgs["source"] = RecorderType.kMetadata.ToString();
+          var eventArgs = new EventManagerArgs(RecorderType.Metadata.ToString());
+          eventArgs["source"] = RecorderType.Metadata.ToString();
           eventArgs["state"]  = value.ToString();
           // An empty string is sent when there is no active profile, so listeners always receive
           // an archive key.
           eventArgs["archive"] = m_ArchiveConfiguration.ActiveArchiveProfile != null ? m_ArchiveConfiguration.ActiveArchiveProfile.ArchiveBasePath : string.Empty;
 
-          RaiseEvent(RecorderType.kMetadata.ToString(), MetadataRecorderService.EV_RECORDERSTATECHANGED, eventArgs);
+          RaiseEvent(RecorderType.Metadata.ToString(), MetadataRecorderService.EV_RECORDERSTATECHANGED, eventArgs);
         }
       }
     }
@@ -198,7 +199,7 @@ namespace Ion.Services.Core
               ServiceName = "MetadataRecorderService",
               HttpServiceName = "system",
               ReadOnly = true,
-              ReadAccess = ApiAccessLevel.kClientDevelopment)]     
+              ReadAccess = IonRole.Poweruser)]     
     public bool StorageSupported
     {
       get
@@ -215,7 +216,7 @@ namespace Ion.Services.Core
               ServiceName = "MetadataRecorderService",
               HttpServiceName = "system",
               ReadOnly = true,
-              ReadAccess = ApiAccessLevel.kClientDevelopment)]     
+              ReadAccess = IonRole.Poweruser)]     
     public string ArchiveProfile
     {
       get
@@ -229,7 +230,7 @@ namespace Ion.Services.Core
     [Property(ComponentAttributeName = "#.groomingmethod",
               HttpServiceName = "system",
               ServiceName = "MetadataRecorderService",
-              ReadAccess = ApiAccessLevel.kClientDevelopment,
+              ReadAccess = IonRole.Poweruser,
               ReadOnly = true)]     
     public RecorderGroomingMethod GroomingMethod
     {
@@ -240,7 +241,7 @@ namespace Ion.Services.Core
       private set
       {
         m_Configuration["GroomingMethod"] = value;
-        m_Groomer.SetGroomingMethod(RecorderType.kMetadata, value);
+        m_Groomer.SetGroomingMethod(RecorderType.Metadata, value);
       }
     }
 
@@ -249,7 +250,7 @@ namespace Ion.Services.Core
     [Property(ComponentAttributeName = "#.retentiontime",
               HttpServiceName = "system",
               ServiceName = "MetadataRecorderService",
-              ReadAccess = ApiAccessLevel.kClientDevelopment,
+              ReadAccess = IonRole.Poweruser,
               ReadOnly = true,
               MeasuringUnit = "days")]     
     public uint Retention
@@ -263,7 +264,7 @@ namespace Ion.Services.Core
         m_Configuration["Retention"] = value;
         // Retention is given in days and is passed as both of the groomer's retention values; the
         // callback reads the live property so later changes are picked up.
-        m_Groomer.ConfigureRetention(RecorderType.kMetadata, "metadata", value, value, entry => this.Retention, true);
+        m_Groomer.ConfigureRetention(RecorderType.Metadata, "metadata", value, value, entry => this.Retention, true);
       }
     }
 
@@ -298,23 +299,23 @@ namespace Ion.Services.Core
       { 
         switch (provider)
         {
-          case MetadataProvider.kGps:
+          case MetadataProvider.Gps:
             // The asynchronous call is blocked on with Result, so the caller's thread waits for
             // the database and any failure surfaces wrapped in an AggregateException.
             return m_MetadataDb.FindAsync<GpsRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kAccelerometer:
+          case MetadataProvider.Accelerometer:
             return m_MetadataDb.FindAsync<AccelerometerRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kBarometer:
+          case MetadataProvider.Barometer:
             return m_MetadataDb.FindAsync<BarometerRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kGyroscope:
+          case MetadataProvider.Gyroscope:
             return m_MetadataDb.FindAsync<GyroscopeRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kMagnetometer:
+          case MetadataProvider.Magnetometer:
             return m_MetadataDb.FindAsync<MagnetometerRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kOrientation:
+          case MetadataProvider.Orientation:
             return m_MetadataDb.FindAsync<OrientationRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kRadar:
+          case MetadataProvider.Radar:
             return m_MetadataDb.FindAsync<RadarRecord>(startDate, endDate, skip, limit).Result;
-          case MetadataProvider.kToF:
+          case MetadataProvider.TimeOfFlight:
             return m_MetadataDb.FindAsync<ToFRecord>(startDate, endDate, skip, limit).Result;
           default:
             break;
@@ -331,21 +332,21 @@ namespace Ion.Services.Core
       {
         switch (provider)
         {
-          case MetadataProvider.kGps:
+          case MetadataProvider.Gps:
             return m_MetadataDb.DeleteManyAsync<GpsRecord>(startDate, endDate).Result;
-          case MetadataProvider.kAccelerometer:
+          case MetadataProvider.Accelerometer:
             return m_MetadataDb.DeleteManyAsync<AccelerometerRecord>(startDate, endDate).Result;
-          case MetadataProvider.kBarometer:
+          case MetadataProvider.Barometer:
             return m_MetadataDb.DeleteManyAsync<BarometerRecord>(startDate, endDate).Result;
-          case MetadataProvider.kGyroscope:
+          case MetadataProvider.Gyroscope:
             return m_MetadataDb.DeleteManyAsync<GyroscopeRecord>(startDate, endDate).Result;
-          case MetadataProvider.kMagnetometer:
+          case MetadataProvider.Magnetometer:
             return m_MetadataDb.DeleteManyAsync<MagnetometerRecord>(startDate, endDate).Result;
-          case MetadataProvider.kOrientation:
+          case MetadataProvider.Orientation:
             return m_MetadataDb.DeleteManyAsync<OrientationRecord>(startDate, endDate).Result;
-          case MetadataProvider.kRadar:
+          case MetadataProvider.Radar:
             return m_MetadataDb.DeleteManyAsync<RadarRecord>(startDate, endDate).Result;
-          case MetadataProvider.kToF:
+          case MetadataProvider.TimeOfFlight:
             return m_MetadataDb.DeleteManyAsync<ToFRecord>(startDate, endDate).Result;
           default:
             break;
@@ -500,15 +501,15 @@ namespace Ion.Services.Core
     {
       switch (provider)
       {
-        case MetadataProvider.kGps:                          return new GpsRecordUnits();
-        case MetadataProvider.kAccelerometer:                return new AccelerometerRecordUnits();
-        case MetadataProvider.kBarometer:                   return new BarometerRecordUnits();
-        case MetadataProvider.kGyroscope:                    return new GyroscopeRecordUnits();
-        case MetadataProvider.kMagnetometer:                  return new MagnetometerRecordUnits();
-        case MetadataProvider.kOrientation:                return new OrientationRecordUnits();
-        case MetadataProvider.kRadar:                      return new RadarRecordUnits();
-        case MetadataProvider.kToF:                      return new ToFRecordUnits();
-        case MetadataProvider.kNone:
+        case MetadataProvider.Gps:                          return new GpsRecordUnits();
+        case MetadataProvider.Accelerometer:                return new AccelerometerRecordUnits();
+        case MetadataProvider.Barometer:                   return new BarometerRecordUnits();
+        case MetadataProvider.Gyroscope:                    return new GyroscopeRecordUnits();
+        case MetadataProvider.Magnetometer:                  return new MagnetometerRecordUnits();
+        case MetadataProvider.Orientation:                return new OrientationRecordUnits();
+        case MetadataProvider.Radar:                      return new RadarRecordUnits();
+        case MetadataProvider.TimeOfFlight:                      return new ToFRecordUnits();
+        case MetadataProvider.None:
         // Unknown or kNone providers get an empty sequence instead of null, so the units field is
         // still written even though NullValueHandling.Ignore would drop a null.
         default:              /* No units for unknown records. */   return Enumerable.Empty<IMetadataRecord2>();
@@ -550,7 +551,7 @@ namespace Ion.Services.Core
       { 
         try
         {
-          RecorderState = RecorderStatus.kStarting;
+          RecorderState = RecorderStatus.Initialising;
 
           // The state is copied to a local because a property cannot be passed by ref; it is
           // written back afterwards so the state-change event still fires.
@@ -584,7 +585,7 @@ namespace Ion.Services.Core
 
             // Recording restarts only if the storage check left the state at kEnabled; otherwise
             // the recorders stay created but stopped.
-            if (RecorderState == RecorderStatus.kEnabled)
+            if (RecorderState == RecorderStatus.Idle)
             {
               StartRecorder();
             }
@@ -598,7 +599,7 @@ namespace Ion.Services.Core
         }
 
         // This event is fired after the finally block and only when initialization does not throw.
-        EventManager.GetInstance().Fire(RecorderType.kMetadata.ToString(), "System/MetadataArchiveStorageInitialized");
+        EventManager.GetInstance().Fire(RecorderType.Metadata.ToString(), "System/MetadataArchiveStorageInitialized");
       }
     }
 
@@ -624,7 +625,7 @@ namespace Ion.Services.Core
 
         // StopRecorder has already set kDisabled, so setting it again raises no second event; it
         // is kept as the final state.
-        RecorderState = RecorderStatus.kDisabled;
+        RecorderState = RecorderStatus.Disabled;
       }
     }
 
@@ -643,7 +644,7 @@ namespace Ion.Services.Core
         StartMetadataRecorders();
 
         // Setting kEnabled raises the state-changed event, carrying the active archive base path.
-        RecorderState = RecorderStatus.kEnabled;
+        RecorderState = RecorderStatus.Idle;
       }
     }
 
@@ -658,7 +659,7 @@ namespace Ion.Services.Core
         // Recorders are stopped before grooming is deactivated.
         m_Groomer.DeactivateGrooming(RecorderType);
 
-        RecorderState = RecorderStatus.kDisabled;
+        RecorderState = RecorderStatus.Disabled;
       }
     }
 
@@ -678,28 +679,28 @@ namespace Ion.Services.Core
             IMetadataRecorder2 recorder;
             switch (provider)
             {
-              case MetadataProvider.kGps:
+              case MetadataProvider.Gps:
                 recorder = new GpsRecorder2(this);
                 break;
-              case MetadataProvider.kAccelerometer:
+              case MetadataProvider.Accelerometer:
                 recorder = new AccelerometerRecorder(this);
                 break;
-              case MetadataProvider.kBarometer:
+              case MetadataProvider.Barometer:
                 recorder = new BarometerRecorder(this);
                 break;
-              case MetadataProvider.kGyroscope:
+              case MetadataProvider.Gyroscope:
                 recorder = new GyroscopeRecorder(this);
                 break;
-              case MetadataProvider.kMagnetometer:
+              case MetadataProvider.Magnetometer:
                 recorder = new MagnetometerRecorder(this);
                 break;
-              case MetadataProvider.kOrientation:
+              case MetadataProvider.Orientation:
                 recorder = new OrientationRecorder(this);
                 break;
-              case MetadataProvider.kToF:
+              case MetadataProvider.TimeOfFlight:
                 recorder = new ToFRecorder(this);
                 break;
-              case MetadataProvider.kRadar:
+              case MetadataProvider.Radar:
                 recorder = new RadarRecorder(this);
                 break;
               default:
@@ -780,7 +781,7 @@ namespace Ion.Services.Core
       {
         // The transition into kStorageFull happens once. StopRecorder sets kDisabled first, so two
         // state-change events are raised, disabled then full.
-        if (RecorderState != RecorderStatus.kStorageFull)
+        if (RecorderState != RecorderStatus.Full)
         {
           var eventArgs = new EventManagerArgs(sourceId);
           eventArgs["full"] = "true";
@@ -788,12 +789,12 @@ namespace Ion.Services.Core
 
           StopRecorder();
 
-          RecorderState = RecorderStatus.kStorageFull;
+          RecorderState = RecorderStatus.Full;
         }
       }
       else
       {
-        if (RecorderState == RecorderStatus.kStorageFull)
+        if (RecorderState == RecorderStatus.Full)
         {
           var eventArgs = new EventManagerArgs(sourceId);
           eventArgs["full"] = "false";
@@ -801,7 +802,7 @@ namespace Ion.Services.Core
 
           // Leaving the full state does not restart the recorders; it only sets the state to
           // kStarted.
-          RecorderState = RecorderStatus.kStarted;
+          RecorderState = RecorderStatus.Recording;
         }
       }
     }
@@ -816,7 +817,7 @@ namespace Ion.Services.Core
     {
       get
       {
-        return RecorderType.kMetadata;
+        return RecorderType.Metadata;
       }
     }
 
@@ -880,7 +881,7 @@ namespace Ion.Services.Core
     {
       get 
       {
-        return ArchiveConfiguration.DefaultArchiveThreshold(RecorderType.kMetadata);
+        return ArchiveConfiguration.DefaultArchiveThreshold(RecorderType.Metadata);
       }
     }
 
@@ -1005,7 +1006,7 @@ namespace Ion.Services.Core
     {
       // Initialization is repeated only from kDisabled, so resuming while recording or while
       // storage is full does nothing.
-      if (RecorderState == RecorderStatus.kDisabled)
+      if (RecorderState == RecorderStatus.Disabled)
       {
         InitializeRecorder();
       }
@@ -1027,7 +1028,7 @@ namespace Ion.Services.Core
 
     private readonly Dictionary<MetadataProvider, IMetadataRecorder2> m_Recorders = new Dictionary<MetadataProvider, IMetadataRecorder2>();
 
-    private RecorderStatus            m_RecorderState = RecorderStatus.kStarting;
+    private RecorderStatus            m_RecorderState = RecorderStatus.Initialising;
     private ArchiveConfiguration      m_ArchiveConfiguration;
 
     private readonly IGroomer         m_Groomer;

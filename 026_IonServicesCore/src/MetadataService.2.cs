@@ -21,7 +21,7 @@ namespace Ion.Services.Core
     [ServiceCategory("9007C46D-83B1-4AD5-9D5F-7AB6D020C5BF")]
     [ServiceVersion("1.0")]
     [HealthCheck("MetadataService", "Metadata Service", "internalService",
-        "Internal Services", HealthCheckState.Hide)]
+        "Internal Services", HealthCheckState.unknown)]
     [ServiceConfiguration("Ion.Services.Core.Data.MetadataServiceConfiguration, Ion.Services.Core")]
     [DisplayName("Metadata Service")]
     public class MetadataService : BaseService, IMetadataService, IEventSubscribers

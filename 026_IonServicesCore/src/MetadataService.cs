@@ -13,6 +13,7 @@ using Ion.Framework.Logging;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
 using Ion.Services.Core.Cellular;
+using System.ComponentModel;
 
 namespace Ion.Services.Core
 {
@@ -129,8 +130,8 @@ namespace Ion.Services.Core
 			{
 				// Any failure during configuration load or multicast defaults marks the service as
 				// failed with a database setup error.
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.failed;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseSetupFailure);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
 				return false;
 			}
 			return true;
@@ -154,7 +155,7 @@ namespace Ion.Services.Core
 
 					// Both sampling entries must exist before the worker threads start, because
 					// both threads index this dictionary by provider.
-					m_SamplingProviderInfo.Add(MetadataProvider.GPS, new SamplingProviderInfo(this) { Provider = MetadataProvider.GPS });
+					m_SamplingProviderInfo.Add(MetadataProvider.Gps, new SamplingProviderInfo(this) { Provider = MetadataProvider.Gps });
 					m_SamplingProviderInfo.Add(MetadataProvider.SystemResource, new SamplingProviderInfo(this) { Provider = MetadataProvider.SystemResource });
 
 					// Cache active interface
@@ -172,7 +173,7 @@ namespace Ion.Services.Core
 					m_StreamingResetEvent.Reset();
 					m_StreamingThreadId = threadManager.GetPoolThread(threadManager.SystemThreadPoolId, "MetadataStreaming", MetadataStreamingThread, true, null);
 
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.working;
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 					return true;
 				}
 			}
@@ -181,8 +182,8 @@ namespace Ion.Services.Core
 				m_Logger.Log(TraceModule.SERVICES, "Initialization error", ex);
 			}
 
-			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.failed;
-			HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailure);
+			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+			HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 			return false;
 		}
 
@@ -243,7 +244,7 @@ namespace Ion.Services.Core
 		/// Enabled: Enables the Metadata Service (Default)<para/>
 		/// Disabled: Disables the Metadata Service
 		/// </value>
-		[Property(ComponentAttributeName = "#.enabled", ReadAccess = (uint)ConfigurationAccess.IExport, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.enabled", ReadAccess = (uint)IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public override bool Enabled
 		{
 			get
@@ -263,7 +264,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// Get all available metadata Providers.
 		/// </summary>
-		[Property(ComponentAttributeName = "#.providers", PossibleValues = "MetadataProvidersPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (uint)ConfigurationAccess.IExport, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.providers", PossibleValues = "MetadataProvidersPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (uint)IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public MetadataProvider Providers
 		{
 			get
@@ -288,7 +289,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// Get RTSP Metadata Path
 		/// </summary>
-		[Property(ComponentAttributeName = "#.rtspstreaminguripath", ReadAccess = (uint)ConfigurationAccess.IExport, ReadOnly = true, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.rtspstreaminguripath", ReadAccess = (uint)IonRole.Poweruser, ReadOnly = true, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public string RtspStreamingUriPath
 		{
 			get
@@ -300,7 +301,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// Get Web Metadata Path
 		/// </summary>
-		[Property(ComponentAttributeName = "#.webtreaminguripath", ReadAccess = (uint)ConfigurationAccess.IExport, ReadOnly = true, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.webtreaminguripath", ReadAccess = (uint)IonRole.Poweruser, ReadOnly = true, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public string WebStreamingUriPath
 		{
 			get
@@ -312,7 +313,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// If automatic multicast IP address/port assignment is enabled.
 		/// </summary>
-		[Property(ComponentAttributeName = "#.multicastauto", ReadAccess = (uint)ConfigurationAccess.IExport, WriteAccess = (uint)ConfigurationAccess.IExport, IsExportable = true, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.multicastauto", ReadAccess = (uint)IonRole.Poweruser, WriteAccess = (uint)IonRole.Poweruser, IsExportable = true, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public virtual bool MulticastAuto
 		{
 			get
@@ -339,7 +340,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// Multicast IP Address for metadata IP multicast.
 		/// </summary>
-		[Property(ComponentAttributeName = "#.multicastipaddress", ReadAccess = (uint)ConfigurationAccess.IExport, WriteAccess = (uint)ConfigurationAccess.IExport, IsExportable = false, HttpServiceName = "system", ServiceName = "MetadataService", MaxSize = 15)]
+		[Property(ComponentAttributeName = "#.multicastipaddress", ReadAccess = (uint)IonRole.Poweruser, WriteAccess = (uint)IonRole.Poweruser, IsExportable = false, HttpServiceName = "system", ServiceName = "MetadataService", MaxSize = 15)]
 		public string MulticastIPAddress
 		{
 			get
@@ -381,7 +382,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// Multicast port for metadata IP multicast.
 		/// </summary>
-		[Property(ComponentAttributeName = "#.multicastport", IsExportable = false, ReadAccess = (uint)ConfigurationAccess.IExport, WriteAccess = (uint)ConfigurationAccess.IExport, HttpServiceName = "system", ServiceName = "MetadataService", MinValue = 1, MaxValue = 65535)]
+		[Property(ComponentAttributeName = "#.multicastport", IsExportable = false, ReadAccess = (uint)IonRole.Poweruser, WriteAccess = (uint)IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataService", MinValue = 1, MaxValue = 65535)]
 		public int MulticastPort
 		{
 			get
@@ -437,7 +438,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// TTL value
 		/// </summary>
-		[Property(ComponentAttributeName = "#.multicastttl", IsPublic = false, IsExportable = false, ReadAccess = (uint)ConfigurationAccess.IExport, WriteAccess = (uint)ConfigurationAccess.IExport, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.multicastttl", IsPublic = false, IsExportable = false, ReadAccess = (uint)IonRole.Poweruser, WriteAccess = (uint)IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public int MulticastTTL
 		{
 			get
@@ -454,7 +455,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// GPS Sampling Rate (sec).
 		/// </summary>
-		[Property(ComponentAttributeName = "#.gpssampling", MinValue = 0, MaxValue = 3600, MeasuringUnit = "sec", ReadAccess = (uint)ConfigurationAccess.IExport, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.gpssampling", MinValue = 0, MaxValue = 3600, MeasuringUnit = "sec", ReadAccess = (uint)IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public int GpsSampling
 		{
 			get
@@ -476,7 +477,7 @@ namespace Ion.Services.Core
 		/// <summary>
 		/// System Resource Sampling Rate (sec).
 		/// </summary>
-		[Property(ComponentAttributeName = "#.systemresourcesampling", MinValue = 0, MaxValue = 60, MeasuringUnit = "sec", ReadAccess = (uint)ConfigurationAccess.IExport, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[Property(ComponentAttributeName = "#.systemresourcesampling", MinValue = 0, MaxValue = 60, MeasuringUnit = "sec", ReadAccess = (uint)IonRole.Poweruser, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public int SystemResourceSampling
 		{
 			get
@@ -1151,9 +1152,9 @@ namespace Ion.Services.Core
 
 							// GPS is selected by flag test, so any provider value whose bits
 							// include GPS or All qualifies.
-							if (metadataSource.Provider.HasFlag(MetadataProvider.All) || metadataSource.Provider.HasFlag(MetadataProvider.GPS))
+							if (metadataSource.Provider.HasFlag(MetadataProvider.All) || metadataSource.Provider.HasFlag(MetadataProvider.Gps))
 							{
-								SamplingProviderInfo info = m_SamplingProviderInfo[MetadataProvider.GPS];
+								SamplingProviderInfo info = m_SamplingProviderInfo[MetadataProvider.Gps];
 								var timespan = (dtNow - info.GetLastSentData(metadataSource.Id));
 
 								int gpsSamplingFrequency = info.GetSamplingFrequency();
@@ -1171,7 +1172,7 @@ namespace Ion.Services.Core
 										// The GeoLocation message goes out only for a valid fix.
 										// The full GPS message is sent whenever any position is
 										// known, and the last-sent time is updated either way.
-										if (m_LastGpsPosition.Status == GpsStatus.Valid)
+										if (m_LastGpsPosition.Status == GpsStatus.Online)
 										{
 											metadataSource.SendData(GetNewGpsPositionMessage());
 										}

@@ -16,7 +16,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public NoCalMagnetometer() : 
-            base("system.magnetometer","Magnetometer",SensorType.MAGNETOMETER)
+            base("system.magnetometer","Magnetometer",SensoryDeviceManager.SensorType.MAGNETOMETER)
         {
             ServiceManager.GetInstance().RegisterComponentAttributes(this);
         }

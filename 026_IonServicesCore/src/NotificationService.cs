@@ -64,7 +64,7 @@ namespace Ion.Services.Core
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FatalError;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseServiceDatabaseMissing);
 
                 return false;
@@ -89,7 +89,7 @@ namespace Ion.Services.Core
                     // The sending thread is started only after the notifications are loaded.
                     m_ThreadId = ThreadManager.GetInstance().CreateThread("ProcessMailNotificationQueued", ProcessMailNotificationQueued, true, null);
 
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Running;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -98,7 +98,7 @@ namespace Ion.Services.Core
                 m_Logger.Log(TraceModules.AgentTraceModule, "Initialization error", exception);
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FatalError;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
             HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.NotificationServiceInitializationFailed);
 
             return false;

@@ -4,6 +4,7 @@ using Ion.Framework.Service;
 using System;
 using System.Collections.Generic;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -30,7 +31,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public OrientationSensor() : 
-            base("system.orientationsensor","OrientationSensor",SensorType.ORIENTATION_SENSOR)
+            base("system.orientationsensor","OrientationSensor",SensoryDeviceManager.SensorType.ORIENTATION)
         {
             base.AddPropertyRegInfo("AngleType");
             base.AddPropertyRegInfo("Pan");
@@ -111,7 +112,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -128,7 +129,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -147,7 +148,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -167,7 +168,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -187,7 +188,7 @@ namespace Ion.Services.Core
             , ReadOnly = true
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]

@@ -3,6 +3,7 @@ using Ion.Framework.Core;
 using System;
 using System.Collections.Generic;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -20,7 +21,7 @@ namespace Ion.Services.Core
 
         #region [Constructor / Destructor]
         public PowerMonitor() : 
-            base("system.powermonitor","PowerMonitor",SensorType.POWER_MONITOR)
+            base("system.powermonitor","PowerMonitor",SensoryDeviceManager.SensorType.POWER_MONITOR)
         {
             base.AddPropertyRegInfo("Voltage");
             base.AddPropertyRegInfo("Power");
@@ -60,7 +61,7 @@ namespace Ion.Services.Core
                 ComponentAttributeName = "#.voltage"
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -79,7 +80,7 @@ namespace Ion.Services.Core
                 ComponentAttributeName = "#.power"
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]
@@ -97,7 +98,7 @@ namespace Ion.Services.Core
                 ComponentAttributeName = "#.current"
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , HttpServiceName = "system"
             , ServiceName = "SystemService"
             )]

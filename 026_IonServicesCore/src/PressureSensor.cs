@@ -3,6 +3,7 @@ using Ion.Framework.Core;
 using System;
 using System.Collections.Generic;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -23,7 +24,7 @@ namespace Ion.Services.Core
         #region [Constructor / Destructor]
 
         public PressureSensor() : 
-            base("system.pressuresensor","PressureSensor",SensorType.PRESSURE_SENSOR)
+            base("system.pressuresensor","PressureSensor",SensoryDeviceManager.SensorType.PRESSURE)
         {
             base.AddPropertyRegInfo("Pressure");
             ServiceManager.GetInstance().RegisterComponentAttributes(this);
@@ -67,7 +68,7 @@ namespace Ion.Services.Core
             , MeasuringUnit = MeasuringUnit
             , IsPublic = true
             , IsExportable = false
-            , ReadAccess = ApiAccessTokenType.Guest
+            , ReadAccess = IonRole.User
             , ReadOnly = true
             , HttpServiceName = "system"
             , ServiceName = "SystemService"

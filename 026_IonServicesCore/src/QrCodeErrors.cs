@@ -1,4 +1,3 @@
-using Ion.Framework.Net;
 using Ion.Framework.Logging;
 
 namespace Ion.Services.Core

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Resources;
+using Ion.Services.Core.Common;
 namespace Ion.Services.Core
 {
   /// <summary>
@@ -33,7 +34,7 @@ namespace Ion.Services.Core
     //
     // Properties
     public const string MeasuringUnit = "mm";
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.zaxisneg",  MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.zaxisneg",  MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService")]
     public int ZAxisNeg
     {
       get
@@ -51,7 +52,7 @@ namespace Ion.Services.Core
     private const string TX_POWER_STR = "TxPower";
 
     //Measureing power (TX power) in 0-31 scale, we use maximum range by default
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.txpower", IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, PossibleValues = "0 - 31", HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.txpower", IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, PossibleValues = "0 - 31", HttpServiceName = "system", ServiceName = "SystemService")]
     public int TxPower
     {
       get
@@ -69,7 +70,7 @@ namespace Ion.Services.Core
       }
     }
 
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.targetfilter", IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, PossibleValues = "TargetFilterPossibleValues", IsPossibleValuesDynamic = true, HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.targetfilter", IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, PossibleValues = "TargetFilterPossibleValues", IsPossibleValuesDynamic = true, HttpServiceName = "system", ServiceName = "SystemService")]
     public RadarSensorTargetFilter TargetFilter
     {
       get
@@ -100,7 +101,7 @@ namespace Ion.Services.Core
 
 
     //How much more intensive signal need the returning target signal the idle should be (normal antenna double reception), at 20-90dB range, 40 dB is default
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.thresholdoffset", IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, PossibleValues = "20 - 90", MeasuringUnit = "dB", HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.thresholdoffset", IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, PossibleValues = "20 - 90", MeasuringUnit = "dB", HttpServiceName = "system", ServiceName = "SystemService")]
     public int ThresholdOffset
     {
       get
@@ -115,7 +116,7 @@ namespace Ion.Services.Core
       }
     }
 
-    public RadarSensor() : base("system.radarsensor","RadarSensor", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Radar)
+    public RadarSensor() : base("system.radarsensor","RadarSensor", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RADAR)
     {
       // Defaults must be filled before the timer exists, since ApplyCalibration reads all three
       // settings and would fail on a null entry.

@@ -11,7 +11,7 @@ namespace Ion.Services.Core
   class RawAccelerometer : Base3AxisVector
   {
 
-    public RawAccelerometer() : base("system.rawaccelerometer","RawAccelerometer", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RawAccelerometer)
+    public RawAccelerometer() : base("system.rawaccelerometer","RawAccelerometer", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RAW_ACCELEROMETER)
     {
       ServiceManager.GetInstance().RegisterComponentAttributes(this);
     }

@@ -9,7 +9,7 @@ namespace Ion.Services.Core
   /// </summary>
   class RawMagnetometer : Base3AxisVector
   {
-    public RawMagnetometer() : base("system.rawmagnetometer", "RawMagnetometer", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RawMagnetometer)
+    public RawMagnetometer() : base("system.rawmagnetometer", "RawMagnetometer", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RAW_MAGNETOMETER)
     {
       ServiceManager.GetInstance().RegisterComponentAttributes(this);
     }

@@ -10,7 +10,7 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataAccelerometer : Ion.Services.Core.SensorData3AxisVector
   {
-    internal SensorDataAccelerometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Accelerometer) { }
+    internal SensorDataAccelerometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.ACCELEROMETER) { }
 
     protected override double ScalingFactor => 0.000001;
   }

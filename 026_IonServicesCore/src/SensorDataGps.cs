@@ -24,7 +24,7 @@ namespace Ion.Services.Core
     private double     m_Heading;
     private bool       m_TimestampIsGpsTime;
 
-    internal SensorDataGps() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Gps) { }
+    internal SensorDataGps() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.GPS) { }
 
     public override void Deserialize(ref VariantList vaList)
     {

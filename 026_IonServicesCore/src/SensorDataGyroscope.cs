@@ -10,7 +10,7 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataGyroscope : Ion.Services.Core.SensorData3AxisVector
   {
-    internal SensorDataGyroscope() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Gyroscope) { }
+    internal SensorDataGyroscope() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.GYROSCOPE) { }
 
     protected override double ScalingFactor => 0.000001;
   }

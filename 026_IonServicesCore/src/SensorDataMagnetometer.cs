@@ -7,6 +7,6 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataMagnetometer : Ion.Services.Core.SensorData3AxisVector
   {
-    internal SensorDataMagnetometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Magnetometer) { }
+    internal SensorDataMagnetometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.MAGNETOMETER) { }
   }
 }

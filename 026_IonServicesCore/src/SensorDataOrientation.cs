@@ -28,7 +28,7 @@ namespace Ion.Services.Core
     private double m_Tilt;
     private double m_Roll;
 
-    internal SensorDataOrientation() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Orientation) { }
+    internal SensorDataOrientation() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.ORIENTATION) { }
 
     public override void Deserialize(ref VariantList vaList)
     {

@@ -23,7 +23,7 @@ namespace Ion.Services.Core
 
     private readonly double[] m_SensorValues = new double[SENSOR_VALUE_COUNT];
 
-    internal SensorDataOrientationQuaternion() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.OrientationQuaternion) { }
+    internal SensorDataOrientationQuaternion() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.ORIENTATION_QUATERNION) { }
 
     public override void Deserialize(ref VariantList vaList)
     {

@@ -20,7 +20,7 @@ namespace Ion.Services.Core
     private double     m_Power;
     private double     m_Current;
 
-    internal SensorDataPowerMonitor() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.PowerMonitor) { }
+    internal SensorDataPowerMonitor() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.POWER_MONITOR) { }
 
     public override void Deserialize(ref VariantList vaList)
     {

@@ -10,7 +10,7 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataPressure : Ion.Services.Core.SensorDataDouble
   {
-    internal SensorDataPressure() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Pressure) { }
+    internal SensorDataPressure() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.PRESSURE) { }
 
     public double Pressure => Value;
   }

@@ -10,7 +10,7 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataRadar : Ion.Services.Core.SensorDataInt
   {
-    internal SensorDataRadar() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Radar) { }
+    internal SensorDataRadar() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RADAR) { }
 
     /// <summary>
     /// Z axis distance signed down (down is negative)

@@ -10,7 +10,7 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataRawAccelerometer : Ion.Services.Core.SensorData3AxisVector
   {
-    internal SensorDataRawAccelerometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RawAccelerometer) { }
+    internal SensorDataRawAccelerometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RAW_ACCELEROMETER) { }
 
     protected override double ScalingFactor => 0.000001;
   }

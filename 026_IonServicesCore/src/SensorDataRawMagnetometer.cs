@@ -7,6 +7,6 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataRawMagnetometer : Ion.Services.Core.SensorData3AxisVector
   {
-    internal SensorDataRawMagnetometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RawMagnetometer) { }
+    internal SensorDataRawMagnetometer() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.RAW_MAGNETOMETER) { }
   }
 }

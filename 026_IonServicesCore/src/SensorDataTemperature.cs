@@ -10,7 +10,7 @@ namespace Ion.Services.Core
   /// </summary>
   public class SensorDataTemperature : Ion.Services.Core.SensorDataInt
   {
-    internal SensorDataTemperature() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.Temperature) { }
+    internal SensorDataTemperature() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.TEMPERATURE_DEPRECATED) { }
 
     public int Temperature => Value;
   }

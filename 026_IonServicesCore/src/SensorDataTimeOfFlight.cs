@@ -29,7 +29,7 @@ namespace Ion.Services.Core
 
     private readonly int[] m_SensorValues = new int[SENSOR_VALUE_COUNT];
 
-    internal SensorDataTimeOfFlight() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.TimeOfFlight) { }
+    internal SensorDataTimeOfFlight() : base(global::Ion.Framework.Core.SensoryDeviceManager.SensorType.TIME_OF_FLIGHT) { }
 
     public override void Deserialize(ref VariantList vaList)
     {

@@ -6,7 +6,6 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Framework.Core;
-using Ion.Framework.Core.Interface;
 using static Ion.Framework.Core.SensoryDeviceManager;
 
 namespace Ion.Services.Core
@@ -29,17 +28,17 @@ namespace Ion.Services.Core
         {
             m_SensorFactories = new Dictionary<SensorType, Func<BaseSensoryDevice>>
                 {
-                    { SensorType.SENSOR_GPS, () => new GpsSensor() },
-                    { SensorType.SENSOR_ACCELEROMETER, () => new Accelerometer() },
-                    { SensorType.SENSOR_RAWACCELEROMETER, () => new RawAccelerometer() },
-                    { SensorType.SENSOR_RAWMAGNETOMETER, () => new RawMagnetometer() },
-                    { SensorType.SENSOR_GYROSCOPE, () => new Gyroscope() },
-                    { SensorType.SENSOR_ORIENTATION, () => new OrientationSensor() },
-                    { SensorType.SENSOR_POWERMONITOR, () => new PowerMonitor() },
-                    { SensorType.SENSOR_PRESSURE, () => new PressureSensor() },
-                    { SensorType.SENSOR_TIMEOFFLIGHT, () => new TimeOfFlightQuadSensor() },
-                    { SensorType.SENSOR_RADAR, () => new RadarSensor() },
-                    { SensorType.SENSOR_QUATERNION, () => new IgnoredSensor(SensorType.SENSOR_QUATERNION) }
+                    { SensorType.GPS, () => new GpsSensor() },
+                    { SensorType.ACCELEROMETER, () => new Accelerometer() },
+                    { SensorType.RAW_ACCELEROMETER, () => new RawAccelerometer() },
+                    { SensorType.RAW_MAGNETOMETER, () => new RawMagnetometer() },
+                    { SensorType.GYROSCOPE, () => new Gyroscope() },
+                    { SensorType.ORIENTATION, () => new OrientationSensor() },
+                    { SensorType.POWER_MONITOR, () => new PowerMonitor() },
+                    { SensorType.PRESSURE, () => new PressureSensor() },
+                    { SensorType.TIME_OF_FLIGHT, () => new TimeOfFlightQuadSensor() },
+                    { SensorType.RADAR, () => new RadarSensor() },
+                    { SensorType.ORIENTATION_QUATERNION, () => new IgnoredSensor(SensorType.ORIENTATION_QUATERNION) }
                 };
 
 
@@ -47,11 +46,11 @@ namespace Ion.Services.Core
             // plain one.
             if (BoardInfoWrapper.GetBoardFamily(BoardInfoBoard.BOARDINFO_BOARD) == BoardInfoBoardFamily.MQ)
             {
-                m_SensorFactories.Add(SensorType.SENSOR_MAGNETOMETER, () => new AutoCalibrationMagnetometer());
+                m_SensorFactories.Add(SensorType.MAGNETOMETER, () => new AutoCalibrationMagnetometer());
             }
             else
             {
-                m_SensorFactories.Add(SensorType.SENSOR_MAGNETOMETER, () => new Magnetometer());
+                m_SensorFactories.Add(SensorType.MAGNETOMETER, () => new Magnetometer());
             }
         }
 

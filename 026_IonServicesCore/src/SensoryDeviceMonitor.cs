@@ -30,19 +30,19 @@ namespace Ion.Services.Core
 
         private readonly Dictionary<SensorType, Func<ISensorData>> m_DataEventFactories = new Dictionary<SensorType, Func<ISensorData>>
         {
-           { SensorType.SENSOR_TEMPERATURE, () => new SensorDataTemperature() },
-           { SensorType.SENSOR_GPS, () => new SensorDataGps() },
-           { SensorType.SENSOR_ACCELEROMETER, () => new SensorDataAccelerometer() },
-           { SensorType.SENSOR_MAGNETOMETER, () => new SensorDataMagnetometer() },
-           { SensorType.SENSOR_RAWACCELEROMETER, () => new SensorDataRawAccelerometer() },
-           { SensorType.SENSOR_RAWMAGNETOMETER, () => new SensorDataRawMagnetometer() },
-           { SensorType.SENSOR_GYROSCOPE, () => new SensorDataGyroscope() },
-           { SensorType.SENSOR_ORIENTATION, () => new SensorDataOrientation() },
-           { SensorType.SENSOR_POWERMONITOR, () => new SensorDataPowerMonitor() },
-           { SensorType.SENSOR_PRESSURE, () => new SensorDataPressure() },
-           { SensorType.SENSOR_TIMEOFFLIGHT, () => new SensorDataTimeOfFlight() },
-           { SensorType.SENSOR_RADAR, () => new SensorDataRadar() },
-           { SensorType.SENSOR_QUATERNION, () => new SensorDataOrientationQuaternion() },
+           { SensorType.TEMPERATURE_DEPRECATED, () => new SensorDataTemperature() },
+           { SensorType.GPS, () => new SensorDataGps() },
+           { SensorType.ACCELEROMETER, () => new SensorDataAccelerometer() },
+           { SensorType.MAGNETOMETER, () => new SensorDataMagnetometer() },
+           { SensorType.RAW_ACCELEROMETER, () => new SensorDataRawAccelerometer() },
+           { SensorType.RAW_MAGNETOMETER, () => new SensorDataRawMagnetometer() },
+           { SensorType.GYROSCOPE, () => new SensorDataGyroscope() },
+           { SensorType.ORIENTATION, () => new SensorDataOrientation() },
+           { SensorType.POWER_MONITOR, () => new SensorDataPowerMonitor() },
+           { SensorType.PRESSURE, () => new SensorDataPressure() },
+           { SensorType.TIME_OF_FLIGHT, () => new SensorDataTimeOfFlight() },
+           { SensorType.RADAR, () => new SensorDataRadar() },
+           { SensorType.ORIENTATION_QUATERNION, () => new SensorDataOrientationQuaternion() },
         };
 
         private readonly Dictionary<SensorType, List<NewSensoryDeviceData>> m_Clients = new Dictionary<SensorType, List<NewSensoryDeviceData>>();

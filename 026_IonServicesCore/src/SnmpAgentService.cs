@@ -25,7 +25,7 @@ namespace Ion.Services.Core
 	[ServiceCategory("C3DD55FE-E275-42AC-AAC9-55E0E4EBA01B")]
 	[ServiceVersion("1.0")]
 	[ServiceConfiguration("Ion.Services.Core.Data.SnmpAgentServiceConfiguration, Ion.Services.Core")]
-	[HealthCheck("SnmpAgentService", "SNMP Agent Service", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+	[HealthCheck("SnmpAgentService", "SNMP Agent Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	public sealed class SnmpAgentService : BaseService, IEventSubscribers
 	{
 		#region Member Variables
@@ -89,7 +89,7 @@ namespace Ion.Services.Core
 			catch (Exception e)
 			{
 				m_Logger.Log(TraceModule.ncsservicel1event, "Database initialization error.", e);
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
 				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseInitializationFailed);
 			}
 
@@ -158,7 +158,7 @@ namespace Ion.Services.Core
 						}
 					}
 
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Normal;
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 
 					retCode = true;
 				}
@@ -166,7 +166,7 @@ namespace Ion.Services.Core
 			catch (Exception e)
 			{
 				m_Logger.Log(TraceModule.ncsservicel1event, "Initialization error.", e);
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
 				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailed);
 			}
 

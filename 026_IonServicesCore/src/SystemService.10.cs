@@ -19,7 +19,6 @@ using System.Net;
 using Ion.Services.Core.Data;
 using System.Transactions;
 using Ion.Services.Core.Cellular;
-using Ion.Framework.Device;
 using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Services.Core
@@ -60,6 +59,13 @@ namespace Ion.Services.Core
 				this.m_Logger.Log(TraceModule.Statistics, E);
 			}
 		}
+
+		/// <summary>
+		/// The dynamic "system" set (GetStatisticProviders). Only SystemService.20.cs names it, with no
+		/// element in it; the system statistics are in SystemServiceStatistics.
+		/// </summary>
+		[Statistic("system", true)]
+		public List<StatisticElement> SystemServiceDynStatistics { get { return new List<StatisticElement>(); } }
 
 		[Statistic("unmanaged", true)]
 		public List<StatisticElement> SystemServiceUnmanagedDiagStatistics
@@ -299,12 +305,12 @@ namespace Ion.Services.Core
 			Reboot(boardId, info);
 		}
 
-		public void Reboot(int boardId, RebootInfo info = RebootInfo.NoInformation)
+		public void Reboot(int boardId, RebootInfo info = RebootInfo.Unknown)
 		{
 			Reboot(boardId, 0, info);
 		}
 
-		public void Reboot(int boardId, int delay, RebootInfo info = RebootInfo.NoInformation)
+		public void Reboot(int boardId, int delay, RebootInfo info = RebootInfo.Unknown)
 		{
 			m_Logger.Log(TraceModule.Services, TraceLevel.Info, "Reboot command received for board {0}... initiating reboot.", boardId);
 
@@ -506,7 +512,7 @@ namespace Ion.Services.Core
 					this.m_Configuration.Persist();
 				}
 				this.m_Logger.Log(TraceModule.Services, TraceLevel.Warning, "A scheduled reboot has been requested");
-				this.Reboot(-1, RebootInfo.ScheduledReboot);
+				this.Reboot(-1, RebootInfo.Scheduled);
 			}
 		}
 

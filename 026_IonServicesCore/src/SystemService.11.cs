@@ -10,7 +10,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
-using Ion.Framework.Service.Messaging;
 using Ion.Framework.Logging;
 
 using Ion.Services.Core.Cellular;
@@ -46,7 +45,7 @@ namespace Ion.Services.Core
                     // to 0.
                     string[] argsources = source.Split(':');
                     int filter = 0;
-                    SystemInfoType type = SystemInfoType.None;
+                    SystemInfoType type = SystemInfoType.all;
                     try
                     {
                         // An unknown type name is reported as an invalid query string with code
@@ -78,7 +77,7 @@ namespace Ion.Services.Core
                 {
                     //Get board information string
                     BoardInfoString serialInfo = new BoardInfoString();
-                    BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoWrapper.GetLocalBoardId(), out serialInfo);
+                    BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoWrapper.GetLocalBoardId(), ref serialInfo);
                     // The board serial string can end in a line break. It is trimmed so the serial
                     // can be used safely in file names and in the password.
                     string serialNum = serialInfo.ToString().TrimEnd('\r', '\n');
@@ -104,7 +103,7 @@ namespace Ion.Services.Core
                             // Creates an empty marker file whose name carries the serial number,
                             // so the archive shows which board it came from. OPEN_ALWAYS reuses an
                             // existing file of the same name instead of failing.
-                            using (var createSNFile = TransactedFile.CreateFileStream(snFilePath, TransactedFile.CreationOption.OPEN_ALWAYS))
+                            using (var createSNFile = TransactedFile.CreateFileStream(snFilePath, TransactedFile.CreationOption.OpenAlways))
                             {
                                 // The creation handle is closed before the file is reopened below.
                                 // Otherwise the second open could clash with the handle that is
@@ -185,10 +184,10 @@ namespace Ion.Services.Core
             List<Stream> streamList = new List<Stream>();
             // None means every category. The Services, WindowsEvents and Profiler flags are
             // included only through this default or an explicit flag.
-            if (type == SystemInfoType.None)
-                type = SystemInfoType.Log | SystemInfoType.Audit | SystemInfoType.Configuration | SystemInfoType.DeviceInfo | SystemInfoType.Statistic | SystemInfoType.AlertHistory | SystemInfoType.HealthCheck | SystemInfoType.Services | SystemInfoType.WindowsEvents | SystemInfoType.Profiler;
+            if (type == SystemInfoType.all)
+                type = SystemInfoType.logs | SystemInfoType.audit | SystemInfoType.configuration | SystemInfoType.deviceinfo | SystemInfoType.statistics | SystemInfoType.alerthistory | SystemInfoType.healthcheck | SystemInfoType.services | SystemInfoType.windowsevents | SystemInfoType.profiler;
 
-            if (type.HasFlag(SystemInfoType.Log))
+            if (type.HasFlag(SystemInfoType.logs))
             {
                 // Generate logs
                 var troubleshooter = Troubleshooting.GetInstance();
@@ -252,7 +251,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.Audit))
+            if (type.HasFlag(SystemInfoType.audit))
             {
                 // Generate audits
                 var troubleshooter = Troubleshooting.GetInstance();
@@ -262,7 +261,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.Configuration))
+            if (type.HasFlag(SystemInfoType.configuration))
             {
                 // Generate configs
                 var troubleshooter = Troubleshooting.GetInstance();
@@ -272,7 +271,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.DeviceInfo))
+            if (type.HasFlag(SystemInfoType.deviceinfo))
             {
                 // Generate deviceinfo
                 var troubleshooter = Troubleshooting.GetInstance();
@@ -282,7 +281,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.Statistic))
+            if (type.HasFlag(SystemInfoType.statistics))
             {
                 // Generate statistic
                 var troubleshooter = Troubleshooting.GetInstance();
@@ -292,7 +291,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.HealthCheck))
+            if (type.HasFlag(SystemInfoType.healthcheck))
             {
                 //Get health check .
                 var stream = Troubleshooting.GetInstance().GetHealthCheck();
@@ -307,7 +306,7 @@ namespace Ion.Services.Core
                     streamList.Add(stream);
                 }
             }
-            if (type.HasFlag(SystemInfoType.Services))
+            if (type.HasFlag(SystemInfoType.services))
             {
                 //Get services logs.
                 foreach (string filename in Troubleshooting.GetInstance().GetServicesLogs())
@@ -315,7 +314,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.WindowsEvents))
+            if (type.HasFlag(SystemInfoType.windowsevents))
             {
                 // Generate windows application logs.
                 var troubleshooter = Troubleshooting.GetInstance();
@@ -333,7 +332,7 @@ namespace Ion.Services.Core
                     streamList.Add(new FileStream(filename, FileMode.Open));
                 }
             }
-            if (type.HasFlag(SystemInfoType.Profiler))
+            if (type.HasFlag(SystemInfoType.profiler))
             {
                 var troubleshooter = Troubleshooting.GetInstance();
 
@@ -375,15 +374,15 @@ namespace Ion.Services.Core
         {
             // None resets Log, Statistic and Audit. This method acts only on the Log and Audit
             // flags.
-            if (type == SystemInfoType.None)
-                type = SystemInfoType.Log | SystemInfoType.Statistic | SystemInfoType.Audit;
-            if ((type & SystemInfoType.Log) > 0)
+            if (type == SystemInfoType.all)
+                type = SystemInfoType.logs | SystemInfoType.statistics | SystemInfoType.audit;
+            if ((type & SystemInfoType.logs) > 0)
             {
                 // reset log info
                 IonLogger.GetInstance().ResetSystemLogs();
                 IonLogger.GetInstance().ResetUserInterfaceLogs();
             }
-            if ((type & SystemInfoType.Audit) > 0)
+            if ((type & SystemInfoType.audit) > 0)
             {
                 // reset audit log
                 IonLogger.GetInstance().ResetAuditLogs();
@@ -408,6 +407,27 @@ namespace Ion.Services.Core
                 }
             }
             return retVal;
+        }
+
+        /// <summary>
+        /// No mail server is configured on this device: both servers are off (taken over from the
+        /// older SystemService.20).
+        /// </summary>
+        public void GetMailConfiguration(out bool primary, out bool secondary, out string from, out int frequency, out int retry)
+        {
+            primary = false;
+            secondary = false;
+            from = null;
+            frequency = 0;
+            retry = 0;
+        }
+
+        /// <summary>
+        /// SystemService declares no threshold (taken over from the older SystemService.20).
+        /// </summary>
+        public IEnumerator<ThresholdAttribute> GetThresholdProviders()
+        {
+            return new List<ThresholdAttribute>().GetEnumerator();
         }
 
         public void TriggerNtpSynchronization()
@@ -506,7 +526,7 @@ namespace Ion.Services.Core
                         "RenderUseless feature triggered");
                     // A successful trigger schedules a reboot after a delay of 10, so the result
                     // can still be returned to the caller.
-                    SystemReboot.DelayedReboot(10, RebootInfo.RenderUselessTrigger);
+                    SystemReboot.DelayedReboot(10, RebootInfo.RenderUseless);
                 }
             }
             return bRet;
@@ -580,7 +600,7 @@ namespace Ion.Services.Core
                     m_Logger.Log(TraceModule.LOG_MOD_SYSTEM, TraceLevel.LOG_INFO,
                         "RenderUseless feature recovered");
                     // A successful recover also reboots, using the same reboot reason as trigger.
-                    SystemReboot.DelayedReboot(10, RebootInfo.RenderUselessTrigger);
+                    SystemReboot.DelayedReboot(10, RebootInfo.RenderUseless);
                 }
             }
             return bRet;

@@ -460,7 +460,7 @@ namespace Ion.Services.Core
                             // the companion Android process has died, so the timer is cancelled
                             // and the device reboots. The method returns so that nothing below
                             // reads the missing file.
-                            Reboot(-1, Ion.Framework.RebootInfo.ANDROID_PROCESS_CRASH_DETECTED);
+                            Reboot(-1, Ion.Framework.RebootInfo.AndroidManagerCrash);
                             return;
                         }
 

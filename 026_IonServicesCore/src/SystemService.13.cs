@@ -1,16 +1,9 @@
 using Ion.Framework;
-using Ion.Framework.Configuration.Attributes;
-using Ion.Framework.Configuration.Transactional;
-using Ion.Framework.Eventing;
-using Ion.Framework.Exceptions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Statistics;
-using Ion.Framework.Task;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
-using ManagedWifi;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -21,6 +14,7 @@ using System.Management;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Services.Core
 {
@@ -78,7 +72,7 @@ namespace Ion.Services.Core
                         ip.IsMulticastIPv4IGMP ||
                         ip > IPAddressEx.Parse(MulticastEndIPAddress))
                     {
-                        piStartIP.Status = AttributeStatus.ValidationError;
+                        piStartIP.Status = AttributeStatus.invalid;
                         piStartIP.Value = MulticastStartIPAddress;
 
                         rt = false; 
@@ -86,7 +80,7 @@ namespace Ion.Services.Core
                 }
                 catch (FormatException)
                 {
-                    piStartIP.Status = AttributeStatus.ValidationError;
+                    piStartIP.Status = AttributeStatus.invalid;
                     piStartIP.Value = MulticastStartIPAddress;
                     
                     rt = false;
@@ -109,7 +103,7 @@ namespace Ion.Services.Core
                         ip.IsMulticastIPv4IGMP 
                        )
                     {
-                        piEndIP.Status = AttributeStatus.ValidationError;
+                        piEndIP.Status = AttributeStatus.invalid;
                         piEndIP.Value = MulticastEndIPAddress;
 
                         rt = false;
@@ -117,7 +111,7 @@ namespace Ion.Services.Core
                 }
                 catch (FormatException)
                 {
-                    piEndIP.Status = AttributeStatus.ValidationError;
+                    piEndIP.Status = AttributeStatus.invalid;
                     piEndIP.Value = MulticastEndIPAddress;
                     rt = false;
                 }
@@ -128,8 +122,8 @@ namespace Ion.Services.Core
             // less than end, so 5000..5000 is rejected and both ports are reverted.
             if ((pStartPort != null) && (pEndPort != null) && (Convert.ToInt32(pStartPort.Value) >= Convert.ToInt32(pEndPort.Value)))
             {
-                pStartPort.Status = AttributeStatus.ValidationError;
-                pEndPort.Status = AttributeStatus.ValidationError;
+                pStartPort.Status = AttributeStatus.invalid;
+                pEndPort.Status = AttributeStatus.invalid;
 
                 pStartPort.Value = MulticastStartPort.ToString();
                 pEndPort.Value = MulticastEndPort.ToString();
@@ -304,7 +298,7 @@ namespace Ion.Services.Core
                     IPAddressEx ipAddr = IPAddressEx.Parse(addr);
                     if (ipAddr.IsIPv4GlobalBroadcast || ipAddr.IsIPv4Loopback || ipAddr.IsIPv4Multicast)
                     {
-                        interfaceToIPv4AddrChangedMap[iface].Status = AttributeStatus.ValidationError;
+                        interfaceToIPv4AddrChangedMap[iface].Status = AttributeStatus.invalid;
                         interfaceToIPv4AddrChangedMap[iface].Value = m_NetIfList[iface].IPv4Address;
                         retVal = false;
                     }
@@ -339,13 +333,13 @@ namespace Ion.Services.Core
                     {
                         if (interfaceToIPv4AddrChangedMap.ContainsKey(iface))
                         {
-                            interfaceToIPv4AddrChangedMap[iface].Status = AttributeStatus.ValidationError;
+                            interfaceToIPv4AddrChangedMap[iface].Status = AttributeStatus.invalid;
                             interfaceToIPv4AddrChangedMap[iface].Value = m_NetIfList[iface].IPv4Address;
                             retVal = false;
                         }
                         if (interfaceToIPv4SubnetChangedMap.ContainsKey(iface))
                         {
-                            interfaceToIPv4SubnetChangedMap[iface].Status = AttributeStatus.ValidationError;
+                            interfaceToIPv4SubnetChangedMap[iface].Status = AttributeStatus.invalid;
                             interfaceToIPv4SubnetChangedMap[iface].Value = m_NetIfList[iface].IPv4SubnetMask;
                             retVal = false;
                         }
@@ -450,15 +444,15 @@ namespace Ion.Services.Core
                             {
                                 if (p.Name == "Authentication")
                                 {
-                                    p.Status = AttributeStatus.ValidationError;
+                                    p.Status = AttributeStatus.invalid;
                                 }
                                 if (p.AlternateName.Contains("Username"))
                                 {
-                                    p.Status = AttributeStatus.ValidationError;
+                                    p.Status = AttributeStatus.invalid;
                                 }
                                 if (p.Name == "PassKey")
                                 {
-                                    p.Status = AttributeStatus.ValidationError;
+                                    p.Status = AttributeStatus.invalid;
                                 }
                             }
                             rc = false;
@@ -508,13 +502,13 @@ namespace Ion.Services.Core
                     // Only one property is flagged, chosen in the order pass key, authentication,
                     // enabled, SSID.
                     if (passProp != null)
-                        passProp.Status = AttributeStatus.ValidationError;
+                        passProp.Status = AttributeStatus.invalid;
                     else if (authProp != null)
-                        authProp.Status = AttributeStatus.ValidationError;
+                        authProp.Status = AttributeStatus.invalid;
                     else if (enabled != null)
-                        enabled.Status = AttributeStatus.ValidationError;
+                        enabled.Status = AttributeStatus.invalid;
                     else if (ssidProp != null)
-                        ssidProp.Status = AttributeStatus.ValidationError;
+                        ssidProp.Status = AttributeStatus.invalid;
                 }
             }
             return retVal;
@@ -605,15 +599,15 @@ namespace Ion.Services.Core
                             {
                                 if (p.Name == "Authentication")
                                 {
-                                    p.Status = AttributeStatus.ValidationError;
+                                    p.Status = AttributeStatus.invalid;
                                 }
                                 if (p.AlternateName.Contains("PathNameCaCert"))
                                 {
-                                    p.Status = AttributeStatus.ValidationError;
+                                    p.Status = AttributeStatus.invalid;
                                 }
                                 if (p.Name == "PathNamePrivClientCert")
                                 {
-                                    p.Status = AttributeStatus.ValidationError;
+                                    p.Status = AttributeStatus.invalid;
                                 }
                             }
                             rc = false;
@@ -644,14 +638,14 @@ namespace Ion.Services.Core
                             case BoardInfoBoardType.IONM:
                             case BoardInfoBoardType.IONXR:
                             case BoardInfoBoardType.IONMP:
-                                p.Status = global::Ion.Framework.AttributeStatus.ReadOnly;
+                                p.Status = global::Ion.Framework.AttributeStatus.notwritable;
                                 break;
                             default:
                                 if (boardType == BoardInfoBoardType.IONXD ||
                                     boardType == BoardInfoBoardType.IONXF ||
                                     boardType == BoardInfoBoardType.IONXP ||
                                     boardType == BoardInfoBoardType.IONDSK)
-                                { p.Status = global::Ion.Framework.AttributeStatus.ReadOnly; }
+                                { p.Status = global::Ion.Framework.AttributeStatus.notwritable; }
                                 break;
                         }
                     }
@@ -712,12 +706,12 @@ namespace Ion.Services.Core
                     //The shutdown temperature has to be always higher than the recovery temp..
                     if (shutdownTempProp != null)
                     {
-                        shutdownTempProp.Status = AttributeStatus.ValidationError;
+                        shutdownTempProp.Status = AttributeStatus.invalid;
                     }
 
                     if (recoveryTempProp != null)
                     {
-                        recoveryTempProp.Status = AttributeStatus.ValidationError;
+                        recoveryTempProp.Status = AttributeStatus.invalid;
                     }
 
                     return;

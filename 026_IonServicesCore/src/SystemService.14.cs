@@ -17,7 +17,6 @@ namespace Ion.Services.Core
 {
     public sealed partial class SystemService : BaseService, ISystemService
     {
-        private readonly IonNetworkInfo m_NetworkInfo;
 
         void WifiFallbackThread()
         {
@@ -523,7 +522,7 @@ namespace Ion.Services.Core
                 if (m_CellInfo.Enabled)
                 {
                     bool isSimActive = m_SimCards.Any(x => x.State == SimState.Ready);
-                    bool isDataActive = m_SimCards.All(x => x.DataState == DataState.Disconnected || x.DataState == DataState.Invalid);
+                    bool isDataActive = m_SimCards.All(x => x.DataState == DataState.Disconnected || x.DataState == DataState.Unknown);
                     bool isDataEnabled = m_SimCards.Any(x => x.State == SimState.Ready && x.DataEnabled);
 
                     // Toggles only when a SIM is Ready with data enabled and every SIM reports
@@ -578,15 +577,15 @@ namespace Ion.Services.Core
 
         private void InitializeLinuxNetwork()
         {
-            Ion.Framework.BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfo.BOARD_BASE);
-            IonVersion hardwareVersion = BoardInfoWrapper.GetBoardVersion(BoardInfo.BOARD_HARDWARE);
+            Ion.Framework.BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.BOARD_BASE);
+            IonVersion hardwareVersion = BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARD_HARDWARE);
 
             BoardInfoMacAddress macAddress = new BoardInfoMacAddress();
 
             BoardInfoWrapper.GetMacAddress(
-                BoardInfo.BOARD_HARDWARE,
-                BoardInfo.CPU_DEFAULT,
-                BoardInfo.NETIF_PRIMARY,
+                BoardInfoBoard.BOARD_HARDWARE,
+                BoardInfoCpu.CPU_DEFAULT,
+                BoardInfoNetIf.NETIF_PRIMARY,
                 ref macAddress);
 
             try
@@ -634,9 +633,9 @@ namespace Ion.Services.Core
                 BoardInfoMacAddress macAddress2 = new BoardInfoMacAddress();
 
                 BoardInfoWrapper.GetMacAddress(
-                    BoardInfo.BOARD_HARDWARE,
-                    BoardInfo.CPU_DEFAULT,
-                    BoardInfo.NETIF_WIRELESS,
+                    BoardInfoBoard.BOARD_HARDWARE,
+                    BoardInfoCpu.CPU_DEFAULT,
+                    BoardInfoNetIf.NETIF_WIRELESS,
                     ref macAddress2);
 
                 try
@@ -708,8 +707,8 @@ namespace Ion.Services.Core
 
         void InitializeAndroidNetwork()
         {
-            Ion.Framework.BoardInfoBoardType boardType = Ion.Framework.BoardInfoWrapper.GetBoardType(Ion.Framework.BoardInfo.BOARD_BASE);
-            IonVersion hardwareVersion = BoardInfoWrapper.GetBoardVersion(BoardInfo.BOARD_HARDWARE);
+            Ion.Framework.BoardInfoBoardType boardType = Ion.Framework.BoardInfoWrapper.GetBoardType(Ion.Framework.BoardInfoBoard.BOARD_BASE);
+            IonVersion hardwareVersion = BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARD_HARDWARE);
 
             BoardInfoMacAddress wifiMac = new BoardInfoMacAddress();
             BoardInfoMacAddress ethMac = new BoardInfoMacAddress();
@@ -717,27 +716,27 @@ namespace Ion.Services.Core
             BoardInfoMacAddress cellInterfaceMac = new BoardInfoMacAddress();
 
             BoardInfoWrapper.GetMacAddress(
-                BoardInfo.BOARD_HARDWARE,
-                BoardInfo.CPU_DEFAULT,
-                BoardInfo.NETIF_WIRELESS,
+                BoardInfoBoard.BOARD_HARDWARE,
+                BoardInfoCpu.CPU_DEFAULT,
+                BoardInfoNetIf.NETIF_WIRELESS,
                 ref wifiMac);
 
             BoardInfoWrapper.GetMacAddress(
-                BoardInfo.BOARD_HARDWARE,
-                BoardInfo.CPU_DEFAULT,
-                BoardInfo.NETIF_PRIMARY,
+                BoardInfoBoard.BOARD_HARDWARE,
+                BoardInfoCpu.CPU_DEFAULT,
+                BoardInfoNetIf.NETIF_PRIMARY,
                 ref ethMac);
 
             BoardInfoWrapper.GetMacAddress(
-                BoardInfo.BOARD_HARDWARE,
-                BoardInfo.CPU_DEFAULT,
-                BoardInfo.NETIF_SECONDARY,
+                BoardInfoBoard.BOARD_HARDWARE,
+                BoardInfoCpu.CPU_DEFAULT,
+                BoardInfoNetIf.NETIF_SECONDARY,
                 ref vpnInterfaceMac);
 
             BoardInfoWrapper.GetMacAddress(
-                BoardInfo.BOARD_HARDWARE,
-                BoardInfo.CPU_DEFAULT,
-                BoardInfo.NETIF_PHONE,
+                BoardInfoBoard.BOARD_HARDWARE,
+                BoardInfoCpu.CPU_DEFAULT,
+                BoardInfoNetIf.NETIF_PHONE,
                 ref cellInterfaceMac);
 
             // Interface numbers and MAC sources differ per board, and the numbers decide each

@@ -16,18 +16,14 @@ using System.Transactions;
 using Ion.Framework;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
-using Ion.Framework.EntitySerialization;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Cellular;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
-using ManagedWifi;
 using Microsoft.Win32;
-using IonmDns;
-using Ion.Framework.Power;
-using Ion.Framework.Firmware;
+using Ion.IonmDns;
 
 namespace Ion.Services.Core
 {

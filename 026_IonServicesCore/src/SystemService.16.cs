@@ -8,36 +8,17 @@ namespace Ion.Services.Core
     using System.Diagnostics;
     using System.Globalization;
     using Ion.Framework;
-    using Ion.Framework.Backup;
-    using Ion.Framework.Clock;
     using Ion.Framework.Core;
     using Ion.Framework.Helpers;
-    using Ion.Framework.Lifecycle;
     using Ion.Framework.Logging;
     using Ion.Framework.Service;
     using Ion.Framework.TimerManager;
     using Ion.Services.Core.Common;
     using Ion.Services.Core.Data;
-    using Ion.Services.Core.Audit;
     using System.Net.NetworkInformation;
-    using Ion.Common.Schedule;
-    using Ion.Services.Core.Data.SD;
-    using Ion.Framework.EventBus;
     using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
-    [ServiceIdentifier("SystemService")]
-    [DisplayName("System Service")]
-    [Description("System Service")]
-    [ServiceCategoryAttribute("D247642A-6FF8-497f-B61D-32A5495EEBC4")]
-    [ServiceVersion("1.0")]
-    [ServiceConfigurationAttribute("Ion.Services.Core.Data.SystemServiceConfiguration, Ion.Services.Core")]
-    [Mandatory]
-    [HealthCheck("SystemService", "System Service", "internalservice", "Internal Services", HealthCheckState.Healthy)]
     //DeclaredEvents
-    [EventPublisher("System/BoardStarted")]
-    [EventPublisher("System/BoardStopped")]
-    [EventPublisher("System/StreamingConfigurationChanged")]
-    [EventPublisher("System/OnNetworkInitialized")]
 
     /// <summary>
     /// Provides access to the main system properties of the device (name,
@@ -501,7 +482,7 @@ namespace Ion.Services.Core
             {
                 var ntpAddress = string.Empty;
 
-                if (NtpServerMode == NtpServerMode.Dhcp)
+                if (NtpServerMode == NtpServerMode.fromdhcp)
                 {
                     ntpAddress = DhcpNTPServerAddress;
                 }

@@ -1,12 +1,10 @@
 using Ion.Common;
 using Ion.Framework;
-using Ion.Framework.Communication;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Framework.UnitDiscovery;
-using Ion.Framework.Utilities;
 using Ion.IonmDns;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
@@ -686,13 +684,13 @@ namespace Ion.Services.Core
             {
                 HealthCheckManager.GetInstance().AddErrorCode(
                     Description.Identifier,
-                    HealthCheckErrorCode.InvalidCommDevice);
+                    HealthCheckErrorCode.internal_error);
             }
             else
             {
                 HealthCheckManager.GetInstance().RemoveErrorCode(
                     Description.Identifier,
-                    HealthCheckErrorCode.InvalidCommDevice);
+                    HealthCheckErrorCode.internal_error);
             }
         }
     }

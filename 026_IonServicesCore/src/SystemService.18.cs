@@ -16,11 +16,8 @@ using System.Diagnostics;
 
 using Ion.Framework;
 using Ion.Framework.Logging;
-using Ion.Framework.Net;
 using Ion.Framework.Helpers;
-using Ion.Framework.Diagnostics;
 using Ion.Framework.Database;
-using Ion.Framework.Cache;
 using Ion.Framework.Service;
 using Ion.Framework.Core;
 using Ion.Services.Core.Data;
@@ -28,7 +25,6 @@ using Ion.Services.Core.Cellular;
 using Ion.Services.Core.Common;
 using Ion.Services.Cloud.Common;
 
-using ManagedWifi;
 using Ion.IonmDns;
 using Ion.Framework.Android;
 using Newtonsoft.Json.Linq;
@@ -371,12 +367,12 @@ namespace Ion.Services.Core
         /// </summary>
         public void UpdateThreatLevel(HealthConditionType type, HealthCondition oldHealthCondition, HealthCondition newHealthCondition, EventManagerArgs args)
         {
-            if (type == HealthConditionType.CPU && newHealthCondition == HealthCondition.Critical)
+            if (type == HealthConditionType.Cpu && newHealthCondition == HealthCondition.Defcon_1)
             {
                 if (Convert.ToBoolean(args["overheat"]))
                 {
                     // If Reboot returns, the condition change below is still raised.
-                    SystemReboot.Reboot(true, RebootInfo.Overheat);
+                    SystemReboot.Reboot(true, RebootInfo.HighTemp);
                 }
             }
 

@@ -209,8 +209,8 @@ namespace Ion.Services.Core
             HWTemperatureSensor temperatureSensor;
             // Sensors that take part in thermal or shutdown control get the dual-sensor type. All
             // others get the plain sensor.
-            if (configuration.HasFlag(HWTemperatureSensorConfiguration.IsUsedForThermalControl)
-                || configuration.HasFlag(HWTemperatureSensorConfiguration.IsUsedForShutdownControl))
+            if (configuration.HasFlag(HWTemperatureSensorConfiguration.HasRecovery)
+                || configuration.HasFlag(HWTemperatureSensorConfiguration.HasShutdown))
             {
                 temperatureSensor = new IOTDualHWTemperatureSensor(temperatureManager, hwSensorId, isUsed, configuration);
             }

@@ -1,21 +1,13 @@
 using Ion.Framework;
-using Ion.Framework.Alerts;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
-using Ion.Framework.Exceptions;
-using Ion.Framework.Extensions;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;
 using Ion.Framework.Logging;
-using Ion.Framework.Networking;
 using Ion.Framework.Service;
-using Ion.Framework.Service.RpcCommand;
-using Ion.Framework.Streaming;
-using Ion.Framework.WiFi;
 using Ion.Services.Core.Battery;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
-using Ion.Services.Core.Network;
 using Org.BouncyCastle.Utilities.Collections;
 using System;
 using System.Collections;
@@ -273,11 +265,11 @@ namespace Ion.Services.Core
             {
                 // Any failure while preparing tables or defaults marks the service critical with
                 // an installation error code and stops before any reset restore steps run.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
 
                 HealthCheckManager
                     .GetInstance()
-                    .AddErrorCode(Description.Identifier, HealthCheckErrorCode.FileNotFoundInstallationError);
+                    .AddErrorCode(Description.Identifier, HealthCheckErrorCode.open_failure);
 
                 m_Logger.Log(TraceModule.ModuleServices, ex);
 

@@ -59,7 +59,7 @@ namespace Ion.Services.Core
     /// given as an assembly-qualified name string, so it must follow any rename or move of
     /// SystemServiceConfiguration.
     /// </summary>
-    [HealthCheck("SystemService", "System Service", "internalservice", "Internal Services", HealthCheckState.Optional)]
+    [HealthCheck("SystemService", "System Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
     [EventPublisherAttribute("System/StreamingConfigurationChanged")]
     [EventPublisherAttribute("System/OnNetworkInitialized")]
     [EventPublisherAttribute("System/BoardStopped")]

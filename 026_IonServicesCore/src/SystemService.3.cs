@@ -47,8 +47,8 @@ namespace Ion.Services.Core
                 // FAILED and returns false before anything else starts.
                 if (!base.Initialize())
                 {
-                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FAILED_SERVICE_INIT);
+                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
 
@@ -133,7 +133,9 @@ namespace Ion.Services.Core
                     if( m_BoardFamily == Ion.Framework.BoardInfoBoardFamily.VECTOR
                         || m_BoardFamily == Ion.Framework.BoardInfoBoardFamily.PLUTO
                         || m_BoardFamily == Ion.Framework.BoardInfoBoardFamily.MARS
-                        || m_BoardFamily == Ion.Framework.BoardInfoBoardFamily.VENUS)
+                        || m_BoardFamily == Ion.Framework.BoardInfoBoardFamily.VENUS
+                        // A server board on Linux (a PC running the agent) has its eth0 as well.
+                        || (m_BoardFamily == Ion.Framework.BoardInfoBoardFamily.Server && EnvironmentInfo.IsUnixPlatform()))
                     {
                         InitializeLinuxNetwork();
                     }
@@ -163,7 +165,9 @@ namespace Ion.Services.Core
                     }
                     else
                     {
-                        if (!Ion.Framework.Core.ConfigurationSettings.GetInstance().IsEmulator)
+                        // A server board (a PC) has no Android system manager to connect to.
+                        if (!Ion.Framework.Core.ConfigurationSettings.GetInstance().IsEmulator
+                            && m_BoardFamily != Ion.Framework.BoardInfoBoardFamily.Server)
                         {
                             m_CmdSystemManager = m_CmdSystemManager ?? new CmdSystemManager();
                         }
@@ -363,13 +367,13 @@ namespace Ion.Services.Core
                 // lower OK to DEGRADED but never change FAILED.
                 if( IsRenderUselessActive() )
                 {
-                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode( Description.Identifier, HealthCheckErrorCode.ETX_USEFUL_DISABLED );
+                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode( Description.Identifier, HealthCheckErrorCode.etx_useful_disabled );
                 }
                 else if ( pm.IsDefault )
                 {
-                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode( Description.Identifier, "Product Not Defined", HealthCheckErrorCode.PRODUCT_NOT_DEFINED );
+                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode( Description.Identifier, "Product Not Defined", HealthCheckErrorCode.product_not_defined );
                     m_Logger.Log( TraceModule.System, TraceLevel.Warning,
                         string.Format( "Product Not Defined board: {0} product: {1}",
                             (int)Ion.Framework.BoardInfoWrapper.GetBoardType((Ion.Framework.BoardInfoBoard)65533),
@@ -377,7 +381,7 @@ namespace Ion.Services.Core
                 }
                 else
                 {
-                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                 }
                 
                 
@@ -405,20 +409,20 @@ namespace Ion.Services.Core
                 // state.
                 if (boardtype == Ion.Framework.BoardInfoBoardType.BT4X && Ion.Framework.BoardInfoWrapper.GetBootLoaderVersion(Ion.Framework.BoardInfoWrapper.LOCAL_CPU) < 3)
                 {
-                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.DEGRADED;
-                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.UNSUPPORTED_BOOTLOADER_DETECTED);
+                    Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
+                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.unsupported_bootloader_detected);
                 }
 
                 if (Ion.Framework.Core.ConfigurationSettings.GetInstance().IsCertMode)
                 {
                     // Certification mode always adds its error code, but it lowers the state to
                     // DEGRADED only when the state was OK, so FAILED stays FAILED.
-                    if (Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.OK)
+                    if (Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.healthy)
                     {
-                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.DEGRADED;
+                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
                     }
 
-                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CERTIFICATION_MODE);
+                    Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.certification_mode);
                 }
 
                 AndroidChargingSoundEnable(true);
@@ -440,8 +444,8 @@ namespace Ion.Services.Core
                 m_Logger.Log(TraceModule.System, "Initialization error", e);
             }
 
-            Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-            Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FAILED_SERVICE_INIT);
+            Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
             return false;
         }

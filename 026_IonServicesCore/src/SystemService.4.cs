@@ -14,20 +14,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
-using Ion.Framework.Elements;
 using Ion.Services.Core.Data;
-using Ion.Services.Core.Prescaler;
-using Ion.Services.Core.Cooling;
 using System.Diagnostics;
 using Ion.Framework;
 using Ion.Services.Core.Common;
-using Ion.Framework.Interfaces.Io;
 using Ion.Services.Core.Cellular;
-using Ion.Framework.Events;
-using Ion.Services.Core.Lcdp;
-using Ion.Services.Core.Accelerometer;
-using Ion.Services.Core.Sensory;
-using Ion.Services.Core.System;
 using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Services.Core
@@ -48,7 +39,7 @@ namespace Ion.Services.Core
             Ion.Framework.Service.PropertyDescription pd = base.GetProperty(propertyName, includePropertyAttribute);
             if (pd.AlternateName != null && pd.AlternateName.StartsWith("board") && string.Compare(pd.Name, "BoardDetected") == 0)
             {
-                pd.Status = Ion.Framework.AttributeStatus.Success;
+                pd.Status = Ion.Framework.AttributeStatus.ok;
                 pd.Value = IsBoardDetected(pd.BoardId);
             }
             return pd;
@@ -78,7 +69,7 @@ namespace Ion.Services.Core
                     if (pd.AlternateName != null && pd.AlternateName.StartsWith("board") && string.Compare(pd.Name, "BoardDetected") == 0)
 
                     {
-                        pd.Status = Ion.Framework.AttributeStatus.Success;
+                        pd.Status = Ion.Framework.AttributeStatus.ok;
                         pd.Value = IsBoardDetected(pd.BoardId);
                     }
                 }
@@ -98,7 +89,7 @@ namespace Ion.Services.Core
             {
                 foreach (Ion.Framework.Service.PropertyDescription pd in properties)
                 {
-                    pd.Status = Ion.Framework.AttributeStatus.AccessDenied;
+                    pd.Status = Ion.Framework.AttributeStatus.noaccess;
                 }
                 return properties;
             }
@@ -107,7 +98,7 @@ namespace Ion.Services.Core
             try
             {
                 #region NetworkProperties
-                string wifiFallbackInfo = null;
+                List<Tuple<string, string, string>> wifiFallbackInfo = null;
 
                 // Specific ipv4 check.
                 if (!ValidateIPv4Properties(properties))
@@ -228,7 +219,7 @@ namespace Ion.Services.Core
                         case "MulticastIPv6Scope":
                         case "AddSpsPpsRtpMarker":
                         case "MulticastEndPort":
-                            if (pd.Status == Ion.Framework.AttributeStatus.Modified)
+                            if (pd.Status == Ion.Framework.AttributeStatus.ok)
                             {
                                 args[pd.Name] = pd.Value;
 
@@ -317,15 +308,15 @@ namespace Ion.Services.Core
                         returnval = false;
                         if (apProp != null)
                         {
-                            apProp.Status = AttributeStatus.Failed;
+                            apProp.Status = AttributeStatus.invalid;
                         }
                         if (apSsidProp != null)
                         {
-                            apSsidProp.Status = AttributeStatus.Failed;
+                            apSsidProp.Status = AttributeStatus.invalid;
                         }
                         if (apPassKeyProp != null)
                         {
-                            apPassKeyProp.Status = AttributeStatus.Failed;
+                            apPassKeyProp.Status = AttributeStatus.invalid;
                         }
                     }
                 }
@@ -486,17 +477,17 @@ namespace Ion.Services.Core
         {
             if (type == HealthConditionType.Temperature)
             {
-                HealthCheckErrorCode error = HealthCheckErrorCode.CpuTemperatureFailed;
+                HealthCheckErrorCode error = HealthCheckErrorCode.cpu_temperature_failure;
                 {
-                    if (newHealthCondition == HealthCondition.Normal)
+                    if (newHealthCondition == HealthCondition.Nothreat)
                     {
-                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Valid;
+                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                         
                         Ion.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, error);
                     }
                     else
                     {
-                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
+                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                         
                         Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, error);
                     }

@@ -10,19 +10,15 @@ using System.Net;
 using System.Runtime.InteropServices;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
-using Ion.Framework.Security;
 using System.Diagnostics.CodeAnalysis;
 using Newtonsoft.Json;
 using System.CodeDom;
 using System.Runtime.InteropServices.WindowsRuntime;
-using Ion.Core.Drivers.Network;
 using LiteDB;
-using Ion.Core.Drivers.Bluetooth;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
 using Ion.Services.Media.Common;
 using Exception = System.Exception;
-using static Ion.Core.SystemServices.Statistics.SystemServiceStats;
 
 namespace Ion.Services.Core
 {
@@ -34,7 +30,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.ipaddressv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -107,7 +103,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.ipaddressv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -146,7 +142,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.subnetmaskv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -185,7 +181,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.subnetmaskv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -224,7 +220,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.gatewayv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -263,7 +259,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.gatewayv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -303,7 +299,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.automaticdns",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false
@@ -344,7 +340,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.primarydnsv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -383,7 +379,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.autoprimarydnsv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false
@@ -414,7 +410,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.primarydnsv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -453,7 +449,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.autoprimarydnsv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false
@@ -485,7 +481,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.secondarydnsv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -524,7 +520,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.autosecondarydnsv4",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false
@@ -555,7 +551,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.secondarydnsv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -594,7 +590,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.autosecondarydnsv6",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false)]
@@ -628,7 +624,7 @@ namespace Ion.Services.Core
 		/// </remarks>
 		[Property(
 			ComponentAttributeName = "#.defaultdomainname",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -670,7 +666,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.automaticdefaultdomainname",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false)]
@@ -700,7 +696,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.automaticdefaultdomain",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false
@@ -752,7 +748,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.staticnetworkroute1",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -854,7 +850,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.staticnetworkroute2",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,
@@ -926,7 +922,7 @@ namespace Ion.Services.Core
 		[Property(
 			ComponentAttributeName = "#.ntpserverhostname",
 			IsPublic = false,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			MaxSize = 255,
@@ -934,7 +930,7 @@ namespace Ion.Services.Core
 		[Property(
 			ComponentAttributeName = "#.ntpserver",
 			IsPublic = true,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			MaxSize = 255,
@@ -980,7 +976,7 @@ namespace Ion.Services.Core
 		[Property(
 			ComponentAttributeName = "#.ntpserverz",
 			IsPublic = false,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			MaxSize = 255)]
@@ -1016,7 +1012,7 @@ namespace Ion.Services.Core
 		[Property(
 		   ComponentAttributeName = "#.ntpservermode",
 		   PossibleValues = "manual,fromdhcp",
-		   ReadAccess = (byte)AccessType.User,
+		   ReadAccess = (byte)IonRole.User,
 		   HttpServiceName = "system",
 		   ServiceName = "SystemService",
 		   IsExportable = true)]
@@ -1042,7 +1038,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 		   ComponentAttributeName = "#.dhcpntpserver",
-		   ReadAccess = (byte)AccessType.User,
+		   ReadAccess = (byte)IonRole.User,
 		   HttpServiceName = "system",
 		   ServiceName = "SystemService",
 		   IsExportable = false)]
@@ -1062,7 +1058,7 @@ namespace Ion.Services.Core
 		   PossibleValues = nameof(NtpServerAddressingTypePossibleValues),
 		   IsPossibleValuesDynamic = true,
 		   IsPublic = false,
-		   ReadAccess = (byte)AccessType.User,
+		   ReadAccess = (byte)IonRole.User,
 		   HttpServiceName = "system",
 		   ServiceName = "SystemService")]
 		public NtpServerIpAddressType NtpServerAddressingType
@@ -1071,9 +1067,9 @@ namespace Ion.Services.Core
 			{
 				if (!string.IsNullOrEmpty(NTPServerAddress) && string.Compare(NTPServerAddress, "0.0.0.0", true) != 0 && IPAddressEx.TryParse(NTPServerAddress) != null)
 				{
-					return NtpServerIpAddressType.IPv4;
+					return NtpServerIpAddressType.ipaddress;
 				}
-				return NtpServerIpAddressType.IPv6;
+				return NtpServerIpAddressType.ipaddress;
 			}
 		}
 
@@ -1090,7 +1086,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.ntppollinterval",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			PossibleValues = nameof(NTPPollIntervalPossibleValues),
@@ -1175,7 +1171,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.multicaststartipaddress",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			MaxSize = 15
@@ -1250,7 +1246,7 @@ namespace Ion.Services.Core
 			ComponentAttributeName = "#.multicastttl",
 			MinValue = 1,
 			MaxValue = 255,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService"
 		)]
@@ -1282,7 +1278,7 @@ namespace Ion.Services.Core
 			ComponentAttributeName = "#.multicaststartport",
 			MinValue = 1,
 			MaxValue = ushort.MaxValue,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService"
 		)]
@@ -1320,7 +1316,7 @@ namespace Ion.Services.Core
 			ComponentAttributeName = "#.multicastendport",
 			MinValue = 1,
 			MaxValue = ushort.MaxValue,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService"
 		)]
@@ -1351,7 +1347,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.disablemulticaststreaming",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService"
 		)]
@@ -1374,7 +1370,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.ssid",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			MaxSize = 32
@@ -1413,7 +1409,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.passkey",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			MaxSize = 64,
@@ -1459,7 +1455,7 @@ namespace Ion.Services.Core
 		[Property(
 			ComponentAttributeName = "#.rebootsupported",
 			IsPublic = false,
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService"
 		)]
@@ -1477,7 +1473,7 @@ namespace Ion.Services.Core
 		/// </summary>
 		[Property(
 			ComponentAttributeName = "#.automaticboot",
-			ReadAccess = (byte)AccessType.User,
+			ReadAccess = (byte)IonRole.User,
 			HttpServiceName = "system",
 			ServiceName = "SystemService",
 			IsExportable = false,

@@ -1,18 +1,10 @@
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
-using Ion.Framework.Lighting;
-using Ion.Framework.ListenerItems;
 using Ion.Framework.Logging;
-using Ion.Framework.Management;
-using Ion.Framework.RecurrentTask;
-using Ion.Framework.Security;
 using Ion.Framework.Service;
-using Ion.Framework.SessionAdapter;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
-using Ion.Services.Core.Provider;
-using Ion.Services.Core.Security;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -44,7 +36,7 @@ namespace Ion.Services.Core
         /// Delayed boot time property.
         /// </summary>
         [Property(ComponentAttributeName = "#.delayedboottime", MinValue = 0, MaxValue = 120, MeasuringUnit = "s",
-                  ReadAccess = EnUserType.User, HttpServiceName = "system",
+                  ReadAccess = IonRole.User, HttpServiceName = "system",
                   ServiceName = "SystemService", IsExportable = false,
                   IsAttributeActiveProperty = "DelayedBootTimeAvailable")]
         public uint DelayedBootTime
@@ -53,7 +45,7 @@ namespace Ion.Services.Core
             {
                 // On the emulator or an MTB board, 0 is returned without querying the CPU manager.
                 if ((this.m_CpuManager != null) && (!ConfigurationSettings.GetInstance().IsEmulator)
-                    && (BoardInfoWrapper.GetBoardType(BoardInfo.ErrorLocation) != BoardInfoBoardType.MTB))
+                    && (BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation) != BoardInfoBoardType.MTB))
                 {
                     return (uint)this.m_CpuManager.GetDelayedBootTime();
                 }
@@ -69,7 +61,7 @@ namespace Ion.Services.Core
                 if ((this.m_CpuManager != null) && (value <= 120))
                 {
                     if ((!ConfigurationSettings.GetInstance().IsEmulator)
-                        && (BoardInfoWrapper.GetBoardType(BoardInfo.ErrorLocation) != BoardInfoBoardType.MTB))
+                        && (BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation) != BoardInfoBoardType.MTB))
                     {
                         // The byte cast cannot truncate, because the check above limits the value
                         // to 0..120.
@@ -102,7 +94,7 @@ namespace Ion.Services.Core
         /// Delayed shutdown time property.
         /// </summary>
         [Property(ComponentAttributeName = "#.delayedshutdowntime", MinValue = 0, MaxValue = 3600, MeasuringUnit = "s",
-                  ReadAccess = EnUserType.User, HttpServiceName = "system",
+                  ReadAccess = IonRole.User, HttpServiceName = "system",
                   ServiceName = "SystemService", IsExportable = false,
                   IsAttributeActiveProperty = "DelayedShutdownTimeAvailable")]
         public uint DelayedShutdownTime
@@ -110,7 +102,7 @@ namespace Ion.Services.Core
             get
             {
                 if ((this.m_CpuManager != null) && (!ConfigurationSettings.GetInstance().IsEmulator)
-                    && (BoardInfoWrapper.GetBoardType(BoardInfo.ErrorLocation) != BoardInfoBoardType.MTB))
+                    && (BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation) != BoardInfoBoardType.MTB))
                 {
                     return (uint) this.m_CpuManager.GetDelayedShutdownTime();
                 }
@@ -126,7 +118,7 @@ namespace Ion.Services.Core
                 if ((this.m_CpuManager != null) && (value <= 3600))
                 {
                     if ((!ConfigurationSettings.GetInstance().IsEmulator)
-                        && (BoardInfoWrapper.GetBoardType(BoardInfo.ErrorLocation) != BoardInfoBoardType.MTB))
+                        && (BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation) != BoardInfoBoardType.MTB))
                     {
                         this.m_CpuManager.SetDelayedShutdownTime((int)value);
                     }
@@ -151,7 +143,7 @@ namespace Ion.Services.Core
 
         #region Identify LED activation
 
-        [Property(ComponentAttributeName = "#.identifysupported", IsPublic = false, ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.identifysupported", IsPublic = false, ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public string IdentifySupported
         {
@@ -167,7 +159,7 @@ namespace Ion.Services.Core
 
         #region FirmwareUpgrade Supported
 
-        [Property(ComponentAttributeName = "#.firmwareupgradesupported", IsPublic = false, ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.firmwareupgradesupported", IsPublic = false, ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public string FirmwareUpgradeSupported
         {
@@ -195,7 +187,7 @@ namespace Ion.Services.Core
 
         #region NVR link auto add enabled
 
-        [Property(ComponentAttributeName = "#.nvrautoadd", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrautoadd", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService",
                   IsAttributeActiveProperty = "NvrAutoAvailable")]
         public bool NvrAutoAdd
@@ -221,7 +213,7 @@ namespace Ion.Services.Core
         {
             bool returnValue = false;
             // Auto add is active only on an STB board whose product id is H1.
-            if ((BoardInfoWrapper.GetBoardType(BoardInfo.ErrorLocation) == BoardInfoBoardType.STB) &&
+            if ((BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation) == BoardInfoBoardType.STB) &&
                 (BoardInfoWrapper.GetProductId() == BoardInfoProductId.H1))
             {
                 returnValue = true;
@@ -233,7 +225,7 @@ namespace Ion.Services.Core
 
         #region NVR username
 
-        [Property(ComponentAttributeName = "#.nvrusername", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrusername", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService",
                   IsAttributeActiveProperty = "NvrAutoAvailable", MaxSize = 32)]
         public string NvrUsername
@@ -256,7 +248,7 @@ namespace Ion.Services.Core
 
         #region NVR password
 
-        [Property(ComponentAttributeName = "#.nvrpassword", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrpassword", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService",
                   IsAttributeActiveProperty = "NvrAutoAvailable", MaxSize = 32, IsPassword = true)]
         public string NvrPassword
@@ -278,7 +270,7 @@ namespace Ion.Services.Core
 
         #region NVR Device Watchdog
 
-        [Property(ComponentAttributeName = "#.nvrwatchdogenabled", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrwatchdogenabled", ReadAccess = IonRole.User,
                 HttpServiceName = "system", ServiceName = "SystemService",
                 IsAttributeActiveProperty = "RecordingAvailable")]
         public bool NvrWatchdogEnabled
@@ -296,7 +288,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.nvrwatchdogtimeout", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrwatchdogtimeout", ReadAccess = IonRole.User,
                 HttpServiceName = "system", ServiceName = "SystemService",
                 IsAttributeActiveProperty = "RecordingAvailable")]
         public int NvrWatchdogTimeout
@@ -331,7 +323,7 @@ namespace Ion.Services.Core
 
         #region NVR Rtsp Watchdog
 
-        [Property(ComponentAttributeName = "#.nvrrtspwatchdogenabled", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrrtspwatchdogenabled", ReadAccess = IonRole.User,
                 HttpServiceName = "system", ServiceName = "SystemService",
                 IsAttributeActiveProperty = "RecordingAvailable")]
         public bool NvrRtspWatchdogEnabled
@@ -349,7 +341,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.nvrrtspwatchdogtimeout", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.nvrrtspwatchdogtimeout", ReadAccess = IonRole.User,
                 HttpServiceName = "system", ServiceName = "SystemService",
                 IsAttributeActiveProperty = "RecordingAvailable")]
         public int NvrRtspWatchdogTimeout
@@ -381,7 +373,7 @@ namespace Ion.Services.Core
         #endregion
 
         #region Hardware Watchdog
-        [Property(ComponentAttributeName = "#.hardwarewatchdog", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.hardwarewatchdog", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public bool HardwareWatchdog
         {
@@ -404,7 +396,7 @@ namespace Ion.Services.Core
 
         #region Storage Informations
 
-        [Property(ComponentAttributeName = "#.storageinfo", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.storageinfo", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string StorageInfo
         {
@@ -460,7 +452,7 @@ namespace Ion.Services.Core
 
         #region Physical Memory Informations
 
-        [Property(ComponentAttributeName = "#.physicalmemoryinfo", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.physicalmemoryinfo", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string PhysicalMemoryInfo
         {
@@ -484,7 +476,7 @@ namespace Ion.Services.Core
 
         #region Processor Informations
 
-        [Property(ComponentAttributeName = "#.processorinfo", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.processorinfo", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string ProcessorInfo
         {
@@ -513,7 +505,7 @@ namespace Ion.Services.Core
 
         #region Support Informations
 
-        [Property(ComponentAttributeName = "#.supportinfo", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.supportinfo", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string SupportInfo
         {
@@ -546,7 +538,7 @@ namespace Ion.Services.Core
 
         #region DiscoveryEnabled
 
-        [Property(ComponentAttributeName = "#.discoveryenabled", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.discoveryenabled", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public bool DiscoveryEnabled
         {
@@ -623,7 +615,7 @@ namespace Ion.Services.Core
         /// Temperature attribute.
         /// </summary>
         [Property(ComponentAttributeName = "#.temperature", MeasuringUnit = "°C",
-                  ReadAccess = EnUserType.User, HttpServiceName = "system",
+                  ReadAccess = IonRole.User, HttpServiceName = "system",
                   ServiceName = "SystemService", IsAttributeActiveProperty = "TemperatureAvailable", ReadOnly = true)]
         public int Temperature
         {
@@ -644,7 +636,7 @@ namespace Ion.Services.Core
         /// <returns>True if temperature is stable enough</returns>
         public bool TemperatureAvailable()
         {
-            switch (BoardInfoWrapper.GetBoardType(BoardInfo.ErrorLocation))
+            switch (BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation))
             {
                 case BoardInfoBoardType.VIP:
                 case BoardInfoBoardType.R200:
@@ -724,7 +716,7 @@ namespace Ion.Services.Core
         /// ShutdownTemperature attribute.
         /// </summary>
         [Property(ComponentAttributeName = "#.shutdowntemperature", MeasuringUnit = "°C", PossibleValues = "ShutdownTemperaturePossibleValues",
-                  IsPossibleValuesDynamic = true, ReadAccess = EnUserType.User, HttpServiceName = "system", ServiceName = "SystemService",
+                  IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService",
                   IsAttributeActiveProperty = "ThermalShutdownAvailable")]
         public int ShutdownTemperature
         {
@@ -794,7 +786,7 @@ namespace Ion.Services.Core
         /// RecoveryTemperature attribute.
         /// </summary>
         [Property(ComponentAttributeName = "#.recoverytemperature", MeasuringUnit = "°C", PossibleValues = "RecoveryTemperaturePossibleValues",
-                  IsPossibleValuesDynamic = true, ReadAccess = EnUserType.User, HttpServiceName = "system",
+                  IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, HttpServiceName = "system",
                   ServiceName = "SystemService", IsAttributeActiveProperty = "ThermalShutdownAvailable")]
         public int RecoveryTemperature
         {
@@ -813,9 +805,9 @@ namespace Ion.Services.Core
 
         #region Resource Usage Informations
 
-        [Property(ComponentAttributeName = "#.resources.cpuusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.resources.cpuusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
-        [Property(ComponentAttributeName = "#.cpuusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.cpuusage", ReadAccess = IonRole.User, ReadOnly = true,
                 HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int CpuUsage
         {
@@ -827,7 +819,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.resources.averagecpuusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.resources.averagecpuusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int AverageCpuUsage
         {
@@ -837,7 +829,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.resources.memoryusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.resources.memoryusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int MemoryUsage
         {
@@ -847,7 +839,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.resources.averagememoryusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.resources.averagememoryusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int AverageMemoryUsage
         {
@@ -861,9 +853,9 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.resources.gpuusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.resources.gpuusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
-        [Property(ComponentAttributeName = "#.gpuusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.gpuusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int GpuUsage
         {
@@ -875,7 +867,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.resources.averagegpuusage", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.resources.averagegpuusage", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int AverageGpuUsage
         {
@@ -890,7 +882,7 @@ namespace Ion.Services.Core
 
         #region NVR Recorder
 
-        [Property(ComponentAttributeName = "#.userecordermodule", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.userecordermodule", ReadAccess = IonRole.User,
             HttpServiceName = "system", ServiceName = "SystemService",
             IsAttributeActiveProperty = "RecordingAvailable")]
         public bool UseRecorderModule
@@ -916,7 +908,7 @@ namespace Ion.Services.Core
 
         #region GPS
 
-        [Property(ComponentAttributeName = "#.gps.enabled", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.gps.enabled", ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public bool IsGpsSupported
         {
@@ -927,7 +919,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.gps.position", ReadOnly = true, ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.gps.position", ReadOnly = true, ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string GpsPosition
         {
@@ -946,7 +938,7 @@ namespace Ion.Services.Core
             }
         }
 
-        [Property(ComponentAttributeName = "#.gps.status", ReadOnly = true, ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.gps.status", ReadOnly = true, ReadAccess = IonRole.User,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public GpsStatus CurrentGpsStatus
         {
@@ -957,7 +949,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.gps.sampling", MinValue = 1, MaxValue = 3600, MeasuringUnit = "sec.",
-                  ReadAccess = EnUserType.User, HttpServiceName = "system",
+                  ReadAccess = IonRole.User, HttpServiceName = "system",
                   ServiceName = "SystemService", IsExportable = false)]
         public int GpsSampling
         {
@@ -979,7 +971,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.gps.defaultlatitudeposition", MinValue = -90, MaxValue = 90, MeasuringUnit = "°",
-                  ReadAccess = EnUserType.User, HttpServiceName = "system", ServiceName = "SystemService")]
+                  ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService")]
         public double DefaultLatitudePosition
         {
             get
@@ -996,7 +988,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.gps.defaultlongitudeposition", MinValue = -180, MaxValue = 180, MeasuringUnit = "°",
-                  ReadAccess = EnUserType.User, HttpServiceName = "system", ServiceName = "SystemService")]
+                  ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService")]
         public double DefaultLongitudePosition
         {
             get
@@ -1014,7 +1006,7 @@ namespace Ion.Services.Core
 
         #region Image Version
 
-        [Property(ComponentAttributeName = "#.imageversion", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.imageversion", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string ImageVersion
         {
@@ -1029,7 +1021,7 @@ namespace Ion.Services.Core
 
         #region OS Version
 
-        [Property(ComponentAttributeName = "#.osversion", ReadAccess = EnUserType.User, ReadOnly = true,
+        [Property(ComponentAttributeName = "#.osversion", ReadAccess = IonRole.User, ReadOnly = true,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string OsVersion
         {
@@ -1044,13 +1036,13 @@ namespace Ion.Services.Core
 
         #region Board version
 
-        [Property(ComponentAttributeName = "#.boardversion", ReadAccess = EnUserType.User, ReadOnly = true, IsPublic = false,
+        [Property(ComponentAttributeName = "#.boardversion", ReadAccess = IonRole.User, ReadOnly = true, IsPublic = false,
                   HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string BoardVersion
         {
             get
             {
-                return (BoardInfoWrapper.GetBoardVersion(BoardInfo.ErrorLocation).ToString());
+                return (BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.ErrorLocation).ToString());
             }
         }
 
@@ -1059,7 +1051,7 @@ namespace Ion.Services.Core
         #region Streaming MTU
 
         [Property(ComponentAttributeName = "#.streamingmtu", MinValue = 200, MaxValue = 1400,
-                ReadAccess = EnUserType.User, HttpServiceName = "system", ServiceName = "SystemService")]
+                ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService")]
         public uint StreamingMtu
         {
             get
@@ -1081,7 +1073,7 @@ namespace Ion.Services.Core
 
         #region SPS / PPS
 
-        [Property(ComponentAttributeName = "#.addspsppsrtpmarker", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.addspsppsrtpmarker", ReadAccess = IonRole.User,
             HttpServiceName = "system", ServiceName = "SystemService")]
         public bool AddSpsPpsRtpMarker
         {
@@ -1111,7 +1103,7 @@ namespace Ion.Services.Core
         ///<Summary>
         /// True if data rate control is allowed on WebRtc encoder otherwise false.
         ///</Summary>
-        [Property(ComponentAttributeName = "#.webrtcisdataratecontrolenabled", ReadAccess = EnUserType.User,
+        [Property(ComponentAttributeName = "#.webrtcisdataratecontrolenabled", ReadAccess = IonRole.User,
             HttpServiceName = "system", ServiceName = "SystemService")]
         public bool WebRtcIsDataRateControlEnabled
         {
@@ -1123,7 +1115,7 @@ namespace Ion.Services.Core
         }
 
         [Property(ComponentAttributeName = "#.webrtcdataratemultiplier", MinValue = 1, MaxValue = 8, 
-            ReadAccess = EnUserType.User, HttpServiceName = "system", ServiceName = "SystemService")]
+            ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService")]
         public uint WebrtcDatarateMultiplier
         {
             get

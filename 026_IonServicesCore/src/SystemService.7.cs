@@ -14,21 +14,9 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Services.Cloud.MqttService.Common;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Cellular;
-using Ion.Services.Core.CloudService;
-using Ion.Services.Core.CloudService.Common;
-using Ion.Services.Core.TalranexService;
 using Ion.Services.Core.Data;
-using Ion.Services.Core.Interop;
-using Ion.Services.Bluetooth.AudioService;
-using Ion.Services.Core.DiagnosticService;
-using Ion.Services.Core.SynchronizationService;
-using Ion.Services.FileSystemService.Common;
-using Ion.Services.Media.DeviceService.Common;
-using Ion.Services.Media.DeviceService.Common.DataContracts.Responses.Power;
-using Ion.Services.Media.StreamingService.Common;
 using Newtonsoft.Json.Linq;
 using Ion.Services.Core.TemperatureService;
 
@@ -265,7 +253,7 @@ namespace Ion.Services.Core
                     // ones.
                     if ((tmp <= minTemp) || (tmp >= maxTemp))
                     {
-                        this.DelayedReboot(500, RebootInfo.Temperature);
+                        this.DelayedReboot(500, RebootInfo.HighTemp);
                     }
                 }
             }
@@ -569,7 +557,7 @@ namespace Ion.Services.Core
             else
             {
                 // Else, another CPU of the same board => reset board
-                m_CpuManager.RebootBoard((int)args.SourceCpu.BoardId, RebootInfo.CpuWatchdog);
+                m_CpuManager.RebootBoard((int)args.SourceCpu.BoardId, RebootInfo.Watchdog);
             }
         }
 

@@ -1,22 +1,12 @@
 using Ion.Framework;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
-using Ion.Framework.Discovery;
-using Ion.Framework.DiscoveryHelpers;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Media;
-using Ion.Framework.Security;
 using Ion.Framework.Service;
 using Ion.Framework.UnitDiscovery;
-using Ion.Generic;
-using Ion.Generic.Win32;
-using Ion.Linux;
 using Ion.Services.Core.Common;
-using Ion.Services.Core.Common.Cli;
-using Ion.Services.Core.Common.Cli.Commands;
 using Ion.Services.Core.Data;
-using Ion.System;
 
 
 using System;
@@ -163,7 +153,6 @@ namespace Ion.Services.Core
 		}
 
 
-		private Guid m_AndroidLogging = EnvironmentInfo.DefaultDataStoreDirectory;
 
 		[EventSubscriber("System/OnServicesRegistered")]
 		public void OnServicesRegistered(object sender, string topicName, EventArgs e)
@@ -359,7 +348,7 @@ namespace Ion.Services.Core
 				ServiceManager.GetInstance().PrepareResetConfiguration(resetNetwork, eraseUserData);
 				// Waits 3000 ms before reboot, after the configuration has been prepared; if
 				// preparing throws, no reboot happens.
-				DelayedReboot(3000, RebootInfo.ResetConfiguration);
+				DelayedReboot(3000, RebootInfo.ResetConfig);
 			}
 			catch (Exception ex)
 			{

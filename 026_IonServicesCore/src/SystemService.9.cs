@@ -10,7 +10,6 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Storage;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
 using IO = System.IO;
@@ -203,7 +202,7 @@ namespace Ion.Services.Core
                             if (this.m_BoardFamily == BoardInfoBoardFamily.AndroidTX6 && !ConfigurationSettings.GetInstance().IsEmulator)
                             {
                                 var sm = StorageMonitor.GetInstance();
-                                sm.GetCurrentDrives().ForEach(drive => sb.Append(drive.Str));
+                                sm.GetCurrentDrives().ForEach(drive => sb.Append(drive));
                             }
                             else
                             {

@@ -6,16 +6,15 @@ using System.Net.NetworkInformation;
 using System.ServiceProcess;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Core.Configuration;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Networking;
 using Ion.Framework.Service;
 using Ion.Common;
 using Ion.Services.Cloud.Common;
 using Ion.Services.Core.Battery;
 using Ion.Services.Core.Common;
 using Action = System.Action;
+using Ion.Integration;
 
 namespace Ion.Services.Core
 {
@@ -28,7 +27,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.streamingjoinmulticastenable", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User)]
         public Boolean StreamingJoinMulticastEnable
         {
             get
@@ -55,7 +54,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.streamingjoinmulticastigmpver", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, PossibleValues = "v2,v3")]
+            ReadAccess = IonRole.User, PossibleValues = "v2,v3")]
         public System.String StreamingJoinMulticastIgmpVer
         {
             get
@@ -81,7 +80,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.licenserequired", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public Boolean LicenseRequired
         {
             get
@@ -92,7 +91,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.licensevalid", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public Boolean LicenseValid
         {
             get
@@ -127,7 +126,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.schedulerebootdayoftheweek", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, MaxValue = 7, MinValue = -1)]
+            ReadAccess = IonRole.User, MaxValue = 7, MinValue = -1)]
         public Int16 ScheduleRebootDayOfTheWeek
         {
             get
@@ -143,7 +142,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.schedulereboothour", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, MaxValue = 23, MinValue = 0)]
+            ReadAccess = IonRole.User, MaxValue = 23, MinValue = 0)]
         public Int16 ScheduleRebootHour
         {
             get
@@ -159,7 +158,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.schedulerebootminute", HttpServiceName = "system", ServiceName = "SystemService", MaxValue = 59, MinValue = 0,
-            ReadAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User)]
         public Int16 ScheduleRebootMinute
         {
             get
@@ -175,7 +174,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.schedulerebootrecuring", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User)]
         public Boolean ScheduleRebootRecuring
         {
             get
@@ -191,7 +190,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.systemresourcemonitoringfrequency", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, MeasuringUnit = "sec", MaxValue = 30, MinValue = 1)]
+            ReadAccess = IonRole.User, MeasuringUnit = "sec", MaxValue = 30, MinValue = 1)]
         public Int32 SystemResourceMonitoringFrequency
         {
             get
@@ -247,7 +246,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.commandconsoleenabled", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User)]
         public Boolean CommandConsoleEnabled
         {
             get
@@ -274,7 +273,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.externaltriggercapturemodeenabled", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer, IsRebootRequired = true)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsRebootRequired = true)]
         public Boolean ExternalTriggerCaptureModeEnabled
         {
             get
@@ -290,7 +289,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.externaltriggercapturemode", HttpServiceName = "system", ServiceName = "SystemService", IsPossibleValuesDynamic = true, PossibleValues = "ExternalTriggerCaptureModePossibleValues",
-            ReadAccess = RightsEumeration.Viewer, IsRebootRequired = true)]
+            ReadAccess = IonRole.User, IsRebootRequired = true)]
         public ExternalTriggerCaptureMode ExternalTriggerCaptureMode
         {
             get
@@ -314,7 +313,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.netlogsenabled", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User)]
         public System.Boolean NetLogsEnabled
         {
             get
@@ -339,7 +338,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.renderuselessstate", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = false)]
         public Ion.Common.RenderUseless.State RenderUselessState
         {
             get
@@ -354,7 +353,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.bootloaderversion", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = false)]
         public System.String BootloaderVersion
         {
             get
@@ -368,7 +367,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.cputhrottling", HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User)]
         public Boolean CpuThrottling
         {
             get
@@ -429,7 +428,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.rank", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public Ion.Framework.BatteryRank BatteryRank
         {
             get
@@ -440,7 +439,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.level", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable", MeasuringUnit = "%",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.String BatteryLevel
         {
             get
@@ -452,7 +451,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.temperature", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable", MeasuringUnit = "Celsius",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.String BatteryTemperature
         {
             get
@@ -469,7 +468,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.status", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.String BatteryStatus
         {
             get
@@ -489,7 +488,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.voltage", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable", MeasuringUnit = "V",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.String BatteryVoltage
         {
             get
@@ -502,7 +501,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.current", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable", MeasuringUnit = "mA",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.String BatteryCurrent
         {
             get
@@ -515,7 +514,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.health", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.String BatteryHealth
         {
             get
@@ -527,7 +526,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.islow", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.Boolean BatteryIsLow
         {
             get
@@ -538,7 +537,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.battery.isfull", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService", IsAttributeActiveProperty = "BatteryInfoAvailable",
-            ReadAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, IsExportable = false)]
         public System.Boolean BatteryIsFull
         {
             get
@@ -549,7 +548,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.temperaturehealthcondition", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Expert)]
+            ReadAccess = IonRole.Poweruser)]
         public Ion.Framework.HealthCondition TemperatureHealthCondition
         {
             get
@@ -569,7 +568,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.cpuhealthcondition", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Expert)]
+            ReadAccess = IonRole.Poweruser)]
         public Ion.Framework.HealthCondition CpuHealthCondition
         {
             get
@@ -580,7 +579,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.mcubootfwversion", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = false)]
         public System.String McuBootFwVersion
         {
             get
@@ -591,7 +590,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.mcuappfwversion", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = false)]
         public System.String McuAppFwVersion
         {
             get
@@ -602,7 +601,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.fpgafwversion", ReadOnly = true, HttpServiceName = "system", ServiceName = "SystemService",
-            ReadAccess = RightsEumeration.Viewer, WriteAccess = RightsEumeration.Viewer, IsExportable = false)]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = false)]
         public System.String FpgaFwVersion
         {
             get
@@ -647,7 +646,7 @@ namespace Ion.Services.Core
 
         [Property(
             ComponentAttributeName = "#.resolvednsipaddress", HttpServiceName = "system", ServiceName = "WebServerService", MaxSize = 4336,
-            ReadAccess = RightsEumeration.Viewer)]
+            ReadAccess = IonRole.User)]
         public System.String ResolveDnsIpAddress
         {
             get

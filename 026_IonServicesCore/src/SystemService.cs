@@ -17,7 +17,6 @@ using Ion.IonmDns;
 using Ion.Services.Core.Battery;
 using Ion.Services.Core.Cellular;
 using Ion.Services.Core.Common;
-using Ion.Services.Core.Log;
 using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Services.Core
@@ -29,7 +28,7 @@ namespace Ion.Services.Core
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Core.Data.SystemServiceConfiguration, Ion.Services.Core")]
     [Mandatory]
-    [HealthCheck("SystemService", "System Service", "internalservice", "Internal Services", HealthCheckState.OK)]
+    [HealthCheck("SystemService", "System Service", "internalservice", "Internal Services", HealthCheckState.healthy)]
     [EventPublisher("System/BoardStarted")]
     [EventPublisher("System/BoardStopped")]
     [EventPublisher("System/StreamingConfigurationChanged")]
@@ -549,7 +548,7 @@ namespace Ion.Services.Core
                             // permission to that process's /proc entry; a failure ends up in the
                             // catch below.
                             File.WriteAllText(m_AndroidOomScoreFile, string.Format("{0}", ANDROID_OOM_SCORE_ADJ));
-                            m_Logger.Log(SystemLoggingModule.Core, TraceLevel.Info, string.Format("Android process {0} oom_score_adj value updated", m_AndriodPid));
+                            m_Logger.Log(TraceModule.Core, TraceLevel.Info, string.Format("Android process {0} oom_score_adj value updated", m_AndriodPid));
 
                             m_AndroidMonitorTimer = new IonTimer("AndroidOomMonitor");
                             m_AndroidMonitorTimer.ExpirationCallback += AndroidOomMonitorEvent;
@@ -561,7 +560,7 @@ namespace Ion.Services.Core
                     }
                     catch (Exception e)
                     {
-                        m_Logger.Log(SystemLoggingModule.Core, TraceLevel.Error, "Exception while adjusting Android process " + e.ToString());
+                        m_Logger.Log(TraceModule.Core, TraceLevel.Error, "Exception while adjusting Android process " + e.ToString());
                     }
 
                     // This block is outside the try above, so an exception from reading the

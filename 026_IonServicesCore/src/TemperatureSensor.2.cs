@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 
 using Ion;
-using Ion.IO;
 using Helpers = Ion.Framework.Helpers;
 using IonFramework = Ion.Framework;
-using Ion.Script;
 using Hardware = Ion.Framework.Core.Hardware;
 using Alarms = Ion.Framework.Core.Alarms;
 using ServiceManager = Ion.Framework.Core.ServiceManager;

@@ -2,6 +2,7 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using System.Collections.Generic;
 using System.Resources;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -31,7 +32,7 @@ namespace Ion.Services.Core
     /// </summary>
     private readonly int[] m_SensorValues = new int[SENSOR_VALUE_COUNT];
 
-    public TimeOfFlightQuadSensor() : base("system.timeofflightquadsensor","TimeOfFlightSensor", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.TimeOfFlight)
+    public TimeOfFlightQuadSensor() : base("system.timeofflightquadsensor","TimeOfFlightSensor", global::Ion.Framework.Core.SensoryDeviceManager.SensorType.TIME_OF_FLIGHT)
     {
 
       // Registration names must match the property names below.
@@ -72,16 +73,16 @@ namespace Ion.Services.Core
       return string.Format("{0};{1};{2};{3};{4};{5}", GetSampleBase(), XAxisPos, XAxisNeg, YAxisPos, YAxisNeg, MeasuringUnit);
     }
 
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.xaxispos", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.xaxispos", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
     public int XAxisPos { get { lock(m_LockObject) { return m_SensorValues[(int)SensorValues.XAxisPos]; } } }
 
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.xaxisneg", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.xaxisneg", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
     public int XAxisNeg { get { lock(m_LockObject) { return m_SensorValues[(int)SensorValues.XAxisNeg]; } } }
 
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.yaxispos", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.yaxispos", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
     public int YAxisPos { get { lock(m_LockObject) { return m_SensorValues[(int)SensorValues.YAxisPos]; } } }
 
-    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.yaxisneg", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = ReadAccessGroup.Service, HttpServiceName = "system", ServiceName = "SystemService")]
+    [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.yaxisneg", MeasuringUnit = MeasuringUnit, IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
     public int YAxisNeg { get { lock(m_LockObject) { return m_SensorValues[(int)SensorValues.YAxisNeg]; } } }
 
     /// <summary>

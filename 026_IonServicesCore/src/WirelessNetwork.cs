@@ -5,6 +5,7 @@ using Ion.Framework;
 using Ion.Framework.Service;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core
 {
@@ -71,14 +72,14 @@ namespace Ion.Services.Core
             ServiceManager.GetInstance().RegisterComponentAttributes(this);
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.id", ReadAccess = (UInt32)AccessLevel.ALuStandard, HttpServiceName = "system", ServiceName = "SystemService", ReadOnly = true, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.id", ReadAccess = (UInt32)IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", ReadOnly = true, IsExportable = false)]
         public override Int32 Id
         {
             get { return base.Id; }
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = (UInt32)AccessLevel.ALuStandard,
+            ReadAccess = (UInt32)IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             IsExportable = false)]
@@ -88,7 +89,7 @@ namespace Ion.Services.Core
             set { base.Enabled = value; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.ssid", ReadAccess = (UInt32)AccessLevel.ALuStandard,
+        [PropertyAttribute(ComponentAttributeName = "#.ssid", ReadAccess = (UInt32)IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             IsExportable = false,
@@ -101,7 +102,7 @@ namespace Ion.Services.Core
             set { m_Configuration["SSID"] = StringUtility.FromXml(value); }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.passkey", ReadAccess = (UInt32)AccessLevel.ALuStandard,
+        [PropertyAttribute(ComponentAttributeName = "#.passkey", ReadAccess = (UInt32)IonRole.User,
             HttpServiceName = "system",
             ServiceName = "SystemService",
             IsExportable = false,

@@ -23,7 +23,7 @@ namespace Ion.Services.Core
     [ServiceConfiguration("Ion.Services.Core.Data.WorkflowServiceConfiguration, Ion.Services.Core")]
     [ServiceCategory("22B3803F-7316-4f32-9130-7A581D485EF7")]
     [ServiceVersion("1.0")]
-    [HealthCheck("WorkflowService", "Workflow Service", "internalservice", HealthCheckState.Unknown)]
+    [HealthCheck("WorkflowService", "Workflow Service", "internalservice", HealthCheckState.unknown)]
     public class WorkflowService : BaseService, IWorkflowService, IEventSubscribers
     {
         /// <summary>
@@ -62,8 +62,8 @@ namespace Ion.Services.Core
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -100,7 +100,7 @@ namespace Ion.Services.Core
                     m_ThreadId = ThreadManager.GetInstance().CreateThread("WorkflowServiceProcessEvents", new ThreadStart(ProcessNotificationQueued), true, null);
 
                     // Update HealthCheck state
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Active;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     return true;
                 }
             }
@@ -110,8 +110,8 @@ namespace Ion.Services.Core
             }
 
             // Update HealthCheck state
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailed);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             return false;
         }
 
@@ -266,6 +266,22 @@ namespace Ion.Services.Core
             Register(tempWorkflow, persistent);
         }
 
+        /// <summary>
+        /// Registers a workflow for this run only (IWorkflowService); it is not stored.
+        /// </summary>
+        public void Register(IWorkflow workflow)
+        {
+            Register(workflow, false);
+        }
+
+        /// <summary>
+        /// Registers a workflow given as XML for this run only (IWorkflowService); it is not stored.
+        /// </summary>
+        public void Register(string workflow)
+        {
+            Register(workflow, false);
+        }
+
         public void Unregister(string name)
         {
             s_ReaderWriterLock.AcquireWriterLock(m_Timeout);
@@ -409,11 +425,11 @@ namespace Ion.Services.Core
             m_Logger.Log(TraceModule.Workflow, TraceLevel.Status, "Workflow {0} executed. ", workflow.Name);
             // One-time workflows are removed, along with their script file, once they complete.
             // Persistent ones are reset so they can fire again.
-            if (workflow.Style == WorkflowStyle.OneTime)
+            if (workflow.Style == WorkflowStyle.RunOnce)
             {
                 Unregister(workflow.Name);
             }
-            else if (workflow.Style == WorkflowStyle.Persistent)
+            else if (workflow.Style == WorkflowStyle.Continuous)
             {
                 workflow.Reset();
             }
@@ -464,7 +480,7 @@ namespace Ion.Services.Core
             {
                 // The file is created only if it does not already exist, so re-registering an
                 // existing persistent workflow does not overwrite its stored script.
-                using (StreamWriter fileWriter = new StreamWriter(TransactedFile.CreateFileStream(scriptPath, TransactedFile.CreationOption.IfNotExists)))
+                using (StreamWriter fileWriter = new StreamWriter(TransactedFile.CreateFileStream(scriptPath, TransactedFile.CreationOption.CreateNew)))
                 {
                     fileWriter.Write(workflow.ToString());
                     fileWriter.Close();

@@ -8,7 +8,6 @@ using System.Transactions;
 using Ion;
 using Ion.Framework;
 using Ion.Framework.Service;
-using Ion.Framework.Utilities;
 
 namespace Ion.Services.Applications.Data
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Security.Principal;
 using Ion.Common;
-using Ion.Tools;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Http.Authentication;

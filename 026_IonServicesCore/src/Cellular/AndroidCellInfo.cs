@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Net;
+using CellType = Ion.Framework.Android.CellType;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core.Cellular
 {
@@ -30,7 +32,7 @@ namespace Ion.Services.Core.Cellular
         private IPAddress m_IpAddress = IPAddress.None;
 
         public AndroidCellInfo(string parentComponent, CmdSystemManager cmdManager, IList<ISimCard> sims)
-            : base((int)ObjectClass.enObjectClassHW, parentComponent + ".cellular", false)
+            : base(0, parentComponent + ".cellular", false)
         {
             {
                 m_CmdManager = cmdManager;
@@ -113,7 +115,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Property(ComponentAttributeName = "#.enabled", ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+        [Property(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
         public bool Enabled
         {
             get
@@ -126,7 +128,7 @@ namespace Ion.Services.Core.Cellular
                 // The LTE switch and the polling sleep for seconds, so they run on a pool thread;
                 // the setter returns before the modem state changes, and Enabled may still report
                 // the old value until the worker has run.
-                m_ThMgr.GetPoolThread(m_ThMgr.SystemThreadPoolId, "CellEnable", delegate
+                m_ThMgr.GetPoolThread(m_ThMgr.SystemThreadPoolId, "CellEnable", (ThreadStart)delegate
                 {
                     Thread.Sleep(2000);
                     m_CmdManager.SetLteEnable(value);
@@ -139,7 +141,7 @@ namespace Ion.Services.Core.Cellular
                         // delay) waiting for a network type; the change event fires even if the
                         // type is still None after the last try.
                         int i = 5;
-                        while (m_Status.Type == CellType.None && i > 0)
+                        while (m_Status.Type == CellType.Unknown && i > 0)
                         {
                             Thread.Sleep(2000);
                             i--;
@@ -200,7 +202,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Property(ComponentAttributeName = "#.connected", ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", ReadOnly = true, IsExportable = false)]
+        [Property(ComponentAttributeName = "#.connected", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", ReadOnly = true, IsExportable = false)]
         public bool Connected
         {
             get
@@ -213,20 +215,20 @@ namespace Ion.Services.Core.Cellular
                 return sims.Any(x => x.DataState == DataState.Connected);
             }
         }
-        [Property(ComponentAttributeName = "#.connectedtointernet", ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", ReadOnly = true, IsExportable = false)]
+        [Property(ComponentAttributeName = "#.connectedtointernet", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", ReadOnly = true, IsExportable = false)]
         public bool ConnectedToInternet => false;
 
-        [Property(ComponentAttributeName = "#.type", ReadOnly = true, ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
-        public CellType Type
+        [Property(ComponentAttributeName = "#.type", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
+        public Ion.Framework.CellType Type
         {
             get
             {
                 UpdateStatusData();
-                return m_Status.Type;
+                return (Ion.Framework.CellType)m_Status.Type;
             }
         }
 
-        [Property(ComponentAttributeName = "#.operator", ReadOnly = true, ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
+        [Property(ComponentAttributeName = "#.operator", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string Operator
         {
             get
@@ -236,7 +238,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Property(ComponentAttributeName = "#.signalquality", ReadOnly = true, ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
+        [Property(ComponentAttributeName = "#.signalquality", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public SignalQuality SignalQuality
         {
             get
@@ -246,7 +248,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Property(ComponentAttributeName = "#.signallevel", MeasuringUnit = "dBm", ReadOnly = true, ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
+        [Property(ComponentAttributeName = "#.signallevel", MeasuringUnit = "dBm", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public int SignalLevel
         {
             get
@@ -256,7 +258,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Property(ComponentAttributeName = "#.ipaddress", ReadOnly = true, ReadAccess = AccessLevel.LEVEL_USER, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
+        [Property(ComponentAttributeName = "#.ipaddress", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false)]
         public string IpAddresss
         {
             get

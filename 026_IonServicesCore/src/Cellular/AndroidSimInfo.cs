@@ -1,7 +1,6 @@
 using Ion.Framework.Android;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
-using Ion.Framework.Pi;
 using Ion.Framework.Service;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
@@ -109,7 +108,7 @@ namespace Ion.Services.Core.Cellular
         DateTime m_EndTraceInhibitStamp = DateTime.MinValue;
         Action<AndroidSimInfo> m_OnSimChange;
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.imei", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.imei", ReadOnly = true)]
         public string Imei
         {
             get
@@ -119,7 +118,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.state", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.state", ReadOnly = true)]
         public SimState State
         {
             get
@@ -129,7 +128,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.simnumber", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.simnumber", ReadOnly = true)]
         public string SimNumber
         {
             get
@@ -139,7 +138,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.mcc", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.mcc", ReadOnly = true)]
         public int Mcc
         {
             get
@@ -149,7 +148,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.mnc", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.mnc", ReadOnly = true)]
         public string Mnc
         {
             get
@@ -159,7 +158,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.apns", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.apns", ReadOnly = true)]
         public string Apns
         {
             get
@@ -172,7 +171,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", MaxSize = 64, IsExportable = false, PossibleValues = nameof(Apns), IsPossibleValuesDynamic = true, ComponentAttributeName = "#.preferredapn")]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", MaxSize = 64, IsExportable = false, PossibleValues = nameof(Apns), IsPossibleValuesDynamic = true, ComponentAttributeName = "#.preferredapn")]
         public string PreferredApn
         {
             get
@@ -227,7 +226,7 @@ namespace Ion.Services.Core.Cellular
                 // The State getter refreshes the status first, so this checks current SIM
                 // presence. When the SIM is not READY, nothing is sent to the device and the
                 // method returns false.
-                if (State == SimState.READY)
+                if (State == SimState.Ready)
                 {
                     bool changed = removeApnList.Count > 0 || changedApnList.Count > 0 || addApnList.Count > 0;
                     m_Logger.Log(TraceModule.GLOBAL, TraceLevel.VERBOSE, "Added " + addApnList.Count + " " + String.Join(",", addApnList.Select(x => "'" + x.Name + "'")));
@@ -349,7 +348,7 @@ namespace Ion.Services.Core.Cellular
             m_IsActiveDataSim = isDefault;
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.carrier", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.carrier", ReadOnly = true)]
         public string Carrier
         {
             get
@@ -359,7 +358,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.imsi", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.imsi", ReadOnly = true)]
         public string Imsi
         {
             get
@@ -369,7 +368,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true, ComponentAttributeName = "#.dataenabled")]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true, ComponentAttributeName = "#.dataenabled")]
         public bool DataEnabled
         {
             get
@@ -385,7 +384,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true, ComponentAttributeName = "#.dataroamingenabled")]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true, ComponentAttributeName = "#.dataroamingenabled")]
         public bool DataRoamingEnabled
         {
             get
@@ -402,7 +401,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.assumeioneuicc")]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.assumeioneuicc")]
         public bool AssumeIonEUICC
         {
             get
@@ -418,7 +417,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.datastate", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.datastate", ReadOnly = true)]
         public DataState DataState
         {
             get
@@ -428,7 +427,7 @@ namespace Ion.Services.Core.Cellular
             }
         }
 
-        [Framework.Property(ReadAccess = Framework.AccessLevel.Partner, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.isactivedatasim", ReadOnly = true)]
+        [Framework.Property(ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = false, ComponentAttributeName = "#.isactivedatasim", ReadOnly = true)]
         public bool IsActiveDataSim
         {
             get

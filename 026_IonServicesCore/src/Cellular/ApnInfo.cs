@@ -126,7 +126,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.name", MaxSize = 64, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.name", MaxSize = 64, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Name
 		{
 			get
@@ -140,7 +140,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.apn", MaxSize = 64, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.apn", MaxSize = 64, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Apn
 		{
 			get
@@ -154,7 +154,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.username", MaxSize = 64, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.username", MaxSize = 64, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Username
 		{
 			get
@@ -168,7 +168,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.password", MaxSize = 512, IsPassword = true, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.password", MaxSize = 512, IsPassword = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Password
 		{
 			get
@@ -182,7 +182,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.proxy", MaxSize = 128, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.proxy", MaxSize = 128, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Proxy
 		{
 			get
@@ -196,7 +196,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.port", MinValue = 0, MaxValue = 65535, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.port", MinValue = 0, MaxValue = 65535, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public ushort Port
 		{
 			get

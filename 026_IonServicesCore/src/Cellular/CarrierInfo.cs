@@ -83,7 +83,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.name", IsPublic = true, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.name", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Name
 		{
 			get
@@ -97,7 +97,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.mcc", MinValue = 0, MaxValue = 999, ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.mcc", MinValue = 0, MaxValue = 999, ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public int Mcc
 		{
 			get
@@ -111,7 +111,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.mnc", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.mnc", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public string Mnc
 		{
 			get

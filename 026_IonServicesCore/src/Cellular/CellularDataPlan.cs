@@ -68,7 +68,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.blockaudiovideostreaming", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.blockaudiovideostreaming", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public bool BlockAudioVideoStreaming
 		{
 			get
@@ -82,7 +82,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.blockrecordedclip", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.blockrecordedclip", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public bool BlockRecordedClip
 		{
 			get
@@ -96,7 +96,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.blocksysinfo", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.blocksysinfo", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public bool BlockSysInfo
 		{
 			get
@@ -110,7 +110,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.blockfirmwareupdate", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
+		[PropertyAttribute(ComponentAttributeName = "#.blockfirmwareupdate", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService", IsExportable = true)]
 		public bool BlockFirmwareUpdate
 		{
 			get
@@ -124,7 +124,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.gpssamplingovercellular", MinValue = 0, MaxValue = 3600, MeasuringUnit = "sec", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[PropertyAttribute(ComponentAttributeName = "#.gpssamplingovercellular", MinValue = 0, MaxValue = 3600, MeasuringUnit = "sec", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public int GpsSamplingOverCellular
 		{
 			get
@@ -138,7 +138,7 @@ namespace Ion.Services.Core.Cellular
 			}
 		}
 
-		[PropertyAttribute(ComponentAttributeName = "#.systemresourcesamplingovercellular", MinValue = 0, MaxValue = 3600, MeasuringUnit = "sec", ReadAccess = AuthorizationLevel.Operator, HttpServiceName = "system", ServiceName = "MetadataService")]
+		[PropertyAttribute(ComponentAttributeName = "#.systemresourcesamplingovercellular", MinValue = 0, MaxValue = 3600, MeasuringUnit = "sec", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "MetadataService")]
 		public int SystemResourceSamplingOverCellular
 		{
 			get

@@ -104,7 +104,7 @@ namespace Ion.Services.Core.Cellular
             get
             {
                 // Always READY, whatever the card's real state.
-                return Framework.Android.SimState.READY; // we do not have any more information
+                return Framework.Android.SimState.Ready; // we do not have any more information
             }
         }
 
@@ -216,7 +216,7 @@ namespace Ion.Services.Core.Cellular
         {
             get
             {
-                return Framework.Android.DataState.CONNECTED;
+                return Framework.Android.DataState.Connected;
             }
         }
 
@@ -293,6 +293,14 @@ namespace Ion.Services.Core.Cellular
         {
             // Returns null, not an empty list, so callers must check for null.
             return null;
+        }
+
+        /// <summary>
+        /// Nothing is stored for a SIM (its values are read live), so there is nothing to remove.
+        /// </summary>
+        public bool Remove()
+        {
+            return true;
         }
 
         #endregion

@@ -28,7 +28,7 @@ namespace Ion.Services.Core.Data
             lock (m_LockObject)
             {
                 base.StartRecording();
-                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.eSensorController_Accelerometer, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.ACCELEROMETER, NewSensoryDeviceData);
             }
         }
 
@@ -38,7 +38,7 @@ namespace Ion.Services.Core.Data
             {
                 // Unregister before the base stop so that no callback arrives after recording has
                 // stopped.
-                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.eSensorController_Accelerometer, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.ACCELEROMETER, NewSensoryDeviceData);
                 base.StopRecording();
             }
         }

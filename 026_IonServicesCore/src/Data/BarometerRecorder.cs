@@ -28,7 +28,7 @@ namespace Ion.Services.Core.Data
                 base.StartRecording();
                 // Registered after the base start so the first callback already sees recording as
                 // started.
-                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.eSensorController_Pressure, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.PRESSURE, NewSensoryDeviceData);
             }
         }
 
@@ -37,7 +37,7 @@ namespace Ion.Services.Core.Data
             lock (m_LockObject)
             {
                 // Unregistered first so no callback runs after the base has stopped.
-                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.eSensorController_Pressure, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.PRESSURE, NewSensoryDeviceData);
                 base.StopRecording();
             }
         }

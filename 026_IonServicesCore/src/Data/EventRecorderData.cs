@@ -12,7 +12,6 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Core;
 using Ion.Services.Core.Common;
-using Ion.Services.Source;
 using System.IO;
 
 namespace Ion.Services.Core.Data
@@ -45,7 +44,7 @@ namespace Ion.Services.Core.Data
         private SampleBlockingQueue<EventManagerArgs> m_EventQueue = new SampleBlockingQueue<EventManagerArgs>(5);
 		private int m_WriteEventsToFileThreadId = -1;
         private bool m_StopWriteEventsToFile = true;
-        private RetentionType m_RetentionType = RetentionType.NbRecordedEvents;
+        private RetentionType m_RetentionType = RetentionType.records;
         private int m_Retention = 100;
         private int m_CurrentNbRecordedEvents = 0;
         private long m_LastId = -1;
@@ -351,14 +350,14 @@ namespace Ion.Services.Core.Data
                     if (args != null)
                     {
                         // Archive event file
-                        if (m_RetentionType == RetentionType.NbRecordedEvents)
+                        if (m_RetentionType == RetentionType.records)
                         {
                             // Archiving happens before the write, so with Retention 100 the 101st
                             // event starts a fresh live file.
                             if (m_CurrentNbRecordedEvents >= m_Retention)
                                 ArchiveEvents();
                         }
-                        else if (m_RetentionType == RetentionType.NbDaysRecordedEvents)
+                        else if (m_RetentionType == RetentionType.days)
                         {
                             // Age is measured from when the first event was written to the current
                             // file (or from the first event's ticks after a parse), not from each

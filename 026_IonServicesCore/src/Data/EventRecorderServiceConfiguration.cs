@@ -33,12 +33,12 @@ namespace Ion.Services.Core.Data
                     // 180. All other boards get queue retention and no Retention value.
                     if (bt == BoardInfoBoardType.BOARD_TYPE_ACTIONCAM2)
                     {
-                        this["RetentionType"] = Common.RetentionType.Timebase.ToString();
+                        this["RetentionType"] = Common.RetentionType.days.ToString();
                         this["Retention"] = 180;
                     }
                     else
                     {
-                        this["RetentionType"] = Common.RetentionType.Queue;
+                        this["RetentionType"] = Common.RetentionType.records;
                     }
 
                     ts.Complete();

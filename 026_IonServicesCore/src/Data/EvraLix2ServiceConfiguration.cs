@@ -1,7 +1,6 @@
 using Ion.Framework;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.MonitoredResources;
 using Ion.Framework.Service;
 using System.Transactions;
 using System.Xml.XPath;

@@ -420,7 +420,7 @@ namespace Ion.Services.Core.Data
             // trackpoints
             using (StreamWriter sw = new StreamWriter(resultPath))
             {
-                if (format == MetadataOutputFormat.Gpx11 || format == MetadataOutputFormat.Gpx10)
+                if (format == MetadataOutputFormat.Gpx || format == MetadataOutputFormat.Gpx)
                 {
                     BoardInfoString oemName = new BoardInfoString();
                     BoardInfoWrapper.GetOemName(ref oemName);
@@ -445,7 +445,7 @@ namespace Ion.Services.Core.Data
 
                 foreach (XElement elem in InternalXPathQuery(xpath, startDate, endDate))
                 {
-                    if (format == MetadataOutputFormat.Gpx11 || format == MetadataOutputFormat.Gpx10)
+                    if (format == MetadataOutputFormat.Gpx || format == MetadataOutputFormat.Gpx)
                     {
                         // Consecutive trackpoints with the same status (case-insensitive) share
                         // one <trkseg>. A status change closes the open segment and starts a new
@@ -511,7 +511,7 @@ namespace Ion.Services.Core.Data
                     temp_gps_status = elem.Attribute("status").Value;
                 }
 
-                if (format == MetadataOutputFormat.Gpx11 || format == MetadataOutputFormat.Gpx10)
+                if (format == MetadataOutputFormat.Gpx || format == MetadataOutputFormat.Gpx)
                 {
                     // Closes the last segment only if at least one point was written. With no
                     // matching points, the output is an empty <trk>.
@@ -590,7 +590,7 @@ namespace Ion.Services.Core.Data
                     }
 
                     DateTime positionTimestamp;
-                    if (position.Status == GpsStatus.GPS_STATUS_VALID)
+                    if (position.Status == GpsStatus.Online)
                     {
                         positionTimestamp = position.Timestamp;
                     }
@@ -657,7 +657,7 @@ namespace Ion.Services.Core.Data
                                 // records whether data at that time came from a valid fix, and it
                                 // is the source for both the Range property and the file lookup in
                                 // queries.
-                                index.AddOrUpdateIndex(MetadataProvider.Gps, positionTimestamp, position.Status == GpsStatus.GPS_STATUS_VALID ? MetadataSourceStatus.Valid : MetadataSourceStatus.Invalid);
+                                index.AddOrUpdateIndex(MetadataProvider.Gps, positionTimestamp, position.Status == GpsStatus.Online ? MetadataSourceStatus.Ready : MetadataSourceStatus.NoData);
                                 index.SaveIndex();
                             }
                         }

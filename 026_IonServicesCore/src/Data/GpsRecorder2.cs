@@ -82,7 +82,7 @@ namespace Ion.Services.Core.Data
 
                         // Without a fix only the status is stored, so gaps in coverage remain
                         // visible in the record.
-                        if (position.Status == GpsStatus.eGps)
+                        if (position.Status == GpsStatus.Online)
                         {
                             record.Latitude = position.Latitude;
                             record.Longitude = position.Longitude;

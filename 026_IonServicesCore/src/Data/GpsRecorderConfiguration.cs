@@ -15,8 +15,8 @@ namespace Ion.Services.Core.Data
             // RecordMode is derived from the older Enabled flag: true gives Enabled and false
             // gives Disabled. When Enabled is absent, the default is AlwaysOn. The guard applies
             // this only when RecordMode is not already stored.
-            var originStr = this["Enabled"] != null ? (((bool)this["Enabled"]) ? Media.Common.RecordMode.Enabled : Media.Common.RecordMode.Disabled).ToString() :
-                     Media.Common.RecordMode.AlwaysOn.ToString();
+            var originStr = this["Enabled"] != null ? (((bool)this["Enabled"]) ? Media.Common.RecordMode.RecordContinuous : Media.Common.RecordMode.NotRecorded).ToString() :
+                     Media.Common.RecordMode.RecordContinuous.ToString();
             GenericConfigurationGuard<string>("RecordMode", originStr);
             GenericConfigurationGuard<int>("Sampling", 120);
         }

@@ -28,7 +28,7 @@ namespace Ion.Services.Core.Data
                 base.StartRecording();
                 // Registered inside the lock after the base start so the callback already sees
                 // m_Started set.
-                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.eSensorController_Gyroscope, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.GYROSCOPE, NewSensoryDeviceData);
             }
         }
 
@@ -37,7 +37,7 @@ namespace Ion.Services.Core.Data
             lock (m_LockObject)
             {
                 // Unregistered first so no sample arrives after the base stop.
-                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.eSensorController_Gyroscope, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.GYROSCOPE, NewSensoryDeviceData);
                 base.StopRecording();
             }
         }

@@ -28,7 +28,7 @@ namespace Ion.Services.Core.Data
                 base.StartRecording();
                 // Registered under the same lock as the base start so a Stop cannot interleave
                 // between them.
-                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.eSensorController_Magnetometer, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.MAGNETOMETER, NewSensoryDeviceData);
             }
         }
 
@@ -37,7 +37,7 @@ namespace Ion.Services.Core.Data
             lock (m_LockObject)
             {
                 // Unregistered before the base stop so that no late callback inserts a record.
-                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.eSensorController_Magnetometer, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.MAGNETOMETER, NewSensoryDeviceData);
                 base.StopRecording();
             }
         }

@@ -28,7 +28,7 @@ namespace Ion.Services.Core.Data
                 base.StartRecording();
                 // Registered after the base start so the first sample is not dropped by the
                 // m_Started check.
-                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.eSensorController_Orientation, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().RegisterClient(SensoryDeviceManager.SensorType.ORIENTATION, NewSensoryDeviceData);
             }
         }
 
@@ -37,7 +37,7 @@ namespace Ion.Services.Core.Data
             lock (m_LockObject)
             {
                 // Unregistered first so no sample is recorded after the base has stopped.
-                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.eSensorController_Orientation, NewSensoryDeviceData);
+                SensoryDeviceMonitor.GetInstance().UnregisterClient(SensoryDeviceManager.SensorType.ORIENTATION, NewSensoryDeviceData);
                 base.StopRecording();
             }
         }

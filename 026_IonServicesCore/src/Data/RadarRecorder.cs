@@ -1,6 +1,6 @@
 using System;
 using Ion.Framework;
-using Ion.Framework.Core.SensoryDeviceManager;
+using static Ion.Framework.Core.SensoryDeviceManager;
 using Ion.Framework.Data;
 using Ion.Framework.Logging;
 
@@ -49,7 +49,7 @@ namespace Ion.Services.Core.Data
 						RadarRecord record = new RadarRecord
 						{
 							Timestamp = radarData.TimestampUtc,
-							Distance = (double)radarData.ZAxisNeg
+							Distance = (int)radarData.ZAxisNeg
 						};
 						// The insert is not awaited; the last timestamp advances even if the
 						// insert later fails.

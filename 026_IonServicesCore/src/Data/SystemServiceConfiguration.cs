@@ -164,7 +164,7 @@ namespace Ion.Services.Core.Data
             base.GenericConfigurationGuard("GpsDefaultLatitudePosition", 0.0D);
             base.GenericConfigurationGuard("CommandConsoleEnabled", false);
             base.GenericConfigurationGuard("ExternalTriggerCaptureModeEnabled", false);
-            base.GenericConfigurationGuard("ExternalTriggerCaptureMode", ExternalTriggerCaptureMode.LegacyCaptureStyle.ToString());
+            base.GenericConfigurationGuard("ExternalTriggerCaptureMode", ExternalTriggerCaptureMode.Synchronized.ToString());
 
             base.GenericConfigurationGuard("NetLogsEnabled", true);
             base.GenericConfigurationGuard("PosixTimezone", string.Empty);

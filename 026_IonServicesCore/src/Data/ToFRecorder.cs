@@ -1,6 +1,6 @@
 using System;
 using Ion.Framework;
-using Ion.Framework.Core.SensoryDeviceManager;
+using static Ion.Framework.Core.SensoryDeviceManager;
 using Ion.Framework.Data;
 using Ion.Framework.Logging;
 
@@ -21,7 +21,7 @@ namespace Ion.Services.Core.Data
 			lock (m_LockObject)
 			{
 				base.StartRecording();
-				SensoryDeviceMonitor.GetInstance().RegisterClient(SensorType.TOF, NewSensoryDeviceData);
+				SensoryDeviceMonitor.GetInstance().RegisterClient(SensorType.TIME_OF_FLIGHT, NewSensoryDeviceData);
 			}
 		}
 
@@ -31,7 +31,7 @@ namespace Ion.Services.Core.Data
 			{
 				// Unregistering before the base stop ends new callbacks first, and the m_Started
 				// check drops any that still arrive.
-				SensoryDeviceMonitor.GetInstance().UnregisterClient(SensorType.TOF, NewSensoryDeviceData);
+				SensoryDeviceMonitor.GetInstance().UnregisterClient(SensorType.TIME_OF_FLIGHT, NewSensoryDeviceData);
 				base.StopRecording();
 			}
 		}

@@ -60,7 +60,7 @@ namespace Ion.Services.Core.DebugControl
                 } 
                 else
                 {
-                    logger.Log(TraceModulesNetSys.Component, TraceLevel.Error, "Could not get an instance of the Debug Control hardware access!");
+                    logger.Log(TraceModule.Component, TraceLevel.Error, "Could not get an instance of the Debug Control hardware access!");
                 }
                 return ms_Inst;
             }

@@ -3,6 +3,7 @@ using System.Linq;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core.Haptics
 {

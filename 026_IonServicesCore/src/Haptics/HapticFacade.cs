@@ -110,14 +110,14 @@ namespace Ion.Services.Core.Haptics
         internal static readonly Dictionary<PredifinedHapticsPattern, Pattern> PATTERNS
             = new Dictionary<PredifinedHapticsPattern, Pattern>()
             {
-                { PredifinedHapticsPattern.ShortVibrate,   SHORT_PATTERN },
-                { PredifinedHapticsPattern.LongVibrate,    LONG_PATTERN },
+                { PredifinedHapticsPattern.Short,   SHORT_PATTERN },
+                { PredifinedHapticsPattern.Long,    LONG_PATTERN },
                 { PredifinedHapticsPattern.RecordingStop,  RECORDING_STOP_PATTERN },
                 { PredifinedHapticsPattern.Identify,       INDENTIFY_PATTERN },
                 { PredifinedHapticsPattern.ButtonPressed,  BUTTONPRESSED_PATTERN },
                 { PredifinedHapticsPattern.QRCodeSuccess,  QRCODESUCCESS_PATTERN },
                 { PredifinedHapticsPattern.QRCodeError,    QRCODEERROR_PATTERN },
-                { PredifinedHapticsPattern.SnapshotTaken,  SNAPSHOT_SUCCESS_PATTERN }
+                { PredifinedHapticsPattern.SnapshotSuccess,  SNAPSHOT_SUCCESS_PATTERN }
             };
 
         private static HapticFacade ms_Inst = null;
@@ -167,7 +167,7 @@ namespace Ion.Services.Core.Haptics
                 }
                 else
                 {
-                    logger.Log(TraceModulesNetSys.Component, TraceLevel.Error, "Could not get an instance of the Haptic hardware access!");
+                    logger.Log(TraceModule.Component, TraceLevel.Error, "Could not get an instance of the Haptic hardware access!");
                 }
                 return ms_Inst;
             }
@@ -286,7 +286,7 @@ namespace Ion.Services.Core.Haptics
                         }
                         else
                         {
-                            this.m_Logger.Log(TraceModulesNetSys.Component, TraceLevel.Warning, string.Format("Unmanaged HapticStartPattern Error, returned: {0}", ret));
+                            this.m_Logger.Log(TraceModule.Component, TraceLevel.Warning, string.Format("Unmanaged HapticStartPattern Error, returned: {0}", ret));
                         }
 
                         // Returns null for a one-shot pattern or a failed start; a handle is
@@ -341,7 +341,7 @@ namespace Ion.Services.Core.Haptics
                 }
                 else
                 {
-                    this.m_Logger.Log(TraceModulesNetSys.Component, TraceLevel.Warning, string.Format("Unmanaged HapticStopPattern Error, returned: {0}", result));
+                    this.m_Logger.Log(TraceModule.Component, TraceLevel.Warning, string.Format("Unmanaged HapticStopPattern Error, returned: {0}", result));
                 }
             }
 

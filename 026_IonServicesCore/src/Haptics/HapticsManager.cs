@@ -6,6 +6,7 @@ using Ion.Framework;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Core.Haptics
 {

@@ -3,9 +3,7 @@ namespace Ion.Services.Core.IlluminationDevices
     using System;
     using System.Collections.Generic;
     using Ion.Framework;
-    using Ion.Framework.Attributes;
     using Ion.Framework.Core;
-    using Ion.Framework.EventManager;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
     using Ion.Services.Core.Common;
@@ -78,7 +76,7 @@ namespace Ion.Services.Core.IlluminationDevices
         /// Illumination device constructor
         /// </summary>
         public AimFlirIlluminator(int id, int boardId) :
-            base(id, boardId, IlluminationDeviceType.AimLight)
+            base(id, boardId, IlluminationDeviceType.AimFlir)
         {
 
             // report properties

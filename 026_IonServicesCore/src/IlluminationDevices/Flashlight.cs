@@ -5,9 +5,7 @@ namespace Ion.Services.Core.IlluminationDevices
     using System.Transactions;
 
     using Ion.Framework;
-    using Ion.Framework.Attributes;
     using Ion.Framework.Core;
-    using Ion.Framework.EventManager;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
     using Ion.Framework.Service;
@@ -206,29 +204,29 @@ namespace Ion.Services.Core.IlluminationDevices
                     result = Convert.ToInt32(Math.Round(result * 50.0));
 
                     // HC Flashlight management.
-                    HealthCondition Condition = m_HealthMgr.CurrentHealthCondition(new List<HealthConditionType>() { HealthConditionType.BatteryLevel, HealthConditionType.CpuTemperature });
+                    HealthCondition Condition = m_HealthMgr.CurrentHealthCondition(new List<HealthConditionType>() { HealthConditionType.BatteryCurrent, HealthConditionType.Temperature });
 
                     // The checks run in order, so CPU overheat takes precedence and turns the
                     // light fully off.
-                    if (Condition == HealthCondition.CpuTemperatureCritical)
+                    if (Condition == HealthCondition.Defcon_1)
                     {
                         result = 0; // Turn off flashlight
                     }
-                    else if (Condition == HealthCondition.BatteryLevelLow)
+                    else if (Condition == HealthCondition.Defcon_3)
                     {
                         // Convert.ToInt32 rounds halves to even. For example, 250 * 0.75 = 187.5
                         // becomes 188, and 50 * 0.75 = 37.5 becomes 38.
                         result = Convert.ToInt32(result * 0.75);
                     }
-                    else if (Condition == HealthCondition.BatteryLevelCritical)
+                    else if (Condition == HealthCondition.Defcon_1)
                     {
                         result = Convert.ToInt32(result * 0.50);
                     }
-                    else if (Condition == HealthCondition.BatteryLevelEmpty)
+                    else if (Condition == HealthCondition.Defcon_0)
                     {
                         result = Convert.ToInt32(result * 0.25);
                     }
-                    else if (Condition >= HealthCondition.BatteryTemperatureNormal)
+                    else if (Condition >= HealthCondition.Nothreat)
                     {
                         result = Convert.ToInt32(result * 0.10);
                     }

@@ -4,9 +4,7 @@ namespace Ion.Services.Core.IlluminationDevices
     using System.Collections.Generic;
     using System.Text;
     using Ion.Framework;
-    using Ion.Framework.Attributes;
     using Ion.Framework.Core;
-    using Ion.Framework.EventManager;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
     using Ion.Services.Core.Common;
@@ -36,7 +34,7 @@ namespace Ion.Services.Core.IlluminationDevices
         /// Flir illumination device constructor
         /// </summary>
         public FlirIlluminator(int id, int boardId) :
-            base(id, boardId, IlluminationDeviceType.IrLight)
+            base(id, boardId, IlluminationDeviceType.Flir)
         {
             StringBuilder sb = new StringBuilder();
             // Builds eight entries, 1000000 / 2^6 through 1000000 / 2^13, with integer division:

@@ -5,9 +5,7 @@ namespace Ion.Services.Core.IlluminationDevices
     using System.Diagnostics;
 
     using Ion.Framework;
-    using Ion.Framework.Attributes;
     using Ion.Framework.Core;
-    using Ion.Framework.EventManager;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
     using Ion.Framework.Service;
@@ -15,6 +13,7 @@ namespace Ion.Services.Core.IlluminationDevices
     using Ion.Services.Core.Data;
     using Ion.Framework.TimerManager;
     using System.Transactions;
+    using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
     /// <summary>
     /// Base Illumination device

@@ -6,7 +6,6 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Common;
-using Ion.Services.Core.Devices;
 using Ion.Services.Media.Common;
 
 namespace Ion.Services.Core.IlluminationDevices
@@ -20,7 +19,7 @@ namespace Ion.Services.Core.IlluminationDevices
         private const string ADDON_ID = "ADDON_ZENVONIA_ILL";
 
         public ZenvoniaIlluminator(int id, int boardId)
-            : base(id, boardId, IlluminationDeviceType.ZenvoniaIlluminator)
+            : base(id, boardId, IlluminationDeviceType.Zenvonia)
         {
             AddPropertyRegInfo("Mode");
             AddPropertyRegInfo("Brightness");
@@ -128,7 +127,7 @@ namespace Ion.Services.Core.IlluminationDevices
         /// </summary>
         [Property(ComponentAttributeName = "#.mode",
                   IsPossibleValuesDynamic = true, PossibleValues = "ModePossibleValues",
-                  IsPublic = true, IsExportable = true, ReadAccess = ReadAccessAttribute.AccessLevel.Application,
+                  IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public string Mode
         {
@@ -153,7 +152,7 @@ namespace Ion.Services.Core.IlluminationDevices
         /// Retrives or set the Brightness level
         /// </summary>
         [Property(ComponentAttributeName = "#.brightness", MinValue = 0, MaxValue = 100,
-                  IsPublic = true, IsExportable = true, ReadAccess = ReadAccessAttribute.AccessLevel.Application,
+                  IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public int Brightness
         {
@@ -172,7 +171,7 @@ namespace Ion.Services.Core.IlluminationDevices
         }
 
         [Property(ComponentAttributeName = "#.beamwidthenabled",
-                  IsPublic = true, IsExportable = true, ReadAccess = ReadAccessAttribute.AccessLevel.Application,
+                  IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public bool BeamWidthEnabled
         {
@@ -189,7 +188,7 @@ namespace Ion.Services.Core.IlluminationDevices
 
         private const int MAX_BEAMWIDTH = 105;
 
-        [Property(ComponentAttributeName = "#.beamwidth", MinValue = 0, MaxValue = 105, IsPublic = true, IsExportable = true, ReadAccess = ReadAccessAttribute.AccessLevel.Application, HttpServiceName = "system", ServiceName = "SystemService")]
+        [Property(ComponentAttributeName = "#.beamwidth", MinValue = 0, MaxValue = 105, IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
         public int BeamWidth
         {
             get
@@ -208,7 +207,7 @@ namespace Ion.Services.Core.IlluminationDevices
         }
 
         [Property(ComponentAttributeName = "#.maxbeamwidth", ReadOnly = true,
-                  IsPublic = true, IsExportable = false, ReadAccess = ReadAccessAttribute.AccessLevel.Application,
+                  IsPublic = true, IsExportable = false, ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public int MaxBeamWidth
         {
@@ -223,7 +222,7 @@ namespace Ion.Services.Core.IlluminationDevices
 
         [Property(ComponentAttributeName = "#.associatedvideoinputid",
                   PossibleValues = "AssociatedVideoInputIdPossibleValues", IsPossibleValuesDynamic = true,
-                  ReadAccess = ReadAccessAttribute.AccessLevel.Application,
+                  ReadAccess = IonRole.Poweruser,
                   IsPublic = true, IsExportable = true,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public int AssociatedVideoInputId
@@ -259,7 +258,7 @@ namespace Ion.Services.Core.IlluminationDevices
                     case 2:
                         return "0,1,2";
                     default:
-                        m_Logger.Log((TraceModule)TraceModulesNetSys.Component, TraceLevel.Critical, string.Format("Invalid number of video inputs ({0}).", inputCount));
+                        m_Logger.Log(TraceModule.Component, TraceLevel.Critical, string.Format("Invalid number of video inputs ({0}).", inputCount));
                         // With only "0" allowed, no sensor can be linked, because SENSOR_ID_LUT
                         // has no entry for id 0.
                         return "0";
@@ -268,7 +267,7 @@ namespace Ion.Services.Core.IlluminationDevices
         }
 
         [Property(ComponentAttributeName = "#.linktosensor",
-                  IsPublic = true, IsExportable = true, ReadAccess = ReadAccessAttribute.AccessLevel.Application,
+                  IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser,
                   HttpServiceName = "system", ServiceName = "SystemService")]
         public bool LinkToSensor
         {

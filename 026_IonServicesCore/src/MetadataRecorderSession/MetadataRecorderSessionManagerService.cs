@@ -19,7 +19,7 @@ namespace Ion.Services.Core.MetadataRecorderSession
     [ServiceIdentifier("MetadataRecorderSessionManagerService")]
     [ServiceCategory("12C7EA86-8128-4A6A-8688-472407A0B4C1")]
     [ServiceVersion("1.0")]
-    [HealthCheck("MetadataRecorderSessionManagerService", "Metadata Recorder Session Manager Service", "internalservice", "Internal Services", HealthCheckState.Inactive)]
+    [HealthCheck("MetadataRecorderSessionManagerService", "Metadata Recorder Session Manager Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class MetadataRecorderSessionManagerService : BaseService,
         IEventSubscribers,
         IMetadataRecorderSessionManager,
@@ -53,20 +53,20 @@ namespace Ion.Services.Core.MetadataRecorderSession
 
                 m_SessionMgrStart = DateTime.UtcNow;
 
-                m_ArchiveConfiguration = new ArchiveConfiguration(RecorderType.MetadataRecorder, "auto", METADATA_ARCHIVE_FOLDER);
+                m_ArchiveConfiguration = new ArchiveConfiguration(RecorderType.Metadata, "auto", METADATA_ARCHIVE_FOLDER);
 
                 // Needs an active archive profile; if there is none, the exception is caught below
                 // and health is set to Error.
                 InitDatabase();
 
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                 return true;
             }
             catch (Exception exception)
             {
                 m_Logger.Log(TraceModule.MetadataRecorderSessionManager, "Initialization error", exception);
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitializationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 return false;
             }
         }

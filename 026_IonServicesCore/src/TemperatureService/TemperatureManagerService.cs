@@ -25,7 +25,7 @@ namespace Ion.Services.Core.TemperatureService
     [ServiceIdentifier("TemperatureManagerService")]
     [ServiceCategory("9d9ca6f6-e421-48ee-96f4-8785d1340881")]
     [ServiceVersion("1.0")]
-    [HealthCheck("TemperatureManagerService", "Temperature Service", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("TemperatureManagerService", "Temperature Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class TemperatureManagerService : BaseMultipleInstanceService<ITemperatureSensor>, ITemperatureManagerService, IDisposable
     {
         private int m_PublicCount;
@@ -35,6 +35,8 @@ namespace Ion.Services.Core.TemperatureService
         /// so ids never fall below the highest id already stored.
         /// </summary>
         private static int s_Id = 0;
+        // DataObject keeps its id lock to its own subclasses; this counter is guarded by its own lock.
+        private static readonly object s_IdLock = new object();
         private bool m_UpdatedUniqueId = false;
         private ITemperatureSensor m_DefaultSensor = null;
 
@@ -62,8 +64,8 @@ namespace Ion.Services.Core.TemperatureService
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -162,7 +164,7 @@ namespace Ion.Services.Core.TemperatureService
                     if (temperatureSensorConfiguration == null)
                     {
                         int id;
-                        lock (DataObject.s_UniqueIdLockObject)
+                        lock (s_IdLock)
                         {
                             id = s_Id++;
                         }
@@ -190,7 +192,7 @@ namespace Ion.Services.Core.TemperatureService
                 // Only the first sensor flagged SupportsShutdown is changed. Dictionary order
                 // decides which one that is when several qualify.
                 var thermalSensor = (from x in m_InstanceDictionary.Values where x is ITemperatureSensorConfigured select (ITemperatureSensorConfigured)x
-                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.SupportsShutdown) select y).FirstOrDefault();
+                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.HasShutdown) select y).FirstOrDefault();
 
                 if (thermalSensor != null)
                 {
@@ -230,7 +232,7 @@ namespace Ion.Services.Core.TemperatureService
             try
             {
                 var thermalSensor = (from x in m_InstanceDictionary.Values where x is ITemperatureSensorConfigured select (ITemperatureSensorConfigured)x
-                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.SupportsShutdown) select y).FirstOrDefault();
+                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.HasShutdown) select y).FirstOrDefault();
 
                 if (thermalSensor != null)
                 {
@@ -254,7 +256,7 @@ namespace Ion.Services.Core.TemperatureService
             try
             {
                 var thermalSensor = (from x in m_InstanceDictionary.Values where x is ITemperatureSensorConfigured select (ITemperatureSensorConfigured)x
-                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.SupportsRecovery) select y).FirstOrDefault();
+                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.HasRecovery) select y).FirstOrDefault();
 
                 if (thermalSensor != null)
                 {
@@ -292,7 +294,7 @@ namespace Ion.Services.Core.TemperatureService
             try
             {
                 var thermalSensor = (from x in m_InstanceDictionary.Values where x is ITemperatureSensorConfigured select (ITemperatureSensorConfigured)x
-                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.SupportsRecovery) select y).FirstOrDefault();
+                                     into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.HasRecovery) select y).FirstOrDefault();
 
                 if (thermalSensor != null)
                 {
@@ -339,7 +341,7 @@ namespace Ion.Services.Core.TemperatureService
         private void ValidateThermalParameters(List<PropertyDescription> properties)
         {
             var thermalSensor = (from x in m_InstanceDictionary.Values where x is ITemperatureSensorConfigured select (ITemperatureSensorConfigured)x
-                                 into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.SupportsRecovery) select y).FirstOrDefault();
+                                 into y where y.Configuration.HasFlag(HWTemperatureSensorConfiguration.HasRecovery) select y).FirstOrDefault();
 
             if (thermalSensor != null)
             {
@@ -349,7 +351,7 @@ namespace Ion.Services.Core.TemperatureService
 
         public static void UpdateMaxUniqueId(int NewMaxUniqId)
         {
-            lock (DataObject.s_UniqueIdLockObject)
+            lock (s_IdLock)
             {
                 // Only raises the counter. A stored maximum of 7 makes the next id 8, and a lower
                 // maximum leaves it unchanged.

@@ -32,7 +32,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
     [ServiceIdentifier("BodyCamService")]
     [ServiceCategory("8CA45392-D3E3-4A90-BC36-EB9E8300F9BC")]
     [ServiceVersion("1.0")]
-    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.BootInProgress)]
+    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.initializing)]
     class BodyCamService : BaseBodyCamService, IEventSubscribers, IDataTransferWatcher
     {
         #region Constants
@@ -161,7 +161,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Fail;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializeDatabaseError);
                 return false;
             }
@@ -297,12 +297,12 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Fail;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializeError);
                 m_Logger.Log(TraceModule.TRACE_WEB_DEBUG, "BodyCamService initialization error:", e);
                 return false;
             }
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 

@@ -39,7 +39,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
                 "Body Camera",
                  "internalservice",
                  "Internal Services",
-                 Ion.Framework.HealthCheckState.Unknown)]
+                 Ion.Framework.HealthCheckState.unknown)]
     internal class BodyCam2025Service : Common.BaseBodyCamService, Bwc2025Menu.Interfaces.IMenuBridge, IEventSubscribers
     {
         #region Constants
@@ -284,7 +284,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
                 m_Logger.Log(TraceModule.IONSYSTEM, Ion.Framework.Logging.TraceLevel.Error, string.Format("{0}", e));
                 // Any other failure while loading the configuration marks the service Critical and
                 // stops initialization.
-                HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Critical;
+                HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.critical;
                 Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, Ion.Framework.HealthCheckErrorCode.ConfigLoadError);
                 return false;
             }
@@ -367,13 +367,13 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
             }
             catch (Exception exception)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Critical;
+                HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.critical;
                 Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, Ion.Framework.HealthCheckErrorCode.Error);
                 m_Logger.Log(TraceModule.BODYCAMERA, "BodyCamService initialization error:", exception);
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Ok;
+            HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.healthy;
             return true;
         }
 

@@ -136,7 +136,7 @@ namespace Ion.Services.Core.BodyCamService.Common
             {
                 // A base start-up failure is reported to the health monitor as stopped, with a
                 // start-up failure code, before returning false.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Stopped;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.disabled;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceStartupFailure);
                 return false;
             }

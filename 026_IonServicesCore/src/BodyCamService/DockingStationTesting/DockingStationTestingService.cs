@@ -34,7 +34,7 @@ namespace Ion.Services.Core.BodyCamService.DockingStationTesting
     [ServiceIdentifier("DockingStationTestingService")]
     [ServiceCategory("614277C7-F126-4CB9-98DF-12A9A3C433D9")]
     [ServiceVersion("1.0")]
-    [HealthCheck("DockingStationTestingService", "Docking Station Testing Service", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("DockingStationTestingService", "Docking Station Testing Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class DockingStationTestingService : BaseService, IEventSubscribers
     {
         /// <summary>
@@ -196,7 +196,7 @@ namespace Ion.Services.Core.BodyCamService.DockingStationTesting
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DATABASE_INITIALIZE_FAILED);
 
                 return false;
@@ -210,7 +210,7 @@ namespace Ion.Services.Core.BodyCamService.DockingStationTesting
             {
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.SERVICE_INITIALIZE_FAILED);
 
                     return false;
@@ -245,14 +245,14 @@ namespace Ion.Services.Core.BodyCamService.DockingStationTesting
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.SERVICE_INITIALIZE_FAILED);
                 m_Logger.Log(TraceModule.MODULE_BODYCAM, "DockingStationTestingService initialization error:", ex);
 
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 
             return true;
         }

@@ -1457,7 +1457,7 @@ namespace Ion.FirmwareUpdate
                     {
                         Directory.CreateDirectory(destDirPath);
                     }
-                    using (var stream = TransactedFile.CreateFileStream(destFilePath, TransactedFile.CreationOption.CreationOption_Default))
+                    using (var stream = TransactedFile.CreateFileStream(destFilePath, TransactedFile.CreationOption.OpenAlways))
                     {
                         using (var writer = new StreamWriter(stream, Encoding.UTF8))
                         {

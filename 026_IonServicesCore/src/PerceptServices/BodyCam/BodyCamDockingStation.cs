@@ -11,6 +11,8 @@ using Ion.Services.Media.Common;
 using System.Net.NetworkInformation;
 using System.Collections.Generic;
 using System.IO;
+using Action = System.Action;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 
 namespace Ion.Services.Core.PerceptServices.BodyCam
 {
@@ -69,7 +71,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
         public BodyCamDockingStation(Action<DockerState> stateBroadcastCallback, bool testConfig = false)
         {
-            m_State = DockerState.Zero;
+            m_State = DockerState.INITIAL_STATE;
             m_CpuManager = CpuManager.GetInstance();
             m_DockerFound = m_CpuManager.CheckDockingState();
             m_OffloadMinLevel = 0;
@@ -296,20 +298,20 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
             if (DockerFound)
             {
-                if (DockerStateMode.AUTOMATIC == m_DockerStateMode)
+                if (DockerStateMode.Automatic == m_DockerStateMode)
                 {
-                    m_DockerStateMode = DockerStateMode.MANUAL_CHARGING;
-                    UpdateState(DockerState.Zero, "Manual mode change: Automatic -> Manual_Charging");
+                    m_DockerStateMode = DockerStateMode.Manual_Charging;
+                    UpdateState(DockerState.INITIAL_STATE, "Manual mode change: Automatic -> Manual_Charging");
                 }
-                else if (DockerStateMode.MANUAL_CHARGING == m_DockerStateMode)
+                else if (DockerStateMode.Manual_Charging == m_DockerStateMode)
                 {
-                    m_DockerStateMode = DockerStateMode.MANUAL_OFFLOAD;
-                    UpdateState(DockerState.Two, "Manual mode change: Manual_Charging -> Manual_Offload");
+                    m_DockerStateMode = DockerStateMode.Manual_Offload;
+                    UpdateState(DockerState.OFFLOAD_STATE, "Manual mode change: Manual_Charging -> Manual_Offload");
                 }
                 else
                 {
-                    m_DockerStateMode = DockerStateMode.AUTOMATIC;
-                    UpdateState(DockerState.One, "Manual mode change: Manual_Offload -> Automatic");
+                    m_DockerStateMode = DockerStateMode.Automatic;
+                    UpdateState(DockerState.CHARGING_STATE, "Manual mode change: Manual_Offload -> Automatic");
                 }
 
                 SetOledStatus(true);
@@ -324,9 +326,9 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         /// </summary>
         public bool ForceOffload()
         {
-            if ((DockerState.Zero != m_State) && (true == m_OffloadPresent) && CanSwitchToOnline())
+            if ((DockerState.INITIAL_STATE != m_State) && (true == m_OffloadPresent) && CanSwitchToOnline())
             {
-                if (m_State != DockerState.Two)
+                if (m_State != DockerState.OFFLOAD_STATE)
                 {
                     m_ForceOffload = true;
                     m_StateChanged.Set();
@@ -436,7 +438,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         // charge/trickle and Ethernet timeouts begin from the mode change.
                         if (prevDockerStateMode != m_DockerStateMode)
                         {
-                            if (DockerStateMode.AUTOMATIC == m_DockerStateMode)
+                            if (DockerStateMode.Automatic == m_DockerStateMode)
                             {
                                 m_StateStopwatch.Restart();
                                 m_Eth0Stopwatch.Restart();
@@ -458,15 +460,15 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             // mode was.
                             if (false == DockerFound)
                             {
-                                m_DockerStateMode = DockerStateMode.AUTOMATIC;
+                                m_DockerStateMode = DockerStateMode.Automatic;
 
                                 SetOledStatus(false);
-                                if (m_State != DockerState.Zero)
+                                if (m_State != DockerState.INITIAL_STATE)
                                 {
-                                    UpdateState(DockerState.Zero, "Dock removed");
+                                    UpdateState(DockerState.INITIAL_STATE, "Dock removed");
                                 }
                             }
-                            else if (DockerStateMode.AUTOMATIC == m_DockerStateMode)
+                            else if (DockerStateMode.Automatic == m_DockerStateMode)
                             {
                                 ManageAutomaticDockingStationState();
                             }
@@ -523,15 +525,15 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         {
             switch (m_State)
             {
-                case DockerState.Zero:
+                case DockerState.INITIAL_STATE:
                     ManageAutomaticInitialState();
                     break;
 
-                case DockerState.One:
+                case DockerState.CHARGING_STATE:
                     ManageAutomaticChargingState();
                     break;
 
-                case DockerState.Two:
+                case DockerState.OFFLOAD_STATE:
                     ManageAutomaticOnlineState();
                     break;
 
@@ -543,13 +545,13 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         private void ManageManualDockingStationState()
         {
             // 3rd state is the manual offload state (DUAL / ETH0)
-            if ((DockerStateMode.MANUAL_OFFLOAD == m_DockerStateMode) && m_OffloadPresent)
+            if ((DockerStateMode.Manual_Offload == m_DockerStateMode) && m_OffloadPresent)
             {
                 ManageManualOffloadState();
                 return;
             }
 
-            if (DockerStateMode.MANUAL_CHARGING == m_DockerStateMode)
+            if (DockerStateMode.Manual_Charging == m_DockerStateMode)
             {
                 ManageManualChargingState();
             }
@@ -563,11 +565,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         private void ManageAutomaticInitialState()
         {
             // The initial state we want to enter is state 'One'. If the battery level has a correct level, and the offload is enabled, then we go in another state
-            DockerState nextState = DockerState.One;
+            DockerState nextState = DockerState.CHARGING_STATE;
 
             if (CanSwitchToOnline())
             {
-                nextState = DockerState.Two;
+                nextState = DockerState.OFFLOAD_STATE;
             }
 
             UpdateState(nextState, $"Automatic initial state decision based on battery/offload thresholds, levels: {m_CurrentLevel} {m_OffloadMinLevel} {m_BatteryHysteresisLevel}");
@@ -581,7 +583,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             if (!m_OffloadPresent)
             {
                 // Go to state CHARGER if offload is not present
-                UpdateState(DockerState.One, "Offload disabled");
+                UpdateState(DockerState.CHARGING_STATE, "Offload disabled");
                 return;
             }
 
@@ -593,7 +595,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 if (m_Eth0Stopwatch.Elapsed.Seconds > 20)
                 {
                     // Go to CHARGER state if eth0 fails to be present within timeout
-                    UpdateState(DockerState.One, $"Eth0 not connected within timeout. EthernetConnected={m_EthernetConnected}, ActiveInterface={m_ActiveInterface}, Elapsed={m_Eth0Stopwatch.Elapsed.Seconds}s, Timeout={20}s");
+                    UpdateState(DockerState.CHARGING_STATE, $"Eth0 not connected within timeout. EthernetConnected={m_EthernetConnected}, ActiveInterface={m_ActiveInterface}, Elapsed={m_Eth0Stopwatch.Elapsed.Seconds}s, Timeout={20}s");
                     m_StateStopwatch.Restart();
                 }
             }
@@ -632,7 +634,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         string cause = (m_CurrentLevel < m_OffloadMinLevel)
                             ? $"Battery level below offload minimum. Level={m_CurrentLevel}, Min={m_OffloadMinLevel}"
                             : $"Offload trickling timeout reached. Elapsed={m_StateStopwatch.Elapsed.TotalSeconds}s, Timeout={m_TricklingTime}s";
-                        UpdateState(DockerState.One, cause);
+                        UpdateState(DockerState.CHARGING_STATE, cause);
                         m_StateStopwatch.Restart();
                     }
                 }
@@ -651,7 +653,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 // the current state.
                 if (m_ForceOffload || m_NoWaitOnline || (m_StateStopwatch.Elapsed.TotalSeconds > m_ChargeTime))
                 {
-                    UpdateState(DockerState.Two, $"Automatic charging completed. ForceOffload={m_ForceOffload}, NoWaitOnline={m_NoWaitOnline}, Elapsed={m_StateStopwatch.Elapsed.TotalSeconds}s, ChargeTime={m_ChargeTime}s, levels: {m_CurrentLevel} {m_OffloadMinLevel} {m_BatteryHysteresisLevel}");
+                    UpdateState(DockerState.OFFLOAD_STATE, $"Automatic charging completed. ForceOffload={m_ForceOffload}, NoWaitOnline={m_NoWaitOnline}, Elapsed={m_StateStopwatch.Elapsed.TotalSeconds}s, ChargeTime={m_ChargeTime}s, levels: {m_CurrentLevel} {m_OffloadMinLevel} {m_BatteryHysteresisLevel}");
                     m_StateStopwatch.Restart();
                 }
             }
@@ -666,12 +668,12 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
         public void ManageManualChargingState()
         {
-            UpdateState(DockerState.One, "Manual charging mode");
+            UpdateState(DockerState.CHARGING_STATE, "Manual charging mode");
         }
 
         public void ManageManualOffloadState()
         {
-            UpdateState(DockerState.Two, "Manual offload mode");
+            UpdateState(DockerState.OFFLOAD_STATE, "Manual offload mode");
 
             if (!m_TestConfig)
             {
@@ -693,7 +695,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             m_Logger.Log(TraceModule.TRACE_SYSTEM, TraceLevel.L_INFO, "DockingStationThread - Battery level. Set to automatic.");
                         }
 
-                        m_DockerStateMode = DockerStateMode.AUTOMATIC;
+                        m_DockerStateMode = DockerStateMode.Automatic;
                         SetOledStatus(false);
                     }
                 }
@@ -884,7 +886,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 if (displayOn)
                 {
                     m_Screen.DisplayTimeout = 10000;
-                    m_Screen.CurrentScreen = PerceptScreens.DOCKINGSTATION;
+                    m_Screen.CurrentScreen = PerceptScreens.Dck;
                 }
             }
         }
@@ -926,13 +928,13 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 {
                     m_StateChangeFlickerCount = 0;
                 }
-                else if ((m_StateChangeFlickerCount > 6) && (DockerState.Zero != newState))
+                else if ((m_StateChangeFlickerCount > 6) && (DockerState.INITIAL_STATE != newState))
                 {
                     m_Logger.Log(TraceModule.TRACE_APPLICATION, TraceLevel.L_WARNING, "UpdateState: Too much toggling");
 
                     var requestedState = newState;
-                    newState = DockerState.Zero;
-                    transitionCause = $"Transition overridden due to rapid toggling (>6 in 30s). Original request ({requestedState}) was redirected to {DockerState.Zero}";
+                    newState = DockerState.INITIAL_STATE;
+                    transitionCause = $"Transition overridden due to rapid toggling (>6 in 30s). Original request ({requestedState}) was redirected to {DockerState.INITIAL_STATE}";
 
                     // If the station is already in Zero, there is nothing to redirect to. The
                     // docking thread then blocks for 10 s so the loop cannot keep requesting the
@@ -951,7 +953,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 m_State = newState;
 
                 // Leaving the Zero state suspends recording, returning to it resumes recording
-                if (oldState == DockerState.Zero)
+                if (oldState == DockerState.INITIAL_STATE)
                 {
                     m_SystemService.AndroidChargingSoundEnable(false);
                     if (null != m_Recorder)
@@ -960,7 +962,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         m_Recorder.SuspendRecorder = true;
                     }
                 }
-                else if (m_State == DockerState.Zero)
+                else if (m_State == DockerState.INITIAL_STATE)
                 {
                     m_SystemService.AndroidChargingSoundEnable(true);
                     if (null != m_Recorder)
@@ -971,18 +973,18 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
                 switch (m_State)
                 {
-                    case DockerState.Zero:
+                    case DockerState.INITIAL_STATE:
                         UndockedModeInit();
                         break;
 
-                    case DockerState.One:
+                    case DockerState.CHARGING_STATE:
                         ChargingModeInit();
                         // Reset force offload at first entry so that we are able to detect that the next change to zero comes from the state command
                         // and not from the state get resetting it
                         m_ForceOffload = false;
                         break;
 
-                    case DockerState.Two:
+                    case DockerState.OFFLOAD_STATE:
                         // Cleared on every entry into Two, so the Ethernet MAC copy and discovery
                         // restart run once more on the first online pass after Ethernet is up.
                         m_EthMacChanged = false;

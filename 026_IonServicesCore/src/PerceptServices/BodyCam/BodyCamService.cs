@@ -10,13 +10,10 @@ using System.Threading;
 using System.Xml.Linq;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Git;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Framework.TimerManager;
-using Ion.Services.Core.Buttons;
-using Ion.Services.Core.Cameras;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
 using Ion.Services.Core.DebugControl;
@@ -28,7 +25,6 @@ using Ion.Services.Core.PerceptServices.QrCodeHelper;
 using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 using Ion.Services.Core.PowerControl;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Streaming;
 using PowerSupplyType = Ion.Services.Core.PerceptServices.Common.PowerSupplyType;
 
 #endregion
@@ -40,7 +36,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
     [ServiceIdentifier("BodyCamService")]
     [ServiceCategory("8CA45392-D3E3-4A90-BC36-EB9E8300F9BC")]
     [ServiceVersion("1.0")]
-    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("BodyCamService", "Body Camera", "internalservice", "Internal Services", HealthCheckState.unknown)]
     internal class BodyCamService : BaseBodyCamService, IEventSubscribers, IDataTransferWatcher
     {
         #region Constructors and Destructors
@@ -107,8 +103,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Exceptions);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
             return true;
@@ -167,10 +163,10 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 if (minLevelValue + hysteresisValue > 80)
                 {
                     if (hysteresisDescription != null)
-                        hysteresisDescription.Status = AttributeStatus.ErrorOutOfRange;
+                        hysteresisDescription.Status = AttributeStatus.invalid;
 
                     if (minLevelDescription != null)
-                        minLevelDescription.Status = AttributeStatus.ErrorOutOfRange;
+                        minLevelDescription.Status = AttributeStatus.invalid;
                 }
             }
 
@@ -232,7 +228,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 // is cleared only when a configuration change reports calibrated.
                 if (orientationIsCalibratedProperty != null && !Convert.ToBoolean(orientationIsCalibratedProperty.Value))
                 {
-                    m_Warning |= PerceptWarning.warningUncalibratedMagnetometer;
+                    m_Warning |= PerceptWarning.OrientationNotCalibrated;
                 }
                 // The cache cleaning thread writes to /proc, so it is started only on real
                 // hardware.
@@ -258,13 +254,13 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Configuration);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.TRACEMODULE_BODYCAM, "BodyCamService initialization error:", e);
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 
@@ -395,8 +391,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             HttpServiceName = "system",
             ServiceName = "BodyCamService",
             IsExportable = true,
-            ReadAccess = AuthenticationLevel.USER,
-            WriteAccess = AuthenticationLevel.ADMIN)]
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Administrator)]
         public override bool WearerIdRequired
         {
             get
@@ -420,8 +416,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             HttpServiceName = "system",
             ServiceName = "BodyCamService",
             IsExportable = true,
-            ReadAccess = AuthenticationLevel.USER,
-            WriteAccess = AuthenticationLevel.ADMIN)]
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Administrator)]
         public override bool WearerIdResetWhenCharging
         {
             get
@@ -436,7 +432,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.currentwearerid", HttpServiceName = "system", ServiceName = "BodyCamService", IsExportable = false, ReadAccess = AuthenticationLevel.SUPERADMIN ,ReadOnly = false, MaxSize = 24)]
+        [Property(ComponentAttributeName = "#.currentwearerid", HttpServiceName = "system", ServiceName = "BodyCamService", IsExportable = false, ReadAccess = IonRole.Superuser ,ReadOnly = false, MaxSize = 24)]
         public override string CurrentWearerId
         {
             get
@@ -477,7 +473,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.currentwearerlanguage", HttpServiceName = "system", ServiceName = "BodyCamService", IsExportable = false, ReadAccess = AuthenticationLevel.SUPERADMIN ,ReadOnly = false, PossibleValues = "en,fr")]
+        [Property(ComponentAttributeName = "#.currentwearerlanguage", HttpServiceName = "system", ServiceName = "BodyCamService", IsExportable = false, ReadAccess = IonRole.Superuser ,ReadOnly = false, PossibleValues = "en,fr")]
         public override string CurrentWearerLanguage
         {
             get
@@ -512,26 +508,26 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         protected override void OnRecorderNotReady()
         {
             // A one-shot warning. RefreshMainDisplayToDefault clears it after showing it once.
-            m_Warning |= PerceptWarning.warningRecorderNotReady;
+            m_Warning |= PerceptWarning.RecorderNotReady;
             RefreshDisplayScreenInformation();
-            m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+            m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
         }
 
         protected override void ShowRecordingInstructionScreen()
         {
-            m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+            m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
         }
 
         protected override void OnRecordingStateChanged(bool recordingStarted)
         {
             RefreshMainDisplayToDefault();
-            m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+            m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
         }
 
         /// <summary>
         /// Reports Unknown once the docking station has been released at shutdown.
         /// </summary>
-        public DockerState CurrentDockingState => m_DockingStation?.State ?? DockerState.Unknown;
+        public DockerState CurrentDockingState => m_DockingStation?.State ?? DockerState.INVALID_STATE;
 
         #endregion
 
@@ -542,7 +538,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             ServiceName = "BodyCamService",
             IsExportable = false,
             IsRebootRequired = false,
-            ReadAccess = AuthenticationLevel.SUPERADMIN,
+            ReadAccess = IonRole.Superuser,
             PossibleValues = "en,fr")]
         public string DefaultDisplayLanguage
         {
@@ -562,7 +558,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         }
 
         [Property(ComponentAttributeName = "#.silent", HttpServiceName = "system", ServiceName = "BodyCamService",
-            IsExportable = false, ReadAccess = AuthenticationLevel.SUPERADMIN)]
+            IsExportable = false, ReadAccess = IonRole.Superuser)]
         public override bool Silent
         {
             get
@@ -578,20 +574,20 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.issilentmodesupported", ReadAccess = AuthenticationLevel.SUPERADMIN,
+        [Property(ComponentAttributeName = "#.issilentmodesupported", ReadAccess = IonRole.Superuser,
             HttpServiceName = "system", ServiceName = "BodyCamService", ReadOnly = true)]
         public override bool IsSilentModeSupported => true;
 
-        [Property(ComponentAttributeName = "#.isprivacymodesupported", ReadAccess = AuthenticationLevel.SUPERADMIN,
+        [Property(ComponentAttributeName = "#.isprivacymodesupported", ReadAccess = IonRole.Superuser,
             HttpServiceName = "system", ServiceName = "BodyCamService", ReadOnly = true)]
         public override bool IsPrivacyModeSupported => true;
 
-        [Property(ComponentAttributeName = "#.ismutemodesupported", ReadAccess = AuthenticationLevel.SUPERADMIN,
+        [Property(ComponentAttributeName = "#.ismutemodesupported", ReadAccess = IonRole.Superuser,
             HttpServiceName = "system", ServiceName = "BodyCamService", ReadOnly = true)]
         public override bool IsMuteModeSupported => false;
 
         [Property(ComponentAttributeName = "#.offloadminlevel", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadAccess = AuthenticationLevel.SUPERADMIN, MinValue = 20, MaxValue = 50, MeasuringUnit = "%")]
+            ReadAccess = IonRole.Superuser, MinValue = 20, MaxValue = 50, MeasuringUnit = "%")]
         public int OffloadMinLevel
         {
             get
@@ -613,7 +609,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         }
 
         [Property(ComponentAttributeName = "#.hysteresislevel", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadAccess = AuthenticationLevel.SUPERADMIN, MinValue = 10, MaxValue = 30, MeasuringUnit = "%")]
+            ReadAccess = IonRole.Superuser, MinValue = 10, MaxValue = 30, MeasuringUnit = "%")]
         public int HysteresisLevel
         {
             get
@@ -633,7 +629,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         }
 
         [Property(ComponentAttributeName = "#.tricklingtime", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadAccess = AuthenticationLevel.SUPERADMIN, MinValue = 120, MaxValue = 600, MeasuringUnit = "sec")]
+            ReadAccess = IonRole.Superuser, MinValue = 120, MaxValue = 600, MeasuringUnit = "sec")]
         public int TricklingTime
         {
             get
@@ -653,7 +649,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         }
 
         [Property(ComponentAttributeName = "#.chargetime", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadAccess = AuthenticationLevel.SUPERADMIN, MinValue = 600, MaxValue = 2700, MeasuringUnit = "sec")]
+            ReadAccess = IonRole.Superuser, MinValue = 600, MaxValue = 2700, MeasuringUnit = "sec")]
         public int ChargeTime
         {
             get
@@ -672,7 +668,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.offloadpresent", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.SUPERADMIN)]
+        [Property(ComponentAttributeName = "#.offloadpresent", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Superuser)]
         public bool OffloadPresent
         {
             get => Convert.ToBoolean(m_Configuration["OffloadPresent"]);
@@ -687,7 +683,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.allowrtspstream", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.SUPERADMIN)]
+        [Property(ComponentAttributeName = "#.allowrtspstream", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Superuser)]
         public bool AllowRtspStream
         {
             get => Convert.ToBoolean(m_Configuration["AllowRtspStream"]);
@@ -703,7 +699,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         }
 
         [Property(ComponentAttributeName = "#.allowplaybackanddownload", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadAccess = AuthenticationLevel.SUPERADMIN)]
+            ReadAccess = IonRole.Superuser)]
         public bool AllowPlaybackAndDownload
         {
             get => Convert.ToBoolean(m_Configuration["AllowPlaybackAndDownload"]);
@@ -718,7 +714,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.preventplaybackoverwireless", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.SUPERADMIN)]
+        [Property(ComponentAttributeName = "#.preventplaybackoverwireless", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Superuser)]
         public bool PreventPlaybackOverWireless
         {
             get => Convert.ToBoolean(m_Configuration["PreventPlaybackOverWireless"]);
@@ -735,7 +731,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
         [Property(ComponentAttributeName = "#.allowprivacymode",
             HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadAccess = AuthenticationLevel.USER)]
+            ReadAccess = IonRole.User)]
         public bool AllowPrivacyMode
         {
             get => Convert.ToBoolean(m_Configuration["AllowPrivacyMode"]);
@@ -746,7 +742,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.disableshutdown", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.USER)]
+        [Property(ComponentAttributeName = "#.disableshutdown", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.User)]
         public bool DisableShutdown
         {
             get => Convert.ToBoolean(m_Configuration["DisableShutdown"]);
@@ -757,11 +753,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
         [Property(ComponentAttributeName = "#.isprivacymodeenabled", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadOnly = true, ReadAccess = AuthenticationLevel.SUPERADMIN)]
+            ReadOnly = true, ReadAccess = IonRole.Superuser)]
         public override bool IsPrivacyModeEnabled => base.IsPrivacyModeEnabled;
 
         [Property(ComponentAttributeName = "#.isdocked", HttpServiceName = "system", ServiceName = "BodyCamService", ReadOnly = true,
-            ReadAccess = AuthenticationLevel.SUPERADMIN)]
+            ReadAccess = IonRole.Superuser)]
         public override bool IsDocked
         {
             get
@@ -776,7 +772,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 return m_DockingStation?.DockerFound ?? false;
             }
         }
-        [Property(ComponentAttributeName = "#.autoaccesspoint", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.SUPERADMIN)]
+        [Property(ComponentAttributeName = "#.autoaccesspoint", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Superuser)]
         public bool AutoAccessPoint
         {
             get => Convert.ToBoolean(m_Configuration["AutoAccessPoint"]);
@@ -786,7 +782,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 m_Configuration["AutoAccessPoint"] = value;
             }
         }
-        [Property(ComponentAttributeName = "#.autoshutdownenabled", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.SUPERADMIN)]
+        [Property(ComponentAttributeName = "#.autoshutdownenabled", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Superuser)]
         public bool AutoShutdownEnabled
         {
             // Always reads false on hardware without auto shutdown support, whatever is stored.
@@ -798,7 +794,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.autoshutdowntime", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.SUPERADMIN, MinValue = 5, MaxValue = 300, MeasuringUnit = "min")]
+        [Property(ComponentAttributeName = "#.autoshutdowntime", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Superuser, MinValue = 5, MaxValue = 300, MeasuringUnit = "min")]
         public int AutoShutdownTime
         {
             get => Convert.ToInt32(m_Configuration["AutoShutdownTime"]);
@@ -811,19 +807,19 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.usb.type", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.ADMIN, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
+        [Property(ComponentAttributeName = "#.usb.type", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Administrator, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
         public Common.PowerSupplyType UsbType => Common.UsbHelper.SupplyType;
 
-        [Property(ComponentAttributeName = "#.usb.currentmax", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.ADMIN, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
+        [Property(ComponentAttributeName = "#.usb.currentmax", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Administrator, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
         public int MaxCurrent => Common.UsbHelper.MaxCurrent;
 
-        [Property(ComponentAttributeName = "#.usb.currentnow", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.ADMIN, ReadOnly = true, IsPublic = false, MeasuringUnit = "uV")]
+        [Property(ComponentAttributeName = "#.usb.currentnow", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Administrator, ReadOnly = true, IsPublic = false, MeasuringUnit = "uV")]
         public int NowCurrent => Common.UsbHelper.NowCurrent;
 
-        [Property(ComponentAttributeName = "#.usb.voltagenow", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.ADMIN, ReadOnly = true, IsPublic = false)]
+        [Property(ComponentAttributeName = "#.usb.voltagenow", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.Administrator, ReadOnly = true, IsPublic = false)]
         public int NowVoltage => Common.UsbHelper.NowVoltage;
 
-        [Property(ComponentAttributeName = "#.recordonboot", ReadAccess = AuthenticationLevel.USER, HttpServiceName = "system", ServiceName = "BodyCamService", WriteAccess=AuthenticationLevel.ADMIN)]
+        [Property(ComponentAttributeName = "#.recordonboot", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "BodyCamService", WriteAccess=IonRole.Administrator)]
         public bool RecordOnBoot
         {
             get => Convert.ToBoolean(m_Configuration["RecordOnBoot"]);
@@ -834,7 +830,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.alwaysrecord", ReadAccess = AuthenticationLevel.USER, HttpServiceName = "system", ServiceName = "BodyCamService", WriteAccess = AuthenticationLevel.ADMIN)]
+        [Property(ComponentAttributeName = "#.alwaysrecord", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "BodyCamService", WriteAccess = IonRole.Administrator)]
         public override bool AlwaysRecord
         {
             get => Convert.ToBoolean(m_Configuration["AlwaysRecord"]);
@@ -845,7 +841,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.poweroffshutdownenabled", ReadAccess = AuthenticationLevel.USER, HttpServiceName = "system", ServiceName = "BodyCamService", WriteAccess = AuthenticationLevel.ADMIN)]
+        [Property(ComponentAttributeName = "#.poweroffshutdownenabled", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "BodyCamService", WriteAccess = IonRole.Administrator)]
         public bool PowerOffShutdownEnabled
         {
             get => Convert.ToBoolean(m_Configuration["PowerOffShutdownEnabled"]);
@@ -856,7 +852,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.poweroffshutdowntime", ReadAccess = AuthenticationLevel.USER, ServiceName = "BodyCamService", WriteAccess = AuthenticationLevel.ADMIN, MinValue = 1, MaxValue = 720, MeasuringUnit = "min")]
+        [Property(ComponentAttributeName = "#.poweroffshutdowntime", ReadAccess = IonRole.User, ServiceName = "BodyCamService", WriteAccess = IonRole.Administrator, MinValue = 1, MaxValue = 720, MeasuringUnit = "min")]
         public int PowerOffShutdownTime
         {
             get => Convert.ToInt32(m_Configuration["PowerOffShutdownTime"]);
@@ -873,7 +869,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
         }
 
-        [Property(ComponentAttributeName = "#.allowrecordwhendocked", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = AuthenticationLevel.USER, WriteAccess = AuthenticationLevel.ADMIN)]
+        [Property(ComponentAttributeName = "#.allowrecordwhendocked", HttpServiceName = "system", ServiceName = "BodyCamService", ReadAccess = IonRole.User, WriteAccess = IonRole.Administrator)]
         public override bool AllowRecordWhenDocked
         {
             get => Convert.ToBoolean(m_Configuration["AllowRecordWhenDocked"]);
@@ -891,7 +887,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         }
 
         [Property(ComponentAttributeName = "#.isprerecordingallowed", HttpServiceName = "system", ServiceName = "BodyCamService",
-            ReadOnly = true, ReadAccess = AuthenticationLevel.SUPERADMIN)]
+            ReadOnly = true, ReadAccess = IonRole.Superuser)]
         public override bool IsPreRecordingAllowed
         {
             get
@@ -951,29 +947,29 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         {
             switch (fkScenario)
             {
-                case PerceptFKScenarios.SnapShot:
+                case PerceptFKScenarios.Snapshot:
                     // Only the snapshot warning is shown. It is cleared after being displayed
                     // once.
                     if (SnapshotRecorder != null &&
                         SnapshotRecorder.IsSnapshotEnabled("videoinput_1:0"))
                     {
-                        m_Warning |= PerceptWarning.warningSnapshot;
+                        m_Warning |= PerceptWarning.Snapshot;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
                     break;
-                case PerceptFKScenarios.NextDockerState:
+                case PerceptFKScenarios.DockingMode:
                     m_DockingStation?.SetNextDockerStateMode();
                     break;
-                case PerceptFKScenarios.MuteAudio:
+                case PerceptFKScenarios.ToggleMuteAudio:
                     ToggleMuteAudio();
                     break;
                 case PerceptFKScenarios.ToggleEventRecording:
                     ToggleEventRecording();
                     break;
-                case PerceptFKScenarios.ConfigReset:
+                case PerceptFKScenarios.ResetConfig:
                     m_DisplayScreens.RefreshMainDetail(m_DisplayScreens.GetString("loaddefault"));
-                    m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                    m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     IonLogger.GetInstance().Log(TraceModule.TRACEMODULE_BODYCAM, TraceLevel.TRACELEVEL_VERBOSE,
                         "Run scenario reset config");
                     LedManagerInst.HardwareReloadSettings();
@@ -984,7 +980,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     EventManager.GetInstance().FireAsync("BodyCamService", "System/ResetConfigurationTriggered", args);
                     break;
                 // The same button toggles public QR scanning on and off.
-                case PerceptFKScenarios.PublicQrCode:
+                case PerceptFKScenarios.ApnQrCode:
                     // Press on QR Scan button to stop it 
                     if (QrCodeHelperInst.QrCodeReaderStarted)
                     {
@@ -1050,17 +1046,17 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 // Status LED 2 is dimmed to 25 % intensity in privacy mode and set back to 100 %
                 // when it ends.
                 LedManagerInst.SetIntensity(LedId.LED_ID_STATUS_2, 100);
-                m_Warning &= ~PerceptWarning.warningPrivacyMode;
+                m_Warning &= ~PerceptWarning.Privacy;
                 RefreshMainDisplayToDefault();
-                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
             }
             else
             {
                 LedManagerInst.SetPrivacyMode(true);
                 LedManagerInst.SetIntensity(LedId.LED_ID_STATUS_2, 25);
-                m_Warning |= PerceptWarning.warningPrivacyMode;
+                m_Warning |= PerceptWarning.Privacy;
                 RefreshMainDisplayToDefault();
-                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
             }
 
             // Privacy mode forces the RTSP audio to mute, so audio and pre-recording are
@@ -1099,8 +1095,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     batteryFacade.SetChargingMode(true, true);
                     FireDischargeEvent(true);
                     LedManagerInst.SetTransportDischargeMode(true);
-                    m_Warning |= PerceptWarning.warningTransportDischarge;
-                    m_Warning &= ~(PerceptWarning.warningTransportCharge | PerceptWarning.warningTransportReady);
+                    m_Warning |= PerceptWarning.TransportDischarge;
+                    m_Warning &= ~(PerceptWarning.TransportCharge | PerceptWarning.TransportCharge);
                 }
                 else
                 {
@@ -1109,14 +1105,14 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         "Transport Mode Charging");
                     batteryFacade.SetChargingMode(false, false);
                     LedManagerInst.SetTransportChargeMode(true);
-                    m_Warning |= PerceptWarning.warningTransportCharge;
-                    m_Warning &= ~(PerceptWarning.warningTransportDischarge | PerceptWarning.warningTransportReady);
+                    m_Warning |= PerceptWarning.TransportCharge;
+                    m_Warning &= ~(PerceptWarning.TransportDischarge | PerceptWarning.TransportCharge);
                 }
 
                 //Refresh display
                 m_DisplayScreens.DisplayTimeout = -1;
                 RefreshMainDisplayToDefault();
-                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
 
                 // Polls every 250 ms until the mode is turned off or the reset event is set.
                 while (m_TransportModeOn && !m_TransportModeReset.WaitOne(250))
@@ -1140,10 +1136,10 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             LedManagerInst.SetTransportDischargeMode(false);
                             m_TransportModeBatLevelPhaseDone = true;
                             batteryFacade.SetChargingMode(true, false);
-                            m_Warning &= ~(PerceptWarning.warningTransportDischarge | PerceptWarning.warningTransportCharge);
-                            m_Warning |= PerceptWarning.warningTransportReady;
+                            m_Warning &= ~(PerceptWarning.TransportDischarge | PerceptWarning.TransportCharge);
+                            m_Warning |= PerceptWarning.TransportCharge;
                             RefreshMainDisplayToDefault();
-                            m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                            m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                             // Blocks the loop for 5 s after entering the ready state, so the
                             // unplug check starts 5 s later.
                             Thread.Sleep(5000);
@@ -1334,7 +1330,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 {
                     m_DisplayScreens.DisplayTimeout = -1;
                     m_DisplayScreens.RefreshMainDetail(string.Format("Upload: {0}/{1} ", currentEvidence, totalEvidence));
-                    m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                    m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                 }
                 else
                 {
@@ -1438,14 +1434,14 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         {
             // The first argument is passed as true, and the reboot reason is reported as power
             // lost.
-            SystemReboot.Reboot(true, RebootInfo.powerLost);
+            SystemReboot.Reboot(true, RebootInfo.LowBattery);
         }
 
         private void OnPowerOffShutdownTimerExpired(object context, TimerEventArgs args)
         {
             m_Logger.Log(TraceModule.TRACEMODULE_PERCEPT, TraceLevel.TRACELEVEL_WARNING,
                 $"PowerOffShutdown Triggered: Device received no power for {PowerOffShutdownTime} minute(s) and was shut down.");
-            SystemReboot.Reboot(true, RebootInfo.powerLost);
+            SystemReboot.Reboot(true, RebootInfo.LowBattery);
         }
 
         #region Private Methods
@@ -1516,11 +1512,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     }
                     else if (args.TopicName == "System/Shutdown")
                     {
-                        HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.ShutDown);
+                        HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Long);
                         m_DisplayScreens.DisplayTimeout = 60000;
-                        m_Warning |= PerceptWarning.warningGoingToShutdown;
+                        m_Warning |= PerceptWarning.Shutdown;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
                     else if (args.TopicName == "System/MicroCBooted")
                     {
@@ -1536,33 +1532,33 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         // and the event is dropped.
                         RebootInfo info = (RebootInfo)Enum.Parse(typeof(RebootInfo), Convert.ToString(args["info"]), true);
 
-                        if (shutdown && info == RebootInfo.lowBattery)
+                        if (shutdown && info == RebootInfo.LowBattery)
                         {
-                            m_Warning |= PerceptWarning.warningShutdownLowBattery;
+                            m_Warning |= PerceptWarning.ShutdownLowBattery;
                         }
                         else
                         {
                             if (shutdown)
                             {
-                                m_Warning |= PerceptWarning.warningGoingToShutdown;
+                                m_Warning |= PerceptWarning.Shutdown;
                             }
                             else
                             {
-                                m_Warning |= PerceptWarning.warningRebooting;
+                                m_Warning |= PerceptWarning.Reboot;
                             }
                         }
 
                         m_DisplayScreens.DisplayTimeout = 60000;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
                     else if (args.TopicName == "System/FirmwareUpgradeStarted")
                     {
                         // 600000 ms keeps the display on for 10 minutes during the upgrade.
                         m_DisplayScreens.DisplayTimeout = 600000;
-                        m_Warning |= PerceptWarning.warningFirmwareUpdate;
+                        m_Warning |= PerceptWarning.FirmwareUpdate;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                         // Set before the timers are refreshed, so both shutdown timers are
                         // cancelled during the upgrade.
                         m_FirmwareUpgradeStarted = true;
@@ -1572,11 +1568,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     else if (args.TopicName == "System/FirmwareUpgradeFailed")
                     {
                         m_DisplayScreens.DisplayTimeout = m_DefaultDisplayTimeout;
-                        m_Warning &= ~PerceptWarning.warningFirmwareUpdate;
-                        m_Warning |= PerceptWarning.warningFirmwareUpdateFailed;
+                        m_Warning &= ~PerceptWarning.FirmwareUpdate;
+                        m_Warning |= PerceptWarning.FirmwareUpdateFailed;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
-                        HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Error);
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
+                        HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeError);
                         // Cleared before the refresh, so the shutdown timers can run again.
                         m_FirmwareUpgradeStarted = false;
                         RefreshAutoShutdownTimer();
@@ -1585,9 +1581,9 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     else if (args.TopicName == "System/ResetConfigurationInitiated")
                     {
                         m_DisplayScreens.DisplayTimeout = 60000;
-                        m_Warning |= PerceptWarning.warningLoadDefaultConfig;
+                        m_Warning |= PerceptWarning.ResetConfiguration;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
                     else if (args.TopicName == "BodyCam/QrCodeReaderStarted")
                     {
@@ -1595,7 +1591,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
                         m_DisplayScreens.DisplayTimeout = 600000;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
 
                         LedManager.GetInstance().QRCodeMode(true);
                     }
@@ -1603,7 +1599,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     {
                         m_DisplayScreens.DisplayTimeout = m_DefaultDisplayTimeout;
                         RefreshMainDisplayToDefault();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
 
                         LedManager.GetInstance().QRCodeMode(false);
                         UpdateWearerId();
@@ -1642,7 +1638,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         {
                             ApplyAltetixQrCodeConfiguration(ionCfg);
 
-                            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.DoubleLongPulse);
+                            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Long);
 
                             // During initial setup the reader keeps running after a valid scan,
                             // except on the ION_R OEM.
@@ -1653,7 +1649,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         }
                         else
                         {
-                            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.MediumPulse);
+                            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Short);
                             // A failed scan writes Silent = false to the configuration. The
                             // ManageSilentMode(true) below turns the hardware silent again but
                             // leaves the stored value false.
@@ -1684,19 +1680,19 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             var warningState = m_Warning;
                             if (memoryFull)
                             {
-                                m_Warning |= PerceptWarning.warningMemoryFull;
-                                HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Error);
+                                m_Warning |= PerceptWarning.ArchiveFull;
+                                HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeError);
                             }
                             else
                             {
-                                m_Warning &= ~PerceptWarning.warningMemoryFull;
+                                m_Warning &= ~PerceptWarning.ArchiveFull;
                             }
                             // The display is refreshed only when the warning flags actually
                             // changed.
                             if (warningState != m_Warning)
                             {
                                 RefreshMainDisplayToDefault();
-                                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                             }
                         }
                         m_Logger.Log(TraceModule.TRACEMODULE_BODYCAM, TraceLevel.TRACELEVEL_VERBOSE,
@@ -1714,9 +1710,9 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             // run only on that first transition.
                             if (action == "removed")
                             {
-                                if (!m_Warning.HasFlag(PerceptWarning.warningStorageNoStorage))
+                                if (!m_Warning.HasFlag(PerceptWarning.StorageRemoved))
                                 {
-                                    m_Warning |= PerceptWarning.warningStorageNoStorage;
+                                    m_Warning |= PerceptWarning.StorageRemoved;
                                     refreshDisplay = true;
                                 }
                             }
@@ -1724,15 +1720,15 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             {
                                 // Ready clears all storage warnings, but only triggers a refresh
                                 // (with the error haptic) if one was set.
-                                if (m_Warning.HasFlag(PerceptWarning.warningStorageFull) ||
-                                    m_Warning.HasFlag(PerceptWarning.warningStorageNoStorage) ||
-                                    m_Warning.HasFlag(PerceptWarning.warningMemoryFull) ||
-                                    m_Warning.HasFlag(PerceptWarning.warningStorageNotInitialized))
+                                if (m_Warning.HasFlag(PerceptWarning.StorageFull) ||
+                                    m_Warning.HasFlag(PerceptWarning.StorageRemoved) ||
+                                    m_Warning.HasFlag(PerceptWarning.ArchiveFull) ||
+                                    m_Warning.HasFlag(PerceptWarning.UnformattedStorage))
                                 {
-                                    m_Warning &= ~PerceptWarning.warningStorageNotInitialized;
-                                    m_Warning &= ~PerceptWarning.warningStorageNoStorage;
-                                    m_Warning &= ~PerceptWarning.warningStorageFull;
-                                    m_Warning &= ~PerceptWarning.warningMemoryFull;
+                                    m_Warning &= ~PerceptWarning.UnformattedStorage;
+                                    m_Warning &= ~PerceptWarning.StorageRemoved;
+                                    m_Warning &= ~PerceptWarning.StorageFull;
+                                    m_Warning &= ~PerceptWarning.ArchiveFull;
                                     refreshDisplay = true;
                                 }
                             }
@@ -1740,18 +1736,18 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                             {
                                 // Added clears the same flags silently. The screen updates on the
                                 // next refresh.
-                                m_Warning &= ~PerceptWarning.warningStorageNotInitialized;
-                                m_Warning &= ~PerceptWarning.warningStorageNoStorage;
-                                m_Warning &= ~PerceptWarning.warningStorageFull;
-                                m_Warning &= ~PerceptWarning.warningMemoryFull;
+                                m_Warning &= ~PerceptWarning.UnformattedStorage;
+                                m_Warning &= ~PerceptWarning.StorageRemoved;
+                                m_Warning &= ~PerceptWarning.StorageFull;
+                                m_Warning &= ~PerceptWarning.ArchiveFull;
                                 refreshDisplay = false;
                             }
 
                             if (refreshDisplay)
                             {
                                 RefreshMainDisplayToDefault();
-                                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
-                                HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Error);
+                                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
+                                HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeError);
                             }
                         }
                     }
@@ -1760,7 +1756,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         if (args["status"] != null)
                         {
                             // Enum.Parse throws on an unknown status. The outer catch logs it.
-                            bool hasGPS = ((GpsStatus)Enum.Parse(typeof(GpsStatus), (string)args["status"], true)) == GpsStatus.Locked;
+                            bool hasGPS = ((GpsStatus)Enum.Parse(typeof(GpsStatus), (string)args["status"], true)) == GpsStatus.Online;
                             if (hasGPS)
                             {
                                 m_DisplayScreens.RefreshGPSStatus(true);
@@ -1803,10 +1799,10 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                                 // A new identify stops any pattern already running before starting
                                 // its own.
                                 m_IdentifyHaptics?.Stop();
-                                m_IdentifyHaptics = HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.IdentifyIon);
+                                m_IdentifyHaptics = HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Identify);
 
                                 m_DisplayScreens.DisplayTimeout = durationInSeconds * 1000;
-                                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                             }
                             else
                             {
@@ -1836,10 +1832,10 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                                     if (orientationIsCalibratedProperty != null &&
                                         Convert.ToBoolean(orientationIsCalibratedProperty.Value))
                                     {
-                                        m_Warning &= ~PerceptWarning.warningUncalibratedMagnetometer;
-                                        HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.IdleAfterShutDown);
+                                        m_Warning &= ~PerceptWarning.OrientationNotCalibrated;
+                                        HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Long);
                                         RefreshMainDisplayToDefault();
-                                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                                     }
                                 }
                                 else if (changedInfo.AttributeName.CompareTo("system.cellular.type") == 0)
@@ -1882,7 +1878,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     else if (args.TopicName == "Web/ServerReady")
                     {
                         RefreshDisplayScreenInformation();
-                        m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                        m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
                     else if (args.TopicName == "StreamManager/RegisterSink" ||
                              args.TopicName == "StreamManager/UnregisterSink")
@@ -1957,7 +1953,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         private void ToggleEventRecording()
         {
             // Any state other than Stopped, including test recording, counts as recording.
-            bool isRecording = CurrentRecordingState != PerceptRecordingState.Stopped;
+            bool isRecording = CurrentRecordingState != PerceptRecordingState.None;
             EventRecordingTriggered(isRecording);
         }
 
@@ -1971,7 +1967,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 // Middleware reset or unformatted
                 if (m_IsStorageReady)
                 {
-                    m_Warning |= PerceptWarning.warningStorageNoStorage;
+                    m_Warning |= PerceptWarning.StorageRemoved;
                     m_DisplayScreens.RefreshStorageStatus(false, false, false, 0);
                 }
                 else
@@ -1981,7 +1977,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             }
             else
             {
-                m_Warning &= ~PerceptWarning.warningStorageNoStorage;
+                m_Warning &= ~PerceptWarning.StorageRemoved;
 
                 bool unformatted = false;
                 bool isFull = false;
@@ -2002,11 +1998,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 if (unformatted)
                 {
                     m_DisplayScreens.RefreshStorageStatus(true, false, true, 0);
-                    m_Warning |= PerceptWarning.warningStorageNotInitialized;
+                    m_Warning |= PerceptWarning.UnformattedStorage;
                 }
                 else
                 {
-                    m_Warning &= ~PerceptWarning.warningStorageNotInitialized;
+                    m_Warning &= ~PerceptWarning.UnformattedStorage;
                 }
 
 
@@ -2015,11 +2011,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 if (isFull)
                 {
                     m_DisplayScreens.RefreshStorageStatus(true, true, false, 0);
-                    m_Warning |= PerceptWarning.warningStorageFull;
+                    m_Warning |= PerceptWarning.StorageFull;
                 }
                 else
                 {
-                    m_Warning &= ~PerceptWarning.warningStorageFull;
+                    m_Warning &= ~PerceptWarning.StorageFull;
                 }
             }
         }
@@ -2092,7 +2088,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             if (m_QRCodeScanError != null)
             {
                 RefreshMainDisplayToDefault();
-                m_DisplayScreens.CurrentScreen = PerceptScreens.screenMain;
+                m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                 RefreshQrDisplayTimer();
             }
         }
@@ -2189,9 +2185,9 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
             // The storage level is skipped while any storage warning is set, so a warning screen
             // is not overwritten.
-            if (!m_Warning.HasFlag(PerceptWarning.warningStorageFull) &&
-                !m_Warning.HasFlag(PerceptWarning.warningStorageNoStorage) &&
-                !m_Warning.HasFlag(PerceptWarning.warningStorageNotInitialized))
+            if (!m_Warning.HasFlag(PerceptWarning.StorageFull) &&
+                !m_Warning.HasFlag(PerceptWarning.StorageRemoved) &&
+                !m_Warning.HasFlag(PerceptWarning.UnformattedStorage))
             {
                 var storageElement = root.Elements("resource").FirstOrDefault(x => x.Attribute("name").Value == "storage");
                 if (storageElement != null && storageElement.Attribute("totalphysic") != null)
@@ -2210,7 +2206,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         if (total == 0)
                         {
                             m_DisplayScreens.RefreshStorageStatus(false, false, false, 0);
-                            m_Warning |= PerceptWarning.warningStorageNoStorage;
+                            m_Warning |= PerceptWarning.StorageRemoved;
                         }
                         else
                         {
@@ -2303,18 +2299,18 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             // Otherwise it shows either warnings or the recording state.
             if (!QrCodeHelperInst.QrCodeReaderStarted && !m_ClearanceIsUploading && string.IsNullOrEmpty(m_QRCodeScanError))
             {
-                if (m_Warning == PerceptWarning.warningNothing)
+                if (m_Warning == PerceptWarning.None)
                 {
                     // Locked so that the recording state cannot change between these checks.
                     lock (m_RecordingStateLock)
                     {
                         m_DisplayScreens.RefreshWarningStatus(null);
 
-                        if (CurrentRecordingState == PerceptRecordingState.Recording)
+                        if (CurrentRecordingState == PerceptRecordingState.CRecording)
                         {
                             m_DisplayScreens.RefreshRecordingStatus(true, false);
                         }
-                        else if (CurrentRecordingState == PerceptRecordingState.TestRecording)
+                        else if (CurrentRecordingState == PerceptRecordingState.ERecording)
                         {
                             m_DisplayScreens.RefreshRecordingStatus(true, true);
                         }
@@ -2328,89 +2324,89 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 {
                     // Low battery is not part of the chain below. Any later match overwrites its
                     // text.
-                    if (m_Warning.HasFlag(PerceptWarning.warningShutdownLowBattery))
+                    if (m_Warning.HasFlag(PerceptWarning.ShutdownLowBattery))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("shutdownlowbat"));
                     }
 
                     // The order sets priority: the first matching flag decides the text.
-                    if (m_Warning.HasFlag(PerceptWarning.warningGoingToShutdown))
+                    if (m_Warning.HasFlag(PerceptWarning.Shutdown))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("shutdown"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningPrivacyMode))
+                    else if (m_Warning.HasFlag(PerceptWarning.Privacy))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("privacy"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningTransportDischarge))
+                    else if (m_Warning.HasFlag(PerceptWarning.TransportDischarge))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("transportdischarge"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningTransportCharge))
+                    else if (m_Warning.HasFlag(PerceptWarning.TransportCharge))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("transportcharge"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningTransportReady))
+                    else if (m_Warning.HasFlag(PerceptWarning.TransportCharge))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("transportdisconnect"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningBodyCamConnectingToAp))
+                    else if (m_Warning.HasFlag(PerceptWarning.QrWifiConnecting))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("qrconnectingwifi"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningFirmwareUpdate))
+                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdate))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("firmwareupdate"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningLoadDefaultConfig))
+                    else if (m_Warning.HasFlag(PerceptWarning.ResetConfiguration))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("loaddefault"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningStorageFull))
+                    else if (m_Warning.HasFlag(PerceptWarning.StorageFull))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("estoragefull"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningMemoryFull))
+                    else if (m_Warning.HasFlag(PerceptWarning.ArchiveFull))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("estoragefull"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningStorageNoStorage))
+                    else if (m_Warning.HasFlag(PerceptWarning.StorageRemoved))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("enostorage"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningStorageNotInitialized))
+                    else if (m_Warning.HasFlag(PerceptWarning.UnformattedStorage))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("estoragenotinit"));
                     }
                     // REBOOT
-                    else if (m_Warning.HasFlag(PerceptWarning.warningRebooting))
+                    else if (m_Warning.HasFlag(PerceptWarning.Reboot))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("reboot"));
                     }
                     // FIRM_UP_FAIL
-                    else if (m_Warning.HasFlag(PerceptWarning.warningFirmwareUpdateFailed))
+                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdateFailed))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("firmwareupdatefailed"));
                         // Firmware update failed, snapshot and recorder not ready are one-shot.
                         // They are cleared once shown, so the next refresh moves on.
-                        m_Warning &= ~PerceptWarning.warningFirmwareUpdateFailed;
+                        m_Warning &= ~PerceptWarning.FirmwareUpdateFailed;
                     }
                     // SNAPSHOT
-                    else if (m_Warning.HasFlag(PerceptWarning.warningSnapshot))
+                    else if (m_Warning.HasFlag(PerceptWarning.Snapshot))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("snapshot"));
-                        m_Warning &= ~PerceptWarning.warningSnapshot;
+                        m_Warning &= ~PerceptWarning.Snapshot;
                     }
                     // IMU_UNCALIBRATED
-                    else if (m_Warning.HasFlag(PerceptWarning.warningUncalibratedMagnetometer))
+                    else if (m_Warning.HasFlag(PerceptWarning.OrientationNotCalibrated))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("uncalibratedMagnetometer"));
                     }
                     // Recorder is not ready
-                    else if (m_Warning.HasFlag(PerceptWarning.warningRecorderNotReady))
+                    else if (m_Warning.HasFlag(PerceptWarning.RecorderNotReady))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("recordernotready"));
-                        m_Warning &= ~PerceptWarning.warningRecorderNotReady;
+                        m_Warning &= ~PerceptWarning.RecorderNotReady;
                     }
                 }
             }
@@ -2424,18 +2420,18 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 }
 
                 // Priority screens
-                if (m_Warning.HasFlag(PerceptWarning.warningGoingToShutdown) ||
-                    m_Warning.HasFlag(PerceptWarning.warningLoadDefaultConfig) || m_Warning.HasFlag(PerceptWarning.warningFirmwareUpdate))
+                if (m_Warning.HasFlag(PerceptWarning.Shutdown) ||
+                    m_Warning.HasFlag(PerceptWarning.ResetConfiguration) || m_Warning.HasFlag(PerceptWarning.FirmwareUpdate))
                 {
-                    if (m_Warning.HasFlag(PerceptWarning.warningGoingToShutdown))
+                    if (m_Warning.HasFlag(PerceptWarning.Shutdown))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("shutdown"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningFirmwareUpdate))
+                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdate))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("firmwareupdate"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.warningLoadDefaultConfig))
+                    else if (m_Warning.HasFlag(PerceptWarning.ResetConfiguration))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("loaddefault"));
                     }
@@ -2504,11 +2500,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         private readonly int m_DefaultDisplayTimeout = 10000;
         private IHapticsActionInstance m_IdentifyHaptics;
         private string m_QRCodeScanError = null;
-        private DockerState m_DockerOldState = DockerState.Unknown;
+        private DockerState m_DockerOldState = DockerState.INVALID_STATE;
 
         private bool m_RecordOnBootup;
         private bool m_GpsConnected;
-        private PerceptWarning m_Warning = PerceptWarning.warningNothing;
+        private PerceptWarning m_Warning = PerceptWarning.None;
         private IonTimer m_AutoShutdownTimer;
         private IonTimer m_PowerOffShutdownTimer;
         private bool m_PowerOffShutdownScheduled;

@@ -222,7 +222,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             // state.
             DockFound = isConnected;
             EventManagerArgs args = new EventManagerArgs("BodyCam2025Service");
-            args["stationState"] = DockFound ? DockingStationState.Plugged : DockingStationState.Unplugged;
+            args["stationState"] = DockFound ? DockingStationState.Charging : DockingStationState.Undock;
 
             EventManager.GetInstance().FireAsync("BodyCam2025Service", "System/BodyCamDockingDetection", args);
 

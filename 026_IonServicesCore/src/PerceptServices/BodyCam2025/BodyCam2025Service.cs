@@ -14,11 +14,11 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Types;
 using Ion.Services.Bluetooth.Common;
 using Ion.Services.Cloud.Common;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Common.AssetGenerator;
+using Ion.Clearance.Common;
 using Ion.Services.Core.DebugControl;
 using Ion.Services.Core.Haptics;
 using Ion.Services.Core.Oled;
@@ -29,6 +29,7 @@ using Ion.Services.Core.PerceptServices.QrCodeHelper;
 using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 using Ion.Services.Media.Common;
 using Ion.Framework.TimerManager;
+using Action = System.Action;
 
 namespace Ion.Services.Core.PerceptServices.BodyCam2025
 {
@@ -37,7 +38,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
     [ServiceIdentifier("BodyCam2025Service")]
     [ServiceCategory("8CA45392-D3E3-4A90-BC36-EB9E8300F9BC")]
     [ServiceVersion("1.0")]
-    [HealthCheck("BodyCam2025Service", "Body Camera", "internalservice", "Internal Services", HealthCheckState.Undefined)]
+    [HealthCheck("BodyCam2025Service", "Body Camera", "internalservice", "Internal Services", HealthCheckState.unknown)]
     internal class BodyCam2025Service : Common.BaseBodyCamService, IMenuBridge, IEventSubscribers
     {
         #region Constants
@@ -193,8 +194,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             catch (Exception e)
             {
                 m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Error, $"{e}");
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Red;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.BROKEN_DATA_FILE);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
             return true;
@@ -278,12 +279,12 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Red;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.SERVICE_DLL_INIT_FAILED);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.TRACEUSER, "BodyCamService initialization error:", e);
                 return false;
             }
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Green;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 
@@ -400,7 +401,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         #region Ionapis
 
-        [Property(ComponentAttributeName = "#.iprofields", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#.iprofields", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = IonRole.Poweruser)]
         public string GarsavikFieldsIonApi
         {
             get
@@ -422,7 +423,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#.iprologin", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#.iprologin", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = IonRole.Poweruser)]
         public string GarsavikLoginIonApi
         {
             get
@@ -437,7 +438,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "weareridrequired", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#." + "weareridrequired", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = IonRole.Poweruser)]
         public override bool WearerIdRequired
         {
             get
@@ -454,7 +455,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "weareridresetwhencharging", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#." + "weareridresetwhencharging", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = true, ReadAccess = 4, WriteAccess = IonRole.Poweruser)]
         public override bool WearerIdResetWhenCharging
         {
             get
@@ -468,7 +469,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "currentwearerid", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = UserRole.Device, ReadOnly = false, MaxSize = 24)]
+        [Property(ComponentAttributeName = "#." + "currentwearerid", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = IonRole.Poweruser, ReadOnly = false, MaxSize = 24)]
         public override string CurrentWearerId
         {
             get
@@ -506,7 +507,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "currentwearerlanguage", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = UserRole.Device, ReadOnly = false, PossibleValues = "en,fr")]
+        [Property(ComponentAttributeName = "#." + "currentwearerlanguage", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = IonRole.Poweruser, ReadOnly = false, PossibleValues = "en,fr")]
         public override string CurrentWearerLanguage
         {
             get
@@ -523,7 +524,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "defaultdisplaylanguage", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, IsRebootRequired = false, ReadAccess = UserRole.Device, PossibleValues = "en,fr")]
+        [Property(ComponentAttributeName = "#." + "defaultdisplaylanguage", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, IsRebootRequired = false, ReadAccess = IonRole.Poweruser, PossibleValues = "en,fr")]
         public string DefaultDisplayLanguage
         {
             get
@@ -544,7 +545,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "offloadpresent", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "offloadpresent", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser)]
         public bool OffloadPresent
         {
             get
@@ -559,7 +560,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "allowrtspstream", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "allowrtspstream", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser)]
         public bool AllowRtspStream
         {
             get
@@ -573,7 +574,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "ismutemodeenabled", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true, ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "ismutemodeenabled", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true, ReadAccess = IonRole.Poweruser)]
         public bool IsMuteModeEnabled
         {
             get
@@ -588,7 +589,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "autoaccesspoint", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "autoaccesspoint", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser)]
         public bool AutoAccessPoint
         {
             get
@@ -602,7 +603,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "autoshutdownenabled", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "autoshutdownenabled", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser)]
         public bool AutoShutdownEnabled
         {
             get { return IsAutoShutdownSupported() && Convert.ToBoolean(m_Configuration["AutoShutdownEnabled"]); }
@@ -616,7 +617,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
         /// <summary>
         /// Minutes, 5..300, enforced by attribute validation.
         /// </summary>
-        [Property(ComponentAttributeName = "#." + "autoshutdowntime", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.Device, MinValue = 5, MaxValue = 300, MeasuringUnit = "min")]
+        [Property(ComponentAttributeName = "#." + "autoshutdowntime", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser, MinValue = 5, MaxValue = 300, MeasuringUnit = "min")]
         public int AutoShutdownTime
         {
             get { return Convert.ToInt32(m_Configuration["AutoShutdownTime"]); }
@@ -627,31 +628,31 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#.usb.type", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.R2E2, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
+        [Property(ComponentAttributeName = "#.usb.type", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
         public Common.PowerSupplyType UsbType
         {
             get { return Common.UsbHelper.SupplyType; }
         }
 
-        [Property(ComponentAttributeName = "#.usb.currentmax", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.R2E2, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
+        [Property(ComponentAttributeName = "#.usb.currentmax", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser, ReadOnly = true, IsPublic = false, MeasuringUnit = "uA")]
         public int MaxCurrent
         {
             get { return Common.UsbHelper.MaxCurrent; }
         }
 
-        [Property(ComponentAttributeName = "#.usb.currentnow", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.R2E2, ReadOnly = true, IsPublic = false, MeasuringUnit = "uV")]
+        [Property(ComponentAttributeName = "#.usb.currentnow", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser, ReadOnly = true, IsPublic = false, MeasuringUnit = "uV")]
         public int NowCurrent
         {
             get { return Common.UsbHelper.NowCurrent; }
         }
 
-        [Property(ComponentAttributeName = "#.usb.voltagenow", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = UserRole.R2E2, ReadOnly = true, IsPublic = false)]
+        [Property(ComponentAttributeName = "#.usb.voltagenow", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = IonRole.Poweruser, ReadOnly = true, IsPublic = false)]
         public int NowVoltage
         {
             get { return Common.UsbHelper.NowVoltage; }
         }
 
-        [Property(ComponentAttributeName = "#." + "recordonboot", ReadAccess = 4, HttpServiceName = "system", ServiceName = "BodyCam2025Service", WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#." + "recordonboot", ReadAccess = 4, HttpServiceName = "system", ServiceName = "BodyCam2025Service", WriteAccess = IonRole.Poweruser)]
         public bool RecordOnBoot
         {
             get
@@ -665,7 +666,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "allowrecordwhendocked", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = 4, WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#." + "allowrecordwhendocked", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadAccess = 4, WriteAccess = IonRole.Poweruser)]
         public override bool AllowRecordWhenDocked
         {
             get
@@ -684,7 +685,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "isprerecordingallowed", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true, ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "isprerecordingallowed", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true, ReadAccess = IonRole.Poweruser)]
         public override bool IsPreRecordingAllowed
         {
             // Pre-recording needs initial setup done, no privacy mode and no running QR reader.
@@ -698,7 +699,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "alwaysrecord", ReadAccess = 4, HttpServiceName = "system", ServiceName = "BodyCam2025Service", WriteAccess = UserRole.R2E2)]
+        [Property(ComponentAttributeName = "#." + "alwaysrecord", ReadAccess = 4, HttpServiceName = "system", ServiceName = "BodyCam2025Service", WriteAccess = IonRole.Poweruser)]
         public override bool AlwaysRecord
         {
             get
@@ -755,39 +756,39 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             {
                 SystemService.Identify(false, 0);
             }
-            if (fkScenario == PerceptFKScenarios.MENU_BUTTON_PRESSED)
+            if (fkScenario == PerceptFKScenarios.Bwc2025MenuButtonPressed)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.MenuButtonPressed);
             }
-            if (fkScenario == PerceptFKScenarios.MENU_BUTTON_HOLD)
+            if (fkScenario == PerceptFKScenarios.Bwc2025MenuButtonHold)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.MenuButtonHold);
             }
-            else if (fkScenario == PerceptFKScenarios.SELECT_BUTTON_PRESSED)
+            else if (fkScenario == PerceptFKScenarios.Bwc2025SelectButtonPressed)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.SelectButtonPressed);
             }
-            else if (fkScenario == PerceptFKScenarios.SELECT_BUTTON_HOLD)
+            else if (fkScenario == PerceptFKScenarios.Bwc2025SelectButtonHold)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.SelectButtonHold);
             }
-            else if (fkScenario == PerceptFKScenarios.FUNCTION_BUTTON_PRESSED)
+            else if (fkScenario == PerceptFKScenarios.Bwc2025FunctionButtonPressed)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.FunctionButtonPressed);
             }
-            else if (fkScenario == PerceptFKScenarios.POWER_BUTTON_PRESSED)
+            else if (fkScenario == PerceptFKScenarios.Bwc2025PowerButtonPressed)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.PowerButtonPressed);
             }
-            else if (fkScenario == PerceptFKScenarios.FUNCTION_BUTTON_HOLD)
+            else if (fkScenario == PerceptFKScenarios.Bwc2025FunctionButtonHold)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.FunctionButtonHold);
             }
-            else if (fkScenario == PerceptFKScenarios.MAIN_BUTTON_PRESS)
+            else if (fkScenario == PerceptFKScenarios.Bwc2025MainButtonPressed)
             {
                 m_Menu.HandleMenuInteraction(MenuInteraction.MainButtonPress);
             }
-            else if (fkScenario == PerceptFKScenarios.BATTERY_PLUGGED)
+            else if (fkScenario == PerceptFKScenarios.BatteryTransport)
             {
                 m_Menu.PushTransportModeNotification();
             }
@@ -859,19 +860,19 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "iscovertmodesupported", ReadAccess = UserRole.Device, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
+        [Property(ComponentAttributeName = "#." + "iscovertmodesupported", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
         public bool IsCovertModeSupported => true;
 
-        [Property(ComponentAttributeName = "#." + "issilentmodesupported", ReadAccess = UserRole.Device, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
+        [Property(ComponentAttributeName = "#." + "issilentmodesupported", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
         public override bool IsSilentModeSupported => false;
 
-        [Property(ComponentAttributeName = "#." + "isprivacymodesupported", ReadAccess = UserRole.Device, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
+        [Property(ComponentAttributeName = "#." + "isprivacymodesupported", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
         public override bool IsPrivacyModeSupported => false;
 
-        [Property(ComponentAttributeName = "#." + "ismutemodesupported", ReadAccess = UserRole.Device, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
+        [Property(ComponentAttributeName = "#." + "ismutemodesupported", ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true)]
         public override bool IsMuteModeSupported => true;
 
-        [Property(ComponentAttributeName = "#." + "covert", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "covert", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = IonRole.Poweruser)]
         public bool Covert
         {
             get
@@ -888,15 +889,27 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             }
         }
 
-        [Property(ComponentAttributeName = "#." + "silent", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "silent", HttpServiceName = "system", ServiceName = "BodyCam2025Service", IsExportable = false, ReadAccess = IonRole.Poweruser)]
         public override bool Silent
         {
             get => false;
             set => throw new NotSupportedException("Silent mode is not supported on this device.");
         }
 
-        [Property(ComponentAttributeName = "#." + "isdocked", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true, ReadAccess = UserRole.Device)]
+        [Property(ComponentAttributeName = "#." + "isdocked", HttpServiceName = "system", ServiceName = "BodyCam2025Service", ReadOnly = true, ReadAccess = IonRole.Poweruser)]
         public override bool IsDocked => m_DockingStation?.DockFound ?? false;
+
+        /// <summary>
+        /// The 2025 dock has no charge-then-offload cycle to cut short, so there is nothing to force.
+        /// </summary>
+        public override bool ForceOffload() => false;
+
+        /// <summary>
+        /// The menu pages read their information each time they are drawn; there is no screen cache to refresh.
+        /// </summary>
+        public override void RefreshDisplayScreenInformation()
+        {
+        }
 
         private bool FlashlightEnabled
         {
@@ -1001,7 +1014,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                 m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Warning, $"BodyCam2025Service::OnBluetoothAdapterStateChanged: Unknown adapter state '{eventArgs["state"]}', ignoring.");
                 return;
             }
-            if (btState == BluetoothAdapterState.Disabled || btState == BluetoothAdapterState.NotOwned)
+            if (btState == BluetoothAdapterState.AdapterStateOFF || btState == BluetoothAdapterState.Na)
             {
                 m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Warning, $"BodyCam2025Service::OnBluetoothAdapterStateChanged: Bluetooth state changed to {btState}, disabling holster flow.");
                 AbortHolsterFlow(MenuInteraction.BluetoothDisabled);
@@ -1019,17 +1032,17 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
             switch (scannerStatus)
             {
-                case BleScannerStatus.NotOwned:
+                case BleScannerStatus.Na:
                     m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Warning, "BodyCam2025Service::ScannerStateChanged: Ble State changed to Na, disabling bluetooth scan.");
                     StopBluetoothScanRoutine();
                     break;
-                case BleScannerStatus.Disabled:
+                case BleScannerStatus.BleScannerIdle:
                     StopBluetoothScanRoutine();
                     break;
-                case BleScannerStatus.Scanning:
+                case BleScannerStatus.BleScannerRunning:
                     StartBluetoothScanRoutine();
                     break;
-                case BleScannerStatus.Error:
+                case BleScannerStatus.BleScannerError:
                     m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Warning, "BodyCam2025Service::ScannerStateChanged: Ble State changed to Error, disabling bluetooth scan.");
                     AbortHolsterFlow(MenuInteraction.BluetoothScannerError);
                     break;
@@ -1052,7 +1065,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
             switch (status)
             {
-                case PairingStatus.NotOwned:
+                case PairingStatus.Na:
                     m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Warning, "BodyCam2025Service::OnBluetoothPairingStateChanged: Pairing status is Na.");
                     m_Menu.HandleMenuInteraction(MenuInteraction.BluetoothPairingFailed);
                     break;
@@ -1064,11 +1077,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                     m_BleDeviceHolsterInfos = m_BlePairing?.GetPairedDeviceInfos<IBleDeviceHolsterInfo>();
                     m_Menu.HandleMenuInteraction(MenuInteraction.BluetoothPairingSucceed);
                     break;
-                case PairingStatus.Error:
+                case PairingStatus.PairingError:
                     m_BleDeviceHolsterInfos = m_BlePairing?.GetPairedDeviceInfos<IBleDeviceHolsterInfo>();
                     m_Menu.HandleMenuInteraction(MenuInteraction.BluetoothPairingFailed);
                     break;
-                case PairingStatus.Scanreported:
+                case PairingStatus.Pairing:
                     m_Logger.Log(TraceModule.TRACEOFF, TraceLevel.Notice, "BodyCam2025Service::ScannerStateChanged: Pairing Event received.");
                     break;
             }
@@ -1113,15 +1126,15 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
                 Enum.TryParse(eventManagerArgs["stationState"]?.ToString(), out DockingStationState currentDockingState);
                 m_Menu.WakeUpScreen();
-                if (currentDockingState.HasFlag(DockingStationState.DOCKED_READY))
+                if (currentDockingState.HasFlag(DockingStationState.Online))
                 {
-                    m_Menu.ChangeOrientation(Core.Common.Orientation.DEVICE);
-                    HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Charging_start_successful);
+                    m_Menu.ChangeOrientation(Core.Common.Orientation.ORIENTATION_0);
+                    HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Short);
                     OnDockingStateChanged();
                 }
                 else
                 {
-                    m_Menu.ChangeOrientation(Core.Common.Orientation.MENU);
+                    m_Menu.ChangeOrientation(Core.Common.Orientation.ORIENTATION_1);
                     OnDockingStateChanged();
                 }
                 ManageRtspLiveStreamAudio();
@@ -1402,7 +1415,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                         {
                             GpsStatus status =
                                 (GpsStatus)Enum.Parse(typeof(GpsStatus), (string)notification["status"], true);
-                            m_LastGpsConnection = status == GpsStatus.Connected;
+                            m_LastGpsConnection = status == GpsStatus.Online;
                             m_Logger.Log(TraceModule.TRACEUSER, TraceLevel.Debug,
                                 $"Event: {"System/GpsStatusChanged"} ( status:{notification["status"]} )");
                         }
@@ -1424,7 +1437,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                                 m_IdentifyHaptics.Stop();
                             }
                             m_IdentifyHaptics =
-                                HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Identify_system);
+                                HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Identify);
                             if (m_Menu.IsIdle)
                             {
                                 m_Menu.PushIdentifyNotification();
@@ -1523,11 +1536,11 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                             {
                                 m_Logger.Log(TraceModule.TRACEUSER, TraceLevel.Critical,
                                     $"BodyCamService Memory too low ({memPercentage}%), rebooting");
-                                Framework.SystemReboot.Reboot();
+                                Framework.Core.SystemReboot.Reboot();
                             }
                             break;
                         case "Discharging":
-                            LedManagerInst.BatteryStatus(false);
+                            LedManagerInst.BatteryStatus(false, false);
                             break;
                         default:
                             m_Logger.Log(TraceModule.TRACEUSER, TraceLevel.Warning, "BodyCamService ignoring unsupported battery status '" + m_LastBatteryStatus + "'.");
@@ -1591,7 +1604,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                 uint oledContrastPercent = OLED_CONTRAST_VALUES[OledContrastLevel];
                 // While nothing is recording the menu cleans up and closes when idle. During any
                 // recording it closes but stays active.
-                MenuInactivityMode menuInactivityMode = (CurrentRecordingState == PerceptRecordingState.NONE) ? MenuInactivityMode.CleanAndClose : MenuInactivityMode.CloseAndStayActive;
+                MenuInactivityMode menuInactivityMode = (CurrentRecordingState == PerceptRecordingState.None) ? MenuInactivityMode.CleanAndClose : MenuInactivityMode.CloseAndStayActive;
                 bool flashlightEnable = FlashlightEnabled;
 
                 SetAllPeripheral(ledFrontLevel, ledTopLevel, hapticLevel, speakerVolumeLevel, oledContrastPercent,
@@ -1664,13 +1677,13 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         private void QrCodeSuccessFeedback()
         {
-            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QrCodeSuccess);
+            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeSuccess);
             m_Menu.HandleMenuInteraction(MenuInteraction.QrCodeScanSucceed);
         }
 
         private void QrCodeFailureFeedback()
         {
-            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QrCodeFailed);
+            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeError);
             m_Menu.HandleMenuInteraction(MenuInteraction.QrCodeScanFailed);
         }
 
@@ -1895,7 +1908,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
         public void TakeSnapshot()
         {
             SendRecordSnapshot("MenuSnapshot", "BCFunctionKey/Snapshot");
-            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.SnapshotCaptured);
+            HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.SnapshotSuccess);
             if (m_SnapshotTimer != null)
             {
                 m_SnapshotTimer.Stop();
@@ -2072,7 +2085,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             else if (m_NetInfo.EthConnected) networkInterface = Bwc2025Menu.NetworkInterface.Ethernet.ToString();
             else if (m_NetInfo.LteConnected) networkInterface = Bwc2025Menu.NetworkInterface.Lte.ToString();
 
-            signalQuality = SignalQuality.ZERO; // No Bars
+            signalQuality = SignalQuality.None; // No Bars
             if (networkInterface == Bwc2025Menu.NetworkInterface.Wifi.ToString())
             {
                 signalQuality = m_NetInfo.WifiSq;
@@ -2106,7 +2119,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         public bool IsRecordingGetter()
         {
-            return CurrentRecordingState != PerceptRecordingState.NONE;
+            return CurrentRecordingState != PerceptRecordingState.None;
         }
 
         public TimeSpan StorageUsedInfoGetter()
@@ -2116,7 +2129,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         public Framework.RecorderGroomingMethod StorageGroomingModeGetter()
         {
-            return MediaRecorderInst?.GetGroomingMode() ?? Framework.RecorderGroomingMethod.Undefined;
+            return MediaRecorderInst?.GetGroomingMode() ?? Framework.RecorderGroomingMethod.Manual;
         }
 
         public uint NumberOfPairedHolsterGetter()
@@ -2228,7 +2241,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         public bool IsCurrentWeaponDrawn()
         {
-            return m_CurrentBleDeviceInfo != null && m_CurrentBleDeviceInfo.HolsterState == WeaponHolsterState.Drawn;
+            return m_CurrentBleDeviceInfo != null && m_CurrentBleDeviceInfo.HolsterState == WeaponHolsterState.WeaponDrawn;
         }
 
         public bool IsCurrentHolsterDisconnected()
@@ -2243,7 +2256,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         public bool IsAtLeastOneWeaponDrawn()
         {
-            return m_BleDeviceHolsterInfos.Any(x => x.HolsterState == WeaponHolsterState.Drawn);
+            return m_BleDeviceHolsterInfos.Any(x => x.HolsterState == WeaponHolsterState.WeaponDrawn);
         }
 
         public bool IsAtLeastOneHolsterDisconnected()

@@ -7,6 +7,7 @@ using Ion.Services.Core.Oled;
 using Ion.Services.Core.PerceptServices.Bwc2025Menu.Interfaces;
 using Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages;
 using ErrorEventArgs = Ion.Framework.ErrorEventArgs;
+using Action = System.Action;
 
 #region INTERNAL
 
@@ -140,7 +141,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu
             m_OledManager.DisplayOnTimeout = prOnTime;
             // Turns the display off first, then assigns the startup screen. The screen stays until
             // ClearInitMessage or the first page change replaces it.
-            m_OledManager.DisplayOffOLed();
+            m_OledManager.DisplayOffOLed(null);
             var displayScreen = new DisplayScreen(true);
             displayScreen.Add(0, 0, new DisplayTextItem(false, AutoPadStyle.PaddingSpacesRight, 16, "Starting"));
             displayScreen.Add(1, 0, new DisplayTextItem(false, AutoPadStyle.PaddingSpacesRight, 16, "Services..."));
@@ -249,7 +250,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu
                     {
                         m_IsDimmedByInactivity = false;
                         m_MenuMode = MenuMode.IdleMode;
-                        m_OledManager.DisplayOffOLed();
+                        m_OledManager.DisplayOffOLed(null);
                     }
                     break;
                 }
@@ -430,7 +431,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu
 
         public void ClearInitMessage()
         {
-            m_OledManager.DisplayOffOLed();
+            m_OledManager.DisplayOffOLed(null);
         }
 
         public void HandleMenuInteraction(MenuInteraction interaction)

@@ -17,6 +17,7 @@ using Ion.Services.Core.PerceptServices.FunctionKeyScenarios;
 using Ion.Services.Core.PerceptServices.QrCodeHelper;
 using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 using Ion.Services.Media.Common;
+using Action = System.Action;
 
 namespace Ion.Services.Core.PerceptServices.Common
 {
@@ -271,18 +272,18 @@ namespace Ion.Services.Core.PerceptServices.Common
                 {
                     // Stops are sent as Continuous with replacePendingEventCycle set. This voids
                     // any event start still waiting for its paired stop.
-                    SetPendingRecordingInstruction(PerceptRecordingState.Continuous, false, true, true);
+                    SetPendingRecordingInstruction(PerceptRecordingState.CRecording, false, true, true);
                 }
             }
 
             else
             {
-                if (CurrentRecordingState == PerceptRecordingState.Continuous)
+                if (CurrentRecordingState == PerceptRecordingState.CRecording)
                 {
-                    SetPendingRecordingInstruction(PerceptRecordingState.Continuous, true, true, true);
+                    SetPendingRecordingInstruction(PerceptRecordingState.CRecording, true, true, true);
                 }
 
-                else if (CurrentRecordingState == PerceptRecordingState.Event)
+                else if (CurrentRecordingState == PerceptRecordingState.ERecording)
                 {
                     ScheduleEventRecordingStop();
                 }
@@ -390,8 +391,8 @@ namespace Ion.Services.Core.PerceptServices.Common
         {
             if (!base.Initialize())
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Device);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
 
@@ -403,8 +404,8 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 m_Logger.Log(TraceModule.System, TraceLevel.Fatal, "BaseBodyCamService: SystemService instance not acquired.");
 
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Device);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
 
@@ -412,8 +413,8 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 m_Logger.Log(TraceModule.System, TraceLevel.Fatal, "BaseBodyCamService: LedManager instance not acquired.");
 
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Device);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
 
@@ -584,13 +585,13 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 if (CurrentRecordingState != PerceptRecordingState.None)
                 {
-                    SetPendingRecordingInstruction(PerceptRecordingState.Continuous, false, sendEvent, true);
+                    SetPendingRecordingInstruction(PerceptRecordingState.CRecording, false, sendEvent, true);
                 }
 
                 return;
             }
 
-            SetPendingRecordingInstruction(PerceptRecordingState.Continuous, true, sendEvent, true);
+            SetPendingRecordingInstruction(PerceptRecordingState.CRecording, true, sendEvent, true);
         }
 
         /// <summary>
@@ -634,7 +635,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 m_RecordingGeneration++;
                 m_PendingEventStopGeneration = m_RecordingGeneration;
-                SetPendingRecordingInstruction(PerceptRecordingState.Event, true, true);
+                SetPendingRecordingInstruction(PerceptRecordingState.ERecording, true, true);
             }
         }
 
@@ -654,7 +655,7 @@ namespace Ion.Services.Core.PerceptServices.Common
 
                 // The generation is not bumped here. The stop must share the start's generation to
                 // be carried out.
-                SetPendingRecordingInstruction(PerceptRecordingState.Event, false, true);
+                SetPendingRecordingInstruction(PerceptRecordingState.ERecording, false, true);
                 m_PendingEventStopGeneration = -1;
             }
         }
@@ -673,7 +674,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                     return;
                 }
 
-                SetPendingRecordingInstruction(PerceptRecordingState.Event, false, true);
+                SetPendingRecordingInstruction(PerceptRecordingState.ERecording, false, true);
             }
         }
 
@@ -793,7 +794,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                 {
                     // The last argument tells the recorder whether the stop is for continuous
                     // recording rather than event recording.
-                    MediaRecorderInst?.StopOnDemandRecording("videoinput_1:0", "127.0.0.1", instruction.BCRecState == PerceptRecordingState.Continuous);
+                    MediaRecorderInst?.StopOnDemandRecording("videoinput_1:0", "127.0.0.1", instruction.BCRecState == PerceptRecordingState.CRecording);
                 }
             }
 
@@ -820,7 +821,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                 // The snapshot token shows which recording kind triggered it. Both kinds use the
                 // same topic, which is not the function-key snapshot topic, so burst mode never
                 // applies here.
-                string token = instruction.BCRecState == PerceptRecordingState.Continuous
+                string token = instruction.BCRecState == PerceptRecordingState.CRecording
                     ? "crecording"
                     : "erecording";
                 SendRecordSnapshot(token, "BCFunctionKey/ContinuousRecording");
@@ -845,9 +846,9 @@ namespace Ion.Services.Core.PerceptServices.Common
                 if (isClientStarting)
                 {
                     InvalidatePendingRecordingInstruction();
-                    if (m_LatestRecState == PerceptRecordingState.Event)
+                    if (m_LatestRecState == PerceptRecordingState.ERecording)
                     {
-                        CurrentRecordingState = PerceptRecordingState.Continuous;
+                        CurrentRecordingState = PerceptRecordingState.CRecording;
                     }
                 }
 
@@ -879,8 +880,8 @@ namespace Ion.Services.Core.PerceptServices.Common
                     if (ShouldBlockRecording())
                     {
                         m_Logger.Log(TraceModule.BodyCam, TraceLevel.Warning, $"Recording started while blocked by Docked/QR/Privacy. Force-stopping.");
-                        CurrentRecordingState = PerceptRecordingState.Continuous;
-                        SetPendingRecordingInstruction(PerceptRecordingState.Continuous, false, false, true);
+                        CurrentRecordingState = PerceptRecordingState.CRecording;
+                        SetPendingRecordingInstruction(PerceptRecordingState.CRecording, false, false, true);
                     }
                     else
                     { 
@@ -889,7 +890,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                         // Event state set by this service is kept.
                         if (m_LatestRecState == PerceptRecordingState.None)
                         {
-                            CurrentRecordingState = PerceptRecordingState.Continuous;
+                            CurrentRecordingState = PerceptRecordingState.CRecording;
                         }
 
                         // A waiting event start is confirmed by this notification, and its paired
@@ -1195,7 +1196,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             args.TopicName = topic;
             args["token"] = token;
             args["gps.ticks"] = 0;
-            args["gps.status"] = GpsStatus.Invalid.ToString();
+            args["gps.status"] = GpsStatus.NoSatellites.ToString();
             args["gps.acc"] = 0;
             args["gps.speed"] = 0;
             args["gps.latitude"] = 0;
@@ -1489,14 +1490,14 @@ namespace Ion.Services.Core.PerceptServices.Common
                         // To establish a network correctly over DHCP, enable the following properties
                         if (config.WifiSsid != null)
                         {
-                            PropertyDescription proTmp = new PropertyDescription("SSID", "system.networkinterface_1.ssid", AttributeStatus.None);
+                            PropertyDescription proTmp = new PropertyDescription("SSID", "system.networkinterface_1.ssid", AttributeStatus.none);
                             proTmp.Value = config.WifiSsid;
                             setProperties.Add(proTmp);
                         }
 
                         if (config.WifiPasskey != null)
                         {
-                            PropertyDescription proTmp = new PropertyDescription("PassKey", "system.networkinterface_1.passkey", AttributeStatus.None);
+                            PropertyDescription proTmp = new PropertyDescription("PassKey", "system.networkinterface_1.passkey", AttributeStatus.none);
                             proTmp.Value = config.WifiPasskey;
                             setProperties.Add(proTmp);
                         }
@@ -1504,17 +1505,17 @@ namespace Ion.Services.Core.PerceptServices.Common
                         // Along with the credentials, the interface is switched to DHCP, enabled
                         // and set to WPA2 Personal AES, so the network from the code can be joined
                         // without further settings.
-                        PropertyDescription propEnableDHCP = new PropertyDescription("DHCPv4Enabled", "system.networkinterface_1.dhcpv4enabled", AttributeStatus.None);
+                        PropertyDescription propEnableDHCP = new PropertyDescription("DHCPv4Enabled", "system.networkinterface_1.dhcpv4enabled", AttributeStatus.none);
                         propEnableDHCP.Value = true;
                         setProperties.Add(propEnableDHCP);
                         m_Logger.Log(TraceModule.System, TraceLevel.Info, "BodyCamService: Forcing WiFi IPv4 mode to DHCP upon successful network QR code scan.");
 
-                        PropertyDescription propEnable = new PropertyDescription("Enabled", "system.networkinterface_1.enabled", AttributeStatus.None);
+                        PropertyDescription propEnable = new PropertyDescription("Enabled", "system.networkinterface_1.enabled", AttributeStatus.none);
                         propEnable.Value = true;
                         setProperties.Add(propEnable);
                         m_Logger.Log(TraceModule.System, TraceLevel.Info, "BodyCamService: Enabling WiFi upon successful network QR code scan.");
 
-                        PropertyDescription propAuth = new PropertyDescription("Authentication", "system.networkinterface_1.authentication", AttributeStatus.None);
+                        PropertyDescription propAuth = new PropertyDescription("Authentication", "system.networkinterface_1.authentication", AttributeStatus.none);
                         propAuth.Value = IonNetInterface.GetAuthenticationModeString(IonNetInterface.AuthenticationMode.WPA2Personal_AES);
                         setProperties.Add(propAuth);
                         m_Logger.Log(TraceModule.System, TraceLevel.Info, "BodyCamService: Forcing WiFi Auth Mode to WPA2Personal_AES upon successful network QR code scan.");
@@ -1522,7 +1523,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                         SystemService.SetProperties(setProperties);
                         // A property counts as applied only if its status reports restart-pending
                         // success. Any other status fails the step.
-                        success &= setProperties.All(prop => prop.Status == AttributeStatus.SuccessWillRestart || prop.Status == AttributeStatus.RestartRequired);
+                        success &= setProperties.All(prop => prop.Status == AttributeStatus.rebootrequired || prop.Status == AttributeStatus.rebootrequired);
                     }
                     catch
                     {
@@ -1537,24 +1538,24 @@ namespace Ion.Services.Core.PerceptServices.Common
                     {
                         if (omniCloud != null)
                         {
-                            PropertyDescription propOmniCloud = new PropertyDescription("Enabled", "omnicloud.enabled", AttributeStatus.None);
+                            PropertyDescription propOmniCloud = new PropertyDescription("Enabled", "omnicloud.enabled", AttributeStatus.none);
                             // The provider named in the code is enabled and every other known
                             // provider is disabled. Services that are not present are skipped.
                             propOmniCloud.Value = config.CloudProvider == QrCodeCloudProviders.OmniCloud;
                             setProperties.Add(propOmniCloud);
 
                             omniCloud.SetProperties(setProperties);
-                            success &= propOmniCloud.Status == AttributeStatus.SuccessWillRestart || propOmniCloud.Status == AttributeStatus.RestartRequired;
+                            success &= propOmniCloud.Status == AttributeStatus.rebootrequired || propOmniCloud.Status == AttributeStatus.rebootrequired;
                         }
 
                         if (talraNex != null)
                         {
-                            PropertyDescription propTalraNex = new PropertyDescription("Enabled", "talranex.enabled", AttributeStatus.None);
+                            PropertyDescription propTalraNex = new PropertyDescription("Enabled", "talranex.enabled", AttributeStatus.none);
                             propTalraNex.Value = config.CloudProvider == QrCodeCloudProviders.TalraNex;
                             setProperties.Add(propTalraNex);
 
                             talraNex.SetProperties(setProperties);
-                            success &= propTalraNex.Status == AttributeStatus.SuccessWillRestart || propTalraNex.Status == AttributeStatus.RestartRequired;
+                            success &= propTalraNex.Status == AttributeStatus.rebootrequired || propTalraNex.Status == AttributeStatus.rebootrequired;
                         }
                     }
                     catch
@@ -1603,7 +1604,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                         }
 
                         SetProperties(setProperties);
-                        success &= setProperties.All(prop => prop.Status == AttributeStatus.SuccessWillRestart || prop.Status == AttributeStatus.RestartRequired);
+                        success &= setProperties.All(prop => prop.Status == AttributeStatus.rebootrequired || prop.Status == AttributeStatus.rebootrequired);
                     }
                     catch
                     {

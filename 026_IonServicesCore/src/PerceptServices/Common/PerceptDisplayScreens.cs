@@ -397,14 +397,14 @@ namespace Ion.Services.Core.PerceptServices.Common
                         case SignalQuality.None:
                             m_WifiNetwork.Icon = DisplayIconItem.Status.NETWORK_DISCONNECTED;
                             break;
-                        case SignalQuality.VeryWeak:
+                        case SignalQuality.Poor:
                             status = DisplayIconItem.Status.NETWORK_VERY_WEAK;
                             break;
-                        case SignalQuality.Weak:
+                        case SignalQuality.Moderate:
                             status = DisplayIconItem.Status.NETWORK_WEAK;
                             break;
-                        case SignalQuality.Medium:
-                        case SignalQuality.Strong:
+                        case SignalQuality.Good:
+                        case SignalQuality.Great:
                             status = DisplayIconItem.Status.NETWORK_STRONG;
                             break;
                     }
@@ -487,7 +487,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             }            
          
             // if VPN is enabled in P310, make sure display screens is also enabled
-            if (m_BoardType == BoardInfoBoardType.BOARD_TYPE_P310 && m_DisplayScreens.TryGetValue(PerceptScreens.VpnNetwork, out var vpnNetwork))
+            if (m_BoardType == BoardInfoBoardType.BOARD_TYPE_P310 && m_DisplayScreens.TryGetValue(PerceptScreens.Vpn, out var vpnNetwork))
             {
                 vpnNetwork.Enabled = enabled;
             }
@@ -672,13 +672,13 @@ namespace Ion.Services.Core.PerceptServices.Common
                 {
                     // In automatic mode, the text is the "automatic" label followed by the charge
                     // or offload label for the current state.
-                    msg = GetString("automatic") + " " + ((state == DockerState.DockerStateCharge) ? GetString("docker_charge") : GetString("docker_offload"));
+                    msg = GetString("automatic") + " " + ((state == DockerState.CHARGING_STATE) ? GetString("docker_charge") : GetString("docker_offload"));
                 }
-                else if (mode == DockerStateMode.ManualCharge)
+                else if (mode == DockerStateMode.Manual_Charging)
                 {
                     msg = GetString("docker_manual_charging") ?? "";
                 }
-                else if (mode == DockerStateMode.ManualOffload)
+                else if (mode == DockerStateMode.Manual_Offload)
                 {
                     msg = GetString("docker_manual_offload") ?? "";
                 }
@@ -739,7 +739,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             // This relinks the Wi-Fi screen straight to the Ethernet screen, which bypasses the IP
             // and MAC screens. On the P360, where those screens are absent, it sets the same link
             // it may already have.
-            m_DisplayScreens[PerceptScreens.WifiNetwork].Next = PerceptScreens.EthernetNetwork;
+            m_DisplayScreens[PerceptScreens.Wifi].Next = PerceptScreens.Ethernet;
         }
 
         private void Initialize()
@@ -832,72 +832,72 @@ namespace Ion.Services.Core.PerceptServices.Common
                     screen1.Add(0, 0, m_Battery);
                     screen1.Add(0, 3, m_BatteryHeader);
                     screen1.Add(1, 0, m_BatteryDetail);
-                    m_DisplayScreens.Add(PerceptScreens.Battery, new DisplayScreenInfo() { Screen = screen1, Enabled = true, Next = PerceptScreens.WifiNetwork });
+                    m_DisplayScreens.Add(PerceptScreens.Battery, new DisplayScreenInfo() { Screen = screen1, Enabled = true, Next = PerceptScreens.Wifi });
 
                     DisplayScreen screen2 = new DisplayScreen(true);
                     screen2.Add(0, 0, m_WifiNetwork);
                     screen2.Add(0, 3, m_WifiNetworkHeader);
                     screen2.Add(1, 0, m_WifiNetworkDetail);
-                    m_DisplayScreens.Add(PerceptScreens.WifiNetwork, new DisplayScreenInfo() { Screen = screen2, Enabled = true, Next = PerceptScreens.WifiNetworkIp });
+                    m_DisplayScreens.Add(PerceptScreens.Wifi, new DisplayScreenInfo() { Screen = screen2, Enabled = true, Next = PerceptScreens.WifiAddr });
 
                     DisplayScreen screen3 = new DisplayScreen(true);
                     screen3.Add(0, 0, m_WifiNetwork);
                     screen3.Add(0, 3, m_WifiNetworkHeader);
                     screen3.Add(1, 0, m_WifiNetworkIPDetail);
-                    m_DisplayScreens.Add(PerceptScreens.WifiNetworkIp, new DisplayScreenInfo() { Screen = screen3, Enabled = true, Next = PerceptScreens.WifiNetworkMac });
+                    m_DisplayScreens.Add(PerceptScreens.WifiAddr, new DisplayScreenInfo() { Screen = screen3, Enabled = true, Next = PerceptScreens.WifiMac });
 
                     DisplayScreen screen4 = new DisplayScreen(true);
                     screen4.Add(0, 0, m_WifiNetwork);
                     screen4.Add(0, 3, m_WifiNetworkMacHeader);
                     screen4.Add(1, 0, m_WifiNetworkMacDetail);
-                    m_DisplayScreens.Add(PerceptScreens.WifiNetworkMac, new DisplayScreenInfo() { Screen = screen4, Enabled = true, Next = PerceptScreens.EthernetNetwork });
+                    m_DisplayScreens.Add(PerceptScreens.WifiMac, new DisplayScreenInfo() { Screen = screen4, Enabled = true, Next = PerceptScreens.Ethernet });
 
                     DisplayScreen screen5 = new DisplayScreen(true);
                     screen5.Add(0, 0, m_EthernetNetwork);
                     screen5.Add(0, 3, m_EthernetNetworkHeader);
                     screen5.Add(1, 0, m_EthernetDetail);
-                    m_DisplayScreens.Add(PerceptScreens.EthernetNetwork, new DisplayScreenInfo() { Screen = screen5, Enabled = true, Next = PerceptScreens.EthernetNetworkIp });
+                    m_DisplayScreens.Add(PerceptScreens.Ethernet, new DisplayScreenInfo() { Screen = screen5, Enabled = true, Next = PerceptScreens.EthernetAddr });
 
                     DisplayScreen screen6 = new DisplayScreen(true);
                     screen6.Add(0, 0, m_EthernetNetwork);
                     screen6.Add(0, 3, m_EthernetNetworkHeader);
                     screen6.Add(1, 0, m_EthernetNetworkIPDetail);
-                    m_DisplayScreens.Add(PerceptScreens.EthernetNetworkIp, new DisplayScreenInfo() { Screen = screen6, Enabled = true, Next = PerceptScreens.LteNetwork });
+                    m_DisplayScreens.Add(PerceptScreens.EthernetAddr, new DisplayScreenInfo() { Screen = screen6, Enabled = true, Next = PerceptScreens.LTE });
 
                     DisplayScreen screen7 = new DisplayScreen(true);
                     screen7.Add(0, 0, m_LTENetwork);
                     screen7.Add(0, 3, m_LTENetworkHeader);
                     screen7.Add(1, 0, m_LTENetworkDetail);
-                    m_DisplayScreens.Add(PerceptScreens.LteNetwork, new DisplayScreenInfo() { Screen = screen7, Enabled = true, Next = PerceptScreens.VpnNetwork });
+                    m_DisplayScreens.Add(PerceptScreens.LTE, new DisplayScreenInfo() { Screen = screen7, Enabled = true, Next = PerceptScreens.Vpn });
 
                     DisplayScreen screen11 = new DisplayScreen(true);
                     screen11.Add(0, 0, m_VpnNetwork);
                     screen11.Add(0, 3, m_VpnNetworkHeader);
                     screen11.Add(1, 0, m_VpnNetworkDetail);
-                    m_DisplayScreens.Add(PerceptScreens.VpnNetwork, new DisplayScreenInfo() { Screen = screen11, Enabled = true, Next = PerceptScreens.Storage });
+                    m_DisplayScreens.Add(PerceptScreens.Vpn, new DisplayScreenInfo() { Screen = screen11, Enabled = true, Next = PerceptScreens.SDCard });
 
                     DisplayScreen screen8 = new DisplayScreen(true);
                     screen8.Add(0, 0, m_SDCard);
                     screen8.Add(0, 3, m_SDCardHeader);
                     screen8.Add(1, 0, m_SDCardDetail);
-                    m_DisplayScreens.Add(PerceptScreens.Storage, new DisplayScreenInfo() { Screen = screen8, Enabled = true, Next = PerceptScreens.Gps });
+                    m_DisplayScreens.Add(PerceptScreens.SDCard, new DisplayScreenInfo() { Screen = screen8, Enabled = true, Next = PerceptScreens.GPS });
 
                     DisplayScreen screen9 = new DisplayScreen(true);
                     screen9.Add(0, 0, m_GPS);
                     screen9.Add(0, 3, m_GPSHeader);
                     screen9.Add(1, 0, m_GPSDetail);
-                    m_DisplayScreens.Add(PerceptScreens.Gps, new DisplayScreenInfo() { Screen = screen9, Enabled = true, Next = PerceptScreens.Dck });
+                    m_DisplayScreens.Add(PerceptScreens.GPS, new DisplayScreenInfo() { Screen = screen9, Enabled = true, Next = PerceptScreens.Dck });
 
                     DisplayScreen screen12 = new DisplayScreen(true);
                     screen12.Add(0, 0, m_Dck);
                     screen12.Add(0, 3, m_DckHeader);
                     screen12.Add(1, 0, m_DckDetail);
-                    m_DisplayScreens.Add(PerceptScreens.Dck, new DisplayScreenInfo() { Screen = screen12, Enabled = true, Next = PerceptScreens.DateTime });
+                    m_DisplayScreens.Add(PerceptScreens.Dck, new DisplayScreenInfo() { Screen = screen12, Enabled = true, Next = PerceptScreens.Date });
 
                     DisplayScreen screen0A = new DisplayScreen(true);
                     screen0A.Add(0, 0, m_DateTime0);
                     screen0A.Add(1, 0, m_DateTime1);
-                    m_DisplayScreens.Add(PerceptScreens.DateTime, new DisplayScreenInfo() { Screen = screen0A, Enabled = true, Next = PerceptScreens.Main });
+                    m_DisplayScreens.Add(PerceptScreens.Date, new DisplayScreenInfo() { Screen = screen0A, Enabled = true, Next = PerceptScreens.Main });
                 }
                 else
                 {
@@ -927,7 +927,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                     screen1.Add(0, 0, m_Battery);
                     screen1.Add(0, 3, m_BatteryHeader);
                     screen1.Add(1, 0, m_BatteryDetail);
-                    m_DisplayScreens.Add(PerceptScreens.Battery, new DisplayScreenInfo() { Screen = screen1, Enabled = true, Next = PerceptScreens.WifiNetwork });
+                    m_DisplayScreens.Add(PerceptScreens.Battery, new DisplayScreenInfo() { Screen = screen1, Enabled = true, Next = PerceptScreens.Wifi });
 
                     DisplayScreen screen2 = new DisplayScreen(true);
                     screen2.Add(0, 0, m_WifiNetwork);
@@ -936,20 +936,20 @@ namespace Ion.Services.Core.PerceptServices.Common
                     // On P360 V2025 hardware the ring includes the Ethernet screen. On other P360
                     // units the Wi-Fi screen goes straight to LTE, and the Ethernet screen is
                     // still added but cannot be reached.
-                    PerceptScreens next = BoardInfoWrapper.IsP360V2025() ? PerceptScreens.EthernetNetwork : PerceptScreens.LteNetwork;
-                    m_DisplayScreens.Add(PerceptScreens.WifiNetwork, new DisplayScreenInfo() { Screen = screen2, Enabled = true, Next = next });
+                    PerceptScreens next = BoardInfoWrapper.IsP360V2025() ? PerceptScreens.Ethernet : PerceptScreens.LTE;
+                    m_DisplayScreens.Add(PerceptScreens.Wifi, new DisplayScreenInfo() { Screen = screen2, Enabled = true, Next = next });
 
                     DisplayScreen screen5 = new DisplayScreen(true);
                     screen5.Add(0, 0, m_EthernetNetwork);
                     screen5.Add(0, 3, m_EthernetDetail);
                     screen5.Add(1, 0, m_EthernetNetworkIPDetail);
-                    m_DisplayScreens.Add(PerceptScreens.EthernetNetwork, new DisplayScreenInfo() { Screen = screen5, Enabled = true, Next = PerceptScreens.LteNetwork });
+                    m_DisplayScreens.Add(PerceptScreens.Ethernet, new DisplayScreenInfo() { Screen = screen5, Enabled = true, Next = PerceptScreens.LTE });
 
                     DisplayScreen screen7 = new DisplayScreen(true);
                     screen7.Add(0, 0, m_LTENetwork);
                     screen7.Add(0, 3, m_LTENetworkHeader);
                     screen7.Add(1, 0, m_LTENetworkDetail);
-                    m_DisplayScreens.Add(PerceptScreens.LteNetwork, new DisplayScreenInfo() { Screen = screen7, Enabled = true, Next = PerceptScreens.Storage });
+                    m_DisplayScreens.Add(PerceptScreens.LTE, new DisplayScreenInfo() { Screen = screen7, Enabled = true, Next = PerceptScreens.SDCard });
 
                     // The P360 combines storage and GPS on one screen and then loops back to Main.
                     DisplayScreen screen8 = new DisplayScreen(true);
@@ -957,7 +957,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                     screen8.Add(0, 3, m_SDCardDetail);
                     screen8.Add(1, 0, m_GPS);
                     screen8.Add(1, 3, m_GPSDetail);
-                    m_DisplayScreens.Add(PerceptScreens.Storage, new DisplayScreenInfo() { Screen = screen8, Enabled = true, Next = PerceptScreens.Main });
+                    m_DisplayScreens.Add(PerceptScreens.SDCard, new DisplayScreenInfo() { Screen = screen8, Enabled = true, Next = PerceptScreens.Main });
                 }
             }
 

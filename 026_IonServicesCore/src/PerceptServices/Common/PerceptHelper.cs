@@ -14,6 +14,7 @@ using Ion.Services.Core.Common;
 using Ion.Services.Core.PerceptServices.FunctionKeyScenarios;
 using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 using Ion.Services.Media.Common;
+using Action = System.Action;
 
 namespace Ion.Services.Core.PerceptServices.Common
 {
@@ -156,7 +157,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             if (Ion.Framework.Core.ConfigurationSettings.GetInstance().IsEmulator)
                 return;
 
-            if (state != DockerState.DOCKED_CHARGING)
+            if (state != DockerState.CHARGING_STATE)
                 return;
 
             GetLogger();
@@ -209,12 +210,12 @@ namespace Ion.Services.Core.PerceptServices.Common
         {
             GetLogger();
             ms_Logger.Log(TraceModule.PERCEPT, TraceLevel.VERBOSE, $"RefreshDockingStationStatus: {state}");
-            if (state == DockerState.NOT_DOCKED)
+            if (state == DockerState.INITIAL_STATE)
             {
                 // Leave any DCK_MODE state
                 if (displayScreens != null)
                 {
-                    displayScreens.SetDisplayScreenOrientation(Orientation.PORTRAIT);
+                    displayScreens.SetDisplayScreenOrientation(Orientation.ORIENTATION_1);
 
                     // Only runs when displayScreens is non-null, so the default-display refresh
                     // follows the orientation change.
@@ -230,7 +231,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 if (displayScreens != null)
                 {
-                    displayScreens.SetDisplayScreenOrientation(Orientation.LANDSCAPE);
+                    displayScreens.SetDisplayScreenOrientation(Orientation.ORIENTATION_0);
 
                     if (refreshMainDisplayToDefault != null)
                         refreshMainDisplayToDefault();
@@ -264,11 +265,11 @@ namespace Ion.Services.Core.PerceptServices.Common
             updateInfo.DisplayScreens.RefreshVPNNetworkStatus(updateInfo.VpnEnable, updateInfo.VpnConnected, updateInfo.VpnIpAddress);
             // LTE level and quality are shown only when LTE is connected and the signal is above
             // INADEQUATE; otherwise INADEQUATE with level 0 is shown.
-            if (updateInfo.LteSignalQuality != SignalQuality.INADEQUATE &&
+            if (updateInfo.LteSignalQuality != SignalQuality.Poor &&
                 updateInfo.LteConnected)
                 updateInfo.DisplayScreens.RefreshLTENetworkStatus(updateInfo.LteEnabled, updateInfo.LteConnected, updateInfo.LteSignalQuality, updateInfo.LteLevel);
             else
-                updateInfo.DisplayScreens.RefreshLTENetworkStatus(updateInfo.LteEnabled, updateInfo.LteConnected, SignalQuality.INADEQUATE, 0);
+                updateInfo.DisplayScreens.RefreshLTENetworkStatus(updateInfo.LteEnabled, updateInfo.LteConnected, SignalQuality.Poor, 0);
 
             // While the QR code reader runs, the current screen is never switched. Otherwise the
             // first changed network wins, in the order WiFi, Ethernet, VPN, then mobile.
@@ -276,23 +277,23 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 if (updateInfo.WifiConnected != prevWifiStatus)
                 {
-                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.MainScreenWiFi;
+                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.Wifi;
                     return;
                 }
                 else if (updateInfo.EthConnected != prevEthStatus)
                 {
-                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.MainScreenEthernet;
+                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.Ethernet;
                     return;
                 }
                 else if (updateInfo.VpnConnected != prevVpnStatus ||
                          updateInfo.VpnEnable != prevVpnEnabledStatus)
                 {
-                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.MainScreenVPN;
+                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.Vpn;
                     return;
                 }
                 else if (prevLteState != updateInfo.LteState || updateInfo.DisplayScreens.UpdateMsgLanguage.HasFlag(PerceptDisplayScreens.UpdateMsgLanguageEnum.LTE))
                 {
-                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.MainScreenMobile;
+                    updateInfo.DisplayScreens.CurrentScreen = PerceptScreens.LTE;
                 }
             }
         }
@@ -335,7 +336,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                     // so the exception leaves this method.
                     System.Net.NetworkInformation.NetworkInterfaceType interfaceType = (System.Net.NetworkInformation.NetworkInterfaceType)Enum.Parse(typeof(System.Net.NetworkInformation.NetworkInterfaceType), Convert.ToString(pd.Value));
 
-                    var sigQuality = SignalQuality.INADEQUATE;
+                    var sigQuality = SignalQuality.Poor;
                     pd = updateInfo.Properties[$"system.{interfaceName}.signalquality"];
                     if (pd != null)
                     {
@@ -428,7 +429,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                 pd = updateInfo.Properties["system.cellular.enabled"];
                 if (pd != null)
                 {
-                    var sigQuality = SignalQuality.INADEQUATE;
+                    var sigQuality = SignalQuality.Poor;
 
                     bool cellularStatus = Convert.ToBoolean(pd.Value);
                     updateInfo.LteEnabled = cellularStatus;
@@ -459,10 +460,10 @@ namespace Ion.Services.Core.PerceptServices.Common
                         // Disconnected; Connected needs both. LteState stays unchanged when the
                         // cellular.enabled property is missing.
                         var lteState = LteState.Disconnected;
-                        updateInfo.LteConnected = lteSimStatuses.Any(x => x.DataState == DataState.CONNECTED);
-                        updateInfo.LteConnected = updateInfo.LteConnected && lteSimStatuses.Any(x => x.State != SimState.ABSENT);
+                        updateInfo.LteConnected = lteSimStatuses.Any(x => x.DataState == DataState.Connected);
+                        updateInfo.LteConnected = updateInfo.LteConnected && lteSimStatuses.Any(x => x.State != SimState.Absent);
 
-                        if (sigQuality != SignalQuality.INADEQUATE &&
+                        if (sigQuality != SignalQuality.Poor &&
                             updateInfo.LteConnected)
                             lteState = LteState.Connected;
 
@@ -509,14 +510,14 @@ namespace Ion.Services.Core.PerceptServices.Common
             // A DockerState not listed below sends the event without a stationState entry.
             switch (state)
             {
-                case DockerState.NOT_DOCKED:
-                    args.Args["stationState"] = DockingStationState.UNDOCKED;
+                case DockerState.INITIAL_STATE:
+                    args.Args["stationState"] = DockingStationState.Undock;
                     break;
-                case DockerState.DOCKED_CHARGING:
-                    args.Args["stationState"] = DockingStationState.BATTERYPACK;
+                case DockerState.CHARGING_STATE:
+                    args.Args["stationState"] = DockingStationState.BatteryPack;
                     break;
-                case DockerState.DOCKED_RUNNING_ON_DC:
-                    args.Args["stationState"] = DockingStationState.DOCK;
+                case DockerState.OFFLOAD_STATE:
+                    args.Args["stationState"] = DockingStationState.Online;
                     break;
 
             }
@@ -547,14 +548,14 @@ namespace Ion.Services.Core.PerceptServices.Common
                 // The mode is parsed as a flags enum, so a comma-separated list of names is
                 // accepted.
                 var recordMode = (RecordMode)Enum.Parse(typeof(RecordMode), Convert.ToString(propetyDescription.Value));
-                if ((recordMode & RecordMode.RECORD_ON_DEMAND) == 0)
+                if ((recordMode & RecordMode.RecordOnDemand) == 0)
                 {
-                    recordMode |= RecordMode.RECORD_ON_DEMAND;
+                    recordMode |= RecordMode.RecordOnDemand;
                     IService mediaService = serviceManager.GetService("RecorderService");
                     if (mediaService != null)
                     {
                         GetLogger();
-                        ms_Logger.Log(TraceModule.IONSYSTEM1, TraceLevel.INFO, $"BodycamHelper: Adding to {propetyDescription.Name} the mandatory {RecordMode.RECORD_ON_DEMAND} mode.");
+                        ms_Logger.Log(TraceModule.IONSYSTEM1, TraceLevel.INFO, $"BodycamHelper: Adding to {propetyDescription.Name} the mandatory {RecordMode.RecordOnDemand} mode.");
                         PropertyDescription pd = new PropertyDescription(new PropertyName(propetyDescription.Name, propetyDescription.AlternateName), recordMode.ToString());
                         var result = mediaService.SetProperty(pd);
                     }

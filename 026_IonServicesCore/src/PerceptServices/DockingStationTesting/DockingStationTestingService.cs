@@ -12,7 +12,6 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Management;
 using Ion.Services.Core.Cellular;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Haptics;
@@ -23,6 +22,7 @@ using Ion.Services.Core.PerceptServices.QrCodeHelper;
 using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 using Ion.Services.Media.Common;
 using Newtonsoft.Json;
+using Service = Ion.Framework.Service;
 
 namespace Ion.Services.Core.PerceptServices.DockingStationTesting;
 
@@ -31,7 +31,7 @@ namespace Ion.Services.Core.PerceptServices.DockingStationTesting;
 [ServiceIdentifier("DockingStationTestingService")]
 [ServiceCategory("614277C7-F126-4CB9-98DF-12A9A3C433D9")]
 [ServiceVersion("1.0")]
-[HealthCheck("DockingStationTestingService", "Docking Station Testing Service", "internalservice", "Internal Services", HealthCheckState.UNKNOWN)]
+[HealthCheck("DockingStationTestingService", "Docking Station Testing Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
 public class DockingStationTestingService : BaseService, IEventSubscribers
 {
     /// <summary>
@@ -133,10 +133,10 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
     private Service.PropertyDescription m_Flashlight                = null;
     private IMediaRecorder          m_MediaRecorder                 = null;
     private SystemService           m_SystemService                 = null;
-    private PerceptRecordingState   m_LatestRecState                = PerceptRecordingState.IDLE;
+    private PerceptRecordingState   m_LatestRecState                = PerceptRecordingState.None;
 
     private readonly BodyCamDockingStation              m_DockingStation;
-    private DockerState                                 m_DockerOldState                    = DockerState.Undefined;
+    private DockerState                                 m_DockerOldState                    = DockerState.INVALID_STATE;
     private bool                                        m_StopProcessNotificationQueued     = false;
     private bool                                        m_StopProcessRecordingInstructions  = false;
     private readonly int                                m_ProcessQueueTimeout               = 250;
@@ -183,8 +183,8 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         }
         catch
         {
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ERROR_CODE_INITIALIZEDATABASE_FAILED);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
             return false;
         }
         return true;
@@ -196,15 +196,15 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         {
             if (!base.Initialize())
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ERROR_CODE_BASESERVICE_INITIALIZE_FAILED);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 return false;
             }
             m_HapticFacade = HapticFacade.CreateInstance(ProductManager.GetInstance(), ConfigurationSettings.GetInstance(), m_Logger);
             m_DisplayScreens = PerceptDisplayScreens.GetInstance();
-            m_DisplayScreens.SetDisplayScreenOrientation(Orientation.LANDSCAPE);
+            m_DisplayScreens.SetDisplayScreenOrientation(Orientation.ORIENTATION_0);
             m_DisplayScreens.DisplayTimeout = -1;
-            m_DisplayScreens.CurrentScreen = PerceptScreens.DOCKING_STATION_TESTER;
+            m_DisplayScreens.CurrentScreen = PerceptScreens.Dck;
 
             m_SystemService = m_ServiceManager.GetService("SystemService") as SystemService;
             m_LedManager = LedManager.GetInstance();
@@ -232,12 +232,12 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         }
         catch (Exception e)
         {
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.FAILED;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ERROR_CODE_BASESERVICE_INITIALIZE_FAILED);
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             m_Logger.Log(TraceModule.IONCLIENT, "DockingStationTestingService initialization error:", e);
             return false;
         }
-        HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+        HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
         return true;
     }
 
@@ -338,7 +338,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         {
             m_RecordingInstructions.Add(new RecordingInstruction()
             {
-                BCRecState = PerceptRecordingState.ONDEMAND,
+                BCRecState = PerceptRecordingState.CRecording,
                 StartRecording = start
             });
             m_RecordingInstructionsResetEvent.Set();
@@ -451,12 +451,12 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                     AltetixQrCodeConfiguration config = (AltetixQrCodeConfiguration)sampleEvtArgs["config"];
                     if (isConfigValid && config.QrCodeType == QrCodeHelper.Interfaces.QrCodeType.AltetixNetworkConfig)
                     {
-                        m_HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QR_CODE_UPDATE_SUCCESSFUL);
+                        m_HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeSuccess);
                         ApplyNetworkQrCode(config);
                     }
                     else
                     {
-                        m_HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QR_CODE_UPDATE_FAILED);
+                        m_HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeError);
                     }
                 }
                 else if ((sampleEvtArgs.TopicName == "System/NetworkConnectionStatusChanged") ||
@@ -508,7 +508,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                             {
                                 m_MediaRecorder?.StartOnDemandRecording("videoinput_1:0", "127.0.0.1");
                             }
-                            else if (m_LatestRecState == PerceptRecordingState.ONDEMAND)
+                            else if (m_LatestRecState == PerceptRecordingState.CRecording)
                             {
                                 m_MediaRecorder?.StopOnDemandRecording("videoinput_1:0", "127.0.0.1", true);
                             }
@@ -520,12 +520,12 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                         else
                         {
                             // Should only reach her if m_LatestRecState == BCRecState
-                            if (m_LatestRecState == PerceptRecordingState.ONDEMAND &&
+                            if (m_LatestRecState == PerceptRecordingState.CRecording &&
                                 !recordingInstruction.StartRecording)
                             {
                                 m_MediaRecorder?.StopOnDemandRecording("videoinput_1:0", "127.0.0.1", true);
                             }
-                            else if (m_LatestRecState == PerceptRecordingState.EVENT &&
+                            else if (m_LatestRecState == PerceptRecordingState.ERecording &&
                                      !recordingInstruction.StartRecording)
                             {
                                 m_MediaRecorder?.StopOnDemandRecording("videoinput_1:0", "127.0.0.1", false);
@@ -560,7 +560,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                 {
                     if (config.WifiSsid != null)
                     {
-                        var wifiSsid = new Service.PropertyDescription("SSID", "system.networkinterface_1.ssid", AttributeStatus.ACTIVE)
+                        var wifiSsid = new Service.PropertyDescription("SSID", "system.networkinterface_1.ssid", AttributeStatus.ok)
                         {
                             Value = config.WifiSsid
                         };
@@ -568,7 +568,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                     }
                     if (config.WifiPasskey != null)
                     {
-                        var wifiPasskey = new Service.PropertyDescription("PassKey", "system.networkinterface_1.passkey", AttributeStatus.ACTIVE)
+                        var wifiPasskey = new Service.PropertyDescription("PassKey", "system.networkinterface_1.passkey", AttributeStatus.ok)
                         {
                             Value = config.WifiPasskey
                         };
@@ -576,14 +576,14 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                     }
 
                     //Enable WiFi in case it was disabled
-                    var wifiSetting = new Service.PropertyDescription("Enabled", "system.networkinterface_1.enabled", AttributeStatus.ACTIVE)
+                    var wifiSetting = new Service.PropertyDescription("Enabled", "system.networkinterface_1.enabled", AttributeStatus.ok)
                     {
                         Value = true
                     };
                     properties.Add(wifiSetting);
                     m_Logger.Log(TraceModule.QRRECORDER, TraceLevel.INFO, "BodyCamService: Enabling WiFi upon successful network QR code scan.");
 
-                    var authSetting = new Service.PropertyDescription("Authentication", "system.networkinterface_1.authentication", AttributeStatus.ACTIVE)
+                    var authSetting = new Service.PropertyDescription("Authentication", "system.networkinterface_1.authentication", AttributeStatus.ok)
                     {
                         Value = IonNetInterface.GetAuthenticationModeString(IonNetInterface.AuthenticationMode.WPA2Personal_AES)
                     };
@@ -592,7 +592,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
                     m_SystemService.SetProperties(properties);
                     // SetProperties reports the result for each property through its Status. Any
                     // status other than ACTIVE or INACTIVE counts as a failure.
-                    success &= properties.All(prop => prop.Status == AttributeStatus.ACTIVE || prop.Status == AttributeStatus.INACTIVE);
+                    success &= properties.All(prop => prop.Status == AttributeStatus.ok || prop.Status == AttributeStatus.none);
                 }
                 catch
                 {
@@ -997,7 +997,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
 
         m_DockingStation.ManageManualOffloadState();
         m_DisplayScreens.DisplayTimeout = -1;
-        m_DisplayScreens.CurrentScreen = PerceptScreens.DOCKING_STATION_TESTER;
+        m_DisplayScreens.CurrentScreen = PerceptScreens.Dck;
 
         // Waiting for POE to be available
         int waitingCounter = 0;
@@ -1100,7 +1100,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         m_DockingStation.ManageManualChargingState();
 
         m_DisplayScreens.DisplayTimeout = -1;
-        m_DisplayScreens.CurrentScreen = PerceptScreens.DOCKING_STATION_TESTER;
+        m_DisplayScreens.CurrentScreen = PerceptScreens.Dck;
 
         if (string.IsNullOrEmpty(m_Eth0MAC))
         {

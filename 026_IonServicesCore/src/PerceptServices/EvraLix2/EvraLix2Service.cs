@@ -11,23 +11,19 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Notifier;
 using Ion.Framework.Service;
-using Ion.Framework.SystemManager;
 using Ion.Framework.TimerManager;
 using Ion.Services.Cloud.Common;
-using Ion.Services.Core.CmdSystem;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.Data;
 using Ion.Services.Core.DebugControl;
-using Ion.Services.Core.Hsm;
 using Ion.Services.Core.Oled;
 using Ion.Services.Core.PerceptServices.Common;
 using Ion.Services.Core.PerceptServices.QrCodeHelper;
 using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 using Ion.Services.Core.PowerControl;
-using Ion.Services.Core.License;
-using Ion.Services.Core.Store.SQLite;
+using Action = System.Action;
+using Service = Ion.Framework.Service;
 
 namespace Ion.Services.Core.PerceptServices.EvraLix2
 {
@@ -36,7 +32,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
     [ServiceIdentifier("EvraLix2Service")]
     [ServiceCategory("8CA45392-D3E3-4A90-BC36-EB9E8300F9BC")]
     [ServiceVersion("1.0")]
-    [HealthCheck("EvraLix2Service", "RV-MAX 2 Camera", "internalservice", "Internal Services", HealthCheckState.gray)]
+    [HealthCheck("EvraLix2Service", "RV-MAX 2 Camera", "internalservice", "Internal Services", HealthCheckState.unknown)]
     class EvraLix2Service : BaseBodyCamService, IEventSubscribers, IStatisticProviders
     {
         /// <summary>
@@ -197,8 +193,8 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                 // A configuration load failure marks the service red with a database error, and
                 // Initialize isn't expected to proceed.
                 m_Logger.Log(TraceModule.BODYCAM, (Exception)e);
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.red;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.DatabaseInitializationError);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -243,7 +239,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                 PropertyDescription orientationSensorCalibratedProperty = m_ServiceManager.GetPropertyDescription("system.orientationsensor.iscalibrated");
                 if(orientationSensorCalibratedProperty != null && !Convert.ToBoolean(orientationSensorCalibratedProperty.Value))
                 {
-                    m_Warning |= PerceptWarning.UncalibratedOrientationSensor;
+                    m_Warning |= PerceptWarning.OrientationNotCalibrated;
                 }
 
                 // Cache cleanup runs on real devices only, since it writes to /proc.
@@ -268,8 +264,8 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.red;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.InitializationFailed);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.initialization);
 
                 m_Logger.Log(TraceModule.BODYCAM, "EvraLix2Service initialization error:", e);
                 return false;
@@ -277,7 +273,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
 
             // The service is marked green only once every step above has succeeded; any exception
             // marks it red instead.
-            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.green;
+            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.healthy;
 
             return true;
         }
@@ -356,7 +352,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             HttpServiceName = "system",
             ServiceName = "EvraLix2Service",
             PossibleValues = "en,fr",
-            ReadAccess = PropertyAccessMode.Basic,
+            ReadAccess = IonRole.User,
             IsExportable = false,
             IsRebootRequired = false
             )]
@@ -383,7 +379,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             ComponentAttributeName = "#.silent",
             HttpServiceName = "system",
             ServiceName = "EvraLix2Service",
-            ReadAccess = PropertyAccessMode.Basic,
+            ReadAccess = IonRole.User,
             IsExportable = false)]
         public override bool Silent
         {
@@ -407,7 +403,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                ComponentAttributeName = "#.disableshutdown",
             HttpServiceName = "system",
             ServiceName = "EvraLix2Service",
-            ReadAccess = PropertyAccessMode.Admin)]
+            ReadAccess = IonRole.Administrator)]
         public bool DisableShutdown
         {
             get
@@ -428,7 +424,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             HttpServiceName = "system",
             ServiceName = "EvraLix2Service",
             ReadOnly = true,
-            ReadAccess = PropertyAccessMode.Basic)]
+            ReadAccess = IonRole.User)]
         public override bool IsPrivacyModeEnabled
         {
             get
@@ -440,7 +436,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.autoaccesspoint",
                                             HttpServiceName = "system",
                                             ServiceName = "EvraLix2Service",
-                                            ReadAccess = PropertyAccessMode.Basic)]
+                                            ReadAccess = IonRole.User)]
         public bool AutoAccessPoint
         {
             get
@@ -458,7 +454,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             ComponentAttributeName = "#.autoshutdownenabled",
             HttpServiceName = "system",
             ServiceName = "EvraLix2Service",
-            ReadAccess = PropertyAccessMode.Basic)]
+            ReadAccess = IonRole.User)]
         public bool AutoShutdownEnabled
         {
             get
@@ -481,7 +477,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             ComponentAttributeName = "#.autoshutdowntime",
             HttpServiceName = "system",
             ServiceName = "EvraLix2Service",
-            ReadAccess = PropertyAccessMode.Basic,
+            ReadAccess = IonRole.User,
             MinValue = 5,
             MaxValue = 300,
             MeasuringUnit = "min")]
@@ -504,7 +500,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.usb.type",
                                             HttpServiceName = "system",
                                             ServiceName = "EvraLix2Service",
-                                            ReadAccess = PropertyAccessMode.Supervisor,
+                                            ReadAccess = IonRole.Poweruser,
                                             ReadOnly = true,
                                             IsPublic = false,
                                             MeasuringUnit = "uA")]
@@ -519,7 +515,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.usb.currentmax",
                                             HttpServiceName = "system",
                                             ServiceName = "EvraLix2Service",
-                                            ReadAccess = PropertyAccessMode.Supervisor,
+                                            ReadAccess = IonRole.Poweruser,
                                             ReadOnly = true,
                                             IsPublic = false,
                                             MeasuringUnit = "uA")]
@@ -534,7 +530,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.usb.currentnow",
                                             HttpServiceName = "system",
                                             ServiceName = "EvraLix2Service",
-                                            ReadAccess = PropertyAccessMode.Supervisor,
+                                            ReadAccess = IonRole.Poweruser,
                                             ReadOnly = true,
                                             IsPublic = false,
                                             MeasuringUnit = "uV")]
@@ -549,7 +545,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.usb.voltagenow",
                                             HttpServiceName = "system",
                                             ServiceName = "EvraLix2Service",
-                                            ReadAccess = PropertyAccessMode.Supervisor,
+                                            ReadAccess = IonRole.Poweruser,
                                             ReadOnly = true,
                                             IsPublic = false)]
         public int NowVoltage
@@ -565,8 +561,8 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.recordonboot",
                                             HttpServiceName = "system",
                                             ServiceName = "EvraLix2Service",
-                                            ReadAccess = PropertyAccessMode.Admin,
-                                            WriteAccess = PropertyAccessMode.Supervisor)]
+                                            ReadAccess = IonRole.Administrator,
+                                            WriteAccess = IonRole.Poweruser)]
         public bool RecordOnBoot
         {
             get
@@ -590,8 +586,8 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         [PropertyAttribute(ComponentAttributeName = "#.alwaysrecord",
                                           HttpServiceName = "system",
                                           ServiceName = "EvraLix2Service",
-                                          ReadAccess = PropertyAccessMode.Admin,
-                                          WriteAccess = PropertyAccessMode.Supervisor)]
+                                          ReadAccess = IonRole.Administrator,
+                                          WriteAccess = IonRole.Poweruser)]
         public override bool AlwaysRecord
         {
             get
@@ -652,7 +648,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         public override void OnFKScenario(PerceptFKScenarios fkScenario)
         {
             // Seven taps only flag a snapshot when snapshots are enabled on videoinput_1:0.
-            if (fkScenario == PerceptFKScenarios.SevenTaps)
+            if (fkScenario == PerceptFKScenarios.Snapshot)
             {
                 if (SnapshotRecorder != null && SnapshotRecorder.IsSnapshotEnabled("videoinput_1:0"))
                 {
@@ -661,15 +657,15 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                     m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                 }
             }
-            else if (fkScenario == PerceptFKScenarios.Four)
+            else if (fkScenario == PerceptFKScenarios.ToggleMuteAudio)
             {
                 ToggleMuteAudio();
             }
-            else if (fkScenario == PerceptFKScenarios.Five)
+            else if (fkScenario == PerceptFKScenarios.ToggleEventRecording)
             {
                 ToggleEventRecording();
             }
-            else if (fkScenario == PerceptFKScenarios.Init)
+            else if (fkScenario == PerceptFKScenarios.ResetConfig)
             {
                 m_DisplayScreens.RefreshMainDetail(m_DisplayScreens.GetString("loaddefault"));
                 m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
@@ -680,9 +676,9 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                 resetConfigurationInitiatedEvent["network"] = true;
                 resetConfigurationInitiatedEvent["userdata"] = false;
                 resetConfigurationInitiatedEvent["info"] = "Bodycam button scenario";
-                EventManager.GetInstance().FireAsync("BodyCamService", SystemTopics.ResetConfigurationTriggered, resetConfigurationInitiatedEvent);
+                EventManager.GetInstance().FireAsync("BodyCamService", "System/ResetConfigurationTriggered", resetConfigurationInitiatedEvent);
             }
-            else if (fkScenario == PerceptFKScenarios.NineTaps)
+            else if (fkScenario == PerceptFKScenarios.ApnQrCode)
             {
                 // Nine taps toggle the public-info QR reader.
                 if (this.QrCodeHelperInst.QrCodeReaderStarted)
@@ -752,14 +748,14 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         {
             return new List<EventSubscriberAttribute>
             {
-                new EventSubscriberAttribute(TopicMatching.EVENT_TOPIC_WILDCARD, ProcessEvents),
-                new EventSubscriberAttribute(SystemTopics.BoardStarted, OnCpuStart, OnPostCpuStart),
-                new EventSubscriberAttribute(SecurityTopics.Initialized, OnSecurityInitialized),
-                new EventSubscriberAttribute(SystemTopics.ActivateLog, OnActivateLog),
-                new EventSubscriberAttribute(SystemTopics.CheckStorageAtBootup, OnStorageReady),
-                new EventSubscriberAttribute(SystemTopics.FirmwareUpgradeResumed, OnFirmwareUpgradeResumed),
-                new EventSubscriberAttribute(SystemTopics.TransportModeTriggered, OnTransportModeTriggered),
-                new EventSubscriberAttribute(SystemTopics.EnableDevMode, OnEnableDevMode),
+                new EventSubscriberAttribute("*", ProcessEvents),
+                new EventSubscriberAttribute("System/BoardStarted", OnCpuStart, OnPostCpuStart),
+                new EventSubscriberAttribute("Security/Initialized", OnSecurityInitialized),
+                new EventSubscriberAttribute("System/ActivateLog", OnActivateLog),
+                new EventSubscriberAttribute("System/CheckStorageAtBootup", OnStorageReady),
+                new EventSubscriberAttribute("System/FirmwareUpgradeResumed", OnFirmwareUpgradeResumed),
+                new EventSubscriberAttribute("System/TransportModeTriggered", OnTransportModeTriggered),
+                new EventSubscriberAttribute("System/EnableDevMode", OnEnableDevMode),
             }.GetEnumerator();
         }
 
@@ -800,7 +796,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             PerceptHelper.EnableOnDemandRecording(m_ServiceManager);
         }
 
-        [EventSubscriberAttribute(SystemTopics.ActivateLog)]
+        [EventSubscriberAttribute("System/ActivateLog")]
         public void OnActivateLog(Object sender, String topicName, EventArgs e)
         {
             EventManagerArgs args = (EventManagerArgs)e;
@@ -816,7 +812,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             }
         }
 
-        [EventSubscriberAttribute(SystemTopics.FirmwareUpgradeResumed)]
+        [EventSubscriberAttribute("System/FirmwareUpgradeResumed")]
         public void OnFirmwareUpgradeResumed(Object sender, String topicName, EventArgs e)
         {
             try
@@ -948,7 +944,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                     EventManagerArgs eventArgs = m_EventQueue.DequeueBlock(m_ProcessQueueTimeout);
                     if (eventArgs == null) continue;
 
-                    if (eventArgs.TopicName == SystemTopics.BoardStarted)
+                    if (eventArgs.TopicName == "System/BoardStarted")
                     {
                         // Start-up is the first point where mute and auto-shutdown state are
                         // applied.
@@ -959,15 +955,15 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                     {
                         FunctionKeysWorkflow?.Evaluate();
                     }
-                    else if (eventArgs.TopicName == VideoInputTopics.RecordingStateChanged)
+                    else if (eventArgs.TopicName == "VideoInput/RecordingStateChanged")
                     {
                         HandleVideoInputRecordingStateChanged(eventArgs);
                     }
-                    else if (eventArgs.TopicName == RecorderTopics.OnDemandRecording)
+                    else if (eventArgs.TopicName == "Recorder/OnDemandRecording")
                     {
                         HandleRecorderOnDemandRecording(eventArgs);
                     }
-                    else if (eventArgs.TopicName == SystemTopics.ResourcesChanged)
+                    else if (eventArgs.TopicName == "System/ResourcesChanged")
                     {
                         // Only "infoxml" is processed. The access point is re-checked on every
                         // resource event while AutoAccessPoint is set.
@@ -981,7 +977,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             UpdateAccessPointMode();
                         }
                     }
-                    else if (eventArgs.TopicName == SystemTopics.Shutdown)
+                    else if (eventArgs.TopicName == "System/Shutdown")
                     {
                         // So as to avoid power failure lockups, leave the shutdown warning on the screen a bit
                         m_DisplayScreens.DisplayTimeout = 60000;
@@ -990,7 +986,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
-                    else if (eventArgs.TopicName == SystemTopics.MicroCBooted)
+                    else if (eventArgs.TopicName == "System/MicroCBooted")
                     {
                         this.LedManagerInst.Refresh();
 
@@ -999,7 +995,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
-                    else if (eventArgs.TopicName == SystemTopics.RebootTriggered)
+                    else if (eventArgs.TopicName == "System/RebootTriggered")
                     {
                         bool shutdown = Convert.ToBoolean(eventArgs["shutdown"]);
                         // Enum.Parse throws if "info" is missing or not a RebootInfo name. The
@@ -1008,9 +1004,9 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
 
                         // A critical-battery shutdown shows the low-battery warning rather than
                         // the generic shutdown one.
-                        if (shutdown && info == RebootInfo.CriticalBattery)
+                        if (shutdown && info == RebootInfo.LowBattery)
                         {
-                            m_Warning |= PerceptWarning.LowBattery;
+                            m_Warning |= PerceptWarning.ShutdownLowBattery;
                         }
                         else if (shutdown)
                         {
@@ -1027,12 +1023,12 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
-                    else if (eventArgs.TopicName == SystemTopics.FirmwareUpgradeStarted)
+                    else if (eventArgs.TopicName == "System/FirmwareUpgradeStarted")
                     {
                         // So as to avoid power failure lockups
                         m_DisplayScreens.DisplayTimeout = 600000;
 
-                        m_Warning |= PerceptWarning.FirmwareUpdateInProgress;
+                        m_Warning |= PerceptWarning.FirmwareUpdate;
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
 
@@ -1041,13 +1037,13 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         m_FirmwareUpgradeStarted = true;
                         RefreshAutoShutdownTimer();
                     }
-                    else if (eventArgs.TopicName == SystemTopics.FirmwareUpgradeFailed)
+                    else if (eventArgs.TopicName == "System/FirmwareUpgradeFailed")
                     {
                         m_DisplayScreens.DisplayTimeout = m_DefaultDisplayTimeout;
 
                         // The in-progress flag must be cleared, or its higher-priority message
                         // would hide the failure message.
-                        m_Warning &= ~PerceptWarning.FirmwareUpdateInProgress;
+                        m_Warning &= ~PerceptWarning.FirmwareUpdate;
                         m_Warning |= PerceptWarning.FirmwareUpdateFailed;
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
@@ -1055,11 +1051,11 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         m_FirmwareUpgradeStarted = false;
                         RefreshAutoShutdownTimer();
                     }
-                    else if (eventArgs.TopicName == SystemTopics.ResetConfigurationInitiated)
+                    else if (eventArgs.TopicName == "System/ResetConfigurationInitiated")
                     {
                         m_DisplayScreens.DisplayTimeout = 60000;
 
-                        m_Warning |= PerceptWarning.LoadingFactoryDefaults;
+                        m_Warning |= PerceptWarning.ResetConfiguration;
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
@@ -1132,7 +1128,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             ManageSilentMode(wasSilent);
                         }
                     }
-                    else if (eventArgs.TopicName == RecorderTopics.StorageStateChanged)
+                    else if (eventArgs.TopicName == "Recorder/StorageStateChanged")
                     {
                         bool full = false;
 
@@ -1142,11 +1138,11 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             PerceptWarning oldWarning = m_Warning;
                             if (full)
                             {
-                                m_Warning |= PerceptWarning.StorageStatusFull;
+                                m_Warning |= PerceptWarning.StorageFull;
                             }
                             else
                             {
-                                m_Warning &= ~PerceptWarning.StorageStatusFull;
+                                m_Warning &= ~PerceptWarning.StorageFull;
                             }
 
                             // Only redraw when the full flag actually changed, so repeated
@@ -1158,9 +1154,9 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             }
                         }
 
-                        m_Logger.Log(TraceModule.PERCEPT, TraceLevel.VERBOSE, String.Format("Event: {0} ( full:{1} )", RecorderTopics.StorageStateChanged, full));
+                        m_Logger.Log(TraceModule.PERCEPT, TraceLevel.VERBOSE, String.Format("Event: {0} ( full:{1} )", "Recorder/StorageStateChanged", full));
                     }
-                    else if (eventArgs.TopicName == SystemTopics.DriveListChanged)
+                    else if (eventArgs.TopicName == "System/DriveListChanged")
                     {
                         if (eventArgs["action"] != null)
                         {
@@ -1171,9 +1167,9 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
 
                             if (action == "removed")
                             {
-                                if (!m_Warning.HasFlag(PerceptWarning.StorageNotFound))
+                                if (!m_Warning.HasFlag(PerceptWarning.StorageRemoved))
                                 {
-                                    m_Warning |= PerceptWarning.StorageNotFound;
+                                    m_Warning |= PerceptWarning.StorageRemoved;
                                     updateDisplay = true;
                                 }
                             }
@@ -1181,23 +1177,23 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             {
                                 // Only redraw on "ready" when a storage warning was actually set.
                                 if (m_Warning.HasFlag(PerceptWarning.StorageFull) || 
-                                    m_Warning.HasFlag(PerceptWarning.StorageNotFound) ||
-                                    m_Warning.HasFlag(PerceptWarning.StorageStatusFull) ||
-                                    m_Warning.HasFlag(PerceptWarning.StorageStatusUnformatted))
+                                    m_Warning.HasFlag(PerceptWarning.StorageRemoved) ||
+                                    m_Warning.HasFlag(PerceptWarning.StorageFull) ||
+                                    m_Warning.HasFlag(PerceptWarning.UnformattedStorage))
                                 {
-                                    m_Warning &= ~PerceptWarning.StorageStatusUnformatted;
-                                    m_Warning &= ~PerceptWarning.StorageNotFound;
+                                    m_Warning &= ~PerceptWarning.UnformattedStorage;
+                                    m_Warning &= ~PerceptWarning.StorageRemoved;
                                     m_Warning &= ~PerceptWarning.StorageFull;
-                                    m_Warning &= ~PerceptWarning.StorageStatusFull;
+                                    m_Warning &= ~PerceptWarning.StorageFull;
                                     updateDisplay = true;
                                 }
                             }
                             else if (action == "added")
                             {
-                                m_Warning &= ~PerceptWarning.StorageStatusUnformatted;
-                                m_Warning &= ~PerceptWarning.StorageNotFound;
+                                m_Warning &= ~PerceptWarning.UnformattedStorage;
+                                m_Warning &= ~PerceptWarning.StorageRemoved;
                                 m_Warning &= ~PerceptWarning.StorageFull;
-                                m_Warning &= ~PerceptWarning.StorageStatusFull;
+                                m_Warning &= ~PerceptWarning.StorageFull;
                                 updateDisplay = false;
                             }
 
@@ -1208,14 +1204,14 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             }
                         }
                     }
-                    else if (eventArgs.TopicName == SystemTopics.GpsStatusChanged)
+                    else if (eventArgs.TopicName == "System/GpsStatusChanged")
                     {
                         if (eventArgs["status"] != null)
                         {
                             // The status must be a GpsStatus name, or Enum.Parse throws. Only
                             // Receiving counts as connected.
                             GpsStatus newStatus = (GpsStatus)Enum.Parse(typeof(GpsStatus), (string)eventArgs["status"], true);
-                            var connected = newStatus == GpsStatus.Receiving;
+                            var connected = newStatus == GpsStatus.Online;
 
                             if (connected)
                             {
@@ -1228,22 +1224,22 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
 
                             m_GpsConnected = connected;
 
-                            m_Logger.Log(TraceModule.PERCEPT, TraceLevel.VERBOSE, String.Format("Event: {0} ( status:{1} )", SystemTopics.GpsStatusChanged, eventArgs["status"]));
+                            m_Logger.Log(TraceModule.PERCEPT, TraceLevel.VERBOSE, String.Format("Event: {0} ( status:{1} )", "System/GpsStatusChanged", eventArgs["status"]));
                         }
                     }
-                    else if (eventArgs.TopicName == SystemTopics.NetworkConnectionStatusChanged)
+                    else if (eventArgs.TopicName == "System/NetworkConnectionStatusChanged")
                     {
                         PerceptHelper.UpdateNetworkScreens(m_NetScreenInfo);
                     }
-                    else if (eventArgs.TopicName == SystemTopics.NetworkActiveInterfaceChanged)
+                    else if (eventArgs.TopicName == "System/NetworkActiveInterfaceChanged")
                     {
                         PerceptHelper.UpdateNetworkScreens(m_NetScreenInfo);
                     }
-                    else if (eventArgs.TopicName == SystemTopics.IpChange)
+                    else if (eventArgs.TopicName == "System/IpChange")
                     {
                         PerceptHelper.UpdateNetworkScreens(m_NetScreenInfo);
                     }
-                    else if (eventArgs.TopicName == SystemTopics.Identify)
+                    else if (eventArgs.TopicName == "System/Identify")
                     {
                         if (eventArgs["state"] != null)
                         {
@@ -1267,7 +1263,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             }
                         }
                     }
-                    else if (eventArgs.TopicName == ConfigurationTopics.ConfigurationChanged)
+                    else if (eventArgs.TopicName == "Configuration/ConfigurationChanged")
                     {
                         const string orientationIsCalibratedPropertyName = "system.orientationsensor.iscalibrated";
 
@@ -1283,7 +1279,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                                     // Initialize sets it.
                                     if (orientationSensorCalibratedProperty != null && Convert.ToBoolean(orientationSensorCalibratedProperty.Value))
                                     {
-                                        m_Warning &= ~PerceptWarning.UncalibratedOrientationSensor;
+                                        m_Warning &= ~PerceptWarning.OrientationNotCalibrated;
                                         RefreshMainDisplayToDefault();
                                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                                     }
@@ -1316,13 +1312,13 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             }
                         }
                     }
-                    else if (eventArgs.TopicName == WebTopics.WebServerReady)
+                    else if (eventArgs.TopicName == "Web/ServerReady")
                     {
                         RefreshDisplayScreenInformation();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
                     }
-                    else if (eventArgs.TopicName == StreamManagerTopics.RegisterSink ||
-                        eventArgs.TopicName == StreamManagerTopics.UnregisterSink)
+                    else if (eventArgs.TopicName == "StreamManager/RegisterSink" ||
+                        eventArgs.TopicName == "StreamManager/UnregisterSink")
                     {
                         String id = eventArgs["Id"] as string;
                         // Only sinks whose Id starts with Rtp, MediaBufferCallback or
@@ -1330,11 +1326,11 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         // subtracts 1, and any non-zero count holds off auto-shutdown.
                         if (id != null && (id.StartsWith("Rtp") || id.StartsWith("MediaBufferCallback") || id.StartsWith("MediaFileWriter")))
                         {
-                            m_RegistredStream += (eventArgs.TopicName == StreamManagerTopics.RegisterSink) ? 1 : -1;
+                            m_RegistredStream += (eventArgs.TopicName == "StreamManager/RegisterSink") ? 1 : -1;
                             RefreshAutoShutdownTimer();
                         }
                     }
-                    else if (eventArgs.TopicName == CoreTopics.InputPinStateChange)
+                    else if (eventArgs.TopicName == "InputPin/StateChange")
                     {
                         RefreshAutoShutdownTimer();
                     }
@@ -1375,7 +1371,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         {
             // Any state other than Off counts as recording, and that flag is passed to
             // EventRecordingTriggered.
-            var isRecording = CurrentRecordingState != PerceptRecordingState.Off;
+            var isRecording = CurrentRecordingState != PerceptRecordingState.None;
             EventRecordingTriggered(isRecording);
         }
 
@@ -1392,7 +1388,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             {
                 if (m_IsStorageReady)
                 {
-                    m_Warning |= PerceptWarning.StorageNotFound;
+                    m_Warning |= PerceptWarning.StorageRemoved;
                     m_DisplayScreens.RefreshStorageStatus(false, false, false, 0);
                 }
 
@@ -1400,7 +1396,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             }
             else
             {
-                m_Warning &= ~PerceptWarning.StorageNotFound;
+                m_Warning &= ~PerceptWarning.StorageRemoved;
             }
 
             bool unformatted = false;
@@ -1423,11 +1419,11 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             if (unformatted)
             {
                 m_DisplayScreens.RefreshStorageStatus(true, false, true, 0);
-                m_Warning |= PerceptWarning.StorageStatusUnformatted;
+                m_Warning |= PerceptWarning.UnformattedStorage;
             }
             else
             {
-                m_Warning &= ~PerceptWarning.StorageStatusUnformatted;
+                m_Warning &= ~PerceptWarning.UnformattedStorage;
             }
 
             // Because we use a second partition to use the "cloudcache" and the "vmcache" we always require to be more restrictive on the volume predicate here.
@@ -1580,7 +1576,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                             if (level > 95 && memory >= 95)
                             {
                                 m_Logger.Log(TraceModule.PERCEPT, TraceLevel.ERROR, $"EvraLix2Service Memory too low ({memory}%), rebooting");
-                                SystemReboot.Reboot(false, RebootInfo.Other); // Not setting SafeForDuty, if we are unable to recover through reboot, we need to boot into Recovery Mode for recovery
+                                SystemReboot.Reboot(false, RebootInfo.Unknown); // Not setting SafeForDuty, if we are unable to recover through reboot, we need to boot into Recovery Mode for recovery
                             }
                             break;
                         case "Discharging":
@@ -1612,8 +1608,8 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             //
 
             if (!m_Warning.HasFlag(PerceptWarning.StorageFull) && 
-                !m_Warning.HasFlag(PerceptWarning.StorageNotFound) &&
-                !m_Warning.HasFlag(PerceptWarning.StorageStatusUnformatted))
+                !m_Warning.HasFlag(PerceptWarning.StorageRemoved) &&
+                !m_Warning.HasFlag(PerceptWarning.UnformattedStorage))
             {
                 // When data xfer in progress - do not show storage update
                 XElement storage = root.Elements("resource").FirstOrDefault(x => x.Attribute("name").Value == "storage");
@@ -1634,7 +1630,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         if ((long)totalBytes == 0)
                         {
                             m_DisplayScreens.RefreshStorageStatus(false, false, false, 0);
-                            m_Warning |= PerceptWarning.StorageNotFound;
+                            m_Warning |= PerceptWarning.StorageRemoved;
                             return;
                         }
                         // Percentage of space used, rounded. For example, total 1000 with free 250
@@ -1668,7 +1664,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
         /// <param name="sender"></param>
         /// <param name="topicName"></param>
         /// <param name="e"></param>
-        [EventSubscriberAttribute(SystemTopics.CheckStorageAtBootup)]
+        [EventSubscriberAttribute("System/CheckStorageAtBootup")]
         private void OnStorageReady(Object sender, string topicName, EventArgs e)
         {
             m_IsStorageReady = true;
@@ -1692,7 +1688,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             silentModeInitiatedEvent["state"] = active ? "on" : "off";
             // The event is fired synchronously, so listeners see the new state before this
             // returns.
-            EventManager.GetInstance().Fire("EvraLix2Service", BCSilentModeTopics.StateChange, silentModeInitiatedEvent);
+            EventManager.GetInstance().Fire("EvraLix2Service", "BCSilentMode/StateChange", silentModeInitiatedEvent);
         }
 
         /// <summary>
@@ -1742,11 +1738,11 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         // Cancel warning
                         m_DisplayScreens.RefreshWarningStatus(null);
 
-                        if (CurrentRecordingState == PerceptRecordingState.Continuous)
+                        if (CurrentRecordingState == PerceptRecordingState.CRecording)
                         {
                             m_DisplayScreens.RefreshRecordingStatus(true, false);
                         }
-                        else if (CurrentRecordingState == PerceptRecordingState.Event)
+                        else if (CurrentRecordingState == PerceptRecordingState.ERecording)
                         {
                             m_DisplayScreens.RefreshRecordingStatus(true, true);
                         }
@@ -1760,7 +1756,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                 {
                     // The low-battery check stands outside the else-if chain, so a later match in
                     // the chain replaces its text.
-                    if (m_Warning.HasFlag(PerceptWarning.LowBattery))
+                    if (m_Warning.HasFlag(PerceptWarning.ShutdownLowBattery))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("shutdownlowbat"));
                     }
@@ -1772,31 +1768,31 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("shutdown"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.PrivacyMode))
+                    else if (m_Warning.HasFlag(PerceptWarning.Privacy))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("privacy"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.TransportDischarged))
+                    else if (m_Warning.HasFlag(PerceptWarning.TransportDischarge))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("transportdischarge"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.TransportMode))
+                    else if (m_Warning.HasFlag(PerceptWarning.TransportCharge))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("transportcharge"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.TransportModeDisconnect))
+                    else if (m_Warning.HasFlag(PerceptWarning.TransportDisconnect))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("transportdisconnect"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.WifiConfiguration))
+                    else if (m_Warning.HasFlag(PerceptWarning.QrWifiConnecting))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("qrconnectingwifi"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdateInProgress))
+                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdate))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("firmwareupdate"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.LoadingFactoryDefaults))
+                    else if (m_Warning.HasFlag(PerceptWarning.ResetConfiguration))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("loaddefault"));
                     }
@@ -1804,15 +1800,15 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("estoragefull"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.StorageStatusFull))
+                    else if (m_Warning.HasFlag(PerceptWarning.StorageFull))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("estoragefull"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.StorageNotFound))
+                    else if (m_Warning.HasFlag(PerceptWarning.StorageRemoved))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("enostorage"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.StorageStatusUnformatted))
+                    else if (m_Warning.HasFlag(PerceptWarning.UnformattedStorage))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("estoragenotinit"));
                     }
@@ -1832,7 +1828,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("snapshot"));
                         m_Warning &= ~PerceptWarning.Snapshot;
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.UncalibratedOrientationSensor))
+                    else if (m_Warning.HasFlag(PerceptWarning.OrientationNotCalibrated))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("uncalibratedMagnetometer"));
                     }
@@ -1849,17 +1845,17 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                 {
                     m_DisplayScreens.RefreshMainDetail(m_QRCodeScanError);
                 }
-                else if (m_Warning.HasFlag(PerceptWarning.Shutdown) || m_Warning.HasFlag(PerceptWarning.LoadingFactoryDefaults) || m_Warning.HasFlag(PerceptWarning.FirmwareUpdateInProgress))
+                else if (m_Warning.HasFlag(PerceptWarning.Shutdown) || m_Warning.HasFlag(PerceptWarning.ResetConfiguration) || m_Warning.HasFlag(PerceptWarning.FirmwareUpdate))
                 {
                     if (m_Warning.HasFlag(PerceptWarning.Shutdown))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("shutdown"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdateInProgress))
+                    else if (m_Warning.HasFlag(PerceptWarning.FirmwareUpdate))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("firmwareupdate"));
                     }
-                    else if (m_Warning.HasFlag(PerceptWarning.LoadingFactoryDefaults))
+                    else if (m_Warning.HasFlag(PerceptWarning.ResetConfiguration))
                     {
                         m_DisplayScreens.RefreshWarningStatus(m_DisplayScreens.GetString("loaddefault"));
                     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ion.Framework;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Common;
+using Ion.Services.Core.Common.FunctionKeyScenario;
 
 namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 {
@@ -22,7 +23,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Key 5 alone is also part of the transport-mode chord; All matching means it
                     // can fire while that chord is held, as long as it is under 2000 ms.
                     Keys = new[] { 5 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 2000,
                 },
@@ -32,7 +33,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         /// <summary>
         /// A null BodyCam turns the press into a no-op.
         /// </summary>
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025FBButtonPressed);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025FunctionButtonPressed);
 
         public static bool IsAvailable()
         {
@@ -52,16 +53,16 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Shares key 5 with the press scenario; 2000 ms is the split, below it a press
                     // and from it a hold.
                     Keys = new[] { 5 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 2000,
                     MaxDelay = int.MaxValue,
-                    HapticMode = FKHapticTriggerMode.Hold,
-                    TriggerMode = FKTriggerRunMode.BodyCam,
+                    HapticMode = FKHapticTriggerMode.OnReady,
+                    TriggerMode = FKTriggerRunMode.OnRelease,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025FBButtonHold);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025FunctionButtonHold);
 
         public static bool IsAvailable()
         {
@@ -81,15 +82,15 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // A short press of the power key; haptic feedback is given once the press
                     // threshold is met.
                     Keys = new[] { 1 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 2000,
-                    HapticMode = FKHapticTriggerMode.PressedOnThresholdMet,
+                    HapticMode = FKHapticTriggerMode.OnReady,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025PowerButtonPressed);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025PowerButtonPressed);
 
         public static bool IsAvailable()
         {
@@ -109,16 +110,16 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Transport mode needs keys 2, 5 and 3 held together, and no others, for at
                     // least 5000 ms.
                     Keys = new[] { 2, 5, 3 },
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue,
-                    HapticMode = FKHapticTriggerMode.Hold,
-                    TriggerMode = FKTriggerRunMode.BodyCam,
+                    HapticMode = FKHapticTriggerMode.OnReady,
+                    TriggerMode = FKTriggerRunMode.OnRelease,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025TransportMode);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025TransportMode);
 
         public static bool IsAvailable()
         {
@@ -136,7 +137,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 4 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 2000,
                     IsAllowedFunc = () => { return !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false); },
@@ -147,7 +148,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         override public void Run()
         {
             // The scenario event is raised before continuous recording is triggered.
-            BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025continuousRecordingStartPressed);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecording);
             BodyCam?.ContinuousRecordingTriggered(false, true);
         }
 
@@ -168,13 +169,13 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Key 4 is shared with the start scenario; press time divides them, with
                     // 0–2000 ms for start and 2000 ms or more for stop.
                     Keys = new[] { 4 },
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 2000,
                     MaxDelay = int.MaxValue,
-                    HapticMode = FKHapticTriggerMode.Hold,
-                    TriggerMode = FKTriggerRunMode.BodyCam,
-                    HapticsPattern = PredifinedHapticsPattern.BWCHoldAction,
-                    IsAllowedFunc = () => { return !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false) && !(BodyCam?.AlwaysRecord ?? false) && (BodyCam?.CurrentRecordingState != RecorderState.Idle); },
+                    HapticMode = FKHapticTriggerMode.OnReady,
+                    TriggerMode = FKTriggerRunMode.OnRelease,
+                    HapticsPattern = PredifinedHapticsPattern.Short,
+                    IsAllowedFunc = () => { return !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false) && !(BodyCam?.AlwaysRecord ?? false) && (BodyCam?.CurrentRecordingState != PerceptRecordingState.None); },
                 },
             };
         }
@@ -202,16 +203,16 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Keys 1 and 2 held alone for 5000 ms or more reset the configuration; the
                     // display scenario on the same keys covers 0–3000 ms.
                     Keys = new[] { 1, 2 },
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue,
                     HapticMode = FKHapticTriggerMode.None,
-                    TriggerMode = FKTriggerRunMode.BodyCam,
+                    TriggerMode = FKTriggerRunMode.OnRelease,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKResetConfigP360);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ResetConfig);
 
         public static bool IsAvailable()
         {
@@ -242,11 +243,11 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 1 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 1000,
                     HapticMode = FKHapticTriggerMode.None,
-                    TriggerMode = FKTriggerRunMode.BodyCam,
+                    TriggerMode = FKTriggerRunMode.OnRelease,
                 },
             };
         }
@@ -290,7 +291,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             // The counter is cleared before the reset runs so the next five-tap sequence starts
             // from zero; without this every later tap would trigger again.
             m_TapCount = 0;
-            BodyCam?.OnFKScenario(PerceptFKScenarios.FKResetConfigP360);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.ResetConfig);
         }
 
         public static bool IsAvailable()
@@ -313,7 +314,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // All matching lets this fire while other keys are held too; beyond 3000 ms
                     // the press is left to the 5000 ms reset hold.
                     Keys = new[] { 1, 2 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                     HapticMode = FKHapticTriggerMode.None,
@@ -323,7 +324,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         override public void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.FKOled);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Oled);
             // When the display is on, a press moves to the next screen; when it is off, the
             // information is refreshed first and the boot screen is shown, so the first press only
             // wakes the display.
@@ -336,7 +337,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             {
                 IonLogger.GetInstance().Log(TraceModule.TRACE_UI, TraceLevel.TRACE_INFO, "Run scenario light on display screen");
                 BodyCam?.RefreshDisplayScreenInformation();
-                Display.CurrentScreen = PerceptScreens.ScreenBoot;
+                Display.CurrentScreen = PerceptScreens.Main;
             }
         }
 
@@ -356,7 +357,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 4 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                     HapticMode = FKHapticTriggerMode.None,
@@ -364,7 +365,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKToggleMic);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ToggleMuteAudio);
 
         public static bool IsAvailable()
         {
@@ -382,7 +383,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 6 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                     HapticMode = FKHapticTriggerMode.None,
@@ -390,7 +391,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKToggleERecording);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ToggleEventRecording);
 
         public static bool IsAvailable()
         {
@@ -408,7 +409,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 1 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                     HapticMode = FKHapticTriggerMode.None,
@@ -420,7 +421,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         /// Key 1 toggles recording here with the same event as the EvraLix1 and EvraLix2 toggle
         /// scenarios.
         /// </summary>
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKToggleERecording);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ToggleEventRecording);
 
         public static bool IsAvailable()
         {
@@ -438,7 +439,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 2 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                     HapticMode = FKHapticTriggerMode.None,
@@ -446,7 +447,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKToggleMic);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ToggleMuteAudio);
 
         public static bool IsAvailable()
         {
@@ -464,7 +465,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 3 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                     HapticMode = FKHapticTriggerMode.None,
@@ -474,7 +475,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         override public void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.FKOled);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Oled);
             if (Display.IsDisplayOn)
             {
                 IonLogger.GetInstance().Log(TraceModule.TRACE_UI, TraceLevel.TRACE_INFO, "Run scenario scroll display screen");
@@ -484,7 +485,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             {
                 IonLogger.GetInstance().Log(TraceModule.TRACE_UI, TraceLevel.TRACE_INFO, "Run scenario light on display screen");
                 BodyCam?.RefreshDisplayScreenInformation();
-                Display.CurrentScreen = PerceptScreens.ScreenBoot;
+                Display.CurrentScreen = PerceptScreens.Main;
             }
         }
 
@@ -506,7 +507,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Key 3 serves both screen paging (0–3000 ms) and transport mode (20000 ms or
                     // more); holds between 3000 and 20000 ms run neither.
                     Keys = new[] { 3 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 20000,
                     MaxDelay = int.MaxValue,
                     HapticMode = FKHapticTriggerMode.None,
@@ -518,7 +519,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         /// Reuses the BWC 2025 transport-mode event, so every model with transport mode shares one
         /// device action.
         /// </summary>
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025TransportMode);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025TransportMode);
 
         public static bool IsAvailable()
         {
@@ -536,14 +537,14 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 1 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKToggleERecording);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ToggleEventRecording);
 
         public static bool IsAvailable()
         {
@@ -561,14 +562,14 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 2 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKToggleMic);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.ToggleMuteAudio);
 
         public static bool IsAvailable()
         {
@@ -586,7 +587,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new FKTriggerDefinition
                 {
                     Keys = new[] { 3 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000,
                 },
@@ -595,7 +596,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         override public void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.FKOled);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Oled);
             if (Display.IsDisplayOn)
             {
                 IonLogger.GetInstance().Log(TraceModule.TRACE_UI, TraceLevel.TRACE_INFO, "Run scenario scroll display screen");
@@ -605,7 +606,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             {
                 IonLogger.GetInstance().Log(TraceModule.TRACE_UI, TraceLevel.TRACE_INFO, "Run scenario light on display screen");
                 BodyCam?.RefreshDisplayScreenInformation();
-                Display.CurrentScreen = PerceptScreens.ScreenBoot;
+                Display.CurrentScreen = PerceptScreens.Main;
             }
         }
 
@@ -627,14 +628,14 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Same split as on P360V2025: key 3 pages screens under 3000 ms and enters
                     // transport mode after 20000 ms.
                     Keys = new[] { 3 },
-                    MatchType = FKKeyMatchType.All,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 20000,
                     MaxDelay = int.MaxValue,
                 },
             };
         }
 
-        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.FKBwc2025TransportMode);
+        override public void Run() => BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025TransportMode);
 
         public static bool IsAvailable()
         {

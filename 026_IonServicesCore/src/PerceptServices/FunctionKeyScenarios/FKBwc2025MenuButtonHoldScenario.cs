@@ -17,18 +17,18 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Fires once the 2 s hold is reached, with instant haptic feedback, rather
                     // than waiting for release.
                     Keys = [ (int)PerceptKeys2025.Back ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 2000,
                     MaxDelay = int.MaxValue,
-                    HapticMode = FKHapticTriggerMode.InstantTriggerHaptics,
-                    TriggerMode =  FKTriggerRunMode.OnMinDelay
+                    HapticMode = FKHapticTriggerMode.OnRun,
+                    TriggerMode =  FKTriggerRunMode.Instantaneous
                 },
             ];
         }
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.BWC2025MenuButtonHold);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025MenuButtonHold);
         }
 
         public static bool IsAvailable() => BoardInfoWrapper.IsBodycam2025();

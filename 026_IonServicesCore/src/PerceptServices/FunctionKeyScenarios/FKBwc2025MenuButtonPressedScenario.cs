@@ -18,7 +18,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 {
                     // Back alone, released within 2 s. No allow condition.
                     Keys = [ (int)PerceptKeys2025.Back ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 2000,
                 },
@@ -27,7 +27,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.BWC2025MenuButtonPressed);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025MenuButtonPressed);
         }
 
         public static bool IsAvailable() => BoardInfoWrapper.IsBodycam2025();

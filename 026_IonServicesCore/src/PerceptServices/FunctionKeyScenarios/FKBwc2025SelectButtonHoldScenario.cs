@@ -17,18 +17,18 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Fires once the 2 s hold is reached, with instant haptic feedback. It shares
                     // keys with the 2 s select press but has a disjoint window.
                     Keys = [ (int)PerceptKeys2025.Fwd ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 2000,
                     MaxDelay = int.MaxValue,
-                    HapticMode = FKHapticTriggerMode.InstantTriggerHaptics,
-                    TriggerMode =  FKTriggerRunMode.OnMinDelay
+                    HapticMode = FKHapticTriggerMode.OnRun,
+                    TriggerMode =  FKTriggerRunMode.Instantaneous
                 },
             ];
         }
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.BWC2025SelectButtonHold);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025SelectButtonHold);
         }
 
         public static bool IsAvailable() => BoardInfoWrapper.IsBodycam2025();

@@ -16,7 +16,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 {
                     // Fwd alone, released within 2 s. No allow condition.
                     Keys = [ (int)PerceptKeys2025.Fwd ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 2000,
                 },
@@ -25,7 +25,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.BWC2025SelectButtonPressed);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Bwc2025SelectButtonPressed);
         }
 
         public static bool IsAvailable() => BoardInfoWrapper.IsBodycam2025();

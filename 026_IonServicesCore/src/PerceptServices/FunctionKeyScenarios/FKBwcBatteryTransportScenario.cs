@@ -19,7 +19,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 {
                     // No IsAllowedFunc is set, so the default always allows it, docked or not.
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.Back ],
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue
                 }
@@ -30,7 +30,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.BatteryTransportMode);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.BatteryTransport);
             BodyCam?.BatteryTransportModeOn();
         }
         #endregion

@@ -20,7 +20,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Applies only when docked: either key alone held 5 s. The undocked hold on
                     // the same keys goes to other scenarios.
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.PlayButton ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue, // Pressed for 5+ seconds
                     IsAllowedFunc = () => Docked
@@ -32,7 +32,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.DockModeTriggered);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.DockingMode);
         }
         #endregion
 

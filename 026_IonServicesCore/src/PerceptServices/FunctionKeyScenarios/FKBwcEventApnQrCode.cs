@@ -21,7 +21,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Both keys and no others must be held for 5 s or more. Blocked in privacy
                     // mode; with no BodyCam, privacy counts as off.
                     Keys = [ (int)PerceptKeys.RecordStopButton, (int)PerceptKeys.Back ],
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue, // Pressed for 5+ seconds
                     IsAllowedFunc = ()=> !(BodyCam?.IsPrivacyModeEnabled ?? false)
@@ -33,7 +33,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.ApnQrCodeReader);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.ApnQrCode);
         }
         #endregion
 

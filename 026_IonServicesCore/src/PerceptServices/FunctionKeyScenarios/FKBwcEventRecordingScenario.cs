@@ -30,7 +30,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Either Listen or Play alone, released quickly. Applies only when EE is off.
                     // With EE on, the same press starts continuous recording instead.
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.PlayButton ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false) && !IsEeEnabled()
@@ -52,7 +52,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         public override void Run()
         {
             BodyCam?.OnFKScenario(PerceptFKScenarios.EventRecording);
-            BodyCam?.EventRecordingTriggered(triggeredByVehicle: false);
+            BodyCam?.EventRecordingTriggered(stop: false);
         }
         #endregion
 

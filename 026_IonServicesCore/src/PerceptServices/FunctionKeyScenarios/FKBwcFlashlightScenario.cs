@@ -27,7 +27,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Both keys must be pressed together and released within 3 s, only while
                     // undocked.
                     Keys = [ (int)PerceptKeys.RecordStopButton, (int)PerceptKeys.Back ],
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => !Docked

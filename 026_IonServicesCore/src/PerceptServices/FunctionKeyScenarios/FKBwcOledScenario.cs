@@ -21,7 +21,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // Undocked, this is Forward alone, released within 3 s. The docked variant
                     // uses ContainsOnly, so any single one of its three keys qualifies.
                     Keys = [ (int)PerceptKeys.Forward ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => !Docked
@@ -29,7 +29,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new()
                 {
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.PlayButton, (int)PerceptKeys.Forward ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => Docked
@@ -41,7 +41,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.OLEDScreen);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Oled);
 
             // While the display is on, a press advances to the next screen. While it is off, the
             // press lights the home screen instead.
@@ -55,7 +55,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
             IonLogger.GetInstance().Log(TraceModule.TMIONSRVC, TraceLevel.DEBUGDETAIL, "Run scenario light on display screen");
             // Information is refreshed before the home screen is shown.
             BodyCam?.RefreshDisplayScreenInformation();
-            Display.CurrentScreen = PerceptScreens.HomeScreen;
+            Display.CurrentScreen = PerceptScreens.Main;
         }
         #endregion
 

@@ -28,7 +28,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new()
                 {
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.PlayButton ],
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue, // Pressed for 5+ seconds
                     IsAllowedFunc = () => {

@@ -29,7 +29,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // A second trigger lets Listen or Play alone start recording, but only when EE
                     // is enabled.
                     Keys = [ (int)PerceptKeys.RecordButton ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false)
@@ -37,7 +37,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new()
                 {
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.PlayButton ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false) && IsEeEnabled()
@@ -60,9 +60,9 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecordingStart);
-            // An audio notification plays only when EE is off.
-            BodyCam?.ContinuousRecordingTriggered(triggeredByVehicle: false, playAudioNotification: !IsEeEnabled());
+            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecording);
+            // The event is sent only when EE is off.
+            BodyCam?.ContinuousRecordingTriggered(stop: false, sendEvent: !IsEeEnabled());
         }
 
         /// <summary>
@@ -70,9 +70,9 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         /// </summary>
         public void StartRecordingOnBootup()
         {
-            // Skips all allow checks and plays no notification.
-            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecordingStart);
-            BodyCam?.ContinuousRecordingTriggered(triggeredByVehicle: false, false);
+            // Skips all allow checks and sends no event.
+            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecording);
+            BodyCam?.ContinuousRecordingTriggered(stop: false, false);
         }
 
         #endregion

@@ -30,7 +30,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // The 4 s hold distinguishes this from the quick-press start on the same keys.
                     // Blocked while AlwaysRecord is set.
                     Keys = [ (int)PerceptKeys.RecordButton ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 4000,
                     MaxDelay = int.MaxValue, // Pressed for 4+ seconds
                     IsAllowedFunc = () => !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false) && !(BodyCam?.AlwaysRecord ?? false)
@@ -38,7 +38,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                 new()
                 {
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.PlayButton ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 4000,
                     MaxDelay = int.MaxValue, // Pressed for 4+ seconds
                     IsAllowedFunc = () => !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false) && !(BodyCam?.AlwaysRecord ?? false) && IsEeEnabled()
@@ -57,9 +57,9 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecordingEnd);
-            // Passes triggeredByVehicle as true and never plays audio, unlike the start scenario.
-            BodyCam?.ContinuousRecordingTriggered(triggeredByVehicle: true, playAudioNotification: false);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.ContinuousRecordingStop);
+            // Passes stop as true and never sends the event, unlike the start scenario.
+            BodyCam?.ContinuousRecordingTriggered(stop: true, sendEvent: false);
         }
         #endregion
 

@@ -23,7 +23,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // All four keys and no others must be held for at least 5 s, and only while
                     // undocked.
                     Keys = [ (int)PerceptKeys.ListenButton, (int)PerceptKeys.RecordStopButton, (int)PerceptKeys.PlayButton, (int)PerceptKeys.Back],
-                    MatchType = FKKeyMatchType.Exact,
+                    MatchType = FKKeyMatchType.ExactPress,
                     MinDelay = 5000,
                     MaxDelay = int.MaxValue,
                     IsAllowedFunc = () => !Docked

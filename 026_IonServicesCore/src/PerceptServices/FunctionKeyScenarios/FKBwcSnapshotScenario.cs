@@ -20,7 +20,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
                     // ContainsOnly means either key alone triggers this. Both keys together go to
                     // the flashlight scenario instead.
                     Keys = [ (int)PerceptKeys.RecordStopButton, (int)PerceptKeys.Back ],
-                    MatchType = FKKeyMatchType.ContainsOnly,
+                    MatchType = FKKeyMatchType.AnySinglePress,
                     MinDelay = 0,
                     MaxDelay = 3000, // Click and quick release
                     IsAllowedFunc = () => !Docked && !(BodyCam?.IsPrivacyModeEnabled ?? false)
@@ -32,7 +32,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public override void Run()
         {
-            BodyCam?.OnFKScenario(PerceptFKScenarios.SnapshotPressed);
+            BodyCam?.OnFKScenario(PerceptFKScenarios.Snapshot);
             BodyCam?.SendRecordSnapshot(
                 "snapshot", // filename
                 "BCFunctionKey/Snapshot" // path

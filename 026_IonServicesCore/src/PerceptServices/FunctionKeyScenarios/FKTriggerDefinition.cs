@@ -24,8 +24,8 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
         public int MaxDelay { get; set; } = int.MaxValue;
 
-        public FKHapticTriggerMode HapticMode { get; set; } = FKHapticTriggerMode.NoFeedback;
-        public PredifinedHapticsPattern HapticsPattern { get; set; } = PredifinedHapticsPattern.FKPressing;
+        public FKHapticTriggerMode HapticMode { get; set; } = FKHapticTriggerMode.None;
+        public PredifinedHapticsPattern HapticsPattern { get; set; } = PredifinedHapticsPattern.ButtonPressed;
 
         public FKTriggerRunMode TriggerMode { get; set; }
         public Func<bool> IsAllowedFunc { get; set; } = () => true;
@@ -78,7 +78,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 
             // Exact needs the active set to equal Keys. ContainsOnly needs exactly one active key
             // that is any of Keys, so a two-key list accepts either key alone.
-            return MatchType != FKKeyMatchType.ContainsOnly
+            return MatchType != FKKeyMatchType.AnySinglePress
                 ? keysCount == Keys.Count && Keys.All(activeKeys.Contains)
                 : keysCount == 1 && Keys.Any(activeKeys.Contains);
         }

@@ -158,8 +158,8 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios {
         }
 
         private CyclePhase DetectPhase() {
-            bool anyPressed = m_Keys.Any(k => k.State == FKState.PRESSED);
-            bool anyReleased = m_Keys.Any(k => k.State == FKState.RELEASED);
+            bool anyPressed = m_Keys.Any(k => k.State == FKState.pressed);
+            bool anyReleased = m_Keys.Any(k => k.State == FKState.beenpressed);
 
             // Any held key wins over released ones, so the cycle only ends when nothing is
             // pressed.
@@ -190,7 +190,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios {
             // patterns never start in the same poll.
             if (m_HapticOnButtonPressed && !hapticPlayed) {
                 if (m_Keys.Any(k => k.JustPressed)) {
-                    m_Haptic?.StartHapticsPattern(PredifinedHapticsPattern.PRESS_BUTTON);
+                    m_Haptic?.StartHapticsPattern(PredifinedHapticsPattern.ButtonPressed);
                 }
             }
         }
@@ -200,8 +200,8 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios {
             bestTrigger = null;
             // Keys already released this cycle still count, so a combination stays whole while
             // fingers lift one by one.
-            var pressedKeys = new HashSet<int>(m_Keys.Where(k => k.State == FKState.PRESSED || k.State == FKState.RELEASED).Select(k => k.Id));
-            int pressedCount = m_Keys.Count(k => k.State == FKState.PRESSED);
+            var pressedKeys = new HashSet<int>(m_Keys.Where(k => k.State == FKState.pressed || k.State == FKState.beenpressed).Select(k => k.Id));
+            int pressedCount = m_Keys.Count(k => k.State == FKState.pressed);
             // True when no key in the combination has been released yet, meaning every key seen
             // this cycle is still held.
             bool allReleasedOrNone = (pressedCount == pressedKeys.Count);
@@ -224,11 +224,11 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios {
             m_ReadyTrigger = trigger;
             Log($"Ready: {m_ReadyScenario.Identifier}");
 
-            bool played = TryPlayHaptic(m_ReadyTrigger, FunctionKeyScenario.FKHapticTriggerMode.READY);
+            bool played = TryPlayHaptic(m_ReadyTrigger, Ion.Services.Core.Common.FunctionKeyScenario.FKHapticTriggerMode.OnReady);
             // INSTANT triggers fire while keys are still held; the flag stops OnKeysHeld and
             // OnAllReleased from running it again this cycle.
-            if (m_ReadyTrigger.TriggerMode == FunctionKeyScenario.FKTriggerRunMode.INSTANT) {
-                played |= TryPlayHaptic(m_ReadyTrigger, FunctionKeyScenario.FKHapticTriggerMode.UNLOCK);
+            if (m_ReadyTrigger.TriggerMode == Ion.Services.Core.Common.FunctionKeyScenario.FKTriggerRunMode.Instantaneous) {
+                played |= TryPlayHaptic(m_ReadyTrigger, Ion.Services.Core.Common.FunctionKeyScenario.FKHapticTriggerMode.OnRun);
                 EnqueueScenario(m_ReadyScenario);
                 m_FiredThisCycle = true;
             }
@@ -239,7 +239,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios {
             // Non-instant scenarios fire here on full release, using whichever candidate was ready
             // last.
             if (!m_FiredThisCycle && m_ReadyScenario != null) {
-                TryPlayHaptic(m_ReadyTrigger, FunctionKeyScenario.FKHapticTriggerMode.UNLOCK);
+                TryPlayHaptic(m_ReadyTrigger, Ion.Services.Core.Common.FunctionKeyScenario.FKHapticTriggerMode.OnRun);
                 EnqueueScenario(m_ReadyScenario);
             }
             // Clears RELEASED states back to IDLE; without it DetectPhase would report AllReleased
@@ -254,7 +254,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios {
             m_ExecutionQueue.TryAdd(scenario.Run);
         }
 
-        private bool TryPlayHaptic(FKTriggerDefinition trigger, FunctionKeyScenario.FKHapticTriggerMode expectedMode) {
+        private bool TryPlayHaptic(FKTriggerDefinition trigger, Ion.Services.Core.Common.FunctionKeyScenario.FKHapticTriggerMode expectedMode) {
             if (trigger != null && trigger.HapticMode == expectedMode) {
                 m_Haptic?.StartHapticsPattern(trigger.HapticsPattern);
                 return true;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Ion.Services.Core.Common;
 using Ion.Services.Core.PerceptServices.FunctionKeyScenarios.Interfaces;
+using Ion.Services.Core.Common.FunctionKeyScenario;
 
 namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
 {

@@ -8,6 +8,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml;
+using Ion.Clearance.Common;
 
 namespace Ion.Services.Core.PerceptServices.QrCodeHelper
 {

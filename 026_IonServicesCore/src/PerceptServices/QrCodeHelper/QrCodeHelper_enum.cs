@@ -77,6 +77,7 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
         MissingConfigXml,
         BadXml,
         OfficerMissing,
-        Unknown
+        Unknown,
+        None = Success,
     }
 }

@@ -314,7 +314,8 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu
     public enum MenuInactivityMode
     {
         CleanAndClose,
-        ShowDimmedRecTimerPage
+        ShowDimmedRecTimerPage,
+        CloseAndStayActive = ShowDimmedRecTimerPage,
     }
 
     public enum MenuMode {

@@ -51,7 +51,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
             // A buzz plays only when covert mode was on before the toggle, that is when it is
             // being turned off.
             if (previousCovertState)
-                m_MenuBridge.SendHapticsFeedback(PredifinedHapticsPattern.LongDoubleBuzz);
+                m_MenuBridge.SendHapticsFeedback(PredifinedHapticsPattern.Long);
         }
     }
 }

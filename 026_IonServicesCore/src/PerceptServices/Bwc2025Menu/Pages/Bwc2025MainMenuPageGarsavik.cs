@@ -4,6 +4,7 @@ using Ion.Services.Core.Common;
 using Ion.Services.Core.Oled;
 using Ion.Services.Core.PerceptServices.Bwc2025Menu.Components;
 using Ion.Services.Core.PerceptServices.Bwc2025Menu.Interfaces;
+using Action = System.Action;
 
 namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 {
@@ -159,10 +160,10 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
             // TriggerGoBack's out parameter and discards the result.
             IMenuComponent holsterMenuComponent = new MenuPageHostComponent(new Bwc2025HolsterPage(m_MenuBridge, initialLanguage, () => { bool dummy; TriggerGoBack(out dummy); }), TriggerGoBack, MenuInteraction.FunctionButtonPressed);
             
-            // With the refresh flag and animation set, the holster count is redrawn through
+            // With the refresh delegate and animation set, the holster count is redrawn through
             // RefreshHolsterMainScreen rather than staying at the "Holster (0)" text it was
             // created with.
-            IMenuComponent holsterStatus = builder.AddDisplay(holsterMain, RefreshHolsterMainScreen, true)
+            IMenuComponent holsterStatus = builder.AddDisplay(holsterMain, RefreshHolsterMainScreen)
                 .ActivateAnimation()
                 .LinkMenuInteractionToComponent(MenuInteraction.MenuButtonPressed, settingsMenu)
                 .LinkMenuInteractionToComponent(MenuInteraction.SelectButtonPressed, holsterMenuComponent)
@@ -205,7 +206,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 
             // The time screen is built last and pushed last, so it sits on top of the stack. Its
             // refresh and animation keep the clock text live.
-            IMenuComponent carouselComponent = builder.AddDisplay(timeScreen, RefreshTimeScreen, true)
+            IMenuComponent carouselComponent = builder.AddDisplay(timeScreen, RefreshTimeScreen)
                 .ActivateAnimation()
                 .LinkMenuInteractionToComponent(MenuInteraction.MenuButtonPressed, metadataDisplayComponent)
                 .LinkMenuInteractionToComponent(MenuInteraction.SelectButtonPressed, connectivityComponent)
@@ -225,7 +226,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 
             // Any grooming mode other than None replaces the remaining-time text with a fixed
             // label. The time calculation is skipped entirely in that case.
-            if (m_MenuBridge.StorageGroomingModeGetter() != RecorderGroomingMethod.None)
+            if (m_MenuBridge.StorageGroomingModeGetter() != RecorderGroomingMethod.Manual)
             {
                 m_SdCardRemainingTimeText.Msg = "Auto Grooming";
                 return;
@@ -630,7 +631,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
             // haptics back on from the disabled state gives a confirmation pulse
             if (!oldState)
             {
-                m_MenuBridge.SendHapticsFeedback(PredifinedHapticsPattern.FeedbackEnabled);
+                m_MenuBridge.SendHapticsFeedback(PredifinedHapticsPattern.Short);
             }
         }
 

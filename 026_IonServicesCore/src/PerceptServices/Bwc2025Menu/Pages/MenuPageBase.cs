@@ -5,6 +5,7 @@ using Ion.Services.Core.Oled;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Action = System.Action;
 
 namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 {
@@ -168,6 +169,11 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 		public bool PresentComponentIsUncancellable()
 		{
 			return m_CurrentComponent.IsUncancellable();
+		}
+
+		public virtual void ShowSpecificComponent(SpecificComponentId id)
+		{
+			throw new NotSupportedException();
 		}
 
 
@@ -344,19 +350,19 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 				{
 					switch (signalQuality)
 					{
-						case Ion.Framework.SignalQuality.SignalQualityNone:
+						case Ion.Framework.SignalQuality.None:
 						
 							return DisplayIconItem.Status.WIFI_DISCONNECTED;
-						case Ion.Framework.SignalQuality.SignalQualityVeryWeak:
+						case Ion.Framework.SignalQuality.Poor:
 						
 							return DisplayIconItem.Status.WIFI_VERY_WEAK;
-						case Ion.Framework.SignalQuality.SignalQualityWeak:
+						case Ion.Framework.SignalQuality.Moderate:
 						
 							return DisplayIconItem.Status.WIFI_WEAK;
-						case Ion.Framework.SignalQuality.SignalQualityGood:
+						case Ion.Framework.SignalQuality.Good:
 						
 						// Good and Excellent share one icon.
-						case Ion.Framework.SignalQuality.SignalQualityExcellent:
+						case Ion.Framework.SignalQuality.Great:
 							
 							return DisplayIconItem.Status.WIFI_STRONG;
 						default:
@@ -369,18 +375,18 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 				{
 					switch (signalQuality)
 					{
-						case Ion.Framework.SignalQuality.SignalQualityNone:
+						case Ion.Framework.SignalQuality.None:
 
 							return DisplayIconItem.Status.NETWORK_DISCONNECTED;
-						case Ion.Framework.SignalQuality.SignalQualityVeryWeak:
+						case Ion.Framework.SignalQuality.Poor:
 
 							return DisplayIconItem.Status.NETWORK_VERY_WEAK;
-						case Ion.Framework.SignalQuality.SignalQualityWeak:
+						case Ion.Framework.SignalQuality.Moderate:
 
 							return DisplayIconItem.Status.NETWORK_WEAK;
-						case Ion.Framework.SignalQuality.SignalQualityGood:
+						case Ion.Framework.SignalQuality.Good:
 
-						case Ion.Framework.SignalQuality.SignalQualityExcellent:
+						case Ion.Framework.SignalQuality.Great:
 
 							return DisplayIconItem.Status.NETWORK_STRONG;
 						default:

@@ -29,21 +29,21 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios.Utils {
                 // Any value other than "on", including null, counts as not pressed.
                 if (val == "on") {
                     // JustPressed is true only on the first poll that sees the key pressed.
-                    if (State != FKState.PRESSED) JustPressed = true;
+                    if (State != FKState.pressed) JustPressed = true;
                     else JustPressed = false;
-                    State = FKState.PRESSED;
+                    State = FKState.pressed;
                     return;
                 }
 
                 JustPressed = false;
                 // RELEASED is kept until ResetState, so a released key stays part of the current
                 // combination.
-                if (State == FKState.PRESSED) {
-                    State = FKState.RELEASED;
+                if (State == FKState.pressed) {
+                    State = FKState.beenpressed;
                 }
             }
         }
-        public void ResetState() { State = FKState.IDLE; JustPressed = false; }
+        public void ResetState() { State = FKState.notpressed; JustPressed = false; }
         public void ResetPin() { m_InputPinState = ServiceManager.GetInstance().GetPropertyDescription($"inputpin_{Id}:0.state"); }
     }
 }

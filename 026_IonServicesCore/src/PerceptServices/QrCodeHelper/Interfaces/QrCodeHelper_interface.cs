@@ -28,7 +28,8 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces
         BadKey,
         UnsupportedParam,
         WearerIdQrRequired,
-        BadWifiPassword
+        BadWifiPassword,
+        UnknownCode = InvalidCode,
     }
 
     public enum QrCodeStopReason
@@ -52,7 +53,8 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces
         AltetixInitialConfig,
         AltetixWearerIdConfig,
         AltetixNetworkConfig,
-        GarsavikConfig
+        GarsavikConfig,
+        UnknownQrCode = Unknown,
     }
 
     /// <summary>
@@ -65,7 +67,8 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces
         Normal = 0,
         WearerIdRequired = 1 << 0,
         InitialSetup = 1 << 1,
-        NetworkConfiguration = 1 << 2
+        NetworkConfiguration = 1 << 2,
+        None = Normal,
     }
 
     public interface IQrCodeConfiguration

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
+using Ion.Framework;
+using Ion.Framework.Core;
 
-namespace Zenlerex.Services.Core
+namespace Ion.Services.Core
 {
     /// <summary>
     ///     This class contains all the user information that should be shared between window service and UI

@@ -1,15 +1,12 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Android;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Diagnostics;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.ZenlerexNetwork;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Framework.Service;
-using Zenlerex.Framework.Tools;
-using Zenlerex.Services.Core.Cellular;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Data;
+using Ion.Framework;
+using Ion.Framework.Android;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Logging;
+using Ion.Framework.Service;
+using Ion.Services.Core.Cellular;
+using Ion.Services.Core.Common;
+using Ion.Services.Core.Data;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel;
@@ -22,14 +19,14 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Security.Policy;
 
-namespace Zenlerex.Services.Core
+namespace Ion.Services.Core
 {
     public sealed partial class SystemService : BaseService, ISystemService
     {
         [Property(
              ComponentAttributeName                      = "#.automatictimezone",
              IsRebootRequired                            = true,
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
         public bool AutomaticTimeZone
@@ -83,7 +80,7 @@ namespace Zenlerex.Services.Core
              PossibleValues                              = "TimeZoneValues",
              PossibleValueSeparator                      = ';',
              IsPossibleValuesDynamic                     = true,
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              IsRebootRequired                            = false,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
@@ -94,14 +91,14 @@ namespace Zenlerex.Services.Core
                 // With FBWF enabled, the stored string is the source of truth both ways. Otherwise
                 // the getter reports the live zone's display name and gives an empty string when
                 // there is none.
-                if (ZenlerexIO.IsFBWFEnabled)
+                if (IonIO.IsFBWFEnabled)
                 {
                     return m_Configuration["TimeZone"] as String;
                 }
                 else
                 {
-                    if (ZenlerexTimeZoneInfo.CurrentTimeZone != null)
-                        return ZenlerexTimeZoneInfo.CurrentTimeZone.DisplayName;
+                    if (IonTimeZoneInfo.CurrentTimeZone != null)
+                        return IonTimeZoneInfo.CurrentTimeZone.DisplayName;
                     return String.Empty;
                 }
             }
@@ -115,7 +112,7 @@ namespace Zenlerex.Services.Core
                 if (BoardInfoWrapper.GetBoardType() == BoardInfoBoardType.BOARD_TYPE_JARVIS)
                     return;
 
-                if (ZenlerexIO.IsFBWFEnabled)
+                if (IonIO.IsFBWFEnabled)
                 {
                     m_Configuration["TimeZone"] = value;
                     return;
@@ -123,20 +120,20 @@ namespace Zenlerex.Services.Core
 
                 string outValue = value;
 
-                ZenlerexTimeZoneInfo newTimeZone = ZenlerexTimeZoneInfo.GetTimeZoneInfo(outValue);
+                IonTimeZoneInfo newTimeZone = IonTimeZoneInfo.GetTimeZoneInfo(outValue);
 
                 if (newTimeZone != null)
                 {
                     // The zone is applied before it is stored, so an unknown name throws and
                     // leaves the configuration unchanged.
-                    ZenlerexTimeZoneInfo.SetTimeZoneInfo(newTimeZone);
+                    IonTimeZoneInfo.SetTimeZoneInfo(newTimeZone);
 
                     m_Configuration["TimeZone"] = value;
                 }
                 else
                 {
                     m_Logger.Log(TraceModule.c_cicm, TraceLevel.Critical, "Set timezone not found: {0}", value);
-                    throw new ZenlerexException("E_INVALID_ARGUMENT", 101);
+                    throw new IonException("E_INVALID_ARGUMENT", 101);
                 }
 
                 // Clear the cached culture data so later local-time formatting picks up the new
@@ -149,7 +146,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                return ZenlerexTimeZoneInfo.EnumZonesString;
+                return IonTimeZoneInfo.EnumZonesString;
             }
 
         }
@@ -168,7 +165,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.datetimemode",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              MaxSize                                     = 32)]
@@ -190,7 +187,7 @@ namespace Zenlerex.Services.Core
                     if (value == "manual")
                     {
                         NTPServerAddress = "";
-                        NtpServerMode = NtpServerMode.Off;
+                        NtpServerMode = NtpServerMode.manual;
                     }
                 }
             }
@@ -198,7 +195,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.datetime",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false,
@@ -243,7 +240,7 @@ namespace Zenlerex.Services.Core
                 // clock to 12:00:00 puts m_StartupTime at 11:50:00.
                 m_StartupTime = value_dt.Subtract(upTime);
 
-                ZenlerexSystemUtilsLibWrap.SystemTime st = new ZenlerexSystemUtilsLibWrap.SystemTime()
+                IonSystemUtilsLibWrap.SystemTime st = new IonSystemUtilsLibWrap.SystemTime()
                 {
                     day = (short)value_dt.Day,
                     month = (short)value_dt.Month,
@@ -256,7 +253,7 @@ namespace Zenlerex.Services.Core
                 // Order matters: the system clock is set first, then the RTC is refreshed from it,
                 // then the slave CPUs are synced. Reordering would push the old time to the RTC or
                 // slaves.
-                ZenlerexSystemUtilsLibWrap.SetTime(st);
+                IonSystemUtilsLibWrap.SetTime(st);
                 CpuManager.CpuManagerUpdateRtc();
                 m_CpuManager.UpdateSlaveCpuTimes();
             }
@@ -265,7 +262,7 @@ namespace Zenlerex.Services.Core
         [Property(
               ComponentAttributeName                      = "#.datetimez",
               IsPublic                                    = true,
-              ReadAccess                                  = SecurityPrivilege.None,
+              ReadAccess                                  = 0,
               HttpServiceName                             = "system",
               ServiceName                                 = "SystemService",
               IsExportable                                = false,
@@ -292,7 +289,7 @@ namespace Zenlerex.Services.Core
         [Property(
              ComponentAttributeName                      = "#.deviceid",
              IsPublic                                    = false,
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
         public string DeviceId
@@ -333,14 +330,14 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.macaddress",
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
         [Property(
              ComponentAttributeName                      = "#.serialnum2",
              IsPublic                                    = false,
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
         public string MacAddress
@@ -386,7 +383,7 @@ namespace Zenlerex.Services.Core
                         return cfg.OverrideMacAddress;
                     }
 
-                    ZenlerexNetInterface mif = GetContextualNetworkInterface();
+                    IonNetInterface mif = GetContextualNetworkInterface();
                     if (mif != null)
                         return mif.MacAddress;
                 }
@@ -401,7 +398,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.devicename",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              MaxSize                                     = 32)]
@@ -423,7 +420,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.company",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -441,7 +438,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.model",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -507,7 +504,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.enablearpping",
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
         public bool EnableArpPing
@@ -526,7 +523,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
               ComponentAttributeName                    = "#.productcategory",
-              ReadAccess                                = SecurityPrivilege.None,
+              ReadAccess                                = 0,
               HttpServiceName                           = "system",
               ServiceName                               = "SystemService",
               IsExportable                              = false)]
@@ -556,7 +553,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.productline",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -584,7 +581,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                       = "#.producttype",
-             ReadAccess                                   = SecurityPrivilege.None,
+             ReadAccess                                   = 0,
              HttpServiceName                              = "system",
              ServiceName                                  = "SystemService",
              IsExportable                                 = false)]
@@ -601,7 +598,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.productoptiontype",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -618,7 +615,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.serialnum",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -659,7 +656,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.firmwareversion",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -667,14 +664,14 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexVersion version = BoardInfoWrapper.GetFirmwareVersion();
+                IonVersion version = BoardInfoWrapper.GetFirmwareVersion();
                 return version.ToString();
             }
         }
 
         [Property(
              ComponentAttributeName                      = "#.firmwareversionbuild",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -682,7 +679,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexVersion version = BoardInfoWrapper.GetFirmwareVersion();
+                IonVersion version = BoardInfoWrapper.GetFirmwareVersion();
                 UInt32 build       = BoardInfoWrapper.GetFirmwareBuild();
                 return String.Format("{0}.{1}", version.ToString(), build);
             }
@@ -690,7 +687,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.firmwareversionbuildlong",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -698,7 +695,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexVersion version = BoardInfoWrapper.GetFirmwareVersion();
+                IonVersion version = BoardInfoWrapper.GetFirmwareVersion();
                 UInt32 build       = BoardInfoWrapper.GetFirmwareBuild();
                 UInt32 hash        = BoardInfoWrapper.GetFirmwareBuildHash();
 
@@ -709,7 +706,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.firmwareupdatedatetime",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -728,7 +725,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.uptime",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -760,12 +757,12 @@ namespace Zenlerex.Services.Core
              PossibleValues                              = "IpVersionPossibleValues",
              IsPossibleValuesDynamic                     = true,
              IsPublic                                    = false,
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
         public NetworkInterfaceVersion IpVersion
         {
-            get { return NetworkInterfaceVersion.IPv4; }
+            get { return NetworkInterfaceVersion.v4; }
         }
 
         public string IpVersionPossibleValues
@@ -781,7 +778,7 @@ namespace Zenlerex.Services.Core
              PossibleValues                              = "AddressingTypePossibleValues",
              IsPossibleValuesDynamic                     = true,
              IsPublic                                    = false,
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService")]
         public IpAddressType AddressingType
@@ -794,11 +791,11 @@ namespace Zenlerex.Services.Core
                     // back to link-local.
                     if (IPv4Address.StartsWith("169.254"))
                     {
-                        return IpAddressType.LinkLocal;
+                        return IpAddressType.apipa;
                     }
-                    return IpAddressType.Dynamic;
+                    return IpAddressType.dynamic;
                 }
-                return IpAddressType.Static;
+                return IpAddressType.staticip;
             }
         }
 
@@ -812,7 +809,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.boardtype",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -826,7 +823,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.productid",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -840,7 +837,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.oemid",
-             ReadAccess                                  = SecurityPrivilege.None,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -854,7 +851,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.interfaces",
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -863,7 +860,7 @@ namespace Zenlerex.Services.Core
             get
             {
                 int ret = 0;
-                foreach (ZenlerexNetInterface nif in m_NetIfList.Values)
+                foreach (IonNetInterface nif in m_NetIfList.Values)
                 {
                     if (nif.Public)
                     {
@@ -885,7 +882,7 @@ namespace Zenlerex.Services.Core
         
         [Property(
              ComponentAttributeName                      = "#.activeinterface",
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -903,7 +900,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
                ComponentAttributeName                     = "#.hostname",
-               ReadAccess                                 = SecurityPrivilege.Anonymous,
+               ReadAccess                                 = 0,
                HttpServiceName                            = "system",
                ServiceName                                = "SystemService",
                IsExportable                               = false,
@@ -933,7 +930,7 @@ namespace Zenlerex.Services.Core
 
                 // Every interface's config file is rewritten with the new name. Their current
                 // addresses are kept, and the change takes effect on reboot.
-                foreach (ZenlerexNetInterface nif in m_NetIfList.Values)
+                foreach (IonNetInterface nif in m_NetIfList.Values)
                 {
                     nif.WriteNetworkConfigFile(nif.IPv4Address, nif.IPv4SubnetMask, nif.IPv4Gateway, value);
                 }
@@ -944,7 +941,7 @@ namespace Zenlerex.Services.Core
               ComponentAttributeName                     = "#.nicspeed",
               PossibleValues                             = "NicSpeedPossibleValues",
               IsPossibleValuesDynamic                    = true,
-              ReadAccess                                 = SecurityPrivilege.Anonymous,
+              ReadAccess                                 = 0,
               HttpServiceName                            = "system",
               ServiceName                                = "SystemService",
               IsExportable                               = false,
@@ -953,7 +950,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                     return nif.NicSpeed;
 
@@ -970,7 +967,7 @@ namespace Zenlerex.Services.Core
                     throw new InvalidRangeException();
                 }
 
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                 {
                     nif.NicSpeed = value;
@@ -1001,7 +998,7 @@ namespace Zenlerex.Services.Core
             get
             {
 
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                     return nif.NicSpeedPossibleValues;
 
@@ -1011,7 +1008,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.currentnicspeed",
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -1019,7 +1016,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                     return nif.CurrentNicSpeed;
 
@@ -1029,7 +1026,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
               ComponentAttributeName                     = "#.dhcpv4enabled",
-              ReadAccess                                 = SecurityPrivilege.Anonymous,
+              ReadAccess                                 = 0,
               HttpServiceName                            = "system",
               ServiceName                                = "SystemService",
               IsExportable                               = false)]
@@ -1037,7 +1034,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                     return nif.DHCPv4Enabled;
 
@@ -1046,7 +1043,7 @@ namespace Zenlerex.Services.Core
 
             set
             {
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                 {
                     nif.DHCPv4Enabled = value;
@@ -1060,7 +1057,7 @@ namespace Zenlerex.Services.Core
 
         [Property(
              ComponentAttributeName                      = "#.dhcpv6enabled",
-             ReadAccess                                  = SecurityPrivilege.Anonymous,
+             ReadAccess                                  = 0,
              HttpServiceName                             = "system",
              ServiceName                                 = "SystemService",
              IsExportable                                = false)]
@@ -1068,7 +1065,7 @@ namespace Zenlerex.Services.Core
         {
             get
             {
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                     return nif.DHCPv6Enabled;
 
@@ -1077,7 +1074,7 @@ namespace Zenlerex.Services.Core
 
             set
             {
-                ZenlerexNetInterface nif = GetContextualNetworkInterface();
+                IonNetInterface nif = GetContextualNetworkInterface();
                 if (nif != null)
                 {
                     nif.DHCPv6Enabled = value;

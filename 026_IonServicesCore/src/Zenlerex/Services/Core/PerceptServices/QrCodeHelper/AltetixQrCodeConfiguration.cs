@@ -1,6 +1,6 @@
-using Zenlerex.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
+using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 
-namespace Zenlerex.Services.Core.PerceptServices.QrCodeHelper
+namespace Ion.Services.Core.PerceptServices.QrCodeHelper
 {
     /// <summary>
     /// Describes the information a QR Code can contain and the error encountered while parsing it.

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
 using System.Text;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Logging;
-using Zenlerex.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
-using Zenlerex.Services.Core.Common;
+using Ion.Framework.Core;
+using Ion.Framework.Logging;
+using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
+using Ion.Services.Core.Common;
 
-namespace Zenlerex.Services.Core.PerceptServices.QrCodeHelper
+namespace Ion.Services.Core.PerceptServices.QrCodeHelper
 {
     /// <summary>
     /// Used by the <see cref="QrCodeService"/> to parse AlteTix QR Codes
@@ -189,7 +189,7 @@ namespace Zenlerex.Services.Core.PerceptServices.QrCodeHelper
                 throw;
             }
             
-            if(!ZenlerexNetInterface.IsValidWiFiSsid(config.WifiSsid))
+            if(!IonNetInterface.IsValidWiFiSsid(config.WifiSsid))
             {
                 config.ErrorCode = QrCodeErrors.InvalidWifiSsidAndPasskey;
                 throw new FormatException("Invalid WiFi SSID");
@@ -197,7 +197,7 @@ namespace Zenlerex.Services.Core.PerceptServices.QrCodeHelper
 
             // The only path that sets InvalidWifiPassword, which ParseQrCode treats as a
             // recognised code and stops on.
-            if (!ZenlerexNetInterface.IsValidWpaPersonalCredential(config.WifiPasskey))
+            if (!IonNetInterface.IsValidWpaPersonalCredential(config.WifiPasskey))
             {
                 config.ErrorCode = QrCodeErrors.InvalidWifiPassword;
                 throw new FormatException("Invalid WiFi password");

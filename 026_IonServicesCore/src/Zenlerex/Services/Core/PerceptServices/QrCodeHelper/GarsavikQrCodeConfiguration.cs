@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Text;
-using Zenlerex.Services.Core.Common.AssetGenerator;
-using Zenlerex.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
+using Ion.Services.Core.Common.AssetGenerator;
+using Ion.Clearance.Common;
+using Ion.Services.Core.PerceptServices.QrCodeHelper.Interfaces;
 
-namespace Zenlerex.Services.Core.PerceptServices.QrCodeHelper
+namespace Ion.Services.Core.PerceptServices.QrCodeHelper
 {
     /// <summary>
     /// Describes the information the garsaVik QR Code can contain and the error encountered while parsing it.

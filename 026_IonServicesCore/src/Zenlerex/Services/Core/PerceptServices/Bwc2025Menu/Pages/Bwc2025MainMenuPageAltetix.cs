@@ -1,12 +1,13 @@
-using Zenlerex.Framework;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Oled;
-using Zenlerex.Services.Core.PerceptServices.Bwc2025Menu.Components;
-using Zenlerex.Services.Core.PerceptServices.Bwc2025Menu.Interfaces;
+using Ion.Framework;
+using Ion.Services.Core.Common;
+using Ion.Services.Core.Oled;
+using Ion.Services.Core.PerceptServices.Bwc2025Menu.Components;
+using Ion.Services.Core.PerceptServices.Bwc2025Menu.Interfaces;
 using System;
 using System.ComponentModel.Design.Serialization;
+using Action = System.Action;
 
-namespace Zenlerex.Services.Core.PerceptServices.Bwc2025Menu.Pages
+namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 {
     /// <summary>
     /// Main menu page for the status display. Each screen is a component that is linked to the next
@@ -186,7 +187,7 @@ namespace Zenlerex.Services.Core.PerceptServices.Bwc2025Menu.Pages
             RefreshCommonHeader(frameNumber);
             // When storage grooming is on, the recordable time is not shown at all and "Auto
             // Grooming" appears in its place.
-            if (m_MenuBridge.StorageGroomingModeGetter() != RecorderGroomingMethod.Disabled)
+            if (m_MenuBridge.StorageGroomingModeGetter() != RecorderGroomingMethod.Manual)
             {
                 m_SdCardRemainingTimeText.Msg = "Auto Grooming";
             }
@@ -678,7 +679,7 @@ namespace Zenlerex.Services.Core.PerceptServices.Bwc2025Menu.Pages
             if (!isEnabled)
             {
                 // Trigger haptic vibration so that user gets tactile feedback
-                m_MenuBridge.SendHapticsFeedback(PredifinedHapticsPattern.SmallVibration);
+                m_MenuBridge.SendHapticsFeedback(PredifinedHapticsPattern.Short);
             }
         }
 
