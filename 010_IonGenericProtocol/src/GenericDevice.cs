@@ -1,7 +1,6 @@
 using Ion.Common.Protocol;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Helpers.Version;
 using Ion.Framework.Service;
 using Ion.Services.Media;
 using System;
@@ -14,7 +13,7 @@ namespace Ion.Generic.Protocol
     /// Device for a plain RTSP camera with one video input carrying one video source, registered
     /// once the stream has been tested.
     /// </summary>
-    [ProtocolAttribute(DeviceProtocol.GENERIC)]
+    [ProtocolAttribute(DeviceProtocol.Generic)]
     public class GenericDevice: Device, IGenericDevice, IDisposable
     {
         private IVideoInputManager m_VIM = null;
@@ -68,15 +67,15 @@ namespace Ion.Generic.Protocol
             // NotInitialized and no network probe is made.
             if (String.Equals(Host, "0.0.0.0"))
             {
-                CurrentConnectionStatus = ConnectionStatus.NotInitialized;
+                CurrentConnectionStatus = ConnectionStatus.NotStarted;
                 return false;
             }
 
-            CurrentConnectionStatus = ConnectionStatus.Connecting;
+            CurrentConnectionStatus = ConnectionStatus.Starting;
 
             if (m_NetworkProtocol == null)
             {
-                CurrentConnectionStatus = ConnectionStatus.NotAlive;
+                CurrentConnectionStatus = ConnectionStatus.ConnectionError;
                 return false;
             }
 
@@ -90,7 +89,7 @@ namespace Ion.Generic.Protocol
                     // and the RTSP test comes after it.
                     ConnectionStatus status = m_NetworkProtocol.GetConnectionStatus(1500);
 
-                    if (status != ConnectionStatus.Success)
+                    if (status != ConnectionStatus.Connected)
                     {
                         CurrentConnectionStatus = status;
                         return false;
@@ -98,11 +97,11 @@ namespace Ion.Generic.Protocol
 
                     if (CreateVideoComponents())
                     {
-                        CurrentConnectionStatus = ConnectionStatus.Success;
+                        CurrentConnectionStatus = ConnectionStatus.Connected;
                     }
                     else
                     {
-                        CurrentConnectionStatus = ConnectionStatus.NotAlive;
+                        CurrentConnectionStatus = ConnectionStatus.ConnectionError;
                     }
                 }
                 else
@@ -111,7 +110,7 @@ namespace Ion.Generic.Protocol
                     // source is streaming.
                     if (CheckPhysicalConnection())
                     {
-                        CurrentConnectionStatus = ConnectionStatus.Success;
+                        CurrentConnectionStatus = ConnectionStatus.Connected;
                     }
                     else
                     {
@@ -121,7 +120,7 @@ namespace Ion.Generic.Protocol
 
                 // m_IsStarted follows the final status, so RefreshConnectionStatus reports
                 // NotInitialized after any failed start.
-                m_IsStarted = CurrentConnectionStatus == ConnectionStatus.Success;
+                m_IsStarted = CurrentConnectionStatus == ConnectionStatus.Connected;
 
                 return m_IsStarted;
             }
@@ -129,7 +128,7 @@ namespace Ion.Generic.Protocol
             {
                 // Timeouts map to NotAlive; any other failure, including one from registering the
                 // input, maps to BadRecord.
-                CurrentConnectionStatus = ConnectionStatus.NotAlive;
+                CurrentConnectionStatus = ConnectionStatus.ConnectionError;
                 return false;
             }
             catch (Exception)
@@ -144,7 +143,7 @@ namespace Ion.Generic.Protocol
             // Cleared before teardown so a concurrent refresh reports NotInitialized instead of
             // probing a device that is going away.
             m_IsStarted = false;
-            CurrentConnectionStatus = ConnectionStatus.NotInitialized;
+            CurrentConnectionStatus = ConnectionStatus.NotStarted;
 
             lock (m_LockObject)
             {
@@ -156,26 +155,26 @@ namespace Ion.Generic.Protocol
 
         protected override DeviceProtocol CurrentDeviceProtocol
         {
-            get { return DeviceProtocol.GENERIC; }
+            get { return DeviceProtocol.Generic; }
         }
 
         public override void RefreshConnectionStatus()
         {
             if (m_NetworkProtocol == null)
             {
-                CurrentConnectionStatus = m_IsStarted ? ConnectionStatus.NotAlive : ConnectionStatus.NotInitialized;
+                CurrentConnectionStatus = m_IsStarted ? ConnectionStatus.ConnectionError : ConnectionStatus.NotStarted;
                 return;
             }
 
             if (!m_IsStarted)
             {
-                CurrentConnectionStatus = ConnectionStatus.NotInitialized;
+                CurrentConnectionStatus = ConnectionStatus.NotStarted;
                 return;
             }
 
             if (CheckPhysicalConnection())
             {
-                CurrentConnectionStatus = ConnectionStatus.Success;
+                CurrentConnectionStatus = ConnectionStatus.Connected;
                 return;
             }
 
@@ -191,7 +190,7 @@ namespace Ion.Generic.Protocol
 
         public override bool IsConnected
         {
-            get { return CurrentConnectionStatus == ConnectionStatus.Success; }
+            get { return CurrentConnectionStatus == ConnectionStatus.Connected; }
         }
 
         [PropertyAttribute(

@@ -74,7 +74,7 @@ namespace Ion.Generic.Protocol
 
         public ConnectionStatus Ping(int timeout)
         {
-            ConnectionStatus connectionStatus = ConnectionStatus.TestFailed;
+            ConnectionStatus connectionStatus = ConnectionStatus.ConnectionError;
 
             try
             {
@@ -82,7 +82,7 @@ namespace Ion.Generic.Protocol
                 // exception gives BadRecord.
                 if (IonPinger.PingHost(m_Device.Host, 1, timeout))
                 {
-                    connectionStatus = ConnectionStatus.Success;
+                    connectionStatus = ConnectionStatus.Connected;
                 }
             }
             catch (Exception)
@@ -102,9 +102,9 @@ namespace Ion.Generic.Protocol
                 return ConnectionStatus.InvalidUri;
             }
 
-            if (Ping(timeout) != ConnectionStatus.Success)
+            if (Ping(timeout) != ConnectionStatus.Connected)
             {
-                return ConnectionStatus.NotAlive;
+                return ConnectionStatus.ConnectionError;
             }
 
             return TestRtspConnection(fullUri);
@@ -147,15 +147,15 @@ namespace Ion.Generic.Protocol
                 // A NotAlive result with credentials is retried without them; if the camera then
                 // asks for authorization, the credentials were the problem and AuthFailed is
                 // reported.
-                if (status == ConnectionStatus.NotAlive &&
+                if (status == ConnectionStatus.ConnectionError &&
                     !String.IsNullOrEmpty(m_Device.Username) &&
                     Uri.TryCreate(fullUri, UriKind.Absolute, out var uriQ))
                 {
                     var builder = new UriBuilder(uriQ) { UserName = string.Empty, Password = string.Empty };
                     var retry = TestRtspConnectionInternal(builder.Uri.AbsoluteUri);
-                    if (retry == ConnectionStatus.AuthFailed)
+                    if (retry == ConnectionStatus.Unauthorized)
                     {
-                        return ConnectionStatus.AuthFailed;
+                        return ConnectionStatus.Unauthorized;
                     }
                 }
 
@@ -223,13 +223,13 @@ namespace Ion.Generic.Protocol
             switch (result?.ToLowerInvariant())
             {
                 case "connected":
-                    return ConnectionStatus.Success;
+                    return ConnectionStatus.Connected;
 
                 case "unauthorized":
-                    return ConnectionStatus.AuthFailed;
+                    return ConnectionStatus.Unauthorized;
 
                 case "unsupportedcompression":
-                    return ConnectionStatus.UnsupportedCodec;
+                    return ConnectionStatus.NotSupported;
 
                 case "invalid":
                 case "urinotfound":
@@ -241,7 +241,7 @@ namespace Ion.Generic.Protocol
                 case "connecting":
                 case "servernotfound":
                 case "resourcesunavailable":
-                    return ConnectionStatus.NotAlive;
+                    return ConnectionStatus.ConnectionError;
 
                 default:
                     return ConnectionStatus.BadRecord;

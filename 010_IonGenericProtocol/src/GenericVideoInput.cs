@@ -195,7 +195,7 @@ namespace Ion.Generic.Protocol
                 // If several JPEG sources exist the last one wins; 0 means none.
                 foreach (IVideoSource video in m_Base.VideoSourceList)
                 {
-                    if (video.VideoSourceType == VideoSourceType.Jpeg)
+                    if (video.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         jpegStreamId = video.StreamManagerStreamId;
                     }
@@ -214,7 +214,7 @@ namespace Ion.Generic.Protocol
                 // Only the first JPEG source is checked; a resolution containing "x" counts as HD.
                 foreach (IVideoSource video in m_Base.VideoSourceList)
                 {
-                    if (video.VideoSourceType == VideoSourceType.Jpeg)
+                    if (video.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         // Test if "x" is found to identify HD input
                         if (video.Resolution.IndexOf('x') != -1)

@@ -50,7 +50,7 @@ namespace Ion.Generic.Protocol
             int id,
             IVideoInput videoInput,
             GenericNetworkProtocol networkProtocol)
-            : base($"{videoInput.ToString()}.{VideoSourceTypeLegacy.VideoSourceNum0.ToString()}", videoInput.BoardId, new MemoryConfiguration(videoInput.BoardId), false)
+            : base($"{videoInput.ToString()}.{VideoSourceTypeLegacy.h264_1.ToString()}", videoInput.BoardId, new MemoryConfiguration(videoInput.BoardId), false)
         {
             // The sub-type and index are set below, after the base is created, because
             // SubComponentName and the stream id are built from them.
@@ -58,7 +58,7 @@ namespace Ion.Generic.Protocol
 
             m_NetworkProtocol = networkProtocol;
 
-            m_Base.VideoSourceType = VideoSourceType.NetworkStream;
+            m_Base.VideoSourceType = VideoSourceType.h264;
 
             m_Base.VideoSourceIndex = 1;
 
@@ -410,7 +410,7 @@ namespace Ion.Generic.Protocol
                 if (value < 0 || value > 100)
                 {
                     // Quality is in range 0-100 only for JPEG
-                    if (VideoSourceType == VideoSourceType.TascamJpegEncoder)
+                    if (VideoSourceType == VideoSourceType.mjpeg)
                     {
                         throw new InvalidRangeException();
                     }

@@ -266,7 +266,7 @@ namespace Ion.OnVif.Discovery.Protocol
           // null-conditional test does not guard the assignment.
           if (entry.CallContext?.Exception == null)
           {
-            entry.CallContext.Exception = new SoapException("GetDeviceInformation", SoapErrorCode.OK, SoapErrorSubCode.OK, SoapErrorSubSubCode.OK, string.Empty, string.Empty);
+            entry.CallContext.Exception = new SoapException("GetDeviceInformation", SoapErrorCode.OK, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.Unknown, string.Empty, string.Empty);
           }
           // Throwing here skips every later step; the finally block of
           // ExecuteCapabilitiesDiscovery maps the SoapException to PROTOCOL_ERROR.
@@ -310,7 +310,7 @@ namespace Ion.OnVif.Discovery.Protocol
           // with an exception, made up when the device gave none.
           if (entry.CallContext?.Exception == null)
           {
-            entry.CallContext.Exception = new SoapException(typeof(Ion.OnVif.Client.Device.GetCapabilities).Name, SoapErrorCode.OK, SoapErrorSubCode.OK, SoapErrorSubSubCode.OK, string.Empty, string.Empty);
+            entry.CallContext.Exception = new SoapException(typeof(Ion.OnVif.Client.Device.GetCapabilities).Name, SoapErrorCode.OK, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.Unknown, string.Empty, string.Empty);
           }
           throw (entry.CallContext.Exception);
         }
@@ -548,7 +548,7 @@ namespace Ion.OnVif.Discovery.Protocol
             entry.DiscoveryState = UnitDiscoveryState.NEW;
 
             entry.Profiles.Add(discoveryProfile);
-            entry.DeviceProtocols = DeviceProtocol.VIDEO_STREAMER;
+            entry.DeviceProtocols = DeviceProtocol.Generic;
           }
         }
       });
@@ -735,7 +735,7 @@ namespace Ion.OnVif.Discovery.Protocol
       SoapException se = np.CallContext.SoapException as SoapException;
       // Only a fault that is both InvalidArgs and InvalidToken is erased, because it means the
       // requested stream setup does not exist for that token, not that the device failed.
-      if (se?.Subcode == SoapErrorSubCode.INVALID_ARGS && se.SubSubcode == SoapErrorSubSubCode.INVALID_TOKEN)
+      if (se?.Subcode == SoapErrorSubCode.InvalidArgs && se.SubSubcode == SoapErrorSubSubCode.InvalidToken)
       {
         // Erasing the exception for continue the protocol without errors (Spec: Table 15 - Stream URI SOAP faults)
         np.CallContext.SoapException = null;

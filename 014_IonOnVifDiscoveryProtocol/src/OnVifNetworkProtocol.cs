@@ -2303,7 +2303,7 @@ namespace Ion.OnVif.Discovery.Protocol
 			// Unspecified-kind value is treated as local time by ToUniversalTime.
 			DateTime newTime = dateTime.ToUniversalTime();
 
-			Ion.OnVif.Client.DateTime deviceDate = new Ion.OnVif.Client.DateTime();
+			Ion.OnVif.Client.Device.DateTime deviceDate = new Ion.OnVif.Client.Device.DateTime();
 			deviceDate.Date = new Ion.OnVif.Client.Date();
 			deviceDate.Date.Day = newTime.Day;
 			deviceDate.Date.Month = newTime.Month;

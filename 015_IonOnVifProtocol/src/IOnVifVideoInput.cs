@@ -4,7 +4,7 @@ using Ion.OnVif.Client;
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
 using System.Linq;
-using static Ion.Framework.Logging;
+using Ion.Framework.Logging;
 
 namespace Ion.OnVif.Protocol
 {

@@ -23,7 +23,7 @@ using System.Threading;
 
 namespace Ion.OnVif.Protocol
 {
-    [Ion.Framework.Protocol(DeviceProtocol.Onvif)]
+    [Ion.Framework.Protocol(DeviceProtocol.OnVif)]
     public class OnVifDevice : Device, IOnvifDevice
     {
         #region Definitions
@@ -123,14 +123,14 @@ namespace Ion.OnVif.Protocol
             // An unset address is treated as disconnected without contacting the camera.
             if (Host == "0.0.0.0")
             {
-                CurrentConnectionStatus = ConnectionStatus.Disconnected;
+                CurrentConnectionStatus = ConnectionStatus.ConnectionClosed;
                 return false;
             }
 
             m_Logger.Log(TraceModule.ION_CLIENT, TraceLevel.Info,
                 $"Starting device {this.Id} for camera: {Host}:{HttpPort}");
 
-            CurrentConnectionStatus = ConnectionStatus.Connecting;
+            CurrentConnectionStatus = ConnectionStatus.Starting;
 
             var discoveryEntry = InitializeOnvifConnection();
 
@@ -172,7 +172,7 @@ namespace Ion.OnVif.Protocol
         {
             m_IsStarted = false;
             //Mark as disconnected / disabled
-            CurrentConnectionStatus = ConnectionStatus.Disconnected;
+            CurrentConnectionStatus = ConnectionStatus.ConnectionClosed;
             // Polling is stopped and inputs are removed under the same lock that starting polling
             // and the pull callback use.
             lock (m_LockObject)
@@ -196,7 +196,7 @@ namespace Ion.OnVif.Protocol
 
         protected override DeviceProtocol CurrentDeviceProtocol
         {
-            get { return DeviceProtocol.Onvif; }
+            get { return DeviceProtocol.OnVif; }
         }
 
         public override void RefreshConnectionStatus()
@@ -424,17 +424,17 @@ namespace Ion.OnVif.Protocol
                 // Index 1 is the primary H264 stream and index 2 the secondary one. MJPEG takes
                 // the MJPEG profile whatever its index. A source with no matching profile is left
                 // untouched.
-                if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H264 &&
+                if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h264 &&
                     (videoSource.VideoSourceIndex == 1) && primaryH264 != null)
                 {
                     encoderProfile = primaryH264;
                 }
-                else if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H264 &&
+                else if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h264 &&
                     (videoSource.VideoSourceIndex == 2) && secondaryH264 != null)
                 {
                     encoderProfile = secondaryH264;
                 }
-                else if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJPEG &&
+                else if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.mjpeg &&
                     primaryMJPEG != null)
                 {
                     encoderProfile = primaryMJPEG;
@@ -601,18 +601,18 @@ namespace Ion.OnVif.Protocol
                     // The key has the form "<input number>:<device id>". For example, input 1 of
                     // device 12 is "1:12".
                     var videoInputId = $"{profileIndex}:{Id}";
-                    var sourceType = Ion.Services.Media.Common.VideoSourceType.Unknown;
+                    var sourceType = Ion.Services.Media.Common.VideoSourceType.unknown;
                     if (profile?.VideoEncoderConfiguration.Encoding == VideoEncoding.H264)
                     {
-                        sourceType = Ion.Services.Media.Common.VideoSourceType.H264;
+                        sourceType = Ion.Services.Media.Common.VideoSourceType.h264;
                     }
                     else if (profile?.VideoEncoderConfiguration.Encoding == VideoEncoding.H265)
                     {
-                        sourceType = Ion.Services.Media.Common.VideoSourceType.H265;
+                        sourceType = Ion.Services.Media.Common.VideoSourceType.h265;
                     }
                                 
                     // Profiles that are neither H264 nor H265 create no input or source.
-                    if (sourceType != Ion.Services.Media.Common.VideoSourceType.Unknown)
+                    if (sourceType != Ion.Services.Media.Common.VideoSourceType.unknown)
                     {
                         //ionVideoInput: If it doesn't exist ... create a new ION Video Input
                         if (m_VideoInputs.ContainsKey(videoInputId))
@@ -780,7 +780,7 @@ namespace Ion.OnVif.Protocol
                     break;
                 case DeviceCapabilityError.TimeoutError:
                 case DeviceCapabilityError.ConnectionError:
-                    CurrentConnectionStatus = ConnectionStatus.NoResponse;
+                    CurrentConnectionStatus = ConnectionStatus.ConnectionError;
                     break;
                 case DeviceCapabilityError.DateTimeError:
                 case DeviceCapabilityError.DeviceConfigurationError:
@@ -788,17 +788,17 @@ namespace Ion.OnVif.Protocol
                 case DeviceCapabilityError.VideoSourceEncoder1Error:
                 case DeviceCapabilityError.VideoSourceEncoder2Error:
                 case DeviceCapabilityError.RTSPURLError:
-                    CurrentConnectionStatus = ConnectionStatus.Incompatible;
+                    CurrentConnectionStatus = ConnectionStatus.NotSupported;
                     break;
                 case DeviceCapabilityError.UnauthorizedAccess:
-                    CurrentConnectionStatus = ConnectionStatus.NoResponse;
+                    CurrentConnectionStatus = ConnectionStatus.ConnectionError;
                     break;
                 case DeviceCapabilityError.ProfileError:
-                    CurrentConnectionStatus = ConnectionStatus.ProfileError;
+                    CurrentConnectionStatus = ConnectionStatus.InitializationError;
                     break;
                 case DeviceCapabilityError.ProfileNotFound:
                 case DeviceCapabilityError.ProfileIsNotCompatible:
-                    CurrentConnectionStatus = ConnectionStatus.Restricted;
+                    CurrentConnectionStatus = ConnectionStatus.Unauthorized;
                     break;
                 case DeviceCapabilityError.VideoSourceEncoder1Issue:
                 case DeviceCapabilityError.VideoSourceEncoder2Issue:
@@ -807,7 +807,7 @@ namespace Ion.OnVif.Protocol
                     CurrentConnectionStatus = ConnectionStatus.ConnectedWithIssue;
                     break;
                 default:
-                    CurrentConnectionStatus = ConnectionStatus.Error;
+                    CurrentConnectionStatus = ConnectionStatus.ConnectionError;
                     break;
             }
         }
@@ -891,7 +891,7 @@ namespace Ion.OnVif.Protocol
             {
                 stateList.Add(new PropertyDescription("Enabled",
                     $"{videoInput}.enabled",
-                    AttributeStatus.ReadWrite)
+                    AttributeStatus.ok)
                 { Value = (object)this.Enabled });
             }
 

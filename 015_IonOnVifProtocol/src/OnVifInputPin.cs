@@ -4,6 +4,7 @@ using Ion.Framework.Service;
 using Ion.OnVif.Client;
 using Ion.Services.Ports;
 using System;
+using Ion.Services.Core.Common;
 
 namespace Ion.OnVif.Protocol
 {
@@ -76,7 +77,7 @@ namespace Ion.OnVif.Protocol
 
         [PropertyAttribute(
             ComponentAttributeName = "#.state",
-            ReadAccess = AccessLevel.DBREAD,
+            ReadAccess = IonRole.User,
             HttpServiceName = "io",
             ServiceName = "InputPinManager")]
         public string State
@@ -92,29 +93,29 @@ namespace Ion.OnVif.Protocol
         [PropertyAttribute(
             ComponentAttributeName = "#.type",
             PossibleValues = "input",
-            ReadAccess = AccessLevel.DBREAD,
+            ReadAccess = IonRole.User,
             HttpServiceName = "io",
             ServiceName = "InputPinManager")]
         public IOType IOType
         {
             get
             {
-                return IOType.INPUT;
+                return IOType.input;
             }
         }
 
         [PropertyAttribute(
             ComponentAttributeName = "#.triggeringtype",
             PossibleValues = "high",
-            ReadAccess = AccessLevel.DBREAD,
+            ReadAccess = IonRole.User,
             HttpServiceName = "io",
             ServiceName = "InputPinManager")]
         public InputPinTriggeringType TriggeringType
         {
             get
             {
-                // Reported as level triggered even though the advertised possible value is "high".
-                return InputPinTriggeringType.LEVEL;
+                // Reported as level (high) triggered, the advertised possible value.
+                return InputPinTriggeringType.high;
             }
         }
 

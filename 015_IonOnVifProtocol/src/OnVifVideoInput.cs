@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Ion.Services.Core.Common;
 
 namespace Ion.OnVif.Protocol
 {
@@ -170,8 +171,8 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.enabled",
-			ReadAccess = AccessLevel.DBREAD,
-			WriteAccess = AccessLevel.DBWRITE,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.Poweruser,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public override bool Enabled
@@ -182,7 +183,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.name",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string Name
@@ -194,7 +195,7 @@ namespace Ion.OnVif.Protocol
 			ComponentAttributeName = "#.brightness",
 			MinValue = 0,
 			MaxValue = 100,
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int Brightness
@@ -216,7 +217,7 @@ namespace Ion.OnVif.Protocol
 			ComponentAttributeName = "#.contrast",
 			MinValue = 0,
 			MaxValue = 100,
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int Contrast
@@ -234,7 +235,7 @@ namespace Ion.OnVif.Protocol
 		[PropertyAttribute(
 			ComponentAttributeName = "#.deinterlacing",
 			PossibleValues = "none",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string Deinterlacing
@@ -247,7 +248,7 @@ namespace Ion.OnVif.Protocol
 			ComponentAttributeName = "#.hue",
 			MinValue = 0,
 			MaxValue = 100,
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int Hue
@@ -261,7 +262,7 @@ namespace Ion.OnVif.Protocol
 			ComponentAttributeName = "#.saturation",
 			MinValue = 0,
 			MaxValue = 100,
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int Saturation
@@ -304,7 +305,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.sourceframerate",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public double SourceFrameRate
@@ -327,7 +328,7 @@ namespace Ion.OnVif.Protocol
 				uint JpegStreamId = 0;
 				foreach (IVideoSource vsi in m_Base.VideoSourceList)
 				{
-					if (vsi.VideoSourceType == VideoSourceType.VST_JPEG)
+					if (vsi.VideoSourceType == VideoSourceType.mjpeg)
 					{
 						JpegStreamId = vsi.StreamManagerStreamId;
 					}
@@ -345,7 +346,7 @@ namespace Ion.OnVif.Protocol
 				uint maxFrameSize = 0x3E800;
 				foreach (IVideoSource vsi in m_Base.VideoSourceList)
 				{
-					if (vsi.VideoSourceType == VideoSourceType.VST_JPEG)
+					if (vsi.VideoSourceType == VideoSourceType.mjpeg)
 					{
 						// Throws if that source's Resolution is null.
 						var splitRes = vsi.Resolution.IndexOf('x');
@@ -364,7 +365,7 @@ namespace Ion.OnVif.Protocol
 		[PropertyAttribute(
 			ComponentAttributeName = "#.mediaassociation",
 			PossibleValues = "none",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string MediaAssociation
@@ -382,7 +383,7 @@ namespace Ion.OnVif.Protocol
 		[PropertyAttribute(
 			ComponentAttributeName = "#.inputselect",
 			IsAttributeActiveProperty = "IsAttributeActive",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsRebootRequired = true)]
@@ -451,7 +452,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.motionencoder",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string MotionEncoder
@@ -478,7 +479,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.inputlockstate",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string InputLockState
@@ -500,7 +501,7 @@ namespace Ion.OnVif.Protocol
 		[PropertyAttribute(
 			ComponentAttributeName = "#.standard",
 			PossibleValues = "NTSC",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string Standard
@@ -511,7 +512,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.codecs",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string Codecs
@@ -524,7 +525,7 @@ namespace Ion.OnVif.Protocol
 
 				foreach (IVideoSource vsi in VideoSourceList)
 				{
-					if (vsi.VideoSourceType == VideoSourceType.VST_JPEG && vsi.Enabled)
+					if (vsi.VideoSourceType == VideoSourceType.mjpeg && vsi.Enabled)
 					{
 						result.Append(",mjpeg");
 					}
@@ -536,7 +537,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.mjpegcount",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int MjpegCount
@@ -545,7 +546,7 @@ namespace Ion.OnVif.Protocol
 			{
 				foreach (IVideoSource vsi in VideoSourceList)
 				{
-					if (vsi.VideoSourceType == VideoSourceType.VST_JPEG && vsi.Enabled)
+					if (vsi.VideoSourceType == VideoSourceType.mjpeg && vsi.Enabled)
 					{
 						// Caps the count at 1 however many enabled JPEG sources exist.
 						return 1;
@@ -558,7 +559,7 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.h264count",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int H264Count
@@ -569,7 +570,7 @@ namespace Ion.OnVif.Protocol
 
 				foreach (IVideoSource vsi in VideoSourceList)
 				{
-					if (vsi.VideoSourceType == VideoSourceType.VST_H264 && vsi.Enabled)
+					if (vsi.VideoSourceType == VideoSourceType.h264 && vsi.Enabled)
 					{
 						count++;
 					}
@@ -580,7 +581,7 @@ namespace Ion.OnVif.Protocol
 		}
 		[PropertyAttribute(
 			ComponentAttributeName = "#.h265count",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int H265Count
@@ -591,7 +592,7 @@ namespace Ion.OnVif.Protocol
 
 				foreach (IVideoSource vsi in VideoSourceList)
 				{
-					if (vsi.VideoSourceType == VideoSourceType.VST_H265 && vsi.Enabled)
+					if (vsi.VideoSourceType == VideoSourceType.h265 && vsi.Enabled)
 					{
 						count++;
 					}
@@ -602,7 +603,7 @@ namespace Ion.OnVif.Protocol
 		}
 		[PropertyAttribute(
 			ComponentAttributeName = "#.mpeg4count",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int Mpeg4Count
@@ -612,27 +613,27 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.mjpegconnectiontype",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string MjpegConnectionType
 		{
-			get { return StreamingConnectionType.HTTP_Stream.ToString(); }
+			get { return StreamingConnectionType.http.ToString(); }
 		}
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.h264connectiontype",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public string H264ConnectionType
 		{
-			get { return StreamingConnectionType.RTSP_RTP.ToString(); }
+			get { return StreamingConnectionType.rtsp_tcp.ToString(); }
 		}
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.changeanalogformatsupported",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public bool ChangeAnalogFormatSupported
@@ -739,14 +740,14 @@ namespace Ion.OnVif.Protocol
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.motionsupported",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public bool MotionSupported => m_NetworkProtocol.Device.IsEventTopicSupported("VideoInput/MotionEvent");
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.roicount",
-			ReadAccess = AccessLevel.DBREAD,
+			ReadAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService")]
 		public int RoiCount

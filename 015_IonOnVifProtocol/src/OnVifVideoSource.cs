@@ -15,6 +15,7 @@ using Ion.Services.Core;
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Video;
+using Ion.Services.Core.Common;
 
 namespace Ion.OnVif.Protocol
 {
@@ -125,11 +126,11 @@ namespace Ion.OnVif.Protocol
             // Only MAIN and JPEG sources get a codec. Any other source type creates the client
             // with an empty codec list.
             List<P2PActiveClientSupportedCodec> supportedCodecs = new List<P2PActiveClientSupportedCodec>();
-            if (m_Base.VideoSourceType == VideoSourceType.MAIN)
+            if (m_Base.VideoSourceType == VideoSourceType.h264)
             {
                 supportedCodecs.Add(P2PActiveClientSupportedCodec.H264);
             }
-            else if (m_Base.VideoSourceType == VideoSourceType.JPEG)
+            else if (m_Base.VideoSourceType == VideoSourceType.mjpeg)
             {
                 supportedCodecs.Add(P2PActiveClientSupportedCodec.MJPEG);
             }
@@ -165,19 +166,19 @@ namespace Ion.OnVif.Protocol
              TransportProtocol protocol;
 
             // Maps the configured transport to an RTP stream type and protocol for the address
-            // request. UDP is the only case that requests multicast. Any other value falls back to
-            // unicast over UDP.
+            // request. Multicast is the only case that requests multicast. Any other value (Unicast)
+            // falls back to unicast over UDP.
             switch (m_Transport)
             {
-                case DeviceTransport.TCP:
+                case DeviceTransport.Tcp:
                     stream = Client.StreamType.RTPUnicast;
                     protocol = Client.TransportProtocol.TCP;
                     break;
-                case DeviceTransport.HTTP:
+                case DeviceTransport.Http:
                     stream = Client.StreamType.RTPUnicast;
                     protocol = Client.TransportProtocol.HTTP;
                     break;
-                case DeviceTransport.UDP:
+                case DeviceTransport.Multicast:
                      stream = Client.StreamType.RTPMulticast;
                      protocol = Client.TransportProtocol.UDP;
                      break;
@@ -321,7 +322,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.rtspabsolutepath", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
+        [Property(ComponentAttributeName = "#.rtspabsolutepath", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
         public string Uri
         {
             get
@@ -332,14 +333,14 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.p2pclientstatus", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
+        [Property(ComponentAttributeName = "#.p2pclientstatus", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
         public P2PActiveClientStatus P2PClientStatus
         {
             // Before Initialize there is no client, so the status reads INACTIVE.
             get { return m_P2pClient?.LastKnownStatus ?? P2PActiveClientStatus.INACTIVE; }
         }
 
-        [Property(ComponentAttributeName = "#.customname", ReadAccess = Ion.Framework.Security.RoleAccess.USER, WriteAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [Property(ComponentAttributeName = "#.customname", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string CustomName
         {
             get { return m_Base.CustomName; }
@@ -352,7 +353,7 @@ namespace Ion.OnVif.Protocol
             set { m_Base.VideoSourceIndex = value; }
         }
 
-        [Property(ComponentAttributeName = "#.enabled", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool Enabled
         {
             get { return base.Enabled; }
@@ -364,7 +365,7 @@ namespace Ion.OnVif.Protocol
             get { return this.VideoSourceType.ToString(); }
         }
 
-        [Property(ComponentAttributeName = "#.videosourcetype", ReadAccess = Ion.Framework.Security.RoleAccess.USER,
+        [Property(ComponentAttributeName = "#.videosourcetype", ReadAccess = IonRole.User,
                   PossibleValues = "VideoSourceTypePossibleValues", IsPossibleValuesDynamic = true,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public VideoSourceType VideoSourceType
@@ -375,7 +376,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.resolution", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [Property(ComponentAttributeName = "#.resolution", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string Resolution
         {
             get { return m_Base.Resolution; }            
@@ -395,7 +396,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.resolutionwidth", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = Ion.Framework.Security.RoleAccess.USER, WriteAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.resolutionwidth", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint ResolutionWidth
         {
             get
@@ -408,7 +409,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.resolutionheight", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = Ion.Framework.Security.RoleAccess.USER, WriteAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.resolutionheight", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint ResolutionHeight
         {
             get
@@ -419,13 +420,13 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.resolutionlist", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.resolutionlist", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string ResolutionList
         {
             get { return ResolutionPossibleValues; }
         }
 
-        [Property(ComponentAttributeName = "#.skiprate", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.skiprate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int SkipRate
         {
             get { return m_Base.SkipRate; }
@@ -436,7 +437,7 @@ namespace Ion.OnVif.Protocol
             }
         }
         
-        [Property(ComponentAttributeName = "#.framerate", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.framerate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public double FrameRate
         {
             get { return m_FrameRate; }
@@ -447,7 +448,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.frameratelist", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.frameratelist", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string FrameRateList
         {
             get
@@ -481,7 +482,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.quality", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.quality", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int Quality
         {
             get { return m_Base.Quality; }
@@ -492,7 +493,7 @@ namespace Ion.OnVif.Protocol
                 if (value < 0 || value > 100)
                 {
                     
-                    if (VideoSourceType == VideoSourceType.JPEG)
+                    if (VideoSourceType == VideoSourceType.mjpeg)
                     {
                         throw new InvalidRangeException();
                     }                    
@@ -512,7 +513,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.minqp", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.minqp", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinQp
         {
             // A stored value below 16 is raised to 16 when read, so both QP getters never return
@@ -538,7 +539,7 @@ namespace Ion.OnVif.Protocol
             }
         } 
 
-        [Property(ComponentAttributeName = "#.maxqp", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.maxqp", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxQp
         {
             get
@@ -561,7 +562,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.bitrate", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.bitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int BitRate
         {
             get
@@ -575,14 +576,14 @@ namespace Ion.OnVif.Protocol
         }
 
         [Property(ComponentAttributeName = "#.ratecontrol", PossibleValues = "variablebitrate",
-                  ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+                  ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string RateControl
         {
             get { return m_Base.RateControl; }
             set { m_Base.RateControl = value; }
         }
 
-        [Property(ComponentAttributeName = "#.minbitrate", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.minbitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinBitrate
         {
             get
@@ -601,7 +602,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.maxbitrate", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.maxbitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxBitrate
         {
             get
@@ -632,7 +633,7 @@ namespace Ion.OnVif.Protocol
             } //ms
         }
 
-        [Property(ComponentAttributeName = "#.intrainterval", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.intrainterval", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int IntraInterval { get { return m_Base.IntraInterval; } 
                                    set 
                                    { 
@@ -670,7 +671,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.motionbitmapenable", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.motionbitmapenable", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool MotionBitMapEnable
         {
             get { return m_Base.MotionBitMapEnable; }
@@ -678,7 +679,7 @@ namespace Ion.OnVif.Protocol
         }
 
         [Property(ComponentAttributeName = "#.vbraggressiveness", PossibleValues = "disabled",
-                  ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+                  ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string VbrAggressiveness
         {
             get { return m_Base.VbrAggressiveness; }
@@ -686,7 +687,7 @@ namespace Ion.OnVif.Protocol
         }
 
         [Property(ComponentAttributeName = "#.profile", PossibleValues = "baseline,main,high",
-                  ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+                  ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Profile
         {
             get 
@@ -707,7 +708,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.multicastauto", ReadAccess = Ion.Framework.Security.RoleAccess.USER, WriteAccess = Ion.Framework.Security.RoleAccess.USER,
+        [Property(ComponentAttributeName = "#.multicastauto", ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   IsExportable = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual bool MulticastAuto
         {
@@ -729,14 +730,14 @@ namespace Ion.OnVif.Protocol
         }
 
 
-        [Property(ComponentAttributeName = "#.multicastipaddress", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 15)]
+        [Property(ComponentAttributeName = "#.multicastipaddress", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 15)]
         public string MulticastIPAddress
         {
             get { return m_Base.MulticastIPAddress; }
             set { m_Base.MulticastIPAddress = value; }
         }
 
-        [Property(ComponentAttributeName = "#.multicastipv6address", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 39)]
+        [Property(ComponentAttributeName = "#.multicastipv6address", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 39)]
         public string MulticastIPv6Address
         {
             get { return m_Base.MulticastIPv6Address; }
@@ -772,7 +773,7 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.alwayson", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.alwayson", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool AlwaysOn
         {
             get { return m_Base.AlwaysOn; }
@@ -785,21 +786,21 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        [Property(ComponentAttributeName = "#.multipartcompliant", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.multipartcompliant", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool MultipartCompliant
         {
             get { return m_Base.MultipartCompliant; }
             set { m_Base.MultipartCompliant = value; }
         }
 
-        [Property(ComponentAttributeName = "#.multipartheaderboundry", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [Property(ComponentAttributeName = "#.multipartheaderboundry", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string MultipartHeaderBoundry
         {
             get { return m_Base.MultipartHeaderBoundry; }
             set { m_Base.MultipartHeaderBoundry = value; }
         }
 
-        [Property(ComponentAttributeName = "#.multipartbodyboundry", ReadAccess = Ion.Framework.Security.RoleAccess.USER, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [Property(ComponentAttributeName = "#.multipartbodyboundry", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string MultipartBodyBoundry
         {
             get { return m_Base.MultipartBodyBoundry; }

@@ -9,9 +9,7 @@ using Ion.Framework.Core;
 using Ion.Framework.Logging;
 using Ion.Framework.VideoArchive;
 using Ion.Framework.Helpers;
-using Ion.Framework.Startup;
 using Ion.Framework.Service;
-using Ion.Service.BranoZo;
 using Ion.Services.Cloud;
 using Ion.Services.Devices.Common;
 using Ion.Services.Media;
@@ -253,13 +251,13 @@ namespace Ion.BranoZo.Client.Protocol
                                     DataFrom = t.StartTimeUtc.Value,
                                     Description = String.Empty,
                                     TrackToken = t.Details.VideoTrack.ProfileId,
-                                    TrackType = VideoClipRangeBuilder.TrackType.VideoTrackType
+                                    TrackType = VideoClipRangeBuilder.TrackType.Video
                                 },
                                 VideoAttributes = new VideoClipRangeBuilder.VideoAttributes
                                 {
                                     Bitrate = t.Details.VideoTrack.Bitrate / 1000,
                                     BitrateSpecified = true,
-                                    Encoding = t.Details.VideoTrack.Encoding == "h265" ? VideoClipRangeBuilder.VideoEncoding.HEVC : VideoClipRangeBuilder.VideoEncoding.AVC,
+                                    Encoding = t.Details.VideoTrack.Encoding == "h265" ? VideoClipRangeBuilder.VideoEncoding.H265 : VideoClipRangeBuilder.VideoEncoding.H264,
                                     Framerate = (float)t.Details.VideoTrack.Framerate,
                                     Height = (int)videoHeight,
                                     Width = (int)videoWidth

@@ -4,7 +4,6 @@ namespace Ion.BranoZo.Client.Protocol
 
     using Ion.Cloud.Client.VideoServer;
     using Ion.Cloud.Client.VideoServer.Interfaces;
-    using Ion.Cloud.Client.VideoServer.Requests;
     using Ion.Common.Protocol;
     using Ion.Framework;
     using Ion.Framework.Core;
@@ -21,13 +20,14 @@ namespace Ion.BranoZo.Client.Protocol
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
+    using Ion.Services.Core.Common;
 
     #endregion
 
     /// <summary>
     /// Protocol device to communicate with BranoZo.
     /// </summary>
-    [Protocol(DeviceProtocol.BranoZo)]
+    [ProtocolAttribute(DeviceProtocol.BranoZo)]
     public class BranoZoDevice : Device, IBranoZoDevice
     {
         #region Constants
@@ -387,7 +387,7 @@ namespace Ion.BranoZo.Client.Protocol
         /// <summary>
         /// BranoZo device identifier.
         /// </summary>
-        [Property(ComponentAttributeName = "#.clouddeviceid", IsPublic = true, ReadAccess = PropertyAccessLevel.ControlLevel, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+        [Property(ComponentAttributeName = "#.clouddeviceid", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
         public string CloudDeviceId
         {
             get
@@ -399,7 +399,7 @@ namespace Ion.BranoZo.Client.Protocol
         /// <summary>
         /// BranoZo device model.
         /// </summary>
-        [Property(ComponentAttributeName = "#.model", IsPublic = true, ReadAccess = PropertyAccessLevel.ControlLevel, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+        [Property(ComponentAttributeName = "#.model", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
         public override string Model
         {
             get
@@ -416,7 +416,7 @@ namespace Ion.BranoZo.Client.Protocol
         /// <summary>
         /// ONVIF scopes.
         /// </summary>
-        [Property(ComponentAttributeName = "#.onvifscopes", IsPublic = false, ReadAccess = PropertyAccessLevel.ControlLevel, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
+        [Property(ComponentAttributeName = "#.onvifscopes", IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = "device", ServiceName = "DeviceManagerService")]
         public List<OnVifScope> OnvifScopes
         {
             get

@@ -1,5 +1,6 @@
 using System.IO;
 using Newtonsoft.Json;
+using Ion.Framework.Helpers;
 
 namespace Ion.BranoZo.Client.Protocol
 {
@@ -68,7 +69,7 @@ namespace Ion.BranoZo.Client.Protocol
             {
                 var info = JsonConvert.SerializeObject( this, Newtonsoft.Json.Formatting.Indented );
                 using ( FileStream stream = TransactedFile.CreateFileStream( m_ActivationDeviceCachePath,
-                    TransactedFile.CreationOption.Overwrite ) )
+                    TransactedFile.CreationOption.CreateAlways ) )
                 {
                     byte[] bytes = Encoding.UTF8.GetBytes( info );
                     stream.Write( bytes, 0, bytes.Length );

@@ -22,13 +22,14 @@ using Ion.BranoZo.Client;
 using Ion.Common.Protocol;
 
 using Newtonsoft.Json;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Client.Protocol
 {
     /// <summary>
     /// Implementation of the cloud video input for one stream.
     /// </summary>
-    public class BranoZoVideoInput : DataObject, IBranoZoVideoInput
+    public class BranoZoVideoInput : DataObject, IVideoInput, IBranoZoVideoInput
     {
         #region Member variables
 
@@ -211,7 +212,7 @@ namespace Ion.BranoZo.Client.Protocol
 
         // IDataObject
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = AccessLevel.Anonymous, WriteAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool Enabled
         {
@@ -227,7 +228,7 @@ namespace Ion.BranoZo.Client.Protocol
 
         // IDataObject
         [PropertyAttribute(ComponentAttributeName = "#.name",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Name
         {
@@ -248,7 +249,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.sourceframerate",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public double SourceFrameRate
         {
@@ -277,7 +278,7 @@ namespace Ion.BranoZo.Client.Protocol
                 uint jpegStreamId = 0;
                 foreach (IVideoSource videoSource in m_Base.VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == VideoSourceType.VST_MJPEG)
+                    if (videoSource.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         jpegStreamId = videoSource.StreamManagerStreamId;
                     }
@@ -295,7 +296,7 @@ namespace Ion.BranoZo.Client.Protocol
                 uint maxFrameSize = 256000;
                 foreach (IVideoSource videoSource in m_Base.VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == VideoSourceType.VST_MJPEG)
+                    if (videoSource.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         // A resolution without 'x' ends the search and keeps the default size.
                         if (videoSource.Resolution.IndexOf('x') == -1)
@@ -313,7 +314,7 @@ namespace Ion.BranoZo.Client.Protocol
 
         [PropertyAttribute(ComponentAttributeName = "#.mediaassociation",
             PossibleValues = "none",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string MediaAssociation
         {
@@ -329,7 +330,7 @@ namespace Ion.BranoZo.Client.Protocol
 
         [PropertyAttribute(ComponentAttributeName = "#.inputselect",
             IsAttributeActiveProperty = "IsAttributeActive",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService",
             IsRebootRequired = true)]
         public string InputSelect
@@ -416,7 +417,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.motionencoder",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string MotionEncoder
         {
@@ -429,7 +430,7 @@ namespace Ion.BranoZo.Client.Protocol
                 // The new value is checked against the PossibleValues registered for this
                 // component's "motionencoder" attribute. A value outside that list is rejected
                 // with InvalidRangeException and nothing is stored.
-                ComponentInformation ci = ServiceManager.GetInstance().GetPropertyDescription(m_ComponentName + ".motionencoder");
+                PropertyDescription ci = ServiceManager.GetInstance().GetPropertyDescription(m_ComponentName + ".motionencoder");
                 PropertyAttribute pa = ci.PropertyAttribute;
                 if (!AttributeValidation.CheckStringPossibleValue(value, pa.PossibleValues))
                 {
@@ -440,7 +441,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.inputlockstate",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string InputLockState
         {
@@ -469,7 +470,7 @@ namespace Ion.BranoZo.Client.Protocol
 
         [PropertyAttribute(ComponentAttributeName = "#.standard",
             PossibleValues = "NTSC",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Standard
         {
@@ -485,7 +486,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.codecs",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Codecs
         {
@@ -498,14 +499,14 @@ namespace Ion.BranoZo.Client.Protocol
 
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == VideoSourceType.VST_MJPEG)
+                    if (videoSource.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         if (videoSource.Enabled == true)
                         {
                             codecsBuilder.Append(",mjpeg");
                         }
                     }
-                    else if (videoSource.VideoSourceType == VideoSourceType.VST_H265)
+                    else if (videoSource.VideoSourceType == VideoSourceType.h265)
                     {
                         if (videoSource.Enabled == true)
                         {
@@ -519,7 +520,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.mjpegcount",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MjpegCount
         {
@@ -528,7 +529,7 @@ namespace Ion.BranoZo.Client.Protocol
                 // Returns at most 1, no matter how many MJPEG sources are enabled.
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == VideoSourceType.VST_MJPEG)
+                    if (videoSource.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         if (videoSource.Enabled == true)
                         {
@@ -541,7 +542,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.h264count",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int H264Count
         {
@@ -551,7 +552,7 @@ namespace Ion.BranoZo.Client.Protocol
                 int h264Count = 0;
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == VideoSourceType.VST_H264)
+                    if (videoSource.VideoSourceType == VideoSourceType.h264)
                     {
                         if (videoSource.Enabled == true)
                         {
@@ -564,7 +565,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.h265count",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int H265Count
         {
@@ -573,7 +574,7 @@ namespace Ion.BranoZo.Client.Protocol
                 int h265Count = 0;
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == VideoSourceType.VST_H265)
+                    if (videoSource.VideoSourceType == VideoSourceType.h265)
                     {
                         if (videoSource.Enabled == true)
                         {
@@ -586,7 +587,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.mpeg4count",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int Mpeg4Count
         {
@@ -597,7 +598,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.mjpegconnectiontype",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string MjpegConnectionType
         {
@@ -605,12 +606,12 @@ namespace Ion.BranoZo.Client.Protocol
             {
                 // The MJPEG stream is reported as HTTP web services, while H.264 is reported as
                 // the cloud service.
-                return StreamingConnectionType.SCT_WebServices_HTTP.ToString();
+                return StreamingConnectionType.http.ToString();
             }
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.h264connectiontype",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string H264ConnectionType
         {
@@ -621,7 +622,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.changeanalogformatsupported",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool ChangeAnalogFormatSupported
         {
@@ -762,7 +763,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.motionsupported",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool MotionSupported
         {
@@ -773,7 +774,7 @@ namespace Ion.BranoZo.Client.Protocol
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.roicount",
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int RoiCount
         {

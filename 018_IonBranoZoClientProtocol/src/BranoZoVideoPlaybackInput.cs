@@ -7,6 +7,7 @@ using Ion.Framework.Logging;
 
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Client.Protocol
 {
@@ -62,7 +63,7 @@ namespace Ion.BranoZo.Client.Protocol
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.uri",
             IsExportable = false,
-            ReadAccess = AccessLevel.Anonymous,
+            ReadAccess = IonRole.User,
             ReadOnly = true,
             ServiceName = "VideoPlaybackService",
             HttpServiceName = "media",

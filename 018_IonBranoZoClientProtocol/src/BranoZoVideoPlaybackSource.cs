@@ -221,7 +221,7 @@ namespace Ion.BranoZo.Client.Protocol
                 // Entering any state other than suspended clears the suspend timestamp, so
                 // SuspendedDuration drops back to zero.
                 m_StreamingState = value;
-                if (value == StreamingState.SS_SUSPENDED)
+                if (value == StreamingState.Suspended)
                 {
                     m_LastSuspendedTime = DateTime.UtcNow;
                 }
@@ -244,7 +244,7 @@ namespace Ion.BranoZo.Client.Protocol
         {
             get
             {
-                if (StreamingState == StreamingState.SS_SUSPENDED && m_LastSuspendedTime != DateTime.MinValue)
+                if (StreamingState == StreamingState.Suspended && m_LastSuspendedTime != DateTime.MinValue)
                 {
                     // The duration is measured in UTC, so local clock changes do not affect it.
                     return (DateTime.UtcNow - m_LastSuspendedTime);
@@ -300,7 +300,7 @@ namespace Ion.BranoZo.Client.Protocol
         {
             // The state is set before the manager call, so it reads streaming even if PlaybackPlay
             // returns false.
-            StreamingState = StreamingState.SS_STREAMING;
+            StreamingState = StreamingState.Started;
             return m_StreamManager.PlaybackPlay();
         }
 
@@ -313,7 +313,7 @@ namespace Ion.BranoZo.Client.Protocol
         {
             // Stop only suspends: the cloud stream is paused rather than closed, which keeps
             // resume possible. Only Close ends the stream.
-            StreamingState = StreamingState.SS_SUSPENDED;
+            StreamingState = StreamingState.Suspended;
             return Pause();
         }
 
@@ -323,7 +323,7 @@ namespace Ion.BranoZo.Client.Protocol
             m_StreamManager.StopStream();
             // The state changes only after StopStream returns, so an exception from StopStream
             // leaves the previous state in place.
-            StreamingState = StreamingState.SS_STOPPED;
+            StreamingState = StreamingState.Stopped;
             return true;
         }
 
@@ -338,7 +338,7 @@ namespace Ion.BranoZo.Client.Protocol
 
             // The state is set to streaming before StartStream is called, and the start result
             // does not change it back.
-            StreamingState = StreamingState.SS_STREAMING;
+            StreamingState = StreamingState.Started;
 
             bool retVal = m_StreamManager.StartStream();
 

@@ -9,6 +9,7 @@ using Ion.Framework.Service;
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Video;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Client.Protocol
 {
@@ -139,7 +140,7 @@ namespace Ion.BranoZo.Client.Protocol
         {
             // The match on encoder type ignores case. An unknown type string throws
             // ArgumentException. The intra interval is only set for AVC.
-            if ((VideoSourceType)Enum.Parse(typeof(VideoSourceType), m_CloudVideoEncoderConfiguration.EncoderType.Value, true) == VideoSourceType.Avc)
+            if ((VideoSourceType)Enum.Parse(typeof(VideoSourceType), m_CloudVideoEncoderConfiguration.EncoderType.Value, true) == VideoSourceType.h264)
             {
                 IntraInterval = Convert.ToInt32(m_CloudVideoEncoderConfiguration.KeyframeInterval.Value);
                 SetPossibleValues(m_ComponentName + ".intrainterval", IntraInterval, IntraInterval);
@@ -237,7 +238,7 @@ namespace Ion.BranoZo.Client.Protocol
             set { }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.rtspabsolutepath", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
+        [PropertyAttribute(ComponentAttributeName = "#.rtspabsolutepath", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
         public string Uri
         {
             get
@@ -248,7 +249,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.streamlimittimeout", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.streamlimittimeout", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
         public double StreamLimitTimeout
         {
             get
@@ -259,7 +260,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.customname", ReadAccess = AccessLevel.Guest, WriteAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.customname", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string CustomName
         {
             get
@@ -285,7 +286,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool Enabled
         {
             get
@@ -306,7 +307,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.videosourcetype", ReadAccess = AccessLevel.Guest, PossibleValues = "VideoSourceTypePossibleValues", IsPossibleValuesDynamic = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.videosourcetype", ReadAccess = IonRole.User, PossibleValues = "VideoSourceTypePossibleValues", IsPossibleValuesDynamic = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public VideoSourceType VideoSourceType
         {
             get
@@ -317,7 +318,7 @@ namespace Ion.BranoZo.Client.Protocol
             set { }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolution", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.resolution", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string Resolution
         {
             get
@@ -349,7 +350,7 @@ namespace Ion.BranoZo.Client.Protocol
         /// The width is the part before 'x'. For example, "1920x1080" gives 1920. A missing or
         /// non-numeric part gives 0.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.resolutionwidth", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = AccessLevel.Guest, WriteAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolutionwidth", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint ResolutionWidth
         {
             get
@@ -361,7 +362,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolutionheight", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = AccessLevel.Guest, WriteAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolutionheight", ReadOnly = true, IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint ResolutionHeight
         {
             get
@@ -373,7 +374,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolutionlist", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolutionlist", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string ResolutionList
         {
             get
@@ -382,7 +383,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.skiprate", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.skiprate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int SkipRate
         {
             get
@@ -395,7 +396,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.framerate", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.framerate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public double FrameRate
         {
             get
@@ -408,7 +409,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.frameratelist", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.frameratelist", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string FrameRateList
         {
             get
@@ -417,7 +418,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.quality", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.quality", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int Quality
         {
             get
@@ -430,7 +431,7 @@ namespace Ion.BranoZo.Client.Protocol
                 // unchanged.
                 if (value < 0 || value > 100)
                 {
-                    if (VideoSourceType == VideoSourceType.Jpeg)
+                    if (VideoSourceType == VideoSourceType.mjpeg)
                     {
                         throw new InvalidRangeException();
                     }
@@ -447,7 +448,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.minqp", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.minqp", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinQp
         {
             // A stored value below 16 is raised to 16 when read, so an unset (zero) base value
@@ -471,7 +472,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxqp", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.maxqp", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxQp
         {
             get
@@ -493,7 +494,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.bitrate", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.bitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int BitRate
         {
             get
@@ -506,7 +507,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.ratecontrol", PossibleValues = "variablebitrate", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.ratecontrol", PossibleValues = "variablebitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string RateControl
         {
             get
@@ -519,7 +520,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.minbitrate", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.minbitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinBitrate
         {
             get
@@ -530,7 +531,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxbitrate", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.maxbitrate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxBitrate
         {
             get
@@ -560,7 +561,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.intrainterval", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.intrainterval", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int IntraInterval
         {
             get
@@ -609,7 +610,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.motionbitmapenable", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.motionbitmapenable", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool MotionBitMapEnable
         {
             get
@@ -622,7 +623,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.vbraggressiveness", PossibleValues = "disabled", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.vbraggressiveness", PossibleValues = "disabled", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string VbrAggressiveness
         {
             get
@@ -635,7 +636,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.profile", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.profile", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Profile
         {
             get
@@ -648,7 +649,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastauto", ReadAccess = AccessLevel.Guest, WriteAccess = AccessLevel.Guest, IsExportable = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastauto", ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual bool MulticastAuto
         {
             get
@@ -661,7 +662,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastipaddress", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 15)]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastipaddress", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 15)]
         public string MulticastIPAddress
         {
             get
@@ -674,7 +675,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastipv6address", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 39)]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastipv6address", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 39)]
         public string MulticastIPv6Address
         {
             get
@@ -714,7 +715,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.alwayson", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.alwayson", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool AlwaysOn
         {
             get
@@ -727,7 +728,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multipartcompliant", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.multipartcompliant", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool MultipartCompliant
         {
             get
@@ -740,7 +741,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multipartheaderboundry", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.multipartheaderboundry", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string MultipartHeaderBoundry
         {
             get
@@ -753,7 +754,7 @@ namespace Ion.BranoZo.Client.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multipartbodyboundry", ReadAccess = AccessLevel.Guest, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.multipartbodyboundry", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string MultipartBodyBoundry
         {
             get

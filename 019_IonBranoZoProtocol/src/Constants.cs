@@ -1,4 +1,3 @@
-using Ion.Common.Protocol.Addins;
 using Ion.Framework;
 
 namespace Ion.BranoZo.Protocol

@@ -1,4 +1,3 @@
-using Ion.Common.Protocol.Addins;
 using Ion.Framework;
 using Ion.Framework.Logging;
 using Ion.BranoZo.Client;

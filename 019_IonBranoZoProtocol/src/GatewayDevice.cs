@@ -3,16 +3,15 @@ using System.Collections.Generic;
 using Ion.Common.Protocol;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Logging.Contracts;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
 using Ion.Framework.Helpers;
-using Ion.Framework.System;
 using Ion.BranoZo.Client;
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
 using Ion.Cloud.Client.VideoServer;
 using System.Linq;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Protocol
 {
@@ -22,7 +21,7 @@ namespace Ion.BranoZo.Protocol
     /// Device for the cloud gateway protocol: registers each cloud video source as a live input and
     /// a playback input, and keeps the open streaming sessions.
     /// </summary>
-    [Protocol(DeviceProtocol.BranoZoGateway)]
+    [ProtocolAttribute(DeviceProtocol.BranoZoGateway)]
     public class GatewayDevice : Device, ICloudDevice, IDeviceLicensing, IDeviceSecurity
     {
         private IVideoInputManager m_VideoInputManager;
@@ -145,7 +144,7 @@ namespace Ion.BranoZo.Protocol
 
         [Property(ComponentAttributeName = "#.clouddeviceid"
             , IsPublic = true
-            , ReadAccess = PropertyAccess.Standard
+            , ReadAccess = IonRole.User
             , HttpServiceName = "device"
             , ServiceName = "DeviceManagerService"
             , IsCodeDefined = true)]

@@ -9,6 +9,7 @@ using Ion.Framework.Core;
 using System.Text;
 using Ion.Framework.Helpers;
 using Ion.BranoZo.Client;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Protocol
 {
@@ -16,7 +17,7 @@ namespace Ion.BranoZo.Protocol
     /// Wraps one cloud video source as a video input. Initialize must run before any member that
     /// reads the cloud settings or the device, because those fields stay null until then.
     /// </summary>
-    public class GatewayVideoInput : DataObject, IGatewayVideoInput
+    public class GatewayVideoInput : DataObject, IVideoInput, IGatewayVideoInput
     {
         private VideoInputBase m_Base;
 
@@ -112,7 +113,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = PropertyAccessMode.ReadWrite, WriteAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public override bool Enabled
         {
             get
@@ -126,7 +127,7 @@ namespace Ion.BranoZo.Protocol
 
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string Name
         {
             get
@@ -153,7 +154,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.sourceframerate", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.sourceframerate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public double SourceFrameRate
         {
             get
@@ -179,7 +180,7 @@ namespace Ion.BranoZo.Protocol
                 // decides the id. If there is no MJPEG source, the result is 0.
                 foreach (IVideoSource videoSource in m_Base.VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJPEG)
+                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.mjpeg)
                     {
                         StreamManagerStreamId = videoSource.StreamManagerStreamId;
                     }
@@ -198,7 +199,7 @@ namespace Ion.BranoZo.Protocol
 
                 foreach (IVideoSource videoSource in m_Base.VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJPEG)
+                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.mjpeg)
                     {
                         if (-1 != videoSource.Resolution.IndexOf('x'))
                         {
@@ -213,7 +214,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mediaassociation", PossibleValues = "none", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.mediaassociation", PossibleValues = "none", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string MediaAssociation
         {
             get
@@ -226,7 +227,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.inputselect", IsAttributeActiveProperty = "IsAttributeActive", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true, IsRebootRequired = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.inputselect", IsAttributeActiveProperty = "IsAttributeActive", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true, IsRebootRequired = true)]
         public string InputSelect
         {
             get
@@ -294,7 +295,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.motionencoder", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.motionencoder", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string MotionEncoder
         {
             get
@@ -317,7 +318,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.inputlockstate", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.inputlockstate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string InputLockState
         {
             get
@@ -342,7 +343,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.standard", PossibleValues = "NTSC", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.standard", PossibleValues = "NTSC", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string Standard
         {
             get
@@ -355,7 +356,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.codecs", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.codecs", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string Codecs
         {
             get
@@ -366,14 +367,14 @@ namespace Ion.BranoZo.Protocol
 
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJPEG)
+                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.mjpeg)
                     {
                         if (videoSource.Enabled)
                         {
                             sb.Append(",mjpeg");
                         }
                     }
-                    else if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H265)
+                    else if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h265)
                     {
                         if (videoSource.Enabled)
                         {
@@ -386,7 +387,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mjpegcount", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.mjpegcount", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public int MjpegCount
         {
             get
@@ -395,7 +396,7 @@ namespace Ion.BranoZo.Protocol
                 // 1, no matter how many exist.
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJPEG)
+                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.mjpeg)
                     {
                         if (videoSource.Enabled)
                         {
@@ -407,7 +408,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h264count", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.h264count", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public int H264Count
         {
             get
@@ -418,7 +419,7 @@ namespace Ion.BranoZo.Protocol
                 // Codecs still lists "h264".
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H264)
+                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h264)
                     {
                         if (videoSource.Enabled)
                         {
@@ -430,7 +431,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h265count", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.h265count", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public int H265Count
         {
             get
@@ -439,7 +440,7 @@ namespace Ion.BranoZo.Protocol
 
                 foreach (IVideoSource videoSource in VideoSourceList)
                 {
-                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H265)
+                    if (videoSource.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h265)
                     {
                         if (videoSource.Enabled)
                         {
@@ -451,7 +452,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mpeg4count", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.mpeg4count", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public int Mpeg4Count
         {
             get
@@ -460,7 +461,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mjpegconnectiontype", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.mjpegconnectiontype", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string MjpegConnectionType
         {
             get
@@ -471,16 +472,16 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h264connectiontype", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.h264connectiontype", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public string H264ConnectionType
         {
             get
             {
-                return Ion.Services.Media.Common.StreamingConnectionType.rtsp.ToString();
+                return Ion.Services.Media.Common.StreamingConnectionType.rtsp_tcp.ToString();
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.changeanalogformatsupported", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.changeanalogformatsupported", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public bool ChangeAnalogFormatSupported
         {
             get
@@ -620,7 +621,7 @@ namespace Ion.BranoZo.Protocol
 
         #region IVideoInput interfaces
 
-        [PropertyAttribute(ComponentAttributeName = "#.motionsupported", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.motionsupported", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public bool MotionSupported
         {
             get
@@ -629,7 +630,7 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.roicount", ReadAccess = PropertyAccessMode.ReadWrite, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.roicount", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsCodeDefined = true)]
         public int RoiCount
         {
             get

@@ -3,6 +3,7 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Service;
 using Ion.Services.Media;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Protocol
 {
@@ -39,7 +40,7 @@ namespace Ion.BranoZo.Protocol
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.uri",
             IsExportable = false,
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             ReadOnly = true,
             HttpServiceName = "media",
             ServiceName = "VideoPlaybackService",

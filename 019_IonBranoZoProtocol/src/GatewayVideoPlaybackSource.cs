@@ -142,6 +142,21 @@ namespace Ion.BranoZo.Protocol
             }
         }
 
+        /// <summary>
+        /// The gateway's cloud playback has no suspend and resume: the state is only kept.
+        /// </summary>
+        public StreamingState StreamingState { get; set; }
+
+        public bool IsSuspendResumeSupported
+        {
+            get { return false; }
+        }
+
+        public TimeSpan SuspendedDuration
+        {
+            get { return TimeSpan.Zero; }
+        }
+
         public bool QueryVideoInfo(out AsfStreamInfo videoInfo)
         {
             var ret = true;

@@ -11,6 +11,7 @@ using Ion.BranoZo.Client;
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
 using Ion.Services.Media.Video;
+using Ion.Services.Core.Common;
 
 namespace Ion.BranoZo.Protocol
 {
@@ -59,7 +60,7 @@ namespace Ion.BranoZo.Protocol
         /// </summary>        
         public GatewayVideoSource(int id, IVideoInput videoInput, VideoSourceType videoSourceType)
             : base(string.Format("{0}.{1}_{2}", videoInput.ToString(), videoSourceType, id),
-            videoInput.BoardId, new MemoryConfiguration(id))
+            videoInput.BoardId, new MemoryConfiguration(id), false)
         {
             //Needs to be set before the include board id
             m_Base = new VideoSourceBase(videoInput, m_Configuration, new VideoSourceBase(-1));
@@ -179,7 +180,7 @@ namespace Ion.BranoZo.Protocol
             // Enum.Parse throws on an encoder type that is not a VideoSourceType name; the match
             // ignores case.
             var type = (VideoSourceType)Enum.Parse(typeof(VideoSourceType), m_CloudVideoEncoderConfiguration.EncoderType.Value, true);
-            if (type == VideoSourceType.H264)
+            if (type == VideoSourceType.h264)
             {
                 IntraInterval = Convert.ToInt32(m_CloudVideoEncoderConfiguration.KeyframeInterval.Value);
                 SetPossibleValues(m_ComponentName + ".intrainterval", IntraInterval, IntraInterval);
@@ -317,7 +318,7 @@ namespace Ion.BranoZo.Protocol
         /// Accessor for source video stream URI.
         /// </summary>
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.rtspabsolutepath",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,
@@ -330,8 +331,8 @@ namespace Ion.BranoZo.Protocol
         
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.customname",
-            ReadAccess = UserGroup.Guest,
-            WriteAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,
@@ -349,7 +350,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -365,7 +366,7 @@ namespace Ion.BranoZo.Protocol
 
         }
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.videosourcetype",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             PossibleValues = "VideoSourceTypePossibleValues",
             IsPossibleValuesDynamic = true,
             HttpServiceName = "media",
@@ -378,7 +379,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.resolution",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,
@@ -409,8 +410,8 @@ namespace Ion.BranoZo.Protocol
             ReadOnly = true,
             IsPublic = false,
             IsExportable = false,
-            ReadAccess = UserGroup.Guest,
-            WriteAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -431,8 +432,8 @@ namespace Ion.BranoZo.Protocol
             ReadOnly = true,
             IsPublic = false,
             IsExportable = false,
-            ReadAccess = UserGroup.Guest,
-            WriteAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -448,7 +449,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.resolutionlist",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -458,7 +459,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.skiprate",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -474,7 +475,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.framerate",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -490,7 +491,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.frameratelist",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -533,7 +534,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.quality",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -546,7 +547,7 @@ namespace Ion.BranoZo.Protocol
                 // Out-of-range values are rejected only for MXPEG; other types store any value.
                 if ((value < 0) || (value > 100))
                 {
-                    if (this.VideoSourceType == VideoSourceType.MXPEG)
+                    if (this.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         throw new InvalidRangeException();
                     }
@@ -557,7 +558,7 @@ namespace Ion.BranoZo.Protocol
         public Ion.Framework.Helpers.Int32Range QpRange { get { return new Int32Range { Min = 16, Max = 51 }; } }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.minqp",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -583,7 +584,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.maxqp",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -605,7 +606,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.bitrate",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -617,7 +618,7 @@ namespace Ion.BranoZo.Protocol
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.ratecontrol",
             PossibleValues = "variablebitrate",            
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -628,7 +629,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.minbitrate",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -651,7 +652,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.maxbitrate",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -690,7 +691,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.intrainterval",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -739,7 +740,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.motionbitmapenable",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -751,7 +752,7 @@ namespace Ion.BranoZo.Protocol
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.vbraggressiveness",
             PossibleValues = "disabled",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -766,7 +767,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.profile",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -786,8 +787,8 @@ namespace Ion.BranoZo.Protocol
         /// </summary>
         /// <value>Multicast setting for the stream</value>
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.multicastauto",
-            ReadAccess = UserGroup.Guest,
-            WriteAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             IsExportable = true,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
@@ -803,7 +804,7 @@ namespace Ion.BranoZo.Protocol
         /// </summary>
         /// <returns> Returns a string indicating the IP Address.</returns>
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.multicastipaddress",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,
@@ -816,7 +817,7 @@ namespace Ion.BranoZo.Protocol
 
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.multicastipv6address",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,
@@ -846,7 +847,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.alwayson",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -857,7 +858,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.multipartcompliant",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true)]
@@ -868,7 +869,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.multipartheaderboundry",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,
@@ -880,7 +881,7 @@ namespace Ion.BranoZo.Protocol
         }
 
         [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.multipartbodyboundry",
-            ReadAccess = UserGroup.Guest,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService",
             IsCodeDefined = true,

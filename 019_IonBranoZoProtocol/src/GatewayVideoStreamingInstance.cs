@@ -78,7 +78,7 @@ namespace Ion.BranoZo.Protocol
                 var videoStreamManagerStreamId = StreamIdGenerator.GetExternalVideoInputStreamId(StreamIdGenerator.GetExternalDeviceId("videoinput_1:" + m_VideoSourceId), 0);
                 // Blocks until the session manager's start finishes; a failure is only written to
                 // the console, so the instance still exists.
-                m_LiveSessionManager.Start(m_VideoSourceId, m_ProfileId, m_SubscribeStream, m_SubscribeStream.GetStreamId(), videoStreamManagerStreamId, (int)m_MediaType).GetAwaiter().GetResult();
+                m_LiveSessionManager.Start(m_VideoSourceId, m_ProfileId, m_SubscribeStream, m_SubscribeStream.StreamId, videoStreamManagerStreamId, (int)m_MediaType).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
@@ -108,7 +108,7 @@ namespace Ion.BranoZo.Protocol
         public GatewayVideoPlaybackStreamingInstance(string videoSourceId, ISubscribeStream subscribeStream, PlaybackRtcSessionManager playbackSessionManager, uint videoStreamManagerStreamId) : base(videoSourceId, subscribeStream)
         {
             // Saved now because stopping a playback session is done by session id.
-            m_SessionId = subscribeStream.GetSessionId();
+            m_SessionId = (subscribeStream as GatewaySubscribeStream)?.GetSessionId();
             m_PlaybackSessionManager = playbackSessionManager;
             m_VideoStreamManagerStreamId = videoStreamManagerStreamId;
 
@@ -122,7 +122,7 @@ namespace Ion.BranoZo.Protocol
             try
             {
                 // Blocks until start finishes; failures are only written to the console.
-                m_PlaybackSessionManager.Start(m_SubscribeStream, m_SubscribeStream.GetStreamId(), m_VideoStreamManagerStreamId).GetAwaiter().GetResult();
+                m_PlaybackSessionManager.Start(m_SubscribeStream, m_SubscribeStream.StreamId, m_SessionId, m_VideoStreamManagerStreamId).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {

@@ -29,7 +29,7 @@ namespace Ion.Services.Devices
     [EventPublisher("System/InstancesUpdated")]
     [DisplayName("ION Device Manager Service")]
     [EventPublisher("Configuration/ConfigurationChanged")]
-    [HealthCheck("DeviceManagerService", "Device Manager", "internalservice", "Internal Services", HealthCheckState.Disabled)]
+    [HealthCheck("DeviceManagerService", "Device Manager", "internalservice", "Internal Services", HealthCheckState.disabled)]
     
     public class DeviceManagerService : BaseService, IDeviceManager, IEventSubscribers
     {

@@ -8,7 +8,6 @@ using Ion.Framework.Point_to_Point;
 using Ion.Framework.Service;
 using Ion.Framework.VideoArchive;
 using Ion.Services.Devices.Common;
-using Ion.Services.Devices.Common.Notifications;
 using Ion.Services.Devices.Data;
 using Ion.Services.Media;
 using Ion.Services.Web;
@@ -30,7 +29,7 @@ namespace Ion.Services.Devices
     [ServiceIdentifier("DeviceManagerService")]
     [ServiceCategory("14172748-DF67-4c76-A8A3-68F6289D33CF")]
     [ServiceVersion("1.0")]
-    [HealthCheck("DeviceManagerService", "Device Manager", "internalservice", "Internal Services", HealthCheckState.Initializing)]
+    [HealthCheck("DeviceManagerService", "Device Manager", "internalservice", "Internal Services", HealthCheckState.initializing)]
     [EventPublisher("Configuration/ConfigurationChanged")]
     [EventPublisher("System/InstancesUpdated")]
     [EventPublisher("Device/ConnectionStateChanged")]
@@ -123,8 +122,8 @@ namespace Ion.Services.Devices
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.SettingsFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
 
@@ -141,8 +140,8 @@ namespace Ion.Services.Devices
             {
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailure);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
 
@@ -153,13 +152,13 @@ namespace Ion.Services.Devices
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.DeviceManagerService, "Initialization error", ex);
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 
@@ -224,7 +223,7 @@ namespace Ion.Services.Devices
                     bool fireState = false;
                     foreach (PropertyDescription propDesc in propDescs)
                     {
-                        if (propDesc.Status == AttributeStatus.Success)
+                        if (propDesc.Status == AttributeStatus.ok)
                         {
                             namePropByBoard.AddPropertyName(propDesc.Name, propDesc.AlternateName);
 
@@ -258,7 +257,7 @@ namespace Ion.Services.Devices
                         if (fireState)
                         {
                             EventManagerArgs args = new EventManagerArgs(device.ToString());
-                            args["state"] = DeviceState.Created.ToString();
+                            args["state"] = DeviceState.Added.ToString();
                             RaiseEvent("DeviceManagerService", "Devices/StateChanged", args);
                         }
                     }
@@ -409,7 +408,7 @@ namespace Ion.Services.Devices
         /// <param name="device">The device.</param>
         public void RegisterDevice(IDevice device)
         {
-            AddDeviceToList(device, DeviceState.Registered);
+            AddDeviceToList(device, DeviceState.Added);
         }
 
         /// <summary>
@@ -450,7 +449,7 @@ namespace Ion.Services.Devices
             defaultCfg["Transport"] = transport.ToString();
             defaultCfg["Secured"] = secured;
 
-            return (RegisterDeviceInternal(boardId, defaultCfg, DeviceProtocol.Onvif));
+            return (RegisterDeviceInternal(boardId, defaultCfg, DeviceProtocol.OnVif));
         }
 
         /// <summary>
@@ -478,17 +477,17 @@ namespace Ion.Services.Devices
             {
                 case ConnectionStatus.Unauthorized:
                     throw new InvalidOperationException("E_GENERIC_RTSP_INVALID_CREDENTIALS");
-                case ConnectionStatus.Invalid:
+                case ConnectionStatus.Unknown:
                     throw new InvalidOperationException("E_GENERIC_RTSP_INVALID_URI");
-                case ConnectionStatus.UnsupportedCompression:
+                case ConnectionStatus.NotSupported:
                     throw new InvalidOperationException("E_GENERIC_RTSP_UNSUPPORTED_CODEC");
-                case ConnectionStatus.NotConnected:
+                case ConnectionStatus.NotStarted:
                     throw new InvalidOperationException("E_GENERIC_RTSP_STREAMING_ERROR");
-                case ConnectionStatus.Connecting:
+                case ConnectionStatus.Starting:
                     throw new InvalidOperationException("E_GENERIC_RTSP_CONNECTION_ERROR");
             }
 
-            return (RegisterDeviceInternal(boardId, defaultCfg, DeviceProtocol.GenericRTSP));
+            return (RegisterDeviceInternal(boardId, defaultCfg, DeviceProtocol.Generic));
         }
 
         /// <summary>
@@ -506,7 +505,7 @@ namespace Ion.Services.Devices
             {
                 if (string.IsNullOrWhiteSpace(streamUri))
                 {
-                    return ConnectionStatus.Invalid;
+                    return ConnectionStatus.Unknown;
                 }
 
                 // Insert username:password in URI.
@@ -528,7 +527,7 @@ namespace Ion.Services.Devices
                 rtspClt = clt as P2PActiveRtspClient;
                 if (rtspClt == null)
                 {
-                    return ConnectionStatus.Invalid;
+                    return ConnectionStatus.Unknown;
                 }
 
                 // Force unicast  as DeviceManager does not work with multicast
@@ -543,16 +542,16 @@ namespace Ion.Services.Devices
                     case "unauthorized":
                         return ConnectionStatus.Unauthorized;
                     case "unsupportedcompression":
-                        return ConnectionStatus.UnsupportedCompression;
+                        return ConnectionStatus.NotSupported;
                     case "invalid":
                     case "urinotfound":
-                        return ConnectionStatus.Invalid;
+                        return ConnectionStatus.Unknown;
                     case "notconnected":
-                        return ConnectionStatus.NotConnected;
+                        return ConnectionStatus.NotStarted;
                     case "connecting":
                     case "servernotfound":
                     case "resourcesunavailable":
-                        return ConnectionStatus.Connecting;
+                        return ConnectionStatus.Starting;
                     default:
                         return ConnectionStatus.Unknown;
                 }
@@ -593,7 +592,7 @@ namespace Ion.Services.Devices
 
                     var enabledFalse = new List<PropertyDescription>()
                     {
-                        new PropertyDescription("Enabled", $"{device}.enabled", AttributeStatus.Initial)
+                        new PropertyDescription("Enabled", $"{device}.enabled", AttributeStatus.none)
                         {
                             Value = false
                         }
@@ -796,7 +795,7 @@ namespace Ion.Services.Devices
                 {
                     device = Reflection.CreateInstance(assembly.AssemblyQualifiedName, deviceId, defaultCfg) as Device;
 
-                    AddDeviceToList(device, DeviceState.Registered);
+                    AddDeviceToList(device, DeviceState.Added);
 
                     transaction.Complete();
                 }
@@ -926,7 +925,7 @@ namespace Ion.Services.Devices
                         Type assembly = LoadProtocol((DeviceProtocol)Enum.Parse(typeof(DeviceProtocol), (string)cfg["Protocol"]));
 
                         Device device = Reflection.CreateInstance(assembly.AssemblyQualifiedName, cfg) as Device;
-                        AddDeviceToList(device, DeviceState.Created);
+                        AddDeviceToList(device, DeviceState.Added);
                     }
                 }
             }
@@ -957,7 +956,7 @@ namespace Ion.Services.Devices
             device.HttpPort = settings.OverrideWebServerPort;
             device.IsInternal = true;
 
-            AddDeviceToList(device, DeviceState.Registered);
+            AddDeviceToList(device, DeviceState.Added);
         }
 
         private void AddDeviceToList(IDevice device, DeviceState state)
@@ -1274,7 +1273,7 @@ namespace Ion.Services.Devices
             // "on".
             if (previousConnectionState == null)
             {
-                previousConnectionState = ConnectionStatus.Disconnected.ToString();
+                previousConnectionState = ConnectionStatus.ConnectionClosed.ToString();
             }
             string previousState = Convert.ToString(previousConnectionState);
             ConnectionStatus prevState = (ConnectionStatus)Enum.Parse(typeof(ConnectionStatus), previousState, true);

@@ -81,7 +81,7 @@ namespace Ion.Services.Devices
 		{
 			// The service check runs before the security check and the token checks.
 			this.ValidateService(m_DeviceManager);
-			this.ValidateSecurity(args, IonRole.PhysicalDeviceManager);
+			this.ValidateSecurity(args, IonRole.Administrator);
 			this.ValidateToken("name", args);
 			this.ValidateToken("description", args);
 			this.ValidateToken("username", args);
@@ -98,13 +98,13 @@ namespace Ion.Services.Devices
 			DeviceProtocol deviceProtocol = default(DeviceProtocol);
 			// The protocol is parsed before the protocol-specific tokens are checked, so an
 			// unknown protocol fails with 101 and the other tokens are not checked.
-			if (EnumUtil.EnumTryParse(args["protocol"], ref deviceProtocol) == false)
+			if (EnumUtil.EnumTryParse(args["protocol"], out deviceProtocol) == false)
 			{
 				throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
 			}
 
             // Generic RTSP
-			if (deviceProtocol == DeviceProtocol.GenericRtsp)
+			if (deviceProtocol == DeviceProtocol.Generic)
 			{
 				this.ValidateToken("streamuri", args);
 
@@ -151,7 +151,7 @@ namespace Ion.Services.Devices
 			}
 
 			// Onvif
-			else if (deviceProtocol == DeviceProtocol.Onvif)
+			else if (deviceProtocol == DeviceProtocol.OnVif)
 			{
 				this.ValidateToken("host", args);
 				this.ValidateToken("port", args);
@@ -180,7 +180,7 @@ namespace Ion.Services.Devices
 
 				// Transport.
 				DeviceTransport deviceTransport = default(DeviceTransport);
-				if (EnumUtil.EnumTryParse(args["transport"], ref deviceTransport) == false)
+				if (EnumUtil.EnumTryParse(args["transport"], out deviceTransport) == false)
 				{
 					throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
 				}
@@ -213,7 +213,7 @@ namespace Ion.Services.Devices
 		public string RemoveDevice(Ion.Services.Web.Core.HttpContext context, Ion.Services.Web.Core.HttpRequestArgs args)
 		{
 			this.ValidateService(m_DeviceManager);
-			this.ValidateSecurity(args, IonRole.PhysicalDeviceManager);
+			this.ValidateSecurity(args, IonRole.Administrator);
 			// Only an integer id is required here; the result of the removal is returned as it is.
 			this.ValidateToken("id", args);
 
@@ -230,7 +230,7 @@ namespace Ion.Services.Devices
 		public string Tampering(Ion.Services.Web.Core.HttpContext context, Ion.Services.Web.Core.HttpRequestArgs args)
 		{
 			this.ValidateService(m_DeviceManager);
-			this.ValidateSecurity(args, IonRole.PhysicalDeviceManager);
+			this.ValidateSecurity(args, IonRole.Administrator);
 			this.ValidateToken("id", args);
 			this.ValidateToken("state", args);
 
@@ -361,7 +361,7 @@ namespace Ion.Services.Devices
 
 			// Local output comes back grouped through RegroupComponents; any other format returns
 			// the raw concatenated text.
-			if (args.RequestOutputFormat == ResquestOutputFormat.Local)
+			if (args.RequestOutputFormat == ResquestOutputFormat.xml)
 			{
 				string buffer = sb.ToString();
 				return HttpComponent.RegroupComponents(buffer);

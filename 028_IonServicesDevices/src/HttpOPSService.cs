@@ -11,6 +11,7 @@ using Ion.Services.Web;
 using Ion.Services.Web.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Devices.Common;
+using HttpConstants = Ion.Services.Devices.Common.HttpConstants;
 
 namespace Ion.Services.Devices
 {
@@ -45,7 +46,7 @@ namespace Ion.Services.Devices
             try
             {
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
                 ValidateToken("securitykey", args);
 
                 // An empty or missing key, or one that maps to no organization, yields an empty
@@ -79,7 +80,7 @@ namespace Ion.Services.Devices
             try
             {
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
 
                 // Parse throws on malformed or empty payloads, which reaches the generic catch, is
                 // logged and rethrown.
@@ -117,7 +118,7 @@ namespace Ion.Services.Devices
             try
             {
                 // This method checks no service before calling it, unlike its siblings.
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
 
                 var xDoc = System.Xml.Linq.XDocument.Parse(args.Payload);
 
@@ -144,7 +145,7 @@ namespace Ion.Services.Devices
             try
             {
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
 
                 List<CloudOrganizationV1> organizations = new List<CloudOrganizationV1>();
 
@@ -207,7 +208,7 @@ namespace Ion.Services.Devices
             try
             {
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
                 ValidateToken("organizationid", args);
 
                 bool includeVS = false;
@@ -342,7 +343,7 @@ namespace Ion.Services.Devices
             try
             {                
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
                 ValidateToken("organizationid", args);
                 ValidateToken("deviceid", args);
 
@@ -364,7 +365,7 @@ namespace Ion.Services.Devices
             try
             {
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
                 ValidateToken("organizationid", args);
                 ValidateToken("deviceid", args);
 
@@ -384,7 +385,7 @@ namespace Ion.Services.Devices
             try
             {
                 ValidateService(m_OPSService);
-                ValidateSecurity(args, IonRole.ServiceAdmin);
+                ValidateSecurity(args, IonRole.Administrator);
                 ValidateToken("organizationid", args);
                 ValidateToken("deviceid", args);
                 

@@ -17,6 +17,8 @@ using System.Linq;
 using System.Net;
 using System.Xml.Linq;
 using Ion.Services.Devices.Common;
+using Ion.Services.Core.Common;
+using Configuration = Ion.Framework.Service.Configuration;
 
 namespace Ion.Services.Devices
 {
@@ -28,7 +30,7 @@ namespace Ion.Services.Devices
     [ServiceIdentifier("OpenPlatformService")]
     [ServiceCategory("AED52855-CC44-4870-B75A-90DDA7325BA0")]
     [ServiceVersion("1.0")]
-    [HealthCheck("OpenPlatformService", "Open Platform Service", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("OpenPlatformService", "Open Platform Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class OpenPlatformService : BaseService, IOPSService
     {
         #region Fields
@@ -98,8 +100,8 @@ namespace Ion.Services.Devices
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Disabled;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.disabled;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 return false;
             }
 
@@ -116,8 +118,8 @@ namespace Ion.Services.Devices
             {
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Disabled;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigurationError);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.disabled;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                     return false;
                 }
 
@@ -130,15 +132,15 @@ namespace Ion.Services.Devices
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Disabled;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigurationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.disabled;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 m_Logger.Log(TraceModule.BranoZoService, "Initialization error", e);
                 return false;
             }
 
             // The service is reported Normal only after every stored key has been processed. An
             // exception from any key disables the service instead.
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Normal;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 
             return true;
         }
@@ -173,7 +175,7 @@ namespace Ion.Services.Devices
         #region Properties
 
         [Property(ComponentAttributeName = "#.securitykeys",
-                  ReadAccess = UserAccessLevel.Public,
+                  ReadAccess = IonRole.User,
                   IsPublic = false,
                   ReadOnly = true,
                   Delimiter = '|',

@@ -3,7 +3,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Interfaces;
 using Ion.Framework.Service;
-using Ion.Services.Devices.Common.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -49,7 +48,7 @@ namespace Ion.Services.Devices
                     if (value != null)
                     {
 
-                        string option = LicenseManager.GetInstance().GetLicenseOption(value);
+                        string option = Ion.Integration.LicenseManager.GetInstance().GetLicenseOption(value);
                         if (String.IsNullOrEmpty(option) == false)
                         {
                             // The option must parse as an integer; a non-numeric value throws here
