@@ -12,10 +12,11 @@ namespace Ion.Agent.Tests
         /// <summary>
         /// EnvironmentInfo takes the install root from the AppDomain's base directory, so the
         /// agent runs in a domain based on the bin folder of a temporary root holding these
-        /// assemblies and a configuration that lists no provider.
+        /// assemblies, a configuration that lists no provider, the board's factory data and its
+        /// layout. The agent brings the board up, and the native core announces it once booted.
         /// </summary>
         [Fact]
-        public void LaunchStartsTheAgentAndReturnsOnceStopped()
+        public void LaunchStartsTheAgentWithItsBoardAndReturnsOnceStopped()
         {
             string root = Path.Combine(Path.GetTempPath(), "ion-agent-" + Guid.NewGuid().ToString("N"));
             string bin = Path.Combine(root, "ionapp", "bin");
@@ -26,6 +27,11 @@ namespace Ion.Agent.Tests
             Directory.CreateDirectory(Path.Combine(root, "ionprod"));
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\" /><service.providers /></configuration>");
+            File.WriteAllText(Path.Combine(root, "ionprod", "BoardInfoData.dat"), "ProdDate = 01-Jan-2024\nSerialNumber = 0000AABBCCDDEEFF\nEth0Mac = AA-BB-CC-DD-EE-FF\n");
+            BoardInfoString name = new BoardInfoString();
+            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"2\" /></BoardInfoConfig>");
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
@@ -37,6 +43,8 @@ namespace Ion.Agent.Tests
             {
                 AgentRun run = (AgentRun)domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
                 Assert.True(run.Start(), "System/OnAgentStarted was not fired");
+                Assert.Equal("0000AABBCCDDEEFF 2", run.Board());
+                Assert.Equal(0, run.StartedBoard());
                 Assert.True(run.Stop(), "Launch did not return after Stop");
             }
             finally
@@ -53,15 +61,43 @@ namespace Ion.Agent.Tests
         public class AgentRun : MarshalByRefObject, ILoader
         {
             private readonly ManualResetEvent m_Started = new ManualResetEvent(false);
+            private readonly ManualResetEvent m_BoardStarted = new ManualResetEvent(false);
+            private EventManagerArgs m_BoardStartedArgs;
             private Thread m_Launch;
             private bool m_Shutdown;
 
             public bool Start()
             {
                 EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
+                EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) =>
+                {
+                    m_BoardStartedArgs = (EventManagerArgs)e;
+                    m_BoardStarted.Set();
+                }));
                 m_Launch = new Thread(() => IonAgent.Launch(new string[0], this, false));
                 m_Launch.Start();
                 return m_Started.WaitOne(30000);
+            }
+
+            /// <summary>
+            /// The serial number of the local board and the inputs of its cpu, as this domain's
+            /// copy of the native library holds them.
+            /// </summary>
+            public string Board()
+            {
+                BoardInfoString serial = new BoardInfoString();
+                BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref serial);
+                return (string)serial + " " + BoardInfoWrapper.GetNbIoInputs(BoardInfoWrapper.LOCAL_CPU);
+            }
+
+            /// <summary>
+            /// The board of the first new board's start, -1 when none was announced.
+            /// </summary>
+            public int StartedBoard()
+            {
+                if (!m_BoardStarted.WaitOne(30000) || !(bool)m_BoardStartedArgs[EventArgsNames.IsNew])
+                    return -1;
+                return (int)m_BoardStartedArgs[EventArgsNames.BoardId];
             }
 
             /// <summary>

@@ -53,11 +53,11 @@ namespace Ion.Services.Ports.Tests
             provider.RegisterServices();
             EventManager.GetInstance().Fire(ServiceManager.GetInstance(), "System/PostOnAgentStarted", null);
 
-            // As the board's native core announces it.
-            EventManagerArgs started = new EventManagerArgs("System");
-            started.Args.Add(EventArgsNames.BoardId, (int)BoardInfoBoard.BOARDINFO_BOARD0);
-            started.Args.Add(EventArgsNames.IsNew, true);
-            EventManager.GetInstance().Fire("System", "System/BoardStarted", started);
+            // The native core announces the board once it has booted; the services, registered
+            // before this subscriber, have made its ports by the time it runs.
+            System.Threading.ManualResetEvent started = new System.Threading.ManualResetEvent(false);
+            EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) => started.Set()));
+            Assert.True(started.WaitOne(30000), "the native core did not announce the board");
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace Ion.Agent
 {
     /// <summary>
     /// Runs the agent for a loader program: Launch reads the settings and the start arguments,
-    /// starts the logger and the service manager with the providers of Ion.Framework.config,
-    /// announces the start, and holds the calling thread until Stop is called.
+    /// starts the logger, brings up the board, starts the service manager with the providers of
+    /// Ion.Framework.config, announces the start, and holds the calling thread until Stop is called.
     /// </summary>
     public static class IonAgent
     {
@@ -43,6 +43,25 @@ namespace Ion.Agent
             logger.TraceBootupLevel = settings.TraceBootupLevel;
             logger.VolatileMaximumLogItems = settings.VolatileMaximumLogItems;
             logger.SystemMaximumLogItems = settings.SystemMaximumLogItems;
+
+            // The board comes up before the services, as the device's shell brings it up: its
+            // factory data (<root>/ionprod/BoardInfoData.dat), then its layout from
+            // BoardInfo.<name>.<version>.config. A failure is logged and the agent goes on.
+            try
+            {
+                BoardInfoWrapper.SetHwFields();
+            }
+            catch (Exception e)
+            {
+                logger.Log(TraceModule.Framework, TraceLevel.Error, "The board's factory data could not be set: " + e.Message);
+            }
+            string boardMessage;
+            if (!BoardInfoWrapper.Init(out boardMessage))
+            {
+                logger.Log(TraceModule.Framework, TraceLevel.Error, boardMessage);
+            }
+            // The services read the board type the host hands on through the domain data.
+            AppDomain.CurrentDomain.SetData("BoardInfoType", BoardInfoWrapper.GetBoardType());
 
             ServiceManager.SetServerMode(serverMode);
             ServiceManager serviceManager = ServiceManager.GetInstance();

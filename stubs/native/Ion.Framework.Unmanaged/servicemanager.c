@@ -1,16 +1,25 @@
 /*
  * Stand-in for the native service manager of Ion.Framework.Unmanaged (DllImport
  * "Ion.Framework.Unmanaged.dll", 009 Core/LibWrap.cs and 007 CertificateNativeMethods): the
- * device's native core (codec, I/O and board services). Here it keeps its life-cycle state
- * only; every step succeeds.
+ * device's native core (codec, I/O and board services). Here it keeps its life-cycle state;
+ * every step succeeds. Like the device's core, once started it boots the local board and then
+ * announces it through the native event queue: System/BoardStarted for board 0, new, BOOT_MS
+ * after the start (a board takes that long; the managed services have registered by then).
+ * A core stopped before that announces nothing.
  */
 #include <pthread.h>
+#include <stdint.h>
+#include <unistd.h>
 #include "ionstub.h"
+
+#define BOOT_MS 5000
 
 typedef enum { SM_NONE, SM_CREATED, SM_INITIALIZED, SM_STARTED, SM_STOPPED, SM_SHUT_DOWN } SmState;
 
 static pthread_mutex_t s_lock = PTHREAD_MUTEX_INITIALIZER;
 static SmState s_state = SM_NONE;
+/* Counts the starts, so a board boot announces only the start it belongs to. */
+static uintptr_t s_starts;
 
 static uint8_t sm_step(SmState from, SmState to)
 {
@@ -37,10 +46,44 @@ ION_EXPORT uint8_t ServiceManagerInitialize(void)
     return sm_step(SM_CREATED, SM_INITIALIZED);
 }
 
-/* [return: I1] bool ServiceManagerStart(): true once initialized */
+/* The local board boots; once booted, and if the core still runs the same start, the core
+ * announces it as the managed subscribers read it: boardId (Int32) and isNew (Boolean). */
+static void *board_boot(void *start)
+{
+    IonVariantWriter names, values;
+    usleep(BOOT_MS * 1000);
+    pthread_mutex_lock(&s_lock);
+    if (s_state == SM_STARTED && s_starts == (uintptr_t)start)
+    {
+        ionstub_vl_begin(&names);
+        ionstub_vl_add_string8(&names, 0, "boardId");
+        ionstub_vl_add_string8(&names, 1, "isNew");
+        ionstub_vl_begin(&values);
+        ionstub_vl_add_int32(&values, 0, 0);
+        ionstub_vl_add_boolean(&values, 1, 1);
+        ionstub_event_post("System", "System/BoardStarted", 0, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
+    }
+    pthread_mutex_unlock(&s_lock);
+    return NULL;
+}
+
+/* [return: I1] bool ServiceManagerStart(): true once initialized; the local board boots */
 ION_EXPORT uint8_t ServiceManagerStart(void)
 {
-    return sm_step(SM_INITIALIZED, SM_STARTED);
+    pthread_t boot;
+    pthread_attr_t attr;
+    uint8_t ok = sm_step(SM_INITIALIZED, SM_STARTED);
+    if (ok)
+    {
+        pthread_mutex_lock(&s_lock);
+        s_starts++;
+        pthread_attr_init(&attr);
+        pthread_attr_setdetachstate(&attr, PTHREAD_CREATE_DETACHED);
+        pthread_create(&boot, &attr, board_boot, (void *)s_starts);
+        pthread_attr_destroy(&attr);
+        pthread_mutex_unlock(&s_lock);
+    }
+    return ok;
 }
 
 /* void ServiceManagerStop() */
