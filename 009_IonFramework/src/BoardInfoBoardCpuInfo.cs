@@ -31,5 +31,28 @@ namespace Ion.Framework
         {
             return string.Format("{0}/{1}", BoardId, CpuId);
         }
+
+        /// <summary>
+        /// Same board and same CPU.
+        /// </summary>
+        public static bool operator ==(BoardInfoBoardCpuInfo left, BoardInfoBoardCpuInfo right)
+        {
+            return left.BoardId == right.BoardId && left.CpuId == right.CpuId;
+        }
+
+        public static bool operator !=(BoardInfoBoardCpuInfo left, BoardInfoBoardCpuInfo right)
+        {
+            return !(left == right);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is BoardInfoBoardCpuInfo && this == (BoardInfoBoardCpuInfo)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return ((int)BoardId << 16) ^ (int)CpuId;
+        }
     }
 }

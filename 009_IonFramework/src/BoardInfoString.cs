@@ -13,7 +13,7 @@ namespace Ion.Framework
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = BoardInfoWrapper.BOARDINFO_NAMELEN_MAX)]
         public string value;
 
-        public static explicit operator string(BoardInfoString s)
+        public static implicit operator string(BoardInfoString s)
         {
             return s.value ?? string.Empty;
         }

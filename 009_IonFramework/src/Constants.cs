@@ -36,6 +36,7 @@ namespace Ion.Framework
         public static readonly string IonAppDir    = "ionapp";
         public static readonly string BinDir       = "ionapp/bin";
         public static readonly string ThirdPartiesDir = "ionapp/bin/thirdparties";
+        public static readonly string BinToolsDir = "ionapp/bin/tools";
         public static readonly string WwwDir       = "ionapp/bin/www";
         public static readonly string ConfigurationDir = "ionapp/configuration";   
         
@@ -61,6 +62,14 @@ namespace Ion.Framework
         /// </summary>
         public static readonly string OemDir        = "oem";
         public static readonly string IonProdServerDir = "ionprodserver";
+        /// <summary>
+        /// File of the production folder that lists the manufacturer's packages and their versions.
+        /// </summary>
+        public static readonly string SupportFile = "support.xml";
+        /// <summary>
+        /// Folder of the volatile stores, under the system's temporary folder.
+        /// </summary>
+        public static readonly string TmpDataStoreDir = "iondata-tmp";
 
         public static readonly string ApplicationDataDir = "applicationdata"; 
         public static readonly string MediaStoreDir      = "mediastore";

@@ -191,6 +191,23 @@ namespace Ion.Framework
         }
 
         /// <summary>
+        /// Returns the folder of the tools shipped beside the agent (bin/tools).
+        /// </summary>
+        public static DirectoryInfo GetBinToolsDirectory()
+        {
+            return new DirectoryInfo(System.IO.Path.Combine(GetRootDirectory().FullName, Constants.BinToolsDir));
+        }
+
+        /// <summary>
+        /// Returns the path of the support file of the production folder, which lists the
+        /// manufacturer's packages (packages/MP version="...").
+        /// </summary>
+        public static string GetSupportFilePath()
+        {
+            return System.IO.Path.Combine(GetIonProdDirectory().FullName, Constants.SupportFile);
+        }
+
+        /// <summary>
         /// Return the production directory 
         /// </summary>
         /// <returns></returns>
@@ -545,6 +562,99 @@ namespace Ion.Framework
 			}
 
 			return playlistsStoragePath;
+		}
+
+		/// <summary>
+		/// Returns the private data store directory of the given GUID, on the internal storage when
+		/// there is one.
+		/// </summary>
+		public static DirectoryInfo GetPrivateDataStoreDirectory(Guid storeId)
+		{
+			return GetPrivateDataStoreDirectory(storeId, false);
+		}
+
+		/// <summary>
+		/// Returns the volatile store of the given GUID: a folder under the system's temporary folder
+		/// that needs no data storage and does not outlive the machine's session. Created if missing.
+		/// </summary>
+		public static DirectoryInfo GetPrivateTmpDataStoreDirectory(Guid storeId)
+		{
+			DirectoryInfo tmpStore = new DirectoryInfo(Path.Combine(Path.GetTempPath(), Constants.TmpDataStoreDir, storeId.ToString()));
+			if (!tmpStore.Exists)
+			{
+				tmpStore.Create();
+			}
+
+			return tmpStore;
+		}
+
+		/// <summary>
+		/// Empties the private data store and the volatile store of the given GUID: their files and
+		/// folders are deleted, the stores themselves stay.
+		/// </summary>
+		public static void CleanupStore(Guid storeId)
+		{
+			DirectoryInfo[] stores = new DirectoryInfo[]
+			{
+				GetPrivateDataStoreDirectory(storeId, false),
+				new DirectoryInfo(Path.Combine(Path.GetTempPath(), Constants.TmpDataStoreDir, storeId.ToString()))
+			};
+			foreach (DirectoryInfo store in stores)
+			{
+				if (store == null || !store.Exists)
+				{
+					continue;
+				}
+
+				foreach (FileInfo file in store.GetFiles())
+				{
+					file.Delete();
+				}
+				foreach (DirectoryInfo dir in store.GetDirectories())
+				{
+					dir.Delete(true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Returns the version of the .NET Framework the agent runs on: the installed version read from
+		/// the registry on Windows, elsewhere the framework version the runtime implements for the
+		/// agent (the target framework of the started program).
+		/// </summary>
+		public static IonVersion GetNetFrameworkVersionInstalled()
+		{
+			string version = null;
+			if (IsWindowsPlatform())
+			{
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full"))
+				{
+					version = key?.GetValue("Version") as string;
+				}
+			}
+			else
+			{
+				System.Reflection.Assembly entry = System.Reflection.Assembly.GetEntryAssembly() ?? typeof(EnvironmentInfo).Assembly;
+				object[] attributes = entry.GetCustomAttributes(typeof(System.Runtime.Versioning.TargetFrameworkAttribute), false);
+				if (attributes.Length > 0)
+				{
+					// ".NETFramework,Version=v4.8"
+					string name = ((System.Runtime.Versioning.TargetFrameworkAttribute)attributes[0]).FrameworkName;
+					int index = name.IndexOf("Version=v", StringComparison.Ordinal);
+					if (index >= 0)
+					{
+						version = name.Substring(index + "Version=v".Length);
+					}
+				}
+			}
+
+			Version parsed;
+			if (version == null || !Version.TryParse(version, out parsed))
+			{
+				parsed = Environment.Version;
+			}
+
+			return new IonVersion(parsed.Major, parsed.Minor, Math.Max(0, Math.Min(parsed.Build, 255)), 0);
 		}
 
 		/// <summary>

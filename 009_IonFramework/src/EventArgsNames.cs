@@ -31,6 +31,10 @@ namespace Ion.Framework {
         /// </summary>
         public static readonly string CreationTime = "creationtime";
         public static readonly string Data = "data";
+        /// <summary>
+        /// Decoder stream id of VideoOutput/DecoderStalled; capitalized as VideoOutputManagerService reads it.
+        /// </summary>
+        public static readonly string DecId = "DecId";
         public static readonly string Delete = "delete";
         public static readonly string Device = "device";
         public static readonly string Duration = "duration";
@@ -49,9 +53,11 @@ namespace Ion.Framework {
         public static readonly string IsExternal = "isExternal";
         public static readonly string IsNew = "isNew";
         public static readonly string IsPublic = "isPublic";
+        public static readonly string Level = "level";
         public static readonly string LockState = "lockstate";
         public static readonly string Message = "message";
         public static readonly string Module = "module";
+        public static readonly string Motion = "motion";
         public static readonly string Name = "name";
         public static readonly string OldActiveInterface = "oldActiveInterface";
         public static readonly string Organization = "organization";
@@ -82,6 +88,7 @@ namespace Ion.Framework {
         public static readonly string VideoSource = "videosource";
         public static readonly string VideoStreamId = "videostreamId";
         public static readonly string VideoTimeRange = "videotimerange";
+        public static readonly string Value = "value";
     }
 
 }

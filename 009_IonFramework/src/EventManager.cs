@@ -28,6 +28,11 @@ namespace Ion.Framework
         void Fire(Object sender, string topicName, EventArgs args);
 
         /// <summary>
+        /// Fires the event with no arguments of its own (its args are named after the sender).
+        /// </summary>
+        void Fire(Object sender, string topicName);
+
+        /// <summary>
         /// Fires the event on a pool thread and returns at once.
         /// </summary>
         void FireAsync(Object sender, string topicName, EventArgs args);

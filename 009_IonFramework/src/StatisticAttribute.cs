@@ -46,6 +46,11 @@ namespace Ion.Framework
             m_Method = typeof(GetterSource).GetProperty("Elements");
         }
 
+        public StatisticAttribute(string category, Func<List<StatisticElement>> getter)
+            : this(category, false, getter)
+        {
+        }
+
         public string Category
         {
             get { return m_Category; }

@@ -24,6 +24,8 @@ namespace Ion.Framework
         private const string StyleAttribute = "style";
         private const string StartDateAttribute = "startDate";
         private const string EndDateAttribute = "endDate";
+        private const string StartTimeAttribute = "startTime";
+        private const string EndTimeAttribute = "endTime";
         private const string SupportedProductAttribute = "supportedProduct";
 
         // product caching
@@ -42,6 +44,8 @@ namespace Ion.Framework
         private State m_FinalState = null;
         private DateTime m_StartDate = DateTime.MinValue;
         private DateTime m_EndDate = DateTime.MaxValue;
+        private TimeSpan m_StartTime = TimeSpan.Zero;
+        private TimeSpan m_EndTime = new TimeSpan(TimeSpan.TicksPerDay - 1);
         private WorkflowStyle m_Style=WorkflowStyle.Software;
         private string m_StringRepresentation = string.Empty;
         private bool m_Started = false;
@@ -147,6 +151,37 @@ namespace Ion.Framework
             set
             {
                 m_EndDate = value;
+            }
+        }
+
+        /// <summary>
+        /// Start of the daily time window in which the workflow processes events (startTime, UTC);
+        /// midnight when absent.
+        /// </summary>
+        public TimeSpan StartTime
+        {
+            get
+            {
+                return m_StartTime;
+            }
+            set
+            {
+                m_StartTime = value;
+            }
+        }
+
+        /// <summary>
+        /// End of the daily time window (endTime, UTC, inclusive); the end of the day when absent.
+        /// </summary>
+        public TimeSpan EndTime
+        {
+            get
+            {
+                return m_EndTime;
+            }
+            set
+            {
+                m_EndTime = value;
             }
         }
 
@@ -292,6 +327,16 @@ namespace Ion.Framework
             if (root.Attributes[EndDateAttribute] != null)
             {
                 m_EndDate = DateTime.Parse(root.Attributes[EndDateAttribute].Value);
+            }
+
+            if (root.Attributes[StartTimeAttribute] != null)
+            {
+                m_StartTime = TimeSpan.Parse(root.Attributes[StartTimeAttribute].Value);
+            }
+
+            if (root.Attributes[EndTimeAttribute] != null)
+            {
+                m_EndTime = TimeSpan.Parse(root.Attributes[EndTimeAttribute].Value);
             }
 
             if (root.Attributes[SupportedProductAttribute] != null)
@@ -487,11 +532,40 @@ namespace Ion.Framework
     {
         private string m_Name = string.Empty;
         private string m_FriendlyName = string.Empty;
+        private Dictionary<string, IProperty> m_Properties = new Dictionary<string, IProperty>();
+        private List<EventManagerArgs> m_Notifications = new List<EventManagerArgs>();
 
         public WorkflowInfo(string name, string friendlyName)
         {
             m_Name = name;
             m_FriendlyName = friendlyName;
+        }
+
+        /// <summary>
+        /// Also carries a copy of the workflow's context: its properties and the notifications it
+        /// has gathered.
+        /// </summary>
+        public WorkflowInfo(string name, string friendlyName, Dictionary<string, IProperty> properties, List<EventManagerArgs> notifications)
+            : this(name, friendlyName)
+        {
+            m_Properties = properties;
+            m_Notifications = notifications;
+        }
+
+        public Dictionary<string, IProperty> Properties
+        {
+            get
+            {
+                return m_Properties;
+            }
+        }
+
+        public List<EventManagerArgs> Notifications
+        {
+            get
+            {
+                return m_Notifications;
+            }
         }
 
         public string Name

@@ -26,5 +26,14 @@ namespace Ion.Cloud.Client.Extensions
                 await task;
             }
         }
+
+        /// <summary>
+        /// As WaitAsync above, then gives the task's result.
+        /// </summary>
+        public static async Task<TResult> WaitAsync<TResult>(this Task<TResult> task, CancellationToken cancellationToken)
+        {
+            await ((Task)task).WaitAsync(cancellationToken);
+            return await task;
+        }
     }
 }

@@ -136,4 +136,24 @@ namespace Ion.Cloud.Client.VideoServer
 
         }
     }
+
+    // the RTSP camera refused the credentials
+    public class RtspInvalidCredentialsException : VideoServerException
+    {
+    }
+
+    // the RTSP address is not a valid stream address
+    public class RtspInvalidUriException : VideoServerException
+    {
+    }
+
+    // the RTSP stream uses a codec the device cannot handle
+    public class RtspUnsupportedCodecException : VideoServerException
+    {
+    }
+
+    // the RTSP camera cannot be reached
+    public class RtspEndpointNotReachableException : VideoServerException
+    {
+    }
 }

@@ -9,21 +9,25 @@ namespace Ion.Framework.Archiving
     public static class RecorderHelper
     {
         /// <summary>
-        /// Makes the next available profile active when the active one is gone. Returns true when
-        /// no archive can be written; recorderState is then StorageNotAvailable, or
-        /// StorageNotConfigured when a recording drive is there but no profile lies on it.
-        /// Returns false and leaves recorderState as it is when the archive is ready.
+        /// Makes the next available profile active when the active one is gone and tells
+        /// recordingDriveDetected (the status LED) whether a recording drive is there. Returns true
+        /// when no archive can be written; recorderState is then StorageNotAvailable, or
+        /// StorageNotConfigured when no archive is configured. Returns false and leaves
+        /// recorderState as it is when the archive is ready.
         /// </summary>
-        public static bool CheckStorageStatus(ref ArchiveConfiguration archiveConfiguration, ref RecorderStatus recorderState, bool recordingDriveDetected)
+        public static bool CheckStorageStatus(ref ArchiveConfiguration archiveConfiguration, ref RecorderStatus recorderState, Func<bool, bool> recordingDriveDetected)
         {
             if (archiveConfiguration != null && !archiveConfiguration.IsActiveArchiveAvailable && archiveConfiguration.IsArchiveAvailable)
             {
                 archiveConfiguration.ActiveArchiveProfile = archiveConfiguration.NextArchiveProfile;
             }
 
-            if (archiveConfiguration == null || !archiveConfiguration.IsActiveArchiveAvailable)
+            bool available = archiveConfiguration != null && archiveConfiguration.IsActiveArchiveAvailable;
+            if (recordingDriveDetected != null)
+                recordingDriveDetected(available);
+            if (!available)
             {
-                recorderState = recordingDriveDetected ? RecorderStatus.StorageNotConfigured : RecorderStatus.StorageNotAvailable;
+                recorderState = archiveConfiguration == null ? RecorderStatus.StorageNotConfigured : RecorderStatus.StorageNotAvailable;
                 return true;
             }
             return false;
@@ -44,7 +48,7 @@ namespace Ion.Framework.Archiving
             }
 
             RecorderStatus storageState = recorderState;
-            if (CheckStorageStatus(ref archiveConfiguration, ref storageState, false))
+            if (CheckStorageStatus(ref archiveConfiguration, ref storageState, null))
             {
                 disableRecorder();
                 recorderState = storageState;

@@ -228,6 +228,11 @@ namespace Ion.Framework.Core
             }
         }
 
+        public void Fire(object sender, string topicName)
+        {
+            Fire(sender, topicName, null);
+        }
+
         /// <summary>
         /// Fires the event on a pool thread, so the caller does not wait for the subscribers.
         /// </summary>
@@ -475,10 +480,13 @@ namespace Ion.Framework.Core
 
                 if (isBackground)
                 {
-                    // Binding by name requires an instance method on objectRef whose signature
-                    // fits EventManagerEventHandler. Otherwise CreateDelegate throws and this
-                    // subscriber's registration fails.
-                    m_delegateForAsync = (EventManagerEventHandler)Delegate.CreateDelegate(typeof(EventManagerEventHandler), objectRef, mi.Name);
+                    // The subscriber methods return void or bool: the method is invoked on the
+                    // subscriber still alive, as on the publisher's thread.
+                    m_delegateForAsync = (sender, topic, args) =>
+                    {
+                        object retval = m_methodInfo.Invoke(Subscriber, new object[] { sender, topic, args });
+                        return !(retval is bool) || (bool)retval;
+                    };
                 }
             }
 

@@ -16,7 +16,7 @@ namespace Ion.Framework.Core
     /// store directory and its path is returned. Files with the same name prefix that are more than
     /// five minutes old are removed on the next request of that kind.
     /// </summary>
-    public class Troubleshooting
+    public class Troubleshooting : ITroubleshooting
     {
         /// <summary>
         /// The instance is created on the first call and reused after that. m_LockObject belongs to
@@ -128,6 +128,15 @@ namespace Ion.Framework.Core
 
         public string GetAudit(AuditFilter filter)
         {
+            return GetAudit(filter, null);
+        }
+
+        /// <summary>
+        /// Same as GetAudit(filter); the device name, when given, is written as the device.name
+        /// attribute of the root element.
+        /// </summary>
+        public string GetAudit(AuditFilter filter, string deviceName)
+        {
             // There are three outcomes: string.Empty when there is no local storage, null when the
             // store directory cannot be obtained, and the file path otherwise. Only this report
             // checks for local storage first.
@@ -177,7 +186,14 @@ namespace Ion.Framework.Core
 
                     using (StreamWriter writer = File.CreateText(filepath))
                     {
-                        writer.WriteLine("<altetix.audit>");
+                        if (string.IsNullOrEmpty(deviceName))
+                        {
+                            writer.WriteLine("<altetix.audit>");
+                        }
+                        else
+                        {
+                            writer.WriteLine("<altetix.audit device.name=\"{0}\">", System.Security.SecurityElement.Escape(deviceName));
+                        }
                         writer.WriteLine();
 
                         // Entries are written only when the filter equals all. Any other value
@@ -224,11 +240,29 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
+        /// The whole health check export (written to healthcheck.xml as the other reports) as an
+        /// in-memory stream; null when the store directory is missing or the file was not written.
+        /// </summary>
+        public Stream GetHealthCheck()
+        {
+            string filepath = WriteHealthCheckToStorage();
+            if (filepath == null || !File.Exists(filepath))
+            {
+                return null;
+            }
+
+            lock (m_LockObject)
+            {
+                return new MemoryStream(File.ReadAllBytes(filepath));
+            }
+        }
+
+        /// <summary>
         /// Unlike the other reports, this takes no filter and always writes the whole health check
         /// export. It returns null when the store directory is missing, and otherwise the path,
         /// even if writing failed.
         /// </summary>
-        public string GetHealthCheck()
+        private string WriteHealthCheckToStorage()
         {
             DirectoryInfo ionProfileDataDirectory = EnvironmentInfo.GetPrivateDataStoreDirectory(m_StoreId, true);
             if (ionProfileDataDirectory == null)
@@ -276,6 +310,174 @@ namespace Ion.Framework.Core
                 {
                 }
             }
+            return filepath;
+        }
+
+        /// <summary>
+        /// The log files of the agent's service process: ion.log, where the console log goes when
+        /// it is forced to a file, and the ion.log.bak kept from the run before. Never null.
+        /// </summary>
+        public List<string> GetServicesLogs()
+        {
+            List<string> fileList = new List<string>();
+            string logFile = Path.Combine(EnvironmentInfo.GetIonDataDirectory().FullName, "ion.log");
+            foreach (string filepath in new string[] { logFile, logFile + ".bak" })
+            {
+                if (File.Exists(filepath))
+                {
+                    fileList.Add(filepath);
+                }
+            }
+
+            return fileList;
+        }
+
+        /// <summary>
+        /// Crash dumps are left by the OpenJaus services, which this agent does not run: there is
+        /// none to list. Never null.
+        /// </summary>
+        public List<string> GetJausCrashDump()
+        {
+            return new List<string>();
+        }
+
+        /// <summary>
+        /// Writes the net log entries still queued (those the command console's netlogs has not sent
+        /// yet) to netlogs.txt; returns its path, or null when the store directory is missing.
+        /// </summary>
+        public string GetNetLogs()
+        {
+            return WriteReportToStorage("netlogs.txt", writer => IonLogger.GetInstance().ExportNetLogs(writer));
+        }
+
+        /// <summary>
+        /// Writes every attribute as "name=value", private values masked, to paramlist.txt; returns
+        /// its path, or null when the store directory is missing.
+        /// </summary>
+        public string GetParamList()
+        {
+            return WriteReportToStorage("paramlist.txt", writer => ServiceManager.GetInstance().GetFullParamListTxt(System.Threading.CancellationToken.None, writer, true));
+        }
+
+        /// <summary>
+        /// Writes the profiler statistics of every owner to profiler.xml; returns its path, or null
+        /// when the store directory is missing.
+        /// </summary>
+        public string GetProfiler()
+        {
+            return WriteReportToStorage("profiler.xml", writer => writer.Write(ProfilerHelper.ToXml(null)));
+        }
+
+        /// <summary>
+        /// Writes a Windows event log (Application, System...) to eventlog.[name].xml; returns its
+        /// path, or null off Windows (there are no such logs) or when the store directory is missing.
+        /// </summary>
+        public string GetWindowsEventLogs(string logName)
+        {
+            if (!EnvironmentInfo.IsWindowsPlatform())
+            {
+                return null;
+            }
+
+            return WriteReportToStorage("eventlog." + logName.ToLowerInvariant() + ".xml", writer =>
+            {
+                XmlWriterSettings settings = new XmlWriterSettings();
+                settings.Indent = true;
+                settings.OmitXmlDeclaration = true;
+                using (XmlWriter xmlWriter = XmlWriter.Create(writer, settings))
+                using (EventLog eventLog = new EventLog(logName))
+                {
+                    xmlWriter.WriteStartElement("eventlog");
+                    xmlWriter.WriteAttributeString("name", logName);
+                    foreach (EventLogEntry entry in eventLog.Entries)
+                    {
+                        xmlWriter.WriteStartElement("entry");
+                        xmlWriter.WriteAttributeString("time", entry.TimeGenerated.ToUniversalTime().ToString("o", CultureInfo.InvariantCulture));
+                        xmlWriter.WriteAttributeString("type", entry.EntryType.ToString());
+                        xmlWriter.WriteAttributeString("source", entry.Source);
+                        xmlWriter.WriteAttributeString("id", entry.InstanceId.ToString(CultureInfo.InvariantCulture));
+                        xmlWriter.WriteCData(entry.Message);
+                        xmlWriter.WriteEndElement();
+                    }
+                    xmlWriter.WriteEndElement();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Writes the operating system's description of the machine to systeminformation.txt (the
+        /// output of systeminfo on Windows; the kernel, the distribution, the processors, the
+        /// memory and the file systems elsewhere); returns its path, or null when the store
+        /// directory is missing.
+        /// </summary>
+        public string GetSystemInformation()
+        {
+            return WriteReportToStorage("systeminformation.txt", writer =>
+            {
+                if (EnvironmentInfo.IsWindowsPlatform())
+                {
+                    ProcessStartInfo startInfo = new ProcessStartInfo("systeminfo");
+                    startInfo.UseShellExecute = false;
+                    startInfo.RedirectStandardOutput = true;
+                    startInfo.CreateNoWindow = true;
+                    using (Process process = Process.Start(startInfo))
+                    {
+                        writer.Write(process.StandardOutput.ReadToEnd());
+                        process.WaitForExit();
+                    }
+                    return;
+                }
+
+                foreach (string command in new string[] { "uname -a", "cat /etc/os-release", "uptime", "cat /proc/cpuinfo", "cat /proc/meminfo", "df -h" })
+                {
+                    writer.WriteLine("# " + command);
+                    writer.WriteLine(LinuxHelper.ExecuteLinuxCommand(command));
+                }
+            });
+        }
+
+        /// <summary>
+        /// Writes one report file of the given name in the store, as the other reports do: the file
+        /// and those of the same name older than five minutes are removed first. Returns the path,
+        /// even if writing failed, or null when the store directory is missing.
+        /// </summary>
+        private string WriteReportToStorage(string fileName, Action<StreamWriter> write)
+        {
+            DirectoryInfo ionProfileDataDirectory = EnvironmentInfo.GetPrivateDataStoreDirectory(m_StoreId, true);
+            if (ionProfileDataDirectory == null)
+            {
+                return null;
+            }
+
+            string filepath = Path.Combine(ionProfileDataDirectory.FullName, fileName);
+            try
+            {
+                lock (m_LockObject)
+                {
+                    if (File.Exists(filepath))
+                    {
+                        File.Delete(filepath);
+                    }
+
+                    FileInfo[] files = ionProfileDataDirectory.GetFiles(Path.GetFileNameWithoutExtension(fileName) + "*", SearchOption.TopDirectoryOnly);
+                    foreach (FileInfo fileInfo in files)
+                    {
+                        if (fileInfo.CreationTime.AddMinutes(5) < DateTime.Now)
+                        {
+                            fileInfo.Delete();
+                        }
+                    }
+
+                    using (StreamWriter writer = File.CreateText(filepath))
+                    {
+                        write(writer);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
             return filepath;
         }
 

@@ -93,6 +93,23 @@ namespace Ion.Framework.Helpers
         /// <returns>True if there was at least 1 ping reply</returns>
         public static bool PingHost(string remoteHost, int pingCount, int timeout, OnPingUpdate onUpdate, ref bool isTimedOut)
         {
+            return PingHost(null, remoteHost, pingCount, timeout, onUpdate, ref isTimedOut);
+        }
+
+        /// <summary>
+        /// Static ping function that sends the echo requests from the given local address (so
+        /// through the network interface that holds it), as many times as asked, with the given
+        /// time out and update function
+        /// </summary>
+        /// <param name="sourceAddress">The local address to ping from (null = any)</param>
+        /// <param name="remoteHost">The remote host to ping</param>
+        /// <param name="pingCount">The number of echo requests to send(-1 = infinite)</param>
+        /// <param name="timeout">The number of milliseconds to wait before timing out</param>
+        /// <param name="onUpdate">The function to call to process updates</param>
+        /// <param name="isTimedOut">Was this behavior a result of a timeout in the communication infrastructure?</param>
+        /// <returns>True if there was at least 1 ping reply</returns>
+        public static bool PingHost(string sourceAddress, string remoteHost, int pingCount, int timeout, OnPingUpdate onUpdate, ref bool isTimedOut)
+        {
             // Reset
             bool isAlive = false;
             // isAlive reflects the last attempt only, since each attempt sets it. isTimedOut, once
@@ -145,6 +162,10 @@ namespace Ion.Framework.Helpers
                     // Failing to create the raw socket, which Windows allows only with
                     // administrator rights, ends the call with false.
                     socket = new Socket(AddressFamily.InterNetwork, SocketType.Raw, ProtocolType.Icmp);
+                    if (!string.IsNullOrEmpty(sourceAddress))
+                    {
+                        socket.Bind(new IPEndPoint(IPAddress.Parse(sourceAddress), 0));
+                    }
                 }
                 catch (ThreadAbortException)
                 {

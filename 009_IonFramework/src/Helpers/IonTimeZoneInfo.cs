@@ -51,6 +51,58 @@ namespace Ion.Framework.Helpers
         }
 
         /// <summary>
+        /// True when the zone has daylight saving time.
+        /// </summary>
+        public bool IsDSTSupported
+        {
+            get { return m_TimeZone.SupportsDaylightSavingTime; }
+        }
+
+        /// <summary>
+        /// Bias in effect during standard time (UTC = local + bias), in minutes.
+        /// </summary>
+        public int StandardBias
+        {
+            get { return Bias; }
+        }
+
+        /// <summary>
+        /// Bias in effect during daylight saving time (UTC = local + bias), in minutes: the standard
+        /// bias less the daylight delta of the zone's rule for the current year (UTC-05:00 with a
+        /// one-hour delta gives 240). Equal to StandardBias when the zone has no such rule.
+        /// </summary>
+        public int DaylightBias
+        {
+            get
+            {
+                DateTime today = DateTime.UtcNow.Date;
+                foreach (TimeZoneInfo.AdjustmentRule rule in m_TimeZone.GetAdjustmentRules())
+                {
+                    if (rule.DateStart <= today && today <= rule.DateEnd)
+                    {
+                        return Bias - (int)rule.DaylightDelta.TotalMinutes;
+                    }
+                }
+
+                return Bias;
+            }
+        }
+
+        /// <summary>
+        /// True when daylight saving time is in effect in this zone at the given time (a UTC time
+        /// when its Kind is Utc, a time of this zone otherwise).
+        /// </summary>
+        public bool IsDateTimeIsDST(DateTime dateTime)
+        {
+            if (dateTime.Kind == DateTimeKind.Utc)
+            {
+                return m_TimeZone.IsDaylightSavingTime(TimeZoneInfo.ConvertTimeFromUtc(dateTime, m_TimeZone));
+            }
+
+            return m_TimeZone.IsDaylightSavingTime(DateTime.SpecifyKind(dateTime, DateTimeKind.Unspecified));
+        }
+
+        /// <summary>
         /// The system's time zones, by bias then display name.
         /// </summary>
         public static List<IonTimeZoneInfo> GetTimeZones()

@@ -35,6 +35,26 @@ namespace Ion.Framework.Helpers
 		public static extern void IonGetNicInfo(string deviceName, out IntPtr valueList);
 
 		/// <summary>
+		/// Retrieves the traffic counters of the named network device, in the order of EthNicStats
+		/// (received octets, unicast and non-unicast packets, discards, errors, unknown protocol,
+		/// then the same for sent packets and the output queue length).
+		/// </summary>
+		[DllImport("Ion.Unmanaged.dll", SetLastError = true)]
+		[SuppressUnmanagedCodeSecurity]
+		public static extern void IonGetNicStats(string deviceName, ref IntPtr valueList);
+
+		[DllImport("libc", EntryPoint = "open", SetLastError = true)]
+		private static extern int LibcOpen(string path, int flags);
+
+		[DllImport("libc", EntryPoint = "ioctl", SetLastError = true)]
+		private static extern int LibcIoctl(int fd, UIntPtr request, byte[] data);
+
+		[DllImport("libc", EntryPoint = "close", SetLastError = true)]
+		private static extern int LibcClose(int fd);
+
+		private const int O_RDONLY = 0;
+
+		/// <summary>
 		/// Executes any system command.  Returns any result as a string.
 		/// </summary>
 		/// <param name="command"></param>
@@ -232,6 +252,46 @@ namespace Ion.Framework.Helpers
 				}
 			}
 			return mounts;
+		}
+
+		/// <summary>
+		/// Opens the device read-only and runs the ioctl request on it with the data buffer, which
+		/// the driver reads and fills. Returns the ioctl result (0 on success), -1 when the device
+		/// cannot be opened.
+		/// </summary>
+		public static int ExecuteIoctl(string device, uint request, byte[] data)
+		{
+			int fd = LibcOpen(device, O_RDONLY);
+			if (fd < 0)
+			{
+				return -1;
+			}
+
+			try
+			{
+				return LibcIoctl(fd, new UIntPtr(request), data);
+			}
+			finally
+			{
+				LibcClose(fd);
+			}
+		}
+
+		/// <summary>
+		/// Returns the offset of the system's local time from GMT in minutes, as date +%z gives it
+		/// ("+0130" is 90).
+		/// </summary>
+		public static int GetGMTOffset()
+		{
+			string offset = ExecuteLinuxCommand("date +%z").Trim();
+			int value;
+			if (offset.Length == 5 && (offset[0] == '+' || offset[0] == '-') && int.TryParse(offset.Substring(1), System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out value))
+			{
+				int minutes = (value / 100) * 60 + value % 100;
+				return offset[0] == '-' ? -minutes : minutes;
+			}
+
+			return (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalMinutes;
 		}
 }
 }

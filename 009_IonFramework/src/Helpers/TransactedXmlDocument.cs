@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Transactions;
 using System.Xml;
+using System.Xml.Linq;
 using Ion.Framework.Logging;
 
 namespace Ion.Framework.Helpers
@@ -33,6 +34,7 @@ namespace Ion.Framework.Helpers
         private bool m_MustSave;
         private bool m_SaveOnChange;
         private bool m_Loading;
+        private XDocument m_Linq;
         private TransactionAbortedHandler m_TransactionAborted;
         #endregion
 
@@ -107,6 +109,16 @@ namespace Ion.Framework.Helpers
             attribute.Value = value;
         }
 
+        /// <summary>
+        /// Sets the attribute of the element (of Root's tree), adding it when missing.
+        /// </summary>
+        public static void CreateOrUpdateAttribute(XElement node, string name, string value)
+        {
+            if (node == null)
+                throw new ArgumentNullException("node");
+            node.SetAttributeValue(name, value);
+        }
+
         private static string GetFilename(Type configurationType)
         {
             if (configurationType == null)
@@ -138,6 +150,26 @@ namespace Ion.Framework.Helpers
             remove { lock (m_LockObj) { m_TransactionAborted -= value; } }
         }
         #endregion
+
+        /// <summary>
+        /// The data element as LINQ to XML; what is changed through it is written back to this
+        /// document (and saved as the document's enlistment decides).
+        /// </summary>
+        public XElement Root
+        {
+            get
+            {
+                lock (m_LockObj)
+                {
+                    if (m_Linq == null)
+                    {
+                        m_Linq = XDocument.Parse(DocumentElement.OuterXml);
+                        m_Linq.Changed += (sender, e) => ReplaceChild(ReadNode(m_Linq.Root.CreateReader()), DocumentElement);
+                    }
+                    return m_Linq.Root;
+                }
+            }
+        }
 
         #region Transactions
         /// <summary>
@@ -272,6 +304,7 @@ namespace Ion.Framework.Helpers
         private void Load()
         {
             m_Loading = true;
+            m_Linq = null;
             try
             {
                 if (TransactedFile.Exists(m_Filename))

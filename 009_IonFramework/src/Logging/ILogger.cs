@@ -63,6 +63,29 @@ namespace Ion.Framework.Logging
         }
 
         /// <summary>
+        /// Activates the internal log file.
+        /// </summary>
+        bool ActivateInternalLogs
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Trace level limit of the net logs.
+        /// </summary>
+        TraceLevel TraceNetLogLevel
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Turns a user-defined logger on or off.
+        /// </summary>
+        void SetUserDefinedLoggerStatus(string name, bool isActive);
+
+        /// <summary>
         /// The trace level for the system logger
         /// </summary>
         TraceLevel TraceSystemLevel

@@ -355,6 +355,7 @@ namespace Ion.Framework.Logging
         private TraceLevel m_TraceConsoleLevel = TraceLevel.Verbose;
         private TraceLevel m_TraceVolatileLevel = TraceLevel.Info;
         private TraceLevel m_TraceSystemLevel = TraceLevel.Error;
+        private TraceLevel m_TraceNetLogLevel = TraceLevel.Verbose;
         private TraceLevel m_TraceUserAccessLevel = TraceLevel.Info;
         private TraceLevel m_TraceBootupLevel = TraceLevel.Info;
         private int m_SystemLogMaxLength = Constants.MaxSystemLogLength;
@@ -609,6 +610,22 @@ namespace Ion.Framework.Logging
         }
 
         /// <summary>
+        /// TraceNetLogLevel identifies the trace level limit for the net logs (the queue the
+        /// command console's netlogs sends).
+        /// </summary>
+        public TraceLevel TraceNetLogLevel
+        {
+            set
+            {
+                m_TraceNetLogLevel = value;
+            }
+            get
+            {
+                return m_TraceNetLogLevel;
+            }
+        }
+
+        /// <summary>
         /// TraceSystemLevel identifies the trace level limit for the system log.
         /// </summary>
         public TraceLevel TraceSystemLevel
@@ -768,6 +785,16 @@ namespace Ion.Framework.Logging
             }
             catch {return false;}
 
+            return true;
+        }
+
+        /// <summary>
+        /// Resets the user-interface entries. This logger keeps no user-interface log (its
+        /// destinations are the console, volatile, system, bootup, internal, audit and net logs),
+        /// so there is nothing to clear.
+        /// </summary>
+        public bool ResetUserInterfaceLogs()
+        {
             return true;
         }
 
@@ -952,8 +979,8 @@ namespace Ion.Framework.Logging
             string mod = TraceNames.Of(module);
             sMsg = this.FormatLog(msgFmt, msgParams);
 
-            // Levels up to 5 go to the network queue whatever the module mask or other levels are.
-            if ((int)level <= 5)
+            // Levels up to TraceNetLogLevel go to the network queue whatever the module mask or other levels are.
+            if (level <= m_TraceNetLogLevel)
             {
                 this.LogNetwork(timestamp, module, level, sMsg);
             }
@@ -2048,6 +2075,22 @@ namespace Ion.Framework.Logging
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// Writes the network log entries still queued, without removing them.
+        /// </summary>
+        public void ExportNetLogs(TextWriter writer)
+        {
+            string[] entries;
+            lock (m_NetLogsQueue)
+            {
+                entries = m_NetLogsQueue.ToArray();
+            }
+            foreach (string entry in entries)
+            {
+                writer.Write(entry);
+            }
         }
 
         /// <summary>

@@ -136,6 +136,18 @@ namespace Ion.Framework.Service
       /// </summary>
       protected bool m_DatabaseAlreadyCreated;
 
+      /// <summary>
+      /// The database files CreateDatabase had to write from defaults (missing, or recreated)
+      /// during the current InitializeDatabase call.
+      /// </summary>
+      protected List<string> m_MissingDatabaseFiles = new List<string>();
+
+      /// <summary>
+      /// The service's data objects (components such as "illuminator_1"), by id; GetPropertyInfo
+      /// resolves the properties of their components on them.
+      /// </summary>
+      protected List<Dictionary<int, IDataObject>> m_DataObjectCollections = new List<Dictionary<int, IDataObject>>();
+
       #endregion Members
 
       #region Properties
@@ -169,7 +181,9 @@ namespace Ion.Framework.Service
       {
          get
          {
-            return m_sd;
+            // Before Initialize hands the registered description over (InitializeDatabase runs
+            // first), the one of the service's own attributes.
+            return m_sd ?? (m_sd = new ServiceDescription(this));
          }
       }
 
@@ -213,6 +227,7 @@ namespace Ion.Framework.Service
       public virtual bool InitializeDatabase(bool resetConfiguration, bool toDefault)
       {
          m_ResetConfiguration = resetConfiguration;
+         m_MissingDatabaseFiles.Clear();
          return InitializeDatabase();
       }
 
@@ -605,12 +620,38 @@ namespace Ion.Framework.Service
       }
 
       /// <summary>
-      /// Both the loop and the final lookup search GetType() and its public base properties, so the
-      /// result comes from the final lookup. The alternate name is ignored and the instance is
-      /// always this.
+      /// The property of a data object of m_DataObjectCollections when the alternate name names its
+      /// component. Otherwise both the loop and the final lookup search GetType() and its public
+      /// base properties, so the result comes from the final lookup, and the instance is this.
       /// </summary>
       protected virtual PropertyInfo GetPropertyInfo(string propertyName, string alternatePropertyName, out object instance)
       {
+         // A property of one of the service's data objects: the component of the alternate name
+         // ("system.illuminator_1.intensity", "illuminator_1:0.intensity") is its ComponentName.
+         if (!string.IsNullOrEmpty(alternatePropertyName) && m_DataObjectCollections.Count > 0)
+         {
+            int dot = alternatePropertyName.LastIndexOf('.');
+            if (dot > 0)
+            {
+               int boardId;
+               string component = ServiceManager.ParseName(alternatePropertyName, out boardId);
+               component = component.Substring(0, Math.Min(component.Length, component.LastIndexOf('.') < 0 ? component.Length : component.LastIndexOf('.')));
+               string lastComponent = component.Substring(component.LastIndexOf('.') + 1);
+               foreach (Dictionary<int, IDataObject> collection in m_DataObjectCollections)
+               {
+                  foreach (IDataObject dataObject in collection.Values)
+                  {
+                     if (string.Equals(dataObject.ComponentName, component, StringComparison.OrdinalIgnoreCase) ||
+                         string.Equals(dataObject.ComponentName, lastComponent, StringComparison.OrdinalIgnoreCase))
+                     {
+                        instance = dataObject;
+                        return dataObject.GetType().GetProperty(propertyName);
+                     }
+                  }
+               }
+            }
+         }
+
          //retrieve the service attributes
          PropertyInfo propertyInfo = null;
 
@@ -670,9 +711,26 @@ namespace Ion.Framework.Service
       }
 
       /// <summary>
+      /// CreateDatabase with the reset flag of the current InitializeDatabase call; a reset keeps
+      /// the files listed in filesToKeep (they are recreated only when missing or corrupted).
+      /// </summary>
+      protected virtual void CreateDatabase(string[] file, string[] resource, ResourceManager resMgr, List<string> filesToKeep)
+      {
+         CreateDatabase(file, resource, resMgr, m_ResetConfiguration, filesToKeep);
+      }
+
+      /// <summary>
       /// Reinitialise the configuration to default
       /// </summary>
       protected virtual void CreateDatabase(string[] file, string[] resource, ResourceManager resMgr, bool resetConfiguration)
+      {
+         CreateDatabase(file, resource, resMgr, resetConfiguration, null);
+      }
+
+      /// <summary>
+      /// Reinitialise the configuration to default, except the files of filesToKeep on a reset.
+      /// </summary>
+      private void CreateDatabase(string[] file, string[] resource, ResourceManager resMgr, bool resetConfiguration, List<string> filesToKeep)
       {
          try
          {
@@ -685,7 +743,10 @@ namespace Ion.Framework.Service
             {
                for (int i = 0, c = file.Length; i < c; i++)
                {
-                  DeleteDatabase(file[i]);
+                  if (filesToKeep == null || !filesToKeep.Contains(file[i]))
+                  {
+                     DeleteDatabase(file[i]);
+                  }
                }
             }
             else
@@ -733,6 +794,7 @@ namespace Ion.Framework.Service
                   }
 
                   m_DatabaseAlreadyCreated = false;
+                  m_MissingDatabaseFiles.Add(file[i]);
                }
             }
          }

@@ -374,6 +374,35 @@ namespace Ion.Framework.Service
         }
 
         /// <summary>
+        /// Whether the property is read only: its attribute's ReadOnly, or the owner's boolean
+        /// property that the attribute's DynamicReadOnly names.
+        /// </summary>
+        public bool ReadOnly
+        {
+            get { return m_PropertyAttribute != null && (m_PropertyAttribute.ReadOnly || InstanceFlag(m_PropertyAttribute.DynamicReadOnly)); }
+        }
+
+        /// <summary>
+        /// Whether a change needs a reboot: its attribute's IsRebootRequired, or the owner's
+        /// boolean property that the attribute's DynamicIsRebootRequired names.
+        /// </summary>
+        public bool IsRebootRequired
+        {
+            get { return m_PropertyAttribute != null && (m_PropertyAttribute.IsRebootRequired || InstanceFlag(m_PropertyAttribute.DynamicIsRebootRequired)); }
+        }
+
+        private bool InstanceFlag(string propertyName)
+        {
+            if (string.IsNullOrEmpty(propertyName) || m_Instance == null)
+            {
+                return false;
+            }
+            PropertyInfo property = m_Instance.GetType().GetProperty(propertyName,
+                BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return property != null && Convert.ToBoolean(property.GetValue(m_Instance, null));
+        }
+
+        /// <summary>
         /// Gets the possible value separator character(s)
         /// </summary>
         public char PossibleValueSeparator

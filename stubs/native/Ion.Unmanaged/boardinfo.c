@@ -448,9 +448,17 @@ ION_EXPORT uint32_t GetNbIoOutputs(BoardInfoBoardCpuInfo CpuId)
 
 static uint32_t count_media(BoardInfoBoardCpuInfo CpuId, int32_t media, int32_t dir)
 {
-    const CpuDescription *cpu = cpu_of(CpuId);
+    const CpuDescription *cpu;
     uint32_t count = 0;
     int c, e, i;
+    if (CpuId.CpuId == CPU_ALL)
+    {
+        /* every cpu of the board */
+        for (CpuId.CpuId = 0; CpuId.CpuId < MAX_CPUS; CpuId.CpuId++)
+            count += count_media(CpuId, media, dir);
+        return count;
+    }
+    cpu = cpu_of(CpuId);
     for (c = 0; cpu != NULL && c < CODEC_MAX; c++)
     {
         const EncDecInfo *encdecs = encdecs_of(&cpu->aCodecInfo[c], media, dir);
@@ -461,7 +469,7 @@ static uint32_t count_media(BoardInfoBoardCpuInfo CpuId, int32_t media, int32_t 
     return count;
 }
 
-/* uint GetVideoInputCount(BoardInfoBoardCpuInfo) */
+/* uint GetVideoInputCount(BoardInfoBoardCpuInfo): the cpu BOARDINFO_CPU_ALL counts the whole board */
 ION_EXPORT uint32_t GetVideoInputCount(BoardInfoBoardCpuInfo cpuId) { return count_media(cpuId, MEDIA_VIDEO, DIR_ENCODER); }
 /* uint GetVideoOutputCount(BoardInfoBoardCpuInfo) */
 ION_EXPORT uint32_t GetVideoOutputCount(BoardInfoBoardCpuInfo cpuId) { return count_media(cpuId, MEDIA_VIDEO, DIR_DECODER); }
@@ -728,3 +736,33 @@ ION_EXPORT int32_t GetEncDecProfile(const BoardInfoEncDecId *rDecoderInfo, uint3
     const EncDecInfo *encdec = encdec_of(rDecoderInfo, DecoderId);
     return encdec != NULL ? encdec->Profile : 0;
 }
+
+/* ---- product and carrier checks (009 BoardInfoWrapper.Services.cs) ---- */
+
+/* [I1] bool IsMobile(), IsBodycam2025(), IsP360V2025(), IsEvraLix1(), IsEvraLix2(): the plain
+ * board is a server, none of these products */
+ION_EXPORT uint8_t IsMobile(void) { return 0; }
+ION_EXPORT uint8_t IsBodycam2025(void) { return 0; }
+ION_EXPORT uint8_t IsP360V2025(void) { return 0; }
+ION_EXPORT uint8_t IsEvraLix1(void) { return 0; }
+ION_EXPORT uint8_t IsEvraLix2(void) { return 0; }
+
+/* [I1] bool IsAddonBoardPresent(BoardInfoBoard, BoardInfoCpu, BoardInfoAddonType): no add-on board */
+ION_EXPORT uint8_t IsAddonBoardPresent(int32_t BoardId, int32_t CpuId, int32_t AddonType) { (void)BoardId; (void)CpuId; (void)AddonType; return 0; }
+
+/* [I1] bool GetBoardCarrierType(BoardInfoBoard, ref BoardInfoCarrierType): the board sits on no
+ * carrier; the type is left as given */
+ION_EXPORT uint8_t GetBoardCarrierType(int32_t BoardId, int32_t *CarrierType) { (void)BoardId; (void)CarrierType; return 0; }
+
+/* [I1] bool GetBoardCarrierVersion(BoardInfoBoard, ref uint rVersion): no carrier */
+ION_EXPORT uint8_t GetBoardCarrierVersion(int32_t BoardId, uint32_t *rVersion) { (void)BoardId; (void)rVersion; return 0; }
+
+/* uint GetImageVersion(BoardInfoBoardCpuInfo): packed version of the cpu's firmware image */
+ION_EXPORT uint32_t GetImageVersion(BoardInfoBoardCpuInfo CpuId) { return cpu_of(CpuId) != NULL ? VERSION_1_0_0_0 : 0; }
+
+/* uint GetDisplayOutputCount(BoardInfoBoardCpuInfo): no display output */
+ION_EXPORT uint32_t GetDisplayOutputCount(BoardInfoBoardCpuInfo CpuId) { (void)CpuId; return 0; }
+
+/* [I1] bool GetInputCfgInfo(BoardInfoBoard, uint InputId, ref InputCfgInfo): the inputs of the plain
+ * board have no selectable signal levels */
+ION_EXPORT uint8_t GetInputCfgInfo(int32_t BoardId, uint32_t InputId, void *rInputCfgInfo) { (void)BoardId; (void)InputId; (void)rInputCfgInfo; return 0; }

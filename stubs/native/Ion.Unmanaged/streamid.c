@@ -5,11 +5,13 @@
  *   bits 24-31  stream type (StreamIdGeneratorStreamType; 7 = external serial port)
  *   local streams: bits 16-23 board id + 1 (so no valid id is 0, the invalid id),
  *                  bits 12-15 cpu id
- *     video input:  bits 8-11 compression, bits 4-7 data type, bits 0-3 local instance
+ *     video input:  bits 8-11 compression, bits 6-7 video source (encoder) index, bits 4-5 data
+ *                   type, bits 0-3 local instance
  *     video output: bits 6-11 decoder instance, bits 0-5 local instance
  *     audio, serial: bits 0-11 local instance
  *   external streams: bits 12-23 external device id, bits 0-11 local instance
- *   playback: bits 0-23 archive id
+ *   playback: bits 0-23 archive id; the tracks of a playback instance: bit 23 set for the audio
+ *             track, bits 0-22 the instance
  * External device ids are handed out from 1 per distinct device address, for the life of the
  * process.
  */
@@ -51,7 +53,27 @@ static uint32_t external_stream(uint32_t type, uint32_t deviceId, uint32_t local
 /* uint GetVideoInputStreamId(BoardInfoBoard, uint LocalInst, StreamIdGeneratorVideoCompression, StreamIdGeneratorVideoDataType) */
 ION_EXPORT uint32_t GetVideoInputStreamId(int32_t BoardId, uint32_t LocalInst, int32_t Compression, int32_t Type)
 {
-    return local_stream(TYPE_VIDEO_INPUT, BoardId, (((uint32_t)Compression & 0xf) << 8) | (((uint32_t)Type & 0xf) << 4) | (LocalInst & 0xf));
+    return local_stream(TYPE_VIDEO_INPUT, BoardId, (((uint32_t)Compression & 0xf) << 8) | (((uint32_t)Type & 0x3) << 4) | (LocalInst & 0xf));
+}
+
+/* uint GetVideoSourceStreamId(BoardInfoBoard, uint LocalInst, uint VideoSourceIndex, StreamIdGeneratorVideoCompression,
+ * StreamIdGeneratorVideoDataType) */
+ION_EXPORT uint32_t GetVideoSourceStreamId(int32_t BoardId, uint32_t LocalInst, uint32_t VideoSourceIndex, int32_t Compression, int32_t Type)
+{
+    return local_stream(TYPE_VIDEO_INPUT, BoardId, (((uint32_t)Compression & 0xf) << 8) | ((VideoSourceIndex & 0x3) << 6)
+                        | (((uint32_t)Type & 0x3) << 4) | (LocalInst & 0xf));
+}
+
+/* uint GetVideoSourceIndex(uint StreamId): 0 for other streams than a video input's */
+ION_EXPORT uint32_t GetVideoSourceIndex(uint32_t StreamId)
+{
+    return (StreamId >> 24) == TYPE_VIDEO_INPUT ? (StreamId >> 6) & 0x3 : 0;
+}
+
+/* uint GetPlaybackStreamId(uint PlaybackInstance, StreamIdGeneratorTrackId Track (0 video, 1 audio)) */
+ION_EXPORT uint32_t GetPlaybackStreamId(uint32_t PlaybackInstance, int32_t Track)
+{
+    return ((uint32_t)TYPE_VIDEO_PLAYBACK << 24) | (Track == 1 ? 0x800000u : 0) | (PlaybackInstance & 0x7fffff);
 }
 
 /* uint GetVideoOutputStreamId(BoardInfoBoard, uint LocalInst, uint DecInst) */

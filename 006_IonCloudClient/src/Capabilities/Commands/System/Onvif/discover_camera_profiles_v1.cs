@@ -153,4 +153,82 @@ namespace Ion.Cloud.Client.Capabilities.Commands.System.Onvif
     {
         // No additional fields
     }
+
+    // Discovery failures, one per DeviceCapabilityError the device reports.
+
+    public class DiscoverCameraProfilesV1DestinationHostNotReachableMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.destinationHostNotReachable";
+        public IContextMessageParameters MessageParameters { get; set; } = new DiscoverCameraProfilesV1DestinationHostNotReachableMessageParams();
+
+        public override string ToString() => $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+    }
+
+    public class DiscoverCameraProfilesV1DestinationHostNotReachableMessageParams : IContextMessageParameters
+    {
+        public string Host { get; set; }
+
+        public override string ToString() => $"( Host: {Host} )";
+    }
+
+    public class DiscoverCameraProfilesV1DnsResolutionFailedMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.dnsResolutionFailed";
+        public IContextMessageParameters MessageParameters { get; set; } = new DiscoverCameraProfilesV1DnsResolutionFailedMessageParams();
+
+        public override string ToString() => $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+    }
+
+    public class DiscoverCameraProfilesV1DnsResolutionFailedMessageParams : IContextMessageParameters
+    {
+        public string DnsName { get; set; }
+
+        public override string ToString() => $"( DnsName: {DnsName} )";
+    }
+
+    public class DiscoverCameraProfilesV1HttpAuthenticationFailedMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.httpAuthenticationFailed";
+        public IContextMessageParameters MessageParameters { get; set; } = new EmptyMessageParameters();
+
+        public override string ToString() => $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+    }
+
+    public class DiscoverCameraProfilesV1NoProfileWithCompatibleEncoderFoundMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.noProfileWithCompatibleEncoderFound";
+        public IContextMessageParameters MessageParameters { get; set; } = new EmptyMessageParameters();
+
+        public override string ToString() => $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+    }
+
+    public class DiscoverCameraProfilesV1NoProfileWithCompatibleTransportFoundMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.noProfileWithCompatibleTransportFound";
+        public IContextMessageParameters MessageParameters { get; set; } = new EmptyMessageParameters();
+
+        public override string ToString() => $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+    }
+
+    public class DiscoverCameraProfilesV1OnvifCapabilityDiscoveryFailedMessage : IContextMessage
+    {
+        public DateTime Timestamp { get; set; } = DateTime.UtcNow;
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.onvifCapabilityDiscoveryFailed";
+        public IContextMessageParameters MessageParameters { get; set; } = new DiscoverCameraProfilesV1OnvifCapabilityDiscoveryFailedMessageParams();
+
+        public override string ToString() => $"Message: {MessageCode}, {Timestamp}, {MessageParameters}";
+    }
+
+    public class DiscoverCameraProfilesV1OnvifCapabilityDiscoveryFailedMessageParams : IContextMessageParameters
+    {
+        public string Request { get; set; }
+        public string Response { get; set; }
+
+        public override string ToString() => $"( Request: {Request}, Response: {Response} )";
+    }
 }

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-namespace VelmeRio
+namespace Ion.Framework.Helpers
 {
     /// <summary>
     /// Fields of an H.264 sequence parameter set, filled in by SpsParserH264.Parse in bitstream

@@ -1,0 +1,625 @@
+/*
+ * Stand-in for the recorder calls of Ion.Framework.Unmanaged (DllImport
+ * "Ion.Framework.Unmanaged.dll", 032 Recorder/LibWrap.cs): the native recorder that writes the
+ * encoders' streams as ASF clips into the archive, and the FFmpeg converter of the MP4 export.
+ * No encoder runs here, so a clip holds no media: when a recording of a registered input stops
+ * (IonRecorderStop) or its file is closed (IonRecorderTriggerFileClose), the recorder writes a
+ * minimal ASF clip (header with file properties, one 1280x720 H.264 video stream and the
+ * recording session and wearer, an empty data object and an empty simple index) to
+ *   <storage path>/<device serial>/videoinput_<input + 1>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
+ * (UTC) and reports it as the device does, with the System/RecorderClipUpdated event (action
+ * "updated", creation time, duration in ticks). The converter writes an MP4 file holding the
+ * frames it is sent in one mdat box after the ftyp box; there is no moov index.
+ */
+#include <errno.h>
+#include <pthread.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <sys/stat.h>
+#include <sys/time.h>
+#include <time.h>
+#include "ionstub.h"
+
+#define MAX_INPUTS 32
+#define TEXT_MAX 256
+
+typedef struct
+{
+    int used;
+    char serial[TEXT_MAX];
+    int32_t board;
+    int32_t input;
+    int32_t streamId;
+    char name[TEXT_MAX];
+    char wearer[TEXT_MAX];
+    uint8_t session[16];
+    int hasSession;
+    int recording;
+    int64_t startUs;
+} RecorderInput;
+
+typedef struct
+{
+    pthread_mutex_t lock;
+    char storage[4096];
+    char deviceName[TEXT_MAX];
+    int signature;
+    RecorderInput inputs[MAX_INPUTS + 1];
+} Recorder;
+
+static int64_t now_us(void)
+{
+    struct timeval tv;
+    gettimeofday(&tv, NULL);
+    return (int64_t)tv.tv_sec * 1000000 + tv.tv_usec;
+}
+
+static void copy_text(char *dst, size_t size, const char *src)
+{
+    snprintf(dst, size, "%s", src != NULL ? src : "");
+}
+
+static RecorderInput *input_of(Recorder *r, int id)
+{
+    return (r != NULL && id > 0 && id <= MAX_INPUTS && r->inputs[id].used) ? &r->inputs[id] : NULL;
+}
+
+/* mkdir -p */
+static int make_dirs(const char *path)
+{
+    char buf[4608];
+    char *p;
+    snprintf(buf, sizeof(buf), "%s", path);
+    for (p = buf + 1; *p != '\0'; p++)
+    {
+        if (*p == '/')
+        {
+            *p = '\0';
+            if (mkdir(buf, 0755) != 0 && errno != EEXIST)
+                return -1;
+            *p = '/';
+        }
+    }
+    return (mkdir(buf, 0755) != 0 && errno != EEXIST) ? -1 : 0;
+}
+
+/* ---- ASF writer ---- */
+
+typedef struct
+{
+    uint8_t *data;
+    size_t size;
+    size_t capacity;
+} Buffer;
+
+static void put(Buffer *b, const void *bytes, size_t n)
+{
+    if (b->size + n > b->capacity)
+    {
+        size_t capacity = b->capacity * 2 + n + 256;
+        uint8_t *data = realloc(b->data, capacity);
+        if (data == NULL)
+            return;
+        b->data = data;
+        b->capacity = capacity;
+    }
+    memcpy(b->data + b->size, bytes, n);
+    b->size += n;
+}
+
+static void put_u8(Buffer *b, uint8_t v) { put(b, &v, 1); }
+static void put_u16(Buffer *b, uint16_t v) { put(b, &v, 2); }
+static void put_u32(Buffer *b, uint32_t v) { put(b, &v, 4); }
+static void put_u64(Buffer *b, uint64_t v) { put(b, &v, 8); }
+
+/* A GUID as ASF stores it (the first three fields little-endian). */
+static void put_guid(Buffer *b, uint32_t d1, uint16_t d2, uint16_t d3, const uint8_t d4[8])
+{
+    put_u32(b, d1);
+    put_u16(b, d2);
+    put_u16(b, d3);
+    put(b, d4, 8);
+}
+
+#define GUID(name, d1, d2, d3, ...) static const uint8_t name##_4[8] = { __VA_ARGS__ }; \
+    static void put_##name(Buffer *b) { put_guid(b, d1, d2, d3, name##_4); }
+GUID(header, 0x75B22630, 0x668E, 0x11CF, 0xA6, 0xD9, 0x00, 0xAA, 0x00, 0x62, 0xCE, 0x6C)
+GUID(data, 0x75B22636, 0x668E, 0x11CF, 0xA6, 0xD9, 0x00, 0xAA, 0x00, 0x62, 0xCE, 0x6C)
+GUID(simple_index, 0x33000890, 0xE5B1, 0x11CF, 0x89, 0xF4, 0x00, 0xA0, 0xC9, 0x03, 0x49, 0xCB)
+GUID(file_properties, 0x8CABDCA1, 0xA947, 0x11CF, 0x8E, 0xE4, 0x00, 0xC0, 0x0C, 0x20, 0x53, 0x65)
+GUID(stream_properties, 0xB7DC0791, 0xA9B7, 0x11CF, 0x8E, 0xE6, 0x00, 0xC0, 0x0C, 0x20, 0x53, 0x65)
+GUID(extended_content, 0xD2D0A440, 0xE307, 0x11D2, 0x97, 0xF0, 0x00, 0xA0, 0xC9, 0x5E, 0xA8, 0x50)
+GUID(video_media, 0xBC19EFC0, 0x5B4D, 0x11CF, 0xA8, 0xFD, 0x00, 0x80, 0x5F, 0x5C, 0x44, 0x2B)
+GUID(no_error_correction, 0x20FB5700, 0x5B55, 0x11CF, 0xA8, 0xFD, 0x00, 0x80, 0x5F, 0x5C, 0x44, 0x2B)
+
+/* An object: GUID, size (24-byte object header included), body. */
+static void put_object(Buffer *b, void (*guid)(Buffer *), const Buffer *body)
+{
+    guid(b);
+    put_u64(b, 24 + body->size);
+    put(b, body->data, body->size);
+}
+
+static void random_bytes(uint8_t *out, size_t n)
+{
+    size_t i;
+    for (i = 0; i < n; i++)
+        out[i] = (uint8_t)(rand() & 0xff);
+}
+
+#define PACKET_SIZE 3200u
+/* FILETIME of 1970-01-01 (100 ns units since 1601) */
+#define FILETIME_UNIX_EPOCH 116444736000000000ull
+
+static void put_descriptor(Buffer *b, const char *name, const void *value, uint16_t size)
+{
+    size_t i, n = strlen(name);
+    put_u16(b, (uint16_t)((n + 1) * 2));
+    for (i = 0; i <= n; i++)
+        put_u16(b, (uint16_t)(unsigned char)name[i]);
+    put_u16(b, 1); /* byte array */
+    put_u16(b, size);
+    put(b, value, size);
+}
+
+static int write_clip(const char *path, const RecorderInput *in, int64_t startUs, int64_t endUs)
+{
+    Buffer fileProps = { 0 }, video = { 0 }, content = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
+    uint8_t fileId[16];
+    uint64_t duration = (uint64_t)(endUs - startUs) * 10;
+    uint16_t descriptors = (uint16_t)((in->hasSession ? 1 : 0) + (in->wearer[0] != '\0' ? 1 : 0));
+    FILE *f;
+    int ok;
+
+    random_bytes(fileId, sizeof(fileId));
+
+    put(&fileProps, fileId, 16);
+    put_u64(&fileProps, 0);                                                   /* file size: set below */
+    put_u64(&fileProps, FILETIME_UNIX_EPOCH + (uint64_t)startUs * 10);      /* creation date */
+    put_u64(&fileProps, 0);                                                   /* data packets */
+    put_u64(&fileProps, duration);                                            /* play duration */
+    put_u64(&fileProps, duration);                                            /* send duration */
+    put_u64(&fileProps, 0);                                                   /* preroll (ms) */
+    put_u32(&fileProps, 2);                                                   /* seekable */
+    put_u32(&fileProps, PACKET_SIZE);
+    put_u32(&fileProps, PACKET_SIZE);
+    put_u32(&fileProps, 4000000);                                             /* max bitrate */
+
+    put_video_media(&video);
+    put_no_error_correction(&video);
+    put_u64(&video, 0);                                                       /* time offset */
+    put_u32(&video, 11 + 40);                                                 /* type-specific length */
+    put_u32(&video, 0);                                                       /* error correction length */
+    put_u16(&video, 1);                                                       /* stream number 1 */
+    put_u32(&video, 0);                                                       /* reserved */
+    put_u32(&video, 1280);
+    put_u32(&video, 720);
+    put_u8(&video, 2);
+    put_u16(&video, 40);                                                      /* format data size */
+    put_u32(&video, 40);                                                      /* BITMAPINFOHEADER */
+    put_u32(&video, 1280);
+    put_u32(&video, 720);
+    put_u16(&video, 1);
+    put_u16(&video, 24);
+    put(&video, "h264", 4);
+    put_u32(&video, 0);
+    put_u32(&video, 0);
+    put_u32(&video, 0);
+    put_u32(&video, 0);
+    put_u32(&video, 0);
+
+    put_u16(&content, descriptors);
+    if (in->hasSession)
+        put_descriptor(&content, "RecordingSessionId", in->session, 16);
+    if (in->wearer[0] != '\0')
+        put_descriptor(&content, "WearerId", in->wearer, (uint16_t)strlen(in->wearer));
+
+    put_u32(&headerBody, descriptors > 0 ? 3 : 2);
+    put_u8(&headerBody, 1);
+    put_u8(&headerBody, 2);
+    put_object(&headerBody, put_file_properties, &fileProps);
+    put_object(&headerBody, put_stream_properties, &video);
+    if (descriptors > 0)
+        put_object(&headerBody, put_extended_content, &content);
+
+    put(&dataBody, fileId, 16);
+    put_u64(&dataBody, 0);                                                    /* total data packets */
+    put_u16(&dataBody, 0x0101);
+
+    put(&indexBody, fileId, 16);
+    put_u64(&indexBody, 10000000);                                            /* entry interval: 1 s */
+    put_u32(&indexBody, 0);                                                   /* max packet count */
+    put_u32(&indexBody, 0);                                                   /* entries */
+
+    put_object(&file, put_header, &headerBody);
+    put_object(&file, put_data, &dataBody);
+    put_object(&file, put_simple_index, &indexBody);
+    /* the file size field of the file properties: header object (30) + its 24-byte header + file id */
+    if (file.data != NULL)
+    {
+        uint64_t size = file.size;
+        memcpy(file.data + 30 + 24 + 16, &size, sizeof(size));
+    }
+
+    f = fopen(path, "wb");
+    ok = f != NULL && file.data != NULL && fwrite(file.data, 1, file.size, f) == file.size;
+    if (f != NULL)
+        ok = (fclose(f) == 0) && ok;
+    free(fileProps.data);
+    free(video.data);
+    free(content.data);
+    free(headerBody.data);
+    free(dataBody.data);
+    free(indexBody.data);
+    free(file.data);
+    return ok ? 0 : -1;
+}
+
+/* Writes the clip of a recording that ends now and reports it; the recording goes on in a new
+ * clip when restart is set. Called with the recorder's lock held. */
+static void close_clip(Recorder *r, int id, RecorderInput *in, int restart, int endOfSession)
+{
+    char dir[4608], path[4700], created[64];
+    int64_t endUs = now_us();
+    time_t start = (time_t)(in->startUs / 1000000);
+    struct tm tm;
+    IonVariantWriter names, values;
+
+    gmtime_r(&start, &tm);
+    snprintf(dir, sizeof(dir), "%s/%s/videoinput_%d-%d/%04d-%02d-%02d", r->storage, in->serial, in->input + 1, in->board,
+             tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday);
+    snprintf(path, sizeof(path), "%s/%02d%02d%02d_%d.asf", dir, tm.tm_hour, tm.tm_min, tm.tm_sec, id);
+    snprintf(created, sizeof(created), "%04d-%02d-%02dT%02d:%02d:%02d.%03dZ", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday,
+             tm.tm_hour, tm.tm_min, tm.tm_sec, (int)((in->startUs / 1000) % 1000));
+
+    if (r->storage[0] == '\0' || make_dirs(dir) != 0 || write_clip(path, in, in->startUs, endUs) != 0)
+    {
+        ionstub_note("recorder: cannot write the clip %s", path);
+    }
+    else
+    {
+        ionstub_vl_begin(&names);
+        ionstub_vl_begin(&values);
+        ionstub_vl_add_string8(&names, 0, "clip");
+        ionstub_vl_add_string8(&values, 0, path);
+        ionstub_vl_add_string8(&names, 1, "action");
+        ionstub_vl_add_string8(&values, 1, "updated");
+        ionstub_vl_add_string8(&names, 2, "creationtime");
+        ionstub_vl_add_string8(&values, 2, created);
+        ionstub_vl_add_string8(&names, 3, "duration");
+        ionstub_vl_add_int64(&values, 3, (endUs - in->startUs) * 10);
+        ionstub_vl_add_string8(&names, 4, "lockstate");
+        ionstub_vl_add_string8(&values, 4, "Unlocked");
+        ionstub_vl_add_string8(&names, 5, "hasaudio");
+        ionstub_vl_add_int32(&values, 5, 0);
+        ionstub_vl_add_string8(&names, 6, "endofsession");
+        ionstub_vl_add_int32(&values, 6, endOfSession);
+        ionstub_event_post("Recorder", "System/RecorderClipUpdated", in->board, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
+    }
+    in->recording = restart;
+    in->startUs = endUs;
+}
+
+/* IntPtr IonRecorderCreateInstance() */
+ION_EXPORT void *IonRecorderCreateInstance(void)
+{
+    Recorder *r = calloc(1, sizeof(*r));
+    if (r != NULL)
+        pthread_mutex_init(&r->lock, NULL);
+    return r;
+}
+
+/* void IonRecorderDeleteInstance(IntPtr instance) */
+ION_EXPORT void IonRecorderDeleteInstance(void *instance)
+{
+    Recorder *r = instance;
+    if (r == NULL)
+        return;
+    pthread_mutex_destroy(&r->lock);
+    free(r);
+}
+
+/* void IonRecorderStart(IntPtr instance, int id) */
+ION_EXPORT void IonRecorderStart(void *instance, int32_t id)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL && !in->recording)
+    {
+        in->recording = 1;
+        in->startUs = now_us();
+    }
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderStop(IntPtr instance, int id) */
+ION_EXPORT void IonRecorderStop(void *instance, int32_t id)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL && in->recording)
+        close_clip(r, id, in, 0, 1);
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderTriggerFileClose(IntPtr instance, int id) */
+ION_EXPORT void IonRecorderTriggerFileClose(void *instance, int32_t id)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL && in->recording)
+        close_clip(r, id, in, 1, 0);
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderSetStorageParams(IntPtr, string storagePath, uint minFileDuration, uint maxFileDuration,
+ * uint maxFileSize, bool useLocalTime, uint recEventId, bool simpleMode) */
+ION_EXPORT void IonRecorderSetStorageParams(void *instance, const char *storagePath, uint32_t minFileDuration, uint32_t maxFileDuration,
+                                            uint32_t maxFileSize, int32_t useLocalTime, uint32_t recEventId, int32_t simpleMode)
+{
+    Recorder *r = instance;
+    (void)minFileDuration; (void)maxFileDuration; (void)maxFileSize; (void)useLocalTime; (void)recEventId; (void)simpleMode;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    copy_text(r->storage, sizeof(r->storage), storagePath);
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* int IonRecorderRegisterVideoSource(IntPtr, string deviceSerial, int board, int input, int streamId,
+ * string friendlyCameraName, int isPreBuffered): the input's id (1..32), -1 when all are used */
+ION_EXPORT int32_t IonRecorderRegisterVideoSource(void *instance, const char *deviceSerial, int32_t board, int32_t input, int32_t streamId,
+                                                  const char *friendlyCameraName, int32_t isPreBuffered)
+{
+    Recorder *r = instance;
+    int32_t id;
+    (void)isPreBuffered;
+    if (r == NULL)
+        return -1;
+    pthread_mutex_lock(&r->lock);
+    for (id = 1; id <= MAX_INPUTS && r->inputs[id].used; id++)
+        ;
+    if (id <= MAX_INPUTS)
+    {
+        RecorderInput *in = &r->inputs[id];
+        memset(in, 0, sizeof(*in));
+        in->used = 1;
+        copy_text(in->serial, sizeof(in->serial), deviceSerial);
+        copy_text(in->name, sizeof(in->name), friendlyCameraName);
+        in->board = board;
+        in->input = input;
+        in->streamId = streamId;
+    }
+    else
+    {
+        id = -1;
+    }
+    pthread_mutex_unlock(&r->lock);
+    return id;
+}
+
+/* void IonRecorderUnregisterVideoSource(IntPtr, int id): a running recording ends with its clip */
+ION_EXPORT void IonRecorderUnregisterVideoSource(void *instance, int32_t id)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL)
+    {
+        if (in->recording)
+            close_clip(r, id, in, 0, 1);
+        in->used = 0;
+    }
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderUpdateMediaAssociation(IntPtr, int id, int audioStreamId): no audio is recorded */
+ION_EXPORT void IonRecorderUpdateMediaAssociation(void *instance, int32_t id, int32_t audioStreamId) { (void)instance; (void)id; (void)audioStreamId; }
+
+/* void IonRecorderUpdateFriendlyCameraName(IntPtr, int id, string friendlyCameraName) */
+ION_EXPORT void IonRecorderUpdateFriendlyCameraName(void *instance, int32_t id, const char *friendlyCameraName)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL)
+        copy_text(in->name, sizeof(in->name), friendlyCameraName);
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderMuteAudio(IntPtr, int id, int mute) */
+ION_EXPORT void IonRecorderMuteAudio(void *instance, int32_t id, int32_t mute) { (void)instance; (void)id; (void)mute; }
+
+/* SignatureFormat IonRecorderGetSupportedSignatureFormat(IntPtr): SHA256 per frame and file */
+ION_EXPORT int32_t IonRecorderGetSupportedSignatureFormat(void *instance) { (void)instance; return 1; }
+
+/* [I1] bool IonRecorderSetSignatureFormat(IntPtr, SignatureFormat) */
+ION_EXPORT uint8_t IonRecorderSetSignatureFormat(void *instance, int32_t format)
+{
+    Recorder *r = instance;
+    if (r == NULL || (format & ~1) != 0)
+        return 0;
+    r->signature = format;
+    return 1;
+}
+
+/* void IonRecorderSetEncryptionKey(IntPtr, string key, EncryptionType type): the clips hold no media
+ * to encrypt */
+ION_EXPORT void IonRecorderSetEncryptionKey(void *instance, const char *key, int32_t type) { (void)instance; (void)key; (void)type; }
+
+/* void IonRecorderSetDeviceName(IntPtr, string deviceName) */
+ION_EXPORT void IonRecorderSetDeviceName(void *instance, const char *deviceName)
+{
+    Recorder *r = instance;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    copy_text(r->deviceName, sizeof(r->deviceName), deviceName);
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderSetAlarmsDefinition(IntPtr, IntPtr variant) */
+ION_EXPORT void IonRecorderSetAlarmsDefinition(void *instance, const void *variant) { (void)instance; (void)variant; }
+/* void IonRecorderAddAlarmsDefinition(IntPtr, int alarmId, string alarmName) */
+ION_EXPORT void IonRecorderAddAlarmsDefinition(void *instance, int32_t alarmId, const char *alarmName) { (void)instance; (void)alarmId; (void)alarmName; }
+/* void IonRecorderTriggerAlarm(IntPtr, int id, int alarmId, int on, string pSource, ulong timestamp) */
+ION_EXPORT void IonRecorderTriggerAlarm(void *instance, int32_t id, int32_t alarmId, int32_t on, const char *pSource, uint64_t timestamp)
+{
+    (void)instance; (void)id; (void)alarmId; (void)on; (void)pSource; (void)timestamp;
+}
+
+/* bool IonRecorderGetFirstIframeTs(IntPtr, int id, ref ulong timestamp) (Win32 BOOL): no frame was buffered */
+ION_EXPORT int32_t IonRecorderGetFirstIframeTs(void *instance, int32_t id, uint64_t *timestamp) { (void)instance; (void)id; (void)timestamp; return 0; }
+
+/* bool IonRecorderGetRecordingStartWall(IntPtr, int id, ref ulong wallUs) (Win32 BOOL): the wall
+ * clock (us since 1970) at which the input's recording started */
+ION_EXPORT int32_t IonRecorderGetRecordingStartWall(void *instance, int32_t id, uint64_t *wallUs)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    int32_t found = 0;
+    if (r == NULL)
+        return 0;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL && in->recording)
+    {
+        *wallUs = (uint64_t)in->startUs;
+        found = 1;
+    }
+    pthread_mutex_unlock(&r->lock);
+    return found;
+}
+
+/* void IonRecorderSetSavePreBuffered(IntPtr, int id, uint duration, ulong lastTimestamp, ulong mainStartWall) */
+ION_EXPORT void IonRecorderSetSavePreBuffered(void *instance, int32_t id, uint32_t duration, uint64_t lastTimestamp, uint64_t mainStartWall)
+{
+    (void)instance; (void)id; (void)duration; (void)lastTimestamp; (void)mainStartWall;
+}
+
+/* void IonRecorderUpdateMetadata(IntPtr, int id, string metadata) */
+ION_EXPORT void IonRecorderUpdateMetadata(void *instance, int32_t id, const char *metadata) { (void)instance; (void)id; (void)metadata; }
+
+/* void IonRecorderUpdateWearerId(IntPtr, int id, string wearerId) */
+ION_EXPORT void IonRecorderUpdateWearerId(void *instance, int32_t id, const char *wearerId)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL)
+        copy_text(in->wearer, sizeof(in->wearer), wearerId);
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* void IonRecorderUpdateRecordingSession(IntPtr, int id, byte[] sessionId): the 16 bytes of the session Guid */
+ION_EXPORT void IonRecorderUpdateRecordingSession(void *instance, int32_t id, const uint8_t *sessionId)
+{
+    Recorder *r = instance;
+    RecorderInput *in;
+    if (r == NULL || sessionId == NULL)
+        return;
+    pthread_mutex_lock(&r->lock);
+    in = input_of(r, id);
+    if (in != NULL)
+    {
+        memcpy(in->session, sessionId, 16);
+        in->hasSession = 1;
+    }
+    pthread_mutex_unlock(&r->lock);
+}
+
+/* ---- MP4 converter ---- */
+
+typedef struct
+{
+    FILE *file;
+    long mdatStart;
+} Converter;
+
+/* IntPtr FfmpegConverterInit() */
+ION_EXPORT void *FfmpegConverterInit(void) { return calloc(1, sizeof(Converter)); }
+
+/* int FfmpegConverterCreateMp4File(IntPtr, string fileName, CodecType video, CodecType audio, int width, int height,
+ * int audioSampleRate, int framerate): 0, or -1 when the file cannot be created */
+ION_EXPORT int32_t FfmpegConverterCreateMp4File(void *converter, const char *fileName, int32_t videoCodecType, int32_t audioCodecType,
+                                                int32_t videoWidth, int32_t videoHeight, int32_t audioSampleRate, int32_t framerate)
+{
+    static const uint8_t ftyp[] = { 0, 0, 0, 24, 'f', 't', 'y', 'p', 'i', 's', 'o', 'm', 0, 0, 2, 0,
+                                    'i', 's', 'o', 'm', 'm', 'p', '4', '1' };
+    static const uint8_t mdat[] = { 0, 0, 0, 8, 'm', 'd', 'a', 't' };
+    Converter *c = converter;
+    (void)videoCodecType; (void)audioCodecType; (void)videoWidth; (void)videoHeight; (void)audioSampleRate; (void)framerate;
+    if (c == NULL || fileName == NULL || (c->file = fopen(fileName, "wb")) == NULL)
+        return -1;
+    fwrite(ftyp, 1, sizeof(ftyp), c->file);
+    c->mdatStart = ftell(c->file);
+    fwrite(mdat, 1, sizeof(mdat), c->file);
+    return 0;
+}
+
+/* int FfmpegConverterSendFrame(IntPtr, long pts, long dts, long duration, int framerate, byte[] data, int size, CodecType) */
+ION_EXPORT int32_t FfmpegConverterSendFrame(void *converter, int64_t pts, int64_t dts, int64_t duration, int32_t framerate,
+                                            const uint8_t *data, int32_t size, int32_t codecType)
+{
+    Converter *c = converter;
+    (void)pts; (void)dts; (void)duration; (void)framerate; (void)codecType;
+    if (c == NULL || c->file == NULL || size < 0)
+        return -1;
+    return (size == 0 || fwrite(data, 1, (size_t)size, c->file) == (size_t)size) ? 0 : -1;
+}
+
+/* int FfmpegAddMetadata(IntPtr, string title, string content) */
+ION_EXPORT int32_t FfmpegAddMetadata(void *converter, const char *title, const char *content) { (void)title; (void)content; return converter != NULL ? 0 : -1; }
+
+/* int FfmpegConverterCloseMp4File(IntPtr): writes the size of the mdat box */
+ION_EXPORT int32_t FfmpegConverterCloseMp4File(void *converter)
+{
+    Converter *c = converter;
+    long end;
+    uint32_t size;
+    uint8_t be[4];
+    if (c == NULL || c->file == NULL)
+        return -1;
+    end = ftell(c->file);
+    size = (uint32_t)(end - c->mdatStart);
+    be[0] = (uint8_t)(size >> 24); be[1] = (uint8_t)(size >> 16); be[2] = (uint8_t)(size >> 8); be[3] = (uint8_t)size;
+    fseek(c->file, c->mdatStart, SEEK_SET);
+    fwrite(be, 1, 4, c->file);
+    fclose(c->file);
+    c->file = NULL;
+    return 0;
+}
+
+/* int FfmpegConverterDestroy(IntPtr) */
+ION_EXPORT int32_t FfmpegConverterDestroy(void *converter)
+{
+    Converter *c = converter;
+    if (c == NULL)
+        return -1;
+    if (c->file != NULL)
+        fclose(c->file);
+    free(c);
+    return 0;
+}

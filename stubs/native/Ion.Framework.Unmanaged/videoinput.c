@@ -1,0 +1,261 @@
+/*
+ * Stand-in for the video input calls of Ion.Framework.Unmanaged (DllImport
+ * "Ion.Framework.Unmanaged.dll", 032 Video/LibWrap.cs and VideoInputManagerService.cs): the
+ * device's capture inputs, sensors and H.264/H.265/MJPEG encoders. No camera is wired to this
+ * machine: the native manager keeps its life-cycle state, every create/configure/start call
+ * succeeds (0, no error list), and a status query answers each requested identifier with the
+ * value 0 (no frame counted, input unlocked, PTZ at 0). The stream an encoder produces is what
+ * the RTP stand-ins (rtp.c) and the media buffer sink (mediabuffer.c) hand out.
+ */
+#include <pthread.h>
+#include <stdlib.h>
+#include <time.h>
+#include "ionstub.h"
+
+typedef enum { VIM_NONE, VIM_CREATED, VIM_INITIALIZED, VIM_STARTED, VIM_STOPPED } VimState;
+
+static pthread_mutex_t s_lock = PTHREAD_MUTEX_INITIALIZER;
+static VimState s_state = VIM_NONE;
+
+static uint8_t vim_step(VimState from, VimState to)
+{
+    uint8_t ok;
+    pthread_mutex_lock(&s_lock);
+    ok = (from == VIM_NONE || s_state == from) ? 1 : 0;
+    if (ok)
+        s_state = to;
+    pthread_mutex_unlock(&s_lock);
+    return ok;
+}
+
+/* The answer to a status query: every requested identifier with the value 0. */
+static int32_t answer_status(const void *request, void **result)
+{
+    IonVariantWriter w;
+    uint32_t i, count = ionstub_vl_count(request), id;
+    uint16_t type;
+    ionstub_vl_begin(&w);
+    for (i = 0; i < count; i++)
+    {
+        if (ionstub_vl_element(request, i, &id, &type) == 0)
+            ionstub_vl_add_uint32(&w, id, 0);
+    }
+    *result = ionstub_vl_end(&w);
+    return 0;
+}
+
+/* void VideoInputManagerServiceCreate() */
+ION_EXPORT void VideoInputManagerServiceCreate(void) { vim_step(VIM_NONE, VIM_CREATED); }
+/* [I1] bool VideoInputManagerServiceInitialize(): true once created */
+ION_EXPORT uint8_t VideoInputManagerServiceInitialize(void) { return vim_step(VIM_CREATED, VIM_INITIALIZED); }
+/* [I1] bool VideoInputManagerServiceStart(): true once initialized */
+ION_EXPORT uint8_t VideoInputManagerServiceStart(void) { return vim_step(VIM_INITIALIZED, VIM_STARTED); }
+/* void VideoInputManagerServiceStop() */
+ION_EXPORT void VideoInputManagerServiceStop(void) { vim_step(VIM_STARTED, VIM_STOPPED); }
+/* void VideoInputManagerServiceShutdown() */
+ION_EXPORT void VideoInputManagerServiceShutdown(void) { }
+/* void VideoInputManagerServiceDestroy() */
+ION_EXPORT void VideoInputManagerServiceDestroy(void)
+{
+    pthread_mutex_lock(&s_lock);
+    s_state = VIM_NONE;
+    pthread_mutex_unlock(&s_lock);
+}
+
+/* int VideoInputManagerServiceConfigure(BoardInfoBoard, BoardInfoCpu, IntPtr pVariantList, ref IntPtr ppResult) */
+ION_EXPORT int32_t VideoInputManagerServiceConfigure(int32_t Board, int32_t Cpu, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerConfigureInput(Board, Cpu, int inputId, IntPtr pVariantList, ref IntPtr ppResult) */
+ION_EXPORT int32_t VideoInputManagerConfigureInput(int32_t Board, int32_t Cpu, int32_t inputId, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerConfigureInputMotion(Board, Cpu, int inputId, int MotionRoi, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t VideoInputManagerConfigureInputMotion(int32_t Board, int32_t Cpu, int32_t inputId, int32_t MotionRoi, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)MotionRoi; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerConfigureInputText(Board, Cpu, int inputId, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t VideoInputManagerConfigureInputText(int32_t Board, int32_t Cpu, int32_t inputId, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerConfigureInputPrivacy(Board, Cpu, int inputId, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t VideoInputManagerConfigureInputPrivacy(int32_t Board, int32_t Cpu, int32_t inputId, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerCreateInput(Board, Cpu, int inputId, InputCreationMode, DigitalInputFormat, EncoderMirror) */
+ION_EXPORT int32_t VideoInputManagerCreateInput(int32_t Board, int32_t Cpu, int32_t inputId, int32_t InputMode, int32_t InputFormat, int32_t encoderMirror)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)InputMode; (void)InputFormat; (void)encoderMirror;
+    return 0;
+}
+
+/* int VideoInputManagerStartInput(Board, Cpu, int inputId) */
+ION_EXPORT int32_t VideoInputManagerStartInput(int32_t Board, int32_t Cpu, int32_t inputId)
+{
+    (void)Board; (void)Cpu; (void)inputId;
+    return 0;
+}
+
+/* int VideoInputManagerStopInput(Board, Cpu, int inputId) */
+ION_EXPORT int32_t VideoInputManagerStopInput(int32_t Board, int32_t Cpu, int32_t inputId)
+{
+    (void)Board; (void)Cpu; (void)inputId;
+    return 0;
+}
+
+/* int VideoInputManagerGetInputStatus(Board, Cpu, int inputId, IntPtr request, ref IntPtr result) */
+ION_EXPORT int32_t VideoInputManagerGetInputStatus(int32_t Board, int32_t Cpu, int32_t inputId, const void *request, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId;
+    return answer_status(request, result);
+}
+
+/* int VideoInputManagerConfigureSensor(Board, Cpu, int inputId, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t VideoInputManagerConfigureSensor(int32_t Board, int32_t Cpu, int32_t inputId, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerGetSensorStatus(Board, Cpu, int inputId, IntPtr request, ref IntPtr result) */
+ION_EXPORT int32_t VideoInputManagerGetSensorStatus(int32_t Board, int32_t Cpu, int32_t inputId, const void *request, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId;
+    return answer_status(request, result);
+}
+
+/* int VideoInputManagerCreateEncoder(Board, Cpu, int inputId, int encoderId, uint videoSourceType, uint width, uint height) */
+ION_EXPORT int32_t VideoInputManagerCreateEncoder(int32_t Board, int32_t Cpu, int32_t inputId, int32_t encoderId, uint32_t videoSourceType, uint32_t width, uint32_t height)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)encoderId; (void)videoSourceType; (void)width; (void)height;
+    return 0;
+}
+
+/* int VideoInputManagerConfigureEncoder(Board, Cpu, int inputId, int encoderId, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t VideoInputManagerConfigureEncoder(int32_t Board, int32_t Cpu, int32_t inputId, int32_t encoderId, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)encoderId; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerRequestIFrame(Board, Cpu, int inputId, int encoderId) */
+ION_EXPORT int32_t VideoInputManagerRequestIFrame(int32_t Board, int32_t Cpu, int32_t inputId, int32_t encoderId)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)encoderId;
+    return 0;
+}
+
+/* int VideoInputManagerGetEncoderStatus(Board, Cpu, int inputId, int encoderId, IntPtr request, ref IntPtr result) */
+ION_EXPORT int32_t VideoInputManagerGetEncoderStatus(int32_t Board, int32_t Cpu, int32_t inputId, int32_t encoderId, const void *request, void **result)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)encoderId;
+    return answer_status(request, result);
+}
+
+/* int SetDecoratorParameters(uint StreamManagerID, DecoratorType, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t SetDecoratorParameters(uint32_t StreamManagerID, int32_t DecoratorType, const void *list, void **result)
+{
+    (void)StreamManagerID; (void)DecoratorType; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerIsAlive(Board, Cpu): 0 = the board's video core answers */
+ION_EXPORT int32_t VideoInputManagerIsAlive(int32_t Board, int32_t Cpu)
+{
+    (void)Board; (void)Cpu;
+    return 0;
+}
+
+/* int MediaGetCodecStatus(Board, Cpu, uint CodecId, IntPtr request, ref IntPtr result) */
+ION_EXPORT int32_t MediaGetCodecStatus(int32_t Board, int32_t Cpu, uint32_t CodecId, const void *request, void **result)
+{
+    (void)Board; (void)Cpu; (void)CodecId;
+    return answer_status(request, result);
+}
+
+/* int VideoInputManagerChangeHpdState(Board, Cpu, int inputId, int HpdState) */
+ION_EXPORT int32_t VideoInputManagerChangeHpdState(int32_t Board, int32_t Cpu, int32_t inputId, int32_t HpdState)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)HpdState;
+    return 0;
+}
+
+/* int VideoInputManagerSetEdidData(Board, Cpu, int inputId, IntPtr pData, int DataSize) */
+ION_EXPORT int32_t VideoInputManagerSetEdidData(int32_t Board, int32_t Cpu, int32_t inputId, const void *pData, int32_t DataSize)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)pData; (void)DataSize;
+    return 0;
+}
+
+/* int VideoInputManagerSetColorSpace(Board, Cpu, int inputId, int Color) */
+ION_EXPORT int32_t VideoInputManagerSetColorSpace(int32_t Board, int32_t Cpu, int32_t inputId, int32_t Color)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)Color;
+    return 0;
+}
+
+/* int VideoInputManagerSendSerialToSensor(Board, Cpu, int inputId, IntPtr pVariantList) */
+ION_EXPORT int32_t VideoInputManagerSendSerialToSensor(int32_t Board, int32_t Cpu, int32_t inputId, const void *list)
+{
+    (void)Board; (void)Cpu; (void)inputId; (void)list;
+    return 0;
+}
+
+/* int VideoInputManagerGetSensorSerial(Board, Cpu, int inputId, ref IntPtr ppVariantList): no
+ * sensor answers on the serial line; the reader is kept waiting 100 ms and gets no data. */
+ION_EXPORT int32_t VideoInputManagerGetSensorSerial(int32_t Board, int32_t Cpu, int32_t inputId, void **list)
+{
+    struct timespec wait = { 0, 100 * 1000000L };
+    (void)Board; (void)Cpu; (void)inputId;
+    nanosleep(&wait, NULL);
+    *list = NULL;
+    return 0;
+}
+
+/* void VideoInputManagerSetHdmiSpecialMode(Board, Cpu, int On) */
+ION_EXPORT void VideoInputManagerSetHdmiSpecialMode(int32_t Board, int32_t Cpu, int32_t On)
+{
+    (void)Board; (void)Cpu; (void)On;
+}
+
+/* int VideoInputManagerConfigureInputCtrl(Board, Cpu, int inst, IntPtr, ref IntPtr) */
+ION_EXPORT int32_t VideoInputManagerConfigureInputCtrl(int32_t Board, int32_t Cpu, int32_t inst, const void *list, void **result)
+{
+    (void)Board; (void)Cpu; (void)inst; (void)list; (void)result;
+    return 0;
+}
+
+/* int VideoInputManagerGetInputCtrl(Board, Cpu, int inst, IntPtr request, ref IntPtr result) */
+ION_EXPORT int32_t VideoInputManagerGetInputCtrl(int32_t Board, int32_t Cpu, int32_t inst, const void *request, void **result)
+{
+    (void)Board; (void)Cpu; (void)inst;
+    return answer_status(request, result);
+}
+
+/* bool RegisterExternalSource(uint sourceId) (Win32 BOOL) */
+ION_EXPORT int32_t RegisterExternalSource(uint32_t sourceId) { (void)sourceId; return 1; }
+/* bool UnregisterExternalSource(uint sourceId) */
+ION_EXPORT int32_t UnregisterExternalSource(uint32_t sourceId) { (void)sourceId; return 1; }
+/* bool SendDataFromExternalSource(uint sourceId, byte[] data, uint startIndex, uint dataLen) */
+ION_EXPORT int32_t SendDataFromExternalSource(uint32_t sourceId, const uint8_t *data, uint32_t startIndex, uint32_t dataLen)
+{
+    (void)sourceId; (void)data; (void)startIndex; (void)dataLen;
+    return 1;
+}
+/* void FreeVariant(IntPtr variant) */
+ION_EXPORT void FreeVariant(void *variant) { free(variant); }
