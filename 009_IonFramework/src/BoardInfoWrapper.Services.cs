@@ -158,6 +158,15 @@ namespace Ion.Framework
             return GetBoardType(BoardInfoBoard.BOARDINFO_BOARD_LOCAL);
         }
 
+        /// <summary>
+        /// Type of the local board, which is given too.
+        /// </summary>
+        public static BoardInfoBoardType GetBoardType(out BoardInfoBoard board)
+        {
+            board = BoardInfoBoard.BOARDINFO_BOARD_LOCAL;
+            return GetBoardType(board);
+        }
+
         // The boards as the services keep them: the int BoardId of a component.
         public static BoardInfoBoardType GetBoardType(int boardId)
         {

@@ -7,7 +7,7 @@ namespace Ion.Framework
     public static class CommonNamespaces
     {
         // SOAP 1.2 and XML
-        public const string SoapEnvNamespacePrefix = "SOAP-ENV";
+        public const string SoapEnvNamespacePrefix = "soapenv";
         public const string SoapEnvNamespace = "http://www.w3.org/2003/05/soap-envelope";
         public const string SoapEncodingNamespacePrefix = "SOAP-ENC";
         public const string SoapEncodingNamespace = "http://www.w3.org/2003/05/soap-encoding";

@@ -26,6 +26,11 @@ namespace Ion.Framework
         public static readonly int LockTimeOut = 2000;
 
         public static readonly string ConfigurationFile = "Ion.Framework.config";
+
+        /// <summary>
+        /// Loopback port of the web server's internal channel (its watchdog requests).
+        /// </summary>
+        public static readonly int InternalWebServerChannelPort = 48081;
                 
         public static readonly string IonDeviceDir = "IonDevice";    
 

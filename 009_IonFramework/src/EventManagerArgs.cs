@@ -50,6 +50,12 @@ namespace Ion.Framework
             m_Args = args.Args;
         }
 
+        /// <summary>
+        /// A ready-made message that an event channel sends as it is, instead of one built from
+        /// the source and arguments; none by default.
+        /// </summary>
+        public String Message { get; set; }
+
         public DateTime Timestamp
         {
             get { return m_Timestamp; }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace Ion.Framework
 {
@@ -14,6 +16,7 @@ namespace Ion.Framework
         bool m_SendSmtp;
         MethodInfo m_Method;
         object m_Target;
+        static readonly ConditionalWeakTable<object, List<object>> s_CombinedHandlers = new ConditionalWeakTable<object, List<object>>();
         
         /// <summary>
         /// Topic stays null until the Topic setter assigns it.
@@ -67,11 +70,22 @@ namespace Ion.Framework
         {
             if (target == null)
                 throw new ArgumentNullException("target");
-            return (sender, topic, args) =>
+            Action<object, string, EventArgs> combined = (sender, topic, args) =>
             {
                 target(sender, topic, args);
                 postTarget(sender, topic, args);
             };
+            // The event manager holds a subscriber weakly: the closure that runs both handlers
+            // lives as long as the object whose handlers it runs.
+            if (target.Target != null)
+            {
+                List<object> handlers = s_CombinedHandlers.GetOrCreateValue(target.Target);
+                lock (handlers)
+                {
+                    handlers.Add(combined.Target);
+                }
+            }
+            return combined;
         }
 
         public string Topic

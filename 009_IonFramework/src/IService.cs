@@ -28,6 +28,12 @@ namespace Ion.Framework
         /// <param name="includePropertyAttribute">Include property attribute in the list item</param>
         List<PropertyDescription> GetProperties(PropertyNameList propertyNames, bool includePropertyAttribute);
         /// <summary>
+        /// Get the description of one property
+        /// </summary>
+        /// <param name="propertyName">Name of the property to query</param>
+        /// <param name="includePropertyAttribute">Include property attribute in the item</param>
+        PropertyDescription GetProperty(PropertyName propertyName, bool includePropertyAttribute);
+        /// <summary>
         /// Set and verify the specified property
         /// </summary>
         List<PropertyDescription> SetProperties(List<PropertyDescription> properties);

@@ -30,5 +30,9 @@ namespace Ion.Framework
 							Orientation | TimeOfFlight | Radar,
 		// Members other parts name.
 		Custom = 0x1000,
+		/// <summary>
+		/// The metadata the recorder saved to tags (the XML the recorder writes beside a recording).
+		/// </summary>
+		SaveToTag = 1 << 13,
 	}
 }

@@ -10,6 +10,8 @@ namespace Ion.BranoZo.Client
         QA,
         QAOld,
         Staging,
-        Production
+        Production,
+        // Member other parts name.
+        Dev = Development
     }
 }

@@ -23,6 +23,11 @@ namespace Ion.BranoZo.Client {
         /// <summary>
         /// Use username/password credentials.
         /// </summary>
-        Username = 4
+        Username = 4,
+        // Members other parts name: an application or organization security key is the API key
+        // the client-credentials flow sends; AccessKey is a name the gateway's -ct switch accepts.
+        ApplicationKey = ApiKey,
+        SecurityKey = ApiKey,
+        AccessKey = 5
     }
 }

@@ -7,7 +7,8 @@ namespace Ion.Services.Analytics.Common
     public enum AnalyticEngineType
     {
         Video,
-        Audio
+        Audio,
+        NascentAnalyticPlugin
     };
 
     /// <summary>

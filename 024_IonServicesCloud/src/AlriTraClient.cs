@@ -180,11 +180,11 @@ namespace Ion.Services.Cloud
             {
                 // Authorize must run before any other call. It stores the user record that picks
                 // the brand subdomain, and the auth cookie in the shared cookie container.
-                OnConnectionChanged?.Invoke(this, ConnectionStatus.Initiating);
+                OnConnectionChanged?.Invoke(this, ConnectionStatus.Starting);
                 Thread.Sleep(1000);
                 Authenticate();
                 Authorize();
-                OnConnectionChanged?.Invoke(this, ConnectionStatus.InProgress);
+                OnConnectionChanged?.Invoke(this, ConnectionStatus.Starting);
 
                 UpdateAlriTraConfiguration();
 
@@ -209,11 +209,11 @@ namespace Ion.Services.Cloud
                         HttpWebResponse webResponse = we.Response as HttpWebResponse;
                         if (webResponse != null && webResponse.StatusCode == HttpStatusCode.Unauthorized)
                         {
-                            OnConnectionChanged?.Invoke(this, ConnectionStatus.ErrorCredentials);
+                            OnConnectionChanged?.Invoke(this, ConnectionStatus.Unauthorized);
                         }
                         else
                         {
-                            OnConnectionChanged?.Invoke(this, ConnectionStatus.ErrorRejected);
+                            OnConnectionChanged?.Invoke(this, ConnectionStatus.ServerError);
                         }
                         break;
                     // Transport, TLS, proxy and cache failures are all reported as ErrorPolicy,
@@ -238,7 +238,7 @@ namespace Ion.Services.Cloud
                         OnConnectionChanged?.Invoke(this, ConnectionStatus.ErrorPolicy);
                         break;
                     default:
-                        OnConnectionChanged?.Invoke(this, ConnectionStatus.Disconnected);
+                        OnConnectionChanged?.Invoke(this, ConnectionStatus.ConnectionClosed);
                         break;
                 }
             }
@@ -249,13 +249,13 @@ namespace Ion.Services.Cloud
                 {
                     m_Logger.Log(TraceModule.CloudSync, TraceLevel.Error, ex.ToString());
                 }
-                OnConnectionChanged?.Invoke(this, ConnectionStatus.ErrorRejected);
+                OnConnectionChanged?.Invoke(this, ConnectionStatus.ServerError);
             }
             catch (Exception e)
             {
                 m_Logger.Log(TraceModule.CloudSync, TraceLevel.Error, e.ToString());
                 m_Logger.Log(TraceModule.CloudSync, TraceLevel.Error, "An error occured during resync with the AlriTra cloud.");
-                OnConnectionChanged?.Invoke(this, ConnectionStatus.ErrorRejected);
+                OnConnectionChanged?.Invoke(this, ConnectionStatus.ServerError);
             }
             return result;
         }

@@ -1,10 +1,7 @@
 using Ion.Cloud.Client;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Services.Cloud.AlriTra;
-using Ion.Services.Cloud.AlriTra.V1;
 using Ion.Services.Core;
 using Newtonsoft.Json.Linq;
 using System;
@@ -52,14 +49,14 @@ namespace Ion.Services.Cloud
 
                 Authenticate();
                 Authorize();
-                UpdateConnectionStatus(ConnectionStatus.CONNECTING);
+                UpdateConnectionStatus(ConnectionStatus.Starting);
 
                 bool configUpdated = UpdateAlriTraConfiguration();
                 // Logout only runs on the success path. If an earlier step throws, the session and
                 // cookie container are left as they are until the next Authenticate replaces them.
                 Logout();
 
-                UpdateConnectionStatus(configUpdated ? ConnectionStatus.CONNECTED : ConnectionStatus.DEGRADED);
+                UpdateConnectionStatus(configUpdated ? ConnectionStatus.Connected : ConnectionStatus.ConnectedWithIssue);
                 if (!configUpdated)
                 {
                     m_Logger.Log(TraceModule.SERVICE_DETAIL, TraceLevel.WARNING, $"AlriTra resync was partial, failed to get the RTSP URLs of {m_RtspFetchFailures} camera(s). Retrying later.");
@@ -88,7 +85,7 @@ namespace Ion.Services.Cloud
                     case WebExceptionStatus.CacheEntryNotFound:
                     case WebExceptionStatus.RequestProhibitedByCachePolicy:
                     case WebExceptionStatus.RequestProhibitedByProxy:
-                        UpdateConnectionStatus(ConnectionStatus.NO_ACCESS);
+                        UpdateConnectionStatus(ConnectionStatus.Unauthorized);
                         break;
                     case WebExceptionStatus.ProtocolError:
                     case WebExceptionStatus.ServerProtocolViolation:
@@ -97,11 +94,11 @@ namespace Ion.Services.Cloud
                         // failure and any other response as a general error.
                         if (ex.Response is HttpWebResponse response && response.StatusCode == HttpStatusCode.Unauthorized)
                         {
-                            UpdateConnectionStatus(ConnectionStatus.AUTH_FAILED);
+                            UpdateConnectionStatus(ConnectionStatus.Unauthorized);
                         }
                         else
                         {
-                            UpdateConnectionStatus(ConnectionStatus.ERRORS_REPORTED);
+                            UpdateConnectionStatus(ConnectionStatus.ConnectedWithIssue);
                         }
                         break;
                     // Success is caught here only for exceptions thrown by this class, such as
@@ -109,7 +106,7 @@ namespace Ion.Services.Cloud
                     case WebExceptionStatus.Success:
                         break;
                     default:
-                        UpdateConnectionStatus(ConnectionStatus.STATE_UNKNOWN);
+                        UpdateConnectionStatus(ConnectionStatus.Unknown);
                         break;
                 }
             }
@@ -120,13 +117,13 @@ namespace Ion.Services.Cloud
                {
                     m_Logger.Log(TraceModule.SERVICE_DETAIL, TraceLevel.ERROR, ie.ToString());
                }
-               UpdateConnectionStatus(ConnectionStatus.ERRORS_REPORTED);
+               UpdateConnectionStatus(ConnectionStatus.ConnectedWithIssue);
             }
             catch (Exception ex)
             {
                 m_Logger.Log(TraceModule.SERVICE_DETAIL, TraceLevel.ERROR, ex.ToString());
                 m_Logger.Log(TraceModule.SERVICE_DETAIL, TraceLevel.ERROR, "An error occured during resync with the AlriTra cloud.");
-                UpdateConnectionStatus(ConnectionStatus.ERRORS_REPORTED);
+                UpdateConnectionStatus(ConnectionStatus.ConnectedWithIssue);
             }
             return false;
         }

@@ -58,7 +58,7 @@ namespace Ion.Services.Cloud
             try
             {
                 // Start the reconfiguration process from scratch
-                UpdateConnectionStatus(ConnectionStatus.Connecting);
+                UpdateConnectionStatus(ConnectionStatus.Starting);
                 // Holds the Connecting status for a second before the first request is sent.
                 System.Threading.Thread.Sleep(1000);
 
@@ -72,7 +72,7 @@ namespace Ion.Services.Cloud
                 UpdateAlriTraConfiguration();
 
                 // We are done, so set appropriate connection status.
-                UpdateConnectionStatus(ConnectionStatus.Ready);
+                UpdateConnectionStatus(ConnectionStatus.Connected);
 
                 success = true;
             }
@@ -103,7 +103,7 @@ namespace Ion.Services.Cloud
                     case WebExceptionStatus.CacheEntryNotFound:
                     case WebExceptionStatus.RequestProhibitedByCachePolicy:
                     case WebExceptionStatus.RequestProhibitedByProxy:
-                        UpdateConnectionStatus(ConnectionStatus.Disconnected);
+                        UpdateConnectionStatus(ConnectionStatus.ConnectionClosed);
                         break;
                     case WebExceptionStatus.ProtocolError:
                     case WebExceptionStatus.ServerProtocolViolation:
@@ -113,11 +113,11 @@ namespace Ion.Services.Cloud
                         if (ex.Response is HttpWebResponse response
                             && response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                         {
-                            UpdateConnectionStatus(ConnectionStatus.BadLogin);
+                            UpdateConnectionStatus(ConnectionStatus.Unauthorized);
                         }
                         else
                         {
-                            UpdateConnectionStatus(ConnectionStatus.Error);
+                            UpdateConnectionStatus(ConnectionStatus.ConnectionError);
                         }
                         break;
                     case WebExceptionStatus.Success:
@@ -136,13 +136,13 @@ namespace Ion.Services.Cloud
                 {
                     m_Logger.Log(TraceModule.SERVICEIO, TraceLevel.Warning, exSub.ToString());
                 }
-                UpdateConnectionStatus(ConnectionStatus.Error);
+                UpdateConnectionStatus(ConnectionStatus.ConnectionError);
             }
             catch (Exception ex)
             {
 				m_Logger.Log(TraceModule.SERVICEIO, TraceLevel.Warning, ex.ToString());
 				m_Logger.Log(TraceModule.SERVICEIO, TraceLevel.Warning, "An error occured during resync with the AlriTra cloud.");
-                UpdateConnectionStatus(ConnectionStatus.Error);
+                UpdateConnectionStatus(ConnectionStatus.ConnectionError);
             }
 
             return success;

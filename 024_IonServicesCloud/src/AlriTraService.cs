@@ -8,6 +8,7 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Cloud.Common;
+using Ion.Services.Core.Common;
 
 namespace Ion.Services.Cloud
 {
@@ -45,9 +46,9 @@ namespace Ion.Services.Cloud
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.unhealthy;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier,
-                    HealthCheckErrorCode.InitializationFailed);
+                    HealthCheckErrorCode.initialization);
                 return false;
             }
 
@@ -70,17 +71,17 @@ namespace Ion.Services.Cloud
                 m_Client.OnConnectionChanged += OnCloudConnectionChanged;
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.unhealthy;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier,
-                        HealthCheckErrorCode.InitializationErrorRegisteringTopics);
+                        HealthCheckErrorCode.initialization);
                     return false;
                 }
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.unhealthy;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier,
-                    HealthCheckErrorCode.InitializationErrorRegisteringTopics);
+                    HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.AgentGeneral, "Initialization error", e);
                 return false;
             }
@@ -123,12 +124,12 @@ namespace Ion.Services.Cloud
         #region Properties
 
         [Property(ComponentAttributeName = "#.provider",
-            ReadAccess = AccessLevel.Public, ReadOnly = true, HttpServiceName = "cloud",
+            ReadAccess = IonRole.User, ReadOnly = true, HttpServiceName = "cloud",
             ServiceName = "AlriTraService", IsExportable = false)]
         public CloudProvider Provider => CloudProvider.AlriTra;
 
         [Property(ComponentAttributeName = "#.syncenabled",
-            ReadAccess = AccessLevel.Public, WriteAccess = AccessLevel.Public, HttpServiceName = "cloud",
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "cloud",
             ServiceName = "AlriTraService")]
         public bool SyncEnabled
         {
@@ -136,12 +137,12 @@ namespace Ion.Services.Cloud
             set
             {
                 m_Configuration["SyncEnabled"] = value;
-                OnCloudConnectionChanged(null, ConnectionStatus.Disconnected);
+                OnCloudConnectionChanged(null, ConnectionStatus.ConnectionClosed);
             }
         }
 
-        [Property(ComponentAttributeName = "#.apiversion", ReadAccess = AccessLevel.Public,
-            WriteAccess = AccessLevel.Public, PossibleValues = "v2,v3", HttpServiceName = "cloud",
+        [Property(ComponentAttributeName = "#.apiversion", ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User, PossibleValues = "v2,v3", HttpServiceName = "cloud",
             ServiceName = "AlriTraService", IsExportable = false)]
         public string ApiVersion
         {
@@ -150,12 +151,12 @@ namespace Ion.Services.Cloud
             {
                 AttributeValidation.Validate(this, ToString() + ".apiversion", value);
                 m_Configuration["ApiVersion"] = value;
-                OnCloudConnectionChanged(null, ConnectionStatus.Disconnected);
+                OnCloudConnectionChanged(null, ConnectionStatus.ConnectionClosed);
             }
         }
 
-        [Property(ComponentAttributeName = "#.username", ReadAccess = AccessLevel.Public,
-            WriteAccess = AccessLevel.Public, HttpServiceName = "cloud", ServiceName = "AlriTraService",
+        [Property(ComponentAttributeName = "#.username", ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User, HttpServiceName = "cloud", ServiceName = "AlriTraService",
             MaxSize = 255)]
         public string Username
         {
@@ -164,12 +165,12 @@ namespace Ion.Services.Cloud
             {
                 AttributeValidation.Validate(this, ToString() + ".username", value);
                 m_Configuration["Username"] = value;
-                OnCloudConnectionChanged(null, ConnectionStatus.Disconnected);
+                OnCloudConnectionChanged(null, ConnectionStatus.ConnectionClosed);
             }
         }
 
-        [Property(ComponentAttributeName = "#.password", ReadAccess = AccessLevel.Public,
-            WriteAccess = AccessLevel.Public, HttpServiceName = "cloud", ServiceName = "AlriTraService",
+        [Property(ComponentAttributeName = "#.password", ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User, HttpServiceName = "cloud", ServiceName = "AlriTraService",
             IsPassword = true, MaxSize = 32, IsExportable = false)]
         public string Password
         {
@@ -178,12 +179,12 @@ namespace Ion.Services.Cloud
             {
                 AttributeValidation.Validate(this, ToString() + ".password", value);
                 m_Configuration["Password"] = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(value.ToCharArray()));
-                OnCloudConnectionChanged(null, ConnectionStatus.Disconnected);
+                OnCloudConnectionChanged(null, ConnectionStatus.ConnectionClosed);
             }
         }
 
-        [Property(ComponentAttributeName = "#.apikey", ReadAccess = AccessLevel.AgentManager,
-            WriteAccess = AccessLevel.AgentManager, HttpServiceName = "cloud", ServiceName = "AlriTraService",
+        [Property(ComponentAttributeName = "#.apikey", ReadAccess = IonRole.Administrator,
+            WriteAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "AlriTraService",
             IsPassword = true, MaxSize = 64, IsExportable = false)]
         public string ApiKey
         {
@@ -200,8 +201,8 @@ namespace Ion.Services.Cloud
             }
         }
 
-        [Property(ComponentAttributeName = "#.refreshtoken", ReadAccess = AccessLevel.Public,
-            WriteAccess = AccessLevel.Public, HttpServiceName = "cloud", ServiceName = "AlriTraService",
+        [Property(ComponentAttributeName = "#.refreshtoken", ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User, HttpServiceName = "cloud", ServiceName = "AlriTraService",
             IsPassword = true, MaxSize = 255, IsExportable = false)]
         public string RefreshToken
         {
@@ -210,12 +211,12 @@ namespace Ion.Services.Cloud
             {
                 AttributeValidation.Validate(this, ToString() + ".refreshtoken", value);
                 m_Configuration["RefreshToken"] = value;
-                OnCloudConnectionChanged(null, ConnectionStatus.Disconnected);
+                OnCloudConnectionChanged(null, ConnectionStatus.ConnectionClosed);
             }
         }
 
         [Property(ComponentAttributeName = "#.connectionstatus", ReadOnly = true,
-            ReadAccess = AccessLevel.Public, HttpServiceName = "cloud", ServiceName = "AlriTraService")]
+            ReadAccess = IonRole.User, HttpServiceName = "cloud", ServiceName = "AlriTraService")]
         public string CurrentConnectionStatus => m_ConnectionStatus.ToString();
 
         #endregion
@@ -287,7 +288,7 @@ namespace Ion.Services.Cloud
             {
                 m_Logger.Log(TraceModule.CloudServices, TraceLevel.Debug,
                     "AlriTra synchronization disabled.");
-                OnCloudConnectionChanged(null, ConnectionStatus.Disconnected);
+                OnCloudConnectionChanged(null, ConnectionStatus.ConnectionClosed);
                 return;
             }
             switch (ApiVersion)
@@ -302,7 +303,7 @@ namespace Ion.Services.Cloud
                         }
                         if (!String.IsNullOrEmpty(Username) && !String.IsNullOrEmpty(Password))
                         {
-                            OnCloudConnectionChanged(null, ConnectionStatus.Connecting);
+                            OnCloudConnectionChanged(null, ConnectionStatus.Starting);
                             // Check for configured AlriTra API, default to AlriTra if configuration is not found
                             var alriTraApiKey = GetAlriTraApiKeyFromCloud(token);
                             if (token.IsCancellationRequested)
@@ -387,7 +388,7 @@ namespace Ion.Services.Cloud
 
         private AlriTraClientBase m_Client = new AlriTraClientv2();
         private int m_ConfigurePending = 0;
-        private ConnectionStatus m_ConnectionStatus = ConnectionStatus.Disconnected;
+        private ConnectionStatus m_ConnectionStatus = ConnectionStatus.ConnectionClosed;
         private readonly object m_ConfigureLock = new object();
         private System.Threading.CancellationTokenSource m_ShutdownCts = new System.Threading.CancellationTokenSource();
 

@@ -6,6 +6,7 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Cloud.Common;
+using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
 using System;
 using System.Collections.Generic;
@@ -28,7 +29,7 @@ namespace Ion.Services.Cloud
 	[ServiceIdentifier("CloudManagerService")]
 	[ServiceCategory("B6025C03-4834-4B33-91C3-BAE0384D9896")]
 	[ServiceVersion("1.0")]
-	[HealthCheck("CloudManagerService", "Cloud Manager", "internalservice", "Internal Services", HealthCheckState.Disabled)]
+	[HealthCheck("CloudManagerService", "Cloud Manager", "internalservice", "Internal Services", HealthCheckState.disabled)]
 	public class CloudManagerService : BaseService, IEventSubscribers, ICloudManager
 	{
 		#region Member Variables
@@ -106,8 +107,8 @@ namespace Ion.Services.Cloud
 			{
 				// A failure to create or load the configuration marks the service critical with a
 				// corrupt-database code, and startup reports false.
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CorruptDatabase);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
 				return false;
 			}
 			return true;
@@ -124,20 +125,20 @@ namespace Ion.Services.Cloud
 				// call base
 				if (!base.Initialize())
 				{
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializeFailed);
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 					return false;
 				}
 			}
 			catch (Exception ex)
 			{
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Critical;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializeFailed);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 				m_Logger.Log(TraceModule.Cloud, "Initialization error", ex);
 				return false;
 			}
 
-			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Enabled;
+			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 			return true;
 		}
 
@@ -162,7 +163,7 @@ namespace Ion.Services.Cloud
 
 				if (m_CurrentCloud != null)
 				{
-					m_CurrentCloud.Dispose();
+					(m_CurrentCloud as IDisposable)?.Dispose();
 				}
 				m_CurrentCloud = null;
 			}
@@ -202,7 +203,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Current provider.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.provider", PossibleValues = "None")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.provider", PossibleValues = "None")]
 		public CloudProvider Provider
 		{
 			// Throws if the stored text is not a CloudProvider member name; the same holds for the
@@ -214,7 +215,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Username to use to authenticate to cloud provider.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 32, ComponentAttributeName = "#.username")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 32, ComponentAttributeName = "#.username")]
 		public string Username
 		{
 			get { return Convert.ToString(m_Configuration["Username"]); }
@@ -224,7 +225,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Password to use to authenticate to cloud provider.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 32, ComponentAttributeName = "#.password"
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 32, ComponentAttributeName = "#.password"
 			, IsPassword = true)]
 		public string Password
 		{
@@ -237,7 +238,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Endpoint of cloud provider.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 1024, ComponentAttributeName = "#.endpoint")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 1024, ComponentAttributeName = "#.endpoint")]
 		public string Endpoint
 		{
 			get { return Convert.ToString(m_Configuration["Endpoint"]); }
@@ -247,7 +248,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Port of cloud provider.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MinValue = 1, MaxValue = 65535, ComponentAttributeName = "#.port")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MinValue = 1, MaxValue = 65535, ComponentAttributeName = "#.port")]
 		public int Port
 		{
 			get { return Convert.ToInt32(m_Configuration["Port"]); }
@@ -257,7 +258,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Name that uniquely identifies the cloud account
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 1024, ComponentAttributeName = "#.connectionid")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 1024, ComponentAttributeName = "#.connectionid")]
 		public string ConnectionId
 		{
 			get { return Convert.ToString(m_Configuration["ConnectionId"]); }
@@ -267,7 +268,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Indicates whether the connection to the cloud provider is secured.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.isconnectionsecured")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.isconnectionsecured")]
 		public bool IsConnectionSecured
 		{
 			get { return Convert.ToBoolean(m_Configuration["IsConnectionSecured"]); }
@@ -277,7 +278,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// RTP transport type used for RTP streaming.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", PossibleValues = "RtpUdp", ComponentAttributeName = "#.rtptransport")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", PossibleValues = "RtpUdp", ComponentAttributeName = "#.rtptransport")]
 		public StreamingMode RtpTransport
 		{
 			get { return (StreamingMode)Enum.Parse(typeof(StreamingMode), Convert.ToString(m_Configuration["RtpTransport"])); }
@@ -287,7 +288,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Video input device used to perform streaming
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 32, ComponentAttributeName = "#.videoinput")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 32, ComponentAttributeName = "#.videoinput")]
 		public string VideoInput
 		{
 			// The getter always returns "videoinput_1:0", so a stored VideoInput value never
@@ -299,7 +300,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Video Source
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", PossibleValues = "h264_1,h264_2", ComponentAttributeName = "#.videosource")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", PossibleValues = "h264_1,h264_2", ComponentAttributeName = "#.videosource")]
 		public VideoSourceTypeLegacy VideoSource
 		{
 			get { return (VideoSourceTypeLegacy)Enum.Parse(typeof(VideoSourceTypeLegacy), Convert.ToString(m_Configuration["VideoSource"])); }
@@ -309,7 +310,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Provider livestreaming url.
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 1024, ComponentAttributeName = "#.livestreamingurl")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", MaxSize = 1024, ComponentAttributeName = "#.livestreamingurl")]
 		public string LiveStreamingUrl
 		{
 			get
@@ -326,7 +327,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Enable thumbnail upload
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.uploadthumbnail")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.uploadthumbnail")]
 		public bool UploadThumbnail
 		{
 			get { return Convert.ToBoolean(m_Configuration["UploadThumbnail"]); }
@@ -336,7 +337,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Enable image upload
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.uploadimages")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.uploadimages")]
 		public bool UploadImage
 		{
 			// The stored key is "UploadImages", not the property name;
@@ -348,7 +349,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Enable clip upload
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.uploadrecordedclips")]
+		[Property(ReadAccess = IonRole.Administrator, HttpServiceName = "cloud", ServiceName = "CloudManagerService", ComponentAttributeName = "#.uploadrecordedclips")]
 		public bool UploadRecordedClips
 		{
 			get { return Convert.ToBoolean(m_Configuration["UploadRecordedClips"]); }
@@ -364,7 +365,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Video Source
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, WriteAccess = OperationRights.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService",
+		[Property(ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService",
 			PossibleValues = "VideoSourceTypePossibleValues", IsPossibleValuesDynamic = true, ComponentAttributeName = "#.videosourcetype")]
 		public VideoSourceType VideoSourceType
 		{
@@ -380,7 +381,7 @@ namespace Ion.Services.Cloud
 		/// <summary>
 		/// Video Source Index
 		/// </summary>
-		[Property(ReadAccess = OperationRights.Admin, WriteAccess = OperationRights.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.videosourceindex")]
+		[Property(ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.videosourceindex")]
 		public uint VideoSourceIndex
 		{
 			get { return Convert.ToUInt32(m_Configuration["VideoSourceIndex"]); }
@@ -591,7 +592,7 @@ namespace Ion.Services.Cloud
 			{
 				// The old provider is disposed and unsubscribed before it is replaced, so a stale
 				// provider cannot raise connection events here.
-				m_CurrentCloud.Dispose();
+				(m_CurrentCloud as IDisposable)?.Dispose();
 				m_CurrentCloud.OnConnectionChanged -= OnCloudConnectionChanged;
 			}
 
@@ -794,7 +795,7 @@ namespace Ion.Services.Cloud
 					{
 						m_StopProcessUploadRecordedClip = false;
 						m_UploadRecordedClipThreadId = ThreadManager.GetInstance().CreateThread("CloudUploadRecordedClips",
-							new ThreadStart(ProcessUploadRecordedClips));
+							new ThreadStart(ProcessUploadRecordedClips), true);
 					}
 				}
 			}

@@ -22,7 +22,7 @@ namespace Ion.Services.Cloud
 	[ServiceIdentifier("OmniCloudService")]
 	[ServiceCategory("C9A868F1-4555-40B9-B0ED-A3244A0682CB")]
 	[ServiceVersion("1.0")]
-	[HealthCheck("OmniCloudService", "OmniCloud", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+	[HealthCheck("OmniCloudService", "OmniCloud", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	public class OmniCloudService : BaseService, IEventSubscribers
 	{
 		#region Fields
@@ -68,8 +68,8 @@ namespace Ion.Services.Cloud
 			{
 				// Without the configuration the properties cannot be read, so health is marked
 				// failed.
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FailedToAccessDatabase);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
 
 				return false;
 			}
@@ -82,8 +82,8 @@ namespace Ion.Services.Cloud
 			{
 				if (!base.Initialize())
 				{
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailed);
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
 					return false;
 				}
@@ -92,15 +92,15 @@ namespace Ion.Services.Cloud
 			}
 			catch (Exception e)
 			{
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializationFailed);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
-				m_Logger.Log(ModuleDefinitions.CloudService, "Initialization error", e);
+				m_Logger.Log(TraceModule.CloudService, "Initialization error", e);
 
 				return false;
 			}
 
-			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 			return true;
 		}
 
@@ -126,7 +126,7 @@ namespace Ion.Services.Cloud
 
 		// A property marked as a ComponentAttribute is wired to a actual run-time property of the service
 		// UI Properties
-		[Property(ComponentAttributeName = "#.enabled", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", ServiceName = "OmniCloudService")]
 		public override bool Enabled
 		{
 			get { return base.Enabled; }
@@ -144,7 +144,7 @@ namespace Ion.Services.Cloud
 			}
 		}
 
-		[Property(ComponentAttributeName = "#.host", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", MinSize = 1, MaxSize = 253, ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.host", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", MinSize = 1, MaxSize = 253, ServiceName = "OmniCloudService")]
 		public string Host
 		{
 			get { return Convert.ToString(m_Configuration["Host"]); }
@@ -155,7 +155,7 @@ namespace Ion.Services.Cloud
 			}
 		}
 
-		[Property(ComponentAttributeName = "#.port", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", MinValue = 1, MaxValue = 65535, ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.port", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", MinValue = 1, MaxValue = 65535, ServiceName = "OmniCloudService")]
 		public int Port
 		{
 			get { return Convert.ToInt32(m_Configuration["Port"]); }
@@ -166,7 +166,7 @@ namespace Ion.Services.Cloud
 			}
 		}
 
-		[Property(ComponentAttributeName = "#.transactioncode", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", MinSize = 1, MaxSize = 32, ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.transactioncode", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", MinSize = 1, MaxSize = 32, ServiceName = "OmniCloudService")]
 		public string TransactionCode
 		{
 			get { return Convert.ToString(m_Configuration["TransactionCode"]); }
@@ -177,7 +177,7 @@ namespace Ion.Services.Cloud
 			}
 		}
 
-		[Property(ComponentAttributeName = "#.locationidentifier", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", MinSize = 1, MaxSize = 253, ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.locationidentifier", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", MinSize = 1, MaxSize = 253, ServiceName = "OmniCloudService")]
 		public string LocationIdentifier
 		{
 			get { return Convert.ToString(m_Configuration["LocationIdentifier"]); }
@@ -188,7 +188,7 @@ namespace Ion.Services.Cloud
 			}
 		}
 
-		[Property(ComponentAttributeName = "#.frequency", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", MinValue = 1, MaxValue = 120, MeasuringUnit = "sec", ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.frequency", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", MinValue = 1, MaxValue = 120, MeasuringUnit = "sec", ServiceName = "OmniCloudService")]
 		public int Frequency
 		{
 			get { return Convert.ToInt32(m_Configuration["Frequency"]); }
@@ -202,7 +202,7 @@ namespace Ion.Services.Cloud
 			}
 		}
 
-		[Property(ComponentAttributeName = "#.alertinput", ReadAccess = UserRole.User, WriteAccess = UserRole.SuperUser, HttpServiceName = "cloud", IsPossibleValuesDynamic = true, PossibleValues = "AlertInputPossibleValues", ServiceName = "OmniCloudService")]
+		[Property(ComponentAttributeName = "#.alertinput", ReadAccess = IonRole.User, WriteAccess = IonRole.Superuser, HttpServiceName = "cloud", IsPossibleValuesDynamic = true, PossibleValues = "AlertInputPossibleValues", ServiceName = "OmniCloudService")]
 		public string AlertInput
 		{
 			get { return Convert.ToString(m_Configuration["AlertInput"]); }
@@ -286,7 +286,7 @@ namespace Ion.Services.Cloud
 				if (string.Compare(args.Source, AlertInput) == 0 && string.Compare(Convert.ToString(args["state"]), "on") == 0)
 				{
 					if (!SendStatus(true, true))
-						m_Logger.Log(ModuleDefinitions.CloudService, TraceLevel.Error, "Omnicloud OnInputStateChanged failed to send event");
+						m_Logger.Log(TraceModule.CloudService, TraceLevel.Error, "Omnicloud OnInputStateChanged failed to send event");
 				}
 		}
 		#endregion
@@ -299,7 +299,7 @@ namespace Ion.Services.Cloud
 			// A second Start is refused so that only one report loop runs.
 			if (m_ThreadRunning)
 			{
-				m_Logger.Log(ModuleDefinitions.CloudService, TraceLevel.Error, "OmniCloud already running");
+				m_Logger.Log(TraceModule.CloudService, TraceLevel.Error, "OmniCloud already running");
 				retVal = false;
 			}
 			if (retVal)
@@ -312,12 +312,12 @@ namespace Ion.Services.Cloud
 					// Setting the event makes the first report go out without waiting an interval.
 					m_ThreadRunning = true;
 					m_ResetEvent.Set();
-					m_ThreadId = threadManager.GetPoolThread(ThreadManager.GetInstance().SystemThreadPoolId, "OmniCloud", new ThreadStart(this.OmnicloudThread));
+					m_ThreadId = threadManager.GetPoolThread(ThreadManager.GetInstance().SystemThreadPoolId, "OmniCloud", new ThreadStart(this.OmnicloudThread), true);
 				}
 				catch (Exception e)
 				{
 					retVal = false;
-					m_Logger.Log(ModuleDefinitions.CloudService, TraceLevel.Warning, "OmniCloud Start exception {0}", e);
+					m_Logger.Log(TraceModule.CloudService, TraceLevel.Warning, "OmniCloud Start exception {0}", e);
 				}
 			}
 			return retVal;
@@ -357,7 +357,7 @@ namespace Ion.Services.Cloud
 						{
 							// Only a SIM in the ready state qualifies. Among ready SIMs the lowest
 							// name wins, and with none the IMEI stays "0000000".
-							if ((SimState)simState.Value == SimState.SIM_STATE_READY)
+							if ((SimState)simState.Value == SimState.Ready)
 							{
 								retVal = true;
 							}
@@ -451,7 +451,7 @@ namespace Ion.Services.Cloud
 							uptime = Convert.ToInt32(Math.Round(m_Ss.UptimeSpan.TotalSeconds)).ToString();
 						lock (m_GpsPosLock)
 						{
-							if (m_LastGpsPos != null && m_LastGpsPos.Status == GpsStatus.Fix3DPos)
+							if (m_LastGpsPos != null && m_LastGpsPos.Status == GpsStatus.Online)
 								if ((DateTime.UtcNow - m_LastGpsPos.Timestamp).TotalSeconds > 30.0)
 								{
 									// we can't really send timeout/invalid GPS position as a flag (NMEA queries the shared memory, so it's unaffected),
@@ -477,7 +477,7 @@ namespace Ion.Services.Cloud
 					{
 						tc.Close();
 						if (currIsOk)
-							m_Logger.Log(ModuleDefinitions.CloudService, TraceLevel.Info, "Omnicloud: Connection to {0}:{1} lost", Host, Port);
+							m_Logger.Log(TraceModule.CloudService, TraceLevel.Info, "Omnicloud: Connection to {0}:{1} lost", Host, Port);
 						retVal = false;
 					}
 				}
@@ -494,7 +494,7 @@ namespace Ion.Services.Cloud
 					m_LastSendStatusErrorLog = now;
 					lvl = TraceLevel.Error;
 				}
-				m_Logger.Log(ModuleDefinitions.CloudService, lvl, "Omnicloud: exception {0}", e.ToString());
+				m_Logger.Log(TraceModule.CloudService, lvl, "Omnicloud: exception {0}", e.ToString());
 				retVal = false;
 			}
 

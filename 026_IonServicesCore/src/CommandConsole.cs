@@ -3044,7 +3044,14 @@ namespace Ion.Services.Core
                         {
                             serverPort = settings.OverrideConsoleServerPort;
                         }
-                        arg.ListenSocket.Bind(new IPEndPoint(arg.AnyAddr, serverPort));
+                        // "-console.address" (e.g. 127.0.0.1) keeps the console on one address of its family.
+                        IPAddress bindAddress;
+                        if (!IPAddress.TryParse((settings as ConfigurationSettings)?.GetGlobalArguments("-console.address"), out bindAddress)
+                            || bindAddress.AddressFamily != arg.AddrFamily)
+                        {
+                            bindAddress = arg.AnyAddr;
+                        }
+                        arg.ListenSocket.Bind(new IPEndPoint(bindAddress, serverPort));
                         arg.ListenSocket.Listen(c_ConsoleListenBacklog);
                         arg.ListenSocket.Blocking = false;
                     }

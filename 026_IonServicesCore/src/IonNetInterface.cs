@@ -2938,7 +2938,7 @@ namespace Ion.Services.Core
         protected void SendNetworkInterfaceStateChanged()
         {
             ThreadManager.GetInstance().CreateThread("NetworkInterfaceStateChanged - " + m_InterfaceName,
-                InternalSendNetworkInterfaceStateChanged);
+                InternalSendNetworkInterfaceStateChanged, true);
         }
 
         private void InternalSendNetworkInterfaceStateChanged()
@@ -3036,7 +3036,7 @@ namespace Ion.Services.Core
             // StopNetWatcher does not end the new watcher at once.
             m_NetWatcherStop.Reset();
             m_NetWatcherThreadId = ThreadManager.GetInstance().CreateThread("NetWatcher - " + m_InterfaceName,
-                NetWatcherThread);
+                NetWatcherThread, true);
         }
 
         protected void StopNetWatcher()

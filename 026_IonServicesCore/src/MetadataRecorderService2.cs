@@ -541,7 +541,7 @@ namespace Ion.Services.Core
       // storage checks start at most one init thread while one is running.
       if (m_RecorderInitThreadId == -1)
       {
-        m_RecorderInitThreadId = ThreadManager.GetInstance().CreateThread("InitMetaRec", InitializeRecorder);
+        m_RecorderInitThreadId = ThreadManager.GetInstance().CreateThread("InitMetaRec", InitializeRecorder, true);
       }
     }
 
@@ -871,7 +871,7 @@ namespace Ion.Services.Core
 
       // DataStoreUpdated does not clear this id itself; InitializeRecorder clears it in its
       // finally block.
-      m_RecorderInitThreadId = ThreadManager.GetInstance().CreateThread("Meta.DataStoreUpdated", DataStoreUpdated);
+      m_RecorderInitThreadId = ThreadManager.GetInstance().CreateThread("Meta.DataStoreUpdated", DataStoreUpdated, true);
     }
 
     /// <summary>

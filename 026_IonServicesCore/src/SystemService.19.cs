@@ -31,9 +31,9 @@ namespace Ion.Services.Core
         /// </summary>
         private TemperatureManager()
         {
-            // On the emulator no WMI sensor is created, so readings come only from the native
-            // library.
-            if (!Ion.Framework.Core.ConfigurationSettings.GetInstance().IsEmulator)
+            // On the emulator and off Windows (no WMI) no WMI sensor is created, so readings come
+            // only from the native library.
+            if (!Ion.Framework.Core.ConfigurationSettings.GetInstance().IsEmulator && EnvironmentInfo.IsWindowsPlatform())
             {
                 switch (BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoCpu.Id))
                 {

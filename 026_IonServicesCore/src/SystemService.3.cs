@@ -314,12 +314,12 @@ namespace Ion.Services.Core
                     { }
                  }
 
-                m_PerfCounterThreadId = Ion.Framework.Helpers.ThreadManager.GetInstance().CreateThread("PerfCounter", PerfCounterThread);
+                m_PerfCounterThreadId = Ion.Framework.Helpers.ThreadManager.GetInstance().CreateThread("PerfCounter", PerfCounterThread, true);
 
                 if (Ion.Framework.Helpers.IonIO.IsFBWFEnabled && Ion.Framework.Helpers.IonIO.IsUWF)
                 {
                     m_Logger.Log(TraceModule.System, TraceLevel.Info, "Start the overlay watchdog");
-                    m_OverlayWDThreadId = Ion.Framework.Helpers.ThreadManager.GetInstance().CreateThread("OverlayWD", OverlayWDThread);
+                    m_OverlayWDThreadId = Ion.Framework.Helpers.ThreadManager.GetInstance().CreateThread("OverlayWD", OverlayWDThread, true);
                 }
 
                 if (!Ion.Framework.Core.ConfigurationSettings.GetInstance().IsEmulator &&

@@ -59,20 +59,20 @@ namespace Ion.Services.Media
                 // initialization error; only a clean base initialization reaches Running.
                 if (false == base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[base.Description.Identifier] = HealthCheckState.Fatal;
-                    HealthCheckManager.GetInstance().AddErrorCode(base.Description.Identifier, HealthCheckErrorCode.InitializationError);
+                    HealthCheckManager.GetInstance()[base.Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(base.Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[base.Description.Identifier] = HealthCheckState.Fatal;
-                HealthCheckManager.GetInstance().AddErrorCode(base.Description.Identifier, HealthCheckErrorCode.InitializationError);
+                HealthCheckManager.GetInstance()[base.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(base.Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.TRACE_STARTUP, "Initialization error", e);
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[base.Description.Identifier] = HealthCheckState.Running;
+            HealthCheckManager.GetInstance()[base.Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 
@@ -260,7 +260,7 @@ namespace Ion.Services.Media
                     {
                         // The property path is built from the located indices. For example,
                         // display 2, output 3 gives "view_2:0.tile_3.datasource".
-                        var set = new Ion.Framework.Service.PropertyDescription("DataSource", String.Format("view_{0}:0.tile_{1}.datasource", displayIndex, outputIndex), AttributeStatus.ReadWrite);
+                        var set = new Ion.Framework.Service.PropertyDescription("DataSource", String.Format("view_{0}:0.tile_{1}.datasource", displayIndex, outputIndex), AttributeStatus.ok);
                         set.Value = index;
                         ((IService)(m_DisplayManager as IService)).SetProperty(set);
                         ((IService)(m_DisplayManager as IService)).SaveProperties();

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -122,7 +123,7 @@ namespace Ion.Services.Media
         /// Read-only and not public: there is no setter and no WriteAccess, and it is excluded from
         /// exports.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.datasourcecount", IsPublic = false, IsExportable = false, ReadAccess = AccessLevel.ALL, IsCodeDefined = true, ServiceName = "DisplayManagerService", HttpServiceName = "media")]
+        [PropertyAttribute(ComponentAttributeName = "#.datasourcecount", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, IsCodeDefined = true, ServiceName = "DisplayManagerService", HttpServiceName = "media")]
         public int DatasourceCount
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -132,7 +133,7 @@ namespace Ion.Services.Media
         /// <summary>
         /// Public, read and write for all, limited to 0 through 32. Zero is a valid value.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.datasourceentitycount", IsPublic = true, MinValue = 0, MaxValue = 32, ReadAccess = AccessLevel.ALL, WriteAccess = AccessLevel.ALL, IsCodeDefined = true, ServiceName = "DisplayManagerService", HttpServiceName = "media")]
+        [PropertyAttribute(ComponentAttributeName = "#.datasourceentitycount", IsPublic = true, MinValue = 0, MaxValue = 32, ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsCodeDefined = true, ServiceName = "DisplayManagerService", HttpServiceName = "media")]
         public int DataSourceEntityCount
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -146,11 +147,21 @@ namespace Ion.Services.Media
         /// Returns the amount of used Video Output ports in this service. Each used port will be added for the active configuration.
         /// The maximum number of outputconnections is limited by the capacity of the license
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.displayoutputcount", IsPublic = true, IsExportable = false, ReadAccess = AccessLevel.ALL, WriteAccess = AccessLevel.ALL, IsCodeDefined = true, ServiceName = "DisplayManagerService", HttpServiceName = "media")]
+        [PropertyAttribute(ComponentAttributeName = "#.displayoutputcount", IsPublic = true, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsCodeDefined = true, ServiceName = "DisplayManagerService", HttpServiceName = "media")]
         public int DisplayOutputCount
         {
             // There is only a getter, so this value cannot be assigned through the property.
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+        }
+
+        public int OsdCount
+        {
+            get;
+        }
+
+        public int ViewCount
+        {
             get;
         }
 
@@ -295,6 +306,24 @@ namespace Ion.Services.Media
         {
             // Returns 0 regardless of datasourceId or skipDisabled.
             return 0;
+        }
+
+        /// <summary>
+        /// No display output is created by this service, so the collection is empty.
+        /// </summary>
+        public IReadOnlyList<IDisplayOutput> GetDisplayOutputs()
+        {
+            return new List<IDisplayOutput>();
+        }
+
+        public byte[] GetDisplayOutputSnapshot(string output)
+        {
+            throw new Ion.Framework.Http.Exceptions.NotFoundException("Display output not found: " + output);
+        }
+
+        public void SetDisplayOutputSnapshot(string output, byte[] image)
+        {
+            throw new Ion.Framework.Http.Exceptions.NotFoundException("Display output not found: " + output);
         }
 
         #endregion

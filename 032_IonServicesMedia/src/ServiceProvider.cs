@@ -5,8 +5,14 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Interfaces;
 using Ion.Framework.Service;
+using Ion.Services.Media.Audio;
+using Ion.Services.Media.JpegUpload;
+using Ion.Services.Media.LookDisplay;
 using Ion.Services.Media.Recorder;
 using Ion.Services.Media.Rtsp;
+using Ion.Services.Media.SimpleAudioPlayback;
+using Ion.Services.Media.SimpleMediaIndex;
+using Ion.Services.Media.SimpleRecorder;
 using Ion.Services.Media.SnapshotRecorder;
 using Ion.Services.Media.Video;
 using Ion.Services.Media.VideoPlayback;
@@ -71,6 +77,56 @@ namespace Ion.Services.Media
             if (productManager.IsFeatureSupported("rtsp.media.playback") == true)
             {
                 services.Add(new VideoPlaybackService());
+            }
+
+            // Audio capture and encoders for RTSP and the recorder
+            if (productManager.IsFeatureSupported("audio.encoder") == true)
+            {
+                services.Add(new AudioInputManagerService());
+            }
+
+            // Must match AudioOutputManagerService.IsServiceEnabled
+            if (productManager.IsFeatureSupported("audio.decoder") == true ||
+                productManager.IsFeatureSupported("ip.camera.audio.output") == true)
+            {
+                services.Add(new AudioOutputManagerService());
+            }
+
+            // Must match JpegUploadService.IsServiceEnabled
+            if (productManager.IsFeatureSupported("jpeg.upload") == true)
+            {
+                services.Add(new JpegUploadService());
+            }
+
+            // The decoder: its video outputs, their display layout and the PTZ keyboard's tiles,
+            // on a board that has video outputs.
+            BoardInfoBoardCpuInfo board;
+            board.BoardId = BoardInfoBoard.Local;
+            board.CpuId = BoardInfoCpu.Invalid;
+            bool isDecoder = BoardInfoWrapper.GetVideoOutputCount(board) > 0;
+            if (isDecoder)
+            {
+                services.Add(new VideoOutputManagerService());
+                services.Add(new DisplayManagerService());
+                services.Add(new DecoderUIController());
+            }
+
+            // Settings of the RTSP client that pulls the point to point and decoded streams
+            if (isDecoder ||
+                productManager.IsFeatureSupported("video.encoder.p2p") == true ||
+                productManager.IsFeatureSupported("audio.encoder.p2p") == true)
+            {
+                services.Add(new RtspClientService());
+            }
+
+            // The look encoder's removable media, recorder, playlist and display, which 034's
+            // PrivaRenLook interpreter drives.
+            if (productManager.IsFeatureSupported("oem.look.encoder") == true)
+            {
+                services.Add(new SimpleMediaIndexService());
+                services.Add(new SimpleRecorderService());
+                services.Add(new SimpleAudioPlaybackService());
+                services.Add(new LookDisplayService());
             }
 
             RegisterServices(services);

@@ -543,7 +543,7 @@ namespace Ion.Services.ThirdParties
 
             var streamId = mediaManager.GetJpegStreamId("videoinput_1");
 
-            mediaManager.RequestStream("videoinput_1", VideoSourceType.JPEG, 0);
+            mediaManager.RequestStream("videoinput_1", VideoSourceType.mjpeg, 0);
 
             var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
             var rtpSourceAddr = new IPEndPoint(IPAddress.Any, 0);
@@ -573,7 +573,7 @@ namespace Ion.Services.ThirdParties
             }
             finally
             {
-                mediaManager.ReleaseStream("videoinput_1", VideoSourceType.JPEG, 0);
+                mediaManager.ReleaseStream("videoinput_1", VideoSourceType.mjpeg, 0);
             }
         }
 

@@ -18,6 +18,8 @@ namespace Ion.Framework.AsfFileParser
         public static readonly Guid ContentDescriptionObject = new Guid("75B22633-668E-11CF-A6D9-00AA0062CE6C");
         public static readonly Guid ExtendedContentDescriptionObject = new Guid("D2D0A440-E307-11D2-97F0-00A0C95EA850");
         public static readonly Guid EncryptionHeaderObject = new Guid("18890C99-D83E-4352-8CF9-ACB165CA639D");
+        public static readonly Guid CustomVideoStreamInfoHeaderObject = new Guid(Ion.Framework.VideoArchive.ASFConstants.CustomVideoStreamInfoHeaderObject);
+        public static readonly Guid CustomVideoStreamInfoV2HeaderObject = new Guid(Ion.Framework.VideoArchive.ASFConstants.CustomVideoStreamInfoV2HeaderObject);
 
         public static readonly Guid AudioMedia = new Guid("F8699E40-5B4D-11CF-A8FD-00805F5C442B");
         public static readonly Guid VideoMedia = new Guid("BC19EFC0-5B4D-11CF-A8FD-00805F5C442B");

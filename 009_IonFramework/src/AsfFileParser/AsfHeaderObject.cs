@@ -77,6 +77,10 @@ namespace Ion.Framework.AsfFileParser
                 {
                     Add(HeaderObjectType.EncryptionHeader, new AsfEncryptionHeaderObject(objectId, objectSize, objectPosition, reader));
                 }
+                else if (objectId == AsfGuids.CustomVideoStreamInfoHeaderObject || objectId == AsfGuids.CustomVideoStreamInfoV2HeaderObject)
+                {
+                    Add(HeaderObjectType.HEADER_EXTENSION_CUSTOM_MEDIA_VIDEO_STREAM_INFO, new AsfCustomVideoStreamInfoHeaderObject(objectId, objectSize, objectPosition, reader));
+                }
                 else if (objectId == AsfGuids.ContentDescriptionObject)
                 {
                     Add(HeaderObjectType.ContentDescriptionObject, new AsfObject(objectId, objectSize, objectPosition));

@@ -110,6 +110,14 @@ namespace Ion.Framework.Helpers
 				// the uptime about zero.
 				DateTime now = DateTime.UtcNow;
 
+				// Linux has no WMI: the boot time is now less the seconds of /proc/uptime, in the
+				// local wall-clock time that Uptime subtracts from.
+				if ( Ion.Framework.EnvironmentInfo.IsUnixPlatform() )
+				{
+					string seconds = System.IO.File.ReadAllText( "/proc/uptime" ).Split( ' ' )[ 0 ];
+					return DateTime.Now - TimeSpan.FromSeconds( double.Parse( seconds, System.Globalization.CultureInfo.InvariantCulture ) );
+				}
+
 				ManagementObjectSearcher searcher = new ManagementObjectSearcher( "SELECT LastBootUpTime FROM Win32_OperatingSystem" );
 				foreach ( ManagementObject mgmt in searcher.Get() )
 				{

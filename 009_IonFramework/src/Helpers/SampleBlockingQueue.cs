@@ -134,10 +134,13 @@ namespace Ion.Framework.Helpers
         /// <returns></returns>
         public T PeekBlock(int timeout)
         {
+            // As DequeueBlock: a timeout with an empty queue returns default(T).
             m_event.WaitOne(timeout, false);
-            // On a timeout with an empty queue, Peek throws InvalidOperationException instead of
-            // returning a default.
-            return base.Peek();
+            if (base.Count > 0)
+            {
+                return base.Peek();
+            }
+            return default(T);
         }
 
         /// <summary>

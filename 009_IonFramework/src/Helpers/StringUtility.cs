@@ -21,7 +21,7 @@ namespace Ion.Framework.Helpers
         /// <summary>
         /// Escapes the XML special characters (&amp;, &lt;, &gt;, quotes).
         /// </summary>
-        public static string ToXml(string value)
+        public static string ToXml(this string value)
         {
             return value == null ? null : SecurityElement.Escape(value);
         }
@@ -29,7 +29,7 @@ namespace Ion.Framework.Helpers
         /// <summary>
         /// Reverses ToXml.
         /// </summary>
-        public static string FromXml(string value)
+        public static string FromXml(this string value)
         {
             if (value == null)
                 return null;

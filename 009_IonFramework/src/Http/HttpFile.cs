@@ -61,14 +61,16 @@ namespace Ion.Framework.Http
         /// Copies the uploaded content into the directory, under UploadFilename, replacing a file
         /// of that name.
         /// </summary>
-        public void CopyTo(string directory)
+        public string CopyTo(string directory)
         {
             if (string.IsNullOrEmpty(directory))
                 throw new ArgumentNullException("directory");
             if (string.IsNullOrEmpty(m_UploadFilename))
                 throw new InvalidOperationException("The file has no upload name.");
 
-            File.Copy(m_Filename, Path.Combine(directory, Path.GetFileName(m_UploadFilename)), true);
+            string destination = Path.Combine(directory, Path.GetFileName(m_UploadFilename));
+            File.Copy(m_Filename, destination, true);
+            return destination;
         }
 
         public void Dispose()

@@ -17,6 +17,16 @@ namespace Ion.Framework.Logging
         int LogOnce(TraceModule module, TraceLevel level, TimeSpan frequency, string msgFmt, params Object[] msgParams);
 
         /// <summary>
+        /// Creates a logger of its own name, active or not; a second create keeps the first.
+        /// </summary>
+        void CreateUserDefinedLogger(string name, bool isActive);
+
+        /// <summary>
+        /// Whether the logger of that name is active; an unknown name is not.
+        /// </summary>
+        bool IsUserDefinedLoggerActive(string name);
+
+        /// <summary>
         /// When this flag is set, console window logging will be force logged to the
         /// console log buffer.
         /// </summary>

@@ -14,6 +14,11 @@ namespace Ion.Framework.Point_to_Point
         /// </summary>
         string Status { get; }
 
+        /// <summary>
+        /// The last state the connection reached.
+        /// </summary>
+        P2PActiveClientStatus LastKnownStatus { get; }
+
         bool Streaming { get; }
 
         string Sprop { get; }

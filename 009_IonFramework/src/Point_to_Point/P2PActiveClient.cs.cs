@@ -272,6 +272,11 @@ namespace Ion.Framework.Point_to_Point
             get { return m_Status == P2PActiveClientStatus.Connected; }
         }
 
+        public P2PActiveClientStatus LastKnownStatus
+        {
+            get { return m_LastKnownStatus; }
+        }
+
         /// <summary>
         /// Asks the source for a key frame; nothing to do for a protocol without that request.
         /// </summary>

@@ -119,6 +119,16 @@ namespace Ion.Framework.Service
       protected Configuration m_Configuration;
 
       /// <summary>
+      /// The configuration that the service's registered properties read and write (its own
+      /// configuration, as on a DataObject).
+      /// </summary>
+      public IConfiguration DataConfiguration
+      {
+         get { return m_Configuration; }
+         set { m_Configuration = (Configuration)value; }
+      }
+
+      /// <summary>
       /// Reset flag of the current InitializeDatabase call, used by the CreateDatabase overloads
       /// without one.
       /// </summary>

@@ -391,6 +391,20 @@ namespace Ion.Framework.Service
             get { return m_PropertyAttribute != null && (m_PropertyAttribute.IsRebootRequired || InstanceFlag(m_PropertyAttribute.DynamicIsRebootRequired)); }
         }
 
+        /// <summary>
+        /// Whether the attribute is active: true unless the owner's boolean property that the
+        /// attribute's IsAttributeActiveProperty names is false.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return m_PropertyAttribute == null || string.IsNullOrEmpty(m_PropertyAttribute.IsAttributeActiveProperty) || InstanceFlag(m_PropertyAttribute.IsAttributeActiveProperty); }
+        }
+
+        /// <summary>
+        /// The value as a protocol module translated it for its answer.
+        /// </summary>
+        public string TranslatedValue { get; set; }
+
         private bool InstanceFlag(string propertyName)
         {
             if (string.IsNullOrEmpty(propertyName) || m_Instance == null)

@@ -119,15 +119,37 @@ namespace Ion.Framework.VideoArchive {
             return ms_Instance;
         }
 
+        private static readonly List<IVideoArchiveIndexSearch> s_ArchiveIndexSearches = new List<IVideoArchiveIndexSearch>();
+
+        /// <summary>
+        /// Adds the archive of a remote device (a device protocol plugin) to the indexes searched for video.
+        /// </summary>
+        public static void RegisterArchiveIndexSearch(IVideoArchiveIndexSearch search) {
+            lock (s_ArchiveIndexSearches) {
+                if (!s_ArchiveIndexSearches.Contains(search)) {
+                    s_ArchiveIndexSearches.Add(search);
+                }
+            }
+        }
+
+        public static void UnregisterArchiveIndexSearch(IVideoArchiveIndexSearch search) {
+            lock (s_ArchiveIndexSearches) {
+                s_ArchiveIndexSearches.Remove(search);
+            }
+        }
+
         /// <summary>
         /// The archive indexes that can be searched for video: the local index when it offers
-        /// video search.
+        /// video search, then the registered archives of remote devices.
         /// </summary>
         public static List<IVideoArchiveIndexSearch> GetArchiveIndexSearchInstance() {
             List<IVideoArchiveIndexSearch> list = new List<IVideoArchiveIndexSearch>();
             IVideoArchiveIndexSearch local = GetInstance() as IVideoArchiveIndexSearch;
             if (local != null) {
                 list.Add(local);
+            }
+            lock (s_ArchiveIndexSearches) {
+                list.AddRange(s_ArchiveIndexSearches);
             }
             return list;
         }

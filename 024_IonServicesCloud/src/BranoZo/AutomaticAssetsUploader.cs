@@ -61,7 +61,7 @@ namespace Ion.Services.Cloud.BranoZo
         private string m_OrganizationIdForSasUri = string.Empty;
 
         private readonly object m_CheckpointUpdateLock = new object();
-        private IConfiguration m_Configuration;
+        private Ion.Framework.IConfiguration m_Configuration;
         private IAssetArchiverService m_AssetArchiverService;
         private DateTime m_LastVideoMetadataCheckpoint = DateTime.MinValue;
         private DateTime m_LastImageMetadataCheckpoint = DateTime.MinValue;
@@ -114,7 +114,7 @@ namespace Ion.Services.Cloud.BranoZo
             && m_BranoZoDevice.ConnectionStatus.HasFlag(Ion.Cloud.Client.CloudConnectionStatus.Connected) 
             && !m_UploadSuspended;
 
-        internal void Init(BranoZoDevice branoZoDevice, IConfiguration assetUploaderConfiguration)
+        internal void Init(BranoZoDevice branoZoDevice, Ion.Framework.IConfiguration assetUploaderConfiguration)
         {
             Init(branoZoDevice);
             m_Configuration = assetUploaderConfiguration;
@@ -289,7 +289,7 @@ namespace Ion.Services.Cloud.BranoZo
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggingModule.DIAGNOSTICS, ex);
+                m_Logger.Log(TraceModule.System, ex);
             }
         }
         
@@ -308,7 +308,7 @@ namespace Ion.Services.Cloud.BranoZo
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggingModule.DIAGNOSTICS, ex);
+                m_Logger.Log(TraceModule.System, ex);
             }
         }
 
@@ -335,13 +335,13 @@ namespace Ion.Services.Cloud.BranoZo
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggingModule.DEVICE, ex);
+                m_Logger.Log(TraceModule.Device, ex);
             }
         }
 
         private UploadAssetsForTimeRangeCommandResponse OnPrioritizeAssetsForTimeRangeCommandReceived(UploadAssetsForTimeRangeCommandPayload payload)
         {
-            m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, $"Received request to sync assets for time range from {payload.From} to {payload.To}.");
+            m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Received request to sync assets for time range from {payload.From} to {payload.To}.");
 
             try
             {
@@ -383,7 +383,7 @@ namespace Ion.Services.Cloud.BranoZo
                         if (existing != null)
                         {
                             // If the upload is already done, keep it as-is.
-                            if (existing.State == AssetUploadState.Uploaded || existing.State == AssetUploadState.Completed)
+                            if (existing.State == AssetUploadState.Uploaded || existing.State == AssetUploadState.PrioritizedUploaded)
                                 return;
 
                             existing.IsPriority = true;
@@ -402,7 +402,7 @@ namespace Ion.Services.Cloud.BranoZo
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"Error prioritizing assets for time range between {payload.From} and {payload.To}. Message: {ex.Message}.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"Error prioritizing assets for time range between {payload.From} and {payload.To}. Message: {ex.Message}.");
                 return CreateUploadAssetsForTimeRangeCommandResponse(
                     assetsToUploadCount: 0,
                     totalUploadSizeBytes: 0,
@@ -491,7 +491,7 @@ namespace Ion.Services.Cloud.BranoZo
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"Error prioritizing assets for span id {payload.SpanId}: {ex.Message}");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"Error prioritizing assets for span id {payload.SpanId}: {ex.Message}");
                 return CreateUploadAssetsForSpanIdResponse(
                     assetsToUploadCount: 0,
                     totalUploadSizeBytes: 0,
@@ -515,7 +515,7 @@ namespace Ion.Services.Cloud.BranoZo
 
         private CancelPriorityAssetUploadCommandResponse OnCancelPriorityAssetUploadCommandReceived(CancelPriorityAssetUploadCommandPayload payload)
         {
-            m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, "Received request to cancel prioritized uploads.");
+            m_Logger.Log(TraceModule.Device, TraceLevel.Info, "Received request to cancel prioritized uploads.");
 
             lock (m_AssetsLock)
             {
@@ -572,7 +572,7 @@ namespace Ion.Services.Cloud.BranoZo
             {
                 try
                 {
-                    m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Verbose,
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Verbose,
                         $"Waiting for {STATUS_UPDATE_DEBOUNCE_MS}ms before sending status update to debounce multiple updates in quick succession.");
                     // Wait for the debounce interval; if cancelled, skip sending
                     await Task.Delay(STATUS_UPDATE_DEBOUNCE_MS, cts.Token);
@@ -659,16 +659,16 @@ namespace Ion.Services.Cloud.BranoZo
             }
             catch (OperationCanceledException)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, "Sync with checkpoints was cancelled.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Info, "Sync with checkpoints was cancelled.");
             }
             catch (Exception ex)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"Error syncing assets: {ex.Message}");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"Error syncing assets: {ex.Message}");
             }
             finally
             {
                 // This runs even after a cancel or an error, and reports what was queued so far.
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, $"Finished sync loop, number of assets to sync: {m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Pending)}");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Finished sync loop, number of assets to sync: {m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Pending)}");
             }
         }
 
@@ -799,7 +799,7 @@ namespace Ion.Services.Cloud.BranoZo
                 // "started" event may already have been missed.
                 m_UploadSuspended = m_ServiceManager.GetService<IMediaRecorder>()?.ChangingPassword ?? false;
 
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, "Starting automatic upload...");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Info, "Starting automatic upload...");
                 m_SchedulerUploadCts = new CancellationTokenSource();
 
                 m_SchedulerTask = Task.Run(async () =>
@@ -813,7 +813,7 @@ namespace Ion.Services.Cloud.BranoZo
         {
             if (m_SchedulerUploadCts != null)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, "Stopping automatic upload...");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Info, "Stopping automatic upload...");
 
                 // Cancelling both tokens before awaiting lets the scheduler and the debounce task
                 // end on their own. The fields are cleared only afterwards, so a new start cannot
@@ -879,7 +879,7 @@ namespace Ion.Services.Cloud.BranoZo
                         }
 
                         // Already uploaded: remove from queue and continue
-                        if (nextAsset.State == AssetUploadState.Uploaded || nextAsset.State == AssetUploadState.Completed)
+                        if (nextAsset.State == AssetUploadState.Uploaded || nextAsset.State == AssetUploadState.PrioritizedUploaded)
                         {
                             CompleteUpload(nextAsset, true);
                             continue;
@@ -955,7 +955,7 @@ namespace Ion.Services.Cloud.BranoZo
                     if (item.IsPriority)
                     {
                         // Keep track of prioritized uploaded assets to report progress to cloud
-                        item.State = AssetUploadState.Completed;
+                        item.State = AssetUploadState.PrioritizedUploaded;
                         item.IsPriority = false;
                     }
                     else
@@ -1010,7 +1010,7 @@ namespace Ion.Services.Cloud.BranoZo
                     // then removes them through CompleteUpload without uploading them again.
                     item = m_AssetItemsToUpload.FirstOrDefault(x =>
                         x.IsPriority == true
-                        && x.State != AssetUploadState.Completed
+                        && x.State != AssetUploadState.PrioritizedUploaded
                         && x.AttemptCount < MAX_UPLOAD_ATTEMPTS
                     );
                 }
@@ -1086,7 +1086,7 @@ namespace Ion.Services.Cloud.BranoZo
             // Unknown assets are exempt from the relations check only.
             if (!item.Asset.Relations.Any() && item.Asset.Type != AssetType.Unknown)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, $"AutomaticAssetUploader::ValidateAsset: Invalid asset, no relations:: {item.Asset.AssetGuid}. Ignore this asset.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Warning, $"AutomaticAssetUploader::ValidateAsset: Invalid asset, no relations:: {item.Asset.AssetGuid}. Ignore this asset.");
 
                 DeleteInvalidAsset(item.Asset as IAssetFile);
                 lock (m_AssetsLock)
@@ -1101,7 +1101,7 @@ namespace Ion.Services.Cloud.BranoZo
             var spanId = m_AssetArchiverService.GetSpanIdFromAsset(item.Asset as IAssetFile);
             if (spanId == Guid.Empty)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, $"AutomaticAssetUploader::ValidateAsset: Invalid span id for asset: {item.Asset.AssetGuid}. Ignore this asset.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Warning, $"AutomaticAssetUploader::ValidateAsset: Invalid span id for asset: {item.Asset.AssetGuid}. Ignore this asset.");
 
                 DeleteInvalidAsset(item.Asset as IAssetFile);
                 lock (m_AssetsLock)
@@ -1114,7 +1114,7 @@ namespace Ion.Services.Cloud.BranoZo
             // We need to check if the file indeed exists
             if (!File.Exists((item.Asset as IAssetFile)?.Path))
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, $"AutomaticAssetUploader::ValidateAsset: File not found at path {(item.Asset as IAssetFile)?.Path}, skipping upload for asset {item.Asset.AssetGuid}.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Warning, $"AutomaticAssetUploader::ValidateAsset: File not found at path {(item.Asset as IAssetFile)?.Path}, skipping upload for asset {item.Asset.AssetGuid}.");
 
                 DeleteInvalidAsset(item.Asset as IAssetFile);
                 lock (m_AssetsLock)
@@ -1149,7 +1149,7 @@ namespace Ion.Services.Cloud.BranoZo
             var assetFile = asset.Asset as IAssetFile;
             try
             {
-                if (asset.State == AssetUploadState.Completed)
+                if (asset.State == AssetUploadState.PrioritizedUploaded)
                 {
                     return true;
                 }
@@ -1182,7 +1182,7 @@ namespace Ion.Services.Cloud.BranoZo
                 if (assetFile.Type == AssetType.Video && assetFile.Format == AssetFileFormat.Asf)
                 {
                     // Convert to MP4
-                    m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, "AutomaticAssetUploader::UploadFileAsset: Asset is a video, converting to mp4.");
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Warning, "AutomaticAssetUploader::UploadFileAsset: Asset is a video, converting to mp4.");
 
                     // Create a temporary directory for the decrypted file
                     var file = new FileInfo(assetFile.Path);
@@ -1213,7 +1213,7 @@ namespace Ion.Services.Cloud.BranoZo
 
                     if (localPath == null || File.Exists(localPath) == false)
                     {
-                        m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"Failed to convert ASF file to MP4 for asset {assetFile.AssetGuid} - {assetFile.Path}, try to decrypt the asf file.");
+                        m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"Failed to convert ASF file to MP4 for asset {assetFile.AssetGuid} - {assetFile.Path}, try to decrypt the asf file.");
 
                         // The key is read only from a RecorderService. With no key, the original
                         // ASF path is uploaded unchanged.
@@ -1241,7 +1241,7 @@ namespace Ion.Services.Cloud.BranoZo
                             }
                             catch
                             {
-                                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"Failed to decrypt ASF file {assetFile.Path}");
+                                m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"Failed to decrypt ASF file {assetFile.Path}");
                                 localPath = null;
                             }
                         }
@@ -1249,7 +1249,7 @@ namespace Ion.Services.Cloud.BranoZo
                         if (localPath == null || !File.Exists(localPath))
                         {
                             localPath = assetFile.Path;
-                            m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"AutomaticAssetUploader::UploadFileAsset: Failed to decrypt ASF file: {assetFile.Path}. Upload file as is.");
+                            m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"AutomaticAssetUploader::UploadFileAsset: Failed to decrypt ASF file: {assetFile.Path}. Upload file as is.");
                         }
                     }
                 }
@@ -1294,13 +1294,13 @@ namespace Ion.Services.Cloud.BranoZo
                 }
                 catch (AzureUploadException ex) when (ex.AzureCode == "BlobImmutableDueToPolicy")
                 {
-                    m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, $"Blob {cloudPath} already committed or immutable. Treating as uploaded.");
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Blob {cloudPath} already committed or immutable. Treating as uploaded.");
                     return true;
                 }
                 catch (RequestFailedException ex) when (ex.ErrorCode == "ConditionNotMet" || ex.ErrorCode == "BlobAlreadyExists")
                 {
                     // This is a safe catch: another writer finished first, we can treat it as uploaded
-                    m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, $"Blob {cloudPath} already exists (commit condition not met). Treating as uploaded.");
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Blob {cloudPath} already exists (commit condition not met). Treating as uploaded.");
                     return  true;
                 }
             }
@@ -1320,13 +1320,13 @@ namespace Ion.Services.Cloud.BranoZo
             var mp4File = Mp4Converter.ConvertMp4FileFromAsfFiles(new string[] { asset.Path });
             if (mp4File == null)
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"Failed to convert ASF file to MP4 for asset {asset.AssetGuid}, skipping upload.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"Failed to convert ASF file to MP4 for asset {asset.AssetGuid}, skipping upload.");
                 return null;
             }
 
             if (!File.Exists(mp4File.Path))
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, $"AutomaticAssetUploader::ConvertVideoAssetToMp4: File not found at path {asset.Path}, skipping upload for asset {asset.AssetGuid}.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Warning, $"AutomaticAssetUploader::ConvertVideoAssetToMp4: File not found at path {asset.Path}, skipping upload for asset {asset.AssetGuid}.");
                 return null;
             }
 
@@ -1361,13 +1361,13 @@ namespace Ion.Services.Cloud.BranoZo
                                 // Update the persistent configuration with the new checkpoint.
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_CHECKPOINT_KEY] = asset.EndDateUtc.ToString("o");
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY }));
                                 updated = true;
                             }
                             else if (asset.EndDateUtc == m_LastVideoCheckpoint && string.IsNullOrEmpty(m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY] as string))
                             {
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_UPLOADED_FILE_CHECKPOINT_KEY }));
                             }
                         }
                         break;
@@ -1380,13 +1380,13 @@ namespace Ion.Services.Cloud.BranoZo
                                 // Update the persistent configuration with the new checkpoint.
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_CHECKPOINT_KEY] = asset.EndDateUtc.ToString("o");
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY }));
                                 updated = true;
                             }
                             else if (asset.EndDateUtc == m_LastVideoMetadataCheckpoint && string.IsNullOrEmpty(m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY] as string))
                             {
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_VIDEO_METADATA_UPLOADED_FILE_CHECKPOINT_KEY }));
                             }
                         }
                         break;
@@ -1400,13 +1400,13 @@ namespace Ion.Services.Cloud.BranoZo
                                 // Update the persistent configuration with the new checkpoint.
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_CHECKPOINT_KEY] = asset.EndDateUtc.ToString("o");
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY }));
                                 updated = true;
                             }
                             else if (asset.EndDateUtc == m_LastImageCheckpoint && string.IsNullOrEmpty(m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY] as string))
                             {
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_UPLOADED_FILE_CHECKPOINT_KEY }));
                             }
                         }
                         break;
@@ -1419,20 +1419,20 @@ namespace Ion.Services.Cloud.BranoZo
                                 // Update the persistent configuration with the new checkpoint.
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_CHECKPOINT_KEY] = asset.EndDateUtc.ToString("o");
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY }));
                                 updated = true;
                             }
                             else if (asset.EndDateUtc == m_LastImageMetadataCheckpoint && string.IsNullOrEmpty(m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY] as string))
                             {
                                 m_Configuration[AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY] = asset.Path;
-                                m_Configuration.Persist(new PropertyNameList { AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY });
+                                m_Configuration.Persist(new PropertyNameList(new[] { AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_CHECKPOINT_KEY, AutomaticAssetUploaderConfiguration.LAST_IMAGE_METADATA_UPLOADED_FILE_CHECKPOINT_KEY }));
                             }
                         }
                         break;
 
                     default:
                         // Unknown asset type, log and ignore
-                        m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, $"Unknown asset type for asset {asset.AssetGuid}, cannot update checkpoint. {asset.GetType().Name}");
+                        m_Logger.Log(TraceModule.Device, TraceLevel.Warning, $"Unknown asset type for asset {asset.AssetGuid}, cannot update checkpoint. {asset.GetType().Name}");
                         break;
                 }
             }
@@ -1485,7 +1485,7 @@ namespace Ion.Services.Cloud.BranoZo
                 // CompleteUpload.
                 if (!isPriority && !IsAllowedToUploadAssetType(assetType))
                 {
-                    m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, $"Skipping Block {firstBlockId} due to upload rules. AssetType: {assetType}");
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Skipping Block {firstBlockId} due to upload rules. AssetType: {assetType}");
                     return false;
                 }
                 token.ThrowIfCancellationRequested();
@@ -1506,7 +1506,7 @@ namespace Ion.Services.Cloud.BranoZo
 
                 if (!isPriority && !IsAllowedToUploadAssetType(assetType))
                 {
-                    m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Info, $"Skipping Block {blockId} due to upload rules. AssetType: {assetType}");
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Skipping Block {blockId} due to upload rules. AssetType: {assetType}");
                     return false;
                 }
                 token.ThrowIfCancellationRequested();
@@ -1639,7 +1639,7 @@ namespace Ion.Services.Cloud.BranoZo
             if (expiry == DateTime.MinValue)
             {
                 // If we can't parse the expiry, assume it's expired
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Warning, "Could not determine SAS URI expiry. Requesting a new one.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Warning, "Could not determine SAS URI expiry. Requesting a new one.");
                 return true;
             }
 
@@ -1692,7 +1692,7 @@ namespace Ion.Services.Cloud.BranoZo
         {
             try
             {
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Verbose, $"Sending SAS URI command to cloud.");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Verbose, $"Sending SAS URI command to cloud.");
                 var param = new GenerateSasUriForAssetCommandRequestParam { };
                 var commandEventRequest = new CommandEventRequest<GenerateSasUriForAssetCommandRequestParam>
                 {
@@ -1712,7 +1712,7 @@ namespace Ion.Services.Cloud.BranoZo
                     // rethrown to the caller that sent the command.
                     m_PendingSasUriRequest?.TrySetException(ex);
                 }
-                m_Logger.Log(LoggingModule.DEVICE, TraceLevel.Error, $"FetchSasUriForAssetsAsync: Failed to request SAS URI: {ex.Message}");
+                m_Logger.Log(TraceModule.Device, TraceLevel.Error, $"FetchSasUriForAssetsAsync: Failed to request SAS URI: {ex.Message}");
                 throw;
             }
         }
@@ -1817,7 +1817,7 @@ namespace Ion.Services.Cloud.BranoZo
                     new XAttribute("TotalAssets", m_AssetItemsToUpload.Count),
                     new XAttribute("PendingAssets", m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Pending)),
                     new XAttribute("UploadingAssets", m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Uploading)),
-                    new XAttribute("UploadedAssets", m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Uploaded || x.State == AssetUploadState.Completed)
+                    new XAttribute("UploadedAssets", m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Uploaded || x.State == AssetUploadState.PrioritizedUploaded)
                 ));
 
                 uploadQueueStatus.Add(

@@ -10,6 +10,7 @@ using Ion.Cloud.Client.Device;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
+using TraceLevel = Ion.Framework.Logging.TraceLevel;
 using Ion.Framework.VideoArchive;
 using Ion.Services.Media.Recorder;
 

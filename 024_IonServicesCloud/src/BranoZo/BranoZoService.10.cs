@@ -2,31 +2,19 @@ using System;
 using System.Collections.Generic;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Diagnostics;
-using Ion.Framework.Diagnostics.Generators;
-using Ion.Framework.Diagnostics.Providers;
-using Ion.Framework.Integration;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Traits;
 using Ion.Services.Core.Common;
 using Ion.Cloud.Client.Capabilities.Commands;
-using Ion.Cloud.Client.Capabilities.Commands.Device;
 using Ion.Cloud.Client.Capabilities.Commands.System;
 using Ion.Cloud.Client.Capabilities.Commands.System.Maintenance;
 using Ion.Cloud.Client.Capabilities.Commands.System.Onvif;
-using Ion.Cloud.Client.Connection;
-using Ion.Cloud.Client.Events;
 using Ion.Cloud.Client.Interfaces;
 using Ion.Cloud.Client.VideoServer;
 using Ion.Services.AssetArchiver.Common;
 using Ion.Services.Cloud.Common;
-using Ion.Services.Cloud.Common.Traits;
 using Ion.Services.Core;
-using Ion.Services.Media.Common.Traits;
 using Newtonsoft.Json;
-using Ion.Framework.WebAPI;
-using FacilityPayloadV1 = Ion.Cloud.Client.Capabilities.Requests.Facility.V1;
 
 namespace Ion.Services.Cloud.BranoZo
 {
@@ -40,7 +28,7 @@ namespace Ion.Services.Cloud.BranoZo
             ms_Logger.Log(TraceModule.CloudService, TraceLevel.Info, $"Cloud Command: {m_RebootCmd.CommandName}\n{payload}");
             // Reboot is scheduled with a 5000 ms delay, which matches the RebootDelay of 5
             // reported in the response.
-            m_SystemService.Reboot(-1, 5000, RebootInfo.GeneralReboot);
+            m_SystemService.Reboot(-1, 5000, RebootInfo.Unknown);
             // Create a Response
             var response = new RebootV1Response
             {

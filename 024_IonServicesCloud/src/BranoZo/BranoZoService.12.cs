@@ -182,7 +182,7 @@ namespace Ion.Services.Cloud.BranoZo
             // The storage id must match the path of a current drive that supports recording. A
             // drive that is unknown, non-recording or fails to clean is reported as an invalid
             // storage id.
-            DriveDescription drive = StorageMonitor.GetInstance().GetCurrentDrives().
+            DriveDescription drive = Ion.Framework.Helpers.StorageMonitor.GetInstance().GetCurrentDrives().
                 FirstOrDefault(x => x.RecordingSupported && x.Path == payload.StorageId);
 
             if (drive != null && StorageManager.GetInstance().CleanRecorderStorage(drive.Path, false, false))

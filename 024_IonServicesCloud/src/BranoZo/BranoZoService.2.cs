@@ -20,42 +20,25 @@ using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.Framework.Logging;
-using Ion.Framework.Capability;
-using Ion.Framework.Transactions;
-using Ion.Framework.Request;
-using Ion.Framework.Response;
-using Ion.Framework.Web;
 
 using Ion.Common;
 
 using Ion.Cloud.Client;
+using CloudConnectionStatus = Ion.Cloud.Client.CloudConnectionStatus;
 using Ion.Cloud.Client.Capabilities.Properties.System;
-using Ion.Cloud.Client.Capabilities.Properties.System.Firmware;
 using Ion.Cloud.Client.Device;
 using Ion.Cloud.Client.Messages.Events;
 using Ion.Services.Cloud.Common;
-using Ion.Services.Cloud.Common.Service.StreamRecordingPrototype;
-using Ion.Cloud.Client.RTC;
+using Ion.Services.Core.Common;
 
-using Ion.Services.ActionArchive.Common;
 using Ion.Services.AssetArchiver.Common;
-using Ion.Services.AutomaticPlayback.Common;
-using Ion.Services.AutomaticRecording.Common;
-using Ion.Services.Blackbox.Common;
-using Ion.Services.Dispatching.Common;
-using Ion.Services.Media.Common.Devices.VideoSourceConfig;
-using Ion.Services.Metrics.Common;
-using Ion.Services.Metrics.Common.CapabilityCloud;
-using Ion.Services.Signaling.Common;
-using Ion.Services.VideoPlayback.Common;
-using Ion.Services.VideoPlayback.Common.Capabilities.Cloud;
 
 namespace Ion.Services.Cloud.BranoZo
 {
     public partial class BranoZoService : BaseService, IBranoZo, IEventSubscribers, IDisposable, IAssetUploaderDiagnostics
     {
         [Property(ComponentAttributeName = "#.cloudconnectiontype"
-        , ReadAccess = AccessLevel.User
+        , ReadAccess = IonRole.User
         , ReadOnly = true
         , HttpServiceName = "cloud"
         , ServiceName = "BranoZoService"
@@ -178,6 +161,7 @@ namespace Ion.Services.Cloud.BranoZo
 
         public void OnPostCpuStart(object sender, string topicName, EventArgs e)
         {
+            System.Console.Error.WriteLine("H024DBG OnPostCpuStart");
             m_AutomaticAssetsUploader?.Init(m_BranoZoDevice, m_AssetUploaderConfiguration);
             StartBranoZoThread();
         }
@@ -321,10 +305,10 @@ namespace Ion.Services.Cloud.BranoZo
             m_SystemNetworkEthernetCapability?.Property?.RequestUpdateReported();
             m_SystemNetworkWifiCapability?.Property?.RequestUpdateReported();
             m_SystemNetworkCellularCapability?.Property?.RequestUpdateReported();
-            m_AutomaticAssetsUploader?.HandleCloudConnectionEvents(topicName, e);
+            m_AutomaticAssetsUploader?.ManageAutomaticUpload();
             try
             {
-                await m_AutomaticRecordingSessionUploader?.HandlePlannedClipUploadEvents(topicName, e);
+                m_AutomaticRecordingSessionUploader?.ManageAutomaticUpload();
             }
             catch(Exception ex)
             {
@@ -406,7 +390,7 @@ namespace Ion.Services.Cloud.BranoZo
 
                 if(previousConnectionState != connectionState)
                 {
-                    if(connectionState != ConnectionStatus.Started)
+                    if(connectionState != ConnectionStatus.Connected)
                     {
                         string deviceName = Convert.ToString(args[EventArgsNames.Name]);
                         ms_Logger.Log(TraceModule.InternalService,
@@ -421,7 +405,7 @@ namespace Ion.Services.Cloud.BranoZo
                 var state = (DeviceState)Enum.Parse(typeof(DeviceState), Convert.ToString(args[EventArgsNames.State]));
                 // Only a device becoming enabled triggers a configuration change event, and that
                 // event is sent at most once per flag.
-                if((state == DeviceState.Enabled))
+                if((state == DeviceState.Started))
                 {
                     // trigger event
                     SendConfigurationChangedEventAsync();
@@ -552,6 +536,7 @@ namespace Ion.Services.Cloud.BranoZo
 
         private void BranoZoThread()
         {
+            System.Console.Error.WriteLine("H024DBG thread enabled=" + Enabled + " reg=" + RegistrationComplete);
             // Handlers are attached on this thread and removed in the finally block, so each run
             // of the thread subscribes exactly once.
             m_BranoZoDevice.OnLog += OnBranoZoDeviceLog;
@@ -685,6 +670,7 @@ namespace Ion.Services.Cloud.BranoZo
 
         private void DeviceRegistration()
         {
+            System.Console.Error.WriteLine("H024DBG DeviceRegistration " + RegistrationEndpoint);
             if(!RegistrationComplete)
             {
                 try

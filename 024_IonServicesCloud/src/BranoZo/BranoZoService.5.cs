@@ -1,4 +1,3 @@
-using ComponentManagement.Interop;
 using Ion.Cloud.Client;
 using Ion.Cloud.Client.Capabilities;
 using Ion.Cloud.Client.Capabilities.Properties;
@@ -6,21 +5,12 @@ using Ion.Cloud.Client.Capabilities.Properties.Device;
 using Ion.Cloud.Client.Capabilities.Properties.System;
 using Ion.Cloud.Client.Capabilities.Properties.System.Media.Video;
 using Ion.Cloud.Client.Device;
-using Ion.Cloud.Client.Device.Component;
 using Ion.Cloud.Client.Interfaces;
 using Ion.Framework;
-using Ion.Framework.Eventing;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.Service.Persistence;
-using Ion.Services.AssetArchiver.Common.Utilities;
 using Ion.Services.Cloud.Common;
-using Ion.Services.Cloud.BranoZo.Common;
-using Ion.Services.Common.Device.v1;
-using Ion.Services.Common.Device.v1.Collection;
 using Ion.Services.Core.Common;
-using Ion.Services.Media.Common.v2;
-using Ion.Services.Media.v2;
 using System;
 
 

@@ -15,6 +15,7 @@ using Ion.Cloud.Client.Capabilities;
 using Ion.Cloud.Client.Capabilities.Properties.System;
 using Ion.Cloud.Client.Capabilities.Properties.System.Media.Video;
 using Ion.Cloud.Client.Capabilities.Properties.System.SystemFirmwareV1;
+using Ion.Cloud.Client.Capabilities.Properties.System.SystemNetworkEthernetV1;
 using Ion.Cloud.Client.Interfaces;
 using Ion.Framework.Android;
 using Ion.Framework.Core;
@@ -180,7 +181,7 @@ namespace Ion.Services.Cloud.BranoZo
 
 						switch (codeVal)
 						{
-							case BaseFirmwareArchive.FirmwareInstallCode.FW_INSTALL_CODE_COPYING:
+							case BaseFirmwareArchive.FirmwareInstallCode.FileCopyStarted:
 								// Add throws if the supplement list already carries a "Percent"
 								// code; the outer catch then skips this progress update.
 								supplementValues.Add("Percent", args["percent"]?.ToString());
@@ -189,19 +190,19 @@ namespace Ion.Services.Cloud.BranoZo
 								UpdateParams(fw.ExecutionDetail.Params, supplementValues);
 								break;
 
-							case BaseFirmwareArchive.FirmwareInstallCode.FW_INSTALL_CODE_VERIFY_START:
+							case BaseFirmwareArchive.FirmwareInstallCode.FirmwareInfo:
 								fw.Status = SystemFirmwareV1FirmwareUpdateStatus.Installing;
 								// Requires a version supplement in this event; without it the
 								// indexer throws and the whole update is dropped, leaving the
 								// earlier status in place.
-								fw.Version = supplementValues[BaseFirmwareArchive.FirmwareInstallCode.FW_INSTALL_INFO_VERSION.ToString()];
+								fw.Version = supplementValues[BaseFirmwareArchive.FirmwareInstallCode.FirmwareInfoVersion.ToString()];
 								fw.ExecutionDetail.Code = codeVal.ToString();
 								UpdateParams(fw.ExecutionDetail.Params, supplementValues);
 								break;
 
 							// Reported as an installation failure without touching Code, Version
 							// or Params, so the cloud still sees the details of the previous step.
-							case BaseFirmwareArchive.FirmwareInstallCode.FW_INSTALL_CODE_INFO_ONLY_INSTALL:
+							case BaseFirmwareArchive.FirmwareInstallCode.FileCopyFailed:
 								fw.Status = SystemFirmwareV1FirmwareUpdateStatus.InstallationFailed;
 								break;
 
@@ -308,11 +309,11 @@ namespace Ion.Services.Cloud.BranoZo
 				HealthCondition condition = m_HealthCheckManager.CurrentHealthCondition(HealthCheckManager.ALL_HEALTH_COND_LIST);
 				// Only the worst tier applies: a critical condition adds the critical message and
 				// never the warning as well.
-				if (condition >= HealthCondition.HEALTH_STATE_WORST)
+				if (condition >= HealthCondition.Defcon_0)
 				{
 					health.Messages.Add(new SystemHealthV1ConditionCriticalMessage());
 				}
-				else if (condition >= HealthCondition.HEALTH_STATE_WORSE)
+				else if (condition >= HealthCondition.Defcon_2)
 				{
 					health.Messages.Add(new SystemHealthV1ConditionWarningMessage());
 				}
@@ -322,15 +323,15 @@ namespace Ion.Services.Cloud.BranoZo
 				{
 					// These are separate ifs, not else-ifs, but each entry has one key, so it adds
 					// at most one message.
-					if (errorDetail.Key == HealthCheckErrorCode.ERROR_CODE_INVALID_RENDERER)
+					if (errorDetail.Key == HealthCheckErrorCode.invalid_renderer)
 					{
 						health.Messages.Add(new SystemHealthV1RenderedUselessMessage());
 					}
-					if (errorDetail.Key == HealthCheckErrorCode.ERROR_CODE_FAILED_STORAGE_WRITE)
+					if (errorDetail.Key == HealthCheckErrorCode.failed_storage_write)
 					{
 						health.Messages.Add(new SystemHealthV1StorageFullMessage());
 					}
-					if (errorDetail.Key == HealthCheckErrorCode.ERROR_CODE_BAD_CONFIG)
+					if (errorDetail.Key == HealthCheckErrorCode.invalid_data_format)
 					{
 						// Only the file name without folder or extension is reported as the
 						// section. Example: a value of "cfg/video.xml" gives "video".

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Ion.Cloud.Client.Capabilities;
 using Ion.Cloud.Client.Capabilities.Properties.Device;
 using Ion.Cloud.Client.Capabilities.Properties.System;
+using Ion.Cloud.Client.Capabilities.Properties.System.SystemNetworkWifiV1;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Logging;
@@ -78,7 +79,7 @@ namespace Ion.Services.Cloud.BranoZo
 
                     // With GPS support the reported coordinates are the last GPS position even
                     // without a fix. Only State shows whether they are current.
-                    positioning.State = (gpsStatus == GpsStatus.Fix ? "online" : "offline");
+                    positioning.State = (gpsStatus == GpsStatus.Online ? "online" : "offline");
                     positioning.Latitude = gpsPosition.Latitude;
                     positioning.Longitude = gpsPosition.Longitude;
                     positioning.Elevation = 0;
@@ -381,7 +382,7 @@ namespace Ion.Services.Cloud.BranoZo
                     {
                         var displayInfo = new SystemDisplayV1Display
                         {
-                            DisplayOutputId = item.ComponentName,
+                            DisplayOutputId = (item as DataObject)?.ComponentName,
                             Connected = item.Connected
                         };
 

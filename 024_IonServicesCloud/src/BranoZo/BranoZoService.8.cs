@@ -1,6 +1,5 @@
 namespace Ion.Services.Cloud.BranoZo
 {
-    using Ion.Cloud.Authentication;
     using Ion.Cloud.Client.Capabilities.Commands.System.Configuration;
     using Ion.Cloud.Client.Capabilities.Commands.System.Maintenance;
     using Ion.Cloud.Client.Capabilities.Commands.System.Media.Video;
@@ -12,27 +11,17 @@ namespace Ion.Services.Cloud.BranoZo
     using Ion.Cloud.Client.Device;
     using Ion.Framework;
     using Ion.Framework.Core;
-    using Ion.Framework.EventPublishing;
-    using Ion.Framework.Exceptions;
     using Ion.Framework.Interfaces;
     using Ion.Framework.Logging;
-    using Ion.Framework.PkcsManagement;
     using Ion.Framework.Service;
-    using Ion.Framework.Validation;
-    using Ion.Services.AssetArchiver.Common.Configuration;
     using Ion.Services.Cloud.Common;
-    using Ion.Services.Cloud.BranoZo.Command;
     using Ion.Services.Cloud.BranoZo.Config;
-    using Ion.Services.Cloud.BranoZo.Utils;
-    using Ion.Services.Core.Common.Configuration;
     using Ion.Services.Media.Common;
-    using Ion.Services.Media.Common.Configuration;
     using Microsoft.Win32;
     using Newtonsoft.Json.Linq;
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using ValidationException = Ion.Framework.Validation.ValidationException;
 
     /// <summary>
     /// Implements the BranoZo service

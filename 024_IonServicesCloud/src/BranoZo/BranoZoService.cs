@@ -1,41 +1,21 @@
 using Azure.Storage.Blobs;
 using Ion.Cloud.Client;
+using CloudConnectionStatus = Ion.Cloud.Client.CloudConnectionStatus;
 using Ion.Cloud.Client.Capabilities;
 using Ion.Cloud.Client.Capabilities.Commands.System.Configuration;
 using Ion.Cloud.Client.Capabilities.Commands.System.Maintenance;
-using Ion.Cloud.Client.Capabilities.Commands.System.Media.Recorder;
 using Ion.Cloud.Client.Capabilities.Commands.System.Media.Video;
 using Ion.Cloud.Client.Capabilities.Commands.System.Network.Wifi;
 using Ion.Cloud.Client.Capabilities.Commands.System.Onvif;
 using Ion.Cloud.Client.Capabilities.Commands.System.Security;
 using Ion.Cloud.Client.Capabilities.Commands.System.Storage;
 using Ion.Cloud.Client.Capabilities.Commands.ThirdParty;
-using Ion.Cloud.Client.Capabilities.Properties.System.Board;
-using Ion.Cloud.Client.Capabilities.Properties.System.Cpu;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemBattery;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemDisplayV1;
 using Ion.Cloud.Client.Capabilities.Properties.System.SystemFirmwareV1;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemHealth;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemInformation;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemMediaVideoSourcesV1;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemNetworkCellularV2;
 using Ion.Cloud.Client.Capabilities.Properties.System.SystemNetworkEthernetV1;
 using Ion.Cloud.Client.Capabilities.Properties.System.SystemNetworkWifiV1;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemPositioning;
-using Ion.Cloud.Client.Capabilities.Properties.System.Storage;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemResources;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemStorageV2;
-using Ion.Cloud.Client.Capabilities.Properties.System.SystemTemperatureV1;
-using Ion.Cloud.Client.Capabilities.Properties.ThirdParty.Evidence;
 using Ion.Cloud.Client.Configuration;
-using Ion.Cloud.Client.Configuration.DeviceConfigurationTemplates;
 using Ion.Cloud.Client.Configuration.Positioning.Static;
-using Ion.Cloud.Client.Configuration.System.Media.Video;
-using Ion.Cloud.Client.Configuration.System.Network;
-using Ion.Cloud.Client.Configuration.System.Security;
 using Ion.Cloud.Client.Device;
-using Ion.Cloud.Client.DeviceTelemetry;
-using Ion.Cloud.Client.Extensibility;
 using Ion.Cloud.Client.Extensions;
 using Ion.Cloud.Client.Interfaces;
 using Ion.Cloud.Client.VideoServer;
@@ -43,30 +23,21 @@ using Ion.Cloud.Client.VideoServer.Interfaces;
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Exceptions;
-using Ion.Framework.Files;
 using Ion.Framework.Helpers;
 using Ion.Framework.Interfaces;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
-using Ion.Framework.System;
 using Ion.Services.AssetArchiver.Common;
-using Ion.Services.AssetArchiver.Common.Data;
 using Ion.Services.Cloud.Common;
-using Ion.Services.Cloud.Common.Exceptions;
 using Ion.Services.Cloud.Data;
 using Ion.Services.Cloud.BranoZo.Config;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Media;
 using Ion.Services.Media.Audio;
-using Ion.Services.Media.Audio.Factory;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Display.Factory;
 using Ion.Services.Media.Video;
 using Ion.Services.Media.VideoInput;
-using Ion.Services.Media.VideoInput.Factory;
-using Ion.Services.Soap.Common;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System;
@@ -78,10 +49,8 @@ using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using CloudTraceModule = Ion.Cloud.Client.Constants.TraceModule;
 using Configuration = Ion.Framework.Service.Configuration;
 using Task = System.Threading.Tasks.Task;
-using Ion.Services.Cloud.BranoZo.Extensions;
 
 namespace Ion.Services.Cloud.BranoZo
 {
@@ -90,7 +59,7 @@ namespace Ion.Services.Cloud.BranoZo
     [ServiceIdentifier("BranoZoService")]
     [ServiceCategory("0EEAA263-1D0C-46BF-8C56-4BF6B7E02214")]
     [ServiceVersion("1.0")]
-    [HealthCheck("BranoZoService", "BranoZo", "internalservice", "Internal Services", HealthCheckState.Off)]
+    [HealthCheck("BranoZoService", "BranoZo", "internalservice", "Internal Services", HealthCheckState.disabled)]
     public partial class BranoZoService : BaseService, IBranoZo, IAssetUploaderDiagnostics
     {
         #region variables 
@@ -106,7 +75,7 @@ namespace Ion.Services.Cloud.BranoZo
         private readonly object m_ConfigLock = new object();
         private bool m_IsStarted = false;
 
-        private CloudConnectionStatus m_ConnectionStatus = CloudConnectionStatus.Idle;
+        private CloudConnectionStatus m_ConnectionStatus = CloudConnectionStatus.Unknown;
         private string m_Pin = "12345678";
         IAccessControlService m_AccessControlService;
         private readonly IGpsManager m_GpsManager = GpsManager.GetInstance();
@@ -281,8 +250,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.lastconnectionerror",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -291,8 +260,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.connectionstatus",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -300,8 +269,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.deviceid",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -311,8 +280,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.enabled",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ServiceName = nameof(BranoZoService))]
         public override bool Enabled
@@ -329,8 +298,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.organizationid",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -339,8 +308,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.pin",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -348,8 +317,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.registrationcomplete",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -384,8 +353,8 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.registrationendpointoverride",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         MaxSize = 2048,
         ServiceName = nameof(BranoZoService),
@@ -437,8 +406,8 @@ namespace Ion.Services.Cloud.BranoZo
         }
         [Property(
         ComponentAttributeName = "#.tenantid",
-        ReadAccess = AccessLevel.ReadLevel,
-        WriteAccess = AccessLevel.AdminLevel,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Administrator,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -446,7 +415,7 @@ namespace Ion.Services.Cloud.BranoZo
 
         [Property(
         ComponentAttributeName = "#.cloudconnectioninterface",
-        ReadAccess = AccessLevel.ReadLevel,
+        ReadAccess = IonRole.User,
         HttpServiceName = "cloud",
         ReadOnly = true,
         ServiceName = nameof(BranoZoService))]
@@ -613,8 +582,8 @@ namespace Ion.Services.Cloud.BranoZo
             {
                 // Any failure here marks the service as unhealthy with a database error code, and
                 // returns false instead of throwing.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CloudServiceDatabaseFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 

@@ -284,7 +284,7 @@ namespace Ion.Services.Cloud.BranoZo
                 m_SourceSpeed = m_Speed;
 
                 var success = m_PlaybackSource.SetPlaybackParameters(seekTime, TimeSpan.Zero, m_Speed, m_Speed,
-                    false, false, 0.0, out firstFrameTimestamp);
+                    false, false, 0.0, ref firstFrameTimestamp);
 
                 if (success)
                 {

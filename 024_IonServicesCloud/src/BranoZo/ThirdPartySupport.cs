@@ -158,9 +158,10 @@ namespace Ion.Services.Cloud.BranoZo
 
         private void CreateProcess(string token)
         {
-            // cloudflared.exe must be in the same directory as this service dll
+            // cloudflared (cloudflared.exe on Windows) must be in the same directory as this service dll
             var fullPath =
-                Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "cloudflared.exe");
+                Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location),
+                    Ion.Framework.EnvironmentInfo.IsWindowsPlatform() ? "cloudflared.exe" : "cloudflared");
 
             try
             {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Security;
 using Ion.Framework;
-using Ion.Cloud.Common;
 using Ion.Cloud.Client.VideoServer;
 using System.Text;
 using Ion.Framework.Service;
@@ -300,43 +299,43 @@ namespace Ion.Services.Cloud.BranoZo
             var prop = new List<PropertyDescription>();
             if (payload.VideoSource.DisplayName != null)
             {
-                prop.Add(new PropertyDescription("Name", $"{deviceId}.name", AttributeStatus.Unknown) { Value = payload.VideoSource.DisplayName });
+                prop.Add(new PropertyDescription("Name", $"{deviceId}.name", AttributeStatus.unknown) { Value = payload.VideoSource.DisplayName });
             }
             if (payload.VideoSource.Description != null)
             {
-                prop.Add(new PropertyDescription("Description", $"{deviceId}.description", AttributeStatus.Unknown) { Value = payload.VideoSource.Description });
+                prop.Add(new PropertyDescription("Description", $"{deviceId}.description", AttributeStatus.unknown) { Value = payload.VideoSource.Description });
             }
             if (payload?.OnvifCamera != null)
             {
                 if (payload.OnvifCamera.Host != null)
                 {
-                    prop.Add(new PropertyDescription("Host", $"{deviceId}.host", AttributeStatus.Unknown) { Value = payload.OnvifCamera.Host });
+                    prop.Add(new PropertyDescription("Host", $"{deviceId}.host", AttributeStatus.unknown) { Value = payload.OnvifCamera.Host });
                 }
                 if (payload.OnvifCamera.Port != null)
                 {
-                    prop.Add(new PropertyDescription("HttpPort", $"{deviceId}.port", AttributeStatus.Unknown) { Value = payload.OnvifCamera.Port.Value });
+                    prop.Add(new PropertyDescription("HttpPort", $"{deviceId}.port", AttributeStatus.unknown) { Value = payload.OnvifCamera.Port.Value });
                 }
                 if (payload.OnvifCamera.Username != null)
                 {
-                    prop.Add(new PropertyDescription("Username", $"{deviceId}.username", AttributeStatus.Unknown) { Value = payload.OnvifCamera.Username });
+                    prop.Add(new PropertyDescription("Username", $"{deviceId}.username", AttributeStatus.unknown) { Value = payload.OnvifCamera.Username });
                 }
                 if (payload.OnvifCamera.Password != null)
                 {
-                    prop.Add(new PropertyDescription("Password", $"{deviceId}.password", AttributeStatus.Unknown) { Value = payload.OnvifCamera.Password });
+                    prop.Add(new PropertyDescription("Password", $"{deviceId}.password", AttributeStatus.unknown) { Value = payload.OnvifCamera.Password });
                 }
                 if (payload.OnvifCamera.Secured != null)
                 {
-                    prop.Add(new PropertyDescription("Secured", $"{deviceId}.secured", AttributeStatus.Unknown) { Value = payload.OnvifCamera.Secured });
+                    prop.Add(new PropertyDescription("Secured", $"{deviceId}.secured", AttributeStatus.unknown) { Value = payload.OnvifCamera.Secured });
                 }
                 if (payload.OnvifCamera.CameraProfile?.ProfileId != null)
                 {
-                    prop.Add(new PropertyDescription("ProfileToken", $"{deviceId}.profiletoken", AttributeStatus.Unknown) { Value = payload.OnvifCamera.CameraProfile.ProfileId });
+                    prop.Add(new PropertyDescription("ProfileToken", $"{deviceId}.profiletoken", AttributeStatus.unknown) { Value = payload.OnvifCamera.CameraProfile.ProfileId });
                 }
                 // Transport is normalised through the enum so the stored text has the enum's
                 // casing, e.g. "udp" given as "UDP" is stored as the enum name.
                 if (payload.OnvifCamera.CameraProfile?.Transport != null && Enum.TryParse<DeviceTransport>(payload.OnvifCamera.CameraProfile.Transport, true, out var transport))
                 {
-                    prop.Add(new PropertyDescription("Transport", $"{deviceId}.transport", AttributeStatus.Unknown) { Value = transport.ToString() }); ;
+                    prop.Add(new PropertyDescription("Transport", $"{deviceId}.transport", AttributeStatus.unknown) { Value = transport.ToString() }); ;
                 }
             }
 
@@ -350,7 +349,7 @@ namespace Ion.Services.Cloud.BranoZo
             // Saving happens before the result check, so values that were accepted stay saved even
             // when another property is rejected and the method throws.
             devicemgr.SaveProperties();
-            if (resultProp.Any(r => r.Status != AttributeStatus.Valid))
+            if (resultProp.Any(r => r.Status != AttributeStatus.ok))
             {
                 throw new VideoServerFailedException();
             }
@@ -555,13 +554,13 @@ namespace Ion.Services.Cloud.BranoZo
                 // created once and reused.
                 InitializeUnitDiscovery();
 
-                m_UnitDiscovery?.StartDiscoverDevices((UnitDiscoveryProtocol)UnitDiscoveryProtocols.Cameras, String.Empty, -1, UnitDiscoveryFlags.SendRequest);
+                m_UnitDiscovery?.StartDiscoverDevices(UnitDiscoveryProtocol.OnVif, String.Empty, -1, UnitDiscoveryFlags.SendRequest);
             }            
         }
 
         internal void StopDiscovery()
         {
-            m_UnitDiscovery?.StopDiscoverDevices((UnitDiscoveryProtocol)UnitDiscoveryProtocols.Cameras);
+            m_UnitDiscovery?.StopDiscoverDevices(UnitDiscoveryProtocol.OnVif);
         }
 
         internal void InitializeUnitDiscovery()
@@ -636,7 +635,7 @@ namespace Ion.Services.Cloud.BranoZo
             deviceId = null;
 
             InitializeUnitDiscovery();
-            var entry = m_UnitDiscovery?.DiscoverDeviceCapabilities((UnitDiscoveryProtocol)UnitDiscoveryProtocols.Cameras, username, password, host, port, secured);
+            var entry = m_UnitDiscovery?.DiscoverDeviceCapabilities(UnitDiscoveryProtocol.OnVif, username, password, host, port, secured);
             if (entry != null)
             {
                 if (entry.DiscoveryError != DeviceCapabilityError.NoError)
@@ -733,7 +732,7 @@ namespace Ion.Services.Cloud.BranoZo
             VideoSourceEncoding supportedEncoding = (VideoSourceEncoding.H264 | VideoSourceEncoding.JPEG);
 
             // On a Nano board H264 is removed from the supported set, leaving JPEG.
-            if (BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardIndex.DS2) == BoardInfoBoardType.Nano) //Not Support H264 On Nano
+            if (BoardInfoWrapper.GetBoardType(BoardInfoBoard.Local) == BoardInfoBoardType.Nano) //Not Support H264 On Nano
             {
                 supportedEncoding &= ~VideoSourceEncoding.H264;
             }          

@@ -63,7 +63,7 @@ namespace Ion.Services.Core.Data
             // The worker thread is created before the object registers with the service and event
             // managers. The running flag is set first so that the loop does not exit on its first
             // check.
-            m_GpsThreadId = ThreadManager.GetInstance().CreateThread("GpsRecorderThread", new ThreadStart(GpsRecorderThread));
+            m_GpsThreadId = ThreadManager.GetInstance().CreateThread("GpsRecorderThread", new ThreadStart(GpsRecorderThread), true);
             ServiceManager.GetInstance().RegisterComponentAttributes(this);
             EventManager.GetInstance().Register(this);
         }

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 
@@ -125,7 +126,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute( ComponentAttributeName = "#.enabled",
             IsPublic = true,
-            ReadAccess=AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService")]
+            ReadAccess=IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService")]
         public override Boolean Enabled
         {
             get { return base.Enabled; }
@@ -136,7 +137,7 @@ namespace Ion.Services.Media.Audio
             PossibleValues = "SamplingPossibleValues", IsPossibleValuesDynamic = true,
             MeasuringUnit = "Hz",
             IsPublic = true,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService")]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService")]
         public Int32 Sampling
         {
             get
@@ -164,7 +165,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(
             ComponentAttributeName = "#.samplings", MeasuringUnit = "Hz",
             IsPublic = false,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService",
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService",
             IsExportable = false)]
         public String Samplings
         {
@@ -189,7 +190,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.customname",
             MinSize = 0, MaxSize = 32,
             IsPublic = true,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService")]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = "AudioOutputManagerService")]
         public String CustomName
         {
             get { return Convert.ToString(m_ADConfiguration["CustomName"]); }

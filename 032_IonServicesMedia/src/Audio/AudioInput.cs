@@ -84,7 +84,7 @@ namespace Ion.Services.Media.Audio
             m_BoardType = BoardInfoWrapper.GetBoardType(board_id);
             m_BoardFamily = BoardInfoWrapper.GetBoardFamily(board_id);
             IonVersion version = BoardInfoWrapper.GetBoardVersion(board_id);
-            m_BoardMajor = version.Major;
+            m_BoardMajor = (byte)version.Major;
 
             RegisterDataObject();
 
@@ -286,7 +286,7 @@ namespace Ion.Services.Media.Audio
                         {
                             if (8000 != sampl)
                             {
-                                sampl_desc.Status = AttributeStatus.Overridden;
+                                sampl_desc.Status = AttributeStatus.ok;
                                 sampl_desc.Value = this.Sampling.ToString();
                             }
                         }
@@ -297,7 +297,7 @@ namespace Ion.Services.Media.Audio
                         {
                             if (8000 != sampl)
                             {
-                                sampl_desc.Status = AttributeStatus.Overridden;
+                                sampl_desc.Status = AttributeStatus.ok;
                                 sampl_desc.Value = this.Sampling.ToString();
                             }
                         }
@@ -330,8 +330,8 @@ namespace Ion.Services.Media.Audio
                     if (Convert.ToInt32(br_desc.Value) != a_source.BitRate
                         || Convert.ToString(br_q_desc.Value) != a_source.BitRateQuality.ToString())
                     {
-                        br_desc.Status = AttributeStatus.Overridden;
-                        br_q_desc.Status = AttributeStatus.Overridden;
+                        br_desc.Status = AttributeStatus.ok;
+                        br_q_desc.Status = AttributeStatus.ok;
                     }
                 }
             }
@@ -1272,7 +1272,7 @@ namespace Ion.Services.Media.Audio
         {
             get
             {
-                return AudioMode.TalkOnly;
+                return AudioMode.talkonly;
             }
         }
 

@@ -23,7 +23,7 @@ namespace Ion.Services.Media.Audio
    ServiceCategory("9734C346-5B79-4afd-B274-A1196D529CD7"),
    EventPublisher("System/InstancesUpdated"),
    EventPublisher("AudioInput/AudioSource/StreamingConfigurationChanged"),
-   HealthCheck("AudioInputManagerService", "Audio Input Manager", "internalservice", "Internal Services", HealthCheckState.Operational)]
+   HealthCheck("AudioInputManagerService", "Audio Input Manager", "internalservice", "Internal Services", HealthCheckState.healthy)]
    internal class AudioInputManagerService : BaseService, IAudioInputManager, IEventSubscribers
    {
       /// <summary>

@@ -29,7 +29,7 @@ namespace Ion.Services.Media.Audio
     [ServiceVersion("1.0")]
     [EventPublisher("System/InstancesUpdated")]
     [EventPublisher("AudioInput/AudioSource/StreamingConfigurationChanged")]
-    [HealthCheck("AudioInputManagerService", "Audio Input Manager", "internalservice", "Internal Services", HealthCheckState.NotStarted)]
+    [HealthCheck("AudioInputManagerService", "Audio Input Manager", "internalservice", "Internal Services", HealthCheckState.initializing)]
     internal class AudioInputManagerService : BaseService, IAudioInputManager
     {
         #region Fields
@@ -120,8 +120,8 @@ namespace Ion.Services.Media.Audio
             {
                 // A database creation failure is recorded in the health state, and the exception
                 // is swallowed.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.AudioInputManagerDbCreationFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
             return true;
@@ -137,8 +137,8 @@ namespace Ion.Services.Media.Audio
             {
                 if (!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.AudioInputManagerInitializationFailed);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
 
@@ -149,28 +149,28 @@ namespace Ion.Services.Media.Audio
 
                 if (!LibWrap.AudioInputManagerServiceInitialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.AudioInputManagerStartFailed);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
 
                 if (!LibWrap.AudioInputManagerServiceStart())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.AudioInputManagerStartFailed);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.AudioInputManagerInitializationFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.TraceMedia, "Initialization error", ex);
 
                 return false;
             }
 
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Started;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 
             return true;
         }
@@ -245,7 +245,7 @@ namespace Ion.Services.Media.Audio
                     {
                         propDesc = new PropertyDescription(pn, null);
                     }
-                    propDesc.Status = AttributeStatus.NotSupported;
+                    propDesc.Status = AttributeStatus.notsupported;
                 }
                 catch
                 {
@@ -253,7 +253,7 @@ namespace Ion.Services.Media.Audio
                     {
                         propDesc = new PropertyDescription(pn, null);
                     }
-                    propDesc.Status = AttributeStatus.Invalid;
+                    propDesc.Status = AttributeStatus.invalid;
                 }
 
                 propDescs.Add(propDesc);
@@ -305,12 +305,12 @@ namespace Ion.Services.Media.Audio
 
                     if (prop == null)
                     {
-                        propDesc.Status = AttributeStatus.NotSupported;
+                        propDesc.Status = AttributeStatus.notsupported;
                         continue;
                     }
 
-                    if ((propDesc.Status == AttributeStatus.AttributeOk) ||
-                        (propDesc.Status == AttributeStatus.SetOk))
+                    if ((propDesc.Status == AttributeStatus.ok) ||
+                        (propDesc.Status == AttributeStatus.ok))
                     {
                         if (prop.CanWrite)
                         {
@@ -328,7 +328,7 @@ namespace Ion.Services.Media.Audio
                                 if (!prop.GetValue(instance, null).Equals(value))
                                 {
                                     prop.SetValue(instance, value, null);
-                                    propDesc.Status = AttributeStatus.SetOk;
+                                    propDesc.Status = AttributeStatus.ok;
                                     ConfigurationChangedInfo info = new ConfigurationChangedInfo { Instance = instance, PropInfo = prop, AttributeName = iter.Current.AlternateName, PropertyName = prop.Name };
                                     changedInfoList.Add(info);
                                     // A change to MulticastAuto also triggers a second, delayed
@@ -353,17 +353,17 @@ namespace Ion.Services.Media.Audio
                                 }
                                 else
                                 {
-                                    propDesc.Status = AttributeStatus.NoChange;
+                                    propDesc.Status = AttributeStatus.nochange;
                                 }
 
                             }
                             catch (NotSupportedException)
                             {
-                                propDesc.Status = AttributeStatus.NotSupported;
+                                propDesc.Status = AttributeStatus.notsupported;
                             }
                             catch
                             {
-                                propDesc.Status = AttributeStatus.Invalid;
+                                propDesc.Status = AttributeStatus.invalid;
                                 // On a conversion or set failure, the reported value is reset to
                                 // the current one so the caller sees what is really in force.
                                 propDesc.Value = prop.GetValue(instance, null).ToString();
@@ -371,7 +371,7 @@ namespace Ion.Services.Media.Audio
                         }
                         else
                         {
-                            propDesc.Status = AttributeStatus.ReadOnly;
+                            propDesc.Status = AttributeStatus.notwritable;
                         }
                         propDesc.Namespace = prop.ReflectedType.FullName;
                     }
@@ -421,7 +421,7 @@ namespace Ion.Services.Media.Audio
                     // property if that property is registered.
                     properties.ForEach(x =>
                     {
-                        if (x.Name == "BitRateQuality" && x.Status != AttributeStatus.Invalid)
+                        if (x.Name == "BitRateQuality" && x.Status != AttributeStatus.invalid)
                         {
                             string etherId = x.AlternateComponentName + "." + x.AlternateSubComponentName + ".bitrate";
                             PropertyDescription pd = m_SvcMgr.GetPropertyDescription(etherId);
@@ -1242,8 +1242,8 @@ namespace Ion.Services.Media.Audio
             if (family == BoardInfoBoardFamily.DiscoFamily && inputCount > 0 && !ConfigurationSettings.GetInstance().IsEmulator && !File.Exists("/dev/Max9867"))
             {
                 m_Logger.Log(TraceModule.TraceMedia, TraceLevel.Error, "AudioInputManagerService: Decoder not detected");
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Warning;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.AudioInputManagerInitializationFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 return;
             }
 
@@ -1271,7 +1271,7 @@ namespace Ion.Services.Media.Audio
                     // the loop stops at the first failure.
                     if (LibWrap.AudioInputManagerCreateInput(input.RemoteCpu.BoardId, input.RemoteCpu.CpuId, input.BoardInput, inputCreationMode) != 0)
                     {
-                        CpuManager.GetInstance().RebootBoard((int)input.RemoteCpu.BoardId, RebootInfo.OfflineConfigError);
+                        CpuManager.GetInstance().RebootBoard((int)input.RemoteCpu.BoardId, RebootInfo.AudioInputOutputError);
 
                         IonLogger.GetInstance().Log(TraceModule.TraceMedia, TraceLevel.Error, "Creation of audio input {0} on board:cpu {1}:{2} failed, Board rebooted",
                             input.BoardInput, input.RemoteCpu.BoardId, input.RemoteCpu.CpuId);
@@ -1886,16 +1886,16 @@ namespace Ion.Services.Media.Audio
                                         {
                                             if (oemId == BoardInfoOemId.LorvebexB)
                                             {
-                                                source.ChannelType = AudioChannelType.Mono;
+                                                source.ChannelType = AudioChannelType.MONO;
                                             }
                                             else
                                             {
-                                                source.ChannelType = AudioChannelType.MixDown;
+                                                source.ChannelType = AudioChannelType.Mixdown;
                                             }
                                         }
                                         else if (boardType == BoardInfoBoardType.DevelopmentF3)
                                         {
-                                            source.ChannelType = AudioChannelType.MixDown;
+                                            source.ChannelType = AudioChannelType.Mixdown;
                                             if (oemId == BoardInfoOemId.BrileDexBA)
                                             {
                                                 source.BitRate = 128000;

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -144,7 +145,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(
             ComponentAttributeName = "#.enabled",
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsExportable = false)]
@@ -157,7 +158,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.gain",
             MinValue=0, MaxValue=20,
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService")]
         public int Gain
@@ -190,7 +191,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.digitalgaindb",
             MinValue = 0, MaxValue = 30,
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsAttributeActiveProperty="HasDigitalGain")]
@@ -215,7 +216,7 @@ namespace Ion.Services.Media.Audio
   
         [PropertyAttribute(ComponentAttributeName = "#.decoder",
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService")]
         public string Decoder
@@ -255,7 +256,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.ptl",
             PossibleValues = "PtlPossibleValues", IsPossibleValuesDynamic=true,
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsAttributeActiveProperty = "PtlAvailable")]
@@ -288,7 +289,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.ptlio",
             PossibleValues = "PtlIoPossibleValues", IsPossibleValuesDynamic = true,
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsAttributeActiveProperty = "PtlAvailable")]
@@ -335,7 +336,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.ptlpushedstate",
             PossibleValues = "on,off",
             IsPublic = true,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsAttributeActiveProperty = "PtlAvailable")]
@@ -358,7 +359,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.codecs",
             IsPublic = false,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService")]
         public string Codecs
@@ -368,7 +369,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.connectiontype",
             IsPublic = false,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService")]
         public string ConnectionType
@@ -379,7 +380,7 @@ namespace Ion.Services.Media.Audio
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.rtspabsolutepath",
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsExportable = false,
@@ -394,7 +395,7 @@ namespace Ion.Services.Media.Audio
         [PropertyAttribute(ComponentAttributeName = "#.customname",
             IsPublic = true,
             MinSize = 0, MaxSize = 32,
-            ReadAccess = AccessLevel.LEVEL_USER_OP,
+            ReadAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService")]
         public string CustomName

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace Ion.Services.Media.Audio
 	[ServiceIdentifier("AudioOutputManagerService")]
 	[ServiceCategory("BF7CD907-9537-480c-A441-84572E816C25")]
 	[ServiceVersion("1.0")]
-	[HealthCheck("AudioOutputManagerService", "Audio Output Manager", "internalservice", "Internal Services", HealthCheckState.Normal)]
+	[HealthCheck("AudioOutputManagerService", "Audio Output Manager", "internalservice", "Internal Services", HealthCheckState.healthy)]
     [EventPublisher("AudioOutput/MediaChange")]
     public class AudioOutputManagerService : BaseService, IAudioOutputManager, IEventSubscribers
 	{
@@ -94,8 +95,8 @@ namespace Ion.Services.Media.Audio
 			}
 			catch
 			{
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.DatabaseNotInitialized);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
 				return false;
 			}
 			return true;
@@ -110,8 +111,8 @@ namespace Ion.Services.Media.Audio
 			{
 				if (!base.Initialize())
 				{
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitializationFailed);
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
 				}
 
@@ -121,22 +122,22 @@ namespace Ion.Services.Media.Audio
 					this.m_UnmanagedInst = OutputLibWrap.AudioOutputManagerCreate();
 					if (this.m_UnmanagedInst == IntPtr.Zero)
 					{
-						HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                        HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CreateHardwareObjectFailed);
+						HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                        HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                         return false;
 					} 
 				}
             }
             catch(Exception ex)
 			{
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitializationFailed);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
                 m_Logger.Log(TraceModule.MEDIA, "Initialization error", ex);
 				return false;
 			}
 
-			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Normal;
+			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 			return true;
 		}
 
@@ -237,7 +238,7 @@ namespace Ion.Services.Media.Audio
                     {
                         pdesc = new PropertyDescription(pName, null);
                     }
-                    pdesc.Status = AttributeStatus.NotSupported;
+                    pdesc.Status = AttributeStatus.notsupported;
                 }
                 catch
                 {
@@ -246,7 +247,7 @@ namespace Ion.Services.Media.Audio
                     {
                         pdesc = new PropertyDescription(pName, null);
                     }
-                    pdesc.Status = AttributeStatus.Fail;
+                    pdesc.Status = AttributeStatus.invalid;
                 }
 
                 properties.Add(pdesc);
@@ -301,10 +302,10 @@ namespace Ion.Services.Media.Audio
                     }
                     if (pInfo == null)
                     {
-                        propDesc.Status = AttributeStatus.NotSupported;
+                        propDesc.Status = AttributeStatus.notsupported;
                         continue;
                     }
-                    if (propDesc.Status != AttributeStatus.In_Progress && propDesc.Status != AttributeStatus.OK)
+                    if (propDesc.Status != AttributeStatus.inprogress && propDesc.Status != AttributeStatus.ok)
                     {
                         continue;
                     }
@@ -327,7 +328,7 @@ namespace Ion.Services.Media.Audio
                             if (!pInfo.GetValue(obj, null).Equals(val))
                             {
                                 pInfo.SetValue(obj, val, null);
-                                propDesc.Status = AttributeStatus.OK;
+                                propDesc.Status = AttributeStatus.ok;
 
                                 // Changed names are grouped per instance, keyed by its ToString,
                                 // so each output or decoder is reconfigured once with all its
@@ -355,16 +356,16 @@ namespace Ion.Services.Media.Audio
                             }
                             else
                             {
-                                propDesc.Status = AttributeStatus.NoChange;
+                                propDesc.Status = AttributeStatus.nochange;
                             }
                         }
                         catch (NotSupportedException)
                         {
-                            propDesc.Status = AttributeStatus.NotSupported;
+                            propDesc.Status = AttributeStatus.notsupported;
                         }
                         catch
                         {
-                            propDesc.Status = AttributeStatus.Fail;
+                            propDesc.Status = AttributeStatus.invalid;
                             // On failure the current value is written back so the caller sees what
                             // is still in effect.
                             propDesc.Value = pInfo.GetValue(obj, null).ToString();
@@ -373,7 +374,7 @@ namespace Ion.Services.Media.Audio
                     else
                     {
                         // it's read only
-                        propDesc.Status = AttributeStatus.Error;
+                        propDesc.Status = AttributeStatus.invalid;
                     }
                     propDesc.Namespace = pInfo.ReflectedType.FullName;
                 }
@@ -607,7 +608,7 @@ namespace Ion.Services.Media.Audio
 		/// </summary>
 		[Property(ComponentAttributeName = "#.count", 
 				IsPublic = false, 
-				ReadAccess = PropertyAccessLevel.Full,
+				ReadAccess = IonRole.Administrator,
 				HttpServiceName = "media",
 				ServiceName = "AudioOutputManagerService", 
 				IsExportable = false
@@ -1254,8 +1255,8 @@ namespace Ion.Services.Media.Audio
                 if (!File.Exists("/dev/Max9867"))
                 {
                     m_Logger.Log(TraceModule.MEDIA, TraceLevel.Error, "AudioOutputManagerService: Encoder not detected");
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Warning;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitializationFailed);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return;
                 }
             }
@@ -1292,7 +1293,7 @@ namespace Ion.Services.Media.Audio
                         // nor started, and no output is started.
                         if (!ConfigurationSettings.GetInstance().IsEmulator && OutputLibWrap.AudioOutputManagerCreateOutput(this.m_UnmanagedInst, audioOutInstance.RemoteCpu.BoardId, audioOutInstance.RemoteCpu.CpuId, audioOutInstance.BoardInput, creationMode) != 0)
                         {
-                            CpuManager.GetInstance().RebootBoard((int)audioOutInstance.RemoteCpu.BoardId, RebootInfo.AUDIO_MANAGER_CREATION_FAILED);
+                            CpuManager.GetInstance().RebootBoard((int)audioOutInstance.RemoteCpu.BoardId, RebootInfo.AudioInputOutputError);
                             IonLogger.GetInstance().Log(TraceModule.MEDIA, TraceLevel.Error, "Creation of audio output {0} on board:cpu {1}:{2} failed, Board rebooted",
                                 audioOutInstance.BoardInput,
                                 audioOutInstance.RemoteCpu.BoardId, audioOutInstance.RemoteCpu.CpuId);

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 
 using Ion.Framework;
@@ -53,7 +54,7 @@ namespace Ion.Services.Media.Audio
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override Boolean Enabled
         {
             get
@@ -98,7 +99,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.description",
             MinSize = 0, MaxSize = 255,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override String Description
         {
             get
@@ -113,7 +114,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.srcinput",
             ReadOnly = true,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override String SrcInput
         {
             get
@@ -130,7 +131,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.dstaddress",
             MinSize = 0, MaxSize = 15,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override String DstAddress
         {
             get
@@ -145,7 +146,7 @@ namespace Ion.Services.Media.Audio
 
         [PropertyAttribute(ComponentAttributeName = "#.dstport",
             MinValue = 1, MaxValue = 65535,
-            ReadAccess = AccessLevel.ANONYMOUS, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
+            ReadAccess = IonRole.User, HttpServiceName = HttpServerNames.MEDIA, ServiceName = MediaServiceIdentifiers.AudioInputManagerService, IsExportable = false)]
         public override UInt16 DstPort
         {
             get

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using Ion.Framework;
@@ -106,7 +107,7 @@ namespace Ion.Services.Media.Audio
 
         [Property(ComponentAttributeName = "#.enabled",
              IsPublic = true,
-             ReadAccess = RegisteredAccessLevel.ADMIN,
+             ReadAccess = IonRole.Administrator,
              HttpServiceName = "media",
              ServiceName = "AudioOutputManagerService",
              IsExportable = false)]
@@ -118,7 +119,7 @@ namespace Ion.Services.Media.Audio
 
         [Property(ComponentAttributeName = "#.backchannelcontrol",
            IsPublic = true,
-           ReadAccess = RegisteredAccessLevel.ADMIN,
+           ReadAccess = IonRole.Administrator,
            HttpServiceName = "media",
            ServiceName = "AudioOutputManagerService",
            IsExportable = false)]
@@ -130,7 +131,7 @@ namespace Ion.Services.Media.Audio
 
         [Property(ComponentAttributeName = "#.instance",
             IsPublic = true,
-            ReadAccess = RegisteredAccessLevel.ADMIN,
+            ReadAccess = IonRole.Administrator,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsExportable = false)]
@@ -155,7 +156,7 @@ namespace Ion.Services.Media.Audio
 
         [Property(ComponentAttributeName = "#.description",
             IsPublic = true,
-            ReadAccess = RegisteredAccessLevel.ADMIN,
+            ReadAccess = IonRole.Administrator,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsExportable = false,
@@ -169,7 +170,7 @@ namespace Ion.Services.Media.Audio
 
         [Property(ComponentAttributeName = "#.dstaddress",
             IsPublic = true,
-            ReadAccess = RegisteredAccessLevel.ADMIN,
+            ReadAccess = IonRole.Administrator,
             HttpServiceName = "media",
              ServiceName = "AudioOutputManagerService",
             IsExportable = false,
@@ -188,7 +189,7 @@ namespace Ion.Services.Media.Audio
              MaxValue = 65535,
              ComponentAttributeName = "#.dstport",
              IsPublic = true,
-             ReadAccess = RegisteredAccessLevel.ADMIN,
+             ReadAccess = IonRole.Administrator,
              HttpServiceName = "media",
              ServiceName = "AudioOutputManagerService",
              IsExportable = false)]
@@ -209,7 +210,7 @@ namespace Ion.Services.Media.Audio
 
         [Property(ComponentAttributeName = "#.dstoutput",
             IsPublic = true,
-            ReadAccess = RegisteredAccessLevel.ADMIN,
+            ReadAccess = IonRole.Administrator,
             HttpServiceName = "media",
             ServiceName = "AudioOutputManagerService",
             IsExportable = false)]

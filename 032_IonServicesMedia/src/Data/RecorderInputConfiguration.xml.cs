@@ -25,7 +25,7 @@ namespace Ion.Services.Media.Data
 		        this.GenericConfigurationGuard<bool>("UseGlobalRetentionTime", true);
 
 		        // A missing value is first stored as empty. Only on a later load does an empty
-		        // value become RecordMode.Disable.
+		        // value become RecordMode.NotRecorded.
 		        if (this["RecordAlarmModeOnContinuousRecording"] == null)
 		        {
 		            using (var scope = new TransactionScope(TransactionScopeOption.Required))
@@ -49,7 +49,7 @@ namespace Ion.Services.Media.Data
 		                    {
 		                        throw new Exception("Unable to enroll RecordAlarmModeOnContinuousRecording");
 		                    }
-		                    this["RecordAlarmModeOnContinuousRecording"] = RecordMode.Disable;
+		                    this["RecordAlarmModeOnContinuousRecording"] = RecordMode.NotRecorded;
 		                    scope.Complete();
 		                }
 		            }

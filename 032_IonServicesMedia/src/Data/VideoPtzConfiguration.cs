@@ -33,7 +33,7 @@ namespace Ion.Services.Media.Data
                     {
                         throw new Exception("");
                     }
-                    base["ControlProtocol"] = PtzProtocol.None.ToString();
+                    base["ControlProtocol"] = PtzProtocol.none.ToString();
                     ts.Complete();
                 }
                 else if (string.IsNullOrEmpty(Convert.ToString(base["ControlProtocol"])))
@@ -43,7 +43,7 @@ namespace Ion.Services.Media.Data
                     {
                         throw new Exception("");
                     }
-                    base["ControlProtocol"] = PtzProtocol.None.ToString();
+                    base["ControlProtocol"] = PtzProtocol.none.ToString();
                     ts.Complete();
                 }
 

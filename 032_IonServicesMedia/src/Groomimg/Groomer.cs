@@ -324,7 +324,7 @@ namespace Ion.Services.Media.Groomimg {
               DoChronologicalGrooming(curSize, maxSize);
               break;
             }
-          case RecorderGroomingMethod.Retention: {
+          case RecorderGroomingMethod.RetentionTime: {
               // Strict deletions run first and change the index, so sizes are read again before
               // the overflow pass.
               DoStrictRetentionGrooming();

@@ -7,7 +7,7 @@ using Ion.Framework.Service;
 
 namespace Ion.Services.Media.JpegUpload
 {
-	[HealthCheck("JpegUploadService", "JPEG Image Upload Service", "internalservice", "Internal Services", HealthCheckState.Good)]
+	[HealthCheck("JpegUploadService", "JPEG Image Upload Service", "internalservice", "Internal Services", HealthCheckState.healthy)]
 	[ServiceVersion("1.0")]
 	[ServiceIdentifier("JpegUploadService")]
 	[ServiceConfiguration("Ion.Services.Media.Data.JpegUploadServiceConfiguration, Ion.Services.Media")]

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -22,7 +23,7 @@ namespace Ion.Services.Media.JpegUpload
 	[ServiceCategory("9F6B3F98-B25A-4708-BB26-75D79E223A33")]
 	[ServiceVersion("1.0")]
 	[ServiceConfiguration("Ion.Services.Media.Data.JpegUploadServiceConfiguration, Ion.Services.Media")]
-	[HealthCheck("JpegUploadService", "JPEG Image Upload Service", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+	[HealthCheck("JpegUploadService", "JPEG Image Upload Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	public sealed class JpegUploadService : BaseService,
 		IJpegUpload, IEventSubscribers
 	{
@@ -62,8 +63,8 @@ namespace Ion.Services.Media.JpegUpload
 			{
 				// If the configuration cannot be loaded, health is marked critical and
 				// initialization reports failure.
-				Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Framework.HealthCheckState.Critical;
-				Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, Framework.HealthCheckErrorCode.CannotInitializeDatabase);
+				Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Framework.HealthCheckState.critical;
+				Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, Framework.HealthCheckErrorCode.database_creation_failure);
 				return false;
 			}
 			return true;
@@ -77,13 +78,13 @@ namespace Ion.Services.Media.JpegUpload
 			}
 			catch (Exception e)
 			{
-				Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Framework.HealthCheckState.Critical;
-				Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, Framework.HealthCheckErrorCode.CanNotCreateResource);
+				Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Framework.HealthCheckState.critical;
+				Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, Framework.HealthCheckErrorCode.initialization);
 				m_Logger.Log(TraceModule.TRC_VIDEO_JPEG, "Initialization error", e);
 				return false;
 			}
 			// Health becomes Ok only after the base initialization succeeds.
-			Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Framework.HealthCheckState.Ok;
+			Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Framework.HealthCheckState.healthy;
 			return true;
 		}
 
@@ -106,7 +107,7 @@ namespace Ion.Services.Media.JpegUpload
 			return (ProductManager.GetInstance().IsFeatureSupported("jpeg.upload")) ?? false;
 		}
 
-		[Framework.Property(ComponentAttributeName = "#.enabled", ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public override bool Enabled {
 			get {
 				return Convert.ToBoolean(m_Configuration["Enabled"]);
@@ -121,7 +122,7 @@ namespace Ion.Services.Media.JpegUpload
 					StopUploadThread();
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.ftpserveraddress", ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive", MaxSize = 1024)]
+		[Framework.Property(ComponentAttributeName = "#.ftpserveraddress", ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive", MaxSize = 1024)]
 		public string FtpServerAddress
 		{
 			get
@@ -133,7 +134,7 @@ namespace Ion.Services.Media.JpegUpload
 				m_Configuration["FtpServerAddress"] = value;
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.ftpserverport", MinValue = 1, MaxValue = 65535, DefaultValue = 21, ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.ftpserverport", MinValue = 1, MaxValue = 65535, DefaultValue = 21, ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public UInt16 FtpServerPort
 		{
 			get
@@ -149,7 +150,7 @@ namespace Ion.Services.Media.JpegUpload
 				m_Configuration["FtpServerPort"] = value;
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.ftpserverfolder", MinSize = 0, MaxSize = 256, ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.ftpserverfolder", MinSize = 0, MaxSize = 256, ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public string FtpServerFolder
 		{
 			get
@@ -165,7 +166,7 @@ namespace Ion.Services.Media.JpegUpload
 				m_Configuration["FtpServerFolder"] = value;
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.ftpusername", MinSize = 0, MaxSize = 32, ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.ftpusername", MinSize = 0, MaxSize = 32, ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public string FtpUsername
 		{
 			get
@@ -177,7 +178,7 @@ namespace Ion.Services.Media.JpegUpload
 				m_Configuration["FtpUsername"] = value;
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.ftppassword", IsPassword = true, MaxSize = 32, ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.ftppassword", IsPassword = true, MaxSize = 32, ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public string FtpPassword
 		{
 			get
@@ -200,7 +201,7 @@ namespace Ion.Services.Media.JpegUpload
 				m_Configuration["FtpPassword"] = value;
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.uploadinterval", MinValue = 10, MaxValue = 3600, DefaultValue = 60, MeasuringUnit = "seconds", ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.uploadinterval", MinValue = 10, MaxValue = 3600, DefaultValue = 60, MeasuringUnit = "seconds", ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public int UploadInterval
 		{
 			get
@@ -216,7 +217,7 @@ namespace Ion.Services.Media.JpegUpload
 				m_Configuration["UploadInterval"] = value;
 			}
 		}
-		[Framework.Property(ComponentAttributeName = "#.previousimagestokeep", MinValue = 0, MaxValue = 100, ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.previousimagestokeep", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public uint PreviousImagesToKeep
 		{
 			get
@@ -233,7 +234,7 @@ namespace Ion.Services.Media.JpegUpload
 			}
 		}
 
-		[Framework.Property(ComponentAttributeName = "#.jpegmode", PossibleValues = "JpegModePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = ClearanceLevel.Basic, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
+		[Framework.Property(ComponentAttributeName = "#.jpegmode", PossibleValues = "JpegModePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, HttpServiceName="media", ServiceName="JpegUploadService", IsAttributeActiveProperty="IsAttributeActive")]
 		public string JpegMode
 		{
 			get
@@ -541,7 +542,7 @@ namespace Ion.Services.Media.JpegUpload
 							{
 								jpegBuffer = new MediaBufferCallbackBuffer();
 								m_Buffers[videoInputName] = jpegBuffer;
-								m_VideoInputManager.RequestStream(videoInputName, VideoSourceType.Image, 0);
+								m_VideoInputManager.RequestStream(videoInputName, VideoSourceType.mjpeg, 0);
 								if (JpegModeEnum == JpegUploadJpegMode.JpegUploadOptimized)
 								{
 									m_VideoInputManager.SetFtpJpegMode(videoInputName, true);
@@ -635,7 +636,7 @@ namespace Ion.Services.Media.JpegUpload
 			{
 				// Optimized mode is switched off before each image stream request is released.
 				m_VideoInputManager.SetFtpJpegMode(keys[i], false);
-				m_VideoInputManager.RequestStream(keys[i], VideoSourceType.Image, 0);
+				m_VideoInputManager.RequestStream(keys[i], VideoSourceType.mjpeg, 0);
 				m_Buffers.Remove(keys[i]);
 			}
 		}

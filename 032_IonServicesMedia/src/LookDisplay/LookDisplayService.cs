@@ -25,7 +25,7 @@ namespace Ion.Services.Media.LookDisplay
     [ServiceCategory("D1609C00-5D68-45A6-8B16-BBBD3DD25883")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.LookDisplayServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("SimpleMediaIndexService", "LookDisplay", "internalservice", "Internal Services", HealthCheckState.Ok)]
+    [HealthCheck("SimpleMediaIndexService", "LookDisplay", "internalservice", "Internal Services", HealthCheckState.healthy)]
     public class LookDisplayService : BaseService, IEventSubscribers
     {
         #region Fields
@@ -124,17 +124,17 @@ namespace Ion.Services.Media.LookDisplay
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigurationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return (false);
             }
             try
             {
                 // Moves an Ok health state to Alerted; the failure of this step is ignored because
                 // the database setup has already succeeded.
-                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Ok)
+                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.healthy)
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Alerted;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
                 }
             }
             catch { }
@@ -151,14 +151,14 @@ namespace Ion.Services.Media.LookDisplay
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializingError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.MODULE_SYSTEM, "Initialization error", e);
                 return (false);
             }
-            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Ok)
+            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.healthy)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Alerted;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
             }
 
             return (true);
@@ -367,29 +367,29 @@ namespace Ion.Services.Media.LookDisplay
                     m_FwUpdateError = false;
                     m_FwUpdate = true;
 
-                    if (stage == FirmwareInstallCode.ChecksumOk)
+                    if (stage == FirmwareInstallCode.ValidationStarted)
                     {
                         m_FwUpdateProgress = 10;
                     }
-                    else if (stage == FirmwareInstallCode.FoundValidFiles)
+                    else if (stage == FirmwareInstallCode.ValidationCompatibilityPassed)
                     {
                         m_FwUpdateProgress = 19;
                     }
-                    else if (stage == FirmwareInstallCode.Uncompressing)
+                    else if (stage == FirmwareInstallCode.ValidationRequirementPassed)
                     {
                         m_FwUpdateProgress = 20;
                     }
-                    else if (stage == FirmwareInstallCode.Unpacking)
+                    else if (stage == FirmwareInstallCode.ValidationComplete)
                     {
                         m_FwUpdateProgress = 30;
                     }
-                    else if (stage == FirmwareInstallCode.InstallProgress)
+                    else if (stage == FirmwareInstallCode.SlaveInstallStarted)
                     {
                         // Install progress is fitted into the 30 to 100 range: 50% gives 30 + 35 =
                         // 65. Integer division rounds down.
                         m_FwUpdateProgress = 30 + (((progress * 70) / 100));
                     }
-                    else if (stage == FirmwareInstallCode.Complete)
+                    else if (stage == FirmwareInstallCode.UpdateSuccess)
                     {
                         m_FwUpdateProgress = 100;
                         // Completion ends the update state; the 100 is kept only as the last

@@ -582,7 +582,7 @@ namespace Ion.Services.Media.Point_to_Point
             int index = 0;
             foreach (PropertyName propertyName in propertyNames)
             {
-                if (propertyDescriptionList[index].Status == AttributeStatus.Updated)
+                if (propertyDescriptionList[index].Status == AttributeStatus.ok)
                 {
                     PropertyInfo propertyInfo = GetType().GetProperty(propertyName.Name);
                     if (propertyInfo != null && propertyInfo.CanWrite)

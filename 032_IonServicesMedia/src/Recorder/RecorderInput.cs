@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -206,7 +207,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.encoderrecorded", PossibleValues = "EncoderRecordedPossibleValues",
-            IsPossibleValuesDynamic = true, ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media",
+            IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, HttpServiceName = "media",
             ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public string EncoderRecorded
         {
@@ -251,7 +252,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.recordmode", IsPossibleValuesDynamic = true, PossibleValues = "InputRecordModePossibleValues",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public RecordMode InputRecordMode
         {
             // The parse ignores case and throws if the stored value is null or not a RecordMode
@@ -322,7 +323,7 @@ namespace Ion.Services.Media.Recorder
             get { return m_Recording.CurrentlyRecorded != RecordMode.NotRecorded; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.recordingstarted", ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media",
+        [PropertyAttribute(ComponentAttributeName = "#.recordingstarted", ReadAccess = IonRole.User, HttpServiceName = "media",
             ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool InputRecordingStarted
         {
@@ -331,14 +332,14 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.recordingmode", ReadOnly = true,
-            ReadAccess = PropertyAccessLevel.Admin, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public RecordMode InputRecordingMode
         {
             get { return m_Recording.CurrentlyRecorded; }
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.isready", IsPublic = false, ReadOnly = true,
-            ReadAccess = PropertyAccessLevel.Admin, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool IsReady
         {
             get { return m_Sources.IsReady; }
@@ -350,7 +351,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.ioinputsource", IsPossibleValuesDynamic = true, PossibleValues = "IOInputSourceValues",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public string IOInputSource
         {
             get { return m_Configuration["IOInputSource"] as String; }
@@ -392,7 +393,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.ioinputstate", PossibleValues = "On,Off",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public RecorderService.InputPinState IOInputState
         {
             // The parse ignores case and throws if the stored value is missing or is not an
@@ -407,7 +408,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.retentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public uint RetentionTime
         {
             get { return Convert.ToUInt32(m_Configuration["RetentionTime"]); }
@@ -420,7 +421,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.strictretentiontime",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool StrictRetentionTime
         {
             get { return Convert.ToBoolean(m_Configuration["StrictRetentionTime"]); }
@@ -433,7 +434,7 @@ namespace Ion.Services.Media.Recorder
 
 
         [PropertyAttribute(ComponentAttributeName = "#.muteaudio",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool MuteAudio
         {
             get { return Convert.ToBoolean(m_Configuration["MuteAudio"]); }
@@ -452,7 +453,7 @@ namespace Ion.Services.Media.Recorder
 
         
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingpostdurationenabled",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool EventRecordingPostDurationEnabled
         {
             get { return Convert.ToBoolean(m_Configuration["EventRecordingPostDurationEnabled"]); }
@@ -470,7 +471,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingpostduration", PossibleValues = "EventRecordingPostDurationPossibleValues",
-            IsPossibleValuesDynamic = true, MeasuringUnit = "sec", ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            IsPossibleValuesDynamic = true, MeasuringUnit = "sec", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public uint EventRecordingPostDuration
         {
             get { return Convert.ToUInt32(m_Configuration["EventRecordingPostDuration"]); }
@@ -498,7 +499,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingpredurationenabled",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool EventRecordingPreDurationEnabled
         {
             get { return Convert.ToBoolean(m_Configuration["EventRecordingPreDurationEnabled"]); }
@@ -532,14 +533,14 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingpreactive", ReadOnly = true,
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool IsEventRecordingPreActive
         {
             get { return m_Recording.PreRecordingActive; }
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingpreduration", MinValue = 10, MaxValue = 180,
-            MeasuringUnit = "sec", ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            MeasuringUnit = "sec", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public uint EventRecordingPreDuration
         {
             get { return Convert.ToUInt32(m_Configuration["EventRecordingPreDuration"]); }
@@ -552,7 +553,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.useglobalretentiontime",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool UseGlobalRetentionTime
         {
             get { return Convert.ToBoolean(m_Configuration["UseGlobalRetentionTime"]); }
@@ -565,7 +566,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.recordalarmmodeoncontinuousrecording",
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public RecordMode RecordAlarmModeOnContinuousRecording
         {
             // The parse ignores case and throws on a missing or unknown stored name.
@@ -592,7 +593,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.videosourceindex", MinValue = 1, MaxValue = 4,
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public uint VideoSourceIndex
         {
             get { return Convert.ToUInt32(m_Configuration["VideoSourceIndex"]); }
@@ -624,7 +625,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingpreencoderrecorded", PossibleValues = "EncoderRecordedPossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public string EventRecordingPreEncoderRecorded
         {
             get
@@ -647,7 +648,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.eventrecordingprevideoSourceindex", MinValue = 1, MaxValue = 4, IsPublic = false,
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public uint EventRecordingPreVideoSourceIndex
         {
             get { return Convert.ToUInt32(m_Configuration["EventRecordingPreVideoSourceIndex"]); }
@@ -675,13 +676,13 @@ namespace Ion.Services.Media.Recorder
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.videosourcetype", ReadOnly = true,
-            ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public VideoSourceType VideoSourceType
         {
             get { return m_Sources.VideoSourceType; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.associatedmetadata", ReadAccess = PropertyAccessLevel.Media, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 4000)]
+        [PropertyAttribute(ComponentAttributeName = "#.associatedmetadata", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 4000)]
         public string AssociatedMetadata
         {
             get { return Convert.ToString(m_Configuration["AssociatedMetadata"]); }
@@ -962,7 +963,7 @@ namespace Ion.Services.Media.Recorder
                         m_Recorder.SynchronizeEventStates();
                     }
                         // on connection lost
-                    else if (connStatus != ConnectionStatus.Pending)
+                    else if (connStatus != ConnectionStatus.Starting)
                     {
                         m_Recording.StopRecording(InputRecordMode, InputRecordMode);
                     }

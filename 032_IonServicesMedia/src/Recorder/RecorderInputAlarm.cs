@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 
@@ -103,7 +104,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets the alarm id to use to start/stop recording
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.alarmid", ReadOnly = true, ReadAccess = ComponentAttributeAccessRights.Read, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+        [PropertyAttribute(ComponentAttributeName = "#.alarmid", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public Int32 AlarmId
         {
             get { return Convert.ToInt32(m_Configuration["AlarmId"]); }
@@ -121,7 +122,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets the id of the recording input referenced by this object
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.recordinginputid", ReadOnly = true, ReadAccess = ComponentAttributeAccessRights.Read, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+        [PropertyAttribute(ComponentAttributeName = "#.recordinginputid", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public Int32 RecordingInputId
         {
             get { return Convert.ToInt32(m_Configuration["RecordingInputId"]); }
@@ -130,7 +131,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets/Sets the alarm source to watch for (video input)
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.alarmsourcefilter", ReadAccess = ComponentAttributeAccessRights.Read, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive", MaxSize = 1024)]
+        [PropertyAttribute(ComponentAttributeName = "#.alarmsourcefilter", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive", MaxSize = 1024)]
         public string AlarmSourceFilter
         {
             get { return Convert.ToString(m_Configuration["AlarmSourceFilter"]); }
@@ -140,7 +141,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets/Sets the alarm source 2 to watch for (detection/tracking id)
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.alarmsourcefilter2", ReadAccess = ComponentAttributeAccessRights.Read, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive", MaxSize = 1024)]
+        [PropertyAttribute(ComponentAttributeName = "#.alarmsourcefilter2", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive", MaxSize = 1024)]
         public string AlarmSourceFilter2
         {
             get { return Convert.ToString(m_Configuration["AlarmSourceFilter2"]); }
@@ -150,7 +151,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets/Sets whether to filter on alarm source or not
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.filteronalarmsource", ReadAccess = ComponentAttributeAccessRights.Read, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+        [PropertyAttribute(ComponentAttributeName = "#.filteronalarmsource", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool FilterOnAlarmSource
         {
             get { return Convert.ToBoolean(m_Configuration["FilterOnAlarmSource"]); }
@@ -160,7 +161,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets/Sets the value of the alarm on
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.alarmonvalue", ReadAccess = ComponentAttributeAccessRights.Read, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.alarmonvalue", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive", MaxSize = 32)]
         public string AlarmOnValue
         {
             get { return Convert.ToString(m_Configuration["AlarmOnValue"]); }
@@ -198,7 +199,7 @@ namespace Ion.Services.Media.Recorder
         {
             get
             {
-                return m_Alarm?.Type ?? AlarmType.AlarmTypeUndefined;
+                return m_Alarm?.Type ?? AlarmType.unknown;
             }
         }
 
@@ -293,7 +294,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Gets/Sets whether alarm is current triggered on or not
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.isactive", ReadOnly = true, ReadAccess = ComponentAttributeAccessRights.Anonymous, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
+        [PropertyAttribute(ComponentAttributeName = "#.isactive", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsAttributeActiveProperty = "IsAttributeActive")]
         public bool IsActive
         {
             get { return m_IsActive; }
@@ -402,31 +403,31 @@ namespace Ion.Services.Media.Recorder
         /// <param name="activeRecordModes">Active record modes to use</param>
         public void ConfigureForRecordMode(string videoInputId, RecordMode activeRecordModes)
         {
-            bool enable = RecordMode != RecordMode.RECORD_MODE_NONE && activeRecordModes.HasFlag(RecordMode);
-            m_CascadingRecordModes = RecordMode.RECORD_MODE_NONE;
+            bool enable = RecordMode != RecordMode.NotRecorded && activeRecordModes.HasFlag(RecordMode);
+            m_CascadingRecordModes = RecordMode.NotRecorded;
             if (enable)
             {
                 Enabled = true;
                 switch (AlarmType)
                 {
-                case AlarmType.AlarmTypeEventLogRule:
-                case AlarmType.AlarmTypeMotionPlugin:
+                case AlarmType.eventlogrule:
+                case AlarmType.motion:
                     break;
 
-                case AlarmType.AlarmTypeTrackingTargetDetected:
-                case AlarmType.AlarmTypeANPRPlateOCRDetected:
+                case AlarmType.trackingtargetdetected:
+                case AlarmType.anprplateocrdetected:
                     this.AlarmSourceFilter = videoInputId;
                     this.FilterOnAlarmSource = Alarm?.FilterOnSourceValue ?? false;
                     break;
 
-                case AlarmType.AlarmTypeRecordingAnalyticMetadata:
+                case AlarmType.recordinganalyticmetadata:
                     this.AlarmSourceFilter = videoInputId;
                     // Filter on source id (heatmap name, event id, etc.).
                     this.AlarmSourceFilter2 = Alarm?.AlarmUniqueId ?? string.Empty;
                     this.FilterOnAlarmSource = Alarm?.FilterOnSourceValue ?? false;
                     break;
 
-                case AlarmType.AlarmTypeBoardIOState:
+                case AlarmType.io:
                     this.AlarmSourceFilter = string.Empty;
                     this.AlarmSourceFilter2 = string.Empty;
                     this.FilterOnAlarmSource = false;
@@ -485,26 +486,26 @@ namespace Ion.Services.Media.Recorder
         {
             switch (alarmType)
             {
-            case AlarmType.AlarmTypeANPRPlateOCRDetected:
+            case AlarmType.anprplateocrdetected:
                 return RecordMode.RECORD_MODE_ANPR;
 
-            case AlarmType.AlarmTypeTrackingTargetDetected:
+            case AlarmType.trackingtargetdetected:
                 return RecordMode.RECORD_MODE_VCA;
 
-            case AlarmType.AlarmTypeEventLogRule:
+            case AlarmType.eventlogrule:
                 return RecordMode.RECORD_MODE_STRUCTURED_APPLICATION_DATA;
 
-            case AlarmType.AlarmTypeRecordingAnalyticMetadata:
+            case AlarmType.recordinganalyticmetadata:
                 return RecordMode.RECORD_MODE_ANALYTIC_META_DATA;
 
-            case AlarmType.AlarmTypeMotionPlugin:
-                return RecordMode.RECORD_MODE_CONTINUOUS;
+            case AlarmType.motion:
+                return RecordMode.RecordContinuous;
 
-            case AlarmType.AlarmTypeBoardIOState:
-                return RecordMode.RECORD_MODE_BOARD_IO;
+            case AlarmType.io:
+                return RecordMode.RecordOnIOEvent;
 
             default:
-                return RecordMode.RECORD_MODE_NONE;
+                return RecordMode.NotRecorded;
             }
         }
         #endregion

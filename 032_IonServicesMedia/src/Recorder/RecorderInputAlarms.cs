@@ -356,7 +356,7 @@ namespace Ion.Services.Media.Recorder
         {
             lock(m_LockObject)
             {
-                var ioRecordingAlarm = FindAlarmByRecordModeCore(RecordMode.RECORD_MODE_CONTINUOUS);
+                var ioRecordingAlarm = FindAlarmByRecordModeCore(RecordMode.RecordContinuous);
                 if (ioRecordingAlarm != null)
                 {
                     ioRecordingAlarm.AlarmSourceFilter = ioInputSource;
@@ -373,7 +373,7 @@ namespace Ion.Services.Media.Recorder
         {
             lock(m_LockObject)
             {
-                var ioRecordingAlarm = FindAlarmByRecordModeCore(RecordMode.RECORD_MODE_CONTINUOUS);
+                var ioRecordingAlarm = FindAlarmByRecordModeCore(RecordMode.RecordContinuous);
                 if (ioRecordingAlarm != null)
                 {
                     ioRecordingAlarm.AlarmOnValue = Convert.ToString(ioInputState).ToLower();

@@ -99,21 +99,21 @@ namespace Ion.Services.Media.Recorder
         {
             var activateRecording = false;
             var activatePreRecording = false;
-            var remainingModes = RecordMode.Reset;
+            var remainingModes = RecordMode.NotRecorded;
 
             // If source not ready or already deleted...
             if (!m_Sources.IsReady)
             {
-                return RecordMode.Reset;
+                return RecordMode.NotRecorded;
             }
 
             lock (m_LockObject)
             {
                 // Filter report modes not enabled
                 recordMode &= inputRecordMode;
-                if (recordMode == RecordMode.Reset)
+                if (recordMode == RecordMode.NotRecorded)
                 {
-                    return RecordMode.Reset;
+                    return RecordMode.NotRecorded;
                 }
 
                 // Filter report modes already active
@@ -122,11 +122,11 @@ namespace Ion.Services.Media.Recorder
                     m_Logger.LogOnce(TraceModule.SERVICE_MEDIA, TraceLevel.INFORMATION, new TimeSpan(24, 0, 0),
                         "RecorderInput::StartRecording - Input: {0} already in {1}", m_Sources.FriendlyName,
                         recordMode);
-                    return RecordMode.Reset;
+                    return RecordMode.NotRecorded;
                 }
 
                 // If recording not already started...
-                if (CurrentlyRecorded == RecordMode.Reset)
+                if (CurrentlyRecorded == RecordMode.NotRecorded)
                 {
                     m_Logger.Log(TraceModule.SERVICE_MEDIA, TraceLevel.INFORMATION,
                         "RecorderInput::StartRecording - Activate recording for input: {0}", m_Sources.FriendlyName);
@@ -141,7 +141,7 @@ namespace Ion.Services.Media.Recorder
                     if (PreRecordingActive)
                     {
                         // Only when recording needed
-                        if ((recordMode & ~RecordMode.EdgePreRecording) != RecordMode.Reset)
+                        if ((recordMode & ~RecordMode.EdgePreRecording) != RecordMode.NotRecorded)
                         {
                             var preRecordingBoundaryTimestampMs = 0UL;
                             // The pre-buffer is cut at the first I-frame of the main recording, so
@@ -234,13 +234,13 @@ namespace Ion.Services.Media.Recorder
             {
                 // Filter report modes not enabled
                 recordMode &= inputRecordMode;
-                if (recordMode == RecordMode.Reset)
+                if (recordMode == RecordMode.NotRecorded)
                 {
                     return;
                 }
 
                 // Filter modes not active
-                if ((recordMode & CurrentlyRecorded) == RecordMode.Reset)
+                if ((recordMode & CurrentlyRecorded) == RecordMode.NotRecorded)
                 {
                     return;
                 }
@@ -256,7 +256,7 @@ namespace Ion.Services.Media.Recorder
                 // XOR with the intersection clears exactly the stopped bits. For example, active
                 // A|B minus A leaves B.
                 CurrentlyRecorded ^= recordMode & CurrentlyRecorded;
-                PendingStopped = RecordMode.Reset;
+                PendingStopped = RecordMode.NotRecorded;
             }
 
             // Runs even when some modes are still active. StartPreRecording then does nothing,
@@ -289,7 +289,7 @@ namespace Ion.Services.Media.Recorder
             lock (m_LockObject)
             {
                 var updatedMode = m_CurrentlyRecorded & ~stoppingMode;
-                if (updatedMode != RecordMode.Reset)
+                if (updatedMode != RecordMode.NotRecorded)
                 {
                     // Other modes remain, so the given ones are dropped immediately and recording
                     // continues.
@@ -358,8 +358,8 @@ namespace Ion.Services.Media.Recorder
                 if (!PreRecordingActive
                     && m_Sources.IsPreRecordingReady
                     && m_Sources.PreRecorderInputId != -1
-                    && (m_Sources.InputRecordMode & ~RecordMode.EdgePreRecording) != RecordMode.Reset
-                    && CurrentlyRecorded == RecordMode.Reset)
+                    && (m_Sources.InputRecordMode & ~RecordMode.EdgePreRecording) != RecordMode.NotRecorded
+                    && CurrentlyRecorded == RecordMode.NotRecorded)
                 {
                     m_Logger.Log(TraceModule.SERVICE_MEDIA, TraceLevel.VERBOSE, "PreRecording: start");
 
@@ -444,7 +444,7 @@ namespace Ion.Services.Media.Recorder
         {
             // Removes pending modes that are still active, then clears the pending set.
             CurrentlyRecorded = CurrentlyRecorded ^ (CurrentlyRecorded & PendingStopped);
-            PendingStopped = RecordMode.Reset;
+            PendingStopped = RecordMode.NotRecorded;
         }
 
         public void TriggerFileClose()

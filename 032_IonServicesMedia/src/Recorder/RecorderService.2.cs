@@ -46,7 +46,7 @@ namespace Ion.Services.Media.Recorder
     [ServiceCategory( "A9727246-98DF-4d03-84E7-2E3C916D7D42" )]
     [ServiceConfiguration( "Ion.Services.Media.Data.RecorderServiceConfiguration, Ion.Services.Media" )]
     [EventPublisher( "System/ArchiveStorageInitialized" )]
-    [HealthCheck( "RecorderService", "Recorder", "internalservice", "Internal Services", HealthCheckState.Undefined )]
+    [HealthCheck( "RecorderService", "Recorder", "internalservice", "Internal Services", HealthCheckState.unknown )]
     public partial class RecorderService : BaseService, IMediaRecorder, IEventSubscribers, IStatisticProviders, IRecordingStorage
     {
         /// <summary>

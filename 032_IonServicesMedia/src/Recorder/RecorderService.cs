@@ -42,7 +42,7 @@ namespace Ion.Services.Media.Recorder
     [ServiceCategory("A9727246-98DF-4d03-84E7-2E3C916D7D42")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.RecorderServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("RecorderService", "Recorder", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("RecorderService", "Recorder", "internalservice", "Internal Services", HealthCheckState.unknown)]
     [EventPublisher("System/ArchiveStorageInitialized")]
     public partial class RecorderService : BaseService, Ion.Services.Media.Common.IMediaRecorder, IService, IEventSubscribers, IStatisticProviders, IRecordingStorage, IStorageObserver
     {
@@ -80,7 +80,7 @@ namespace Ion.Services.Media.Recorder
 
         // Enumerator defining the states of the recorder
         private int m_RecorderInitThreadId = -1;
-        private RecorderStatus m_RecorderState = RecorderStatus.MediaRecorderServiceNotAvailable;
+        private RecorderStatus m_RecorderState = RecorderStatus.StorageNotAvailable;
 
         public enum AlarmState
         {
@@ -206,7 +206,7 @@ namespace Ion.Services.Media.Recorder
             return ProductManager.GetInstance().IsFeatureSupported("video.recorder").GetValueOrDefault();
         }
 
-        [Property(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = PropertyAccessRight.Anonymous,
+        [Property(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "RecorderService")]
         public override bool Enabled
         {
@@ -315,10 +315,10 @@ namespace Ion.Services.Media.Recorder
                 {
                     // With the asset archiver feature, each explicit profile percentage is capped
                     // at half the default video threshold, while "Auto" passes through unchanged.
-                    archiveProfiles = ClampArchiveProfilesPercent(archiveProfiles, ArchiveConfiguration.DefaultArchiveThreshold(RecorderType.VIDEO) / 2);
+                    archiveProfiles = ClampArchiveProfilesPercent(archiveProfiles, ArchiveConfiguration.DefaultArchiveThreshold(RecorderType.Media) / 2);
                 }
 
-                m_ArchiveConfiguration = new ArchiveConfiguration(RecorderType.VIDEO, archiveProfiles, ArchiveDirectoryName);
+                m_ArchiveConfiguration = new ArchiveConfiguration(RecorderType.Media, archiveProfiles, ArchiveDirectoryName);
 
                 // If the default path is specified in the configuration we check that it is consistant
                 // with the profiles or we just rewrite it
@@ -373,8 +373,8 @@ namespace Ion.Services.Media.Recorder
             catch (Exception ex)
             {
                 m_Logger.Log(TraceModule.MODULE_MEDIA, TraceLevel.Error, "Exception in InitializeDatabase : {0}", ex.ToString());
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.RecorderInitializationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
                 return false;
             }
@@ -382,9 +382,9 @@ namespace Ion.Services.Media.Recorder
             try
             {
                 // Update the HealthCheck after initialize the database
-                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Unknown)
+                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.unknown)
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Corrected;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                 }
             }
             catch { }
@@ -401,11 +401,11 @@ namespace Ion.Services.Media.Recorder
                 Persist(null);
             }
 
-            EventManagerArgs args = new EventManagerArgs(RecorderType.VIDEO.ToString());
-            args["source"] = RecorderType.VIDEO.ToString();
+            EventManagerArgs args = new EventManagerArgs(RecorderType.Media.ToString());
+            args["source"] = RecorderType.Media.ToString();
             args["state"] = RecorderStatus.ActiveStorageChanged.ToString();
             args["archive"] = m_ArchiveConfiguration.ActiveArchiveProfile != null ? m_ArchiveConfiguration.ActiveArchiveProfile.ArchiveBasePath : string.Empty;
-            RaiseEvent(RecorderType.VIDEO.ToString(), "Recorder/RecorderStatusChanged", args);
+            RaiseEvent(RecorderType.Media.ToString(), "Recorder/RecorderStatusChanged", args);
         }
 
         /*
@@ -486,16 +486,16 @@ namespace Ion.Services.Media.Recorder
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failure;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceCheckFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 m_Logger.Log(TraceModule.MODULE_MEDIA, "Initialization error", e);
                 return false;
             }
 
             // Update the HealthCheck after initialize the database
-            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Unknown)
+            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.unknown)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Corrected;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             }
 
             BoardInfoWrapper.OnSystemBooted += BoardInfoWrapper_OnSystemBooted;
@@ -683,7 +683,7 @@ namespace Ion.Services.Media.Recorder
             {
                 foreach (string filename in filesToLock)
                 {
-                    if (m_ArchiveIndex.OnFileUserLockUpdated(filename, LockState.LOCKED))
+                    if (m_ArchiveIndex.OnFileUserLockUpdated(filename, LockState.UserLocked))
                     {
                         lockedFiles.Add(filename);
                     }
@@ -708,7 +708,7 @@ namespace Ion.Services.Media.Recorder
             {
                 foreach (string filename in filesToUnlock)
                 {
-                    if (m_ArchiveIndex.OnFileUserLockUpdated(filename, LockState.UNLOCKED))
+                    if (m_ArchiveIndex.OnFileUserLockUpdated(filename, LockState.Unlocked))
                     {
                         unlockedFiles.Add(filename);
                     }
@@ -1130,7 +1130,7 @@ namespace Ion.Services.Media.Recorder
             {
                 // The largest configured bitrate among inputs that record at all; an empty set or
                 // only NONE modes yields 0.
-                return (m_RecorderInputs.Values.Where(ri => ri.InputRecordMode != RecordMode.NONE).Select(ri => ri.VideoSource?.BitRate ?? 0)).DefaultIfEmpty(0).Max();
+                return (m_RecorderInputs.Values.Where(ri => ri.InputRecordMode != RecordMode.NotRecorded).Select(ri => ri.VideoSource?.BitRate ?? 0)).DefaultIfEmpty(0).Max();
             }
         }
 
@@ -1207,7 +1207,7 @@ namespace Ion.Services.Media.Recorder
 
                 //End pervasive pre-requirement
                 if (m_RecorderState == RecorderStatus.Disabled || m_RecorderState == RecorderStatus.Full ||
-                    m_RecorderState == RecorderStatus.NoStorageSpaceAvailable || m_RecorderState == RecorderStatus.HWEncoderReset)
+                    m_RecorderState == RecorderStatus.Full || m_RecorderState == RecorderStatus.HWEncoderReset)
                     return false;
 
                 return this.Enabled;
@@ -1218,7 +1218,7 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Get/Set the recorder state
         /// </summary>
-        [Property(ComponentAttributeName = "#.recorderstate", IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, 
+        [Property(ComponentAttributeName = "#.recorderstate", IsPublic = true, ReadAccess = IonRole.User, 
             HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
         public RecorderStatus RecorderState
         {
@@ -1236,35 +1236,35 @@ namespace Ion.Services.Media.Recorder
                 RecorderStatus oldValue = m_RecorderState;
                 m_RecorderState = value;
 
-                if (m_RecorderState == RecorderStatus.NoStorageSpaceAvailable)
+                if (m_RecorderState == RecorderStatus.Full)
                 {
                     if (BoardInfoBoardType.APX == BoardInfoWrapper.GetBoardType(BoardInfoBoard.USER_PARTITION) ||
                         BoardInfoBoardType.APX_NEXT == BoardInfoWrapper.GetBoardType(BoardInfoBoard.USER_PARTITION))
                     {
-                        HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.NoSpaceLeftOnEdge);
+                        HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
                     }
                 }
                 else
                 {
-                    HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.NoSpaceLeftOnEdge);
+                    HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
                 }
 
                 if (m_RecorderState == RecorderStatus.HWEncoderReset)
                 {
-                    HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.HardwareEncoderReset);
+                    HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.hardware_encoder_reset);
                 }
                 else
                 {
-                    HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.HardwareEncoderReset);
+                    HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.hardware_encoder_reset);
                 }
 
                 if (m_RecorderState == RecorderStatus.Full)
                 {
-                    HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.ArchiveFull);
+                    HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
                 }
                 else
                 {
-                    HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.ArchiveFull);
+                    HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
                 }
 
                 if (oldValue != m_RecorderState)
@@ -1274,11 +1274,11 @@ namespace Ion.Services.Media.Recorder
 
                 // The status event is raised on every assignment, even when the state is
                 // unchanged, while the log line is written only on a real change.
-                EventManagerArgs args = new EventManagerArgs(RecorderType.VIDEO.ToString());
-                args["source"] = RecorderType.VIDEO.ToString();
+                EventManagerArgs args = new EventManagerArgs(RecorderType.Media.ToString());
+                args["source"] = RecorderType.Media.ToString();
                 args["state"] = value.ToString();
                 args["archive"] = m_ArchiveConfiguration.ActiveArchiveProfile != null ? m_ArchiveConfiguration.ActiveArchiveProfile.ArchiveBasePath : string.Empty;
-                RaiseEvent(RecorderType.VIDEO.ToString(), "Recorder/RecorderStatusChanged", args);
+                RaiseEvent(RecorderType.Media.ToString(), "Recorder/RecorderStatusChanged", args);
             }
         }
         #endregion
@@ -1320,7 +1320,7 @@ namespace Ion.Services.Media.Recorder
                 }
             }
 
-            if (RecorderState == RecorderStatus.Standby)
+            if (RecorderState == RecorderStatus.Idle)
             {
                 if (recording == true)
                 {
@@ -1331,7 +1331,7 @@ namespace Ion.Services.Media.Recorder
             {
                 if (recording == false)
                 {
-                    RecorderState = RecorderStatus.Standby;
+                    RecorderState = RecorderStatus.Idle;
                 }
             }
         }
@@ -1343,7 +1343,7 @@ namespace Ion.Services.Media.Recorder
         {
             get
             {
-                RecordMode recordingMode = RecordMode.NONE;
+                RecordMode recordingMode = RecordMode.NotRecorded;
                 lock (m_LockRecorderInputs)
                 {
                     foreach (RecorderInput input in m_RecorderInputsByVideoInput.Values)
@@ -1459,14 +1459,14 @@ namespace Ion.Services.Media.Recorder
         /// <summary>
         /// Get the state and recording of our recorders
         /// </summary>
-        [Property(ComponentAttributeName = "#.recordingstalled", IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly,
+        [Property(ComponentAttributeName = "#.recordingstalled", IsPublic = true, ReadAccess = IonRole.User,
             HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
 
         public bool RecordingStalled => m_RecordingFullyStalled;
 
         [Property(ComponentAttributeName = "#.serverdetectmethod", 
             PossibleValues = "PingServer,ServerApiHeartbeat,RtspServerApiHeartbeat", 
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")]
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")]
         public string ServerDetectMethod
         {
             get { return Convert.ToString(m_Configuration["ServerDetectMethod"]); }
@@ -1486,7 +1486,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.serveraddress",  
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", MaxSize=15)] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", MaxSize=15)] 
         public string ServerAddress
         {
             get { return Convert.ToString(m_Configuration["ServerAddress"]); }
@@ -1515,7 +1515,7 @@ namespace Ion.Services.Media.Recorder
 
         [Property(ComponentAttributeName = "#.serverdetecttimeout", 
             MinValue = 10, MaxValue = 3600, MeasuringUnit = "s", 
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")] 
         public UInt32 ServerDetectTimeout
         {
             get { return Convert.ToUInt32(m_Configuration["ServerDetectTimeout"]); }
@@ -1530,7 +1530,7 @@ namespace Ion.Services.Media.Recorder
 
         [Property(ComponentAttributeName = "#.groomingmethod", 
             PossibleValues = "Manual,Chronological,RetentionTime", 
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")]
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")]
         public string GroomingMethod
         {
             get
@@ -1546,7 +1546,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.minimumfileduration", MinValue = 0, MaxValue = 3595, MeasuringUnit = "s", 
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")] 
         public UInt32 MinimumFileDuration
         {
             get
@@ -1570,7 +1570,7 @@ namespace Ion.Services.Media.Recorder
 
         [Property(ComponentAttributeName = "#.maximumfileduration",
             PossibleValues = "MaximumFileDurationValues", IsPossibleValuesDynamic = true, MeasuringUnit = "s",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")] 
         public UInt32 MaximumFileDuration
         {
             get
@@ -1635,7 +1635,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.maximumfilesize", PossibleValues = "MaximumFileSizeValues", IsPossibleValuesDynamic = true, MeasuringUnit = "MB", 
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")] 
         public UInt32 MaximumFileSize
         {
             get
@@ -1662,7 +1662,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.storagesupported",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
         public bool StorageSupported
         {
             get
@@ -1672,7 +1672,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.archiveprofile",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")] 
         public string ArchiveProfile
         {
             get
@@ -1712,7 +1712,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.maxconcurrentplaybacksessions",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
         public int MaxConcurrentPlaybackSessions
         {
             get
@@ -1725,14 +1725,14 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.connectiontype",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
         public string ConnectionTypeList
         {
             get { return "unicast_udp"; }
         }
 
         [Property(ComponentAttributeName = "#.storageserveraddress", 
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false, MaxSize=15)]
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false, MaxSize=15)]
         public string StorageServerAddress
         {
             get 
@@ -1770,7 +1770,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.storageserverhttpport", 
-            MinValue = 1, MaxValue = 65535, IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
+            MinValue = 1, MaxValue = 65535, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
         public int StorageServerHttpPort
         {
             get { return Convert.ToInt32(m_Configuration["StorageServerHttpPort"]); }
@@ -1794,7 +1794,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.storageserverrtspport", 
-            MinValue = 1, MaxValue = 65535, IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
+            MinValue = 1, MaxValue = 65535, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
         public int StorageServerRtspPort
         {
             get { return Convert.ToInt32(m_Configuration["StorageServerRtspPort"]); }
@@ -1818,7 +1818,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.storagertsppath",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false, MaxSize=1024)] 
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false, MaxSize=1024)] 
         public string StorageRtspPath
         {
             get
@@ -1839,7 +1839,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.customevents",
-            IsPublic = false, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
+            IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)] 
         public string CustomEventsLantedor
         {
             get
@@ -1850,7 +1850,7 @@ namespace Ion.Services.Media.Recorder
 
         [Property(ComponentAttributeName = "#.signatureformat", 
             PossibleValues = "SignatureFormatValues", IsPossibleValuesDynamic = true,
-            IsPublic = false, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService")]
+            IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService")]
         public string SignatureFormat
         {
             get
@@ -1894,7 +1894,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.encryptionkey",
-            ReadAccess = PropertyAccessRight.AdminAndService, IsPublic = true, 
+            ReadAccess = IonRole.Administrator, IsPublic = true, 
             HttpServiceName = "media", ServiceName = "RecorderService", IsPassword = true)]
         public string EncryptionKey
         {
@@ -2153,7 +2153,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.continuousrecordingretentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days",
-        IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
+        IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
         public uint ContinuousRecordingRetentionTime
         {
            get
@@ -2168,7 +2168,7 @@ namespace Ion.Services.Media.Recorder
         }
 
         [Property(ComponentAttributeName = "#.maxtotalrate", ReadOnly = true, MeasuringUnit = "bps",
-            IsPublic = true, ReadAccess = PropertyAccessRight.PublicOnly, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
+            IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "RecorderService", IsExportable = false)]
         public uint MaxTotalRate
         {
             // APX_NEXT boards report a cap of 20 MiB/s (20 × 1 048 576); all others report 0.
@@ -2383,7 +2383,7 @@ namespace Ion.Services.Media.Recorder
                     switch (elementParts[2])
                     {
                         case "isrecording":
-                            value = recorderInput.InputRecordingMode != RecordMode.NONE;
+                            value = recorderInput.InputRecordingMode != RecordMode.NotRecorded;
                             break;
                         case "recordingmode":
                             value = recorderInput.InputRecordMode.ToString();
@@ -2732,7 +2732,7 @@ namespace Ion.Services.Media.Recorder
             FileInfo fileInfo = new FileInfo(file);
             string archiveBasePath = Path.Combine(IonDriveInfo.GetRootFolder(fileInfo.DirectoryName), ArchiveDirectoryName);
 
-            archiveArgs["recordertype"] = RecorderType.VIDEO;
+            archiveArgs["recordertype"] = RecorderType.Media;
             archiveArgs["archive"] = IonDriveInfo.GetRootFolder(fileInfo.DirectoryName);
             archiveArgs["size"] = GetArchiveSizeFromPath(archiveBasePath);
 
@@ -3086,7 +3086,7 @@ namespace Ion.Services.Media.Recorder
             try
             {
                 m_Logger.Log(TraceModule.MODULE_MEDIA, TraceLevel.Information, "Recorder.OnShutdown");
-                StopRecorder(RecordMode.ALL);
+                StopRecorder(RecordMode.RecordOnAll);
             }
             catch (Exception ex)
             {
@@ -3163,7 +3163,7 @@ namespace Ion.Services.Media.Recorder
                         bool recordingSwitch = false;
                         bool ignorePost = false;
                         RecordMode recordMode = input.InputRecordingMode;
-                        RecordMode recordModeChange = RecordMode.NONE;
+                        RecordMode recordModeChange = RecordMode.NotRecorded;
                         RecorderInputAlarm inpAlarm = null;
 
                         // Post recording may be temporarily be disabled (when triggered through mobile blade or server)
@@ -3188,7 +3188,7 @@ namespace Ion.Services.Media.Recorder
                                             if (alarmOn)
                                             {
                                                 // Record mode can change on an alarm if a manual or time record type is already on
-                                                if ((recordModeChange & input.InputRecordingMode) == RecordMode.NONE)
+                                                if ((recordModeChange & input.InputRecordingMode) == RecordMode.NotRecorded)
                                                 {
                                                     m_PostRecEndTime[input.VideoInputId] = DateTime.MaxValue;
                                                     inputList.Add(input);
@@ -3224,7 +3224,7 @@ namespace Ion.Services.Media.Recorder
                                     else
                                     {
                                         // If the recorder is in continuous record and record mode on event is enable
-                                        if (input.RecordAlarmModeOnContinuousRecording != RecordMode.NONE)
+                                        if (input.RecordAlarmModeOnContinuousRecording != RecordMode.NotRecorded)
                                         {
                                             input.AlarmTriggered(inpAlarm.Alarm, args.Source, recordingSwitch, args.Timestamp);
                                         }
@@ -3343,14 +3343,14 @@ namespace Ion.Services.Media.Recorder
 
             // With no input recording, the state is Standby and pre-recording is armed on every
             // input.
-            if ((EdgeRecordingState) && (RecordingMode != RecordMode.NONE))
+            if ((EdgeRecordingState) && (RecordingMode != RecordMode.NotRecorded))
             {
                 RecorderState = RecorderStatus.Recording;
             }
 
             else
             {
-                RecorderState = RecorderStatus.Standby;
+                RecorderState = RecorderStatus.Idle;
                 lock (m_LockRecorderInputs)
                 {
                     foreach (RecorderInput recInput in m_RecorderInputsByVideoInput.Values)
@@ -3369,7 +3369,7 @@ namespace Ion.Services.Media.Recorder
             StopConnectionDetection();
 
             // Stop device recording
-            StopRecorder(RecordMode.ALL);
+            StopRecorder(RecordMode.RecordOnAll);
 
             // Deactivate the groomer
             m_Groomer.DeactivateGrooming(RecorderType);
@@ -3395,7 +3395,7 @@ namespace Ion.Services.Media.Recorder
 
         private void StartRecorder(RecordMode recordMode, List<RecorderInput> inputList)
         {
-            if (recordMode == RecordMode.NONE) return;
+            if (recordMode == RecordMode.NotRecorded) return;
             if (EdgeRecordingState == false) return;
 
             bool recordingStarted = false;
@@ -3403,7 +3403,7 @@ namespace Ion.Services.Media.Recorder
 
             // This has to be read before the inputs change, so that "on" is raised only on the
             // move from no recording to some recording.
-            if (RecordingMode == RecordMode.NONE)
+            if (RecordingMode == RecordMode.NotRecorded)
             {
                 // Before changing the state, remember that the recorder started recording.
                 recordingStarted = true;
@@ -3438,7 +3438,7 @@ namespace Ion.Services.Media.Recorder
                 }
             }
 
-            if (RecorderState != RecorderStatus.VideoRecorderNotAvailable)
+            if (RecorderState != RecorderStatus.StorageNotAvailable)
             {
                 if (recording == true)
                 {
@@ -3446,7 +3446,7 @@ namespace Ion.Services.Media.Recorder
                 }
                 else
                 {
-                    RecorderState = RecorderStatus.Standby;
+                    RecorderState = RecorderStatus.Idle;
                 }
             }
 
@@ -3469,11 +3469,11 @@ namespace Ion.Services.Media.Recorder
 
         private void StopRecorder(RecordMode recordMode, List<RecorderInput> inputList)
         {
-            if (recordMode == RecordMode.NONE) return;
+            if (recordMode == RecordMode.NotRecorded) return;
             
             // The state drops to Standby before the inputs stop. After that, "off" is raised only
             // if no input is still in any record mode.
-            if (RecorderState != RecorderStatus.VideoRecorderNotAvailable) RecorderState = RecorderStatus.Standby;
+            if (RecorderState != RecorderStatus.StorageNotAvailable) RecorderState = RecorderStatus.Idle;
 
             if (inputList != null)
             {
@@ -3496,7 +3496,7 @@ namespace Ion.Services.Media.Recorder
                 }
             }
 
-            if (RecordingMode == RecordMode.NONE)
+            if (RecordingMode == RecordMode.NotRecorded)
             {
                 // Notify that the recorder stopped recording.
                 string component = "recorder";
@@ -3957,10 +3957,10 @@ namespace Ion.Services.Media.Recorder
                     EventManagerArgs storageArgs = new EventManagerArgs(component);
                     storageArgs["full"] = "true";
                     RaiseEvent(component, "Recorder/StorageStateChanged", storageArgs);
-                    HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.ArchiveFull);
+                    HealthCheckManager.GetInstance().AddErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
                 }
 
-                StopRecorder(RecordMode.ALL);
+                StopRecorder(RecordMode.RecordOnAll);
                 RecorderState = RecorderStatus.Full;
                 m_Logger.Log(TraceModule.MODULE_MEDIA, TraceLevel.Warning, "Recording storage is full.");
             }
@@ -3970,13 +3970,13 @@ namespace Ion.Services.Media.Recorder
                 EventManagerArgs storageArgs = new EventManagerArgs(component);
                 storageArgs["full"] = "false";
                 RaiseEvent(component, "Recorder/StorageStateChanged", storageArgs);
-                HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.ArchiveFull);
+                HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
 
                 StartRecorder(RecordMode.TIME);
-                if ( EdgeRecordingState && (RecordingMode != RecordMode.NONE))
+                if ( EdgeRecordingState && (RecordingMode != RecordMode.NotRecorded))
                     RecorderState = RecorderStatus.Recording;
                 else
-                    RecorderState = RecorderStatus.Standby;
+                    RecorderState = RecorderStatus.Idle;
             }
         }
 
@@ -4493,8 +4493,8 @@ namespace Ion.Services.Media.Recorder
                     }
                 }
 
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Partial;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CorruptArchive);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.degraded;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.corrupt_archive);
             }
         }
 
@@ -4512,7 +4512,7 @@ namespace Ion.Services.Media.Recorder
             TimeSpan duration = TimeSpan.Zero;
             // If no video duration is given, the clip's total duration is used instead.
             TimeSpan videoDuration = TimeSpan.MinValue;
-            LockState lockState = LockState.UNLOCKED;
+            LockState lockState = LockState.Unlocked;
             bool hasAudio = false;
             bool endOfSession = false;
 
@@ -4553,7 +4553,7 @@ namespace Ion.Services.Media.Recorder
             catch
             {
                 m_Logger.Log(TraceModule.MODULE_MEDIA, TraceLevel.Error, "Recorder received an invalid clip lock state.");
-                lockState = LockState.UNLOCKED;
+                lockState = LockState.Unlocked;
             }
 
             try
@@ -4708,7 +4708,7 @@ namespace Ion.Services.Media.Recorder
 
         #region IGroomingRecipient
 
-        public RecorderType RecorderType { get { return RecorderType.VIDEO; } }
+        public RecorderType RecorderType { get { return RecorderType.Media; } }
         public ArchiveConfiguration ArchiveConfiguration { get { return m_ArchiveConfiguration; } }
         public IArchiveIndex ArchiveIndexer { get { return VideoArchiveIndex.GetInstance(); } }
 
@@ -4718,7 +4718,7 @@ namespace Ion.Services.Media.Recorder
             // profiles.
             if (ProductManager.GetInstance().IsFeatureSupported(FeatureNameIds.ProviderAssetArchiverServices).Value)
             {
-                int autoPercentThreshold = ArchiveConfiguration.DefaultArchiveThreshold(RecorderType.VIDEO) / 2;
+                int autoPercentThreshold = ArchiveConfiguration.DefaultArchiveThreshold(RecorderType.Media) / 2;
 
                 foreach (var profile in archiveProfiles)
                 {

@@ -241,7 +241,7 @@ namespace Ion.Services.Media.Rtsp
 
 
                     // manage back channel with http
-                    if (rtspMode == RtspMode.OverHTTP)
+                    if (rtspMode == RtspMode.tunnelling)
                     {
                         m_ProcessHttpThreadRunning = true;
                         m_ProcessHttpThreadId = threadManager.GetPoolThread(threadManager.SystemThreadPoolId, "AudioOutHTTP", new ParameterizedThreadStart(ProcessThreadHttp), true, null, new Object[] { tcpSocket });

@@ -78,9 +78,9 @@ namespace Ion.Services.Media.Rtsp
 
             // The codec-specific bytes become an uppercase hex string, e.g. bytes 0x12 0x10 give
             // "1210".
-            configuration = string.Concat(Array.ConvertAll(m_AudioInfo.SpecificData, b => b.ToString("X2")));
+            configuration = string.Concat(Array.ConvertAll(m_AudioInfo.CodecSpecificData, b => b.ToString("X2")));
 
-            int numChannels = m_AudioInfo.NbChannel;
+            int numChannels = m_AudioInfo.Channels;
             int rtpTimestampFrequency = (int)m_AudioInfo.SamplesPerSecond;
 
             // G711 always uses the static payload types 0 (u-law) and 8 (A-law) at 8000 Hz mono,

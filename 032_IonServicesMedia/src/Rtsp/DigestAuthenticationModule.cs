@@ -58,7 +58,7 @@ namespace Ion.Services.Media.Rtsp
 			}
 
 			string[] roles = null;
-			if (!m_AccessCtrlSvc.GetUserByName(userName, ref password, ref roles))
+			if (!m_AccessCtrlSvc.GetUserByName(userName, out password, out roles))
 			{
 				password = null;
 				login = null;

@@ -67,7 +67,7 @@ namespace Ion.Services.Media.Rtsp
             string fmtp = string.Empty;
             string cfgSdpField = ((AudioSource)AudioSource).CfgSdpField;
 
-            int numChannels = ((AudioSource)AudioSource).ChannelType == AudioChannelType.Mono ? 1 : 2;
+            int numChannels = ((AudioSource)AudioSource).ChannelType == AudioChannelType.MONO ? 1 : 2;
             IAudioInput referencedAudioInput = AudioSource.ReferencedAudioInput();
             int rtpTimestampFrequency = referencedAudioInput.Sampling;
 
@@ -170,7 +170,7 @@ namespace Ion.Services.Media.Rtsp
                     rtpPayloadMime = Constants.Sdp.PayloadType.PCMA;
                 }
             }
-            else if (referencedAudioInput.Codec == AudioCodecType.L16)
+            else if (referencedAudioInput.Codec == AudioCodecType.PCM)
             {
                 rtpPayloadMime = Constants.Sdp.PayloadType.L16;
             }

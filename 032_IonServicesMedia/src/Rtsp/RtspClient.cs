@@ -296,16 +296,16 @@ namespace Ion.Services.Media.Rtsp
                         {
                             if (m_Nonce != string.Empty)
                             {
-                                string digest = DigestAuthenticationHelper.Encrypt(Realm: m_Realm,
-                                                                                   UserName: m_Username,
-                                                                                   Password: m_Password,
-                                                                                   Method: cmdName,
-                                                                                   Uri: url,
-                                                                                   Cnonce: null,
-                                                                                   Nonce: m_Nonce,
-                                                                                   NonceCsv: null,
-                                                                                   Opaque: m_Cnonce,
-                                                                                   Algorithm: m_Algorithm);
+                                string digest = DigestAuthenticationHelper.Encrypt(realm: m_Realm,
+                                                                                   userName: m_Username,
+                                                                                   password: m_Password,
+                                                                                   method: cmdName,
+                                                                                   uri: url,
+                                                                                   qop: null,
+                                                                                   nonce: m_Nonce,
+                                                                                   nc: null,
+                                                                                   cnonce: m_Cnonce,
+                                                                                   algorithm: m_Algorithm);
 
                                 authorizationField = string.Format("Authorization: {0} username=\"{1}\", realm=\"{2}\", nonce=\"{3}\", uri=\"{4}\", response=\"{5}\"",
                                                                    m_AuthenticationMode, m_Username, m_Realm, m_Nonce, url, digest);

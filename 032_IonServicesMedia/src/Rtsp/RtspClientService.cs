@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.ComponentModel;
 
@@ -17,7 +18,7 @@ namespace Ion.Services.Media.Rtsp
     [ServiceIdentifier("RtspClientService")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.RtspClientServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("RtspClientService", "RTSP Client Service", "internalservice", "Internal Services", HealthCheckState.Disabled)]
+    [HealthCheck("RtspClientService", "RTSP Client Service", "internalservice", "Internal Services", HealthCheckState.disabled)]
 
     public sealed class RtspClientService : BaseService
     {
@@ -36,7 +37,7 @@ namespace Ion.Services.Media.Rtsp
         /// Gets the send RTCP Reports.
         /// </summary>
         [Property(ComponentAttributeName = Constants.Configuration.SendRtcpReportsComponentAttributeName,
-            WriteAccess = (int)SecurityLevel.Admin, ReadAccess = (int)SecurityLevel.Admin, IsPublic = true,
+            WriteAccess = IonRole.Administrator, ReadAccess = IonRole.Administrator, IsPublic = true,
             HttpServiceName = ServicesDescriptors.MediaServiceName,
             ServiceName = ServicesDescriptors.RtspClientServiceName)]
         public bool SendRtcpReports
@@ -60,8 +61,8 @@ namespace Ion.Services.Media.Rtsp
             {
                 // A database or configuration failure marks health as Error with ConfigInvalid and
                 // stops initialisation.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigInvalid);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
 
                 return false;
             }
@@ -79,20 +80,20 @@ namespace Ion.Services.Media.Rtsp
             catch (Exception ex)
             {
                 // Exceptions and a false result are reported the same way, as NotInitialized.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.NotInitialized);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.Media, "Initialization error", ex);
                 return false;
             }
 
             if (!serviceInit)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.NotInitialized);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             }
             else
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             }
 
             return serviceInit;

@@ -798,7 +798,7 @@ namespace Ion.Services.Media.Rtsp
                 }
             }
 
-            if (RtspMode == RtspMode.Tunneling)
+            if (RtspMode == RtspMode.tunnelling)
             {
                 string uri = url.Uri.PathAndQuery;
                 if (!uri.Contains("media.stm") && !uri.Contains("audio.stm") && !uri.Contains("meta.stm"))
@@ -1086,7 +1086,7 @@ namespace Ion.Services.Media.Rtsp
 
         private bool ValidateVideoSource(IVideoSource vs)
         {
-            if (vs.VideoSourceType == VideoSourceType.H265)
+            if (vs.VideoSourceType == VideoSourceType.h265)
             {
                 var resolution = vs.Resolution.Split(new char[] { 'x' });
                 if (resolution.Length == 2)
@@ -1435,7 +1435,7 @@ namespace Ion.Services.Media.Rtsp
                 {
                     var socket = m_CmdCtrlSocket;
 
-                    if (RtspMode == RtspMode.Tunneling)
+                    if (RtspMode == RtspMode.tunnelling)
                     {
                         socket = StreamingSocket;
                     }
@@ -1451,7 +1451,7 @@ namespace Ion.Services.Media.Rtsp
 
                     Stream channel = null;
 
-                    if (RtspMode == RtspMode.Tunneling)
+                    if (RtspMode == RtspMode.tunnelling)
                     {
                         channel = StreamingChannel;
                     }
@@ -1906,7 +1906,7 @@ namespace Ion.Services.Media.Rtsp
 
             try
             {
-                if (RtspMode == RtspMode.Tunneling)
+                if (RtspMode == RtspMode.tunnelling)
                 {
                     if (CommandControlChannel == null)
                     {
@@ -1917,7 +1917,7 @@ namespace Ion.Services.Media.Rtsp
 
 
                 RtspBufferedNetReader rtspReader;
-                if (RtspMode == RtspMode.Tunneling)
+                if (RtspMode == RtspMode.tunnelling)
                 {
                     rtspReader = new RtspBufferedNetReader(CommandControlChannel, initialTunnelData);
                 }
@@ -1936,7 +1936,7 @@ namespace Ion.Services.Media.Rtsp
                             var failureType = RtspBufferedNetReader.ReadFailureType.NoFailure;
 
                             int rcv = 0;
-                            if (RtspMode == RtspMode.Tunneling)
+                            if (RtspMode == RtspMode.tunnelling)
                             {
                                 success = rtspReader.ReadData(ReadDataType.HttpTunnel, ref m_RequestMessageBuffer, ref rcv, ref failureType);
                             }
@@ -1949,7 +1949,7 @@ namespace Ion.Services.Media.Rtsp
                             {
                                 if (failureType != RtspBufferedNetReader.ReadFailureType.Timeout)
                                 {
-                                    if (RtspMode != RtspMode.Tunneling || !HasActiveTcpStreamingDestination())
+                                    if (RtspMode != RtspMode.tunnelling || !HasActiveTcpStreamingDestination())
                                     {
                                         if (m_LogActive && m_LogLevel > 75)
                                         {
@@ -1970,7 +1970,7 @@ namespace Ion.Services.Media.Rtsp
                                 if (m_RequestMessageBuffer == null)
                                 {
                                     // connection got shutdown.
-                                    if (RtspMode != RtspMode.Tunneling || !HasActiveTcpStreamingDestination())
+                                    if (RtspMode != RtspMode.tunnelling || !HasActiveTcpStreamingDestination())
                                     {
                                         if (m_LogActive && m_LogLevel > 75)
                                         {
@@ -2258,7 +2258,7 @@ namespace Ion.Services.Media.Rtsp
                     }
                     try
                     {
-                        if (RtspMode == RtspMode.Tunneling)
+                        if (RtspMode == RtspMode.tunnelling)
                         {
                             if (StreamingChannel != null)
                             {

@@ -24,7 +24,7 @@ namespace Ion.Services.Media.Rtsp
 	[ServiceIdentifier("RtspServerService")]
 	[DisplayName("Rtsp Server")]
 	[Description("This is the Rtsp Server Service")]
-	[HealthCheck("RtspServerService", "RTSP Server", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+	[HealthCheck("RtspServerService", "RTSP Server", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	[ServiceConfiguration("Ion.Services.Media.Data.RtspServerServiceConfiguration, Ion.Services.Media")]
 	public sealed partial class RtspServerService : BaseService, IRtspServer, IEventSubscribers, IStatisticProviders
 	{

@@ -21,7 +21,7 @@ namespace Ion.Services.Media.SimpleAudioPlayback
    [ServiceCategory("1733D522-70C8-4222-84A6-9A50653D8F20")]
    [ServiceVersion("1.0")]
    [ServiceConfiguration("Ion.Services.Media.Data.SimpleMediaIndexServiceConfiguration, Ion.Services.Media")]
-   [HealthCheck("SimpleMediaIndexService", "SimpleMAudioPlaybackService", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+   [HealthCheck("SimpleMediaIndexService", "SimpleMAudioPlaybackService", "internalservice", "Internal Services", HealthCheckState.unknown)]
    public class SimpleAudioPlaybackService : BaseService, 
                                     ISimpleAudioPlayback,
                                     IEventSubscribers
@@ -185,17 +185,17 @@ namespace Ion.Services.Media.SimpleAudioPlayback
          catch
          {
             // Critical service identification error
-            HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Failed;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.CannotInitialize);
+            HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             return false;
          }
 
          try
          {
             // If the service is in failed state leave it in that state
-            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Unknown)
+            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.unknown)
             {
-               HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+               HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             }
          }
          catch
@@ -240,16 +240,16 @@ namespace Ion.Services.Media.SimpleAudioPlayback
          catch (Exception e)
          {
             // Critical service identification error
-            HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Failed;
-            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FailedToInitializeDevice);
+            HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.critical;
+            HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             m_Logger.Log(Ion.Framework.Logging.TraceModule.Service, "Initialization error", e);
             return false;
          }
 
          // If the service is in failed state leave it in that state
-         if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Unknown)
+         if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.unknown)
          {
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Ok;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
          }
 
          return true;

@@ -20,7 +20,7 @@ namespace Ion.Services.Media.SimpleMediaIndex
     [ServiceCategory("A9727246-98DF-4d03-84E7-2E3C916D7D42")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.SimpleMediaIndexServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("SimpleMediaIndexService", "SimpleMediaIndex", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("SimpleMediaIndexService", "SimpleMediaIndex", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public class SimpleMediaIndexService : Ion.Framework.Service.BaseService, ISimpleMediaIndex, IEventSubscribers
     {
         /// <summary>
@@ -158,9 +158,9 @@ namespace Ion.Services.Media.SimpleMediaIndex
             {
                 // Moves the state out of Unknown only, so a state already set to Critical or
                 // another value is kept.
-                if (HealthCheckManager.GetInstance()[this.Description.Identifier] == HealthCheckState.Unknown)
+                if (HealthCheckManager.GetInstance()[this.Description.Identifier] == HealthCheckState.unknown)
                 {
-                    HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Normal;
+                    HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.healthy;
                 }
             }
             catch
@@ -203,8 +203,8 @@ namespace Ion.Services.Media.SimpleMediaIndex
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Critical;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.UnknownError);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.unknown);
 
                 m_Logger.Log(TraceModule.TRACEMODULE_SERVICES, "Initialization error", e);
                 return (false);
@@ -212,9 +212,9 @@ namespace Ion.Services.Media.SimpleMediaIndex
 
             // Initialize also promotes Unknown to Normal, for the case where InitializeDatabase
             // did not run first.
-            if (HealthCheckManager.GetInstance()[this.Description.Identifier] == HealthCheckState.Unknown)
+            if (HealthCheckManager.GetInstance()[this.Description.Identifier] == HealthCheckState.unknown)
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Normal;
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.healthy;
             }
 
             return (true);

@@ -28,7 +28,7 @@ namespace Ion.Services.Media.SimpleRecorder
     [DisplayName("Simple Recorder Service")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.SimpleRecorderServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("SimpleRecorderService", "SimpleRecorder", "internalservice", "Internal Services", HealthCheckState.Enabled)]
+    [HealthCheck("SimpleRecorderService", "SimpleRecorder", "internalservice", "Internal Services", HealthCheckState.healthy)]
     [Description("Simple Recorder service")]
     [ServiceIdentifier("SimpleRecorderService")]
     [ServiceCategory("A9727246-98DF-4d03-84E7-2E3C916D7D42")]

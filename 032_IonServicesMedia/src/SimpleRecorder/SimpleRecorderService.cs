@@ -19,6 +19,7 @@ using Ion.Services.Media.Recorder;
 using Ion.Services.Media.Video;
 using Ion.Services.Ports;
 using LibWrap = Ion.Services.Media.Recorder.LibWrap;
+using StorageMonitor = Ion.Framework.Helpers.StorageMonitor;
 
 namespace Ion.Services.Media.SimpleRecorder
 {
@@ -27,7 +28,7 @@ namespace Ion.Services.Media.SimpleRecorder
     [Ion.Framework.ServiceCategory("A9727246-98DF-4d03-84E7-2E3C916D7D42")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.SimpleRecorderServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("SimpleRecorderService", "SimpleRecorder", "internalservice", "Internal Services", HealthCheckState.OK)]
+    [HealthCheck("SimpleRecorderService", "SimpleRecorder", "internalservice", "Internal Services", HealthCheckState.healthy)]
     public class SimpleRecorderService : BaseService, ISimpleRecorder, IEventSubscribers
     {
         string m_DeviceSerial = String.Empty;
@@ -101,16 +102,16 @@ namespace Ion.Services.Media.SimpleRecorder
             catch (Exception e)
             {
                 m_Logger.Log(TraceModule.DATABASE, e);
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.InvalidConfiguration);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
             try
             {
                 // Only an OK state moves to Initializing, so an Error set earlier is not
                 // overwritten.
-                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.OK)
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Initializing;
+                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.healthy)
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.initializing;
             }
             catch { }
             return true;
@@ -159,13 +160,13 @@ namespace Ion.Services.Media.SimpleRecorder
             }
             catch (Exception e)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.InitializationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.SERVICES, "Initialization error", e);
                 return false;
             }
-            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.OK)
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Initializing;
+            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.healthy)
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.initializing;
             return true;
         }
 

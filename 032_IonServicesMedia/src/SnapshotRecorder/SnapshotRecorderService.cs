@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Archiving;
@@ -24,7 +25,7 @@ namespace Ion.Services.Media.SnapshotRecorder
     [ServiceCategory("B4C7AE6B-36E4-4AAA-B4D2-9096CFF10DA5")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.SnapshotRecorderServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("SnapshotRecorderService", "SnapshotRecorder", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("SnapshotRecorderService", "SnapshotRecorder", "internalservice", "Internal Services", HealthCheckState.unknown)]
     [EventPublisher("System/SnapshotArchiveStorageInitialized")]
     public partial class SnapshotRecorderService : BaseService, ISnapshotRecorder, IEventSubscribers, IStatisticProviders, IRecordingStorage, IStorageObserver
     {
@@ -115,7 +116,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         private readonly SortedList<string, IVideoInput> m_VideoInputs = new SortedList<string, IVideoInput>();
 
         private SnapshotRecorderInputConfiguration m_DefaultInputConfig;
-        private RecorderStatus m_RecorderState = RecorderStatus.Unknown;
+        private RecorderStatus m_RecorderState = RecorderStatus.Disabled;
         private ISnapshotIndex m_SnapshotIndex;
         private ArchiveConfiguration m_ArchiveConfiguration;
 
@@ -200,8 +201,8 @@ namespace Ion.Services.Media.SnapshotRecorder
                 m_Logger.Log(TraceModule.SNAPSHOTRECORDER, TraceLevel.ERROR, "Exception in InitializeDatabase : {0}", ex.ToString());
 
                 // Set health check
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.SERVICE_CONFIGURATION);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
 
                 return false;
             }
@@ -209,11 +210,11 @@ namespace Ion.Services.Media.SnapshotRecorder
             try
             {
                 // Health check
-                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Unknown)
+                if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.unknown)
                 {
                     // Unknown is raised to OK only here, so a Failed state set earlier by this
                     // service is kept.
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                 }
             }
             catch (Exception ex)
@@ -308,17 +309,17 @@ namespace Ion.Services.Media.SnapshotRecorder
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.SERVICE_INITIALIZATION);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
                 m_Logger.Log(TraceModule.SNAPSHOTRECORDER, "Snapshot initialization error", ex);
                 return false;
             }
 
             // Health check
-            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.Unknown)
+            if (HealthCheckManager.GetInstance()[Description.Identifier] == HealthCheckState.unknown)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             }
 
             return true;
@@ -540,7 +541,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             }
             
             // If the snapshot recorder and video source are both enabled, activate the snapshot recorder.
-            if (Enabled && m_VideoInputs[videoInput].Enabled && (RecorderState != RecorderStatus.FullStorageObserver))
+            if (Enabled && m_VideoInputs[videoInput].Enabled && (RecorderState != RecorderStatus.Full))
             {
                 // With no timestamp given, the event time and the file name each take their own
                 // UtcNow, so they can differ by a few milliseconds.
@@ -938,7 +939,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// Indicate if the Snapshot Recorder is enabled
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = PropertyAccessLevels.APPUSER, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public override bool Enabled
         {
             get
@@ -980,7 +981,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// The recorder state
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.recorderstate", ReadAccess = PropertyAccessLevels.OPERATOR, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.recorderstate", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public RecorderStatus RecorderState
         {
             get
@@ -1006,7 +1007,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// Indicates if the storage is supported
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.storagesupported", ReadAccess = PropertyAccessLevels.OPERATOR, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.storagesupported", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool StorageSupported
         {
             get
@@ -1019,7 +1020,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// Active archive profile to be displayed on client side
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.archiveprofile", ReadAccess = PropertyAccessLevels.OPERATOR, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.archiveprofile", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public string ArchiveProfile
         {
             get
@@ -1032,7 +1033,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// Method used to grooming the snapshot files
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.groomingmethod", PossibleValues = "Manual,Chronological,RetentionTime", ReadAccess = PropertyAccessLevels.OPERATOR, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.groomingmethod", PossibleValues = "Manual,Chronological,RetentionTime", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public RecorderGroomingMethod GroomingMethod
         {
             get
@@ -1050,7 +1051,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// Retention time of snapshot
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.retention", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = PropertyAccessLevels.OPERATOR, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.retention", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public uint Retention
         {
             get
@@ -1068,7 +1069,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         /// <summary>
         /// Strict retention indicator
         /// </summary>
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.strictretentiontime", ReadAccess = PropertyAccessLevels.OPERATOR, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.strictretentiontime", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool StrictRetentionTime
         {
             get
@@ -1949,18 +1950,18 @@ namespace Ion.Services.Media.SnapshotRecorder
             if (storageFull)
             {
                 // Raise only if not previously in that mode
-                if (RecorderState != RecorderStatus.FullStorageObserver)
+                if (RecorderState != RecorderStatus.Full)
                 {
                     string sourceName = "snapshotrecorder";
                     EventManagerArgs evtArgs = new EventManagerArgs(sourceName);
                     evtArgs["full"] = "true";
                     this.RaiseEvent(sourceName, "SnapshotRecorder/StorageStateChanged", evtArgs);
 
-                    HealthCheckManager.GetInstance().AddErrorCode("SnapshotRecorderService", HealthCheckErrorCode.STORAGE_SPACE);
+                    HealthCheckManager.GetInstance().AddErrorCode("SnapshotRecorderService", HealthCheckErrorCode.storage_full);
                 }
 
                 // Set recorder into full storage state
-                this.RecorderState = RecorderStatus.FullStorageObserver;
+                this.RecorderState = RecorderStatus.Full;
             }
             else
             {
@@ -1972,7 +1973,7 @@ namespace Ion.Services.Media.SnapshotRecorder
                 evtArgs["full"] = "false";
                 this.RaiseEvent(sourceName, "SnapshotRecorder/StorageStateChanged", evtArgs);
 
-                HealthCheckManager.GetInstance().RemoveErrorCode("SnapshotRecorderService", HealthCheckErrorCode.STORAGE_SPACE);
+                HealthCheckManager.GetInstance().RemoveErrorCode("SnapshotRecorderService", HealthCheckErrorCode.storage_full);
 
                 this.RecorderState = RecorderStatus.Idle;
             }

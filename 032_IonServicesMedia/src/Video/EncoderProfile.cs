@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.IO;
 
@@ -116,7 +117,7 @@ namespace Ion.Services.Media.Video
 
         public int InstanceId { get { return System.Convert.ToInt32(m_Configuration["InstanceId"]); } }
 
-        [PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName="VideoInputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName="VideoInputManagerService", MaxSize = 32)]
         public string Name
         {
             get
@@ -130,7 +131,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.description", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 255)]
+        [PropertyAttribute(ComponentAttributeName = "#.description", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 255)]
         public string Description
         {
             get
@@ -143,7 +144,7 @@ namespace Ion.Services.Media.Video
                 m_Configuration["Description"] = value;
             }
         }
-        [PropertyAttribute(ComponentAttributeName = "#.fixedcodec", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.fixedcodec", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool FixedCodec
         {
             get
@@ -158,7 +159,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.codec", PossibleValues= "H264,MJPEG", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.codec", PossibleValues= "H264,MJPEG", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Codec
         {
             get
@@ -179,7 +180,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolution", PossibleValues = "1920x1080,1280x720,1024x768,800x600,720x480,704x480,640x480,704x240,352x240", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolution", PossibleValues = "1920x1080,1280x720,1024x768,800x600,720x480,704x480,640x480,704x240,352x240", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public string Resolution
         {
             get
@@ -193,7 +194,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.skiprate", MinValue = 1, MaxValue = 250, ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.skiprate", MinValue = 1, MaxValue = 250, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public int SkipRate
         {
             get
@@ -207,7 +208,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.quality", MinValue = 0, MaxValue = 100, ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.quality", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public int Quality
         {
             get
@@ -221,7 +222,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.bitrate", PossibleValues= "10000 - 10000000", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.bitrate", PossibleValues= "10000 - 10000000", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public int BitRate
         {
             get
@@ -235,7 +236,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.intrainterval", MinValue = 0, MaxValue = 1000, ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.intrainterval", MinValue = 0, MaxValue = 1000, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public int IntraInterval
         {
             get
@@ -249,7 +250,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.profile", PossibleValues="baseline,main,high", ReadAccess = UserType.UserTypeNone, WriteAccess = UserType.UserTypeNone, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.profile", PossibleValues="baseline,main,high", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public string Profile
         {
             get

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Linq;
 using System.Text;
@@ -98,8 +99,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.enabled",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsExportable = false
@@ -117,8 +118,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.instance",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsExportable = false
@@ -148,8 +149,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.description",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsExportable = false,
@@ -170,8 +171,8 @@ namespace Ion.Services.Media.Video
 		[PropertyAttribute(
 			ComponentAttributeName = "#.srcinput",
 			ReadOnly = true,
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsExportable = false
@@ -193,8 +194,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.srcencoder",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			PossibleValues = "SrcEncoderPossibleValues",
@@ -263,8 +264,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.srcvideosourceindex",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			PossibleValues = "SrcVideoSourceIndexPossibleValues",
@@ -318,8 +319,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.dstaddress",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsExportable = false,
@@ -342,8 +343,8 @@ namespace Ion.Services.Media.Video
 			MinValue = (Int32)IPPort.IP_PORT_MIN,
 			MaxValue = (Int32)IPPort.IP_PORT_MAX,
 			ComponentAttributeName = "#.dstport",
-			ReadAccess = (AccessLevel)Privilege.Observer,
-			WriteAccess = (AccessLevel)Privilege.Operator,
+			ReadAccess = IonRole.User,
+			WriteAccess = IonRole.User,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService",
 			IsExportable = false

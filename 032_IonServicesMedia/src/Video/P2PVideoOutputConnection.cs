@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -107,8 +108,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.enabled"
         , IsPublic = true
-        , ReadAccess = AccessLevel.User
-        , WriteAccess = AccessLevel.User
+        , ReadAccess = IonRole.User
+        , WriteAccess = IonRole.User
         , HttpServiceName = "media"
         , ServiceName = "VideoOutputManagerService"
         , IsExportable = false)]
@@ -170,8 +171,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.description"
     , IsPublic = true
-    , ReadAccess = AccessLevel.User
-    , WriteAccess = AccessLevel.User
+    , ReadAccess = IonRole.User
+    , WriteAccess = IonRole.User
     , HttpServiceName = "media"
     , ServiceName = "VideoOutputManagerService"
     , IsExportable = false
@@ -189,8 +190,8 @@ namespace Ion.Services.Media.Video
     }
     [Ion.Framework.Property(ComponentAttributeName = "#.dstaddress"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false
@@ -208,8 +209,8 @@ namespace Ion.Services.Media.Video
     }
     [Ion.Framework.Property(MinValue = 1, MaxValue = 65535, ComponentAttributeName = "#.dstport"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false)]
@@ -230,8 +231,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.dstoutput"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false)]
@@ -245,8 +246,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.dstdecoder"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false)]
@@ -262,8 +263,8 @@ namespace Ion.Services.Media.Video
        , IsPossibleValuesDynamic = true
        , ComponentAttributeName = "#.connectiontype"
        , IsPublic = true
-       , ReadAccess = AccessLevel.User
-       , WriteAccess = AccessLevel.User
+       , ReadAccess = IonRole.User
+       , WriteAccess = IonRole.User
        , HttpServiceName = "media"
        , ServiceName = "VideoOutputManagerService"
        , IsExportable = false)]
@@ -298,8 +299,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(MinValue = 000, MaxValue = 60, ComponentAttributeName = "#.maximumframerate"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false)]
@@ -323,8 +324,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.activeconnectionuri"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false
@@ -343,8 +344,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.activeconnectionstatus"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false)]
@@ -366,8 +367,8 @@ namespace Ion.Services.Media.Video
               , IsPossibleValuesDynamic = true
               , ComponentAttributeName = "#.activestreammode"
                , IsPublic = true
-               , ReadAccess = AccessLevel.User
-               , WriteAccess = AccessLevel.User
+               , ReadAccess = IonRole.User
+               , WriteAccess = IonRole.User
                , HttpServiceName = "media"
                , ServiceName = "VideoOutputManagerService"
                , IsExportable = false)]
@@ -375,8 +376,8 @@ namespace Ion.Services.Media.Video
           , IsPossibleValuesDynamic = true
           , ComponentAttributeName = "#.streammode"
            , IsPublic = true
-           , ReadAccess = AccessLevel.User
-           , WriteAccess = AccessLevel.User
+           , ReadAccess = IonRole.User
+           , WriteAccess = IonRole.User
            , HttpServiceName = "media"
            , ServiceName = "VideoOutputManagerService"
            , IsExportable = false)]
@@ -413,8 +414,8 @@ namespace Ion.Services.Media.Video
 
     [Ion.Framework.Property(ComponentAttributeName = "#.srcaddress"
       , IsPublic = true
-      , ReadAccess = AccessLevel.User
-      , WriteAccess = AccessLevel.User
+      , ReadAccess = IonRole.User
+      , WriteAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService"
       , IsExportable = false
@@ -436,8 +437,8 @@ namespace Ion.Services.Media.Video
     /// </summary>
     [Ion.Framework.Property(ComponentAttributeName = "#.liveness"
         , IsPublic = true
-        , ReadAccess = AccessLevel.User
-        , WriteAccess = AccessLevel.Factory
+        , ReadAccess = IonRole.User
+        , WriteAccess = IonRole.Administrator
         , HttpServiceName = "media"
         , ServiceName = "VideoOutputManagerService"
         , IsExportable = false)]

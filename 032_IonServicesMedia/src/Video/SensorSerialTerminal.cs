@@ -33,9 +33,9 @@ namespace Ion.Services.Media.Video
                 // The port counts as open exactly while a pool thread id is held, so a failed
                 // Start leaves it closed.
                 if (-1 != m_RxThreadId)
-                    return SerialPortState.SerialState_Open;
+                    return SerialPortState.open;
                 else
-                    return SerialPortState.SerialState_Closed;
+                    return SerialPortState.closed;
             }
         }
 

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -87,7 +88,7 @@ namespace Ion.Services.Media.Video
       , PossibleValues = "StarvePossibleValues"
       , IsPossibleValuesDynamic = true
       , IsPublic = true
-      , ReadAccess = Ion.Framework.AccessLevel.User
+      , ReadAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService")]
     public string Starve
@@ -114,7 +115,7 @@ namespace Ion.Services.Media.Video
     }
     [Ion.Framework.Property(ComponentAttributeName = "#.lowlatency"
       , IsPublic = true
-      , ReadAccess = Ion.Framework.AccessLevel.User
+      , ReadAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService")]
     public bool LowLatency
@@ -132,7 +133,7 @@ namespace Ion.Services.Media.Video
       , PossibleValues = "CodecPossibleValues"
       , IsPossibleValuesDynamic = true
       , IsPublic = true
-      , ReadAccess = Ion.Framework.AccessLevel.User
+      , ReadAccess = IonRole.User
       , HttpServiceName = "media"
       , ServiceName = "VideoOutputManagerService")]
     public string Decoder

@@ -218,7 +218,7 @@ namespace Ion.Services.Media.Video
       int i = 0;
       foreach (PropertyName name in propertyNames)
       {
-        if (result[i].Status == AttributeStatus.OK)
+        if (result[i].Status == AttributeStatus.ok)
         {
           PropertyInfo myPropInfo = this.GetType().GetProperty(name.Name);
           if (myPropInfo != null && myPropInfo.CanWrite)

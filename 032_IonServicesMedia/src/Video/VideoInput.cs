@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
@@ -273,7 +274,7 @@ namespace Ion.Services.Media.Video
                 int error;
                 m_BootSensorDetect = VideoSensorBase.DetectType(this, MediaProviderRpcSensorAutoDetectProtocol.TENUM, out error);
                 // TENUM is tried first, and FLIR_BOSON only when it finds nothing.
-                if (m_BootSensorDetect == VideoSensorType.NONE)
+                if (m_BootSensorDetect == VideoSensorType.none)
                 {
                     m_BootSensorDetect = VideoSensorBase.DetectType(this, MediaProviderRpcSensorAutoDetectProtocol.FLIR_BOSON, out error);
                 }
@@ -405,7 +406,7 @@ namespace Ion.Services.Media.Video
 
         #region rennedor and microsand attributes
 
-        [PropertyAttribute(ComponentAttributeName = "#.id", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.id", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public new string VideoInputId
         {
             get
@@ -414,7 +415,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.boardinput", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.boardinput", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public int BoardInput
         {
             get
@@ -423,7 +424,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = AccessControl.PublicProfile, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = IonRole.User, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public new string Name
         {
             get
@@ -432,7 +433,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.customname", ReadAccess = AccessControl.PublicProfile, WriteAccess = AccessControl.Admin, MaxSize = 32, MinSize = 0, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.customname", ReadAccess = IonRole.User, WriteAccess = IonRole.Administrator, MaxSize = 32, MinSize = 0, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public string CustomName
         {
             get
@@ -446,7 +447,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", DynamicIsRebootRequired = "InputEnableRequiresReboot", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", DynamicIsRebootRequired = "InputEnableRequiresReboot", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool Enabled
         {
             get
@@ -469,7 +470,7 @@ namespace Ion.Services.Media.Video
             return false;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mediaassociation", PossibleValues = "MediaAssociationPossibleValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.mediaassociation", PossibleValues = "MediaAssociationPossibleValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPossibleValuesDynamic = true)]
         public string MediaAssociation
         {
             get
@@ -530,7 +531,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.codecs", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.codecs", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public string Codecs
         {
             get
@@ -561,7 +562,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mjpegcount", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.mjpegcount", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public int MjpegCount
         {
             get
@@ -569,7 +570,7 @@ namespace Ion.Services.Media.Video
                 // Reports 1 for any number of enabled MJPEG sources and 0 for none.
                 foreach (VideoSource vs in m_base.VideoSourceList.Cast<VideoSource>())
                 {
-                    if (vs.VideoSourceType == VideoSourceType.Mjpeg && vs.Enabled)
+                    if (vs.VideoSourceType == VideoSourceType.mjpeg && vs.Enabled)
                     {
                         return 1;
                     }
@@ -578,7 +579,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h264count", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.h264count", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public int H264Count
         {
             get
@@ -586,7 +587,7 @@ namespace Ion.Services.Media.Video
                 int count = 0;
                 foreach (VideoSource vs in m_base.VideoSourceList.Cast<VideoSource>())
                 {
-                    if (vs.VideoSourceType == VideoSourceType.H264 && vs.Enabled)
+                    if (vs.VideoSourceType == VideoSourceType.h264 && vs.Enabled)
                     {
                         count++;
                     }
@@ -595,7 +596,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mpeg4count", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.mpeg4count", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public int Mpeg4Count
         {
             get
@@ -603,7 +604,7 @@ namespace Ion.Services.Media.Video
                 int count = 0;
                 foreach (VideoSource vs in m_base.VideoSourceList.Cast<VideoSource>())
                 {
-                    if (vs.VideoSourceType == VideoSourceType.Mpeg4 && vs.Enabled)
+                    if (vs.VideoSourceType == VideoSourceType.mpeg && vs.Enabled)
                     {
                         count++;
                     }
@@ -612,7 +613,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h265count", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.h265count", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public int H265Count
         {
             get
@@ -620,7 +621,7 @@ namespace Ion.Services.Media.Video
                 int count = 0;
                 foreach (VideoSource vs in m_base.VideoSourceList.Cast<VideoSource>())
                 {
-                    if (vs.VideoSourceType == VideoSourceType.H265 && vs.Enabled)
+                    if (vs.VideoSourceType == VideoSourceType.h265 && vs.Enabled)
                     {
                         count++;
                     }
@@ -629,7 +630,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.mjpegconnectiontype", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.mjpegconnectiontype", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public string MjpegConnectionType
         {
             get
@@ -638,7 +639,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h264connectiontype", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.h264connectiontype", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public string H264ConnectionType
         {
             get
@@ -652,13 +653,13 @@ namespace Ion.Services.Media.Video
                 }
                 else
                 {
-                    List<StreamingConnectionType> h264connList = new List<StreamingConnectionType>() { StreamingConnectionType.UDP, StreamingConnectionType.RTP, StreamingConnectionType.TCP, StreamingConnectionType.MULTICAST };
+                    List<StreamingConnectionType> h264connList = new List<StreamingConnectionType>() { StreamingConnectionType.UDP, StreamingConnectionType.RTP, StreamingConnectionType.TCP, StreamingConnectionType.multicast_udp };
                     return string.Join(",", h264connList);
                 }
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.h265connectiontype", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.h265connectiontype", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false)]
         public string H265ConnectionType
         {
             get
@@ -725,7 +726,7 @@ namespace Ion.Services.Media.Video
             return res;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.brightness", MinValue = 0, MaxValue = 100, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "BCSControlAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.brightness", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "BCSControlAvailable")]
         public int Brightness
         {
             get
@@ -739,7 +740,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.contrast", MinValue = 0, MaxValue = 100, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "BCSControlAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.contrast", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "BCSControlAvailable")]
         public int Contrast
         {
             get
@@ -753,7 +754,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.saturation", MinValue = 0, MaxValue = 100, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "BCSControlAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.saturation", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "BCSControlAvailable")]
         public int Saturation
         {
             get
@@ -767,7 +768,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.hue", PossibleValues = "HueRange", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AnalogControlAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.hue", PossibleValues = "HueRange", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AnalogControlAvailable", IsPossibleValuesDynamic = true)]
         public int Hue
         {
             get
@@ -904,7 +905,7 @@ namespace Ion.Services.Media.Video
             return AnalogControlAvailable();
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.standard", PossibleValues = "NTSC,PAL", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", DynamicReadOnly = "IsStandardReadOnly", IsAttributeActiveProperty = "IsStandardAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.standard", PossibleValues = "NTSC,PAL", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", DynamicReadOnly = "IsStandardReadOnly", IsAttributeActiveProperty = "IsStandardAvailable")]
         public string Standard
         {
             get
@@ -931,7 +932,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.deinterlacing", PossibleValues = "DeinterlacingValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AnalogControlAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.deinterlacing", PossibleValues = "DeinterlacingValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AnalogControlAvailable", IsPossibleValuesDynamic = true)]
         public string Deinterlacing
         {
             get
@@ -971,7 +972,7 @@ namespace Ion.Services.Media.Video
                 {
                     // frame-format doesn't correlate if the codec-type is JPEG, so use only
                     // the other video codecs.
-                    if ((vsrc.VideoSourceType != VideoSourceType.Mjpeg) &&
+                    if ((vsrc.VideoSourceType != VideoSourceType.mjpeg) &&
                             (1 == temp) && (vsrc.FrameFormat != "FRAME"))
                     {
                         throw new InvalidRangeException();
@@ -1008,7 +1009,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.motionencoder", PossibleValues = "MotionEncoderValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "MotionEncoderAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.motionencoder", PossibleValues = "MotionEncoderValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "MotionEncoderAvailable", IsPossibleValuesDynamic = true)]
         public string MotionEncoder
         {
             get
@@ -1039,7 +1040,7 @@ namespace Ion.Services.Media.Video
                 StringBuilder veList = new StringBuilder();
                 foreach (VideoSource vs in m_base.VideoSourceList.Cast<VideoSource>())
                 {
-                    if (vs.VideoSourceType == VideoSourceType.H264 || vs.VideoSourceType == VideoSourceType.H265)
+                    if (vs.VideoSourceType == VideoSourceType.h264 || vs.VideoSourceType == VideoSourceType.h265)
                     {
                         if (first)
                         {
@@ -1054,7 +1055,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.widescreenconversion", PossibleValues = "WidescreenConversionValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "WidescreenConversionAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.widescreenconversion", PossibleValues = "WidescreenConversionValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "WidescreenConversionAvailable", IsPossibleValuesDynamic = true)]
         public string WidescreenConversion
         {
             get
@@ -1123,7 +1124,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.secondencoderselect", PossibleValues = "SecondEncoderSelectValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "SecondEncoderSelectAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.secondencoderselect", PossibleValues = "SecondEncoderSelectValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "SecondEncoderSelectAvailable", IsPossibleValuesDynamic = true)]
         public string SecondEncoderSelect
         {
             get
@@ -1169,11 +1170,11 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                return string.Format("{0},{1}", VideoSourceTypeLegacy.Mpeg4.ToString(), VideoSourceTypeLegacy.Mjpeg.ToString());
+                return string.Format("{0},{1}", VideoSourceTypeLegacy.mpeg_1.ToString(), VideoSourceTypeLegacy.mjpeg_1.ToString());
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.digitalinputformat", PossibleValues = "DigitalInputFormatValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "DigitalInputFormatAvailable", IsPossibleValuesDynamic = true, DynamicReadOnly = "IsDigitalInputFormatReadOnly", DynamicIsRebootRequired = "IsDigitalInputFormatRebootRequired")]
+        [PropertyAttribute(ComponentAttributeName = "#.digitalinputformat", PossibleValues = "DigitalInputFormatValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "DigitalInputFormatAvailable", IsPossibleValuesDynamic = true, DynamicReadOnly = "IsDigitalInputFormatReadOnly", DynamicIsRebootRequired = "IsDigitalInputFormatRebootRequired")]
         public string DigitalInputFormat
         {
             get
@@ -1235,7 +1236,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.digitalinputaspectratio", PossibleValues = "DigitalInputAspectRatioPossibleValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "DigitalInputAspectRatioAvailable", IsPossibleValuesDynamic = true, DynamicIsRebootRequired = "IsDigitalInputFormatRebootRequired")]
+        [PropertyAttribute(ComponentAttributeName = "#.digitalinputaspectratio", PossibleValues = "DigitalInputAspectRatioPossibleValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "DigitalInputAspectRatioAvailable", IsPossibleValuesDynamic = true, DynamicIsRebootRequired = "IsDigitalInputFormatRebootRequired")]
         public string DigitalInputAspectRatio
         {
             get
@@ -1545,7 +1546,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.inputselect", PossibleValues = "InputSelectValues", DynamicIsRebootRequired = "IsInputSelectRebootRequired", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPossibleValuesDynamic = true, PublicValueDynamic = "InputSelectAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.inputselect", PossibleValues = "InputSelectValues", DynamicIsRebootRequired = "IsInputSelectRebootRequired", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPossibleValuesDynamic = true, PublicValueDynamic = "InputSelectAvailable")]
         public string InputSelect
         {
             get
@@ -1722,7 +1723,7 @@ namespace Ion.Services.Media.Video
             return AttributeValidation.CheckStringPossibleValue(bootSensor, this.HdSensorValues);
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.hdsensor", PossibleValues = "HdSensorValues", IsRebootRequired = true, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "HdSensorAvailable", IsPossibleValuesDynamic = true, ExportOrder = 1)]
+        [PropertyAttribute(ComponentAttributeName = "#.hdsensor", PossibleValues = "HdSensorValues", IsRebootRequired = true, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "HdSensorAvailable", IsPossibleValuesDynamic = true, ExportOrder = 1)]
         public string HdSensor
         {
             get
@@ -2038,7 +2039,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.horizontaloffset", MinValue = 0, MaxValue = 20, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "OffsetAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.horizontaloffset", MinValue = 0, MaxValue = 20, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "OffsetAvailable")]
         public int HorizontalOffset
         {
             get
@@ -2057,7 +2058,7 @@ namespace Ion.Services.Media.Video
             return BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardId) == BoardInfoBoardType.EVIVS;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.verticaloffset", MinValue = 0, MaxValue = 20, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "OffsetAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.verticaloffset", MinValue = 0, MaxValue = 20, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "OffsetAvailable")]
         public int VerticalOffset
         {
             get
@@ -2106,7 +2107,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.noisereduction", PossibleValues = "NoiseReductionValues", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "NoiseReductionAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.noisereduction", PossibleValues = "NoiseReductionValues", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "NoiseReductionAvailable", IsPossibleValuesDynamic = true)]
         public string NoiseReduction
         {
             get
@@ -2169,7 +2170,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.noisereductionstrength", MinValue = 0, MaxValue = 168, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AdvanceInputParamtersAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.noisereductionstrength", MinValue = 0, MaxValue = 168, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AdvanceInputParamtersAvailable")]
         public int NoiseReductionStrength
         {
             get
@@ -2183,7 +2184,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.edgeenhance", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AdvanceInputParamtersAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.edgeenhance", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AdvanceInputParamtersAvailable")]
         public bool EdgeEnhance
         {
             get
@@ -2196,7 +2197,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.edgeenhancestrength", MinValue = 0, MaxValue = 31, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AdvanceInputParamtersAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.edgeenhancestrength", MinValue = 0, MaxValue = 31, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AdvanceInputParamtersAvailable")]
         public int EdgeEnhanceStrength
         {
             get
@@ -2210,7 +2211,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.loopbackenable", ReadAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "LoopbackEnableAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.loopbackenable", ReadAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "LoopbackEnableAvailable")]
         public bool LoopbackEnable
         {
             get
@@ -2236,7 +2237,7 @@ namespace Ion.Services.Media.Video
             return res;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.analogconnector", PossibleValues = "AnalogConnectorValues", ReadAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AnalogConnectorAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.analogconnector", PossibleValues = "AnalogConnectorValues", ReadAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AnalogConnectorAvailable", IsPossibleValuesDynamic = true)]
         public string AnalogConnector
         {
             get
@@ -2282,7 +2283,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.inputlockstate", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.inputlockstate", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
         public string InputLockState
         {
             get
@@ -2292,7 +2293,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.sourceframerate", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.sourceframerate", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
         public double SourceFrameRate
         {
             get
@@ -2350,7 +2351,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.inputlockstatechangecount", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false, IsAttributeActiveProperty = "InputLockStateChangeCountAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.inputlockstatechangecount", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false, IsExportable = false, IsAttributeActiveProperty = "InputLockStateChangeCountAvailable")]
         public string InputLockStateChangeCount
         {
             get
@@ -2402,7 +2403,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.formatautodetect", DynamicReadOnly = "IsFormatAutoDetectReadOnly", ReadAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.formatautodetect", DynamicReadOnly = "IsFormatAutoDetectReadOnly", ReadAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false)]
         public bool FormatAutoDetect
         {
             get
@@ -2428,7 +2429,7 @@ namespace Ion.Services.Media.Video
                         // Input 1 auto-detects only when no sensor is configured. Input 2
                         // auto-detects only when its select is exactly "SD".
                         IVideoSensor sensor = m_base.GetVideoSensor();
-                        if ((m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput1 && (sensor == null || sensor.SensorType == VideoSensorType.NONE)) ||
+                        if ((m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput1 && (sensor == null || sensor.SensorType == VideoSensorType.none)) ||
                             (m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput2 && string.Compare("SD", InputSelect) == 0))
                         {
                             res = true;
@@ -2449,7 +2450,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.motionsupported", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, IsPublic = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.motionsupported", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, IsPublic = false)]
         public bool MotionSupported
         {
             get
@@ -2458,7 +2459,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.roicount", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, IsPublic = false)]
+        [PropertyAttribute(ComponentAttributeName = "#.roicount", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, IsPublic = false)]
         public int RoiCount
         {
             get
@@ -2467,7 +2468,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.targetluminance", MinValue = 0, MaxValue = 255, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "TargetLuminanceAvailable" )]
+        [PropertyAttribute(ComponentAttributeName = "#.targetluminance", MinValue = 0, MaxValue = 255, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "TargetLuminanceAvailable" )]
         public int TargetLuminance
         {
             get
@@ -2492,7 +2493,7 @@ namespace Ion.Services.Media.Video
             return res;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.capturecount", IsPublic = false, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.capturecount", IsPublic = false, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
         public uint CaptureCount
         {
             get
@@ -2506,7 +2507,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.capturefailurecount", IsPublic = false, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.capturefailurecount", IsPublic = false, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
         public uint CaptureFailureCount
         {
             get
@@ -2518,7 +2519,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.captureoverflowcount", IsPublic = false, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.captureoverflowcount", IsPublic = false, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
         public uint CaptureOverflowCount
         {
             get
@@ -2530,7 +2531,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.captureinputdropcount", IsPublic = false, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.captureinputdropcount", IsPublic = false, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "CaptureStatsAvailable")]
         public uint CaptureInputDropCount
         {
             get
@@ -2571,7 +2572,7 @@ namespace Ion.Services.Media.Video
             return (BoardInfoBoardFamily.RENNEDOR == boardFamily);
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.isalive", IsPublic = false, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.isalive", IsPublic = false, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool IsAlive
         {
             get
@@ -2580,7 +2581,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.iscalibrated", IsPublic = true, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.iscalibrated", IsPublic = true, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool IsCalibrated
         {
             // True as soon as the calibration file exists in the data directory's database folder;
@@ -2593,7 +2594,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.calibrationsupported", IsPublic = true, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.calibrationsupported", IsPublic = true, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool CalibrationSupported
         {
             get
@@ -2603,7 +2604,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.whitebalanceatomas4k", PossibleValues = "WhiteBalanceConfig", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "WhiteBalanceAvailable", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.whitebalanceatomas4k", PossibleValues = "WhiteBalanceConfig", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "WhiteBalanceAvailable", IsPossibleValuesDynamic = true)]
         public string WhiteBalance
         {
             get
@@ -2620,7 +2621,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.encodermirror", PossibleValues = "EncoderMirrorPossibleValues", IsRebootRequired=true, ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPossibleValuesDynamic = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.encodermirror", PossibleValues = "EncoderMirrorPossibleValues", IsRebootRequired=true, ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPossibleValuesDynamic = true)]
         public string EncoderMirror
         {
             get
@@ -2643,7 +2644,7 @@ namespace Ion.Services.Media.Video
             return (m_IdInfo.BoardFamily == BoardInfoBoardFamily.MICRO_12 && !(m_IdInfo.BoardType == BoardInfoBoardType.MICRO_12_OEM));
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.dewarpingenabled", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.dewarpingenabled", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool DewarpingEnabled
         {
             get
@@ -2656,7 +2657,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.distortionratio", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MinValue = 0, MaxValue = 1000)]
+        [PropertyAttribute(ComponentAttributeName = "#.distortionratio", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MinValue = 0, MaxValue = 1000)]
         public int DistortionRatio
         {
             get
@@ -2689,7 +2690,7 @@ namespace Ion.Services.Media.Video
             return res;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.usesensormotiondetection", ReadAccess = AccessControl.Admin, WriteAccess = AccessControl.Admin, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "UseSensorMotionDetectionAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.usesensormotiondetection", ReadAccess = IonRole.Administrator, WriteAccess = IonRole.Administrator, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "UseSensorMotionDetectionAvailable")]
         public bool UseSensorMotionDetection
         {
             get
@@ -2752,7 +2753,7 @@ namespace Ion.Services.Media.Video
                 // The first MJPEG source, enabled or not, decides the stream id.
                 foreach (IVideoSource vsrc in VideoSourceList)
                 {
-                    if (VideoSourceType.Mjpeg == vsrc.VideoSourceType)
+                    if (VideoSourceType.mjpeg == vsrc.VideoSourceType)
                     {
                         return StreamIdGenerator.GetVideoInputStreamId(
                             (BoardInfoBoard)this.BoardId,
@@ -2837,11 +2838,11 @@ namespace Ion.Services.Media.Video
                 bool positionRequired = false;
                 // The Presidio and RCE_PTZ protocols always need position. Otherwise any overlay
                 // text, sensor text or privacy mask that needs position turns this on.
-                if (((ICommonVideoPtz)m_base.GetVideoPtz(null)).ControlProtocol == PtzProtocol.Presidio)
+                if (((ICommonVideoPtz)m_base.GetVideoPtz(null)).ControlProtocol == PtzProtocol.presidio)
                 {
                     positionRequired = true;
                 }
-                else if (((ICommonVideoPtz)m_base.GetVideoPtz(null)).ControlProtocol == PtzProtocol.RCE_PTZ)
+                else if (((ICommonVideoPtz)m_base.GetVideoPtz(null)).ControlProtocol == PtzProtocol.rceptz)
                 {
                     positionRequired = true;
                 }
@@ -3582,11 +3583,11 @@ namespace Ion.Services.Media.Video
             {
                 // H264 and any unrecognised value both send 0. Only Mpeg4 sends 1.
                 uint motionEnc = 0;    // not selected
-                if (MotionEncoder.CompareTo(VideoSourceTypeLegacy.H264.ToString()) == 0)
+                if (MotionEncoder.CompareTo(VideoSourceTypeLegacy.h264_1.ToString()) == 0)
                 {
                     motionEnc = 0;
                 }
-                else if (MotionEncoder.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                else if (MotionEncoder.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                 {
                     motionEnc = 1;
                 }
@@ -3944,16 +3945,16 @@ namespace Ion.Services.Media.Video
                     int minQpVal = (int)Convert.ChangeType(minQpAttrs.Value, typeof(int));
                     int maxQpVal = (int)Convert.ChangeType(maxQpAttrs.Value, typeof(int));
 
-                    if (videoInputObjects.VSInstance.VideoSourceType == VideoSourceType.H264 ||
-                        videoInputObjects.VSInstance.VideoSourceType == VideoSourceType.H265)
+                    if (videoInputObjects.VSInstance.VideoSourceType == VideoSourceType.h264 ||
+                        videoInputObjects.VSInstance.VideoSourceType == VideoSourceType.h265)
                     {
                         // Only H264 and H265 sources are checked. If min is above max, both
                         // attributes are marked INVALID and restored to the source's current
                         // values. Otherwise the source's range is refreshed from QpRange.
                         if (minQpVal > maxQpVal)
                         {
-                            minQpAttrs.Status = AttributeStatus.INVALID;
-                            maxQpAttrs.Status = AttributeStatus.INVALID;
+                            minQpAttrs.Status = AttributeStatus.invalid;
+                            maxQpAttrs.Status = AttributeStatus.invalid;
                             minQpAttrs.Value = videoInputObjects.VSInstance.MinQp.ToString();
                             maxQpAttrs.Value = videoInputObjects.VSInstance.MaxQp.ToString();
                         }
@@ -4273,7 +4274,7 @@ namespace Ion.Services.Media.Video
             // null comes back if none delivers.
             foreach (IVideoSource vsrc in VideoSourceList)
             {
-                if (vsrc.VideoSourceType == VideoSourceType.Mjpeg)
+                if (vsrc.VideoSourceType == VideoSourceType.mjpeg)
                 {
                     try
                     {
@@ -4326,7 +4327,7 @@ namespace Ion.Services.Media.Video
             BoardInfoBoardType localBoardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.CURRENT);
             if (BoardInfoBoardType.RENNEDOR_IOT_MICRO == localBoardType &&
                 ConfigurationSettings.GetInstance().IsEmulator == false &&
-                HealthCheckManager.GetInstance().CurrentHealthCondition(HealthConditionType.EN_POWERSAVINGLEVEL) == HealthCondition.OPERATIONAL)
+                HealthCheckManager.GetInstance().CurrentHealthCondition(HealthConditionType.EN_POWERSAVINGLEVEL) == HealthCondition.Nothreat)
             {
                 // 1. select a different sensor resolution if needed
                 string[] resolutionPossibleValues = m_base.GetVideoSensor().SensorFormatPossibleValues.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -4445,14 +4446,14 @@ namespace Ion.Services.Media.Video
             // power saving level for the power saving level of the time the
             // lowlight sensor level was enabled.  The sensor level applied
             // will depend on the sensor's version of this function.
-            if (HealthCondition.OPERATIONAL == healthCondition)
+            if (HealthCondition.Nothreat == healthCondition)
             {
                 // No degrading, as no health condition is triggered
                 optimalVideoRate = defVideoRate;
             }
             else
             {
-                if (HealthCondition.POWERSAVING_LEVEL_6 == healthCondition)
+                if (HealthCondition.Defcon_0 == healthCondition)
                 {
                     // The worst power-saving level jumps straight to the last entry: LCM 1,
                     // captured at 4 fps, in either table.
@@ -4951,7 +4952,7 @@ namespace Ion.Services.Media.Video
             // RENNEDOR with deinterlacing "none" stays NORMAL.
             if (boardType == BoardInfoBoardType.RENNEDOR && vi.Deinterlacing.CompareTo("none") != 0)
             {
-                if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                 {
                     inpMode = MediaProviderRpcInputCreationMode.AVENC4_DEINTERLACED_H264_2;
                 }
@@ -4972,7 +4973,7 @@ namespace Ion.Services.Media.Video
                 {
                     inpMode = MediaProviderRpcInputCreationMode.E400_DEINTERLACED;
                 }
-                else if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                else if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                 {
                     inpMode = MediaProviderRpcInputCreationMode.E400_NORMAL_H264_2;
                 }
@@ -4994,7 +4995,7 @@ namespace Ion.Services.Media.Video
                     }
                     else if (vi.DigitalInputFormat.CompareTo("1080p30") == 0 || vi.DigitalInputFormat.CompareTo("1080p25") == 0)
                     {
-                        if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                        if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                         {
                             inpMode = MediaProviderRpcInputCreationMode.E100_MINI_HD_1080p_H264_2;
                         }
@@ -5005,7 +5006,7 @@ namespace Ion.Services.Media.Video
                     }
                     else if (vi.DigitalInputFormat.CompareTo("1080i") == 0 || vi.DigitalInputFormat.CompareTo("1080i50") == 0)
                     {
-                        if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                        if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                         {
                             inpMode = MediaProviderRpcInputCreationMode.E100_MINI_HD_1080i_H264_2;
                         }
@@ -5025,7 +5026,7 @@ namespace Ion.Services.Media.Video
                 }
                 else if (vi.DigitalInputFormat.CompareTo("1080p30") == 0 || vi.DigitalInputFormat.CompareTo("1080p25") == 0)
                 {
-                    if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                    if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                     {
                         inpMode = MediaProviderRpcInputCreationMode.E100_MINI_HD_1080p_H264_2;
                     }
@@ -5036,7 +5037,7 @@ namespace Ion.Services.Media.Video
                 }
                 else if (vi.DigitalInputFormat.CompareTo("1080i") == 0 || vi.DigitalInputFormat.CompareTo("1080i50") == 0)
                 {
-                    if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.Mpeg4.ToString()) == 0)
+                    if (vi.SecondEncoderSelect.CompareTo(VideoSourceTypeLegacy.mpeg_1.ToString()) == 0)
                     {
                         inpMode = MediaProviderRpcInputCreationMode.E100_MINI_HD_1080i_H264_2;
                     }

@@ -913,7 +913,7 @@ namespace Ion.Services.Media.Video
             int i = 0; // list and propertyNames are one-to-one correspondance
             foreach (Ion.Framework.PropertyName pn in propertyNames)
             {
-                if (list[i].Status == AttributeStatus.changed)
+                if (list[i].Status == AttributeStatus.ok)
                 {
                     // Looked up by name on the runtime type. Names with no matching property, or
                     // read-only properties, are skipped.

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Services.Ports;
 using System;
 using System.Collections.Generic;
@@ -87,8 +88,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.serialctrl",
                             IsPublic = IS_PUBLIC,
-                            ReadAccess = (uint)ReadAccess.AUTHENTICATED,
-                            WriteAccess = (uint)WriteAccess.AUTHENTICATED,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.User,
                             PossibleValues = "SerialCtrlValues",
                             IsPossibleValuesDynamic = true,
                             ServiceName = "VideoInputManagerService",
@@ -155,8 +156,8 @@ namespace Ion.Services.Media.Video
         #region auxpower
         [PropertyAttribute(ComponentAttributeName = "#.auxpower",
                             IsPublic = IS_PUBLIC,
-                            ReadAccess = (uint)ReadAccess.AUTHENTICATED,
-                            WriteAccess = (uint)WriteAccess.AUTHENTICATED,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.User,
                             PossibleValues = "AuxPowerValues",
                             IsPossibleValuesDynamic = true,
                             ServiceName = "VideoInputManagerService",
@@ -189,8 +190,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.datalevel",
                             IsPublic = IS_PUBLIC,
-                            ReadAccess = (uint)ReadAccess.AUTHENTICATED,
-                            WriteAccess = (uint)WriteAccess.AUTHENTICATED,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.User,
                             PossibleValues = "DataLevelValues",
                             IsPossibleValuesDynamic = true,
                             ServiceName = "VideoInputManagerService",

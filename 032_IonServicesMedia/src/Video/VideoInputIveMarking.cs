@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Linq;
 using System.Text;
@@ -150,7 +151,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets IVE Marking Enabled
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media",
                            ServiceName = "VideoInputManagerService")]
         public override bool Enabled
@@ -170,7 +171,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.defaultorientation",
                            PossibleValues = "DefaultOrientationValues", IsPossibleValuesDynamic = true,
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string DefaultOrientation
         {
@@ -206,7 +207,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets Lens RPL
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.lensrpl",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media", ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
         public string LensRPL
@@ -232,7 +233,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets Lens RPL for Camera 1
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.lensrpl_1",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media", ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
         public string LensRPL_1
@@ -256,7 +257,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets ACS array
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.acs",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media", ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
         public string ACS
@@ -283,7 +284,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets ACS array
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.acs_1",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media", ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
         public string ACS_1
@@ -307,7 +308,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets the calibration rotation vector in radians (euler angles)
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.calibrationrotation",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media",
                            ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
@@ -334,7 +335,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets the calibration rotation vector in radians (euler angles) for Camera 1
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.calibrationrotation_1",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media",
                            ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
@@ -359,7 +360,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets the calibration translation vector in meters
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.calibrationtranslation",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media",
                            ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
@@ -384,7 +385,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets the calibration translation vector in meters
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.calibrationtranslation_1",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media",
                            ServiceName = "VideoInputManagerService",
                            MaxSize = MAX_STRING_SIZE)]
@@ -409,7 +410,7 @@ namespace Ion.Services.Media.Video
         /// Gets, sets Orientation Enabled
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.orientationenabled",
-                           ReadAccess = AccessPrivilege.ReadMonitor,
+                           ReadAccess = IonRole.User,
                            HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool OrientationEnabled
         {

@@ -375,7 +375,7 @@ namespace Ion.Services.Media.Video
             int i = 0;
             foreach (var pn in propertyNames)
             {
-                if (pd[i++].Status == AttributeStatus.Success)
+                if (pd[i++].Status == AttributeStatus.ok)
                 {
                     // For a successful refresh, the value is written back through the property's
                     // own setter. This lets any overriding setter in a subclass react to the

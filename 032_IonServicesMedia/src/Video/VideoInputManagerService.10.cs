@@ -130,17 +130,17 @@ namespace Ion.Services.Media.Video
                             }
                             // These overrides apply only to sensors built from the default
                             // template. A stored configuration keeps its own values.
-                            if ((sensorType == VideoSensorType.sonyFcbMa130) || (sensorType == VideoSensorType.sonyFcbMa132) || (sensorType == VideoSensorType.sonyFcbMa133))
+                            if ((sensorType == VideoSensorType.sony_fcb_ma130) || (sensorType == VideoSensorType.sony_fcb_ma132) || (sensorType == VideoSensorType.sony_fcb_ma133))
                             {
                                 base_sensor.ImageStabilization = false;
                             }
-                            if (sensorType == VideoSensorType.sonyFcbMa130)
+                            if (sensorType == VideoSensorType.sony_fcb_ma130)
                             {
                                 base_sensor.FocusLevel = 50;
                                 base_sensor.BootFocusLevel = 50;
                             }
 
-                            if (sensorType == VideoSensorType.sonyImx274 || sensorType == VideoSensorType.sonyImx298)
+                            if (sensorType == VideoSensorType.sony_imx274 || sensorType == VideoSensorType.sony_imx298)
                             {
                                 base_sensor.SensorFormat = "3840x2160";
                             }
@@ -150,56 +150,56 @@ namespace Ion.Services.Media.Video
                         // null, yet the transaction still completes.
                         switch (sensorType)
                         {
-                            case VideoSensorType.sonyFcbEh6300: sensor = new VideoSensorSonyFcbEh6300(base_sensor); break;
-                            case VideoSensorType.sonyFcbEh6500: sensor = new VideoSensorSonyFcbEh6500(base_sensor); break;
-                            case VideoSensorType.sonyFcbEh3150: sensor = new VideoSensorSonyFcbEh3150(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv7100: sensor = new VideoSensorSonyFcbEv7100(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv5500: sensor = new VideoSensorSonyFcbEv5500(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv7500: sensor = new VideoSensorSonyFcbEv7500(base_sensor); break;
-                            case VideoSensorType.sonyFcbMa130: sensor = new VideoSensorSonyFcbMa130(base_sensor); break;
-                            case VideoSensorType.sonyFcbMa132: sensor = new VideoSensorSonyFcbMa132(base_sensor); break;
-                            case VideoSensorType.sonyFcbMa133: sensor = new VideoSensorSonyFcbMa133(base_sensor); break;
-                            case VideoSensorType.hitachiDisc120: sensor = new VideoSensorHitachiDisc120r(base_sensor); break;
-                            case VideoSensorType.hitachiDisc210: sensor = new VideoSensorHitachiDisc210(base_sensor); break;
-                            case VideoSensorType.hitachiDisc231: sensor = new VideoSensorHitachiDisc231(base_sensor); break;
-                            case VideoSensorType.hitachiDisc231t: sensor = new VideoSensorHitachiDisc231t(base_sensor); break;
-                            case VideoSensorType.hitachiDisc233: sensor = new VideoSensorHitachiDisc233(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv7520: sensor = new VideoSensorSonyFcbEv7520(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv7520A: sensor = new VideoSensorSonyFcbEv7520a(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv5300: sensor = new VideoSensorSonyFcbEv5300(base_sensor); break;
-                            case VideoSensorType.sonyImx298: sensor = new VideoSensorSonyImx298(base_sensor); break;
-                            case VideoSensorType.hitachiRd550r: sensor = new VideoSensorHitachiRd550r(base_sensor); break;
-                            case VideoSensorType.hitachiRd530G: sensor = new VideoSensorHitachiRd530g(base_sensor); break;
-                            case VideoSensorType.sonyImx274: sensor = new VideoSensorSonyImx274(base_sensor); break;
-                            case VideoSensorType.ktncXbcKz10: sensor = new VideoSensorKtncXbcKz10(base_sensor, romVersion); break;
-                            case VideoSensorType.tamronMp1010M: sensor = new VideoSensorTamronMp1010m(base_sensor); break;
-                            case VideoSensorType.viscaGeneric: sensor = new VideoSensorViscaGeneric(base_sensor); break;
+                            case VideoSensorType.sony_fcb_eh6300: sensor = new VideoSensorSonyFcbEh6300(base_sensor); break;
+                            case VideoSensorType.sony_fcb_eh6500: sensor = new VideoSensorSonyFcbEh6500(base_sensor); break;
+                            case VideoSensorType.sony_fcb_eh3150: sensor = new VideoSensorSonyFcbEh3150(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev7100: sensor = new VideoSensorSonyFcbEv7100(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev5500: sensor = new VideoSensorSonyFcbEv5500(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev7500: sensor = new VideoSensorSonyFcbEv7500(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ma130: sensor = new VideoSensorSonyFcbMa130(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ma132: sensor = new VideoSensorSonyFcbMa132(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ma133: sensor = new VideoSensorSonyFcbMa133(base_sensor); break;
+                            case VideoSensorType.hitachi_disc120r: sensor = new VideoSensorHitachiDisc120r(base_sensor); break;
+                            case VideoSensorType.hitachi_disc210: sensor = new VideoSensorHitachiDisc210(base_sensor); break;
+                            case VideoSensorType.hitachi_disc231: sensor = new VideoSensorHitachiDisc231(base_sensor); break;
+                            case VideoSensorType.hitachi_disc231t: sensor = new VideoSensorHitachiDisc231t(base_sensor); break;
+                            case VideoSensorType.hitachi_disc233: sensor = new VideoSensorHitachiDisc233(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev7520: sensor = new VideoSensorSonyFcbEv7520(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev7520a: sensor = new VideoSensorSonyFcbEv7520a(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev5300: sensor = new VideoSensorSonyFcbEv5300(base_sensor); break;
+                            case VideoSensorType.sony_imx298: sensor = new VideoSensorSonyImx298(base_sensor); break;
+                            case VideoSensorType.hitachi_dcc750: sensor = new VideoSensorHitachiRd550r(base_sensor); break;
+                            case VideoSensorType.hitachi_dcc740: sensor = new VideoSensorHitachiRd530g(base_sensor); break;
+                            case VideoSensorType.sony_imx274: sensor = new VideoSensorSonyImx274(base_sensor); break;
+                            case VideoSensorType.ktnc_xbckz10: sensor = new VideoSensorKtncXbcKz10(base_sensor, romVersion); break;
+                            case VideoSensorType.tamron_mp1010m: sensor = new VideoSensorTamronMp1010m(base_sensor); break;
+                            case VideoSensorType.visca_generic: sensor = new VideoSensorViscaGeneric(base_sensor); break;
 
                             case VideoSensorType.custom: sensor = new VideoSensorCustom(base_sensor); break;
-                            case VideoSensorType.FlirBoson240: sensor = new VideoSensorBoson240(base_sensor); break;
-                            case VideoSensorType.ktncKt1080: sensor = new VideoSensorKtncKt1080(base_sensor); break;
-                            case VideoSensorType.FlirBoson640: sensor = new VideoSensorBoson640(base_sensor); break;
-                            case VideoSensorType.FlirBoson640Plus: sensor = new VideoSensorBoson640Plus(base_sensor); break;
-                            case VideoSensorType.ktncAtcHz7833: sensor = new VideoSensorKtncAtcHz7833(base_sensor); break;
-                            case VideoSensorType.tamronMp1110M: sensor = new VideoSensorTamronMp1110m(base_sensor); break;
-                            case VideoSensorType.videology24X21W10X: sensor = new VideoSensorVideology24x21w10x(base_sensor); break;
-                            case VideoSensorType.sonyFcbEr8530: sensor = new VideoSensorSonyFcbEr8530(base_sensor); break;
-                            case VideoSensorType.sonyFcbEr8550: sensor = new VideoSensorSonyFcbEr8550(base_sensor); break;
-                            case VideoSensorType.sonyFcbEs8230: sensor = new VideoSensorSonyFcbEs8230(base_sensor); break;
-                            case VideoSensorType.ktncAtcHz5533: sensor = new VideoSensorKtncAtcHz5533(base_sensor); break;
-                            case VideoSensorType.ktncAtcHz5510: sensor = new VideoSensorKtncAtcHz5510(base_sensor); break;
-                            case VideoSensorType.ktncAtcHz5512: sensor = new VideoSensorKtncAtcHz5512w(base_sensor); break;
-                            case VideoSensorType.sonyImx386: sensor = new VideoSensorSonyImx386(base_sensor); break;
-                            case VideoSensorType.omnivisionOv12a10: sensor = new VideoSensorOmnivisionOv12a10(base_sensor); break;
-                            case VideoSensorType.omnivisionDualOv12a10: sensor = new VideoSensorOmnivisionOv12a10Dual(base_sensor); break;
-                            case VideoSensorType.drsTenum640: sensor = new VideoSensorDrsTenum640(base_sensor); break;
-                            case VideoSensorType.drsTenum1280: sensor = new VideoSensorDrsTenum1280(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv9500L: sensor = new VideoSensorSonyFcbEv9500L(base_sensor); break;
-                            case VideoSensorType.sonyFcbEv9520L: sensor = new VideoSensorSonyFcbEv9520L(base_sensor); break;
-                            case VideoSensorType.tamronMp3010M: sensor = new VideoSensorTamronMp3010m(base_sensor); break;
-                            case VideoSensorType.sonyImx415 : sensor = new VideoSensorSonyImx415(base_sensor); break;
-                            case VideoSensorType.alvium1800c291: sensor = new VideoSensorAlvium1800C291(base_sensor); break;
-                            case VideoSensorType.sonyImx675: sensor = new VideoSensorSonyImx675(base_sensor); break;
+                            case VideoSensorType.boson_320: sensor = new VideoSensorBoson240(base_sensor); break;
+                            case VideoSensorType.kt1080: sensor = new VideoSensorKtncKt1080(base_sensor); break;
+                            case VideoSensorType.boson_640: sensor = new VideoSensorBoson640(base_sensor); break;
+                            case VideoSensorType.boson_640_plus: sensor = new VideoSensorBoson640Plus(base_sensor); break;
+                            case VideoSensorType.ktnc_atc_hz7833: sensor = new VideoSensorKtncAtcHz7833(base_sensor); break;
+                            case VideoSensorType.tamron_mp1110m: sensor = new VideoSensorTamronMp1110m(base_sensor); break;
+                            case VideoSensorType.videology_24z21w10x: sensor = new VideoSensorVideology24x21w10x(base_sensor); break;
+                            case VideoSensorType.sony_fcb_er8530: sensor = new VideoSensorSonyFcbEr8530(base_sensor); break;
+                            case VideoSensorType.sony_fcb_er8550: sensor = new VideoSensorSonyFcbEr8550(base_sensor); break;
+                            case VideoSensorType.sony_fcb_es8230: sensor = new VideoSensorSonyFcbEs8230(base_sensor); break;
+                            case VideoSensorType.ktnc_atc_hz5533: sensor = new VideoSensorKtncAtcHz5533(base_sensor); break;
+                            case VideoSensorType.ktnc_atc_hz5510: sensor = new VideoSensorKtncAtcHz5510(base_sensor); break;
+                            case VideoSensorType.ktnc_atc_hz5512w: sensor = new VideoSensorKtncAtcHz5512w(base_sensor); break;
+                            case VideoSensorType.sony_imx386: sensor = new VideoSensorSonyImx386(base_sensor); break;
+                            case VideoSensorType.omnivision_ov12a10: sensor = new VideoSensorOmnivisionOv12a10(base_sensor); break;
+                            case VideoSensorType.omnivision_ov12a10_dual: sensor = new VideoSensorOmnivisionOv12a10Dual(base_sensor); break;
+                            case VideoSensorType.drs_tenum_640: sensor = new VideoSensorDrsTenum640(base_sensor); break;
+                            case VideoSensorType.drs_tenum_1280: sensor = new VideoSensorDrsTenum1280(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev9500l: sensor = new VideoSensorSonyFcbEv9500L(base_sensor); break;
+                            case VideoSensorType.sony_fcb_ev9520l: sensor = new VideoSensorSonyFcbEv9520L(base_sensor); break;
+                            case VideoSensorType.tamron_mp3010m: sensor = new VideoSensorTamronMp3010m(base_sensor); break;
+                            case VideoSensorType.sony_imx415 : sensor = new VideoSensorSonyImx415(base_sensor); break;
+                            case VideoSensorType.alliedvision_alvium_1800c291: sensor = new VideoSensorAlvium1800C291(base_sensor); break;
+                            case VideoSensorType.sony_imx675: sensor = new VideoSensorSonyImx675(base_sensor); break;
                         }
 
                         if (sensor != null)
@@ -298,7 +298,7 @@ namespace Ion.Services.Media.Video
                     // the boot sensor.
                     if (vi.BootDetectedSensor == VideoSensorType.none)
                     {
-                        if ((defaultBootSensor == VideoSensorType.sonyFcbMa130) || (defaultBootSensor == VideoSensorType.sonyFcbMa132) || (defaultBootSensor == VideoSensorType.sonyFcbMa133) || (defaultBootSensor == VideoSensorType.FlirBoson240) || (defaultBootSensor == VideoSensorType.ktncKt1080) || (defaultBootSensor == VideoSensorType.FlirBoson640) || (defaultBootSensor == VideoSensorType.drsTenum640) || (defaultBootSensor == VideoSensorType.FlirBoson640Plus) || (defaultBootSensor == VideoSensorType.alvium1800c291) || (defaultBootSensor == VideoSensorType.drsTenum1280))
+                        if ((defaultBootSensor == VideoSensorType.sony_fcb_ma130) || (defaultBootSensor == VideoSensorType.sony_fcb_ma132) || (defaultBootSensor == VideoSensorType.sony_fcb_ma133) || (defaultBootSensor == VideoSensorType.boson_320) || (defaultBootSensor == VideoSensorType.kt1080) || (defaultBootSensor == VideoSensorType.boson_640) || (defaultBootSensor == VideoSensorType.drs_tenum_640) || (defaultBootSensor == VideoSensorType.boson_640_plus) || (defaultBootSensor == VideoSensorType.alliedvision_alvium_1800c291) || (defaultBootSensor == VideoSensorType.drs_tenum_1280))
                         {
                             isBootSensorDifferent = true;
                             m_Logger.Log(TraceModule.VIDEOMGRAPI, TraceLevel.Verbose, "Sensor of type {0} selected, but detected {1}, showing only configuration", defaultBootSensor, vi.BootDetectedSensor);
@@ -310,7 +310,7 @@ namespace Ion.Services.Media.Video
                         // Ma133 types is configured, so these three count as one family. Any other
                         // mismatch keeps the configured type but marks the sensor as not matching
                         // the boot-detected one.
-                        if (vi.BootDetectedSensor != VideoSensorType.sonyFcbMa132 || (defaultBootSensor != VideoSensorType.sonyFcbMa130 && defaultBootSensor != VideoSensorType.sonyFcbMa132 && defaultBootSensor != VideoSensorType.sonyFcbMa133))
+                        if (vi.BootDetectedSensor != VideoSensorType.sony_fcb_ma132 || (defaultBootSensor != VideoSensorType.sony_fcb_ma130 && defaultBootSensor != VideoSensorType.sony_fcb_ma132 && defaultBootSensor != VideoSensorType.sony_fcb_ma133))
                         {
                             isBootSensorDifferent = true;
                             m_Logger.Log(TraceModule.VIDEOMGRAPI, TraceLevel.Verbose, "Sensor of type {0} selected, but detected {1}, showing only configuration", defaultBootSensor, vi.BootDetectedSensor);

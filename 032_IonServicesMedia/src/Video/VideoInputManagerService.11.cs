@@ -627,11 +627,11 @@ namespace Ion.Services.Media.Video
                                                 con.StreamMediaType = MediaBufferMediaType.VideoCapture;
                                                 vtype = StreamIdGeneratorVideoCompression.Undefined;
                                                 break;
-                                            case VideoSourceType.H264:
+                                            case VideoSourceType.h264:
                                                 con.StreamMediaType = MediaBufferMediaType.H264Compression;
                                                 vtype = StreamIdGeneratorVideoCompression.H264;
                                                 break;
-                                            case VideoSourceType.MJpeg:
+                                            case VideoSourceType.mjpeg:
                                                 con.StreamMediaType = MediaBufferMediaType.MJpegCompression;
                                                 vtype = StreamIdGeneratorVideoCompression.MJpeg;
                                                 break;

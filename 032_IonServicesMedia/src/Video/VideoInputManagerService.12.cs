@@ -107,13 +107,13 @@ namespace Ion.Services.Media.Video
                                 if (m_BoardType == BoardInfoBoardType.EXTREME_IO && m_OemId == BoardInfoOemId.OEM_VISTA_ABT)
                                 {
                                     videoPtzBase.Enabled = false;
-                                    videoPtzBase.ControlProtocol = PtzProtocol.DRANETIA_D;
+                                    videoPtzBase.ControlProtocol = PtzProtocol.dranetiad;
                                     videoPtzBase.SerialPortId = "serialport_1:0";
                                 }
                                 else if (m_OemId == BoardInfoOemId.OEM_VISTA_KES && (m_BoardType == BoardInfoBoardType.GSX || m_BoardType == BoardInfoBoardType.GSXFUSIONM))
                                 {
                                     videoPtzBase.Enabled = true;
-                                    videoPtzBase.ControlProtocol = PtzProtocol.DRANETIA_D;
+                                    videoPtzBase.ControlProtocol = PtzProtocol.dranetiad;
                                     videoPtzBase.SerialPortId = "serialport_1:0";
                                     videoPtzBase.PtzId = 1;
                                     videoPtzBase.BuiltIn = true;
@@ -125,7 +125,7 @@ namespace Ion.Services.Media.Video
                                     if (vi.BoardInput == 0)
                                     {
                                         videoPtzBase.Enabled = true;
-                                        videoPtzBase.ControlProtocol = PtzProtocol.DRANETIA_D;
+                                        videoPtzBase.ControlProtocol = PtzProtocol.dranetiad;
                                         videoPtzBase.SerialPortId = "serialport_1:0";
                                         videoPtzBase.PtzId = 1;
                                         videoPtzBase.BuiltIn = true;
@@ -143,7 +143,7 @@ namespace Ion.Services.Media.Video
                                 else if (m_BoardType == BoardInfoBoardType.TSX_PRO && VideoInputMode == VideoInputModeEnum.InCameraDewarping.ToString())
                                 {
                                     videoPtzBase.Enabled = false;
-                                    videoPtzBase.ControlProtocol = PtzProtocol.DEWARPINGOVERTCP;
+                                    videoPtzBase.ControlProtocol = PtzProtocol.dewarpingovertcp;
                                     videoPtzBase.SerialPortId = "none";
                                     videoPtzBase.PtzId = 0;
                                     videoPtzBase.BuiltIn = true;
@@ -161,13 +161,13 @@ namespace Ion.Services.Media.Video
                                     if (m_ProductId == BoardInfoProductId.GSX16CH || m_ProductId == BoardInfoProductId.GSX8CH)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.DRANETIA_D;
+                                        videoPtz.ControlProtocol = PtzProtocol.dranetiad;
                                         videoPtz.SerialPortId = "serialport_1:0";
                                     }
                                     else if (m_ProductId == BoardInfoProductId.GSX16CHHQ || m_ProductId == BoardInfoProductId.GSX12CHHQ)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.KEDACOM;
+                                        videoPtz.ControlProtocol = PtzProtocol.kedacom;
                                         videoPtz.SerialPortId = "serialport_1:0";
                                         // The two HQ products differ only in PtzSubId: 0 for 16CH
                                         // and 1 for 12CH.
@@ -185,7 +185,7 @@ namespace Ion.Services.Media.Video
                                     else if (m_ProductId == BoardInfoProductId.GSX4CH)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.KEDACOM;
+                                        videoPtz.ControlProtocol = PtzProtocol.kedacom;
                                         videoPtz.SerialPortId = "serialport_1:0";
                                         videoPtz.PtzId = 0;
                                         videoPtz.PtzSubId = 0;
@@ -193,7 +193,7 @@ namespace Ion.Services.Media.Video
                                     else if (m_ProductId == BoardInfoProductId.GSX4CHI)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.KEDACOM;
+                                        videoPtz.ControlProtocol = PtzProtocol.kedacom;
                                         videoPtz.SerialPortId = "serialport_1:0";
                                         videoPtz.PtzId = 1;
                                         videoPtz.PtzSubId = 1;
@@ -201,13 +201,13 @@ namespace Ion.Services.Media.Video
                                     else if (m_ProductId == BoardInfoProductId.GSX16CHCMVI)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.ONVIF_CONTINUOUS;
+                                        videoPtz.ControlProtocol = PtzProtocol.onvifcontinuous;
                                         videoPtz.SerialPortId = "none";
                                     }
                                     else if (m_ProductId == BoardInfoProductId.GSX4CHHI)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.ONVIF_CONTINUOUS;
+                                        videoPtz.ControlProtocol = PtzProtocol.onvifcontinuous;
                                         videoPtz.SerialPortId = "none";
                                     }
                                 }
@@ -216,7 +216,7 @@ namespace Ion.Services.Media.Video
                                     if (m_ProductId == BoardInfoProductId.TSX_PRO_16CH)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.KEDACOM;
+                                        videoPtz.ControlProtocol = PtzProtocol.kedacom;
                                         videoPtz.SerialPortId = "serialport_1:0";
                                         videoPtz.PtzId = 1;
                                         videoPtz.PtzSubId = 0;
@@ -227,7 +227,7 @@ namespace Ion.Services.Media.Video
                                     if (m_ProductId == BoardInfoProductId.GSXFUSION_4CH)
                                     {
                                         videoPtz.Enabled = true;
-                                        videoPtz.ControlProtocol = PtzProtocol.KEDACOM_HD;
+                                        videoPtz.ControlProtocol = PtzProtocol.kedacomhd;
                                         videoPtz.SerialPortId = "serialport_1:0";
                                     }
                                 }
@@ -243,22 +243,22 @@ namespace Ion.Services.Media.Video
                                         {
                                             if (ProductManager.GetInstance().IsFeatureSupported("canbus").GetValueOrDefault())
                                             {
-                                                videoPtz.ControlProtocol = PtzProtocol.CANBUS;
+                                                videoPtz.ControlProtocol = PtzProtocol.zenvoniacan;
                                             }
                                             else
                                             {
-                                                videoPtz.ControlProtocol = PtzProtocol.ONVIF_CONTINUOUS;
+                                                videoPtz.ControlProtocol = PtzProtocol.onvifcontinuous;
                                             }
                                         }
                                         else
                                         {
-                                            videoPtz.ControlProtocol = PtzProtocol.ONVIF_CONTINUOUS;
+                                            videoPtz.ControlProtocol = PtzProtocol.onvifcontinuous;
                                         }
                                     }
                                 }
                                 else if (m_BoardType == BoardInfoBoardType.TSX_PRO && VideoInputMode == VideoInputModeEnum.InCameraDewarping.ToString())
                                 {
-                                    videoPtz.ControlProtocol = PtzProtocol.DEWARPINGOVERTCP;
+                                    videoPtz.ControlProtocol = PtzProtocol.dewarpingovertcp;
                                     videoPtz.SerialPortId = "none";
                                 }
 

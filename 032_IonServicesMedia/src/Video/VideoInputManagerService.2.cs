@@ -294,11 +294,11 @@ namespace Ion.Services.Media.Video
                             // skipped, so it never reaches the change list.
                             if (propertyInfo == null)
                             {
-                                prop.Status = AttributeStatus.BadAlternateName;
+                                prop.Status = AttributeStatus.unknown;
                                 continue;
                             }
-                            else if (prop.Status == AttributeStatus.Valid ||
-                                    prop.Status == AttributeStatus.ExecutionSuccessful)
+                            else if (prop.Status == AttributeStatus.ok ||
+                                    prop.Status == AttributeStatus.ok)
                             {
                                 if (propertyInfo.CanWrite)
                                 {
@@ -329,7 +329,7 @@ namespace Ion.Services.Media.Video
                                         {
                                             propertyInfo.SetValue(instance, propertyValue, null);
 
-                                            itProps.Current.Status = AttributeStatus.ExecutionSuccessful;
+                                            itProps.Current.Status = AttributeStatus.ok;
                                             // Only names recorded here on the input object are
                                             // applied to hardware by ApplyProperties.
                                             vio.AddPropertyName(prop.Name, prop.AlternateName);
@@ -359,18 +359,18 @@ namespace Ion.Services.Media.Video
                                         }
                                         else
                                         {
-                                            prop.Status = AttributeStatus.Sucess;
+                                            prop.Status = AttributeStatus.ok;
                                         }
                                     }
                                     catch (NotSupportedException)
                                     {
                                         // NotSupportedException from the conversion or setter is
                                         // reported as a bad name, not as an out-of-range value.
-                                        prop.Status = AttributeStatus.BadAlternateName;
+                                        prop.Status = AttributeStatus.unknown;
                                     }
                                     catch
                                     {
-                                        prop.Status = AttributeStatus.ValueOutOfRange;
+                                        prop.Status = AttributeStatus.invalid;
                                         // Any other failure returns the current value to the
                                         // caller so it can see what is still in effect.
                                         prop.Value = propertyInfo.GetValue(instance, null).ToString();
@@ -378,7 +378,7 @@ namespace Ion.Services.Media.Video
                                 }
                                 else
                                 {
-                                    prop.Status = AttributeStatus.ReadOnly;
+                                    prop.Status = AttributeStatus.notwritable;
                                 }
 
                                 // The namespace tells the caller which component type the value

@@ -136,29 +136,29 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public override void HealthConditionChanged(HealthConditionType type, HealthCondition oldHealthCondition, HealthCondition newHealthCondition, EventManagerArgs args)
         {
-            HealthCheckErrorCode errorCode = HealthCheckErrorCode.NONE;
+            HealthCheckErrorCode errorCode = HealthCheckErrorCode.unknown;
             switch (type)
             {
                 case HealthConditionType.ImageQuality:
-                    errorCode = HealthCheckErrorCode.VI_IMAGEQUALITY_INVALID;
+                    errorCode = HealthCheckErrorCode.image_quality_invalid;
                     break;
                 case HealthConditionType.VideoSignalLoss:
-                    errorCode = HealthCheckErrorCode.VI_VIDEOSIGNALLOSS;
+                    errorCode = HealthCheckErrorCode.video_signal_loss;
                     break;
             }
 
-            if (HealthCheckErrorCode.NONE != errorCode)
+            if (HealthCheckErrorCode.unknown != errorCode)
             {
                 // A return to Normal marks the service Up and clears only the error code for this
                 // condition type, even if the other condition type is still reported.
-                if (HealthCondition.Normal == newHealthCondition)
+                if (HealthCondition.Nothreat == newHealthCondition)
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Up;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
                     HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, errorCode);
                 }
                 else
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Down;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                     HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, errorCode);
                 }
             }
@@ -338,7 +338,7 @@ namespace Ion.Services.Media.Video
             {
                 foreach (IVideoSource vso in vio.VIInstance.VideoSourceList)
                 {
-                    if (vso.VideoSourceType == VideoSourceType.Jpeg)
+                    if (vso.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         result = vso.Enabled;
                         break;
@@ -367,7 +367,7 @@ namespace Ion.Services.Media.Video
             {
                 foreach (IVideoSource vso in vio.VIInstance.VideoSourceList)
                 {
-                    if (vso.VideoSourceType == VideoSourceType.Jpeg)
+                    if (vso.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         result = vso.MultipartCompliant;
                         if (result == false)
@@ -405,7 +405,7 @@ namespace Ion.Services.Media.Video
         /// <param name="videoInput">The video input name. <see cref="IsVideoInputValid"/></param>
         public void RequestJpegStream(string videoInput)
         {
-            this.SetStreamState(videoInput, VideoSourceType.Jpeg, 0, 1);
+            this.SetStreamState(videoInput, VideoSourceType.mjpeg, 0, 1);
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace Ion.Services.Media.Video
         /// <param name="videoInput">The video input name. <see cref="IsVideoInputValid"/></param>
         public void ReleaseJpegStream(string videoInput)
         {
-            this.SetStreamState(videoInput, VideoSourceType.Jpeg, 0, 0);
+            this.SetStreamState(videoInput, VideoSourceType.mjpeg, 0, 0);
         }
 
         /// <summary>
@@ -523,7 +523,7 @@ namespace Ion.Services.Media.Video
                     {
                         // The jpeg encoder is turned on before the session starts so that a frame
                         // is available; the finally block turns it back off.
-                        this.RequestStream(videoInput, VideoSourceType.Jpeg, 0);
+                        this.RequestStream(videoInput, VideoSourceType.mjpeg, 0);
                         session = new JpegClientSession(1, GetJpegMaxFrameSize(videoInput));
 
                         session.Start(id, true);
@@ -549,7 +549,7 @@ namespace Ion.Services.Media.Video
                 {
                     session.Stop();
                     session.Dispose();
-                    this.ReleaseStream(videoInput, VideoSourceType.Jpeg, 0);
+                    this.ReleaseStream(videoInput, VideoSourceType.mjpeg, 0);
                 }
             }
         }
@@ -645,7 +645,7 @@ namespace Ion.Services.Media.Video
                 m_Logger.Log(TraceModule.VIDEOINPUT, TraceLevel.ERROR, "SetStreamState: IsVideoInputValid failed");
                 throw new VideoInputException();
             }
-            else if (videoSourceType == VideoSourceType.Jpeg)
+            else if (videoSourceType == VideoSourceType.mjpeg)
             {
                 if (videoSourceIndex != 0)
                 {
@@ -676,7 +676,7 @@ namespace Ion.Services.Media.Video
                 List<IVideoSource> videoSources = vio.VIInstance.VideoSourceList;
 
                 IVideoSource videoSource = null;
-                if (videoSourceType == VideoSourceType.Jpeg)
+                if (videoSourceType == VideoSourceType.mjpeg)
                 {
                     // First() throws InvalidOperationException when no matching source exists, so
                     // the null check below never sees a missing source.
@@ -854,7 +854,7 @@ namespace Ion.Services.Media.Video
             {
                 foreach (IVideoSource vso in vio.VIInstance.VideoSourceList)
                 {
-                    if (vso.VideoSourceType == VideoSourceType.Jpeg)
+                    if (vso.VideoSourceType == VideoSourceType.mjpeg)
                     {
                         vso.FtpJpegMode = Enable;
                     }

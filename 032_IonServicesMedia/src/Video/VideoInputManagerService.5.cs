@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Text;
 using System.Linq;
@@ -252,7 +253,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public void UpdateThreatLevel(HealthConditionType type, HealthCondition oldHealthCondition, HealthCondition newHealthCondition, EventManagerArgs args)
         {
-            if (type == HealthConditionType.Overheat)
+            if (type == HealthConditionType.Temperature)
             {
                 if (!Convert.ToBoolean(args["overheat"]))
                 {
@@ -274,13 +275,13 @@ namespace Ion.Services.Media.Video
             {
                 // Stalled video sets this service's health to Warning and adds the VideoStalled
                 // error code; the else branch reverses both.
-                Ion.Framework.Core.HealthCheckManager.GetInstance()[this.Description.Identifier] = Ion.Framework.HealthCheckState.Warning;
-                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.VideoStalled);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[this.Description.Identifier] = Ion.Framework.HealthCheckState.degraded;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.video_stalled);
             }
             else
             {
-                Ion.Framework.Core.HealthCheckManager.GetInstance()[this.Description.Identifier] = Ion.Framework.HealthCheckState.OK;
-                Ion.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(this.Description.Identifier, HealthCheckErrorCode.VideoStalled);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[this.Description.Identifier] = Ion.Framework.HealthCheckState.healthy;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(this.Description.Identifier, HealthCheckErrorCode.video_stalled);
             }
         }
 
@@ -370,7 +371,7 @@ namespace Ion.Services.Media.Video
         /// Selected video input mode.
         /// </summary>
         /// <value>Current video input mode.</value>
-        [Property(ComponentAttributeName = "#.videoinputmode", ReadAccess = ListenerModuleProvider.External, IsRebootRequired = true, IsPublic = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService", PossibleValues = "VideoInputModePossibleValues", IsPossibleValuesDynamic = true)]
+        [Property(ComponentAttributeName = "#.videoinputmode", ReadAccess = IonRole.User, IsRebootRequired = true, IsPublic = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService", PossibleValues = "VideoInputModePossibleValues", IsPossibleValuesDynamic = true)]
         public string VideoInputMode
         {
             get 
@@ -433,7 +434,7 @@ namespace Ion.Services.Media.Video
             return false;
         }
 
-        [Property(ComponentAttributeName = "#.imgtypeselectionbysensor", PossibleValues = "ImgTypeSelectionBySensorValues", IsPossibleValuesDynamic = true, ReadAccess = ListenerModuleProvider.External, WriteAccess = ListenerModuleProvider.External, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "EnableImgVariantSelection", IsRebootRequired = true, ExportOrder = 1)]
+        [Property(ComponentAttributeName = "#.imgtypeselectionbysensor", PossibleValues = "ImgTypeSelectionBySensorValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "EnableImgVariantSelection", IsRebootRequired = true, ExportOrder = 1)]
         public string ImgTypeSelectionBySensor
         {
             get
@@ -511,7 +512,7 @@ namespace Ion.Services.Media.Video
             return rpcInputMode;
         }
 
-        [Property(ComponentAttributeName = "#.count", ReadAccess = ListenerModuleProvider.External, IsPublic = false, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.count", ReadAccess = IonRole.User, IsPublic = false, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int Count
         {
             get
@@ -535,7 +536,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.changeanalogformatsupported", ReadAccess = ListenerModuleProvider.External, IsPublic = false, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.changeanalogformatsupported", ReadAccess = IonRole.User, IsPublic = false, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool ChangeAnalogFormatSupported
         {
             get
@@ -579,7 +580,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.useonlyoneinput", ReadAccess = ListenerModuleProvider.External, IsAttributeActiveProperty = "IsActiveUseOnlyOneInput", HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.useonlyoneinput", ReadAccess = IonRole.User, IsAttributeActiveProperty = "IsActiveUseOnlyOneInput", HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool UseOnlyOneInput
         {
             get 
@@ -602,7 +603,7 @@ namespace Ion.Services.Media.Video
             return supported;
         }
 
-        [Property(ComponentAttributeName = "#.hdmispecialmode", ReadAccess = ListenerModuleProvider.External, IsAttributeActiveProperty = "IsActiveHdmiSpecialMode", HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.hdmispecialmode", ReadAccess = IonRole.User, IsAttributeActiveProperty = "IsActiveHdmiSpecialMode", HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool HdmiSpecialMode
         {
             get 
@@ -625,7 +626,7 @@ namespace Ion.Services.Media.Video
             return supported;
         }
 
-        [Property(ComponentAttributeName = "#.resolutionthrottling", ReadAccess = ListenerModuleProvider.External, WriteAccess = ListenerModuleProvider.External, HttpServiceName = "system", ServiceName = "SystemService")]
+        [Property(ComponentAttributeName = "#.resolutionthrottling", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService")]
         public bool ResolutionThrottling
         {
             get
@@ -649,7 +650,7 @@ namespace Ion.Services.Media.Video
             return supported;
         }
 
-        [Property(ComponentAttributeName = "#.disablewatchdog", ReadAccess = ListenerModuleProvider.External, IsAttributeActiveProperty = "IsActiveDisableVideoWatchdog", HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.disablewatchdog", ReadAccess = IonRole.User, IsAttributeActiveProperty = "IsActiveDisableVideoWatchdog", HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool DisableVideoWatchdog
         {
             get
@@ -680,7 +681,7 @@ namespace Ion.Services.Media.Video
             return supported;
         }
 
-        [Property(ComponentAttributeName = "#.delayedlockprocessing", ReadAccess = ListenerModuleProvider.External, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.delayedlockprocessing", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool DelayedLockProcessing
         {
             get

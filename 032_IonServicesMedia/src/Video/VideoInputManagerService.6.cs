@@ -59,7 +59,7 @@ namespace Ion.Services.Media.Video {
                         var theEnabled = properties[instId].Values.Cast<VideoInputObjects>().Where(x => x.IsVideoInput).Select(x => x.GetPropDesc("Enabled")).Where(x => x != null);
                         foreach (var mediaObject in theEnabled.ToList())
                         {
-                            mediaObject.Status = Ion.Framework.AttributeStatus.MultiSetError;
+                            mediaObject.Status = Ion.Framework.AttributeStatus.invalid;
                         }
                     }
                 }
@@ -106,7 +106,7 @@ namespace Ion.Services.Media.Video {
                                     var propertyEnumerator = resolutionMediaObject.GetPropertyDescEnumerator();
                                     while (propertyEnumerator.MoveNext())
                                     {
-                                        propertyEnumerator.Current.Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                        propertyEnumerator.Current.Status = Ion.Framework.AttributeStatus.invalid;
                                     }
                                 }
                             }
@@ -142,14 +142,14 @@ namespace Ion.Services.Media.Video {
                         // request keeps a valid value.
                         if (attrCollectionResolution[1] != null) {
                             if (VideoHelper.IsResolutionBigger(VideoStandard, Convert.ToString(attrCollectionResolution[1].Value), Convert.ToString(attrCollectionResolution[0].Value))) {
-                                attrCollectionResolution[1].Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                attrCollectionResolution[1].Status = Ion.Framework.AttributeStatus.invalid;
                                 attrCollectionResolution[1].Value = videoInputSource[1].Resolution;
                             }
                         }
 
                         if (attrCollectionResolution[2] != null) {
                             if (VideoHelper.IsResolutionBigger(VideoStandard, Convert.ToString(attrCollectionResolution[2].Value), Convert.ToString(attrCollectionResolution[0].Value))) {
-                                attrCollectionResolution[2].Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                attrCollectionResolution[2].Status = Ion.Framework.AttributeStatus.invalid;
                                 attrCollectionResolution[2].Value = videoInputSource[2].Resolution;
                             }
                         }
@@ -177,7 +177,7 @@ namespace Ion.Services.Media.Video {
                         var key = videoSource.VideoSourceIndex - 1;
                         // Entries that are already rejected are skipped, so values reset above
                         // aren't checked again against the list.
-                        if ((key >= 0) && (key < 4) && (videoInputSource[key] != null) && (attrCollectionResolution[key] != null) && (attrCollectionResolution[key].Status != Ion.Framework.AttributeStatus.MultiSetError))
+                        if ((key >= 0) && (key < 4) && (videoInputSource[key] != null) && (attrCollectionResolution[key] != null) && (attrCollectionResolution[key].Status != Ion.Framework.AttributeStatus.invalid))
                         {
                             // Test to make sure videoSource.ResolutionList contains configured resolution (e.g. a "*.*.VideoSource_3.Resolution" instance)
                             string tempStr = Convert.ToString(attrCollectionResolution[key].Value);
@@ -198,12 +198,12 @@ namespace Ion.Services.Media.Video {
                             // value to the current resolution.
                             try {
                                 if (!AttributeValidation.CheckStringPossibleValue(tempStr, videoSource.ResolutionList)) {
-                                    attrCollectionResolution[key].Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                    attrCollectionResolution[key].Status = Ion.Framework.AttributeStatus.invalid;
                                     attrCollectionResolution[key].Value = videoInputSource[key].Resolution;
                                 }
                             }
                             catch {
-                                attrCollectionResolution[key].Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                attrCollectionResolution[key].Status = Ion.Framework.AttributeStatus.invalid;
                                 attrCollectionResolution[key].Value = videoInputSource[key].Resolution;
                             }
                         }
@@ -216,7 +216,7 @@ namespace Ion.Services.Media.Video {
                         // While the input auto-detects its format, a requested standard is
                         // rejected and takes no part in choosing the batch standard.
                         if (mediaObject.VIInstance.FormatAutoDetect && videoStandardPd != null) {
-                            videoStandardPd.Status = Ion.Framework.AttributeStatus.MultiSetError;
+                            videoStandardPd.Status = Ion.Framework.AttributeStatus.invalid;
                             videoStandardPd = null;
                         }
                         if (videoStandardPd != null) {
@@ -241,7 +241,7 @@ namespace Ion.Services.Media.Video {
                                 }
                                 else {
                                     if (currentVideoStandard != temp) {
-                                        videoStandardPd.Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                        videoStandardPd.Status = Ion.Framework.AttributeStatus.invalid;
                                         videoStandardPd.Value = currentVideoStandard;
                                     }
                                 }
@@ -270,7 +270,7 @@ namespace Ion.Services.Media.Video {
                                 }
                                 else {
                                     if (currentHdSensor != temp) {
-                                        videoHdSensorPd.Status = Ion.Framework.AttributeStatus.MultiSetError;
+                                        videoHdSensorPd.Status = Ion.Framework.AttributeStatus.invalid;
                                         videoHdSensorPd.Value = currentHdSensor;
                                     }
                                 }

@@ -539,7 +539,7 @@ namespace Ion.Services.Media.Video
                     // inputs, registering them and firing events.
                     if (LibWrap.VideoInputManagerCreateInput(input.RemoteCpu.BoardId, input.RemoteCpu.CpuId, input.BoardInput, modeCreationVideoInput, dif, emMirror) != 0)
                     {
-                        CpuManager.GetInstance().RebootBoard((int)input.RemoteCpu.BoardId, RebootInfo.REBOOT_VI_CREATION);
+                        CpuManager.GetInstance().RebootBoard((int)input.RemoteCpu.BoardId, RebootInfo.VideoInputOutputError);
                         m_Logger.Log(TraceModule.TRACEMODULE_USERAPI, TraceLevel.TRACELEVEL_ERROR, "Creation of input {0} on board:cpu {1}:{2} failed, Board rebooted", new object[] { input.BoardInput, input.RemoteCpu.BoardId, input.RemoteCpu.CpuId });
                         isSuccessful = VideoInputManagerConstants.FAIL;
                         break;
@@ -797,7 +797,7 @@ namespace Ion.Services.Media.Video
                                 // MPEG2 source 2 is skipped in the MJPEG-based creation modes
                                 // listed, and H264 source 1 is skipped in the H264_2 modes. Every
                                 // other source is reconfigured with Resolution excluded.
-                                if (lvs.VideoSourceType == VideoSourceType.SOURCE_MPEG2 && lvs.VideoSourceIndex == 2)
+                                if (lvs.VideoSourceType == VideoSourceType.mpeg && lvs.VideoSourceIndex == 2)
                                 {
                                     switch (lMode)
                                     {
@@ -810,7 +810,7 @@ namespace Ion.Services.Media.Video
                                             break;
                                     }
                                 }
-                                else if (lvs.VideoSourceType == VideoSourceType.SOURCE_H264 && lvs.VideoSourceIndex == 1)
+                                else if (lvs.VideoSourceType == VideoSourceType.h264 && lvs.VideoSourceIndex == 1)
                                 {
                                     switch (lMode)
                                     {

@@ -155,7 +155,7 @@ namespace Ion.Services.Media.Video
                                             info.oldZoom = info.oldFocus = info.oldIris = -1;
                                             info.counter = 0;
 
-                                            UpdateZoomMoveStatus(vi.ToString(),PtzMoveStatus.Stopped);
+                                            UpdateZoomMoveStatus(vi.ToString(),PtzMoveStatus.idle);
 
                                             // The last zoom is restored only once movement has
                                             // stopped, and only when the sensor supports it and
@@ -177,7 +177,7 @@ namespace Ion.Services.Media.Video
 
                                         info.counter = 0;
 
-                                        UpdateZoomMoveStatus(vi.ToString(), PtzMoveStatus.Moving);
+                                        UpdateZoomMoveStatus(vi.ToString(), PtzMoveStatus.moving);
                                     }
                                 }
                             }
@@ -444,7 +444,7 @@ namespace Ion.Services.Media.Video
                 {
                     // An unparsable sensor falls back to None. Creating None may yield null, and
                     // that case is not logged as a failure.
-                    hdsensor = VideoSensorType.None;
+                    hdsensor = VideoSensorType.none;
                     // log "input 1 Sensor ('none') not found in possible values ('hdsixmeg,hdfivepointoneMeg,hdtwohalfMeg,hdtwoMeg,none'), using none"
                     m_Logger.Log(TraceModule.MEDIA_INPUT, TraceLevel.System, "Set Properties  Sensor {0} not found in possible values, using none", inp.HdSensor);
                 }
@@ -455,7 +455,7 @@ namespace Ion.Services.Media.Video
                     inp.Base.SetVideoSensor(vs);
                     m_VideoSensors.Add(vs);
                 }
-                else if (hdsensor != VideoSensorType.None)
+                else if (hdsensor != VideoSensorType.none)
                 {
                     m_Logger.Log(TraceModule.MEDIA_INPUT, TraceLevel.Critical, "VideoInputManagerService.UpdateSensor: Failed to create sensor for input " + inp.ComponentName);
                 }
@@ -608,7 +608,7 @@ namespace Ion.Services.Media.Video
 
                                 // A boot-detected sensor replaces the default HdSensor only for
                                 // new entries, and only when something was detected.
-                                if (videoInput.BootDetectedSensor != VideoSensorType.None)
+                                if (videoInput.BootDetectedSensor != VideoSensorType.none)
                                 {
                                     videoInput.HdSensor = VideoSensorBase.SensorTypeString(videoInput.BootDetectedSensor, identityInfo);
                                 }
@@ -646,8 +646,9 @@ namespace Ion.Services.Media.Video
                         }
                         transaction.Complete();
                     }
-                    catch
+                    catch (Exception H032BDEBUG)
                     {
+                        m_Logger.Log(TraceModule.MEDIA_INPUT, TraceLevel.Error, "H032BDEBUG " + H032BDEBUG);
                         // Any failure returns null rather than a partial list. An empty list means
                         // only that the board reported no inputs.
                         return null;
@@ -655,8 +656,9 @@ namespace Ion.Services.Media.Video
                 }
                 return newVideoInputsList;
             }
-            catch
+            catch (Exception H032BDEBUG)
             {
+                m_Logger.Log(TraceModule.MEDIA_INPUT, TraceLevel.Error, "H032BDEBUG " + H032BDEBUG);
                 return null;
             }
         }

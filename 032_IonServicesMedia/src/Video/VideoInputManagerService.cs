@@ -29,7 +29,7 @@ namespace Ion.Services.Media.Video
     [ServiceCategory("FDA54087-E04C-4440-8ADE-279F5A90871B")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration("Ion.Services.Media.Data.VideoInputManagerServiceConfiguration, Ion.Services.Media")]
-    [HealthCheck("VideoInputManagerService", "Video Input Manager", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("VideoInputManagerService", "Video Input Manager", "internalservice", "Internal Services", HealthCheckState.unknown)]
 
     [EventPublisher("System/InstancesUpdated")]
     [EventPublisher("VideoInput/RegisterVideoSource")]
@@ -233,8 +233,8 @@ namespace Ion.Services.Media.Video
             }
             catch
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigurationLoadFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
 
@@ -247,8 +247,8 @@ namespace Ion.Services.Media.Video
             {
                 if(!base.Initialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitializationFailure);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                     return false;
                 }
                 // The native layer is created, initialized and started in this order. A failure at
@@ -257,15 +257,15 @@ namespace Ion.Services.Media.Video
 
                 if (!LibWrap.VideoInputManagerServiceInitialize())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FunctionExecutionFailure);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                     return false;
                 }
 
                 if (!LibWrap.VideoInputManagerServiceStart())
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FunctionExecutionFailure);
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                    HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                     return false;
                 }
 
@@ -287,7 +287,7 @@ namespace Ion.Services.Media.Video
                 // m_MotionEventThreadId stays at -1 and Shutdown skips stopping it.
                 if (ConfigurationSettings.GetInstance().IsEmulator)
                 {
-                    m_MotionEventThreadId = ThreadManager.GetInstance().CreateThread("MotionEventGenerator", MotionEventGenerator);
+                    m_MotionEventThreadId = ThreadManager.GetInstance().CreateThread("MotionEventGenerator", MotionEventGenerator, true);
                 }
 
                 // The alarm motion thread is not started on Contessa or Maggie boards. Its stop
@@ -298,7 +298,7 @@ namespace Ion.Services.Media.Video
                 {
                     m_StopAlarmThread = false;
                     m_AlarmMotionEventResetEvent.Reset();
-                    m_AlarmMotionEventThreadId = ThreadManager.GetInstance().CreateThread("AlarmMotionEvent", AlarmMotionEventTriggerThread);
+                    m_AlarmMotionEventThreadId = ThreadManager.GetInstance().CreateThread("AlarmMotionEvent", AlarmMotionEventTriggerThread, true);
                 }
 
                 // A stored mode that is not in the comma-separated possible values is replaced by
@@ -316,15 +316,15 @@ namespace Ion.Services.Media.Video
             }
             catch (Exception ex)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Failed;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceInitializationFailure);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.ModuleService, "Initialization error", ex);
 
                 return false;
             }
 
             // Health is set to Good only after every start-up step has succeeded.
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Good;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using Ion.Framework;
@@ -87,7 +88,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[PropertyAttribute(ComponentAttributeName = "#.enabled",
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
+            ReadAccess = IonRole.Poweruser, 
 			HttpServiceName="media", ServiceName="VideoInputManagerService")]
 		public override bool Enabled
 		{
@@ -144,8 +145,8 @@ namespace Ion.Services.Media.Video
 		}
 
 		[PropertyAttribute(ComponentAttributeName = "#.position", 
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess=(MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS), 
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess=IonRole.Superuser, 
 			HttpServiceName="media", ServiceName="VideoInputManagerService")]
 		public string Position
 		{
@@ -201,8 +202,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(ComponentAttributeName = "#.framecount", 
             MinValue = 1, MaxValue = 20,
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess = (MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS),
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess = IonRole.Superuser,
             HttpServiceName="media", ServiceName="VideoInputManagerService")]
 		public int FrameCount
 		{
@@ -226,8 +227,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(ComponentAttributeName = "#.motiononthreshold", 
             MinValue = 0, MaxValue = 100, 
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess=(MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS), 
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess=IonRole.Superuser, 
 			HttpServiceName="media", ServiceName="VideoInputManagerService")]
 		public int MotionOnThreshold
 		{
@@ -249,8 +250,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(ComponentAttributeName = "#.motionoffthreshold", 
             MinValue = 0, MaxValue = 100, 
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess = (MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS), 
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess = IonRole.Superuser, 
 			HttpServiceName="media", ServiceName="VideoInputManagerService")]
 		public int MotionOffThreshold
 		{
@@ -272,8 +273,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(ComponentAttributeName = "#.sensitivity", 
             MinValue = 0, MaxValue = 100, 
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess = (MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS), 
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess = IonRole.Superuser, 
 			HttpServiceName="media", ServiceName="VideoInputManagerService")]
 		public int Sensitivity
 		{
@@ -302,8 +303,8 @@ namespace Ion.Services.Media.Video
 			HttpServiceName="media", ServiceName="VideoInputManagerService",
             MeasuringUnit="ms",
             MinValue = 0, MaxValue = 10000, 
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess = (MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS))]
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess = IonRole.Superuser)]
 		public int AlarmOnDelay
 		{
 			get
@@ -327,8 +328,8 @@ namespace Ion.Services.Media.Video
 			HttpServiceName="media", ServiceName="VideoInputManagerService",
             MeasuringUnit="ms",
             MinValue = 0, MaxValue = 10000, 
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess = (MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS))]
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess = IonRole.Superuser)]
 		public int AlarmOffDelay
 		{
 			get
@@ -354,8 +355,8 @@ namespace Ion.Services.Media.Video
         private static bool s_DisplayMode = false;
         [PropertyAttribute(ComponentAttributeName = "#.displaymode", 
 			HttpServiceName="media", ServiceName="VideoInputManagerService",
-            ReadAccess = (MrAccessLevel)(MrAccessLevel.ID_ACCESS | MrAccessLevel.ADVANCED_USER_ACCESS), 
-            WriteAccess = (MrAccessLevel)(MrAccessLevel.ADVANCED_USER_ACCESS | MrAccessLevel.FACTORY_ACCESS))]
+            ReadAccess = IonRole.Poweruser, 
+            WriteAccess = IonRole.Superuser)]
 		public bool DisplayMode
 		{
 			get

@@ -281,7 +281,7 @@ namespace Ion.Services.Media.Video
 
             foreach (PropertyName name in propertyNames)
             {
-                if (propDescList[i].Status == AttributeStatus.INITIALIZED)
+                if (propDescList[i].Status == AttributeStatus.ok)
                 {
                     // The lookup uses the runtime type, so a property hidden or added by a derived
                     // type is the one that is set. Names without a writable property are skipped.

@@ -182,7 +182,7 @@ namespace Ion.Services.Media.Video
 			BoardInfoWrapper.ResolveVideoOutput(
 					 (BoardInfoBoard)this.BoardId,
 					(uint)this.BoardInput,
-					out m_MediaLocation);
+					ref m_MediaLocation);
 		}
 
 		/// <summary>
@@ -475,7 +475,7 @@ namespace Ion.Services.Media.Video
 			{
 				// Assumes Refresh returns one description per requested name, in the same order. A
 				// shorter result list would throw here.
-				if (ret[i].Status == AttributeStatus.Changed)
+				if (ret[i].Status == AttributeStatus.ok)
 				{
 					// Need to synch the attribute value
 					PropertyInfo prop = this.GetType().GetProperty(name.Name);

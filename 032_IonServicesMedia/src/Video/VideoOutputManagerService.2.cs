@@ -25,7 +25,7 @@ namespace Ion.Services.Media.Video
     [System.ComponentModel.DisplayName("ION VideoOutput Manager Service")]
     [ServiceVersion("1.0")]
     [ServiceCategory("CE58E4F8-24DC-4559-BEC6-08C739489F0D")]
-    [HealthCheck("VideoOutputManagerService", "Video Output Manager", "internalservice", "Internal Services", HealthCheckState.NotCalculated)]
+    [HealthCheck("VideoOutputManagerService", "Video Output Manager", "internalservice", "Internal Services", HealthCheckState.unknown)]
     [EventPublisher("Configuration/ConfigurationChanged")]
     [EventPublisher("System/InstancesUpdated")]
     public partial class VideoOutputManagerService : BaseService, IVideoOutputManager, IEventSubscribers

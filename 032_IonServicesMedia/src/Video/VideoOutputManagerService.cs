@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
@@ -28,7 +29,7 @@ namespace Ion.Services.Media.Video
 	[ServiceIdentifier("VideoOutputManagerService")]
 	[ServiceCategory("CE58E4F8-24DC-4559-BEC6-08C739489F0D")]
 	[ServiceVersion("1.0")]
-	[HealthCheck("VideoOutputManagerService", "Video Output Manager", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+	[HealthCheck("VideoOutputManagerService", "Video Output Manager", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	// require publication
 	[EventPublisher("Configuration/ConfigurationChanged")]
 	[EventPublisher("System/InstancesUpdated")] // all clients should call GetInstanceNames to refresh
@@ -79,8 +80,8 @@ namespace Ion.Services.Media.Video
 			}
 			catch
 			{
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Inoperable;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.INV_CONF);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
 				return false;
 			}
 			return true;
@@ -95,8 +96,8 @@ namespace Ion.Services.Media.Video
 			{
 				if (base.Initialize() == false)
 				{
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Inoperable;
-					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FAILURE);
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
 					return false;
 				}
 				// The IP address is read from SystemService on every board type except
@@ -113,19 +114,19 @@ namespace Ion.Services.Media.Video
 				// call passes this handle.
 				if (m_UnmanagedInst == IntPtr.Zero)
 				{
-					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Inoperable;
-					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.INIT_FAIL);
+					HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+					HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 					return false;
 				}
 			}
 			catch (System.Exception e)
 			{
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Inoperable;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.FAILURE);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
 				m_Logger.Log(TraceModule.MEDIA, "Initialization error", e);
 				return false;
 			}
-			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Operational;
+			HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
 			return true;
 		}
 
@@ -205,14 +206,14 @@ namespace Ion.Services.Media.Video
 					if (property == null)
 						property = new Ion.Framework.Service.PropertyDescription(propertyName, null);
 
-					property.Status = AttributeStatus.NOTSUPPORT;
+					property.Status = AttributeStatus.notsupported;
 				}
 				catch
 				{
 					if (property == null)
 						property = new Ion.Framework.Service.PropertyDescription(propertyName, null);
 
-					property.Status = AttributeStatus.FAILURE;
+					property.Status = AttributeStatus.invalid;
 				}
 				tmpProperties.Add(property);
 			}
@@ -253,9 +254,9 @@ namespace Ion.Services.Media.Video
 					}
 					if (propInfo == null)
 					{// Property not supported by the specified object (MediaOutput)
-						prop.Status = AttributeStatus.NOTSUPPORT;
+						prop.Status = AttributeStatus.notsupported;
 					}
-					else if (prop.Status == AttributeStatus.SETREQUEST || prop.Status == AttributeStatus.SETSUCCESS)
+					else if (prop.Status == AttributeStatus.ok || prop.Status == AttributeStatus.ok)
 					{// Property is set as expected ready to go
 						if (propInfo.CanWrite == true)
 						{
@@ -280,7 +281,7 @@ namespace Ion.Services.Media.Video
 								if (propInfo.GetValue(instance, null).Equals(val) != true)
 								{
 									propInfo.SetValue(instance, val, null);
-									prop.Status = AttributeStatus.SETSUCCESS;
+									prop.Status = AttributeStatus.ok;
 
 									// Changed properties are grouped per instance by its ToString.
 									// Each object then gets a single push to the device with all
@@ -309,22 +310,22 @@ namespace Ion.Services.Media.Video
 								}
 								else
 								{// Property is set to same value no need to do anything else
-									prop.Status = AttributeStatus.NOCHANGE;
+									prop.Status = AttributeStatus.nochange;
 								}
 							}
 							catch (NotSupportedException)
 							{
-								prop.Status = AttributeStatus.NOTSUPPORT;
+								prop.Status = AttributeStatus.notsupported;
 							}
 							catch
 							{// Failure during set
-								prop.Status = AttributeStatus.FAILURE;
+								prop.Status = AttributeStatus.invalid;
 								prop.Value = propInfo.GetValue(instance, null).ToString();
 							}
 						}
 						else // if (propInfo.CanWrite == true)
 						{// Read only property trying to be set
-							prop.Status = AttributeStatus.READONLY;
+							prop.Status = AttributeStatus.notwritable;
 						}
 						// save the actual owner of the property
 						prop.Namespace = propInfo.ReflectedType.FullName;
@@ -1148,7 +1149,7 @@ namespace Ion.Services.Media.Video
 		/// <summary>
 		/// Gets the number of video outputs created
 		/// </summary>
-		[Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = (int)AccessType.Monitor, HttpServiceName = "media", ServiceName = "VideoOutputManagerService", IsExportable = false)]
+		[Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.count", IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoOutputManagerService", IsExportable = false)]
 		public int Count
 		{
 			get
@@ -1179,7 +1180,7 @@ namespace Ion.Services.Media.Video
 		/// <value>
 		///   <c>true</c> if changeanalogformatsupported; otherwise, <c>false</c>.
 		/// </value>
-		[Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.changeanalogformatsupported", IsPublic = false, ReadAccess = (int)AccessType.Monitor, HttpServiceName = "media", ServiceName = "VideoOutputManagerService", IsExportable = false)]
+		[Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.changeanalogformatsupported", IsPublic = false, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoOutputManagerService", IsExportable = false)]
 		public bool ChangeAnalogFormatSupported
 		{
 			get { return false; }
@@ -1188,7 +1189,7 @@ namespace Ion.Services.Media.Video
 		/// <summary>
 		/// Gets or sets whether to enable H264 hardware decode.
 		/// </summary>
-		[Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enableh264dma", ReadAccess = (int)AccessType.Monitor, HttpServiceName = "media", ServiceName = "VideoOutputManagerService")]
+		[Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enableh264dma", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoOutputManagerService")]
 		public bool EnableH264Dma
 		{
 			get
@@ -1286,7 +1287,7 @@ namespace Ion.Services.Media.Video
 						// started, and the P2P connections are not updated.
 						if (OutputLibWrap.VideoOutputManagerCreateOutput(m_UnmanagedInst, cur.RemoteCpu.BoardId, cur.RemoteCpu.CpuId, cur.BoardInput, decCnt, codecList) != 0)
 						{
-							CpuManager.GetInstance().RebootBoard((int)cur.RemoteCpu.BoardId, RebootInfo.FatalError);
+							CpuManager.GetInstance().RebootBoard((int)cur.RemoteCpu.BoardId, RebootInfo.ThreadManagerFatalError);
 							IonLogger.GetInstance().Log(TraceModule.MEDIA, TraceLevel.ERROR,
 								"Creation of output {0} on board:cpu {1}:{2} failed, Board rebooted", cur.BoardInput, cur.RemoteCpu.BoardId, cur.RemoteCpu.CpuId);
 							Succ = false;

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
@@ -100,7 +101,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Overridden only to carry the attribute; the value still lives in the base class.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public override bool Enabled
         {
             get
@@ -117,7 +118,7 @@ namespace Ion.Services.Media.Video
         /// Stored as given. Convert.ToUInt32 on read throws if the configuration holds a
         /// non-numeric or negative value.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.backgroundcolor", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.backgroundcolor", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public uint BackgroundColor
         {
             get
@@ -130,7 +131,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.foregroundcolor", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.foregroundcolor", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public uint ForegroundColor
         {
             get
@@ -143,7 +144,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string1", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
+        [PropertyAttribute(ComponentAttributeName = "#.string1", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
         public string String1
         {
             get
@@ -167,7 +168,7 @@ namespace Ion.Services.Media.Video
         /// PossibleValues names the StringAlignValues property by text, so renaming that property
         /// breaks the lookup here.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.string1alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string1alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String1Alignment
         {
             get
@@ -186,7 +187,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string1offset", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string1offset", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String1Offset
         {
             get
@@ -205,7 +206,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string1position", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string1position", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String1Position
         {
             get
@@ -226,7 +227,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// PossibleValues names StringSizeValues by text, and renaming it breaks the lookup.
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.string1size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string1size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String1Size
         {
             get
@@ -244,7 +245,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string2", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
+        [PropertyAttribute(ComponentAttributeName = "#.string2", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
         public string String2
         {
             get
@@ -261,7 +262,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string2alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string2alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String2Alignment
         {
             get
@@ -278,7 +279,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string2offset", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string2offset", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String2Offset
         {
             get
@@ -295,7 +296,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string2position", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string2position", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String2Position
         {
             get
@@ -312,7 +313,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string2size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string2size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String2Size
         {
             get
@@ -329,7 +330,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string3", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
+        [PropertyAttribute(ComponentAttributeName = "#.string3", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
         public string String3
         {
             get
@@ -347,7 +348,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string3alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string3alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String3Alignment
         {
             get
@@ -364,7 +365,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string3offset", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string3offset", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String3Offset
         {
             get
@@ -381,7 +382,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string3position", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string3position", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String3Position
         {
             get
@@ -398,7 +399,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string3size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string3size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String3Size
         {
             get
@@ -415,7 +416,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string4", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
+        [PropertyAttribute(ComponentAttributeName = "#.string4", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = STRING_MAX_LENGTH)]
         public string String4
         {
             get
@@ -433,7 +434,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string4alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string4alignment", PossibleValues = "StringAlignValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String4Alignment
         {
             get
@@ -450,7 +451,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string4offset", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string4offset", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String4Offset
         {
             get
@@ -467,7 +468,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string4position", IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.string4position", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", MaxSize = 32)]
         public string String4Position
         {
             get
@@ -484,7 +485,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string4size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = UserTypes.NotPublic, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.string4size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "AudioOutputManagerService")]
         public string String4Size
         {
             get

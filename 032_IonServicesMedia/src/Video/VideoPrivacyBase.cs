@@ -402,7 +402,7 @@ namespace Ion.Services.Media.Video
             {
                 // Only properties that refreshed successfully are re-applied. Failed ones keep
                 // their current in-memory state.
-                if (descList[i].Status == AttributeStatus.Succeeded)
+                if (descList[i].Status == AttributeStatus.ok)
                 {
                     // The lookup uses the runtime type, so an override in a derived class is the
                     // one that is read and written back.

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
@@ -105,7 +106,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Attribute: Enable PTZ
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = (int)UserLevelFlags.Guest, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool Enabled
         {
             get { return base.Enabled; }
@@ -116,7 +117,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Maximum Pan Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", PossibleValues = "PanSpeedValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxPanSpeed
         {
             get 
@@ -171,7 +172,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Maximum Tilt Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", PossibleValues = "TiltSpeedValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxTiltSpeed
         {
             get 
@@ -192,7 +193,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Override Default Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.overridespeed",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool OverrideDefaultSpeed
         {
             get { return m_base.OverrideDefaultSpeed; }
@@ -221,7 +222,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Auto Patrol Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.autopatrolspeed", MinValue = 0, MaxValue = 100,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int AutoPatrolSpeed
         {
             get { return m_base.AutoPatrolSpeed; }
@@ -236,7 +237,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Maximum Zoom Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.maxzoomspeed", PossibleValues = "MaxZoomSpeedValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxZoomSpeed
         {
             get
@@ -273,7 +274,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Maximum Focus Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.maxfocusspeed", PossibleValues = "MaxFocusSpeedValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxFocusSpeed
         {
             get
@@ -309,7 +310,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: PTZ Control Protocol
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.controlprotocol", PossibleValues = "ControlProtocolValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public PtzProtocol ControlProtocol
         {
             get { return m_base.ControlProtocol; }
@@ -423,7 +424,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Internal PTZ Control Protocol
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.internalcontrolprotocol", PossibleValues = "ControlProtocolValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsPublic = false)]
         public PtzProtocol InternalControlProtocol
         {
             get
@@ -432,7 +433,7 @@ namespace Ion.Services.Media.Video
                 // sensor. PTZ sensor types map to DranetiaD, a sensor marked UseForPtz maps to
                 // Virtual, and no sensor at all also maps to Virtual. Any other sensor keeps None.
                 PtzProtocol proto = this.ControlProtocol;
-                if (ControlProtocol == PtzProtocol.None)
+                if (ControlProtocol == PtzProtocol.none)
                 {
                     IVideoSensor videoSensor = this.m_base.ReferencedVideoInput().Base.GetVideoSensor();
                     if (videoSensor != null)
@@ -442,13 +443,13 @@ namespace Ion.Services.Media.Video
                             || (videoSensor.SensorType == VideoSensorType.PanTiltZoomThermal)
                             || (videoSensor.SensorType == VideoSensorType.PanTiltZoomThermalExtended)
                             || (videoSensor.SensorType == VideoSensorType.PanTiltZoomThermalNight))
-                            proto = PtzProtocol.DranetiaD;
+                            proto = PtzProtocol.dranetiad;
                         else if (videoSensor.UseForPtz)
-                            proto = PtzProtocol.Virtual;
+                            proto = PtzProtocol.virtualptz;
                     }
                     else
                     {
-                        proto = PtzProtocol.Virtual;
+                        proto = PtzProtocol.virtualptz;
                     }
                 }
                 return proto;
@@ -464,7 +465,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: SerialPortId
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.serialportid", PossibleValues = "SerialPortValues", IsPossibleValuesDynamic = true,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string SerialPortId
         {
             get { return m_base.SerialPortId; }
@@ -547,7 +548,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Ptz Id
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.ptzid", MinValue = 0, MaxValue = 32,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int PtzId
         {
             get { return m_base.PtzId; }
@@ -561,7 +562,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Ptz Sub-Id
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.ptzsubid", MinValue = 0, MaxValue = 32,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int PtzSubId
         {
             get { return m_base.PtzSubId; }
@@ -575,7 +576,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Default Preset
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.defaultpreset",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize=32)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize=32)]
         public string DefaultPreset
         {
             get { return m_base.DefaultPreset; }
@@ -598,7 +599,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Attribute: Built In
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.builtin", ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System,
+        [PropertyAttribute(ComponentAttributeName = "#.builtin", ReadAccess = IonRole.System, WriteAccess = IonRole.System,
             HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsBuiltInActive")]
         public bool BuiltIn
         {
@@ -619,7 +620,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour1
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour1",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour1
         {
             get { return m_base.Tour1; }
@@ -633,7 +634,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour2
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour2",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour2
         {
             get { return m_base.Tour2; }
@@ -647,7 +648,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour3
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour3",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour3
         {
             get { return m_base.Tour3; }
@@ -661,7 +662,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour4
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour4",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour4
         {
             get { return m_base.Tour4; }
@@ -675,7 +676,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour5
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour5",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour5
         {
             get { return m_base.Tour5; }
@@ -689,7 +690,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour6
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour6",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour6
         {
             get { return m_base.Tour6; }
@@ -703,7 +704,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour7
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour7",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour7
         {
             get { return m_base.Tour7; }
@@ -717,7 +718,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Tour8
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.tour8",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 1024)]
         public string Tour8
         {
             get { return m_base.Tour8; }
@@ -731,7 +732,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: BypassPresetCreation
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.bypasspresetcreation",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsBypassPresetCreationActive")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsBypassPresetCreationActive")]
         public bool BypassPresetCreation
         {
             get { return m_base.BypassPresetCreation; }
@@ -756,7 +757,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: OverrideMaximumNumberOfProgrammablePresets
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.overridemaxnumberofprogpresets", IsPublic=true,
-            ReadAccess = (int)(UserLevelFlags.Guest), HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool OverrideMaximumNumberOfProgrammablePresets
         {
             get
@@ -774,7 +775,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: HighestProgrammablePresetId
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.highestprogrammablepresetid", IsPublic = true, 
-            ReadAccess = (int)(UserLevelFlags.Guest), HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int HighestProgrammablePresetId
         {
             get
@@ -795,14 +796,14 @@ namespace Ion.Services.Media.Video
         /// Attribute: OverridedMaximumNumberOfProgrammablePresets
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.overridedmaxnumberofprogpresets", IsPublic = true,
-            ReadAccess = (int)(UserLevelFlags.Guest), PossibleValues = "MaximumNumberOfProgrammablePresetsValueRange", IsPossibleValuesDynamic=true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, PossibleValues = "MaximumNumberOfProgrammablePresetsValueRange", IsPossibleValuesDynamic=true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int OverridedMaximumNumberOfProgrammablePresets
         {
             get
             {
                 // Protocol None always reports 1. Otherwise a stored positive value is used, and 0
                 // or below falls back to the protocol's value.
-                if (ControlProtocol != PtzProtocol.None)
+                if (ControlProtocol != PtzProtocol.none)
                 {
                     int tmp = Convert.ToInt32(this.m_Configuration["OverridedMaximumNumberOfProgrammablePresets"]);
                     if (tmp > 0)
@@ -847,7 +848,7 @@ namespace Ion.Services.Media.Video
         /// Attribute:  Enable Proportional Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.enableproportionalspeed", 
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool EnableProportionalSpeed
         {
             get { return m_base.EnableProportionalSpeed; }
@@ -858,7 +859,7 @@ namespace Ion.Services.Media.Video
         /// Attribute:  Proportional Speed Ratio
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.proportionalspeedratio", MinValue=0, MaxValue=100,
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MeasuringUnit = "%")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MeasuringUnit = "%")]
         public int ProportionalSpeedRatio
         {
             get { return m_base.ProportionalSpeedRatio; }
@@ -869,7 +870,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Minimum Pan Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.minpanspeed", MinValue=0, MaxValue=100, MeasuringUnit = "%",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinPanSpeed
         {
             get { return m_base.MinPanSpeed; }
@@ -884,7 +885,7 @@ namespace Ion.Services.Media.Video
         /// Attribute: Minimum Tilt Speed
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.mintiltspeed", MinValue=0, MaxValue=100, MeasuringUnit = "%",
-            ReadAccess = (int)UserLevelFlags.System, WriteAccess = (int)UserLevelFlags.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinTiltSpeed
         {
             get { return m_base.MinTiltSpeed; }
@@ -990,7 +991,7 @@ namespace Ion.Services.Media.Video
                     m_PtzManager = ServiceManager.GetInstance().GetService("PtzManager") as IPtzManager;
                 PtzProtocol proto = (this.ControlProtocol);
 
-                if (proto != PtzProtocol.None)
+                if (proto != PtzProtocol.none)
                 {
                     // m_RefreshPtzProtocol is set only after the fetch, so a failed fetch leaves
                     // the cache marked stale and the next call tries again.

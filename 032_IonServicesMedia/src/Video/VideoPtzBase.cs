@@ -354,7 +354,7 @@ namespace Ion.Services.Media.Video
 			{
 				// Assumes the returned list has one entry per requested name in the same order; a
 				// shorter list throws here.
-				if (propDescList[nCount].Status == AttributeStatus.Ok)
+				if (propDescList[nCount].Status == AttributeStatus.ok)
 				{
                     PropertyInfo propertyInfo = this.GetType().GetProperty(name.Name);
                     // Names with no matching property, or read-only ones, are skipped but still

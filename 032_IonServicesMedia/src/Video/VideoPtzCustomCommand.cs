@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using Ion.Framework;
 using Ion.Framework.Core;
@@ -62,7 +63,7 @@ namespace Ion.Services.Media.Video
 		}
 
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-                            ReadAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override bool Enabled
 		{
@@ -71,7 +72,7 @@ namespace Ion.Services.Media.Video
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.name",
-                            ReadAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService",
                             MaxSize = 32)]
 		public string Name
@@ -81,7 +82,7 @@ namespace Ion.Services.Media.Video
 		}
 
         [PropertyAttribute(ComponentAttributeName = "#.rawcommand",
-                            ReadAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService",
                             MaxSize = 1024)]
 		public string RawCommand
@@ -93,7 +94,7 @@ namespace Ion.Services.Media.Video
 		}
 
         [PropertyAttribute(ComponentAttributeName = "#.needconfirmation",
-                            ReadAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public bool NeedConfirmation
 		{

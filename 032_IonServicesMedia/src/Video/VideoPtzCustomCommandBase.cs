@@ -177,7 +177,7 @@ namespace Ion.Services.Media.Video
 			foreach (Ion.Framework.PropertyName name in propertyNames)
 			{
 				// Relies on one result per requested name in the same order.
-				if (propDescList[nCount].Status == AttributeStatus.Ok)
+				if (propDescList[nCount].Status == AttributeStatus.ok)
 				{
                     PropertyInfo propertyInfo = this.GetType().GetProperty(name.Name);
                     if (propertyInfo != null && propertyInfo.CanWrite)

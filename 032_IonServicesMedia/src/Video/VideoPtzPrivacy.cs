@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using Ion.Framework;
 using Ion.Framework.Core;
@@ -58,8 +59,8 @@ namespace Ion.Services.Media.Video
 		}
 
         [PropertyAttribute(ComponentAttributeName = "#.enabled",
-                            ReadAccess = (int)UserPrivileges.Viewer,
-                            WriteAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override bool Enabled
 		{
@@ -70,8 +71,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.pan",
                             PossibleValues = "PanPossibleValues",
                             IsPossibleValuesDynamic = true,
-                            ReadAccess = (int)UserPrivileges.Viewer,
-                            WriteAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public string Pan
 		{
@@ -91,8 +92,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.tilt",
                             PossibleValues = "TiltPossibleValues",
                             IsPossibleValuesDynamic = true,
-                            ReadAccess = (int)UserPrivileges.Viewer,
-                            WriteAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Tilt
 		{
@@ -110,8 +111,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.zoom",
                             PossibleValues = "ZoomPossibleValues",
                             IsPossibleValuesDynamic = true,
-                            ReadAccess = (int)UserPrivileges.Viewer,
-                            WriteAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public string Zoom
 		{
@@ -129,8 +130,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.width",
                             MinValue = 1, MaxValue = 100,
-                            ReadAccess = (int)UserPrivileges.Viewer,
-                            WriteAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public uint Width
 		{
@@ -143,8 +144,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.height",
                             MinValue = 1, MaxValue = 100,
-                            ReadAccess = (int)UserPrivileges.Viewer,
-                            WriteAccess = (int)UserPrivileges.Admin,
+                            ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Administrator,
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public uint Height
 		{

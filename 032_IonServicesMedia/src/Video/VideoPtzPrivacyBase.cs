@@ -209,7 +209,7 @@ namespace Ion.Services.Media.Video
 			int i = 0;
 			foreach (PropertyName p in propertyNames)
 			{
-				if (statuses[i].Status == AttributeStatus.Changed)
+				if (statuses[i].Status == AttributeStatus.ok)
 				{
 					PropertyInfo pi = GetType().GetProperty(p.Name);
 					if (pi != null && pi.CanWrite)

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using Ion.Framework;
@@ -15,6 +16,8 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Names of the sensor properties, as registered and as pushed to the destination.
         /// </summary>
+        protected const string COMPPRESUFFIX = "#";
+        protected const string HTTPPRESUFFIX = "media";
         protected const string PROP_SENSORFORMAT = "SensorFormat";
         protected const string PROP_MIRROR = "Mirror";
         protected const string PROP_AUTOICR = "AutoICR";
@@ -153,7 +156,7 @@ namespace Ion.Services.Media.Video
             m_base.Initialize();
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.fov", ReadOnly = true)]
+        [Property(ReadAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.fov", ReadOnly = true)]
         public virtual double Fov { get { return 0; } }
 
         protected virtual void UpdateSensorValues()
@@ -184,19 +187,19 @@ namespace Ion.Services.Media.Video
         public IVideoSensorBase Base { get { return m_base; } }
         public CameraImageType CameraImageType { get { return m_CameraImageType; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.sensortype")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.sensortype")]
         public virtual Common.VideoSensorType SensorType { get { return m_base.SensorType; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.sensordetected")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.sensordetected")]
         public virtual bool SensorDetected { get { return m_base.SensorDetected; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.isalive", IsPublic=false)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.isalive", IsPublic=false)]
         public virtual bool IsAlive { get { return m_base.IsAlive; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.version", ReadOnly = true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.version", ReadOnly = true)]
         public virtual string Version { get { return m_base.Version; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.sensorformat", PossibleValues = "SensorFormatPossibleValues", IsPossibleValuesDynamic = true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.sensorformat", PossibleValues = "SensorFormatPossibleValues", IsPossibleValuesDynamic = true)]
         public virtual string SensorFormat 
         { 
             get{ return m_base.SensorFormat; } 
@@ -212,14 +215,14 @@ namespace Ion.Services.Media.Video
             } 
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.managedsensorformat", ReadOnly = true)]
+        [Property(ReadAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.managedsensorformat", ReadOnly = true)]
         public virtual string SensorFormatInternal
         {
             get { return m_base.SensorFormatInternal; }
             set { m_base.SensorFormatInternal = value; }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.temperature", MeasuringUnit = "°C", ReadOnly = true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.temperature", MeasuringUnit = "°C", ReadOnly = true)]
         public virtual double Temperature
         {
             get
@@ -229,7 +232,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.nosensorcontrol", IsPublic=true, IsRebootRequired = true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.nosensorcontrol", IsPublic=true, IsRebootRequired = true)]
         public virtual bool NoSensorControl 
         {
             get { return m_base.NoSensorControl; }
@@ -328,7 +331,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                return ExposureMode.MANUAL;
+                return ExposureMode.manual;
             }
             set { }
         }
@@ -544,20 +547,20 @@ namespace Ion.Services.Media.Video
         public override double SourceFrameRate { get { return 0; } }
         public override string SensorFormatPossibleValues { get { return string.Empty; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.usetransparentserialport", ExportOrder=10)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.usetransparentserialport", ExportOrder=10)]
         public virtual bool UseTransparentSerialPort 
         {
             get { return m_base.UseTransparentSerialPort; }
             set { m_base.UseTransparentSerialPort = value; }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.transparentserialportinstance")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.transparentserialportinstance")]
         public virtual string TransparentSerialPortInstance
         {
             get { return m_base.TransparentSerialPortInstance; }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.isalive", IsAttributeActiveProperty="NotAvailable")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.isalive", IsAttributeActiveProperty="NotAvailable")]
         public override bool IsAlive { get { return true; } }
 
         public bool NotAvailable { get { return false; } }
@@ -636,7 +639,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.temperature", MeasuringUnit = " TCOMP", ReadOnly=true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.temperature", MeasuringUnit = " TCOMP", ReadOnly=true)]
         public override double Temperature 
         { 
             get
@@ -650,7 +653,7 @@ namespace Ion.Services.Media.Video
 
         public override string SensorFormatPossibleValues { get { return "640x512p60"; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.initialzoomlevel", MinValue=0, MaxValue=100)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.initialzoomlevel", MinValue=0, MaxValue=100)]
         public virtual int BootZoomLevel
         {
             get { return m_base.BootZoomLevel; }
@@ -663,7 +666,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.currentzoomlevel", MinValue = 0, MaxValue = 100)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.currentzoomlevel", MinValue = 0, MaxValue = 100)]
         public override int ZoomLevel
         { 
             get 
@@ -686,7 +689,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.colorlut", PossibleValues = "ColorLutPossibleValues", IsPossibleValuesDynamic = true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.colorlut", PossibleValues = "ColorLutPossibleValues", IsPossibleValuesDynamic = true)]
         public string ColorLut 
         {
             get { return m_base.ColorLut; }
@@ -698,7 +701,7 @@ namespace Ion.Services.Media.Video
         }
         public virtual string ColorLutPossibleValues { get { return "whitehot,blackhot,inferno,softlight,arcus,fullspectrum,memoriam,ocean"; } }
 
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.mirror", PossibleValues = "MirrorValues", IsPossibleValuesDynamic = true)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ComponentAttributeName = "#.mirror", PossibleValues = "MirrorValues", IsPossibleValuesDynamic = true)]
         public string Mirror 
         {
             get { return m_base.Mirror; }
@@ -874,7 +877,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// ICE (contrast enhancer) Enable
         /// </summary>
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.iceenable")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.iceenable")]
         public bool IceEnable
 		{
 			get
@@ -890,7 +893,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// ICE (contrast enhancer) Strength
         /// </summary>
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.icestrength", MinValue=0, MaxValue=7)]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.icestrength", MinValue=0, MaxValue=7)]
         public virtual int IceStrength
 		{
 			get
@@ -909,7 +912,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Shuold camera perform auto-calibration when internal temperature changes
         /// </summary>
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.autocalibrationenable")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.autocalibrationenable")]
         public bool AutoCalibrationEnable
 		{
 			get
@@ -926,7 +929,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Current shutter state
         /// </summary>
-        [Property(ReadAccess = AccessLevel.LOCAL, WriteAccess = AccessLevel.LOCAL, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.shutterstate", PossibleValues="open,close")]
+        [Property(ReadAccess = IonRole.System, WriteAccess = IonRole.System, ServiceName = "VideoInputManagerService", HttpServiceName = "media", ComponentAttributeName = "#.shutterstate", PossibleValues="open,close")]
         public string ShutterState
 		{
 			get

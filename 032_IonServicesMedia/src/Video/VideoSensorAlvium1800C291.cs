@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using Ion.Framework;
@@ -120,8 +121,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".automaticexposure",
             PossibleValues = nameof(AutomaticExposurePossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public override ExposureMode AutomaticExposure
@@ -142,8 +143,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".shutterspeed",
             PossibleValues = nameof(ShutterSpeedPossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public override string ShutterSpeed
@@ -189,8 +190,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".gainlevel",
             PossibleValues = nameof(GainPossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual int GainLevel
@@ -211,8 +212,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".gainlimit",
         PossibleValues = nameof(GainLimitPossibleValues),
         IsPossibleValuesDynamic = true,
-        ReadAccess = RpcHandler.DEFAULTREADROLE,
-        WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+        ReadAccess = IonRole.User,
+        WriteAccess = IonRole.Poweruser,
         HttpServiceName = HTTPPRESUFFIX,
         ServiceName = nameof(VideoInputManagerService))]
         public virtual int GainLimit
@@ -233,8 +234,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".whitebalance",
             PossibleValues = nameof(WhiteBalancePossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual string WhiteBalance
@@ -255,8 +256,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".wbrgain",
             MinValue = 0,
             MaxValue = 20,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual int WbRGain
@@ -272,8 +273,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".wbbgain",
             MinValue = 0,
             MaxValue = 20,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual int WbBGain
@@ -289,8 +290,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".saturation",
             MinValue = 0,
             MaxValue = 20,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual int Saturation
@@ -307,8 +308,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".hue",
             MinValue = -40,
             MaxValue = 40,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual int Hue
@@ -322,8 +323,8 @@ namespace Ion.Services.Media.Video
         }
 
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".roienable",
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual bool RegionOfInterestEnable
@@ -349,8 +350,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".roioffsetx",
             PossibleValues = nameof(RegionOfInterestOffsetXPossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual uint RegionOfInterestOffsetX
@@ -375,8 +376,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".roioffsety",
             PossibleValues = nameof(RegionOfInterestOffsetYPossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual uint RegionOfInterestOffsetY
@@ -390,8 +391,8 @@ namespace Ion.Services.Media.Video
         }
 
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".temperature", MeasuringUnit = "°C",
-            ReadOnly = true, ReadAccess = RpcHandler.DEFAULTREADROLE,
-                            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadOnly = true, ReadAccess = IonRole.User,
+                            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX, ServiceName = nameof(VideoInputManagerService))]
         public override double Temperature
         {

@@ -181,58 +181,58 @@ namespace Ion.Services.Media.Video
         {
             switch (sensorInfo.SensorType)
             {
-                case VideoSensorType.HITACHI_DISC120R:
+                case VideoSensorType.hitachi_disc120r:
                     VideoSensorHitachiDisc120r.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.HITACHI_DISC210:
+                case VideoSensorType.hitachi_disc210:
                     VideoSensorHitachiDisc210.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.HITACHI_DISC231:
+                case VideoSensorType.hitachi_disc231:
                     VideoSensorHitachiDisc231.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.HITACHI_DISC231T:
+                case VideoSensorType.hitachi_disc231t:
                     VideoSensorHitachiDisc231t.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.HITACHI_DISC233:
+                case VideoSensorType.hitachi_disc233:
                     VideoSensorHitachiDisc233.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.SONY_FCB_MA130:
+                case VideoSensorType.sony_fcb_ma130:
                     VideoSensorSonyFcbMa130.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.SONY_IMX298:
+                case VideoSensorType.sony_imx298:
                     VideoSensorSonyImx298.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.HITACHI_RD550R:
+                case VideoSensorType.hitachi_dcc750:
                     VideoSensorHitachiRd550r.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.HITACHI_RD530G:
+                case VideoSensorType.hitachi_dcc740:
                     VideoSensorHitachiRd530g.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.BOSON_240:
+                case VideoSensorType.boson_320:
                     VideoSensorBoson240.UpdateDefaultConfiguration(vsConfiguration);
                     break;
                 // These three models share the FCB-ES8230 defaults.
-                case VideoSensorType.SONY_FCB_ER8530:
-                case VideoSensorType.SONY_FCB_ER8550:
-                case VideoSensorType.SONY_FCB_ES8230:
+                case VideoSensorType.sony_fcb_er8530:
+                case VideoSensorType.sony_fcb_er8550:
+                case VideoSensorType.sony_fcb_es8230:
                     VideoSensorSonyFcbEs8230.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.OMNIVISION_OV12A10:
+                case VideoSensorType.omnivision_ov12a10:
                     VideoSensorOmnivisionOv12a10.UpdateDefaultConfiguration(sensorInfo, vsConfiguration);
                     break;
-                case VideoSensorType.OMNIVISION_OV12A10_DUAL:
+                case VideoSensorType.omnivision_ov12a10_dual:
                     VideoSensorOmnivisionOv12a10Dual.UpdateDefaultConfiguration(sensorInfo, vsConfiguration);
                     break;
-                case VideoSensorType.SONY_IMX415:
+                case VideoSensorType.sony_imx415:
                     VideoSensorSonyImx415.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.SONY_IMX675:
+                case VideoSensorType.sony_imx675:
                     VideoSensorSonyImx675.UpdateDefaultConfiguration(sensorInfo, vsConfiguration);
                     break;
-                case VideoSensorType.DRS_TENUM_640:
+                case VideoSensorType.drs_tenum_640:
                     VideoSensorDrsTenum640.UpdateDefaultConfiguration(vsConfiguration);
                     break;
-                case VideoSensorType.DRS_TENUM_1280:
+                case VideoSensorType.drs_tenum_1280:
                     VideoSensorDrsTenum1280.UpdateDefaultConfiguration(vsConfiguration);
                     break;
                 default:
@@ -268,109 +268,109 @@ namespace Ion.Services.Media.Video
             string ret;
             switch (type)
             {
-                case VideoSensorType.SONY_FCB_EH6300:
+                case VideoSensorType.sony_fcb_eh6300:
                     ret = "FCB-EH6300";
                     break;
-                case VideoSensorType.SONY_FCB_EH6500:
+                case VideoSensorType.sony_fcb_eh6500:
                     ret = "FCB-EH6500";
                     break;
-                case VideoSensorType.SONY_FCB_EH3150:
+                case VideoSensorType.sony_fcb_eh3150:
                     ret = "FCB-EH3150";
                     break;
-                case VideoSensorType.SONY_FCB_EV7100:
+                case VideoSensorType.sony_fcb_ev7100:
                     ret = "FCB-EV7100";
                     break;
-                case VideoSensorType.SONY_FCB_EV5500:
+                case VideoSensorType.sony_fcb_ev5500:
                     ret = "FCB-EV5500";
                     break;
-                case VideoSensorType.SONY_FCB_EV7500:
+                case VideoSensorType.sony_fcb_ev7500:
                     ret = "FCB-EV7500";
                     break;
-                case VideoSensorType.SONY_FCB_EV7520:
+                case VideoSensorType.sony_fcb_ev7520:
                     ret = "FCB-EV7520";
                     break;
-                case VideoSensorType.SONY_FCB_EV5300:
+                case VideoSensorType.sony_fcb_ev5300:
                     ret = "FCB-EV5300";
                     break;
-                case VideoSensorType.HITACHI_DISC120R:
+                case VideoSensorType.hitachi_disc120r:
                     ret = "DI-SC120R";
                     break;
-                case VideoSensorType.HITACHI_RD550R:
+                case VideoSensorType.hitachi_dcc750:
                     ret = "DCC-750";
                     break;
-                case VideoSensorType.HITACHI_RD530G:
+                case VideoSensorType.hitachi_dcc740:
                     ret = "DCC-740";
                     break;
-                case VideoSensorType.SONY_FCB_MA130:
+                case VideoSensorType.sony_fcb_ma130:
                     ret = "FCB-MA130";
                     break;
-                case VideoSensorType.SONY_FCB_MA132:
+                case VideoSensorType.sony_fcb_ma132:
                     ret = "FCB-MA132";
                     break;
-                case VideoSensorType.SONY_FCB_MA133:
+                case VideoSensorType.sony_fcb_ma133:
                     ret = "FCB-MA133";
                     break;
-                case VideoSensorType.SONY_IMX298:
+                case VideoSensorType.sony_imx298:
                     ret = "IMX298";
                     break;
-                case VideoSensorType.HITACHI_DISC210:
+                case VideoSensorType.hitachi_disc210:
                     ret = "DI-SC210";
                     break;
-                case VideoSensorType.HITACHI_DISC231:
+                case VideoSensorType.hitachi_disc231:
                     ret = "DI-SC231";
                     break;
-                case VideoSensorType.HITACHI_DISC231T:
+                case VideoSensorType.hitachi_disc231t:
                     ret = "DI-SC231T";
                     break;
-                case VideoSensorType.HITACHI_DISC233:
+                case VideoSensorType.hitachi_disc233:
                     ret = "DI-SC233";
                     break;
-                case VideoSensorType.KTNC_XBCKZ10:
+                case VideoSensorType.ktnc_xbckz10:
                     ret = "XBC-KZ10";
                     break;
-                case VideoSensorType.TAMRON_MP1010M:
+                case VideoSensorType.tamron_mp1010m:
                     ret = "MP1010M";
                     break;
-                case VideoSensorType.CUSTOM:
+                case VideoSensorType.custom:
                     ret = "Custom";
                     break;
-                case VideoSensorType.BOSON_240:
+                case VideoSensorType.boson_320:
                     ret = "BOSON-320";
                     break;
-                case VideoSensorType.KTNC_KT1000:
+                case VideoSensorType.kt1080:
                     ret = "KT1080";
                     break;
-                case VideoSensorType.BOSON_640:
+                case VideoSensorType.boson_640:
                     ret = "BOSON-640";
                     break;
-                case VideoSensorType.BOSON_640_PLUS:
+                case VideoSensorType.boson_640_plus:
                     ret = "BOSON-640-PLUS";
                     break;
-                case VideoSensorType.KTNC_ATC_HZ7833:
+                case VideoSensorType.ktnc_atc_hz7833:
                     ret = "ATC-HZ7833";
                     break;
-                case VideoSensorType.SONY_FCB_EV7520A:
+                case VideoSensorType.sony_fcb_ev7520a:
                     ret = "FCB-EV7520A";
                     break;
-                case VideoSensorType.TAMRON_MP1110M:
+                case VideoSensorType.tamron_mp1110m:
                     ret = "MP1110M";
                     break;
-                case VideoSensorType.VIDEOLOGY_24Z21W_10X:
+                case VideoSensorType.videology_24z21w10x:
                     ret = "24Z21W-10X";
                     break;
-                case VideoSensorType.SONY_FCB_ER8530:
+                case VideoSensorType.sony_fcb_er8530:
                     ret = "FCB-ER8530";
                     break;
-                case VideoSensorType.SONY_FCB_ER8550:
+                case VideoSensorType.sony_fcb_er8550:
                     ret = "FCB-ER8550";
                     break;
-                case VideoSensorType.SONY_FCB_ES8230:
+                case VideoSensorType.sony_fcb_es8230:
                     ret = "FCB-ES8230";
                     break;
-                case VideoSensorType.KTNC_ATC_HZ5533:
+                case VideoSensorType.ktnc_atc_hz5533:
                     ret = "ATC-HZ5533";
                     break;
-                case VideoSensorType.KTNC_ATC_HZ5510:
+                case VideoSensorType.ktnc_atc_hz5510:
                     // With no board type the same sensor is shown as "ATC-CUSTOM". ParseSensorType
                     // maps both strings back to KTNC_ATC_HZ5510.
                     if (vi.BoardType == BoardInfoBoardType.NONE)
@@ -378,40 +378,40 @@ namespace Ion.Services.Media.Video
                     else
                         ret = "ATC-HZ5510";
                     break;
-                case VideoSensorType.KTNC_ATC_HZ5512W:
+                case VideoSensorType.ktnc_atc_hz5512w:
                     ret = "ATC-HZ5512W";
                     break;
-                case VideoSensorType.SONY_IMX386:
+                case VideoSensorType.sony_imx386:
                     ret = "IMX386";
                     break;
-                case VideoSensorType.OMNIVISION_OV12A10:
+                case VideoSensorType.omnivision_ov12a10:
                     ret = "OV12A10";
                     break;
-                case VideoSensorType.OMNIVISION_OV12A10_DUAL:
+                case VideoSensorType.omnivision_ov12a10_dual:
                     ret = "OV12A10_DUAL";
                     break;
-                case VideoSensorType.DRS_TENUM_640:
+                case VideoSensorType.drs_tenum_640:
                     ret = "TENUM-640";
                     break;
-                case VideoSensorType.DRS_TENUM_1280:
+                case VideoSensorType.drs_tenum_1280:
                     ret = "TENUM-1280";
                     break;
-                case VideoSensorType.SONY_FCB_EV9500L:
+                case VideoSensorType.sony_fcb_ev9500l:
                     ret = "FCB-EV9500L";
                     break;
-                case VideoSensorType.SONY_FCB_EV9520L:
+                case VideoSensorType.sony_fcb_ev9520l:
                     ret = "FCB-EV9520L";
                     break;
-                case VideoSensorType.TAMRON_MP3010M:
+                case VideoSensorType.tamron_mp3010m:
                     ret = "MP3010M";
                     break;
-                case VideoSensorType.SONY_IMX415:
+                case VideoSensorType.sony_imx415:
                     ret = "IMX415";
                     break;
-                case VideoSensorType.SONY_IMX675:
+                case VideoSensorType.sony_imx675:
                     ret = "IMX675";
                     break;
-                case VideoSensorType.ALLIEDVISION_ALVIUM_1800C291:
+                case VideoSensorType.alliedvision_alvium_1800c291:
                     ret = "ALVIUM_1800C291";
                     break;
                 default:
@@ -428,7 +428,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public static bool ParseSensorType(IVideoInput vin, string SensorStr, string PossibleVals, out VideoSensorType Type, out int romVersion)
         {
-            Type = VideoSensorType.NONE;
+            Type = VideoSensorType.none;
             romVersion = 0;
 
             bool res = AttributeValidation.CheckStringPossibleValue(SensorStr, PossibleVals);
@@ -437,112 +437,112 @@ namespace Ion.Services.Media.Video
             {
                 if (SensorStr.CompareTo("FCB-EH6300") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EH6300;
+                    Type = VideoSensorType.sony_fcb_eh6300;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EH6500") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EH6500;
+                    Type = VideoSensorType.sony_fcb_eh6500;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EH3150") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EH3150;
+                    Type = VideoSensorType.sony_fcb_eh3150;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV7100") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV7100;
+                    Type = VideoSensorType.sony_fcb_ev7100;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV5500") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV5500;
+                    Type = VideoSensorType.sony_fcb_ev5500;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV7500") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV7500;
+                    Type = VideoSensorType.sony_fcb_ev7500;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV7520") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV7520;
+                    Type = VideoSensorType.sony_fcb_ev7520;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV5300") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV5300;
+                    Type = VideoSensorType.sony_fcb_ev5300;
                     return res;
                 }
                 if (SensorStr.CompareTo("DI-SC120R") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_DISC120R;
+                    Type = VideoSensorType.hitachi_disc120r;
                     return res;
                 }
                 if (SensorStr.CompareTo("DCC-750") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_RD550R;
+                    Type = VideoSensorType.hitachi_dcc750;
                     return res;
                 }
                 if (SensorStr.CompareTo("DCC-740") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_RD530G;
+                    Type = VideoSensorType.hitachi_dcc740;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-MA130") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_MA130;
+                    Type = VideoSensorType.sony_fcb_ma130;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-MA132") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_MA132;
+                    Type = VideoSensorType.sony_fcb_ma132;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-MA133") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_MA133;
+                    Type = VideoSensorType.sony_fcb_ma133;
                     return res;
                 }
                 if (SensorStr.CompareTo("IMX298") == 0)
                 {
-                    Type = VideoSensorType.SONY_IMX298;
+                    Type = VideoSensorType.sony_imx298;
                     return res;
                 }
                 if (SensorStr.CompareTo("DI-SC210") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_DISC210;
+                    Type = VideoSensorType.hitachi_disc210;
                     return res;
                 }
                 if (SensorStr.CompareTo("DI-SC231") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_DISC231;
+                    Type = VideoSensorType.hitachi_disc231;
                     return res;
                 }
                 if (SensorStr.CompareTo("DI-SC231T") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_DISC231T;
+                    Type = VideoSensorType.hitachi_disc231t;
                     return res;
                 }
                 if (SensorStr.CompareTo("DI-SC233") == 0)
                 {
-                    Type = VideoSensorType.HITACHI_DISC233;
+                    Type = VideoSensorType.hitachi_disc233;
                     return res;
                 }
                 if (SensorStr.CompareTo("XBC-KZ10") == 0)
                 {
-                    Type = VideoSensorType.KTNC_XBCKZ10;
+                    Type = VideoSensorType.ktnc_xbckz10;
                     return res;
                 }
                 if (SensorStr.CompareTo("MP1010M") == 0)
                 {
-                    Type = VideoSensorType.TAMRON_MP1010M;
+                    Type = VideoSensorType.tamron_mp1010m;
                     return res;
                 }
                 if (SensorStr.CompareTo("Custom") == 0)
                 {
-                    Type = VideoSensorType.CUSTOM;
+                    Type = VideoSensorType.custom;
                     return res;
                 }
                 // The auto-detect strings query the hardware. A failed probe gives Type NONE while
@@ -559,128 +559,128 @@ namespace Ion.Services.Media.Video
                 }
                 if (SensorStr.CompareTo("BOSON-320") == 0)
                 {
-                    Type = VideoSensorType.BOSON_240;
+                    Type = VideoSensorType.boson_320;
                     return res;
                 }
                 if (SensorStr.CompareTo("KT1080") == 0)
                 {
-                    Type = VideoSensorType.KTNC_KT1000;
+                    Type = VideoSensorType.kt1080;
                     return res;
                 }
                 if (SensorStr.CompareTo("BOSON-640") == 0)
                 {
-                    Type = VideoSensorType.BOSON_640;
+                    Type = VideoSensorType.boson_640;
                     return res;
                 }
 
                 if (SensorStr.CompareTo("BOSON-640-PLUS") == 0)
                 {
-                    Type = VideoSensorType.BOSON_640_PLUS;
+                    Type = VideoSensorType.boson_640_plus;
                     return res;
                 }
                 if (SensorStr.CompareTo("ATC-HZ7833") == 0)
                 {
-                    Type = VideoSensorType.KTNC_ATC_HZ7833;
+                    Type = VideoSensorType.ktnc_atc_hz7833;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV7520A") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV7520A;
+                    Type = VideoSensorType.sony_fcb_ev7520a;
                     return res;
                 }
                 if (SensorStr.CompareTo("MP1110M") == 0)
                 {
-                    Type = VideoSensorType.TAMRON_MP1110M;
+                    Type = VideoSensorType.tamron_mp1110m;
                     return res;
                 }
                 if (SensorStr.CompareTo("24Z21W-10X") == 0)
                 {
-                    Type = VideoSensorType.VIDEOLOGY_24Z21W_10X;
+                    Type = VideoSensorType.videology_24z21w10x;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-ER8530") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_ER8530;
+                    Type = VideoSensorType.sony_fcb_er8530;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-ER8550") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_ER8550;
+                    Type = VideoSensorType.sony_fcb_er8550;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-ES8230") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_ES8230;
+                    Type = VideoSensorType.sony_fcb_es8230;
                     return res;
                 }
                 if (SensorStr.CompareTo("ATC-HZ5533") == 0)
                 {
-                    Type = VideoSensorType.KTNC_ATC_HZ5533;
+                    Type = VideoSensorType.ktnc_atc_hz5533;
                     return res;
                 }
                 if (SensorStr.CompareTo("ATC-HZ5510") == 0 || SensorStr.CompareTo("ATC-CUSTOM") == 0)
                 {
-                    Type = VideoSensorType.KTNC_ATC_HZ5510;
+                    Type = VideoSensorType.ktnc_atc_hz5510;
                     return res;
                 }
                 if (SensorStr.CompareTo("ATC-HZ5512W") == 0)
                 {
-                    Type = VideoSensorType.KTNC_ATC_HZ5512W;
+                    Type = VideoSensorType.ktnc_atc_hz5512w;
                     return res;
                 }
                 if (SensorStr.CompareTo("IMX386") == 0)
                 {
-                    Type = VideoSensorType.SONY_IMX386;
+                    Type = VideoSensorType.sony_imx386;
                     return res;
                 }
                 if (SensorStr.CompareTo("OV12A10") == 0)
                 {
-                    Type = VideoSensorType.OMNIVISION_OV12A10;
+                    Type = VideoSensorType.omnivision_ov12a10;
                     return res;
                 }
                 if (SensorStr.CompareTo("OV12A10_DUAL") == 0)
                 {
-                    Type = VideoSensorType.OMNIVISION_OV12A10_DUAL;
+                    Type = VideoSensorType.omnivision_ov12a10_dual;
                     return res;
                 }
                 if (SensorStr.CompareTo("TENUM-640") == 0)
                 {
-                    Type = VideoSensorType.DRS_TENUM_640;
+                    Type = VideoSensorType.drs_tenum_640;
                     return res;
                 }
                 if (SensorStr.CompareTo("TENUM-1280") == 0)
                 {
-                    Type = VideoSensorType.DRS_TENUM_1280;
+                    Type = VideoSensorType.drs_tenum_1280;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV9500L") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV9500L;
+                    Type = VideoSensorType.sony_fcb_ev9500l;
                     return res;
                 }
                 if (SensorStr.CompareTo("FCB-EV9520L") == 0)
                 {
-                    Type = VideoSensorType.SONY_FCB_EV9520L;
+                    Type = VideoSensorType.sony_fcb_ev9520l;
                     return res;
                 }
                 if (SensorStr.CompareTo("MP3010M") == 0)
                 {
-                    Type = VideoSensorType.TAMRON_MP3010M;
+                    Type = VideoSensorType.tamron_mp3010m;
                     return res;
                 }
                 if (SensorStr.CompareTo("IMX415") == 0)
                 {
-                    Type = VideoSensorType.SONY_IMX415;
+                    Type = VideoSensorType.sony_imx415;
                     return res;
                 }
                 if (SensorStr.CompareTo("IMX675") == 0)
                 {
-                    Type = VideoSensorType.SONY_IMX675;
+                    Type = VideoSensorType.sony_imx675;
                     return res;
                 }
                 if (SensorStr.CompareTo("ALVIUM_1800C291") == 0)
                 {
-                    Type = VideoSensorType.ALLIEDVISION_ALVIUM_1800C291;
+                    Type = VideoSensorType.alliedvision_alvium_1800c291;
                     return res;
                 }
             }
@@ -725,7 +725,7 @@ namespace Ion.Services.Media.Video
             catch (Exception ex)
             {
                 IonLogger.GetInstance().Log(TraceModule.TRACE_CORE_PROVIDERS, TraceLevel.TRACE_DEBUG, $"ParseSensorType {proto} ex: {ex.ToString()}");
-                sensor = VideoSensorType.NONE;
+                sensor = VideoSensorType.none;
             }
 
             return sensor;
@@ -2044,20 +2044,20 @@ namespace Ion.Services.Media.Video
                 // moment. A Warning, Fault, Lost or GenericFailure state switches OV12A10 sensors
                 // to 1536x1536 and IMX675 to 1296x972. Other sensors keep the normal internal
                 // format.
-                HealthCondition hcMondello = HealthCheckManager.GetInstance().CurrentHealthCondition(new List<HealthConditionType> { HealthConditionType.BoardConditionOverall, HealthConditionType.BoardConditionTemperature });
+                HealthCondition hcMondello = HealthCheckManager.GetInstance().CurrentHealthCondition(new List<HealthConditionType> { HealthConditionType.BoardConditionOverall, HealthConditionType.Temperature });
 
-                if (hcMondello == HealthCondition.Warning || hcMondello == HealthCondition.Fault || hcMondello == HealthCondition.Lost ||
-                    hcMondello == HealthCondition.GenericFailure)
+                if (hcMondello == HealthCondition.Defcon_3 || hcMondello == HealthCondition.Defcon_1 || hcMondello == HealthCondition.Defcon_0 ||
+                    hcMondello == HealthCondition.Defcon_0)
                 {
                     // The degraded formats are skipped only when both the board type and the OEM
                     // id are GARMETRA STIX.
                     if ((m_Board != BoardInfoBoardType.MONDELLO_GARMETRA_STIX) || (m_OemId != BoardInfoOemId.GARMETRA_STIX))
                     {
-                        if (SensorType == VideoSensorType.OMNIVISION_OV12A10 || SensorType == VideoSensorType.OMNIVISION_OV12A10_DUAL)
+                        if (SensorType == VideoSensorType.omnivision_ov12a10 || SensorType == VideoSensorType.omnivision_ov12a10_dual)
                         {
                             return m_InternalDegradedSensorFormat_ov12a10;
                         }
-                        else if ( SensorType == VideoSensorType.SONY_IMX675 )
+                        else if ( SensorType == VideoSensorType.sony_imx675 )
                         {
                             return m_InternalDegradedSensorFormat_imx675;
                         }
@@ -3129,11 +3129,11 @@ namespace Ion.Services.Media.Video
                         {
                             if (aeMode == MediaProviderRpcSensorAutomaticExposureMode.AUTO)
                             {
-                                this.AutomaticExposure = ExposureMode.IRIS;
+                                this.AutomaticExposure = ExposureMode.iris;
                             }
                             else
                             {
-                                this.AutomaticExposure = ExposureMode.MANUAL;
+                                this.AutomaticExposure = ExposureMode.manual;
                             }
 
                             CacheCommandIfNotEqual((uint)MediaProviderRpcSensorConfig.AUTOMATIC_EXPOSURE, (uint)AutomaticExposure, configList);
@@ -3517,7 +3517,7 @@ namespace Ion.Services.Media.Video
 
             foreach (PropertyName name in propertyNames)
             {
-                if (propertyStates[i].Status == AttributeStatus.enumSuccess)
+                if (propertyStates[i].Status == AttributeStatus.ok)
                 {
                     PropertyInfo propertyInfo = GetType().GetProperty(name.Name);
 
@@ -3601,19 +3601,19 @@ namespace Ion.Services.Media.Video
         /// </summary>
         private static readonly Dictionary<MediaProviderRpcSensorAutomaticExposureMode, ExposureMode> AUTO_EXPOSURE_LUT = new Dictionary<MediaProviderRpcSensorAutomaticExposureMode, ExposureMode>
         {
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO,         ExposureMode.AUTO        },
-            { MediaProviderRpcSensorAutomaticExposureMode.SHUTTER,      ExposureMode.SHUTTER     },
-            { MediaProviderRpcSensorAutomaticExposureMode.IRIS,         ExposureMode.IRIS        },
-            { MediaProviderRpcSensorAutomaticExposureMode.MANUAL,       ExposureMode.MANUAL      },
-            { MediaProviderRpcSensorAutomaticExposureMode.BRIGHT,       ExposureMode.BRIGHT      },
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_IR1,     ExposureMode.AUTO_IR1    },
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_IR2,     ExposureMode.AUTO_IR2    },
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS,    ExposureMode.AUTO_PLUS   },
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS_IR1,ExposureMode.AUTO_PLUS_IR1 },
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS_IR2,ExposureMode.AUTO_PLUS_IR2 },
-            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS_IR3,ExposureMode.AUTO_PLUS_IR3 },
-            { MediaProviderRpcSensorAutomaticExposureMode.EXPOSURE,     ExposureMode.EXPOSURE    },
-            { MediaProviderRpcSensorAutomaticExposureMode.GAIN,         ExposureMode.GAIN        }
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO,         ExposureMode.auto        },
+            { MediaProviderRpcSensorAutomaticExposureMode.SHUTTER,      ExposureMode.shutter     },
+            { MediaProviderRpcSensorAutomaticExposureMode.IRIS,         ExposureMode.iris        },
+            { MediaProviderRpcSensorAutomaticExposureMode.MANUAL,       ExposureMode.manual      },
+            { MediaProviderRpcSensorAutomaticExposureMode.BRIGHT,       ExposureMode.bright      },
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_IR1,     ExposureMode.autoir1    },
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_IR2,     ExposureMode.autoir2    },
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS,    ExposureMode.autoplus   },
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS_IR1,ExposureMode.autoplusir1 },
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS_IR2,ExposureMode.autoplusir2 },
+            { MediaProviderRpcSensorAutomaticExposureMode.AUTO_PLUS_IR3,ExposureMode.autoplusir3 },
+            { MediaProviderRpcSensorAutomaticExposureMode.EXPOSURE,     ExposureMode.exposure    },
+            { MediaProviderRpcSensorAutomaticExposureMode.GAIN,         ExposureMode.gain        }
         };
 
         /// <summary>
@@ -3709,157 +3709,157 @@ namespace Ion.Services.Media.Video
                 case VideoSensorType.SONY_E100_HD:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_E100_HD;
                     break;
-                case VideoSensorType.SONY_FCB_H11:
+                case VideoSensorType.sony_fcb_h11:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_H11;
                     break;
-                case VideoSensorType.SONY_FCB_EH6300:
+                case VideoSensorType.sony_fcb_eh6300:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EH6300;
                     break;
-                case VideoSensorType.SONY_FCB_EH6500:
+                case VideoSensorType.sony_fcb_eh6500:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EH6500;
                     break;
-                case VideoSensorType.SONY_FCB_EH3150:
+                case VideoSensorType.sony_fcb_eh3150:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EH3150;
                     break;
-                case VideoSensorType.SONY_FCB_EV7100:
+                case VideoSensorType.sony_fcb_ev7100:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV7100;
                     break;
-                case VideoSensorType.SONY_FCB_EV5500:
+                case VideoSensorType.sony_fcb_ev5500:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV5500;
                     break;
-                case VideoSensorType.SONY_FCB_EV7500:
+                case VideoSensorType.sony_fcb_ev7500:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV7500;
                     break;
-                case VideoSensorType.SONY_FCB_MA130:
+                case VideoSensorType.sony_fcb_ma130:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_MA130;
                     break;
-                case VideoSensorType.SONY_FCB_MA132:
+                case VideoSensorType.sony_fcb_ma132:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_MA132;
                     break;
-                case VideoSensorType.HITACHI_DISC120R:
+                case VideoSensorType.hitachi_disc120r:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_DISC120R;
                     break;
-                case VideoSensorType.SONY_FCB_EV7520:
+                case VideoSensorType.sony_fcb_ev7520:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV7520;
                     break;
-                case VideoSensorType.SONY_FCB_EV5300:
+                case VideoSensorType.sony_fcb_ev5300:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV5300;
                     break;
-                case VideoSensorType.SONY_FCB_MA133:
+                case VideoSensorType.sony_fcb_ma133:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_MA133;
                     break;
-                case VideoSensorType.HITACHI_DISC210:
+                case VideoSensorType.hitachi_disc210:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_DISC210;
                     break;
-                case VideoSensorType.HITACHI_DISC231:
+                case VideoSensorType.hitachi_disc231:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_DISC231;
                     break;
-                case VideoSensorType.HITACHI_DISC231T:
+                case VideoSensorType.hitachi_disc231t:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_DISC231T;
                     break;
-                case VideoSensorType.HITACHI_DISC233:
+                case VideoSensorType.hitachi_disc233:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_DISC233;
                     break;
-                case VideoSensorType.SONY_IMX298:
+                case VideoSensorType.sony_imx298:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_IMX298;
                     break;
-                case VideoSensorType.HITACHI_RD550R:
+                case VideoSensorType.hitachi_dcc750:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_RD550R;
                     break;
-                case VideoSensorType.HITACHI_RD530G:
+                case VideoSensorType.hitachi_dcc740:
                     rpcSensorType = MediaProviderRpcSensorType.HITACHI_RD530G;
                     break;
-                case VideoSensorType.SONY_IMX274:
+                case VideoSensorType.sony_imx274:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_IMX274;
                     break;
-                case VideoSensorType.KTNC_XBCKZ10:
+                case VideoSensorType.ktnc_xbckz10:
                     rpcSensorType = MediaProviderRpcSensorType.KTNC_XBCKZ10;
                     break;
-                case VideoSensorType.TAMRON_MP1010M:
+                case VideoSensorType.tamron_mp1010m:
                     rpcSensorType = MediaProviderRpcSensorType.TAMRON_MP1010M;
                     break;
-                case VideoSensorType.VISCA_GENERIC:
+                case VideoSensorType.visca_generic:
                     rpcSensorType = MediaProviderRpcSensorType.VISCA_GENERIC;
                     break;
-                case VideoSensorType.BOSON_240:
+                case VideoSensorType.boson_320:
                     rpcSensorType = MediaProviderRpcSensorType.BOSON_240;
                     break;
-                case VideoSensorType.BOSON_640:
+                case VideoSensorType.boson_640:
                     rpcSensorType = MediaProviderRpcSensorType.BOSON_640;
                     break;
-                case VideoSensorType.BOSON_640_PLUS:
+                case VideoSensorType.boson_640_plus:
                     rpcSensorType = MediaProviderRpcSensorType.BOSON_640_PLUS;
                     break;
-                case VideoSensorType.KTNC_KT1000:
+                case VideoSensorType.kt1080:
                     rpcSensorType = MediaProviderRpcSensorType.KTNC_KT1000;
                     break;
-                case VideoSensorType.KTNC_ATC_HZ7833:
+                case VideoSensorType.ktnc_atc_hz7833:
                     rpcSensorType = MediaProviderRpcSensorType.KTNC_ATC_HZ7833;
                     break;
-                case VideoSensorType.SONY_FCB_EV7520A:
+                case VideoSensorType.sony_fcb_ev7520a:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV7520A;
                     break;
-                case VideoSensorType.TAMRON_MP1110M:
+                case VideoSensorType.tamron_mp1110m:
                     rpcSensorType = MediaProviderRpcSensorType.TAMRON_MP1110M;
                     break;
-                case VideoSensorType.VIDEOLOGY_24Z21W_10X:
+                case VideoSensorType.videology_24z21w10x:
                     rpcSensorType = MediaProviderRpcSensorType.VIDEOLOGY_24Z21W_10X;
                     break;
-                case VideoSensorType.SONY_FCB_ER8530:
+                case VideoSensorType.sony_fcb_er8530:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_ER8530;
                     break;
-                case VideoSensorType.SONY_FCB_ER8550:
+                case VideoSensorType.sony_fcb_er8550:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_ER8550;
                     break;
-                case VideoSensorType.SONY_FCB_ES8230:
+                case VideoSensorType.sony_fcb_es8230:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_ES8230;
                     break;
-                case VideoSensorType.KTNC_ATC_HZ5533:
+                case VideoSensorType.ktnc_atc_hz5533:
                     rpcSensorType = MediaProviderRpcSensorType.KTNC_ATC_HZ5533;
                     break;
-                case VideoSensorType.KTNC_ATC_HZ5510:
+                case VideoSensorType.ktnc_atc_hz5510:
                     rpcSensorType = MediaProviderRpcSensorType.KTNC_ATC_HZ5510;
                     break;
-                case VideoSensorType.KTNC_ATC_HZ5512W:
+                case VideoSensorType.ktnc_atc_hz5512w:
                     rpcSensorType = MediaProviderRpcSensorType.KTNC_ATC_HZ5512W;
                     break;
-                case VideoSensorType.SONY_IMX386:
+                case VideoSensorType.sony_imx386:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_IMX386;
                     break;
-                case VideoSensorType.OMNIVISION_OV12A10:
+                case VideoSensorType.omnivision_ov12a10:
                     rpcSensorType = MediaProviderRpcSensorType.OMNIVISION_OV12A10;
                     break;
-                case VideoSensorType.OMNIVISION_OV12A10_DUAL:
+                case VideoSensorType.omnivision_ov12a10_dual:
                     rpcSensorType = MediaProviderRpcSensorType.OMNIVISION_OV12A10_DUAL;
                     break;
-                case VideoSensorType.DRS_TENUM_640:
+                case VideoSensorType.drs_tenum_640:
                     rpcSensorType = MediaProviderRpcSensorType.DRS_TENUM_640;
                     break;
-                case VideoSensorType.DRS_TENUM_1280:
+                case VideoSensorType.drs_tenum_1280:
                     rpcSensorType = MediaProviderRpcSensorType.DRS_TENUM_1280;
                     break;
-                case VideoSensorType.SONY_FCB_EV9500L:
+                case VideoSensorType.sony_fcb_ev9500l:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV9500L;
                     break;
-                case VideoSensorType.SONY_FCB_EV9520L:
+                case VideoSensorType.sony_fcb_ev9520l:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_FCB_EV9520L;
                     break;
-                case VideoSensorType.TAMRON_MP3010M:
+                case VideoSensorType.tamron_mp3010m:
                     rpcSensorType = MediaProviderRpcSensorType.TAMRON_MP3010M;
                     break;
-                case VideoSensorType.SONY_IMX415:
+                case VideoSensorType.sony_imx415:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_IMX415;
                     break;
-                case VideoSensorType.SONY_IMX675:
+                case VideoSensorType.sony_imx675:
                     rpcSensorType = MediaProviderRpcSensorType.SONY_IMX675;
                     break;
-                case VideoSensorType.ALLIEDVISION_ALVIUM_1800C291:
+                case VideoSensorType.alliedvision_alvium_1800c291:
                     rpcSensorType = MediaProviderRpcSensorType.ALLIEDVISION_ALVIUM_1800C291;
                     break;
-                case VideoSensorType.CUSTOM:
+                case VideoSensorType.custom:
                     rpcSensorType = MediaProviderRpcSensorType.CUSTOM;
                     break;
-                case VideoSensorType.CUSTOM_SERIAL:
+                case VideoSensorType.custom_serial:
                     rpcSensorType = MediaProviderRpcSensorType.CUSTOM_SERIAL;
                     break;
                 //NONE & default
@@ -3884,161 +3884,161 @@ namespace Ion.Services.Media.Video
                     type = VideoSensorType.SONY_E100_HD;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_H11:
-                    type = VideoSensorType.SONY_FCB_H11;
+                    type = VideoSensorType.sony_fcb_h11;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EH6300:
-                    type = VideoSensorType.SONY_FCB_EH6300;
+                    type = VideoSensorType.sony_fcb_eh6300;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EH6500:
-                    type = VideoSensorType.SONY_FCB_EH6500;
+                    type = VideoSensorType.sony_fcb_eh6500;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EH3150:
-                    type = VideoSensorType.SONY_FCB_EH3150;
+                    type = VideoSensorType.sony_fcb_eh3150;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV7100:
-                    type = VideoSensorType.SONY_FCB_EV7100;
+                    type = VideoSensorType.sony_fcb_ev7100;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV5500:
-                    type = VideoSensorType.SONY_FCB_EV5500;
+                    type = VideoSensorType.sony_fcb_ev5500;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV7500:
-                    type = VideoSensorType.SONY_FCB_EV7500;
+                    type = VideoSensorType.sony_fcb_ev7500;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_MA130:
-                    type = VideoSensorType.SONY_FCB_MA130;
+                    type = VideoSensorType.sony_fcb_ma130;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_MA132:
-                    type = VideoSensorType.SONY_FCB_MA132;
+                    type = VideoSensorType.sony_fcb_ma132;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_DISC120R:
-                    type = VideoSensorType.HITACHI_DISC120R;
+                    type = VideoSensorType.hitachi_disc120r;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV7520:
-                    type = VideoSensorType.SONY_FCB_EV7520;
+                    type = VideoSensorType.sony_fcb_ev7520;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV5300:
-                    type = VideoSensorType.SONY_FCB_EV5300;
+                    type = VideoSensorType.sony_fcb_ev5300;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_MA133:
-                    type = VideoSensorType.SONY_FCB_MA133;
+                    type = VideoSensorType.sony_fcb_ma133;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_DISC210:
-                    type = VideoSensorType.HITACHI_DISC210;
+                    type = VideoSensorType.hitachi_disc210;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_DISC231:
-                    type = VideoSensorType.HITACHI_DISC231;
+                    type = VideoSensorType.hitachi_disc231;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_DISC231T:
-                    type = VideoSensorType.HITACHI_DISC231T;
+                    type = VideoSensorType.hitachi_disc231t;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_DISC233:
-                    type = VideoSensorType.HITACHI_DISC233;
+                    type = VideoSensorType.hitachi_disc233;
                     break;
                 case MediaProviderRpcSensorType.SONY_IMX298:
-                    type = VideoSensorType.SONY_IMX298;
+                    type = VideoSensorType.sony_imx298;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_RD550R:
-                    type = VideoSensorType.HITACHI_RD550R;
+                    type = VideoSensorType.hitachi_dcc750;
                     break;
                 case MediaProviderRpcSensorType.HITACHI_RD530G:
-                    type = VideoSensorType.HITACHI_RD530G;
+                    type = VideoSensorType.hitachi_dcc740;
                     break;
                 case MediaProviderRpcSensorType.SONY_IMX274:
-                    type = VideoSensorType.SONY_IMX274;
+                    type = VideoSensorType.sony_imx274;
                     break;
                 case MediaProviderRpcSensorType.KTNC_XBCKZ10:
-                    type = VideoSensorType.KTNC_XBCKZ10;
+                    type = VideoSensorType.ktnc_xbckz10;
                     break;
                 case MediaProviderRpcSensorType.TAMRON_MP1010M:
-                    type = VideoSensorType.TAMRON_MP1010M;
+                    type = VideoSensorType.tamron_mp1010m;
                     break;
                 case MediaProviderRpcSensorType.VISCA_GENERIC:
-                    type = VideoSensorType.VISCA_GENERIC;
+                    type = VideoSensorType.visca_generic;
                     break;
                 case MediaProviderRpcSensorType.BOSON_240:
-                    type = VideoSensorType.BOSON_240;
+                    type = VideoSensorType.boson_320;
                     break;
                 case MediaProviderRpcSensorType.BOSON_640:
-                    type = VideoSensorType.BOSON_640;
+                    type = VideoSensorType.boson_640;
                     break;
                 case MediaProviderRpcSensorType.BOSON_640_PLUS:
-                    type = VideoSensorType.BOSON_640_PLUS;
+                    type = VideoSensorType.boson_640_plus;
                     break;
                 case MediaProviderRpcSensorType.KTNC_KT1000:
-                    type = VideoSensorType.KTNC_KT1000;
+                    type = VideoSensorType.kt1080;
                     break;
                 case MediaProviderRpcSensorType.KTNC_ATC_HZ7833:
-                    type = VideoSensorType.KTNC_ATC_HZ7833;
+                    type = VideoSensorType.ktnc_atc_hz7833;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV7520A:
-                    type = VideoSensorType.SONY_FCB_EV7520A;
+                    type = VideoSensorType.sony_fcb_ev7520a;
                     break;
                 case MediaProviderRpcSensorType.TAMRON_MP1110M:
-                    type = VideoSensorType.TAMRON_MP1110M;
+                    type = VideoSensorType.tamron_mp1110m;
                     break;
                 case MediaProviderRpcSensorType.VIDEOLOGY_24Z21W_10X:
-                    type = VideoSensorType.VIDEOLOGY_24Z21W_10X;
+                    type = VideoSensorType.videology_24z21w10x;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_ER8530:
-                    type = VideoSensorType.SONY_FCB_ER8530;
+                    type = VideoSensorType.sony_fcb_er8530;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_ER8550:
-                    type = VideoSensorType.SONY_FCB_ER8550;
+                    type = VideoSensorType.sony_fcb_er8550;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_ES8230:
-                    type = VideoSensorType.SONY_FCB_ES8230;
+                    type = VideoSensorType.sony_fcb_es8230;
                     break;
                 case MediaProviderRpcSensorType.KTNC_ATC_HZ5533:
-                    type = VideoSensorType.KTNC_ATC_HZ5533;
+                    type = VideoSensorType.ktnc_atc_hz5533;
                     break;
                 case MediaProviderRpcSensorType.KTNC_ATC_HZ5510:
-                    type = VideoSensorType.KTNC_ATC_HZ5510;
+                    type = VideoSensorType.ktnc_atc_hz5510;
                     break;
                 case MediaProviderRpcSensorType.KTNC_ATC_HZ5512W:
-                    type = VideoSensorType.KTNC_ATC_HZ5512W;
+                    type = VideoSensorType.ktnc_atc_hz5512w;
                     break;
                 case MediaProviderRpcSensorType.SONY_IMX386:
-                    type = VideoSensorType.SONY_IMX386;
+                    type = VideoSensorType.sony_imx386;
                     break;
                 case MediaProviderRpcSensorType.OMNIVISION_OV12A10:
-                    type = VideoSensorType.OMNIVISION_OV12A10;
+                    type = VideoSensorType.omnivision_ov12a10;
                     break;
                 case MediaProviderRpcSensorType.OMNIVISION_OV12A10_DUAL:
-                    type = VideoSensorType.OMNIVISION_OV12A10_DUAL;
+                    type = VideoSensorType.omnivision_ov12a10_dual;
                     break;
                 case MediaProviderRpcSensorType.DRS_TENUM_640:
-                    type = VideoSensorType.DRS_TENUM_640;
+                    type = VideoSensorType.drs_tenum_640;
                     break;
                 case MediaProviderRpcSensorType.DRS_TENUM_1280:
-                    type = VideoSensorType.DRS_TENUM_1280;
+                    type = VideoSensorType.drs_tenum_1280;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV9500L:
-                    type = VideoSensorType.SONY_FCB_EV9500L;
+                    type = VideoSensorType.sony_fcb_ev9500l;
                     break;
                 case MediaProviderRpcSensorType.SONY_FCB_EV9520L:
-                    type = VideoSensorType.SONY_FCB_EV9520L;
+                    type = VideoSensorType.sony_fcb_ev9520l;
                     break;
                 case MediaProviderRpcSensorType.TAMRON_MP3010M:
-                    type = VideoSensorType.TAMRON_MP3010M;
+                    type = VideoSensorType.tamron_mp3010m;
                     break;
                 case MediaProviderRpcSensorType.SONY_IMX415:
-                    type = VideoSensorType.SONY_IMX415;
+                    type = VideoSensorType.sony_imx415;
                     break;
                 case MediaProviderRpcSensorType.SONY_IMX675:
-                    type = VideoSensorType.SONY_IMX675;
+                    type = VideoSensorType.sony_imx675;
                     break;
                 case MediaProviderRpcSensorType.ALLIEDVISION_ALVIUM_1800C291:
-                    type = VideoSensorType.ALLIEDVISION_ALVIUM_1800C291;
+                    type = VideoSensorType.alliedvision_alvium_1800c291;
                     break;
                 case MediaProviderRpcSensorType.CUSTOM:
-                    type = VideoSensorType.CUSTOM;
+                    type = VideoSensorType.custom;
                     break;
                 case MediaProviderRpcSensorType.CUSTOM_SERIAL:
-                    type = VideoSensorType.CUSTOM_SERIAL;
+                    type = VideoSensorType.custom_serial;
                     break;
                 //NONE & default
                 default:
-                    type = VideoSensorType.NONE;
+                    type = VideoSensorType.none;
                     break;
             }
 
@@ -4075,7 +4075,7 @@ namespace Ion.Services.Media.Video
 
                 if (family == BoardInfoBoardFamily.CORE2)
                 {
-                    if (this.SensorType == VideoSensorType.CUSTOM)
+                    if (this.SensorType == VideoSensorType.custom)
                     {
                         portName = "/dev/ttyS1";
                     }
@@ -4086,7 +4086,7 @@ namespace Ion.Services.Media.Video
                 }
                 else if (m_Board == BoardInfoBoardType.CORE2EDGE && boardVersion.Revision == 2)
                 {
-                    if (this.SensorType == VideoSensorType.CUSTOM)
+                    if (this.SensorType == VideoSensorType.custom)
                     {
                         portName = "/dev/ttyS3";
                     }
@@ -4099,7 +4099,7 @@ namespace Ion.Services.Media.Video
                 {
                     if (boardVersion.Revision == 1 || boardVersion.Revision == 2)
                     {
-                        if (this.SensorType == VideoSensorType.CUSTOM)
+                        if (this.SensorType == VideoSensorType.custom)
                         {
                             portName = "/dev/ttyS3";
                         }
@@ -4113,7 +4113,7 @@ namespace Ion.Services.Media.Video
                 {
                     if (this.m_VideoInput.BoardInput == 0)
                     {
-                        if (this.SensorType == VideoSensorType.CUSTOM)
+                        if (this.SensorType == VideoSensorType.custom)
                         {
                             portName = "/dev/ttyS3";
                         }
@@ -4124,7 +4124,7 @@ namespace Ion.Services.Media.Video
                     }
 
                     // Board revision A on ttyS2
-                    else if ((boardVersion.Subrevision & 0x18) == 0 && SensorType == VideoSensorType.CUSTOM)
+                    else if ((boardVersion.Subrevision & 0x18) == 0 && SensorType == VideoSensorType.custom)
                     {
                         portName = "/dev/ttyS2";
                     }
@@ -4133,7 +4133,7 @@ namespace Ion.Services.Media.Video
                 {
                     if (boardCarrierType == BoardInfoCarrierType.EX1 && this.m_VideoInput.BoardInput == 0)
                     {
-                        if (this.SensorType == VideoSensorType.CUSTOM)
+                        if (this.SensorType == VideoSensorType.custom)
                         {
                             portName = "/dev/ttySC0";
                         }
@@ -4145,7 +4145,7 @@ namespace Ion.Services.Media.Video
                 }
                 else if (m_Board == BoardInfoBoardType.CANDELA && this.m_VideoInput.BoardInput == 0)
                 {
-                    if (this.SensorType == VideoSensorType.CUSTOM)
+                    if (this.SensorType == VideoSensorType.custom)
                     {
                         portName = "/dev/ttyHSL2";
                     }

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using Ion.Framework;
@@ -66,8 +67,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".initialzoomlevel",
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public virtual int BootZoomLevel
@@ -89,8 +90,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".currentzoomlevel",
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public override int ZoomLevel
@@ -122,8 +123,8 @@ namespace Ion.Services.Media.Video
         [Property(ComponentAttributeName = COMPPRESUFFIX + ".colorlut",
             PossibleValues = nameof(ColorLutPossibleValues),
             IsPossibleValuesDynamic = true,
-            ReadAccess = RpcHandler.DEFAULTREADROLE,
-            WriteAccess = RpcHandler.DEFAULTCONFIGWRITEROLE,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = HTTPPRESUFFIX,
             ServiceName = nameof(VideoInputManagerService))]
         public string ColorLut

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -170,8 +171,8 @@ namespace Ion.Services.Media.Video
 		   ComponentAttributeName = "#.mirror",
 		   PossibleValues = "MirrorValues",
 		   IsPossibleValuesDynamic = true,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -204,8 +205,8 @@ namespace Ion.Services.Media.Video
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.initialzoomlevel",
 		   MinValue = 0, MaxValue = 100,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -225,8 +226,8 @@ namespace Ion.Services.Media.Video
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.currentzoomlevel",
 		   MinValue = 0, MaxValue = 100,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -260,8 +261,8 @@ namespace Ion.Services.Media.Video
 		   ComponentAttributeName = "#.initialfocuslevel",
 		   PossibleValues = "FocusRange",
 		   IsPossibleValuesDynamic = true,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -282,8 +283,8 @@ namespace Ion.Services.Media.Video
 		   ComponentAttributeName = "#.currentfocuslevel",
 		   PossibleValues = "FocusRange",
 		   IsPossibleValuesDynamic = true,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -309,8 +310,8 @@ namespace Ion.Services.Media.Video
 		   ComponentAttributeName = "#.shutterspeed",
 		   PossibleValues = "ShutterSpeedPossibleValues",
 		   IsPossibleValuesDynamic = true,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -365,8 +366,8 @@ namespace Ion.Services.Media.Video
 			ComponentAttributeName = "#.exposure",
 			PossibleValues = "ExposurePossibleValues",
 			IsPossibleValuesDynamic = true,
-			ReadAccess = AccessLevel.Administrator,
-			WriteAccess = AccessLevel.Administrator,
+			ReadAccess = IonRole.Administrator,
+			WriteAccess = IonRole.Administrator,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService"
 			)]
@@ -422,8 +423,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.icr",
-			ReadAccess = AccessLevel.Administrator,
-			WriteAccess = AccessLevel.Administrator,
+			ReadAccess = IonRole.Administrator,
+			WriteAccess = IonRole.Administrator,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService"
 			)]
@@ -443,8 +444,8 @@ namespace Ion.Services.Media.Video
 		   ComponentAttributeName = "#.autoicrthreshold",
 		   MinValue = -24,
 		   MaxValue = 24,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -463,8 +464,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.autofocus",
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -484,8 +485,8 @@ namespace Ion.Services.Media.Video
 		   ComponentAttributeName = "#.whitebalance",
 		   PossibleValues = "WhiteBalancePossibleValues",
 		   IsPossibleValuesDynamic = true,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -514,8 +515,8 @@ namespace Ion.Services.Media.Video
 			ComponentAttributeName = "#.automaticexposure",
 			PossibleValues = "AutomaticExposurePossibleValues",
 			IsPossibleValuesDynamic = true,
-			ReadAccess = AccessLevel.Administrator,
-			WriteAccess = AccessLevel.Administrator,
+			ReadAccess = IonRole.Administrator,
+			WriteAccess = IonRole.Administrator,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService"
 			)]
@@ -536,22 +537,22 @@ namespace Ion.Services.Media.Video
 			get
 			{
 				return string.Format( "{0},{1},{2},{3},{4},{5},{6},{7},{8}",
-					ExposureMode.AUTO,
-					ExposureMode.AUTO_PLUS,
+					ExposureMode.auto,
+					ExposureMode.autoplus,
 					ExposureMode.AUTO_T,
 					ExposureMode.AUTO_T_MIN,
 					ExposureMode.USER_GAIN,
 					ExposureMode.USER_GAIN_MIN,
 					ExposureMode.SHUTTER_MIN,
-					ExposureMode.SHUTTER,
+					ExposureMode.shutter,
 					ExposureMode.APERTURE );
 			}
 		}
 		
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.usetransparentserialport",
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService",
 		   ExportOrder = 10
@@ -570,8 +571,8 @@ namespace Ion.Services.Media.Video
 		
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.transparentserialportinstance",
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -587,8 +588,8 @@ namespace Ion.Services.Media.Video
 
 		[PropertyAttribute(
 			ComponentAttributeName = "#.digitalzoomenable",
-			ReadAccess = AccessLevel.Administrator,
-			WriteAccess = AccessLevel.Administrator,
+			ReadAccess = IonRole.Administrator,
+			WriteAccess = IonRole.Administrator,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService"
 			)]
@@ -624,8 +625,8 @@ namespace Ion.Services.Media.Video
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.initialdigitalzoomlevel",
 		   MinValue = 0, MaxValue = 100,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -646,8 +647,8 @@ namespace Ion.Services.Media.Video
 		[PropertyAttribute(
 		   ComponentAttributeName = "#.currentdigitalzoomlevel",
 		   MinValue = 0, MaxValue = 100,
-		   ReadAccess = AccessLevel.Administrator,
-		   WriteAccess = AccessLevel.Administrator,
+		   ReadAccess = IonRole.Administrator,
+		   WriteAccess = IonRole.Administrator,
 		   HttpServiceName = "media",
 		   ServiceName = "VideoInputManagerService"
 		   )]
@@ -673,8 +674,8 @@ namespace Ion.Services.Media.Video
 			ComponentAttributeName = "#.defog",
 			PossibleValues = "DefogLevelPossibleValues",
 			IsPossibleValuesDynamic = true,
-			ReadAccess = AccessLevel.Administrator,
-			WriteAccess = AccessLevel.Administrator,
+			ReadAccess = IonRole.Administrator,
+			WriteAccess = IonRole.Administrator,
 			HttpServiceName = "media",
 			ServiceName = "VideoInputManagerService"
 			)]
@@ -742,7 +743,7 @@ namespace Ion.Services.Media.Video
 					valuesList.Add( MediaProviderRpcSensorConfig.ZOOM_LEVEL, null );
 					valuesList.Add( MediaProviderRpcSensorConfig.DIGITAL_ZOOM_LEVEL, null );
 					valuesList.Add( MediaProviderRpcSensorConfig.FOCUS_LEVEL, null );
-					if ( AutomaticExposure == ExposureMode.SHUTTER )
+					if ( AutomaticExposure == ExposureMode.shutter )
 					{
 						valuesList.Add( MediaProviderRpcSensorConfig.SHUTTER_SPEED, null );
 					}
@@ -832,7 +833,7 @@ namespace Ion.Services.Media.Video
 
 				switch ( AutomaticExposure )
 				{
-				case ExposureMode.SHUTTER:
+				case ExposureMode.shutter:
 					if ( propNameList["ShutterSpeed"] == null )
 					{
 						propNameList.AddPropertyName( "ShutterSpeed" );
@@ -856,8 +857,8 @@ namespace Ion.Services.Media.Video
 					}
 
 					break;
-				case ExposureMode.AUTO:
-				case ExposureMode.AUTO_PLUS:
+				case ExposureMode.auto:
+				case ExposureMode.autoplus:
 					if ( propNameList["ICR"] == null )
 					{
 						propNameList.AddPropertyName( "ICR" );
@@ -1069,7 +1070,7 @@ namespace Ion.Services.Media.Video
 			{
 				if ( On )
 				{
-					AutomaticExposure = ExposureMode.AUTO;
+					AutomaticExposure = ExposureMode.auto;
 					pnl.AddPropertyName( "AutomaticExposure" );
 				}
 			}

@@ -119,7 +119,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// Reads and writes go straight to the shared base object, with no range check.
         /// </summary>
-        [Property(ComponentAttributeName = "#.imagestabilization", ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.imagestabilization", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual bool ImageStabilization
         {
             get

@@ -156,7 +156,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.mirror", PossibleValues = "MirrorValues", IsPossibleValuesDynamic = true, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.mirror", PossibleValues = "MirrorValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Mirror
         {
             get
@@ -187,7 +187,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// getter/setter for the "AutomaticExposure" attribute
         /// </summary>
-        [Property(ComponentAttributeName = "#.automaticexposure", PossibleValues = "AutomaticExposurePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.automaticexposure", PossibleValues = "AutomaticExposurePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override ExposureMode AutomaticExposure
         {
             get
@@ -205,17 +205,17 @@ namespace Ion.Services.Media.Video
             get
             {
                 return string.Format("{0},{1},{2},{3}",
-                                        ExposureMode.Auto,
-                                        ExposureMode.Manual,
-                                        ExposureMode.Shutter,
-                                        ExposureMode.Gain);
+                                        ExposureMode.auto,
+                                        ExposureMode.manual,
+                                        ExposureMode.shutter,
+                                        ExposureMode.gain);
             }
         }
 
         /// <summary>
         /// getter/setter for the "ShutterSpeed" attribute
         /// </summary>
-        [Property(ComponentAttributeName = "#.shutterspeed", PossibleValues = "ShutterSpeedPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.shutterspeed", PossibleValues = "ShutterSpeedPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override string ShutterSpeed
         {
             get
@@ -284,7 +284,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// This method sets/gets the Brightness value of the sensor
         /// </summary>
-        [Property(ComponentAttributeName = "#.brightness", MinValue = 0, MaxValue = 127, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.brightness", MinValue = 0, MaxValue = 127, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int Brightness
         {
             get
@@ -306,7 +306,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// This method sets/gets the Sharpness value of the sensor
         /// </summary>
-        [Property(ComponentAttributeName = "#.sharpness", MinValue = 0, MaxValue = 127, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.sharpness", MinValue = 0, MaxValue = 127, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int Sharpness
         {
             get
@@ -327,7 +327,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// This method sets/gets the Contrast value of the sensor
         /// </summary>
-        [Property(ComponentAttributeName = "#.contrast", MinValue = 0, MaxValue = 127, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.contrast", MinValue = 0, MaxValue = 127, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int Contrast
         {
             get
@@ -345,7 +345,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.lenstype", PossibleValues = "LensTypePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.lenstype", PossibleValues = "LensTypePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual string LensType
         {
             get
@@ -372,7 +372,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.agclimit", MinValue = 0, MaxValue = 18, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.agclimit", MinValue = 0, MaxValue = 18, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int AgcLimit
         {
             get
@@ -391,7 +391,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.gainlevel", MinValue = 0, MaxValue = 18, ReadAccess = DataOperationGroup.Operator, WriteAccess = DataOperationGroup.Operator, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [Property(ComponentAttributeName = "#.gainlevel", MinValue = 0, MaxValue = 18, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int GainLevel
         {
             get
@@ -448,7 +448,7 @@ namespace Ion.Services.Media.Video
                 {
                     valuesList = new Dictionary<MediaProviderRpcSensorConfig, object>();
                     // Uses the cached exposure mode, not a fresh read from the device.
-                    if (AutomaticExposure == ExposureMode.Gain)
+                    if (AutomaticExposure == ExposureMode.gain)
                     {
                         valuesList.Add(MediaProviderRpcSensorConfig.SHUTTER_SPEED, null);
                     }

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -176,8 +177,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.mirror",
             PossibleValues = "MirrorValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public string Mirror
@@ -229,8 +230,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.shutterspeed",
             PossibleValues = "ShutterSpeedPossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public override string ShutterSpeed
@@ -313,8 +314,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.automaticexposure",
             PossibleValues = "AutomaticExposurePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public override ExposureMode AutomaticExposure
@@ -343,8 +344,8 @@ namespace Ion.Services.Media.Video
             get
             {
                 return String.Format("{0},{1}",
-                      ExposureMode.AUTO,
-                      ExposureMode.MANUAL);
+                      ExposureMode.auto,
+                      ExposureMode.manual);
             }
         }
 
@@ -357,8 +358,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.initialdigitalzoomlevel",
             MinValue = 0,
             MaxValue = 100,
-           ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+           ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public virtual int BootDigitalZoomLevel
@@ -391,8 +392,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.currentdigitalzoomlevel",
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public virtual int DigitalZoomLevel
@@ -422,8 +423,8 @@ namespace Ion.Services.Media.Video
         // Return             : Defog property status value
         //////////////////////////////////////////////////////////////////////////////
         [PropertyAttribute(ComponentAttributeName = "#.defog", PossibleValues = "DefogLevelPossibleValues", IsPossibleValuesDynamic = true,
-               ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-               WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+               ReadAccess = IonRole.Poweruser,
+               WriteAccess = IonRole.Poweruser,
                HttpServiceName = "media",
                ServiceName = "VideoInputManagerService")]
         public virtual string Defog
@@ -471,8 +472,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.whitebalance",
             PossibleValues = "WhiteBalancePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public virtual string WhiteBalance
@@ -521,8 +522,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.wbrgain",
              MinValue = 0,
              MaxValue = 20,
-             ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-             WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+             ReadAccess = IonRole.Poweruser,
+             WriteAccess = IonRole.Poweruser,
              HttpServiceName = "media",
              ServiceName = "VideoInputManagerService")]
         public virtual int WbRGain
@@ -555,8 +556,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.wbbgain",
            MinValue = 0,
            MaxValue = 20,
-           ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-           WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+           ReadAccess = IonRole.Poweruser,
+           WriteAccess = IonRole.Poweruser,
            HttpServiceName = "media",
            ServiceName = "VideoInputManagerService")]
         public virtual int WbBGain
@@ -585,8 +586,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.brightness",
           MinValue = 0,
           MaxValue = 20,
-          ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-          WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+          ReadAccess = IonRole.Poweruser,
+          WriteAccess = IonRole.Poweruser,
           HttpServiceName = "media",
           ServiceName = "VideoInputManagerService")]
         public virtual int Brightness
@@ -615,8 +616,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.sharpness",
           MinValue = 0,
           MaxValue = 20,
-          ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-          WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+          ReadAccess = IonRole.Poweruser,
+          WriteAccess = IonRole.Poweruser,
           HttpServiceName = "media",
           ServiceName = "VideoInputManagerService")]
         public virtual int Sharpness
@@ -645,8 +646,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.saturation",
           MinValue = 0,
           MaxValue = 20,
-          ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-          WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+          ReadAccess = IonRole.Poweruser,
+          WriteAccess = IonRole.Poweruser,
           HttpServiceName = "media",
           ServiceName = "VideoInputManagerService")]
         public virtual int Saturation
@@ -675,8 +676,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.lenstype", 
             PossibleValues = "LensTypePossibleValues",
             IsPossibleValuesDynamic = true, 
-            ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-            WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+            ReadAccess = IonRole.Poweruser,
+            WriteAccess = IonRole.Poweruser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public virtual string LensType
@@ -723,8 +724,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.agclimit",
           MinValue = 0,
           MaxValue = 18,
-          ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-          WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+          ReadAccess = IonRole.Poweruser,
+          WriteAccess = IonRole.Poweruser,
           HttpServiceName = "media",
           ServiceName = "VideoInputManagerService")]
         public virtual int AgcLimit
@@ -796,7 +797,7 @@ namespace Ion.Services.Media.Video
                 if (valuesList == null)
                 {
                     valuesList = new Dictionary<MediaProviderRpcSensorConfig, object>();
-                    if (AutomaticExposure == ExposureMode.MANUAL)
+                    if (AutomaticExposure == ExposureMode.manual)
                     {
                         valuesList.Add(MediaProviderRpcSensorConfig.SHUTTER_SPEED, null);
                     }
@@ -858,10 +859,10 @@ namespace Ion.Services.Media.Video
                 ExposureMode CurrentAEState = AutomaticExposure;//make changes depending on the current ae state not the state that is about to be set
                 switch (CurrentAEState)
                 {
-                    case ExposureMode.AUTO:
+                    case ExposureMode.auto:
 
                         break;
-                    case ExposureMode.MANUAL:
+                    case ExposureMode.manual:
                         if (propNameList["ShutterSpeed"] == null)
                         {
                             propNameList.AddPropertyName("ShutterSpeed");

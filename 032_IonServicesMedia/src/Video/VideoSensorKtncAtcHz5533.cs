@@ -62,14 +62,14 @@ namespace Ion.Services.Media.Video
             get
             {
                 return String.Format("{0},{1},{2},{3},{4},{5},{6},{7}",
-                   ExposureMode.AUTO,
+                   ExposureMode.auto,
                    ExposureMode.SHUTTER_PRIORITY,
                    ExposureMode.APERTURE_PRIORITY,
                    ExposureMode.AGC,
                    ExposureMode.TV,
                    ExposureMode.AV,
                    ExposureMode.BRIL,
-                   ExposureMode.SHUTTER
+                   ExposureMode.shutter
                    );
             }
         }

@@ -60,10 +60,10 @@ namespace Ion.Services.Media.Video
             get
             {
                 return string.Format("{0},{1},{2},{3}",
-                       ExposureMode.AUTO,
-                    ExposureMode.SHUTTER,
-                    ExposureMode.IRIS,
-                    ExposureMode.MANUAL);
+                       ExposureMode.auto,
+                    ExposureMode.shutter,
+                    ExposureMode.iris,
+                    ExposureMode.manual);
             }
         }
 

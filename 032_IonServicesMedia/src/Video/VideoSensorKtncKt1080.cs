@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,8 +47,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.daynightmode",
         PossibleValues = "DayNightModePossibleValues", IsPossibleValuesDynamic = true,
-       ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-       WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+       ReadAccess = IonRole.Poweruser,
+       WriteAccess = IonRole.Poweruser,
        HttpServiceName = "media",
        ServiceName = "VideoInputManagerService")]
         public virtual string DayNightMode//alias for backlight properly from defn
@@ -79,8 +80,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.shutterspeed",
        PossibleValues = "ShutterSpeedPossibleValues", IsPossibleValuesDynamic = true,
-           ReadAccess = PropertyAccessTypeEnum.ConfigurationStrong,
-           WriteAccess = PropertyAccessTypeEnum.ConfigurationStrong,
+           ReadAccess = IonRole.Poweruser,
+           WriteAccess = IonRole.Poweruser,
            HttpServiceName = "media",
            ServiceName = "VideoInputManagerService")]
         public override string ShutterSpeed

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Linq;
 
@@ -99,8 +100,8 @@ namespace Ion.Services.Media.Video
             ComponentAttributeName = "#.noisereduction",
             MinValue = 0,
             MaxValue = 5,
-            ReadAccess = PropertyAccess.ReadWrite,
-            WriteAccess = PropertyAccess.ReadWrite,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService"
         )]
@@ -121,8 +122,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(
             ComponentAttributeName = "#.highsensitivity",
-            ReadAccess = PropertyAccess.ReadWrite,
-            WriteAccess = PropertyAccess.ReadWrite,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService"
         )]

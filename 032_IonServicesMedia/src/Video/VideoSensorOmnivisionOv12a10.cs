@@ -158,7 +158,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                return String.Format("{0},{1}", ExposureMode.AutoIris, ExposureMode.Shutter);
+                return String.Format("{0},{1}", ExposureMode.AutoIris, ExposureMode.shutter);
             }
         }
 

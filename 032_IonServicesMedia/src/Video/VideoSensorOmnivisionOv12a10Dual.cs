@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using Ion.Framework;
 using Ion.Services.Media.Common;
@@ -263,8 +264,8 @@ namespace Ion.Services.Media.Video
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.sensormaster",
                            PossibleValues = "SensorMasterPossibleValues", IsPossibleValuesDynamic = true,
-                           ReadAccess = MediaRole.ADMIN,
-                           WriteAccess = MediaRole.ADMIN,
+                           ReadAccess = IonRole.Administrator,
+                           WriteAccess = IonRole.Administrator,
                            HttpServiceName = MediaServiceInstance.CATEGORY,
                            ServiceName = VideoInputManagerService.SERVICE_NAME)]
         public virtual SensorMasterMode SensorMaster
@@ -283,7 +284,7 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.temperature2",
                            MeasuringUnit = VideoTemperatureSensor.VIDEO_TEMPERATURE_UNIT_OF_MEASUREMENT,
                            ReadOnly = true,
-                           ReadAccess = MediaRole.ADMIN,
+                           ReadAccess = IonRole.Administrator,
                            HttpServiceName = MediaServiceInstance.CATEGORY,
                            ServiceName = VideoInputManagerService.SERVICE_NAME)]
         public double Temperature2

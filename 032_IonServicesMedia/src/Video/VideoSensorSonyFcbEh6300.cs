@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -131,7 +132,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.mirror", PossibleValues = "MirrorValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public String Mirror
 		{
 			get
@@ -158,7 +159,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.initialzoomlevel", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 BootZoomLevel
 		{
 			get
@@ -173,7 +174,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.bootlastzoomlevel",
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override Boolean BootLastZoomLevel
 		{
 			get
@@ -192,7 +193,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.currentzoomlevel", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override Int32 ZoomLevel
 		{
 			get
@@ -209,7 +210,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.initialfocuslevel", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 BootFocusLevel
 		{
 			get
@@ -233,7 +234,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.currentfocuslevel", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 FocusLevel
 		{
 			get
@@ -260,7 +261,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.initialirislevel", PossibleValues = "IrisLevelPossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 BootIrisLevel
 		{
 			get
@@ -280,7 +281,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.currentirislevel", PossibleValues = "IrisLevelPossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 IrisLevel
 		{
 			get
@@ -300,7 +301,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.shutterspeed", PossibleValues = "ShutterSpeedPossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override String ShutterSpeed
 		{
 			get
@@ -355,7 +356,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.gainlevel", PossibleValues = "GainPossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 GainLevel
 		{
 			get
@@ -376,7 +377,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.gainlimit", PossibleValues = "GainLimitPossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 GainLimit
 		{
 			get
@@ -398,7 +399,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.brightlevel", PossibleValues = "BrightLevelPossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 BrightLevel
 		{
 			get
@@ -423,7 +424,7 @@ namespace Ion.Services.Media.Video
 			get { return "0 - 31"; }
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.autoicr", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+		[Ion.Framework.Property(ComponentAttributeName = "#.autoicr", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override Boolean AutoICR
 		{
 			get
@@ -437,7 +438,7 @@ namespace Ion.Services.Media.Video
 			}
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.icr", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+		[Ion.Framework.Property(ComponentAttributeName = "#.icr", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override Boolean ICR
 		{
 			get
@@ -452,7 +453,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.autoicrthreshold", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override Int32 AutoICRThresholdLevel
 		{
 			get
@@ -466,7 +467,7 @@ namespace Ion.Services.Media.Video
 			}
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.autofocus", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+		[Ion.Framework.Property(ComponentAttributeName = "#.autofocus", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Boolean AutoFocus
 		{
 			get
@@ -481,7 +482,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.whitebalance", PossibleValues = "WhiteBalancePossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual String WhiteBalance
 		{
 			get
@@ -508,7 +509,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.automaticexposure", PossibleValues = "AutomaticExposurePossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override ExposureMode AutomaticExposure
 		{
 			get
@@ -530,7 +531,7 @@ namespace Ion.Services.Media.Video
 
 		public virtual String AutomaticExposurePossibleValues
 		{
-			get { return String.Format("{0},{1},{2},{3},{4}", ExposureMode.AUTO, ExposureMode.BRIGHT, ExposureMode.IRIS, ExposureMode.SHUTTER, ExposureMode.MANUAL); }
+			get { return String.Format("{0},{1},{2},{3},{4}", ExposureMode.auto, ExposureMode.bright, ExposureMode.iris, ExposureMode.shutter, ExposureMode.manual); }
 		}
 
 		public override Boolean UseForPtz
@@ -539,7 +540,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.widedynamicrange", PossibleValues = "WideDynamicRangePossibleValues", IsPossibleValuesDynamic = true,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual String WideDynamicRange
 		{
 			get
@@ -565,7 +566,7 @@ namespace Ion.Services.Media.Video
 			get { return "on,off"; }
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.usetransparentserialport", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ExportOrder = 10)]
+		[Ion.Framework.Property(ComponentAttributeName = "#.usetransparentserialport", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ExportOrder = 10)]
 		public virtual Boolean UseTransparentSerialPort
 		{
 			get
@@ -578,7 +579,7 @@ namespace Ion.Services.Media.Video
 			}
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.transparentserialportinstance", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+		[Ion.Framework.Property(ComponentAttributeName = "#.transparentserialportinstance", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual String TransparentSerialPortInstance
 		{
 			get
@@ -587,7 +588,7 @@ namespace Ion.Services.Media.Video
 			}
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.digitalzoomenable", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+		[Ion.Framework.Property(ComponentAttributeName = "#.digitalzoomenable", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public override Boolean DigitalZoomEnable
 		{
 			get
@@ -616,7 +617,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.initialdigitalzoomlevel", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 BootDigitalZoomLevel
 		{
 			get
@@ -631,7 +632,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.currentdigitalzoomlevel", MinValue = 0, MaxValue = 100,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 DigitalZoomLevel
 		{
 			get
@@ -648,7 +649,7 @@ namespace Ion.Services.Media.Video
 		}
 
 		[Ion.Framework.Property(ComponentAttributeName = "#.colorgain", MinValue = 0, MaxValue = 14,
-			ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+			ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Int32 ColorGain
 		{
 			get
@@ -662,7 +663,7 @@ namespace Ion.Services.Media.Video
 			}
 		}
 
-		[Ion.Framework.Property(ComponentAttributeName = "#.backlightcompensation", ReadAccess = AccessType.ACCESS_PUBLIC, WriteAccess = AccessType.ACCESS_PUBLIC, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+		[Ion.Framework.Property(ComponentAttributeName = "#.backlightcompensation", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public virtual Boolean BacklightCompensation
 		{
 			get
@@ -722,12 +723,12 @@ namespace Ion.Services.Media.Video
 				{
 					// IRIS and MANUAL fix the iris by hand, and every other mode, including
 					// unknown ones, counts as auto iris.
-					case ExposureMode.IRIS:
-					case ExposureMode.MANUAL:
+					case ExposureMode.iris:
+					case ExposureMode.manual:
 						break;
-					case ExposureMode.AUTO:
-					case ExposureMode.SHUTTER:
-					case ExposureMode.BRIGHT:
+					case ExposureMode.auto:
+					case ExposureMode.shutter:
+					case ExposureMode.bright:
 					default:
 						ret = true;
 						break;
@@ -801,7 +802,7 @@ namespace Ion.Services.Media.Video
 				tmpAutoManual = true;
 				switch (AutomaticExposure)
 				{
-					case ExposureMode.SHUTTER:
+					case ExposureMode.shutter:
 						if (propNameList["ShutterSpeed"] == null)
 						{
 							propNameList.AddPropertyName("ShutterSpeed");
@@ -811,7 +812,7 @@ namespace Ion.Services.Media.Video
 							propNameList.AddPropertyName("GainLimit");
 						}
 						break;
-					case ExposureMode.IRIS:
+					case ExposureMode.iris:
 						if (propNameList["IrisLevel"] == null)
 						{
 							propNameList.AddPropertyName("IrisLevel");
@@ -821,7 +822,7 @@ namespace Ion.Services.Media.Video
 							propNameList.AddPropertyName("GainLimit");
 						}
 						break;
-					case ExposureMode.MANUAL:
+					case ExposureMode.manual:
 						if (propNameList["ShutterSpeed"] == null)
 						{
 							propNameList.AddPropertyName("ShutterSpeed");
@@ -839,7 +840,7 @@ namespace Ion.Services.Media.Video
 							propNameList.AddPropertyName("GainLimit");
 						}
 						break;
-					case ExposureMode.BRIGHT:
+					case ExposureMode.bright:
 						if (propNameList["BrightLevel"] == null)
 						{
 							propNameList.AddPropertyName("BrightLevel");
@@ -1079,24 +1080,24 @@ namespace Ion.Services.Media.Video
 			// match the current state send nothing.
 			switch (AutomaticExposure)
 			{
-				case ExposureMode.IRIS:
-				case ExposureMode.MANUAL:
+				case ExposureMode.iris:
+				case ExposureMode.manual:
 					if (On)
 					{
-						AutomaticExposure = ExposureMode.AUTO;
+						AutomaticExposure = ExposureMode.auto;
 						propertyList.AddPropertyName("AutomaticExposure");
 					}
 					break;
 				default:
 					if (!On)
 					{
-						if (AutomaticExposure == ExposureMode.AUTO)
+						if (AutomaticExposure == ExposureMode.auto)
 						{
-							AutomaticExposure = ExposureMode.IRIS;
+							AutomaticExposure = ExposureMode.iris;
 						}
 						else
 						{
-							AutomaticExposure = ExposureMode.MANUAL;
+							AutomaticExposure = ExposureMode.manual;
 						}
 						propertyList.AddPropertyName("AutomaticExposure");
 					}
@@ -1570,15 +1571,15 @@ namespace Ion.Services.Media.Video
 			if (Command != PtzIrisCommand.NO_COMMAND)
 			{
 				// Manual iris ajustment commands need a manual iris exposure mode
-				if (AutomaticExposure != ExposureMode.IRIS && AutomaticExposure != ExposureMode.MANUAL)
+				if (AutomaticExposure != ExposureMode.iris && AutomaticExposure != ExposureMode.manual)
 				{
-					if (AutomaticExposure == ExposureMode.AUTO)
+					if (AutomaticExposure == ExposureMode.auto)
 					{
-						AutomaticExposure = ExposureMode.IRIS;
+						AutomaticExposure = ExposureMode.iris;
 					}
 					else
 					{
-						AutomaticExposure = ExposureMode.MANUAL;
+						AutomaticExposure = ExposureMode.manual;
 					}
 					Cmds.Add("AutomaticExposure", AutomaticExposure);
 				}

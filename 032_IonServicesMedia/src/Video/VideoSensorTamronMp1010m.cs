@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -109,7 +110,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: No
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.mirror", PossibleValues = "MirrorValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public string Mirror
         {
             get { return m_base.Mirror; }
@@ -146,7 +147,7 @@ namespace Ion.Services.Media.Video
         /// Property Values: (0 - 100)
         /// Property Accepts Expressions: Yes
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.initialzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+        [PropertyAttribute(ComponentAttributeName = "#.initialzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int BootZoomLevel
         {
@@ -165,7 +166,7 @@ namespace Ion.Services.Media.Video
         /// Property Values: (0 - 100)
         /// Property Accepts Expressions: Yes
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.currentzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+        [PropertyAttribute(ComponentAttributeName = "#.currentzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public override int ZoomLevel
         {
@@ -186,7 +187,7 @@ namespace Ion.Services.Media.Video
         /// Property Values: (0 - 100)
         /// Property Accepts Expressions: Yes
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.initialfocuslevel", MinValue = 0, MaxValue = 100, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+        [PropertyAttribute(ComponentAttributeName = "#.initialfocuslevel", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int BootFocusLevel
         {
@@ -205,7 +206,7 @@ namespace Ion.Services.Media.Video
         /// Property Values: (0 - 100)
         /// Property Accepts Expressions: Yes
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.currentfocuslevel", MinValue = 0, MaxValue = 100, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+        [PropertyAttribute(ComponentAttributeName = "#.currentfocuslevel", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int FocusLevel
         {
@@ -224,7 +225,7 @@ namespace Ion.Services.Media.Video
         /// Property Values: (0 - 17)
         /// Property Accepts Expressions: Yes
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.initialirislevel", MinValue = 0, MaxValue = 17, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+        [PropertyAttribute(ComponentAttributeName = "#.initialirislevel", MinValue = 0, MaxValue = 17, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int BootIrisLevel
         {
@@ -243,7 +244,7 @@ namespace Ion.Services.Media.Video
         /// Property Values: (4 - 17)
         /// Property Accepts Expressions: Yes
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.currentirislevel", MinValue = 4, MaxValue = 17, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+        [PropertyAttribute(ComponentAttributeName = "#.currentirislevel", MinValue = 4, MaxValue = 17, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int IrisLevel
         {
@@ -264,7 +265,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.shutterspeed", PossibleValues = "ShutterSpeedPossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public override string ShutterSpeed
         {
             get 
@@ -348,7 +349,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.gainlevel", PossibleValues = "GainPossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int GainLevel
         {
             get { GetSensorValue(); return m_base.GainLevel; }
@@ -381,7 +382,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.gainlimit", PossibleValues = "GainLimitPossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int GainLimit
         {
             get { GetSensorValue(); return m_base.GainLimit; }
@@ -412,7 +413,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.autofocus",
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual bool AutoFocus
         {
             get { return m_base.AutoFocus; }
@@ -427,7 +428,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: No
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.whitebalance", PossibleValues = "WhiteBalancePossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual string WhiteBalance
         {
             get { return m_base.WhiteBalance; }
@@ -464,7 +465,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: No
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.automaticexposure", PossibleValues = "AutomaticExposurePossibleValues",
-            IsPossibleValuesDynamic = true, ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public override ExposureMode AutomaticExposure
         {
@@ -489,7 +490,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public virtual string AutomaticExposurePossibleValues
         {
-            get { return String.Format("{0},{1},{2},{3}", ExposureMode.AUTO, ExposureMode.SHUTTER, ExposureMode.IRIS, ExposureMode.MANUAL); }
+            get { return String.Format("{0},{1},{2},{3}", ExposureMode.auto, ExposureMode.shutter, ExposureMode.iris, ExposureMode.manual); }
         }
 
         /// <summary>
@@ -511,7 +512,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: No
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.widedynamicrange", PossibleValues = "WideDynamicRangePossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual string WideDynamicRange
         {
             get { return m_base.WideDynamicRange; }
@@ -548,7 +549,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.usetransparentserialport",
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService", ExportOrder=10)]
         public virtual bool UseTransparentSerialPort
         {
@@ -564,7 +565,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: No
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.transparentserialportinstance",
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual string TransparentSerialPortInstance
         {
@@ -579,7 +580,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.colorgain", MinValue = 0, MaxValue = 14,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int ColorGain
         {
@@ -599,7 +600,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.imagestabilization",
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual bool ImageStabilization
         {
@@ -615,7 +616,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: No
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.defog", PossibleValues = "DefogPossibleValues", IsPossibleValuesDynamic = true,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual string Defog
         {
@@ -652,7 +653,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.noisereduction", MinValue = 0, MaxValue = 5,
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual int NoiseReduction
         {
@@ -672,7 +673,7 @@ namespace Ion.Services.Media.Video
         /// Property Accepts Expressions: Yes
         /// </summary>
         [PropertyAttribute(ComponentAttributeName = "#.backlightcompensation",
-            ReadAccess = AccessLevel.PublicAccess, WriteAccess = AccessLevel.PublicAccess,
+            ReadAccess = IonRole.User, WriteAccess = IonRole.User,
             HttpServiceName="media", ServiceName = "VideoInputManagerService")]
         public virtual bool BacklightCompensation
         {
@@ -1095,7 +1096,7 @@ namespace Ion.Services.Media.Video
                 case MediaProviderRpcSensorAutomaticExposureMode.MANUAL:
                     if (On) // need to change to auto
                     {
-                        AutomaticExposure = ExposureMode.AUTO;
+                        AutomaticExposure = ExposureMode.auto;
                         propNameList.AddPropertyName("AutomaticExposure");
                     }
                     break;
@@ -1106,11 +1107,11 @@ namespace Ion.Services.Media.Video
                         switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                         {
                             case MediaProviderRpcSensorAutomaticExposureMode.AUTO:
-                                AutomaticExposure = ExposureMode.IRIS;
+                                AutomaticExposure = ExposureMode.iris;
                                 break;
 
                             case MediaProviderRpcSensorAutomaticExposureMode.SHUTTER:
-                                AutomaticExposure = ExposureMode.MANUAL;
+                                AutomaticExposure = ExposureMode.manual;
                                 break;
                         }
                         propNameList.AddPropertyName("AutomaticExposure");
@@ -1404,11 +1405,11 @@ namespace Ion.Services.Media.Video
                         switch ((MediaProviderRpcSensorAutomaticExposureMode)AutomaticExposure)
                         {
                             case MediaProviderRpcSensorAutomaticExposureMode.AUTO:
-                                AutomaticExposure = ExposureMode.IRIS;
+                                AutomaticExposure = ExposureMode.iris;
                                 break;
 
                             case MediaProviderRpcSensorAutomaticExposureMode.SHUTTER:
-                                AutomaticExposure = ExposureMode.MANUAL;
+                                AutomaticExposure = ExposureMode.manual;
                                 break;
                         }
                         Cmds.Add("AutomaticExposure", AutomaticExposure);

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System.Collections.Generic;
 using Ion.Framework;
 using Ion.Framework.Helpers;
@@ -69,7 +70,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// DigitalZoomEnable
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.digitalzoomenable", ReadAccess = AttributeAccessRights.WriteConfigAndStatus, WriteAccess = AttributeAccessRights.WriteConfigAndStatus, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.digitalzoomenable", ReadAccess = IonRole.Poweruser, WriteAccess = IonRole.Poweruser, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool DigitalZoomEnable
         {
             get { return m_base.DigitalZoomEnable; }
@@ -93,7 +94,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// BootDigitalZoomLevel
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.initialdigitalzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = AttributeAccessRights.WriteConfigAndStatus, WriteAccess = AttributeAccessRights.WriteConfigAndStatus, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.initialdigitalzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.Poweruser, WriteAccess = IonRole.Poweruser, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int BootDigitalZoomLevel
         {
             get { return m_base.BootDigitalZoomLevel; }
@@ -108,7 +109,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// DigitalZoomLevel
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.currentdigitalzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = AttributeAccessRights.WriteConfigAndStatus, WriteAccess = AttributeAccessRights.WriteConfigAndStatus, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.currentdigitalzoomlevel", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.Poweruser, WriteAccess = IonRole.Poweruser, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual int DigitalZoomLevel
         {
             get

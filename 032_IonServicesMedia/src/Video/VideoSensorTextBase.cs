@@ -155,7 +155,7 @@ namespace Ion.Services.Media.Video
 			int i = 0;
 			foreach (PropertyName PropName in propertyNames)
 			{
-				if (retList[i].Status == AttributeStatus.OK)
+				if (retList[i].Status == AttributeStatus.ok)
 				{
 					System.Reflection.PropertyInfo pi = this.GetType().GetProperty(PropName.Name);
 					if ((null != pi) && (pi.CanWrite))

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using Ion.Framework;
@@ -64,7 +65,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// AutoFocus
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.autofocus", ReadAccess = AttributeAccessRights.WriteConfigAndStatus, WriteAccess = AttributeAccessRights.WriteConfigAndStatus, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.autofocus", ReadAccess = IonRole.Poweruser, WriteAccess = IonRole.Poweruser, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual bool AutoFocus
         {
             get { return m_base.AutoFocus; }
@@ -83,7 +84,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// UseTransparentSerialPort
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.usetransparentserialport", ReadAccess = AttributeAccessRights.WriteConfigAndStatus, WriteAccess = AttributeAccessRights.WriteConfigAndStatus, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ExportOrder = 10)]
+        [PropertyAttribute(ComponentAttributeName = "#.usetransparentserialport", ReadAccess = IonRole.Poweruser, WriteAccess = IonRole.Poweruser, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ExportOrder = 10)]
         public virtual bool UseTransparentSerialPort
         {
             get { return m_base.UseTransparentSerialPort; }
@@ -93,7 +94,7 @@ namespace Ion.Services.Media.Video
         /// <summary>
         /// TransparentSerialPortInstance
         /// </summary>
-        [PropertyAttribute(ComponentAttributeName = "#.transparentserialportinstance", ReadAccess = AttributeAccessRights.WriteConfigAndStatus, WriteAccess = AttributeAccessRights.WriteConfigAndStatus, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.transparentserialportinstance", ReadAccess = IonRole.Poweruser, WriteAccess = IonRole.Poweruser, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public virtual string TransparentSerialPortInstance
         {
             get { return m_base.TransparentSerialPortInstance; }

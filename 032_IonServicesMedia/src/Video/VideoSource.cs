@@ -168,7 +168,7 @@ namespace Ion.Services.Media.Video
             HealthCheckManager.GetInstance().HealthCheckConditionChanged -= UpdateThreatLevel;
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.videoinputid", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.videoinputid", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int VideoInputId
         {
             get
@@ -187,22 +187,22 @@ namespace Ion.Services.Media.Video
 
         public bool IsH265()
         {
-            return Common.VideoSourceType.H265 == VideoSourceType;
+            return Common.VideoSourceType.h265 == VideoSourceType;
         }
 
         public bool IsH264()
         {
-            return Common.VideoSourceType.H264 == VideoSourceType;
+            return Common.VideoSourceType.h264 == VideoSourceType;
         }
 
         public bool IsH26x()
         {
-            return Common.VideoSourceType.H264 == VideoSourceType || Common.VideoSourceType.H265 == VideoSourceType;
+            return Common.VideoSourceType.h264 == VideoSourceType || Common.VideoSourceType.h265 == VideoSourceType;
         }
 
         public bool IsMjpeg()
         {
-            return Common.VideoSourceType.MJPEG == VideoSourceType;
+            return Common.VideoSourceType.mjpeg == VideoSourceType;
         }
 
         public bool IsManagedAttribute()
@@ -259,11 +259,11 @@ namespace Ion.Services.Media.Video
             {
                 StreamIdGeneratorVideoCompression videoComp;
 
-                if (this.Base.VideoSourceType == Common.VideoSourceType.MJPEG)
+                if (this.Base.VideoSourceType == Common.VideoSourceType.mjpeg)
                 {
                     videoComp = StreamIdGeneratorVideoCompression.Jpeg;
                 }
-                else if (this.Base.VideoSourceType == Common.VideoSourceType.H265)
+                else if (this.Base.VideoSourceType == Common.VideoSourceType.h265)
                 {
                     videoComp = StreamIdGeneratorVideoCompression.H265;
                 }
@@ -278,7 +278,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.name", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.name", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string FullName
         {
             get
@@ -292,7 +292,7 @@ namespace Ion.Services.Media.Video
             get
             {
                 bool ftpJpegMode = false;
-                if (this.VideoSourceType == Common.VideoSourceType.MJPEG)
+                if (this.VideoSourceType == Common.VideoSourceType.mjpeg)
                 {
                     ftpJpegMode = this.m_FtpJpegMode;
                 }
@@ -304,7 +304,7 @@ namespace Ion.Services.Media.Video
                 // FTP JPEG mode applies only to MJPEG. On other types the write is silently
                 // ignored. The skip rate is resent because SkipRate reads differently in this
                 // mode.
-                if (this.VideoSourceType == Common.VideoSourceType.MJPEG)
+                if (this.VideoSourceType == Common.VideoSourceType.mjpeg)
                 {
                     this.m_FtpJpegMode = value;
                     PropertyNameList propList = new PropertyNameList();
@@ -314,7 +314,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.rtspabsolutepath", ReadAccess = (int)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
+        [PropertyAttribute(ComponentAttributeName = "#.rtspabsolutepath", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsExportable = false, MaxSize = 1024)]
         public string Uri
         {
             get
@@ -323,7 +323,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsRebootRequired = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsRebootRequired = true)]
         public override bool Enabled
         {
             get
@@ -343,13 +343,13 @@ namespace Ion.Services.Media.Video
                         string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "3264x2448") == 0 ||
                         string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "4128x3096") == 0)
                     {
-                        if (VideoSourceType == Common.VideoSourceType.H264)
+                        if (VideoSourceType == Common.VideoSourceType.h264)
                             enabled = false;
                     }
                     else if (string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "1080p") == 0 ||
                              string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "1080p50") == 0)
                     {
-                        if (VideoSourceType == Common.VideoSourceType.H264 &&
+                        if (VideoSourceType == Common.VideoSourceType.h264 &&
                             VideoSourceIndex == 2)
                         {
                             enabled = false;
@@ -370,13 +370,13 @@ namespace Ion.Services.Media.Video
                         string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "3264x2448") == 0 ||
                         string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "4128x3096") == 0)
                     {
-                        if (VideoSourceType == Common.VideoSourceType.H264)
+                        if (VideoSourceType == Common.VideoSourceType.h264)
                             bUnauthorized = true;
                     }
                     else if (string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "1080p") == 0 ||
                              string.Compare(m_base.ReferencedVideoInput().DigitalInputFormat, "1080p50") == 0)
                     {
-                        if (VideoSourceType == Common.VideoSourceType.H264 &&
+                        if (VideoSourceType == Common.VideoSourceType.h264 &&
                             VideoSourceIndex == 2)
                         {
                             bUnauthorized = true;
@@ -395,7 +395,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.managedresolution", ReadOnly = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.managedresolution", ReadOnly = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string ManagedResolution
         {
             get
@@ -404,7 +404,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolution", PossibleValues = "ResolutionPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolution", PossibleValues = "ResolutionPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Resolution
         {
             get
@@ -448,7 +448,7 @@ namespace Ion.Services.Media.Video
         public void UpdateSkiprate()
         {
             var boardFamily = BoardInfoWrapper.GetBoardFamily((BoardInfoBoard)this.Base.ReferencedVideoInput().BoardId);
-            if (VideoSourceType == Common.VideoSourceType.MJPEG && boardFamily == BoardInfoBoardFamily.Dioxis && ConfigurationSettings.GetInstance().IsEmulator == false)
+            if (VideoSourceType == Common.VideoSourceType.mjpeg && boardFamily == BoardInfoBoardFamily.Dioxis && ConfigurationSettings.GetInstance().IsEmulator == false)
             {
                 int maxfr;
                 // The minimum skip rate is the first number in SkipRateRange. For example, from "2
@@ -535,7 +535,7 @@ namespace Ion.Services.Media.Video
 
                 if (boardType == BoardInfoBoardType.mg3402 && boardVer.Revision == 2)
                 {
-                    if (VideoSourceType == Common.VideoSourceType.H264 || VideoSourceIndex == 2)
+                    if (VideoSourceType == Common.VideoSourceType.h264 || VideoSourceIndex == 2)
                     {
                         strRes = "4CIF,VGA,2CIF,CIF";
                     }
@@ -549,8 +549,8 @@ namespace Ion.Services.Media.Video
                     strRes = String.Empty;
                     // The && operators bind tighter than ||. So H.264 index 1 on any "1080…"
                     // format, or MJPEG on "1080p…", adds 1920x1080.
-                    if (VideoSourceType == Common.VideoSourceType.H264 && VideoSourceIndex == 1 && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080") ||
-                        VideoSourceType == Common.VideoSourceType.MJPEG && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080p"))
+                    if (VideoSourceType == Common.VideoSourceType.h264 && VideoSourceIndex == 1 && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080") ||
+                        VideoSourceType == Common.VideoSourceType.mjpeg && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080p"))
                     {
                         strRes = "1920x1080,";
                     }
@@ -567,12 +567,12 @@ namespace Ion.Services.Media.Video
                     {
                         if (m_base.ReferencedVideoInput().Deinterlacing.CompareTo("none") != 0)
                         {
-                            if (VideoSourceType == Common.VideoSourceType.MJPEG)
+                            if (VideoSourceType == Common.VideoSourceType.mjpeg)
                                 strRes = "2CIF,CIF";
                         }
                         else
                         {
-                            if (VideoSourceType == Common.VideoSourceType.H264 && VideoSourceIndex == 2)
+                            if (VideoSourceType == Common.VideoSourceType.h264 && VideoSourceIndex == 2)
                                 strRes = "2CIF,CIF";
                         }
                     }
@@ -582,8 +582,8 @@ namespace Ion.Services.Media.Video
                     if (string.Compare(m_base.ReferencedVideoInput().CreationInputSelect, "SD", true) != 0)
                     {
                         strRes = string.Empty;
-                        if (VideoSourceType == Common.VideoSourceType.H264 && VideoSourceIndex == 1 && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080") ||
-                            VideoSourceType == Common.VideoSourceType.MJPEG && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080p"))
+                        if (VideoSourceType == Common.VideoSourceType.h264 && VideoSourceIndex == 1 && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080") ||
+                            VideoSourceType == Common.VideoSourceType.mjpeg && m_base.ReferencedVideoInput().DigitalInputFormat.StartsWith("1080p"))
                         {
                             strRes = "1920x1080,";
                         }
@@ -685,7 +685,7 @@ namespace Ion.Services.Media.Video
                             addStd = false;
                         }
                         //Special case for DMS-0015438
-                        if (VideoSourceType == Common.VideoSourceType.MJPEG && strRes.Contains("1920x1080"))
+                        if (VideoSourceType == Common.VideoSourceType.mjpeg && strRes.Contains("1920x1080"))
                         {
                             strRes = strRes.Replace("1920x1080", "1920x1088");
                         }
@@ -874,7 +874,7 @@ namespace Ion.Services.Media.Video
                             {
                                 strRes = "1280x720,1024x768,800x600,640x360,D1,";
                             }
-                            else if (VideoSourceType == Common.VideoSourceType.MJPEG)
+                            else if (VideoSourceType == Common.VideoSourceType.mjpeg)
                             {
                                 strRes = "3264x2448,1600x1200,1280x960,1024x768,800x600,";
                             }
@@ -944,7 +944,7 @@ namespace Ion.Services.Media.Video
                     string strResVideo1 = string.Empty;
                     for (int d = 0; d < m_base.ReferencedVideoInput().VideoSourceList.Count; d++)
                     {
-                        if (m_base.ReferencedVideoInput().VideoSourceList[d].VideoSourceType == Common.VideoSourceType.H264 &&
+                        if (m_base.ReferencedVideoInput().VideoSourceList[d].VideoSourceType == Common.VideoSourceType.h264 &&
                             m_base.ReferencedVideoInput().VideoSourceList[d].VideoSourceIndex == 1)
                         {
                             strResVideo1 = m_base.ReferencedVideoInput().VideoSourceList[d].Resolution;
@@ -955,7 +955,7 @@ namespace Ion.Services.Media.Video
                     for (int j = 0; j < strTempResArray.Length; j++)
                     {
                         // Keep only resolutions equivalent or smaller than video1
-                        if (VideoSourceType != Common.VideoSourceType.H264 && VideoSourceIndex == 1)
+                        if (VideoSourceType != Common.VideoSourceType.h264 && VideoSourceIndex == 1)
                         {
                             if (VideoHelper.IsResolutionBigger(m_base.ReferencedVideoInput().Standard, strTempResArray[j], strResVideo1) == false)
                             {
@@ -1022,7 +1022,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolutionwidth", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolutionwidth", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint ResolutionWidth
         {
             get
@@ -1035,7 +1035,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolutionheight", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolutionheight", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint ResolutionHeight
         {
             get
@@ -1048,7 +1048,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.videopositionx", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.videopositionx", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint VideoPositionX
         {
             get
@@ -1057,7 +1057,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.videopositiony", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.videopositiony", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint VideoPositionY
         {
             get
@@ -1066,17 +1066,17 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.rtptransporttype", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.rtptransporttype", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public StreamingMode RtpTransport
         {
             get
             {
-                return StreamingMode.UnicastRtp;
+                return StreamingMode.RtpUdp;
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.rtpunicasttransportenabled", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
-        [PropertyAttribute(ComponentAttributeName = "#.rtpmulticasttransportenabled", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.rtpunicasttransportenabled", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.rtpmulticasttransportenabled", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool RtpTransportEnabled
         {
             get
@@ -1091,7 +1091,7 @@ namespace Ion.Services.Media.Video
             {
                 BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.Local);
 
-                if (VideoSourceType == Common.VideoSourceType.MJPEG && (boardType == BoardInfoBoardType.mg3500 || boardType == BoardInfoBoardType.mg3600))
+                if (VideoSourceType == Common.VideoSourceType.mjpeg && (boardType == BoardInfoBoardType.mg3500 || boardType == BoardInfoBoardType.mg3600))
                 {
                     // The minimum MJPEG skip rate is the source rate divided by the maximum fps
                     // for the resolution, rounded down. For example, 30 / 15 gives "2 - 250".
@@ -1104,7 +1104,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.skiprate", PossibleValues = "SkipRateRange", IsPossibleValuesDynamic = true, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.skiprate", PossibleValues = "SkipRateRange", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int SkipRate
         {
             get
@@ -1126,7 +1126,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.sourceframerate", ReadOnly = true, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.sourceframerate", ReadOnly = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public double SourceFrameRate
         {
             get
@@ -1135,7 +1135,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.managedskiprate", ReadOnly = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.managedskiprate", ReadOnly = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int ManagedSkipRate
         {
             get
@@ -1220,7 +1220,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.managedframerate", ReadOnly = true, MeasuringUnit = "fps", IsPublic = true, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.managedframerate", ReadOnly = true, MeasuringUnit = "fps", IsPublic = true, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public double ManagedFrameRate
         {
             get
@@ -1237,7 +1237,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.framerate", PossibleValues = "FrameRateList", IsPossibleValuesDynamic = true, MeasuringUnit = "fps", IsPublic = true, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.framerate", PossibleValues = "FrameRateList", IsPossibleValuesDynamic = true, MeasuringUnit = "fps", IsPublic = true, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public double FrameRate
         {
             get
@@ -1274,7 +1274,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.frameratelist", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.frameratelist", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string FrameRateList
         {
             get
@@ -1292,7 +1292,7 @@ namespace Ion.Services.Media.Video
 
                     if (m_base.ReferencedVideoInput().Force25Fps)
                     {
-                        if (VideoSourceType == Common.VideoSourceType.MJPEG)
+                        if (VideoSourceType == Common.VideoSourceType.mjpeg)
                         {
                             uint width = 0, height = 0;
                             VideoHelper.GetNumericResolution(this.Resolution, this.Base.ReferencedVideoInput().Standard, ref width, ref height);
@@ -1330,7 +1330,7 @@ namespace Ion.Services.Media.Video
                     }
                     else
                     {
-                        if (VideoSourceType == Common.VideoSourceType.MJPEG)
+                        if (VideoSourceType == Common.VideoSourceType.mjpeg)
                         {
                             uint width = 0, height = 0;
                             VideoHelper.GetNumericResolution(this.Resolution, this.Base.ReferencedVideoInput().Standard, ref width, ref height);
@@ -1396,7 +1396,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.minbitrate", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.minbitrate", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MinBitrate
         {
             get
@@ -1407,7 +1407,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxbitrate", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.maxbitrate", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MaxBitrate
         {
             get
@@ -1416,7 +1416,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.resolutionlist", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.resolutionlist", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string ResolutionList
         {
             get
@@ -1426,15 +1426,15 @@ namespace Ion.Services.Media.Video
                 BoardInfoBoard brd = (BoardInfoBoard)this.m_base.ReferencedVideoInput().BoardId;
                 if (BoardInfoBoardFamily.Hercules == BoardInfoWrapper.GetBoardFamily(brd))
                 {
-                    if (VideoSourceType == Common.VideoSourceType.MJPEG ||
-                        (VideoSourceType == Common.VideoSourceType.H264 && VideoSourceIndex == 2))
+                    if (VideoSourceType == Common.VideoSourceType.mjpeg ||
+                        (VideoSourceType == Common.VideoSourceType.h264 && VideoSourceIndex == 2))
                     {
                         BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(brd);
                         IonVersion boardVer = BoardInfoWrapper.GetBoardVersion(brd);
                         string[] addResolutionArray;
                         if (boardType == BoardInfoBoardType.mg3101 && 4 == boardVer.Major)
                         {
-                            if (VideoSourceType == Common.VideoSourceType.MJPEG)
+                            if (VideoSourceType == Common.VideoSourceType.mjpeg)
                             {
                                 addResolutionArray = new string[2]{
                                     "1280x720", "640x360"};
@@ -1453,7 +1453,7 @@ namespace Ion.Services.Media.Video
                             }
                             else
                             {
-                                if (VideoSourceType == Common.VideoSourceType.H264 && VideoSourceIndex == 2)
+                                if (VideoSourceType == Common.VideoSourceType.h264 && VideoSourceIndex == 2)
                                 {
                                     addResolutionArray = new string[1] { "2CIF" };
                                 }
@@ -1485,7 +1485,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.managedquality", ReadOnly = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg")]
+        [PropertyAttribute(ComponentAttributeName = "#.managedquality", ReadOnly = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg")]
         public int ManagedQuality
         {
             get
@@ -1494,7 +1494,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.quality", MinValue = 0, MaxValue = 100, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg")]
+        [PropertyAttribute(ComponentAttributeName = "#.quality", MinValue = 0, MaxValue = 100, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg")]
         public int Quality
         {
             get
@@ -1537,7 +1537,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.minqp", PossibleValues = "QpRangeStr", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "QpAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.minqp", PossibleValues = "QpRangeStr", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "QpAvailable")]
         public int MinQp
         {
             get
@@ -1567,7 +1567,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.maxqp", PossibleValues = "QpRangeStr", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "QpAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.maxqp", PossibleValues = "QpRangeStr", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "QpAvailable")]
         public int MaxQp
         {
             get
@@ -1593,7 +1593,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.managedbitrate", ReadOnly = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.managedbitrate", ReadOnly = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int ManagedBitRate
         {
             get
@@ -1602,7 +1602,7 @@ namespace Ion.Services.Media.Video
             }
         }
         
-        [PropertyAttribute(ComponentAttributeName = "#.bitrate", PossibleValues = "BitrateRange", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.bitrate", PossibleValues = "BitrateRange", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int BitRate
         {
             get
@@ -1641,7 +1641,7 @@ namespace Ion.Services.Media.Video
                 // Get board family
                 var boardFamily = BoardInfoWrapper.GetBoardFamily((BoardInfoBoard)this.Base.ReferencedVideoInput().BoardId);
 
-                if (this.VideoSourceType == Common.VideoSourceType.MJPEG)
+                if (this.VideoSourceType == Common.VideoSourceType.mjpeg)
                 {
                     switch (boardFamily)
                     {
@@ -1702,7 +1702,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.ratecontrol", PossibleValues = "RateControlPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.ratecontrol", PossibleValues = "RateControlPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string RateControl
         {
             get
@@ -1731,7 +1731,7 @@ namespace Ion.Services.Media.Video
                 StringBuilder sb = new StringBuilder();
                 if (boardFamily == BoardInfoBoardFamily.Antares || boardFamily == BoardInfoBoardFamily.Kepler)
                 {
-                    if (this.VideoSourceType != Common.VideoSourceType.H264 && this.VideoSourceType != Common.VideoSourceType.H265)
+                    if (this.VideoSourceType != Common.VideoSourceType.h264 && this.VideoSourceType != Common.VideoSourceType.h265)
                     {
                         sb.Append("fixedquality,variablebitrate,constantbitrate");
                     }
@@ -1742,7 +1742,7 @@ namespace Ion.Services.Media.Video
                 }
                 else if (boardFamily == BoardInfoBoardFamily.Dioxis)
                 {
-                    if (this.VideoSourceType != Common.VideoSourceType.H264 && this.VideoSourceType != Common.VideoSourceType.H265)
+                    if (this.VideoSourceType != Common.VideoSourceType.h264 && this.VideoSourceType != Common.VideoSourceType.h265)
                     {
                         sb.Append("fixedquality");
                     }
@@ -1754,7 +1754,7 @@ namespace Ion.Services.Media.Video
                 else
                 {
                     sb.Append("variablebitrate");
-                    if (this.VideoSourceType != Common.VideoSourceType.H264 && this.VideoSourceType != Common.VideoSourceType.H265)
+                    if (this.VideoSourceType != Common.VideoSourceType.h264 && this.VideoSourceType != Common.VideoSourceType.h265)
                     {
                         sb.Append(",fixedquality");
                     }
@@ -1768,7 +1768,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.keyframeinterval", MinValue = 33, MaxValue = 1000000, IsPublic = false, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x")]
+        [PropertyAttribute(ComponentAttributeName = "#.keyframeinterval", MinValue = 33, MaxValue = 1000000, IsPublic = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x")]
         public int KeyFrameInterval
         {
             get
@@ -1794,7 +1794,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.managedintrainterval", ReadOnly = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x")]
+        [PropertyAttribute(ComponentAttributeName = "#.managedintrainterval", ReadOnly = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x")]
         public int ManagedIntraInterval
         {
             get
@@ -1803,7 +1803,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.intrainterval", PossibleValues = "IntraIntervalRange", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x", MeasuringUnit = "frame")]
+        [PropertyAttribute(ComponentAttributeName = "#.intrainterval", PossibleValues = "IntraIntervalRange", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x", MeasuringUnit = "frame")]
         public int IntraInterval
         {
             get
@@ -1850,7 +1850,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.gopstructure", PossibleValues = "GopStructurePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.gopstructure", PossibleValues = "GopStructurePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string GopStructure
         {
             get
@@ -1873,7 +1873,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.frameformat", PossibleValues = "FrameFormatPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.frameformat", PossibleValues = "FrameFormatPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string FrameFormat
         {
             get
@@ -1894,7 +1894,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.vbraggressiveness", PossibleValues = "VbrAggressivenessPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x")]
+        [PropertyAttribute(ComponentAttributeName = "#.vbraggressiveness", PossibleValues = "VbrAggressivenessPossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH26x")]
         public string VbrAggressiveness
         {
             get
@@ -1950,7 +1950,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.profile", PossibleValues = "ProfilePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH264")]
+        [PropertyAttribute(ComponentAttributeName = "#.profile", PossibleValues = "ProfilePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsH264")]
         public string Profile
         {
             get
@@ -1971,7 +1971,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.streampresent", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.streampresent", IsPublic = true, IsExportable = false, ReadOnly = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool StreamPresent
         {
             get
@@ -1993,7 +1993,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterenable", ReadAccess = (int)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (int)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterenable", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public bool BrightnessFilterEnable
         {
             get
@@ -2006,7 +2006,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterroi", ReadAccess = (int)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (int)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterroi", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string BrightnessFilterRoi
         {
             get
@@ -2032,7 +2032,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterthreshold", ReadAccess = (int)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (int)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterthreshold", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public byte BrightnessFilterThreshold
         {
             get
@@ -2045,7 +2045,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterframeskip", ReadAccess = (int)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (int)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MinValue = 0, MaxValue = 100)]
+        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterframeskip", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MinValue = 0, MaxValue = 100)]
         public int BrightnessFilterFrameSkip
         {
             get
@@ -2059,7 +2059,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterframekeep", ReadAccess = (int)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (int)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ReadOnly = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.brightnessfilterframekeep", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", ReadOnly = true)]
         public int BrightnessFilterFrameKeep
         {
             get
@@ -2082,7 +2082,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.alwayson", ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AlwaysOnAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.alwayson", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "AlwaysOnAvailable")]
         public bool AlwaysOn
         {
             get
@@ -2101,7 +2101,7 @@ namespace Ion.Services.Media.Video
             return BoardInfoBoardFamily.Hercules == BoardInfoWrapper.GetBoardFamily((BoardInfoBoard)this.BoardId);
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.motionbitmapenable", ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "Mg3500EncFeatureAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.motionbitmapenable", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "Mg3500EncFeatureAvailable")]
         public bool MotionBitMapEnable
         {
             get
@@ -2117,10 +2117,10 @@ namespace Ion.Services.Media.Video
 
         public bool Mg3500EncFeatureAvailable()
         {
-            return Common.VideoSourceType.H264 == this.VideoSourceType && BoardInfoBoardFamily.Hercules == BoardInfoWrapper.GetBoardFamily((BoardInfoBoard)this.BoardId);
+            return Common.VideoSourceType.h264 == this.VideoSourceType && BoardInfoBoardFamily.Hercules == BoardInfoWrapper.GetBoardFamily((BoardInfoBoard)this.BoardId);
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.lowlatency", ReadAccess = (Int32)PropertyNameList.ClientType.HTTP, WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "Mg3500EncFeatureAvailable")]
+        [PropertyAttribute(ComponentAttributeName = "#.lowlatency", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "Mg3500EncFeatureAvailable")]
         public bool LowLatency
         {
             get
@@ -2134,48 +2134,48 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.connectiontype", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.connectiontype", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string VideoSourceConnectionType
         {
             get
             {
-                if (this.VideoSourceType == Common.VideoSourceType.H264 || this.VideoSourceType == Common.VideoSourceType.H265)
+                if (this.VideoSourceType == Common.VideoSourceType.h264 || this.VideoSourceType == Common.VideoSourceType.h265)
                 {
                     if ((BoardInfoWrapper.GetBoardType(BoardInfoBoard.Main) == BoardInfoBoardType.mg3403 &&
                         BoardInfoWrapper.GetProductId() == BoardInfoProductId.IP_PRODUCT_A))
                     {
                         // This board and product combination offers multicast RTP only.
-                        return StreamingConnectionType.MulticastRtp.ToString();
+                        return StreamingConnectionType.multicast_udp.ToString();
                     }
 
                     List<StreamingConnectionType> connTypes = new List<StreamingConnectionType>
                     {
-                        StreamingConnectionType.UnicastRtp,
-                        StreamingConnectionType.MulticastRtp,
-                        StreamingConnectionType.RtspHttp,
-                        StreamingConnectionType.RtspTcpDataInterleaved
+                        StreamingConnectionType.unicast_udp,
+                        StreamingConnectionType.multicast_udp,
+                        StreamingConnectionType.rtsp_http,
+                        StreamingConnectionType.rtsp_tcp
                     };
 
                     return string.Join(",", connTypes);
                 }
-                if (this.VideoSourceType == Common.VideoSourceType.MJPEG)
+                if (this.VideoSourceType == Common.VideoSourceType.mjpeg)
                 {
                     List<StreamingConnectionType> connTypes = new List<StreamingConnectionType>
                     {
-                        StreamingConnectionType.UnicastRtp,
-                        StreamingConnectionType.MulticastRtp,
-                        StreamingConnectionType.RtspHttp,
-                        StreamingConnectionType.RtspTcpDataInterleaved,
-                        StreamingConnectionType.HttpSnapshot
+                        StreamingConnectionType.unicast_udp,
+                        StreamingConnectionType.multicast_udp,
+                        StreamingConnectionType.rtsp_http,
+                        StreamingConnectionType.rtsp_tcp,
+                        StreamingConnectionType.http
                     };
                     return string.Join(",", connTypes);
                 }
 
-                return StreamingConnectionType.MulticastRtp.ToString();
+                return StreamingConnectionType.multicast_udp.ToString();
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastauto", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, IsExportable = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastauto", ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = true, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         virtual public bool MulticastAuto
         {
             get
@@ -2199,7 +2199,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastipaddress", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, IsExportable = false, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 15)]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastipaddress", ReadAccess = IonRole.User, WriteAccess = IonRole.User, IsExportable = false, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 15)]
         public string MulticastIPAddress
         {
             get
@@ -2233,7 +2233,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastport", IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MinValue = 1, MaxValue = 65535)]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastport", IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MinValue = 1, MaxValue = 65535)]
         public int MulticastPort
         {
             get
@@ -2278,7 +2278,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multicastttl", IsPublic = false, IsExportable = false, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.multicastttl", IsPublic = false, IsExportable = false, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public int MulticastTTL
         {
             get
@@ -2292,7 +2292,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multipartcompliant", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg")]
+        [PropertyAttribute(ComponentAttributeName = "#.multipartcompliant", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg")]
         public bool MultipartCompliant
         {
             get
@@ -2306,7 +2306,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multipartheaderboundry", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.multipartheaderboundry", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg", MaxSize = 32)]
         public string MultipartHeaderBoundry
         {
             get
@@ -2320,7 +2320,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.multipartbodyboundry", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.multipartbodyboundry", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "IsMjpeg", MaxSize = 32)]
         public string MultipartBodyBoundry
         {
             get
@@ -2334,7 +2334,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.customname", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
+        [PropertyAttribute(ComponentAttributeName = "#.customname", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string CustomName
         {
             get
@@ -2348,7 +2348,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.videosourcetype", PossibleValues = "VideoSourceTypePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsRebootRequired = true)]
+        [PropertyAttribute(ComponentAttributeName = "#.videosourcetype", PossibleValues = "VideoSourceTypePossibleValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsRebootRequired = true)]
         public Common.VideoSourceType VideoSourceType
         {
             get
@@ -2382,7 +2382,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.videosourceindex", ReadAccess = (Int32)(PropertyNameList.ClientType.HTTP | PropertyNameList.ClientType.SNMPV1 | PropertyNameList.ClientType.SNMPV2C | PropertyNameList.ClientType.SNMPV3), WriteAccess = (Int32)PropertyNameList.ClientType.HTTP, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
+        [PropertyAttribute(ComponentAttributeName = "#.videosourceindex", ReadAccess = IonRole.User, WriteAccess = IonRole.User, HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public uint VideoSourceIndex
         {
             get
@@ -2440,13 +2440,13 @@ namespace Ion.Services.Media.Video
             {
                 if (Deinterlacing.CompareTo("none") != 0)
                 {
-                    if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.H264.ToString()) == 0 &&
-                        Source == Common.VideoSourceType.MJPEG && videoSourceIndex == 1)
+                    if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.h264_1.ToString()) == 0 &&
+                        Source == Common.VideoSourceType.mjpeg && videoSourceIndex == 1)
                     {
                         bRetVal = false;
                     }
-                    else if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.MJPEG.ToString()) == 0 &&
-                        Source == Common.VideoSourceType.H264 && videoSourceIndex == 2)
+                    else if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.mjpeg_1.ToString()) == 0 &&
+                        Source == Common.VideoSourceType.h264 && videoSourceIndex == 2)
                     {
                         bRetVal = false;
                     }
@@ -2458,18 +2458,18 @@ namespace Ion.Services.Media.Video
                 {
                     if (Deinterlacing.CompareTo("none") != 0)
                     {
-                        if (Source == Common.VideoSourceType.H264 && videoSourceIndex == 2)
+                        if (Source == Common.VideoSourceType.h264 && videoSourceIndex == 2)
                             bRetVal = false;
                     }
                     else
                     {
-                        if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.H264.ToString()) == 0 &&
-                            Source == Common.VideoSourceType.MJPEG && videoSourceIndex == 1)
+                        if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.h264_1.ToString()) == 0 &&
+                            Source == Common.VideoSourceType.mjpeg && videoSourceIndex == 1)
                         {
                             bRetVal = false;
                         }
-                        else if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.MJPEG.ToString()) == 0 &&
-                            Source == Common.VideoSourceType.H264 && videoSourceIndex == 2)
+                        else if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.mjpeg_1.ToString()) == 0 &&
+                            Source == Common.VideoSourceType.h264 && videoSourceIndex == 2)
                         {
                             bRetVal = false;
                         }
@@ -2480,13 +2480,13 @@ namespace Ion.Services.Media.Video
             {
                 if (InputSelect.CompareTo("HD") == 0 && InputFormat.StartsWith("1080"))
                 {
-                    if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.H264.ToString()) == 0 &&
-                       Source == Common.VideoSourceType.MJPEG && videoSourceIndex == 1)
+                    if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.h264_1.ToString()) == 0 &&
+                       Source == Common.VideoSourceType.mjpeg && videoSourceIndex == 1)
                     {
                         bRetVal = false;
                     }
-                    else if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.MJPEG.ToString()) == 0 &&
-                        Source == Common.VideoSourceType.H264 && videoSourceIndex == 2)
+                    else if (SecondEncoder.CompareTo(Common.VideoSourceTypeLegacy.mjpeg_1.ToString()) == 0 &&
+                        Source == Common.VideoSourceType.h264 && videoSourceIndex == 2)
                     {
                         bRetVal = false;
                     }
@@ -2594,7 +2594,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public void SetConfigToDestination(PropertyNameList propNameList)
         {
-            HealthCondition overHeatLevel = HealthCheckManager.GetInstance().CurrentHealthCondition(HealthConditionType.OverHeat);
+            HealthCondition overHeatLevel = HealthCheckManager.GetInstance().CurrentHealthCondition(HealthConditionType.Temperature);
             HealthCondition networkOverloadLevel = HealthCheckManager.GetInstance().CurrentHealthCondition(HealthConditionType.NetworkOverload);
             HealthCondition videoResolutionThrottleStatus = HealthCheckManager.GetInstance().CurrentHealthCondition(HealthConditionType.VideoResolutionThrottle);
             BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.Local);
@@ -2692,9 +2692,9 @@ namespace Ion.Services.Media.Video
                 // Throttled resolution is used only when the resolutionthrottling setting is true.
                 // If that property is absent, throttling stays off even while the device is
                 // overheated.
-                if ((overHeatLevel != HealthCondition.None || videoResolutionThrottleStatus != HealthCondition.None) && resolutionThrottling)
+                if ((overHeatLevel != HealthCondition.Nothreat || videoResolutionThrottleStatus != HealthCondition.Nothreat) && resolutionThrottling)
                 {
-                    HealthConditionType overHeatOrThermal = HealthConditionType.OverHeat;
+                    HealthConditionType overHeatOrThermal = HealthConditionType.Temperature;
                     HealthCondition maxCondition = overHeatLevel;
                     // The worse of the overheat and resolution-throttle conditions is chosen by
                     // comparing the enum values. This relies on the declaration order of
@@ -2715,7 +2715,7 @@ namespace Ion.Services.Media.Video
 
                 BoardInfoBoard brd = (BoardInfoBoard)this.Base.ReferencedVideoInput().BoardId;
                 // CR#379119 height measured on video is actually 1088
-                if (this.VideoSourceType == Common.VideoSourceType.MJPEG &&
+                if (this.VideoSourceType == Common.VideoSourceType.mjpeg &&
                     BoardInfoWrapper.GetBoardFamily(brd) == BoardInfoBoardFamily.Antares &&
                     height == 1088)
                 {
@@ -2762,11 +2762,11 @@ namespace Ion.Services.Media.Video
 
                 // Overheat takes priority over network overload. The two reductions are never
                 // stacked.
-                if (overHeatLevel != HealthCondition.None)
+                if (overHeatLevel != HealthCondition.Nothreat)
                 {
-                    value = GetComputedBitRate(HealthConditionType.OverHeat, overHeatLevel);
+                    value = GetComputedBitRate(HealthConditionType.Temperature, overHeatLevel);
                 }
-                else if (networkOverloadLevel != HealthCondition.None)
+                else if (networkOverloadLevel != HealthCondition.Nothreat)
                 {
                     value = GetComputedBitRate(HealthConditionType.NetworkOverload, networkOverloadLevel);
                 }
@@ -2799,7 +2799,7 @@ namespace Ion.Services.Media.Video
 
             if (propNameList["MinQp"] != null || propNameList["MaxQp"] != null)
             {
-                if (this.VideoSourceType != Common.VideoSourceType.MJPEG)
+                if (this.VideoSourceType != Common.VideoSourceType.mjpeg)
                 {
                     // MinQp and MaxQp share identifier 5, with min inserted before max. Reading
                     // them through the getters can also lift stored values that are below the
@@ -2809,15 +2809,15 @@ namespace Ion.Services.Media.Video
                 }
             }
 
-            if (propNameList["IntraInterval"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["IntraInterval"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 int value = this.IntraInterval;
 
-                if (overHeatLevel != HealthCondition.None)
+                if (overHeatLevel != HealthCondition.Nothreat)
                 {
-                    value = GetComputedIntraInterval(HealthConditionType.OverHeat, overHeatLevel);
+                    value = GetComputedIntraInterval(HealthConditionType.Temperature, overHeatLevel);
                 }
-                else if (networkOverloadLevel != HealthCondition.None)
+                else if (networkOverloadLevel != HealthCondition.Nothreat)
                 {
                     value = GetComputedIntraInterval(HealthConditionType.NetworkOverload, networkOverloadLevel);
                 }
@@ -2826,7 +2826,7 @@ namespace Ion.Services.Media.Video
                 configList.Insert((uint)value, 6);
             }
 
-            if (propNameList["GopStructure"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["GopStructure"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 MediaProviderRpcGopStructure value = MediaProviderRpcGopStructure.IP;
                 if (this.GopStructure.CompareTo("I") == 0)
@@ -2853,7 +2853,7 @@ namespace Ion.Services.Media.Video
                 configList.Insert((uint)value, 8);
             }
 
-            if (propNameList["FrameFormat"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["FrameFormat"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 MediaProviderRpcEncoderPictureMode value = MediaProviderRpcEncoderPictureMode.FRAME;
                 // FRAME is the only picture mode ever sent, whatever the branch.
@@ -2865,17 +2865,17 @@ namespace Ion.Services.Media.Video
                 configList.Insert((uint)value, 9);
             }
 
-            if (propNameList["Quality"] != null && this.VideoSourceType == Common.VideoSourceType.MJPEG)
+            if (propNameList["Quality"] != null && this.VideoSourceType == Common.VideoSourceType.mjpeg)
             {
                 int value = this.Quality;
 
-                if (overHeatLevel != HealthCondition.None)
+                if (overHeatLevel != HealthCondition.Nothreat)
                 {
                     // GetComputedQuality reads the level of the given type itself, so only the
                     // type is passed here.
-                    value = GetComputedQuality(HealthConditionType.OverHeat);
+                    value = GetComputedQuality(HealthConditionType.Temperature);
                 }
-                else if (networkOverloadLevel != HealthCondition.None)
+                else if (networkOverloadLevel != HealthCondition.Nothreat)
                 {
                     value = GetComputedQuality(HealthConditionType.NetworkOverload);
                 }
@@ -2884,7 +2884,7 @@ namespace Ion.Services.Media.Video
                 configList.Insert((uint)value, 4);
             }
 
-            if (propNameList["VbrAggressiveness"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["VbrAggressiveness"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 MediaProviderRpcVbrAggressiveness value = MediaProviderRpcVbrAggressiveness.VBR_DISABLED;
                 if (this.VbrAggressiveness.CompareTo("disabled") == 0)
@@ -2907,7 +2907,7 @@ namespace Ion.Services.Media.Video
                 configList.Insert((uint)value, 11);
             }
 
-            if (propNameList["Profile"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["Profile"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 MediaProviderRpcProfile value = MediaProviderRpcProfile.PROFILE_MAIN;
                 if (this.Profile.CompareTo("baseline") == 0)
@@ -2941,7 +2941,7 @@ namespace Ion.Services.Media.Video
                 configList.Insert(value, 14);
             }
 
-            if (propNameList["MotionBitMapEnable"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["MotionBitMapEnable"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 uint value = 0;
                 if (this.MotionBitMapEnable == true)
@@ -2956,7 +2956,7 @@ namespace Ion.Services.Media.Video
                 configList.Insert(value, 15);
             }
 
-            if (propNameList["LowLatency"] != null && this.VideoSourceType != Common.VideoSourceType.MJPEG)
+            if (propNameList["LowLatency"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
             {
                 uint value = 0;
                 if (this.LowLatency == true)
@@ -3081,9 +3081,9 @@ namespace Ion.Services.Media.Video
         {
             String resolution = this.Resolution;
             string origResolution = resolution;
-            if (type == HealthConditionType.OverHeat || type == HealthConditionType.VideoResolutionThrottle)
+            if (type == HealthConditionType.Temperature || type == HealthConditionType.VideoResolutionThrottle)
             {
-                if (condition != HealthCondition.None)
+                if (condition != HealthCondition.Nothreat)
                 {
                     string standard = this.m_base.ReferencedVideoInput().Standard;
                     var sensor = m_base.ReferencedVideoInput().Base.GetVideoSensor();
@@ -3099,27 +3099,27 @@ namespace Ion.Services.Media.Video
                         {
                             // Levels 2 and 3 use the milder OV12A10 format. Levels 4 and 5 use the
                             // smaller one. IMX675 uses the same format at every level.
-                            case HealthCondition.Degraded_2:
-                            case HealthCondition.Degraded_3:
+                            case HealthCondition.Defcon_4:
+                            case HealthCondition.Defcon_3:
                                 {
-                                    if (sensor.SensorType == Common.VideoSensorType.OV12A10)
+                                    if (sensor.SensorType == Common.VideoSensorType.omnivision_ov12a10)
                                     {
                                         degradedResolution = m_DefCon_2_3_DegradedFormat_ov12a10;
                                     }
-                                    else if (sensor.SensorType == Common.VideoSensorType.SONY_IMX675)
+                                    else if (sensor.SensorType == Common.VideoSensorType.sony_imx675)
                                     {
                                         degradedResolution = m_DefConDegradedSensorFormat_imx675;
                                     }
                                 }
                                 break;
-                            case HealthCondition.Degraded_4:
-                            case HealthCondition.Degraded_5:
+                            case HealthCondition.Defcon_2:
+                            case HealthCondition.Defcon_1:
                                 {
-                                    if (sensor.SensorType == Common.VideoSensorType.OV12A10)
+                                    if (sensor.SensorType == Common.VideoSensorType.omnivision_ov12a10)
                                     {
                                         degradedResolution = m_DefCon_0_1_DegradedFormat_ov12a10;
                                     }
-                                    else if (sensor.SensorType == Common.VideoSensorType.SONY_IMX675)
+                                    else if (sensor.SensorType == Common.VideoSensorType.sony_imx675)
                                     {
                                         degradedResolution = m_DefConDegradedSensorFormat_imx675;
                                     }
@@ -3156,26 +3156,26 @@ namespace Ion.Services.Media.Video
             // A FrameRate of 0 would make this division produce infinity or NaN, so this path
             // assumes a non-zero frame rate.
             double numOfFrames = Math.Round((double)intraInterval / this.FrameRate);
-            if (type == HealthConditionType.OverHeat || type == HealthConditionType.NetworkOverload)
+            if (type == HealthConditionType.Temperature || type == HealthConditionType.NetworkOverload)
             {
                 switch (condition)
                 {
-                    case HealthCondition.OverHeat_1:
+                    case HealthCondition.Defcon_5:
                         intraInterval = Convert.ToInt32(Math.Round(15.0 * numOfFrames));
                         break;
-                    case HealthCondition.OverHeat_2:
+                    case HealthCondition.Defcon_4:
                         intraInterval = Convert.ToInt32(Math.Round(10.0 * numOfFrames));
                         break;
-                    case HealthCondition.OverHeat_3:
+                    case HealthCondition.Defcon_3:
                         intraInterval = Convert.ToInt32(Math.Round(8.0 * numOfFrames));
                         break;
-                    case HealthCondition.OverHeat_4:
+                    case HealthCondition.Defcon_2:
                         intraInterval = Convert.ToInt32(Math.Round(6.0 * numOfFrames));
                         break;
-                    case HealthCondition.OverHeat_5:
+                    case HealthCondition.Defcon_1:
                         intraInterval = Convert.ToInt32(Math.Round(4.0 * numOfFrames));
                         break;
-                    case HealthCondition.OverHeat_6:
+                    case HealthCondition.Defcon_0:
                         intraInterval = Convert.ToInt32(Math.Round(1.0 * numOfFrames));
                         break;
 
@@ -3196,26 +3196,26 @@ namespace Ion.Services.Media.Video
             Int32 bitRate = result;
             // Only the OverHeat_n cases are matched, even when the type is NetworkOverload. Any
             // other condition value leaves the bit rate unchanged.
-            if (type == HealthConditionType.OverHeat || type == HealthConditionType.NetworkOverload)
+            if (type == HealthConditionType.Temperature || type == HealthConditionType.NetworkOverload)
             {
                 switch (condition)
                 {
-                    case HealthCondition.OverHeat_1:
+                    case HealthCondition.Defcon_5:
                         bitRate = ((result * 2) / 3);
                         break;
-                    case HealthCondition.OverHeat_2:
+                    case HealthCondition.Defcon_4:
                         bitRate = (result / 3);
                         break;
-                    case HealthCondition.OverHeat_3:
+                    case HealthCondition.Defcon_3:
                         bitRate = (result / 5);
                         break;
-                    case HealthCondition.OverHeat_4:
+                    case HealthCondition.Defcon_2:
                         bitRate = ((result * 2) / 15);
                         break;
-                    case HealthCondition.OverHeat_5:
+                    case HealthCondition.Defcon_1:
                         bitRate = (result / 10);
                         break;
-                    case HealthCondition.OverHeat_6:
+                    case HealthCondition.Defcon_0:
                         bitRate = (result / 10);
                         break;
                 }
@@ -3238,7 +3238,7 @@ namespace Ion.Services.Media.Video
 
             Int32 settingValue = skipRate;
 
-            if (types.Contains(HealthConditionType.OverHeat))
+            if (types.Contains(HealthConditionType.Temperature))
             {
                 var config = ((IManagedVideoAttribute)m_base.ReferencedVideoInput()).GetOptimalVideoRate();
                 if (config != null)
@@ -3260,11 +3260,11 @@ namespace Ion.Services.Media.Video
                 {
                     // Network overload multiplies the frame skip. For example, skip 1 at
                     // NetOverload_3 becomes 6.
-                    case HealthCondition.NetOverload_1: settingValue = skipRate * 2; break;
-                    case HealthCondition.NetOverload_2: settingValue = skipRate * 4; break;
-                    case HealthCondition.NetOverload_3: settingValue = skipRate * 6; break;
-                    case HealthCondition.NetOverload_4: settingValue = skipRate * 8; break;
-                    case HealthCondition.NetOverload_5: settingValue = skipRate * 15; break;
+                    case HealthCondition.Defcon_5: settingValue = skipRate * 2; break;
+                    case HealthCondition.Defcon_4: settingValue = skipRate * 4; break;
+                    case HealthCondition.Defcon_3: settingValue = skipRate * 6; break;
+                    case HealthCondition.Defcon_2: settingValue = skipRate * 8; break;
+                    case HealthCondition.Defcon_1: settingValue = skipRate * 15; break;
                 }
             }
 
@@ -3288,22 +3288,22 @@ namespace Ion.Services.Media.Video
             HealthCondition overHeatLevel = HealthCheckManager.GetInstance().CurrentHealthCondition(type);
             switch (overHeatLevel)
             {
-                case HealthCondition.OverHeat_1:
+                case HealthCondition.Defcon_5:
                     retQuality = Convert.ToInt32(Math.Round(quality * 0.8));
                     break;
-                case HealthCondition.OverHeat_2:
+                case HealthCondition.Defcon_4:
                     retQuality = Convert.ToInt32(Math.Round(quality * 0.7));
                     break;
-                case HealthCondition.OverHeat_3:
+                case HealthCondition.Defcon_3:
                     retQuality = Convert.ToInt32(Math.Round(quality * 0.6));
                     break;
-                case HealthCondition.OverHeat_4:
+                case HealthCondition.Defcon_2:
                     retQuality = Convert.ToInt32(Math.Round(quality * 0.5));
                     break;
-                case HealthCondition.OverHeat_5:
+                case HealthCondition.Defcon_1:
                     retQuality = Convert.ToInt32(Math.Round(quality * 0.4));
                     break;
-                case HealthCondition.OverHeat_6:
+                case HealthCondition.Defcon_0:
                     retQuality = Convert.ToInt32(Math.Round(quality * 0.25));
                     break;
             }
@@ -3466,7 +3466,7 @@ namespace Ion.Services.Media.Video
             // Special on ETO3 for CR #320354 
             if (boardType == BoardInfoBoardType.mg3402 && boardVer.Revision == 2)
             {
-                if (type == Common.VideoSourceType.H264.ToString() && videoSourceIndex == 2 &&
+                if (type == Common.VideoSourceType.h264.ToString() && videoSourceIndex == 2 &&
                     Convert.ToString(cfg["Resolution"]).Contains("x"))
                 {
                     cfg["Resolution"] = "4CIF";
@@ -3474,7 +3474,7 @@ namespace Ion.Services.Media.Video
             }
             else if (boardType == BoardInfoBoardType.mg2501)
             {
-                if ((type == Common.VideoSourceType.H264.ToString()) && (videoSourceIndex == 1))
+                if ((type == Common.VideoSourceType.h264.ToString()) && (videoSourceIndex == 1))
                 {
                     cfg["Resolution"] = "4CIF";
                     cfg["VbrAggressiveness"] = "disabled";
@@ -3495,7 +3495,7 @@ namespace Ion.Services.Media.Video
                 string strResolution = Convert.ToString(cfg["Resolution"]);
                 Common.VideoSourceType videoSourceType;
                 Enum.TryParse<Common.VideoSourceType>(Convert.ToString(cfg["VideoSourceType"]), out videoSourceType);
-                if (videoSourceType == Common.VideoSourceType.MJPEG &&
+                if (videoSourceType == Common.VideoSourceType.mjpeg &&
                     string.Compare(strResolution, "1920x1080") == 0)
                 {
                     // Antares MJPEG uses 1920x1088 in place of 1920x1080, the same rule as in the

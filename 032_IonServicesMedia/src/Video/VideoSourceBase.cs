@@ -135,12 +135,12 @@ namespace Ion.Services.Media.Video
             //adjust initial resolution and bit rate if quad
             if (BoardInfoWrapper.GetBoardType(m_VideoInput.BoardId) == BoardInfoBoardType.Quad)
             {
-                BoardInfoBoardRevision ver = BoardInfoWrapper.GetBoardVersion(m_VideoInput.BoardId);
+                IonVersion ver = BoardInfoWrapper.GetBoardVersion(m_VideoInput.BoardId);
 
                 // Only revision 2 quad boards get this: the H264 stream with index 1 starts at
                 // 1280x960 and three times the template bit rate (2000 becomes 6000). It must run
                 // after the defaults are copied above, or the copy would overwrite it.
-                if (ver.Revision == 2 && defaultVS.VideoSourceType == VideoSourceType.H264 && defaultVS.VideoSourceIndex == 1)
+                if (ver.Revision == 2 && defaultVS.VideoSourceType == VideoSourceType.h264 && defaultVS.VideoSourceIndex == 1)
                 {
                     m_Configuration["Resolution"] = "1280x960";
                     // This reads back the value just copied from the template. Convert.ToInt32
@@ -176,11 +176,11 @@ namespace Ion.Services.Media.Video
         private void CreateStreamMonitor(uint StreamId)
         {
             // Reading VideoSourceType here parses and caches the stored type.
-            if (VideoSourceType == VideoSourceType.H265)
+            if (VideoSourceType == VideoSourceType.h265)
             {
                 m_StreamMonitor = new H265RtpStreamMonitor();
             }
-            else if (VideoSourceType == VideoSourceType.H264)
+            else if (VideoSourceType == VideoSourceType.h264)
             {
                 m_StreamMonitor = new H264RtpStreamMonitor();
             }
@@ -579,7 +579,7 @@ namespace Ion.Services.Media.Video
             {
                 // Only properties the configuration refreshed successfully are pushed back through
                 // their C# setters. Failed ones are left as they are.
-                if (descriptions[ndx].Status == AttributeStatus.OK)
+                if (descriptions[ndx].Status == AttributeStatus.ok)
                 {
                     //set the property - only effects the cache
                     System.Reflection.PropertyInfo info = this.GetType().GetProperty(property.Name);

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -73,7 +74,7 @@ namespace Ion.Services.Media.Video
         {
             get { return string.Format("videoinput_{0}.text", m_base.ReferencedVideoInput().VideoInputId); }
         }
-        [Property(ComponentAttributeName = "#.enabled", ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [Property(ComponentAttributeName = "#.enabled", ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public override bool Enabled
         {
@@ -81,7 +82,7 @@ namespace Ion.Services.Media.Video
             set { base.Enabled = value; }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string1position", ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [PropertyAttribute(ComponentAttributeName = "#.string1position", ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string String1Position
         {
@@ -96,7 +97,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.string1size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [Property(ComponentAttributeName = "#.string1size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string String1Size
         {
@@ -116,7 +117,7 @@ namespace Ion.Services.Media.Video
             get { return "medium,large"; }
         }
 
-        [Property(ComponentAttributeName = "#.string1", ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [Property(ComponentAttributeName = "#.string1", ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 24)]
         public string String1
         {
@@ -131,7 +132,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [PropertyAttribute(ComponentAttributeName = "#.string2position", ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [PropertyAttribute(ComponentAttributeName = "#.string2position", ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 32)]
         public string String2Position
         {
@@ -144,7 +145,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.string2size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [Property(ComponentAttributeName = "#.string2size", PossibleValues = "StringSizeValues", IsPossibleValuesDynamic = true, ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string String2Size
         {
@@ -157,7 +158,7 @@ namespace Ion.Services.Media.Video
             }
         }
 
-        [Property(ComponentAttributeName = "#.string2", ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+        [Property(ComponentAttributeName = "#.string2", ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService", MaxSize = 24)]
         public string String2
         {
@@ -171,7 +172,7 @@ namespace Ion.Services.Media.Video
         }
 
         [Property(ComponentAttributeName = "#.stringcolor", PossibleValues = "StringColorValues", IsPossibleValuesDynamic = true,
-                  ReadAccess = AccessLevel.User, WriteAccess = AccessLevel.Operator,
+                  ReadAccess = IonRole.User, WriteAccess = IonRole.User,
                   HttpServiceName = "media", ServiceName = "VideoInputManagerService", IsAttributeActiveProperty = "StringColorActive")]
         public string StringColor
         {

@@ -179,7 +179,7 @@ namespace Ion.Services.Media.Video
             // them by index.
             foreach (PropertyName pname in propertyNames)
             {
-                if (descriptions[i].Status == AttributeStatus.PROPERTY_REBOOT_REQUIRED)
+                if (descriptions[i].Status == AttributeStatus.rebootrequired)
                 {
                     System.Reflection.PropertyInfo info = this.GetType().GetProperty(pname.Name);
                     if (info != null && info.CanWrite)

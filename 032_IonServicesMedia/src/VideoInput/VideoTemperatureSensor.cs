@@ -59,7 +59,7 @@ namespace Ion.Services.Media.VideoInput
 
         [PropertyAttribute(
             ComponentAttributeName = "#.temperaturesensorid",
-            ReadAccess = ComponentAttributeAccess.All,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "TemperatureManagerService")]
         public string TemperatureSensorId { get { return GetTemperatureSensorId(); } }
@@ -67,7 +67,7 @@ namespace Ion.Services.Media.VideoInput
         [PropertyAttribute(
             ComponentAttributeName = "#.temperature",
             MeasuringUnit = "\u00B0C",
-            ReadAccess = ComponentAttributeAccess.All,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "TemperatureManagerService")]
         public double Temperature { get { return GetTemperature(); } }

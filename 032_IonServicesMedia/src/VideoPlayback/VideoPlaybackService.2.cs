@@ -29,7 +29,7 @@ namespace Ion.Services.Media.VideoPlayback
   [Description("This is the video playback service.")]
   [ServiceConfiguration("Ion.Services.Media.Data.VideoPlaybackConfiguration, Ion.Services.Media")]
   [EventPublisher("System/InstancesUpdated")]
-  [HealthCheck("VideoPlaybackService","Video Playback Manager", "internalservice", "Internal Services", HealthCheckState.Enabled)]
+  [HealthCheck("VideoPlaybackService","Video Playback Manager", "internalservice", "Internal Services", HealthCheckState.healthy)]
   public sealed class VideoPlaybackService : BaseService, IVideoPlaybackService, IEventSubscribers, IStatisticProviders
   {
     #region BaseService overrides

@@ -59,8 +59,8 @@ namespace Ion.Services.Media.VideoPlayback
             {
                 // A database failure marks the service in error and makes initialization report
                 // failure.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.RuntimeDatabaseFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -140,14 +140,14 @@ namespace Ion.Services.Media.VideoPlayback
             {
                 // A failure at any step, including the base initialization, marks the component as
                 // failed.
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ComponentCreationFailed);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.VideoPlaybackService, "Initialization error", ex);
                 return false;
             }
 
             // The health state is set to OK only after every step above has succeeded.
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.OK;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 

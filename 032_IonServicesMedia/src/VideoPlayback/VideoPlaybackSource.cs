@@ -451,7 +451,7 @@ namespace Ion.Services.Media.VideoPlayback
                 })
                 .Select((sp) =>
                 {
-                    return sp.StreamNumber;
+                    return (byte)sp.StreamNumber;
                 }).FirstOrDefault();
 
                 // Takes the last index entry at or before the requested second within the file. If

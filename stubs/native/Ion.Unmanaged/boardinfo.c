@@ -304,10 +304,11 @@ ION_EXPORT uint8_t RemoveBoard(int32_t BoardId)
 
 /* BoardInfoBoard GetLocalBoardId() */
 ION_EXPORT int32_t GetLocalBoardId(void) { return 0; }
-/* BoardInfoBoardFamily GetBoardFamily(BoardInfoBoard) */
-ION_EXPORT int32_t GetBoardFamily(int32_t BoardId) { return board_index(BoardId) == INVALID ? INVALID : BOARD_FAMILY_SERVER; }
-/* BoardInfoBoardType GetBoardType(BoardInfoBoard) */
-ION_EXPORT int32_t GetBoardType(int32_t BoardId) { return board_index(BoardId) == INVALID ? INVALID : BOARDID_ION_SERVER; }
+/* BoardInfoBoardFamily GetBoardFamily(BoardInfoBoard), BoardInfoBoardType GetBoardType(BoardInfoBoard):
+ * the running board is asked for with BOARDINFO_BOARD_INVALID too (026 SystemService, 034 serial
+ * ports), which is answered as for the local board. */
+ION_EXPORT int32_t GetBoardFamily(int32_t BoardId) { return BoardId != INVALID && board_index(BoardId) == INVALID ? INVALID : BOARD_FAMILY_SERVER; }
+ION_EXPORT int32_t GetBoardType(int32_t BoardId) { return BoardId != INVALID && board_index(BoardId) == INVALID ? INVALID : BOARDID_ION_SERVER; }
 /* uint GetBoardVersionInternal(BoardInfoBoard) */
 ION_EXPORT uint32_t GetBoardVersionInternal(int32_t BoardId) { return board_index(BoardId) == INVALID ? 0 : VERSION_1_0_0_0; }
 /* uint GetBoardSlotCount() */

@@ -12,7 +12,7 @@ namespace Ion.Services.Cloud.BranoZo.Config
     /// Common base for configuration sections that read device properties into T and write cloud
     /// changes back.
     /// </summary>
-    internal abstract class BaseConfig<T> where T : IConfiguration
+    internal abstract class BaseConfig<T> where T : Ion.Cloud.Client.Interfaces.IConfiguration
     {
         protected IServiceManager m_ServiceManager = null;
 
@@ -43,8 +43,8 @@ namespace Ion.Services.Cloud.BranoZo.Config
         protected static List<IContextMessage> GetCommandMessage(IEnumerable<PropertyInfo> propertiesInfo)
         {
             return propertiesInfo.Where(kv => kv.PropertyDescription == null ||
-                                                 kv.PropertyDescription.Status != AttributeStatus.Corrected &&
-                                                 kv.PropertyDescription.Status != AttributeStatus.Saturated &&
+                                                 kv.PropertyDescription.Status != AttributeStatus.ok &&
+                                                 kv.PropertyDescription.Status != AttributeStatus.ok &&
                                                  kv.PropertyDescription.Status != 0)
                 .Select(kv => new SetConfigurationV1InvalidConfigurationParamMessage
                 {

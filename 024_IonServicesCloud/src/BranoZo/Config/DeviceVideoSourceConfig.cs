@@ -4,8 +4,6 @@ using Ion.Cloud.Client.Configuration.Media.Video.Sources;
 using Ion.Framework;
 using Ion.Framework.Logging;
 using Ion.Services.Cloud.BranoZo.Config.Param;
-using Ion.Services.Cloud.BranoZo.Utilities;
-using Ion.Services.Core.Configuration;
 using Ion.Services.Media;
 
 namespace Ion.Services.Cloud.BranoZo.Config
@@ -54,7 +52,7 @@ namespace Ion.Services.Cloud.BranoZo.Config
 
             // ONVIF and RTSP both map a username, each under its own cloud path. An unsupported
             // protocol leaves every connection mapper null.
-            if (m_DeviceProtocol == DeviceProtocol.ONVIF)
+            if (m_DeviceProtocol == DeviceProtocol.OnVif)
             {
                 m_IpAddress = new ParamMapper($"{m_CompName}.host", $"{baseId}.connection.onvifCamera.ipAddress");
                 m_Port = new ParamMapper($"{m_CompName}.port", $"{baseId}.connection.onvifCamera.port");
@@ -62,14 +60,14 @@ namespace Ion.Services.Cloud.BranoZo.Config
                 m_ProfileId = new ParamMapper($"{m_CompName}.profiletoken", $"{baseId}.connection.onvifCamera.cameraProfile.profileId");
                 m_Transport = new ParamMapper($"{m_CompName}.transport", $"{baseId}.connection.onvifCamera.cameraProfile.transport");
             }
-            else if (m_DeviceProtocol == DeviceProtocol.RTSP)
+            else if (m_DeviceProtocol == DeviceProtocol.Generic)
             {
                 m_RtspUrl = new ParamMapper($"{m_CompName}.url", $"{baseId}.connection.rtspCamera.url");
                 m_RtspUsername = new ParamMapper($"{m_CompName}.username", $"{baseId}.connection.rtspCamera.username");
             }
             else
             {
-                m_Logger.Log(TraceModules.SystemModule, TraceLevel.Warning, $"DeviceVideoSourceConfig : The device protocol for device {Id} is not supported.");
+                m_Logger.Log(TraceModule.System, TraceLevel.Warning, $"DeviceVideoSourceConfig : The device protocol for device {Id} is not supported.");
             }
 
             // Without a video input, resolution, framerate and profiles stay unmapped, and
@@ -128,7 +126,7 @@ namespace Ion.Services.Cloud.BranoZo.Config
         /// </summary>
         private SystemMediaVideoSourcesConfigurationV1Connection GetConnection()
         {
-            if (m_DeviceProtocol == DeviceProtocol.ONVIF)
+            if (m_DeviceProtocol == DeviceProtocol.OnVif)
             {
                 return new SystemMediaVideoSourcesConfigurationV1Connection()
                 {
@@ -145,7 +143,7 @@ namespace Ion.Services.Cloud.BranoZo.Config
                     }
                 };
             }
-            else if (m_DeviceProtocol == DeviceProtocol.RTSP)
+            else if (m_DeviceProtocol == DeviceProtocol.Generic)
             {
                 return new SystemMediaVideoSourcesConfigurationV1Connection()
                 {
@@ -158,7 +156,7 @@ namespace Ion.Services.Cloud.BranoZo.Config
             }
             else
             {
-                m_Logger.Log(TraceModules.SystemModule, TraceLevel.Warning, $"DeviceVideoSourceConfig : The device protocol for device {Id} is not supported.");
+                m_Logger.Log(TraceModule.System, TraceLevel.Warning, $"DeviceVideoSourceConfig : The device protocol for device {Id} is not supported.");
             }
 
             return null;

@@ -1,8 +1,6 @@
 using Ion.Cloud.Client.Configuration;
 using Ion.Cloud.Client.Configuration.Media.Video.Sources;
 using Ion.Services.Cloud.BranoZo.Config.Param;
-using Ion.Services.Cloud.BranoZo.Utilities;
-using Ion.Services.Core.Configuration;
 using Ion.Services.Media;
 using System.Collections.Generic;
 

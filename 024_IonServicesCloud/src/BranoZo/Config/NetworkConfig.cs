@@ -1,11 +1,9 @@
 using Ion.Cloud.Client.Configuration;
 using Ion.Cloud.Client.Configuration.Network;
 using Ion.Cloud.Client.Interfaces;
-using Ion.Framework.Cloud.Util;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Services.Media.Core;
 using Ion.Services.Core;
 using System;
 using System.Collections.Generic;
@@ -287,7 +285,7 @@ namespace Ion.Services.Cloud.BranoZo.Config
 				// Cached values are cleared only for properties whose status is not Initializing,
 				// RestartNeeded or Deinitializing; those keep the cached value written by the
 				// cloud until the device settles.
-				foreach (var mapper in propertiesInfo.Where(kv => kv.PropertyDescription == null || kv.PropertyDescription.Status != AttributeStatus.Initializing && kv.PropertyDescription.Status != AttributeStatus.RestartNeeded && kv.PropertyDescription.Status != AttributeStatus.Deinitializing).Select(kv => kv.ParamMapper as CachedParamMapper).Where(mapper => mapper != null))
+				foreach (var mapper in propertiesInfo.Where(kv => kv.PropertyDescription == null || kv.PropertyDescription.Status != AttributeStatus.inprogress && kv.PropertyDescription.Status != AttributeStatus.rebootrequired && kv.PropertyDescription.Status != AttributeStatus.inprogress).Select(kv => kv.ParamMapper as CachedParamMapper).Where(mapper => mapper != null))
 				{
 					mapper.ClearCache();
 				}

@@ -1,14 +1,10 @@
 using Ion.Cloud.Client.Configuration;
 using Ion.Cloud.Client.Configuration.Media;
 using Ion.Framework;
-using Ion.Framework.Cloud;
-using Ion.Framework.Cloud.Server;
 using Ion.Framework.Logging;
-using Ion.Framework.Media;
 using Ion.Framework.Service;
 using Ion.Services.Cloud.BranoZo.Config;
 using Ion.Services.Cloud.BranoZo.Config.Param;
-using Ion.Services.Cloud.BranoZo.Validator;
 
 namespace Ion.Services.Cloud.BranoZo.Config
 {

@@ -1,10 +1,7 @@
 using Ion.Cloud.Client.Configuration;
 using Ion.Cloud.Client.Interfaces;
-using Ion.Cloud.Client.Utilities.Logging;
 using Ion.Framework.Helpers;
 using Ion.Services.Cloud.BranoZo.Config.Param;
-using Ion.Services.Cloud.BranoZo.Utilities;
-using Ion.Services.Core.Configuration;
 using System.Collections.Generic;
 using System.Linq;
 

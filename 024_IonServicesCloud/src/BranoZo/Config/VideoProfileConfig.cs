@@ -2,12 +2,8 @@ using System.Collections.Generic;
 using Ion.Cloud.Client.Interfaces;
 using Ion.Cloud.Client.Configuration;
 using Ion.Cloud.Client.Configuration.Media.Video.Sources;
-using Ion.Cloud.Client.Utilities.Logging;
-using Ion.Framework.DataTypes;
 using Ion.Framework.Helpers;
 using Ion.Services.Cloud.BranoZo.Config.Param;
-using Ion.Services.Cloud.BranoZo.Utilities;
-using Ion.Services.Core.Configuration;
 using Ion.Services.Media;
 
 namespace Ion.Services.Cloud.BranoZo.Config

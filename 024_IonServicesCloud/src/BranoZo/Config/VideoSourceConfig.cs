@@ -3,7 +3,6 @@ using System.Linq;
 using Ion.Cloud.Client.Configuration;
 using Ion.Cloud.Client.Configuration.Media.Video.Sources;
 using Ion.Services.Cloud.BranoZo.Config.Param;
-using Ion.Services.Core.Configuration;
 using Ion.Services.Media;
 
 namespace Ion.Services.Cloud.BranoZo.Config

@@ -413,17 +413,17 @@ namespace Ion.Services.Media.Audio
                     // Any law other than "ulaw" is reported as A-law.
                     if (G711Law == "ulaw")
                     {
-                        result = AudioSourceType.G711_u_law;
+                        result = AudioSourceType.ulaw;
                     }
                     else
                     {
-                        result = AudioSourceType.G711_a_law;
+                        result = AudioSourceType.alaw;
                     }
                 }
                 else
                 {
                     // Every codec other than Disabled and G711 is reported as AAC.
-                    result = AudioSourceType.AAC;
+                    result = AudioSourceType.aac;
                 }
                 return result;
             }
@@ -576,7 +576,7 @@ namespace Ion.Services.Media.Audio
                 if(ReferencedAudioInput().Codec != AudioCodecType.G711)
                     return (AudioChannelType)Enum.Parse(typeof(AudioChannelType), Convert.ToString(m_ASConfiguration["ChannelType"]));
                 else
-                    return AudioChannelType.Mono;
+                    return AudioChannelType.MONO;
             }
             set
             {
@@ -877,9 +877,9 @@ namespace Ion.Services.Media.Audio
             {
                 List<StreamingConnectionType> streamingConnectionType = new
                     List<StreamingConnectionType>{
-                StreamingConnectionType.Unicast,
-                StreamingConnectionType.Multicast,
-                StreamingConnectionType.InterleavedUnicast,
+                StreamingConnectionType.unicast_udp,
+                StreamingConnectionType.multicast_udp,
+                StreamingConnectionType.rtsp_tcp,
                 StreamingConnectionType.InterleavedMulticast
                 };
                 return String.Join(",", streamingConnectionType);
@@ -893,7 +893,7 @@ namespace Ion.Services.Media.Audio
         {
             get
             {
-                return StreamingMode.RTPOverUdp;
+                return StreamingMode.RtpUdp;
             }
         }
 
@@ -1040,7 +1040,7 @@ namespace Ion.Services.Media.Audio
                     {
                         MediaProviderRpcAudioChannelType value;
 
-                        if (ChannelType == AudioChannelType.Mono)
+                        if (ChannelType == AudioChannelType.MONO)
                         {
                             value = MediaProviderRpcAudioChannelType.MONO;
                         }

@@ -124,7 +124,7 @@ namespace Ion.Services.Media.Recorder
                     streamVideoSpecificData = (AsfVideoSpecificData)streamVideoPropertyObjects.FirstOrDefault().StreamSpecificData;
                     // The stream number comes from the same first video stream, so the id always
                     // matches the codec and size read above.
-                    videoStreamId = streamVideoPropertyObjects.Select(sp => sp.StreamNumber).FirstOrDefault();
+                    videoStreamId = streamVideoPropertyObjects.Select(sp => (byte)sp.StreamNumber).FirstOrDefault();
                 }
 
                 // data about sound
@@ -144,11 +144,11 @@ namespace Ion.Services.Media.Recorder
                         // Only the first audio stream is used, and its specific data must be
                         // AsfAudioSpecificData or the cast throws.
                         AsfAudioSpecificData streamAudioSpecificData = (AsfAudioSpecificData)streamAudioPropertyObjects.FirstOrDefault().StreamSpecificData;
-                        audioStreamId = streamAudioPropertyObjects.Select(sp => sp.StreamNumber).FirstOrDefault();
+                        audioStreamId = streamAudioPropertyObjects.Select(sp => (byte)sp.StreamNumber).FirstOrDefault();
 
                         streamAudioCodec = streamAudioSpecificData.Codec;
                         streamAudioSamplesPerSecond = streamAudioSpecificData.SamplesPerSecond;
-                        streamAudioNbChannel = streamAudioSpecificData.NbChannel;
+                        streamAudioNbChannel = streamAudioSpecificData.Channels;
                     }
 
                     // format the data into a HeaderData obj

@@ -31,7 +31,7 @@ namespace Ion.Services.Media.Rtsp
     [ServiceIdentifier("RtspServerService")]
     [ServiceVersion("1.0")]
     [ServiceConfiguration(typeof(RtspServerServiceConfiguration))]
-    [HealthCheck("RtspServerService", "RTSP Server", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+    [HealthCheck("RtspServerService", "RTSP Server", "internalservice", "Internal Services", HealthCheckState.unknown)]
     public sealed class RtspServerService : BaseService, IRtspServer, IEventSubscribers, IStatisticProviders
     {
         public static readonly string RtspAllowedCommands = "DESCRIBE, GET_PARAMETER, SET_PARAMETER, SETUP, PLAY, PAUSE, TEARDOWN, OPTIONS";
@@ -320,8 +320,8 @@ namespace Ion.Services.Media.Rtsp
             }
             catch
             {
-                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceConfigurationFile);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
 
@@ -379,20 +379,20 @@ namespace Ion.Services.Media.Rtsp
             }
             catch (Exception e)
             {
-                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceOtherInit);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 m_Logger.Log(TraceModule.RTSPSERVICE, "Initialization error", e);
                 return false;
             }
 
             if (success == false)
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Bad;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ServiceOtherInit);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             }
             else
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Good;
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             }
 
             return success;
@@ -795,7 +795,7 @@ namespace Ion.Services.Media.Rtsp
             // -1 because it takes no pool thread.
             RtspClientSession cs = new RtspClientSession(this)
             {
-                RtspMode = RtspMode.Http,
+                RtspMode = RtspMode.tunnelling,
                 LogActive = m_LogActive,
                 SessionTimeout = SessionTimeout,
                 StreamingSocket = getChannel.Socket,
@@ -1478,7 +1478,7 @@ namespace Ion.Services.Media.Rtsp
                 Ion.Services.Media.Common.VideoSourceType Type = vs.VideoSourceType;
                 switch (Type)
                 {
-                    case Ion.Services.Media.Common.VideoSourceType.H265:
+                    case Ion.Services.Media.Common.VideoSourceType.h265:
                         {
                             MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH265MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                             if (mediaSubsession != null)
@@ -1494,7 +1494,7 @@ namespace Ion.Services.Media.Rtsp
                         }
                         break;
 
-                    case Ion.Services.Media.Common.VideoSourceType.H264:
+                    case Ion.Services.Media.Common.VideoSourceType.h264:
                         {
                             MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH264MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                             if (mediaSubsession != null)
@@ -1510,7 +1510,7 @@ namespace Ion.Services.Media.Rtsp
                         }
                         break;
 
-                    case Ion.Services.Media.Common.VideoSourceType.MJpeg:
+                    case Ion.Services.Media.Common.VideoSourceType.mjpeg:
                         {
                             MediaSubsession mediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgMjpegMediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                             if (mediaSubsession != null)
@@ -1637,7 +1637,7 @@ namespace Ion.Services.Media.Rtsp
             MediaSession mediaSession = new MediaSession(vi, videoStreamName, streamName, SystemServiceInst.StreamingMtu, SystemServiceInst.AddSpsPpsRtpMarker);
             m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_FINE, "Added video media session <{0}>.", mediaSession.Name);
 
-            if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H265)
+            if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h265)
             {
                 MediaSubsession h265MediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH265MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                 if (h265MediaSubsession != null)
@@ -1651,7 +1651,7 @@ namespace Ion.Services.Media.Rtsp
                     m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::CreateVideoMediaSession: Cannot add h265 media subsession <{0}> to <{1}>.", vs.ToString(), mediaSession.Name);
                 }
             }
-            else if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.H264)
+            else if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.h264)
             {
                 MediaSubsession h264MediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgH264MediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                 if (h264MediaSubsession != null)
@@ -1665,7 +1665,7 @@ namespace Ion.Services.Media.Rtsp
                     m_Logger.Log(TraceModule.RTSPSERVICE, TraceLevel.TRACE_HIGH, "RtspServer::CreateVideoMediaSession: Cannot add h264 media subsession <{0}> to <{1}>.", vs.ToString(), mediaSession.Name);
                 }
             }
-            else if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.MJpeg)
+            else if (vs != null && vs.VideoSourceType == Ion.Services.Media.Common.VideoSourceType.mjpeg)
             {
                 MediaSubsession mjpegMediaSubsession = (MediaSubsession)Ion.Framework.Helpers.Reflection.CreateInstance(assemblyName + ",Ion.Services.Media.Rtsp.MgMjpegMediaSubsession", mediaSession, vs, m_RequestStreamDelegate);
                 if (mjpegMediaSubsession != null)
@@ -2060,7 +2060,7 @@ namespace Ion.Services.Media.Rtsp
                     // thread, created on board start, and swallows all exceptions.
                     if (StartListening(ServerPort))
                     {
-                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Good;
+                        Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.healthy;
                         break;
                     }
                     Thread.Sleep(2000);
@@ -2115,8 +2115,8 @@ namespace Ion.Services.Media.Rtsp
                 }
 
                 m_StartListenerFailed++;
-                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.Critical;
-                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, port.ToString(), HealthCheckErrorCode.ServicePortBind);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = Ion.Framework.HealthCheckState.critical;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, port.ToString(), HealthCheckErrorCode.network_port_conflict);
 
                 return false;
             }
@@ -2126,7 +2126,7 @@ namespace Ion.Services.Media.Rtsp
                 m_ProcessTimersThreadStopHandler = new ThreadManagerStopHandler(ProcessIncomingTcpConnectionThreadStop);
             }
 
-            Ion.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.ServicePortBind);
+            Ion.Framework.Core.HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.network_port_conflict);
             m_IncomingConnectionThreadStopped = false;
             m_IncomingConnectionThreadId = ThreadManager.GetInstance().CreateThread("RtspProcessIncomingCx", ProcessIncomingTcpConnection, true, m_ProcessTimersThreadStopHandler);
 

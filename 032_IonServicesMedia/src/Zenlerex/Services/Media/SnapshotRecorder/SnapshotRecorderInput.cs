@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
@@ -68,7 +69,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             EventManager.GetInstance().Register(this);
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = GroupId.Operator, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.enabled", IsPublic = true, ReadAccess = IonRole.User, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public override bool Enabled
         {
             get{ return base.Enabled; }
@@ -80,7 +81,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             get{ return Convert.ToInt32(m_Configuration["BoardInput"]); }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.retentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.retentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = IonRole.Superuser, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public uint RetentionTime
         {
             get
@@ -102,7 +103,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.strictretentiontime", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.strictretentiontime", ReadAccess = IonRole.Superuser, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool StrictRetentionTime
         {
             get{ return Convert.ToBoolean(m_Configuration["StrictRetentionTime"]); }
@@ -113,7 +114,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.useglobalretentiontime", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.useglobalretentiontime", ReadAccess = IonRole.Superuser, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool UseGlobalRetentionTime
         {
             get {return Convert.ToBoolean(m_Configuration["UseGlobalRetentionTime"]); }
@@ -124,7 +125,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodeenabled", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodeenabled", ReadAccess = IonRole.Superuser, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public bool BurstModeEnabled
         {
             get { return Convert.ToBoolean(m_Configuration["BurstModeEnabled"]); }
@@ -133,7 +134,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             }
         }
 
-        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodetime", MinValue= 1000, MaxValue= 100000, MeasuringUnit = "ms", ReadAccess = GroupId.Technician, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
+        [Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.burstmodetime", MinValue= 1000, MaxValue= 100000, MeasuringUnit = "ms", ReadAccess = IonRole.Superuser, HttpServiceName = "media", ServiceName = "SnapshotRecorderService")]
         public uint BurstModeTimeMs
         {
             get { return Convert.ToUInt32(m_Configuration["BurstModeTimeMs"]); }

@@ -1,3 +1,4 @@
+using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
 
@@ -155,8 +156,8 @@ namespace Ion.Services.Media.Video
         #region Attributes
 
         [PropertyAttribute(ComponentAttributeName = "#.noisereductionmode", PossibleValues = "fast,off",
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual string NoiseReductionMode
@@ -169,8 +170,8 @@ namespace Ion.Services.Media.Video
             }
         }
         [PropertyAttribute(ComponentAttributeName = "#.antibandingmode", IsAttributeActiveProperty = "IsAntiBandingModeAvailable", PossibleValues = "off,50hz,60hz,auto",
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual string AntiBandingMode
@@ -184,8 +185,8 @@ namespace Ion.Services.Media.Video
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.managedcapturerate", MeasuringUnit = "Hz", ReadOnly = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int ManagedCaptureRate
@@ -196,8 +197,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.automaticexposure",
             PossibleValues = "AutomaticExposurePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public override ExposureMode AutomaticExposure
@@ -209,8 +210,8 @@ namespace Ion.Services.Media.Video
         public string GainLevelRangeStr { get { return GainLevelRange.ToString("-"); } }
         [PropertyAttribute(ComponentAttributeName = "#.gainlevel", ReadOnly = false, PossibleValues = "GainLevelRangeStr",
             IsPossibleValuesDynamic = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public int GainLevel
@@ -247,8 +248,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.boostgainlevel", ReadOnly = false,
             MinValue = 100,
             MaxValue = 3 * 1000 + 199,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public int BoostGainLevel
@@ -260,8 +261,8 @@ namespace Ion.Services.Media.Video
         public string ExposuretimeRangeStr { get { return ExposuretimeRange.ToString("-"); } }
         [PropertyAttribute(ComponentAttributeName = "#.exposuretime", ReadOnly = false, MeasuringUnit = "ns", PossibleValues = "ExposuretimeRangeStr",
             IsPossibleValuesDynamic = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public Int64 ExposureTime
@@ -295,8 +296,8 @@ namespace Ion.Services.Media.Video
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.autolowlight", ReadOnly = false,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public bool AutoLowLight
@@ -312,8 +313,8 @@ namespace Ion.Services.Media.Video
         }
         
         [PropertyAttribute(ComponentAttributeName = "#.force25fps", ReadOnly = false,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public override bool Force25Fps
@@ -331,8 +332,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.sharpness", PossibleValues = "SharpnessRangeStr",
             IsPossibleValuesDynamic = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int Sharpness
@@ -347,8 +348,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.whitebalance", PossibleValues = "WhiteBalancePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual string WhiteBalance
@@ -364,8 +365,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.aeexposurecompensation", ReadOnly = false,
             MinValue = -12,
             MaxValue = 12,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int AEExposureCompensation
@@ -380,8 +381,8 @@ namespace Ion.Services.Media.Video
 
         [PropertyAttribute(ComponentAttributeName = "#.tonemapmode", ReadOnly = false, PossibleValues = "TonemapModePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual string TonemapMode
@@ -408,8 +409,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.tonemapshadowcontrast", ReadOnly = false,
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int TonemapShadowContrast
@@ -431,8 +432,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.tonemaphighlightcontrast", ReadOnly = false,
            MinValue = 0,
            MaxValue = 100,
-           ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-           WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+           ReadAccess = IonRole.User,
+           WriteAccess = IonRole.User,
            ServiceName = "VideoInputManagerService",
            HttpServiceName = "media")]
         public virtual int TonemapHighlightContrast
@@ -452,8 +453,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.tonemapblackpoint", ReadOnly = false,
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int TonemapBlackPoint
@@ -473,8 +474,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.tonemapwhitepoint", ReadOnly = false,
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int TonemapWhitePoint
@@ -494,8 +495,8 @@ namespace Ion.Services.Media.Video
         [PropertyAttribute(ComponentAttributeName = "#.tonemapbrightness", ReadOnly = false,
             MinValue = 0,
             MaxValue = 100,
-            ReadAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
-            WriteAccess = (AccessId.AnyAgent | AccessId.ViaSdk),
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             ServiceName = "VideoInputManagerService",
             HttpServiceName = "media")]
         public virtual int TonemapBrightness
@@ -641,7 +642,7 @@ namespace Ion.Services.Media.Video
         {
             // Only temperature-related health changes are handled. Other condition types are
             // ignored.
-            if ((type == HealthConditionType.InternalTemperature) ||
+            if ((type == HealthConditionType.Temperature) ||
                 (type == HealthConditionType.MultipleHealthConditions))
             {
                 // When the overheat flag is false, the capture rate and sensor format are written

@@ -58,8 +58,8 @@ namespace Ion.Services.Media.Video
             ComponentAttributeName = "#.imagestabilizationlevel",
             PossibleValues = "ImageStabilizationLevelPossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = AccessControlLevel.Authenticated,
-            WriteAccess = AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService"
         )]
@@ -79,8 +79,8 @@ namespace Ion.Services.Media.Video
 
         [Ion.Framework.Property(
             ComponentAttributeName = "#.spotfocus",
-            ReadAccess = AccessControlLevel.Authenticated,
-            WriteAccess = AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService"
         )]
@@ -98,8 +98,8 @@ namespace Ion.Services.Media.Video
 
         [Ion.Framework.Property(
             ComponentAttributeName = "#.spotfocusosd",
-            ReadAccess = AccessControlLevel.Authenticated,
-            WriteAccess = AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService"
         )]
@@ -123,8 +123,8 @@ namespace Ion.Services.Media.Video
         [Ion.Framework.Property(
             ComponentAttributeName = "#.spotfocusarea",
             MaxSize = 32,
-            ReadAccess = AccessControlLevel.Observer,
-            WriteAccess = AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService"
         )]

@@ -61,8 +61,8 @@ namespace Ion.Services.Media.Video
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -89,8 +89,8 @@ namespace Ion.Services.Media.Video
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]

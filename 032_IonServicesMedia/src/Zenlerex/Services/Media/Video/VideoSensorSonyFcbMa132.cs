@@ -134,8 +134,8 @@ namespace Ion.Services.Media.Video
             PossibleValues = "MirrorValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -176,8 +176,8 @@ namespace Ion.Services.Media.Video
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -203,8 +203,8 @@ namespace Ion.Services.Media.Video
             MinValue = 0,
             MaxValue = 100,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -231,8 +231,8 @@ namespace Ion.Services.Media.Video
             PossibleValues = "WhiteBalancePossibleValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -268,8 +268,8 @@ namespace Ion.Services.Media.Video
             PossibleValues = "ShutterSpeedPossibleValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -337,8 +337,8 @@ namespace Ion.Services.Media.Video
             MinValue = 0,
             MaxValue = 65535,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -368,8 +368,8 @@ namespace Ion.Services.Media.Video
             PossibleValues = "AutomaticExposurePossibleValues",
             IsPossibleValuesDynamic = true,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -399,8 +399,8 @@ namespace Ion.Services.Media.Video
                 // accepted strings.
                 return string.Format(
                     "{0},{1},{2},{3}",
-                    ExposureMode.AUTO,
-                    ExposureMode.MANUAL,
+                    ExposureMode.auto,
+                    ExposureMode.manual,
                     ExposureMode.PRIORITY_EXPOSURE_TIME,
                     ExposureMode.PRIORITY_GAIN);
             }
@@ -409,8 +409,8 @@ namespace Ion.Services.Media.Video
         [Ion.Framework.Property(
             ComponentAttributeName = "#.imagestabilization",
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]

@@ -61,8 +61,8 @@ namespace Ion.Services.Media.Video
             MinValue = 1024, 
             MaxValue = 8192,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]
@@ -85,8 +85,8 @@ namespace Ion.Services.Media.Video
             MinValue = 200,
             MaxValue = 600,
 
-            ReadAccess = Ion.Framework.AccessControlLevel.Authenticated,
-            WriteAccess = Ion.Framework.AccessControlLevel.Manage,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.Superuser,
             HttpServiceName = "media",        // restrict availability of HTTP property returns on these services
             ServiceName = "VideoInputManagerService"
         )]

@@ -124,8 +124,8 @@ namespace Ion.Services.Media.Video
         [Framework.Property(
             ComponentAttributeName = "#.noisereductionmode",
             PossibleValues = "fast,off",
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public string NoiseReductionMode
@@ -145,8 +145,8 @@ namespace Ion.Services.Media.Video
             ComponentAttributeName = "#.antibandingmode",
             IsAttributeActiveProperty = "IsAntiBandingModeAvailable",
             PossibleValues = "off,50hz,60hz,auto",
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public string AntiBandingMode
@@ -163,8 +163,8 @@ namespace Ion.Services.Media.Video
             ComponentAttributeName = "#.managedcapturerate",
             MeasuringUnit = "Hz",
             ReadOnly = true,
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public int ManagedCaptureRate
@@ -176,8 +176,8 @@ namespace Ion.Services.Media.Video
             ComponentAttributeName = "#.automaticexposure",
             PossibleValues = "AutomaticExposurePossibleValues",
             IsPossibleValuesDynamic = true,
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public override ExposureMode AutomaticExposure
@@ -188,7 +188,7 @@ namespace Ion.Services.Media.Video
 
         public static string AutomaticExposurePossibleValues
         {
-            get { return String.Format("{0},{1}", ExposureMode.Auto, ExposureMode.Manual); }
+            get { return String.Format("{0},{1}", ExposureMode.auto, ExposureMode.manual); }
         }
 
         private Framework.Helpers.Int32Range GainLevelRange
@@ -208,15 +208,15 @@ namespace Ion.Services.Media.Video
             ReadOnly = false,
             PossibleValues = "GainLevelRangeStr",
             IsPossibleValuesDynamic = true,
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public int GainLevel
         {
             get
             {
-                if (m_base.AutomaticExposure == ExposureMode.Auto)
+                if (m_base.AutomaticExposure == ExposureMode.auto)
                 {
                     GetSensorValue();
                     int value = m_SensorValueGainLevel;
@@ -243,8 +243,8 @@ namespace Ion.Services.Media.Video
             ReadOnly = false,
             MinValue = 100,
             MaxValue = 3199,
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public int BoostGainLevel
@@ -277,15 +277,15 @@ namespace Ion.Services.Media.Video
             PossibleValues = "ExposuretimeRangeStr",
             IsPossibleValuesDynamic = true,
             MeasuringUnit = "ns",
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public long ExposureTime
         {
             get
             {
-                if (m_base.AutomaticExposure == ExposureMode.Auto)
+                if (m_base.AutomaticExposure == ExposureMode.auto)
                 {
                     GetSensorValue();
                     long value = m_SensorValueExposureTime;
@@ -342,8 +342,8 @@ namespace Ion.Services.Media.Video
             ComponentAttributeName = "#.sharpness",
             PossibleValues = "SharpnessRangeStr",
             IsPossibleValuesDynamic = true,
-            ReadAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.R_USER,
-            WriteAccess = Framework.ATTRIBUTE_ACCESS_LEVEL.RW_USER,
+            ReadAccess = IonRole.User,
+            WriteAccess = IonRole.User,
             HttpServiceName = "media",
             ServiceName = "VideoInputManagerService")]
         public virtual int Sharpness
@@ -415,7 +415,7 @@ namespace Ion.Services.Media.Video
                     propNameList.AddPropertyName("AntiBandingMode");
             }
 
-            if(propNameList["AutomaticExposure"] != null && AutomaticExposure == ExposureMode.Manual)
+            if(propNameList["AutomaticExposure"] != null && AutomaticExposure == ExposureMode.manual)
             {
                 // If AE is being set to manual, we must ensure gainlevel and exposuretime are passed
                 // as well, otherwise the sensor might stay in automatic mode. If they were already in
