@@ -28,9 +28,17 @@ namespace Ion.Framework
         public static readonly string ConfigurationFile = "Ion.Framework.config";
 
         /// <summary>
-        /// Loopback port of the web server's internal channel (its watchdog requests).
+        /// Loopback port of the web server's internal channel (its watchdog requests): 48081, or
+        /// the "-http.internal" argument.
         /// </summary>
-        public static readonly int InternalWebServerChannelPort = 48081;
+        public static int InternalWebServerChannelPort
+        {
+            get
+            {
+                int port = Core.ConfigurationSettings.GetInstance().OverrideInternalWebServerPort;
+                return port != -1 ? port : 48081;
+            }
+        }
                 
         public static readonly string IonDeviceDir = "IonDevice";    
 

@@ -15,6 +15,7 @@ namespace Ion.Framework
         bool m_IsBackground;
         bool m_SendSmtp;
         MethodInfo m_Method;
+        MethodInfo m_FirstMethod;
         object m_Target;
         static readonly ConditionalWeakTable<object, List<object>> s_CombinedHandlers = new ConditionalWeakTable<object, List<object>>();
         
@@ -55,6 +56,7 @@ namespace Ion.Framework
             m_TopicName = topicName;
             m_IsBackground = isBackground;
             m_Method = handler.Method;
+            m_FirstMethod = handler.Method;
             m_Target = handler.Target;
         }
 
@@ -64,6 +66,7 @@ namespace Ion.Framework
         public EventSubscriberAttribute(string topicName, Action<object, string, EventArgs> target, Action<object, string, EventArgs> postTarget)
             : this(topicName, postTarget == null ? target : CombineHandlers(target, postTarget), false)
         {
+            m_FirstMethod = target.Method;
         }
 
         private static Action<object, string, EventArgs> CombineHandlers(Action<object, string, EventArgs> target, Action<object, string, EventArgs> postTarget)
@@ -122,6 +125,15 @@ namespace Ion.Framework
         public object Target
         {
             get { return m_Target; }
+        }
+
+        /// <summary>
+        /// The handler that runs first: the target of a subscriber built with a post handler, the
+        /// method itself otherwise (null for a decorated method).
+        /// </summary>
+        public MethodInfo FirstMethod
+        {
+            get { return m_FirstMethod; }
         }
     }
 }

@@ -5,7 +5,7 @@ namespace Ion.Framework
     /// <summary>
     /// Device manager interface
     /// </summary>
-    public interface IDeviceManager
+    public interface IDeviceManager : IService
     {
         /// <summary>
         /// Registers the device.

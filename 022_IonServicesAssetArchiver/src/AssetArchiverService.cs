@@ -6,7 +6,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Serialization;
 using Ion.Framework.Service;
 using Ion.Services.AssetArchiver.Common;
 using Ion.Services.AssetArchiver.Common.Archive;
@@ -25,7 +24,7 @@ namespace Ion.Services.AssetArchiver
     [ServiceIdentifier("AssetArchiverService")]
     [ServiceCategory("A8E4CFBB-88F2-4C3D-A9E7-3378C0E9F5A3")]
     [ServiceVersion("1.0")]
-    [HealthCheck("AssetArchiverService", "Asset Archiver Service", "internalservice", "Internal Services", HealthCheckState.Uninitialized)]
+    [HealthCheck("AssetArchiverService", "Asset Archiver Service", "internalservice", "Internal Services", HealthCheckState.initializing)]
     public class AssetArchiverService : BaseService, IEventSubscribers, IAssetArchiverService, IStorageObserver
     {
         #region Private members
@@ -98,12 +97,12 @@ namespace Ion.Services.AssetArchiver
             // false is returned.
             if (!result)
             {
-                healthCheckManager[Description.Identifier] = HealthCheckState.Faulted;
-                healthCheckManager.AddErrorCode(Description.Identifier, HealthCheckErrorCode.InitializeFailed);
+                healthCheckManager[Description.Identifier] = HealthCheckState.critical;
+                healthCheckManager.AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
             }
             else
             {
-                healthCheckManager[Description.Identifier] = HealthCheckState.OK;
+                healthCheckManager[Description.Identifier] = HealthCheckState.healthy;
             }
 
             return true; // we return true regardless since it doesn't matter for the AssetArchiveService
@@ -318,8 +317,8 @@ namespace Ion.Services.AssetArchiver
             // Faulted, Warning or Degraded, so that existing state is kept after the code is
             // added.
             var state = healthCheckManager[Description.Identifier];
-            healthCheckManager.AddErrorCode(Description.Identifier, details, HealthCheckErrorCode.FileOperationFailed);
-            if (state == HealthCheckState.Faulted || state == HealthCheckState.Warning || state == HealthCheckState.Degraded)
+            healthCheckManager.AddErrorCode(Description.Identifier, details, HealthCheckErrorCode.open_failure);
+            if (state == HealthCheckState.critical || state == HealthCheckState.degraded || state == HealthCheckState.degraded)
             {
                 healthCheckManager[Description.Identifier] = state;
             }
@@ -331,7 +330,7 @@ namespace Ion.Services.AssetArchiver
             var errorCodes = healthCheckManager.GetErrorCodes(Description.Identifier);
             // Nothing is touched unless FileOperationFailed is actually present. A null code list
             // counts as absent.
-            if (errorCodes == null || !errorCodes.Contains(HealthCheckErrorCode.FileOperationFailed))
+            if (errorCodes == null || !errorCodes.Contains(HealthCheckErrorCode.open_failure))
             {
                 return;
             }
@@ -339,8 +338,8 @@ namespace Ion.Services.AssetArchiver
             // As when setting the error, a Faulted, Warning or Degraded state read beforehand is
             // written back after the code is removed.
             var state = healthCheckManager[Description.Identifier];
-            healthCheckManager.RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.FileOperationFailed);
-            if (state == HealthCheckState.Faulted || state == HealthCheckState.Warning || state == HealthCheckState.Degraded)
+            healthCheckManager.RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.open_failure);
+            if (state == HealthCheckState.critical || state == HealthCheckState.degraded || state == HealthCheckState.degraded)
             {
                 healthCheckManager[Description.Identifier] = state;
             }

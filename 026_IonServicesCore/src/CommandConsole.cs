@@ -3036,6 +3036,9 @@ namespace Ion.Services.Core
                     if (arg.ListenSocket == null)
                     {
                         arg.ListenSocket = new Socket(arg.AddrFamily, SocketType.Stream, ProtocolType.Tcp);
+                        // One listener per family, as on Windows: on Linux an IPv6 socket also takes IPv4.
+                        if (arg.AddrFamily == AddressFamily.InterNetworkV6)
+                            arg.ListenSocket.SetSocketOption(SocketOptionLevel.IPv6, SocketOptionName.IPv6Only, true);
 
                         // Listen on specific port
                         int serverPort = c_CommandConsolePort;
@@ -3044,14 +3047,7 @@ namespace Ion.Services.Core
                         {
                             serverPort = settings.OverrideConsoleServerPort;
                         }
-                        // "-console.address" (e.g. 127.0.0.1) keeps the console on one address of its family.
-                        IPAddress bindAddress;
-                        if (!IPAddress.TryParse((settings as ConfigurationSettings)?.GetGlobalArguments("-console.address"), out bindAddress)
-                            || bindAddress.AddressFamily != arg.AddrFamily)
-                        {
-                            bindAddress = arg.AnyAddr;
-                        }
-                        arg.ListenSocket.Bind(new IPEndPoint(bindAddress, serverPort));
+                        arg.ListenSocket.Bind(new IPEndPoint(arg.AnyAddr, serverPort));
                         arg.ListenSocket.Listen(c_ConsoleListenBacklog);
                         arg.ListenSocket.Blocking = false;
                     }
@@ -3385,7 +3381,8 @@ namespace Ion.Services.Core
 
             return events.GetEnumerator();
         }
-        private struct ConsoleThreadStartInfo
+        // A class, so that Stop closes the socket the thread listens on (a struct hands the thread a copy).
+        private class ConsoleThreadStartInfo
         {
             public int ThreadId;
             public CommandConsole ConsoleObj;

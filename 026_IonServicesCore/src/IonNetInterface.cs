@@ -858,6 +858,15 @@ namespace Ion.Services.Core
             if (!ConfigChanged)
                 return;
 
+            // <networking apply="false" /> in the agent's settings: the settings are kept and the
+            // interfaces of the machine are left as they are.
+            if (!ConfigurationSettings.GetInstance().ApplyNetworking)
+            {
+                m_ParamsChanged = ParamsChanged.None;
+                Save();
+                return;
+            }
+
             // The pre-change event fires only for IPv4 addressing changes, before
             // ApplyAndSaveInternal alters the address, so listeners still see the old address.
             if ((m_ParamsChanged & (ParamsChanged.DHCPv4Enabled |

@@ -83,6 +83,30 @@ namespace Ion.Services.Core
 
         #region Constructors
         /// <summary>
+        /// Reads the board the LED tables are chosen for, creates the native LED manager, starts
+        /// with no state active and every LED off, and follows the ambient light (Dispose undoes
+        /// the last two).
+        /// </summary>
+        private LedManager()
+        {
+            m_Logger = IonLogger.GetInstance();
+            m_DisposeLock = new object();
+            m_BoardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.Local);
+            m_OemId = BoardInfoWrapper.GetOemId();
+            m_ProductId = BoardInfoWrapper.GetProductId();
+            Version version = BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.Local);
+            m_BoardVersion = new IonVersion(version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0));
+            m_UnmanagedManager = LedManagerCreateInstance();
+            m_CurrentState = new List<LedState>();
+            m_CurrentPattern = new List<LedPattern> { LedPattern.LED_PATTERN_OFF, LedPattern.LED_PATTERN_OFF, LedPattern.LED_PATTERN_OFF, LedPattern.LED_PATTERN_OFF };
+            InitializeLed1Color();
+            InitializeLed2Color();
+            InitializeLed3Color();
+            InitializeLed4Color();
+            AutoLowLightManager.GetInstance().AutoLowLightChanged += UpdateLowLight;
+        }
+
+        /// <summary>
         /// Dispose unsubscribes from the low-light event, frees the native instance once, and
         /// clears the singleton. The IntPtr.Zero check makes a second call harmless for the native
         /// handle.

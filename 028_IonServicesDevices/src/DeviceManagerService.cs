@@ -148,7 +148,7 @@ namespace Ion.Services.Devices
                 IThreadManager threadManager = ThreadManager.GetInstance();
 
                 m_StartDeviceStop = new ManualResetEvent(false);
-                m_StartDeviceThreadId = threadManager.CreateThread("StartDeviceThread", new ThreadStart(StartDeviceThread));
+                m_StartDeviceThreadId = threadManager.CreateThread("StartDeviceThread", new ThreadStart(StartDeviceThread), true);
             }
             catch (Exception ex)
             {
@@ -603,7 +603,7 @@ namespace Ion.Services.Devices
                     this.SetProperties(enabledFalse);
 
                     StopDevice(device, true);
-                    ((IDatabase)device).Remove();
+                    ((DataObject)device).Remove();
 
                     result = device.ToString();
 
@@ -1248,11 +1248,11 @@ namespace Ion.Services.Devices
                     {
                         // Device creation runs on its own thread so the event handler returns
                         // quickly.
-                        ThreadManager.GetInstance().CreateThread("CreateDevice", CreateBranoZoDevice);
+                        ThreadManager.GetInstance().CreateThread("CreateDevice", CreateBranoZoDevice, true);
                     }
                     else
                     {
-                        ThreadManager.GetInstance().CreateThread("CreateDevices", CreateRegisteredDevices);
+                        ThreadManager.GetInstance().CreateThread("CreateDevices", CreateRegisteredDevices, true);
                     }
                 }
             }

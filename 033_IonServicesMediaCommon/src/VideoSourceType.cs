@@ -19,14 +19,18 @@ namespace Ion.Services.Media.Common
         Analog = 5,
         Associative = 6,
         Capture = 7,
-        ENHANCED = 8,
         Error = 9,
-        HighBandwidthVideo = 10,
-        Reencode = 11,
+
+        // A stream asked for by its source index rather than by its type: the value
+        // VideoInputManagerService.RequestStream/ReleaseStream expects (Error), as the recorder,
+        // the RTSP server, the simple recorder and the point to point connections spell it.
+        ENHANCED = Error,
+        HighBandwidthVideo = Error,
+        Reencode = Error,
+        VIDEOSOURCE_SVGSTREAM_INDEX = Error,
         SOURCE_PICTURE = 12,
         VIDEOSOURCE_HDMIIN_INDEX = 13,
         VIDEOSOURCE_STREAM_INDEX = 14,
         VIDEOSOURCE_SVGIN_INDEX = 15,
-        VIDEOSOURCE_SVGSTREAM_INDEX = 16,
     }
 }

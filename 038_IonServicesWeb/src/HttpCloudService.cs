@@ -124,7 +124,7 @@ namespace Ion.Services.Web
             {
                 // This runs before the token check, so a missing gateway manager is reported even
                 // when "source" is absent.
-                ValidateService(m_CloudMediaGatewayManager);
+                ValidateService((IService)m_CloudMediaGatewayManager);
                 // It requires a "source" argument before it is read by indexer below.
                 ValidateToken("source", args);
                 m_CloudMediaGatewayManager.RefreshDataSourceDetails(args["source"]);
@@ -254,11 +254,11 @@ namespace Ion.Services.Web
             {
                 if (register)
                 {
-                    m_CloudManager.OnEventFired += m_GenericEventHandler;
+                    ((IService)m_CloudManager).OnEventFired += m_GenericEventHandler;
                 }
                 else
                 {
-                    m_CloudManager.OnEventFired -= m_GenericEventHandler;
+                    ((IService)m_CloudManager).OnEventFired -= m_GenericEventHandler;
                 }
             }
 
@@ -266,11 +266,11 @@ namespace Ion.Services.Web
             {
                 if (register)
                 {
-                    m_CloudMediaGatewayManager.OnEventFired += m_GenericEventHandler;
+                    ((IService)m_CloudMediaGatewayManager).OnEventFired += m_GenericEventHandler;
                 }
                 else
                 {
-                    m_CloudMediaGatewayManager.OnEventFired -= m_GenericEventHandler;
+                    ((IService)m_CloudMediaGatewayManager).OnEventFired -= m_GenericEventHandler;
                 }
             }
 
@@ -278,11 +278,11 @@ namespace Ion.Services.Web
             {
                 if (register)
                 {
-                    m_AlriTraCloudService.OnEventFired += m_GenericEventHandler;
+                    ((IService)m_AlriTraCloudService).OnEventFired += m_GenericEventHandler;
                 }
                 else
                 {
-                    m_AlriTraCloudService.OnEventFired -= m_GenericEventHandler;
+                    ((IService)m_AlriTraCloudService).OnEventFired -= m_GenericEventHandler;
                 }
             }
 
@@ -386,7 +386,7 @@ namespace Ion.Services.Web
                     0 == String.Compare("cloud", component.Name, true, System.Globalization.CultureInfo.InvariantCulture))
                 {
                     // Validate service
-                    ValidateService(m_CloudManager);
+                    ValidateService((IService)m_CloudManager);
 
                     // One transaction per service group is created lazily on the first matching
                     // component. All matching components join it, so the action reaches the
@@ -403,7 +403,7 @@ namespace Ion.Services.Web
 
             if (null != t)
             {
-                return ExecuteTransactionalConfigurationAction(t, action, m_CloudManager);
+                return ExecuteTransactionalConfigurationAction(t, action, (IService)m_CloudManager);
             }
 
             return String.Empty;
@@ -420,7 +420,7 @@ namespace Ion.Services.Web
                     System.Globalization.CultureInfo.InvariantCulture))
                 {
                     // Validate service
-                    ValidateService(m_AlriTraCloudService);
+                    ValidateService((IService)m_AlriTraCloudService);
 
                     if (null == t)
                     {
@@ -433,7 +433,7 @@ namespace Ion.Services.Web
 
             if (null != t)
             {
-                return ExecuteTransactionalConfigurationAction(t, action, m_AlriTraCloudService);
+                return ExecuteTransactionalConfigurationAction(t, action, (IService)m_AlriTraCloudService);
             }
 
             return String.Empty;
@@ -476,7 +476,7 @@ namespace Ion.Services.Web
                 }
 
                 // Validate service
-                ValidateService(m_CloudMediaGatewayManager);
+                ValidateService((IService)m_CloudMediaGatewayManager);
 
                 if (null == t)
                 {
@@ -488,7 +488,7 @@ namespace Ion.Services.Web
 
             if (null != t)
             {
-                return ExecuteTransactionalConfigurationAction(t, action, m_CloudMediaGatewayManager);
+                return ExecuteTransactionalConfigurationAction(t, action, (IService)m_CloudMediaGatewayManager);
             }
 
             return String.Empty;

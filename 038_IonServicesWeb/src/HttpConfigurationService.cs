@@ -240,7 +240,7 @@ namespace Ion.Services.Web
 				throw new IonException("E_NOT_AUTHORIZED");
 
 			ValidateService(m_SystemService);
-			ValidateSecurity(args, IonRole.ION_ROLE_SETTINGS_READ_WRITE);
+			ValidateSecurity(args, IonRole.Administrator);
 
 			bool resetNetwork = false;
 			// The flag is optional and defaults to false; a value that is present but not a
@@ -295,7 +295,7 @@ namespace Ion.Services.Web
 				throw new IonException("E_NOT_AUTHORIZED");
 
 			ValidateService(m_SystemService);
-			ValidateSecurity(args, IonRole.ION_ROLE_SETTINGS_READ_WRITE);
+			ValidateSecurity(args, IonRole.Administrator);
 
 			bool resetNetwork = false;
 			bool eraseUserData = false;
@@ -309,7 +309,7 @@ namespace Ion.Services.Web
 			// above, and the check happens before the value is parsed.
 			if (args["eraseuserdata"] != null)
 			{
-				ValidateSecurity(args, IonRole.ION_ROLE_FACTORY);
+				ValidateSecurity(args, IonRole.System);
 				if (!Boolean.TryParse(args["eraseuserdata"], out eraseUserData))
 				{
 					throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
@@ -379,14 +379,14 @@ namespace Ion.Services.Web
 		public string Configuration(HttpContext context, HttpRequestArgs args)
 		{
 			//validate the user role
-			ValidateSecurity(args, IonRole.ION_ROLE_FACTORY);
+			ValidateSecurity(args, IonRole.System);
 
 			lock (m_LockService)
 			{
 				// Only GET returns the file; any other method gets an empty string.
 				if (string.Compare(context.Request.Method, "get", true) == 0)
 				{
-					return File.ReadAllText(Troubleshooting.GetInstance().GetConfiguration(ConfigurationFilter.Public));
+					return File.ReadAllText(Troubleshooting.GetInstance().GetConfiguration(ConfigurationFilter.@public));
 				}
 			}
 			return string.Empty;

@@ -79,7 +79,7 @@ namespace Ion.Services.Web
 
                 device = m_DeviceManager.RegisterGenericDevice(args["name"], args["description"], streamuri, args["username"], args["password"]);
             }
-            else if (protocol == DeviceProtocol.Onvif)
+            else if (protocol == DeviceProtocol.OnVif)
             {
                 ValidateToken("host", args);
                 ValidateToken("port", args);

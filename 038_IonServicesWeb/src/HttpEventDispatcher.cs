@@ -1,11 +1,6 @@
 using Ion.Framework.Http;
-using Ion.Framework.IO;
 using Ion.Framework.Logging;
-using Ion.Framework.Serialize;
 using Ion.Services.Core;
-using Wor = Ion.Soap.Common.Wor;
-using WsNotification = Ion.Soap.Common.WsNotification;
-using WsSecurity = Ion.Soap.Common.WsSecurity;
 
 namespace Ion.Services.Web
 {

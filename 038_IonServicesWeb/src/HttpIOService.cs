@@ -18,6 +18,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO.Pipelines;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Transactions;
 using System.Xml.Linq;
@@ -180,7 +181,7 @@ namespace Ion.Services.Web
                     return string.Empty;
 
                 ValidateService((IService)m_PtzManager);
-                ValidateSecurity(args, IonRole.Operator);
+                ValidateSecurity(args, IonRole.User);
                 ValidateToken("source", args);
                 ValidateToken("command", args);
 
@@ -243,23 +244,23 @@ namespace Ion.Services.Web
                         {
                             // The sign picks the direction and the magnitude is kept as the speed,
                             // e.g. pan=-30 becomes Left with speed 30 and pan=0 becomes PanStop.
-                            if (pan > 0) command |= PtzMoveCommand.Right;
+                            if (pan > 0) command |= PtzMoveCommand.RightStart;
                             else if (pan < 0)
                             {
-                                command |= PtzMoveCommand.Left;
+                                command |= PtzMoveCommand.LeftStart;
                                 pan = pan * -1;
                             }
-                            else command |= PtzMoveCommand.PanStop;
+                            else command |= PtzMoveCommand.LeftStop | PtzMoveCommand.RightStop;
                         }
                         if (tiltGiven == true)
                         {
-                            if (tilt > 0) command |= PtzMoveCommand.Up;
+                            if (tilt > 0) command |= PtzMoveCommand.UpStart;
                             else if (tilt < 0)
                             {
-                                command |= PtzMoveCommand.Down;
+                                command |= PtzMoveCommand.DownStart;
                                 tilt = tilt * -1;
                             }
-                            else command |= PtzMoveCommand.TiltStop;
+                            else command |= PtzMoveCommand.UpStop | PtzMoveCommand.DownStop;
                         }
                         if (zoomGiven == true)
                         {
@@ -282,13 +283,13 @@ namespace Ion.Services.Web
                         // moves.
                         foreach (string val in args["subcommand"].Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
                         {
-                            if (EnumUtil.EnumTryParse<PtzMoveCommand>(val, ref moveCommand) == true)
+                            if (EnumUtil.EnumTryParse<PtzMoveCommand>(val, out moveCommand) == true)
                                 command |= moveCommand;
                             else
                                 throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
                         }
 
-                        m_PtzManager.Move(sourceName, command, pan, tilt, duration);
+                        m_PtzManager.Move(sourceName, command, pan, tilt, duration, PtzZoomCommand.none, 0);
                     }
                 }
                 else if (string.Compare(args["command"], m_PtzSetHome) == 0)
@@ -301,14 +302,14 @@ namespace Ion.Services.Web
                 }
                 else if (string.Compare(args["command"], m_PtzIris) == 0)
                 {
-                    if (EnumUtil.EnumTryParse<PtzIrisCommand>(args["subcommand"], ref irisCommand) == false)
+                    if (EnumUtil.EnumTryParse<PtzIrisCommand>(args["subcommand"], out irisCommand) == false)
                         throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
 
-                    m_PtzManager.Iris(sourceName, irisCommand);
+                    ((IImagingControl)m_PtzManager).Iris(sourceName, irisCommand);
                 }
                 else if (string.Compare(args["command"], m_PtzFocus) == 0)
                 {
-                    if (EnumUtil.EnumTryParse<PtzFocusCommand>(args["subcommand"], ref focusCommand) == false)
+                    if (EnumUtil.EnumTryParse<PtzFocusCommand>(args["subcommand"], out focusCommand) == false)
                         throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
 
                     int focus = 0;
@@ -322,7 +323,7 @@ namespace Ion.Services.Web
                     {
                         focus = Convert.ToInt32(args["speed"]);
                     }
-                    m_PtzManager.Focus(sourceName, focusCommand, focus);
+                    ((IImagingControl)m_PtzManager).Focus(sourceName, focusCommand, focus);
                 }
                 else if (string.Compare(args["command"], m_PtzZoom) == 0)
                 {
@@ -332,30 +333,30 @@ namespace Ion.Services.Web
                     {
                         focus = Convert.ToInt32(args["zoom"]);
                     }
-                    if (EnumUtil.EnumTryParse<PtzZoomCommand>(args["subcommand"], ref zoomCommand) == false)
+                    if (EnumUtil.EnumTryParse<PtzZoomCommand>(args["subcommand"], out zoomCommand) == false)
                         throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
 
                     m_PtzManager.Zoom(sourceName, zoomCommand, focus);
                 }
                 else if (string.Compare(args["command"], m_PtzAutoFocusOn) == 0)
                 {
-                    m_PtzManager.AutoFocusOn(sourceName);
+                    ((IImagingControl)m_PtzManager).AutoFocusOn(sourceName);
                 }
                 else if (string.Compare(args["command"], m_PtzAutoFocusOff) == 0)
                 {
-                    m_PtzManager.AutoFocusOff(sourceName);
+                    ((IImagingControl)m_PtzManager).AutoFocusOff(sourceName);
                 }
                 else if (string.Compare(args["command"], m_PtzTriggerFocus) == 0)
                 {
-                    m_PtzManager.TriggerFocus(sourceName);
+                    ((IImagingControl)m_PtzManager).TriggerFocus(sourceName);
                 }
                 else if (string.Compare(args["command"], m_PtzAutoIrisOn) == 0)
                 {
-                    m_PtzManager.AutoIrisOn(sourceName);
+                    ((IImagingControl)m_PtzManager).AutoIrisOn(sourceName);
                 }
                 else if (string.Compare(args["command"], m_PtzAutoIrisOff) == 0)
                 {
-                    m_PtzManager.AutoIrisOff(sourceName);
+                    ((IImagingControl)m_PtzManager).AutoIrisOff(sourceName);
                 }
                 else if (string.Compare(args["command"], m_PtzKeyPad) == 0)
                 {
@@ -367,7 +368,7 @@ namespace Ion.Services.Web
 
                     foreach (string val in args["subcommand"].Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
                     {
-                        if (EnumUtil.EnumTryParse<PtzKeyPadCommand>(val, ref keyPadValue) == true)
+                        if (EnumUtil.EnumTryParse<PtzKeyPadCommand>(val, out keyPadValue) == true)
                             keyInput.Add(keyPadValue);
                         else
                             throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
@@ -389,7 +390,7 @@ namespace Ion.Services.Web
                 {
                     ValidateToken("subcommand", args);
 
-                    if (EnumUtil.EnumTryParse<PtzCameraType>(args["subcommand"], ref cameraType) == false)
+                    if (EnumUtil.EnumTryParse<PtzCameraType>(args["subcommand"], out cameraType) == false)
                         throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
 
                     m_PtzManager.SetCameraType(sourceName, cameraType);
@@ -581,7 +582,7 @@ namespace Ion.Services.Web
                     int id = -1;
                     int speed = 0;
 
-                    if (EnumUtil.EnumTryParse<PtzAnalogDirection>(args["direction"], ref direction) == false)
+                    if (EnumUtil.EnumTryParse<PtzAnalogDirection>(args["direction"], out direction) == false)
                         throw new IonException(Ion.Framework.LocalizableResourceConstants.E_REQUEST_INVALID_QUERYSTRING, HttpStatusCode.BadRequest);
 
                     if (int.TryParse(args["id"], out id) == false)
@@ -646,7 +647,7 @@ namespace Ion.Services.Web
                 return string.Empty;
 
             ValidateService((IService)m_PtzManager);
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             ValidateToken("source", args);
 
             if (m_PtzManager == null)
@@ -793,7 +794,7 @@ namespace Ion.Services.Web
                 return string.Empty;
 
             ValidateService((IService)m_PtzManager);
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             ValidateToken("source", args);
 
             if (m_PtzManager == null)
@@ -817,7 +818,7 @@ namespace Ion.Services.Web
                     return string.Empty;
 
                 ValidateService((IService)m_PtzManager);
-                ValidateSecurity(args, IonRole.Operator);
+                ValidateSecurity(args, IonRole.User);
                 ValidateToken("source", args);
 
                 if (m_PtzManager == null)
@@ -850,7 +851,7 @@ namespace Ion.Services.Web
                     return string.Empty;
 
                 ValidateService((IService)m_PtzManager);
-                ValidateSecurity(args, IonRole.Operator);
+                ValidateSecurity(args, IonRole.User);
                 ValidateToken("mode", args);
 
                 if (m_PtzManager == null)
@@ -877,7 +878,7 @@ namespace Ion.Services.Web
                 return string.Empty;
 
             ValidateService((IService)m_VideoInputManager);
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             ValidateToken("source", args);
 
             if (m_PtzManager == null)
@@ -1112,7 +1113,7 @@ namespace Ion.Services.Web
             out II2cBus bus, out byte slaveAdd, out bool reg16bits)
         {
             ValidateService(m_I2cBusManager);
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             ValidateToken("busId", args);
 
             string busId = AltetixProtocolHandler.GetComponentName(args["busid"]);
@@ -1225,13 +1226,13 @@ namespace Ion.Services.Web
                     if (reg16bits)
                     {
                         List<ushort> regContent = null;
-                        rRes = bus.ReadRegister(slaveAdd, regNum, count, ref regContent);
+                        rRes = bus.ReadRegister(slaveAdd, regNum, count, out regContent);
                         contentBlock = string.Join(",", regContent.ToArray().Select(s => "0x" + s.ToString("X4")));
                     }
                     else
                     {
                         List<byte> regContent = null;
-                        rRes = bus.ReadRegister(slaveAdd, regNum, count, ref regContent);
+                        rRes = bus.ReadRegister(slaveAdd, regNum, count, out regContent);
                         contentBlock = string.Join(",", regContent.ToArray().Select(s => "0x" + s.ToString("X2")));
                     }
 
@@ -1297,9 +1298,9 @@ namespace Ion.Services.Web
             if (m_PtzManager != null)
             {
                 if (register)
-                    m_PtzManager.OnEventFired += m_GenericEventHandler;
+                    ((IService)m_PtzManager).OnEventFired += m_GenericEventHandler;
                 else
-                    m_PtzManager.OnEventFired -= m_GenericEventHandler;
+                    ((IService)m_PtzManager).OnEventFired -= m_GenericEventHandler;
             }
 
             if (m_PtzKeyboardManager != null)
@@ -1413,7 +1414,7 @@ namespace Ion.Services.Web
             {
                 if (component.Name.StartsWith("payload", true, CultureInfo.InvariantCulture))
                 {
-                    ValidateService(m_PayloadManager);
+                    ValidateService((IService)m_PayloadManager);
 
                     if (tx == null)
                         tx = new HttpTransaction(args);
@@ -1423,7 +1424,7 @@ namespace Ion.Services.Web
             }
 
             if (tx != null)
-                return ExecuteTransactionalConfigurationAction(tx, action, m_PayloadManager);
+                return ExecuteTransactionalConfigurationAction(tx, action, (IService)m_PayloadManager);
 
             return string.Empty;
         }
@@ -1520,7 +1521,7 @@ namespace Ion.Services.Web
                     if (ProductManager.GetInstance().IsFeatureSupported("ptz").GetValueOrDefault() == false)
                         return string.Empty;
 
-                    ValidateService(m_PtzManager);
+                    ValidateService((IService)m_PtzManager);
 
                     if (tx == null)
                         tx = new HttpTransaction(args);
@@ -1530,7 +1531,7 @@ namespace Ion.Services.Web
             }
 
             if (tx != null)
-                return ExecuteTransactionalConfigurationAction(tx, action, m_PtzManager);
+                return ExecuteTransactionalConfigurationAction(tx, action, (IService)m_PtzManager);
 
             return string.Empty;
         }

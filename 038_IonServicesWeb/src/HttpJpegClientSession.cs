@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
-using AsfFileParser;
+using Ion.Framework.AsfFileParser;
 using Ion.Services.Media.Video;
 
 namespace Ion.Services.Web

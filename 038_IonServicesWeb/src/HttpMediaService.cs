@@ -144,11 +144,11 @@ namespace Ion.Services.Web
             // validate the credentials for the session.
             if (OnVifHelper.GetInstance() == null)
             {
-                this.ValidateSecurity(args, IonRole.Guest);
+                this.ValidateSecurity(args, IonRole.User);
             }
             else if (OnVifHelper.GetMediaInstance().IsOnVifSnapshotSourceExpired(source))
             {
-                this.ValidateSecurity(args, IonRole.Guest);
+                this.ValidateSecurity(args, IonRole.User);
             }
 
             // Identify the source port
@@ -194,7 +194,7 @@ namespace Ion.Services.Web
                     if (onVifJpegImageRetreived)
                     {
                         //portmgr enable for jpeg
-                        m_VideoInputManager.RequestStream(source, VideoSourceType.Jpeg, 0);
+                        m_VideoInputManager.RequestStream(source, VideoSourceType.mjpeg, 0);
 
                         // Open a JPEG stream
                         session = new HttpJpegClientSession(1 /* Queue size*/, m_VideoInputManager.GetJpegMaxFrameSize(source) /* Frame size*/);
@@ -244,7 +244,7 @@ namespace Ion.Services.Web
                     session.Stop();
                     session.Dispose();
 
-                    m_VideoInputManager.ReleaseStream(source, VideoSourceType.Jpeg, 0);
+                    m_VideoInputManager.ReleaseStream(source, VideoSourceType.mjpeg, 0);
                 }
             }
 
@@ -261,7 +261,7 @@ namespace Ion.Services.Web
         {
             //Perform validation on the right to start an mjpeg
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             //Validate the source
             this.ValidateToken("source", args);
@@ -305,7 +305,7 @@ namespace Ion.Services.Web
                 else
                 {
                     //portmgr enable for jpeg
-                    m_VideoInputManager.RequestStream(source, VideoSourceType.Jpeg, 0);
+                    m_VideoInputManager.RequestStream(source, VideoSourceType.mjpeg, 0);
 
                     // Http response meta
                     args.ResponseFormat = ResponseFormat.multipartmjpeg;
@@ -435,7 +435,7 @@ namespace Ion.Services.Web
                     client.UnmanagedInstance = IntPtr.Zero;
 
                     // Release the concurrent stream for MJPEG
-                    m_VideoInputManager.ReleaseStream(client.Source, VideoSourceType.Jpeg, 0);
+                    m_VideoInputManager.ReleaseStream(client.Source, VideoSourceType.mjpeg, 0);
 
                     m_Logger.Log(TraceModule.TRCMOD_HTTP, TraceLevel.TRCLVL_VERBOSE, "Request for MJPEG stream for: " + client.Source + " has been closed");
                 }
@@ -561,7 +561,7 @@ namespace Ion.Services.Web
         {
             // Make sure the needed service is present
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the param
             this.ValidateToken("source", args);
@@ -595,7 +595,7 @@ namespace Ion.Services.Web
         {
             // Make sure the needed services are present
             this.ValidateService((IService)m_DisplayManager);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("start", args);
@@ -662,7 +662,7 @@ namespace Ion.Services.Web
 
             // Make sure the needed services are present
             this.ValidateService((IService)m_AudioOutputManager);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("start", args);
@@ -723,7 +723,7 @@ namespace Ion.Services.Web
         {
             // Make sure the needed service is present
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the source
             this.ValidateToken("source", args);
@@ -752,7 +752,7 @@ namespace Ion.Services.Web
 
             // Make sure the needed service is present
             this.ValidateService((IService)m_JpegUploadService);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             string resultCode;
             string resultParam;
@@ -775,7 +775,7 @@ namespace Ion.Services.Web
         {
             // Make sure the needed service is present
             this.ValidateService((IService)m_DisplayManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("output", args);
@@ -797,7 +797,7 @@ namespace Ion.Services.Web
         {
             // Make sure the needed service is present
             this.ValidateService((IService)m_DisplayManager);
-            this.ValidateSecurity(args, IonRole.SystemAdmin);
+            this.ValidateSecurity(args, IonRole.Administrator);
 
             // Validate the parameters
             this.ValidateToken("output", args);
@@ -820,7 +820,7 @@ namespace Ion.Services.Web
 
         public string GetSelectedTileSnapshot(HttpContext context, HttpRequestArgs args)
         {
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             byte[] image;
             if ((this.m_SelectedTileThumbnail == null) || (this.m_SelectedTileThumbnail.Length == 0))
@@ -844,7 +844,7 @@ namespace Ion.Services.Web
 
         public string SetSelectedTileSnapshot(HttpContext context, HttpRequestArgs args)
         {
-            this.ValidateSecurity(args, IonRole.SystemAdmin);
+            this.ValidateSecurity(args, IonRole.Administrator);
 
             using (BinaryReader reader = new BinaryReader(context.Request.Body))
             {
@@ -867,7 +867,7 @@ namespace Ion.Services.Web
         {
             StringBuilder returning = new StringBuilder();
 
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             returning.AppendLine("<medialibrary>");
             try
@@ -923,7 +923,7 @@ namespace Ion.Services.Web
 
         public string AddMediaLibraryFile(HttpContext context, HttpRequestArgs args)
         {
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             StringBuilder returning = new StringBuilder();
             string fileName = "";
@@ -1034,7 +1034,7 @@ namespace Ion.Services.Web
 
         public string DeleteMediaLibraryFile(HttpContext context, HttpRequestArgs args)
         {
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("file", args);
@@ -1082,7 +1082,7 @@ namespace Ion.Services.Web
         public string TriggerAutoFocus(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the source
             this.ValidateToken("source", args);
@@ -1101,7 +1101,7 @@ namespace Ion.Services.Web
         public string TriggerAutoWhiteBalance(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the source
             this.ValidateToken("source", args);
@@ -1119,7 +1119,7 @@ namespace Ion.Services.Web
         public string TriggerImageCalibration(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the source
             this.ValidateToken("source", args);
@@ -1134,7 +1134,7 @@ namespace Ion.Services.Web
         public string DeleteCalibration(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Admin);
+            this.ValidateSecurity(args, IonRole.Administrator);
 
             // Validate the source
             this.ValidateToken("source", args);
@@ -1151,7 +1151,7 @@ namespace Ion.Services.Web
         public string TestDataSourceConnection(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_DisplayManager);
-            this.ValidateSecurity(args, IonRole.Viewer);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the datasource
             this.ValidateToken("datasource", args);
@@ -1169,7 +1169,7 @@ namespace Ion.Services.Web
         public string SelectUITile(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_UIController);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the tile
             this.ValidateToken("tile", args);
@@ -1190,7 +1190,7 @@ namespace Ion.Services.Web
         public string SendPtzCommandToUITile(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_UIController);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("tile", args);
@@ -1221,7 +1221,7 @@ namespace Ion.Services.Web
         public string GetPresetsForUITile(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_UIController);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("tile", args);
@@ -1245,7 +1245,7 @@ namespace Ion.Services.Web
         public string GoToPresetForUITile(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_UIController);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("tile", args);
@@ -1269,7 +1269,7 @@ namespace Ion.Services.Web
         public string SetPresetForUITile(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_UIController);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("tile", args);
@@ -1302,7 +1302,7 @@ namespace Ion.Services.Web
         public string RemovePresetForUITile(HttpContext context, HttpRequestArgs args)
         {
             this.ValidateService((IService)m_UIController);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate the parameters
             this.ValidateToken("tile", args);
@@ -1344,7 +1344,7 @@ namespace Ion.Services.Web
             }
 
             // Otherwise this is the master and we handle normally...
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             this.ValidateToken("sources", args);
 
@@ -1512,7 +1512,7 @@ namespace Ion.Services.Web
 
         private void WriteClipElement(XmlWriter xml, VideoTimeRange clip, int currentId, IArchiveIndex index, string scheme, string host, bool showNames, bool includeMeta, bool includeWearer)
         {
-            bool locked = (clip.LockState & VideoArchiveLockState.Event) == VideoArchiveLockState.Event;
+            bool locked = (clip.LockState & Ion.Framework.VideoArchive.LockState.RecorderLocked) == Ion.Framework.VideoArchive.LockState.RecorderLocked;
 
             var clipStart = clip.Start.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
             var clipEnd = locked ? "" : clip.End.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
@@ -1529,7 +1529,7 @@ namespace Ion.Services.Web
             if (showNames)
             {
                 var basePath = index.ArchiveBasePathList.FirstOrDefault(b => clip.FullPath.StartsWith(b));
-                var baseUrl = clip.FullPath.Replace(basePath, "").Replace(clip.File, HttpUtility.UrlEncode(clip.File)).Replace("\\", "/");
+                var baseUrl = clip.FullPath.Replace(basePath, "").Replace(clip.File, System.Web.HttpUtility.UrlEncode(clip.File)).Replace("\\", "/");
 
                 xml.WriteString(scheme + "://" + host + "/mediastore" + baseUrl);
             }
@@ -1642,7 +1642,7 @@ namespace Ion.Services.Web
             // Make sure the needed service is present
             this.ValidateService(m_Recorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             string clipPath = args["clip"];
 
@@ -1747,7 +1747,7 @@ namespace Ion.Services.Web
             // Make sure the needed service is present
             this.ValidateService(m_Recorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             string clipPath = args["clip"];
 
@@ -1853,7 +1853,7 @@ namespace Ion.Services.Web
             // Make sure the needed service is present
             this.ValidateService(m_Recorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             string clipPath = args["clip"];
 
@@ -1958,7 +1958,7 @@ namespace Ion.Services.Web
 
             this.ValidateService(m_Recorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate and extract the parameter
             string sources = args["sources"];
@@ -1997,7 +1997,7 @@ namespace Ion.Services.Web
 
             this.ValidateService(m_Recorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             // Validate and extract the parameter
             string sources = args["sources"];
@@ -2040,7 +2040,7 @@ namespace Ion.Services.Web
             }
 
             this.ValidateService(m_Recorder);
-            this.ValidateSecurity(args, IonRole.Guest);
+            this.ValidateSecurity(args, IonRole.User);
 
             //Validate args
             this.ValidateToken("alarmuniqueid", args);
@@ -2101,7 +2101,7 @@ namespace Ion.Services.Web
             }
             this.ValidateService((IService)m_SnapshotRecorder);
             this.ValidateService((IService)m_VideoInputManager);
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             this.ValidateToken("sources", args);
 
@@ -2278,7 +2278,7 @@ namespace Ion.Services.Web
                                 if (currentFile.FullPath.StartsWith(currentBaseUrl))
                                 {
                                     url = currentFile.FullPath.Replace(currentBaseUrl, "");
-                                    url = url.Replace(currentFile.File, HttpUtility.UrlEncode(currentFile.File));
+                                    url = url.Replace(currentFile.File, System.Web.HttpUtility.UrlEncode(currentFile.File));
                                     url = String.Format("{0}://{1}/snapshotstore{2}", httpScheme, ip, url);
                                     url = url.Replace("\\", "/");
                                     break;
@@ -2339,7 +2339,7 @@ namespace Ion.Services.Web
             // Make sure the needed service is present
             this.ValidateService((IService)m_SnapshotRecorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             string[] lockedList;
             string snapshot = args["snapshot"];
@@ -2437,7 +2437,7 @@ namespace Ion.Services.Web
             // Make sure the needed service is present
             this.ValidateService((IService)m_SnapshotRecorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             string[] unlockedList;
             string snapshot = args["snapshot"];
@@ -2536,7 +2536,7 @@ namespace Ion.Services.Web
             // Make sure the needed service is present
             this.ValidateService((IService)m_SnapshotRecorder);
 
-            this.ValidateSecurity(args, IonRole.Restricted);
+            this.ValidateSecurity(args, IonRole.User);
 
             string[] deletedList;
             string snapshot = args["snapshot"];
@@ -2725,11 +2725,11 @@ namespace Ion.Services.Web
             {
                 if (register)
                 {
-                    m_OnVifService.OnEventFired += new EventManager.EventHandlerDelegate(m_GenericEventHandler);
+                    m_OnVifService.OnEventFired += new GenericEventHandler(m_GenericEventHandler);
                 }
                 else
                 {
-                    m_OnVifService.OnEventFired -= new EventManager.EventHandlerDelegate(m_GenericEventHandler);
+                    m_OnVifService.OnEventFired -= new GenericEventHandler(m_GenericEventHandler);
                 }
             }
         }

@@ -112,7 +112,7 @@ namespace Ion.Services.Web
             // other requests go through the transactional path.
             if (args.HttpComponentList.Count == 1 && args.HttpComponentList[0].FullName == "user")
             {
-                ValidateSecurity(args, IonRole.Admin);
+                ValidateSecurity(args, IonRole.Administrator);
                 IList userList = m_AccessControl.GetUsers();
                 var message = new StringBuilder();
                 foreach (IUser user in userList)
@@ -149,7 +149,7 @@ namespace Ion.Services.Web
         string Execute(HttpContext context, HttpRequestArgs args, string action)
         {
             var returnResult = new StringBuilder();
-            returnResult.Append(ExecuteRequestForService(context, args, action, m_AccessControl, "security"));
+            returnResult.Append(ExecuteRequestForService(context, args, action, (IService)m_AccessControl, "security"));
 
             if (args.RequestOutputFormat == ResquestOutputFormat.xml)
             {
@@ -221,7 +221,7 @@ namespace Ion.Services.Web
         public string Users(HttpContext context, HttpRequestArgs args)
         {
             // Check our security.
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             IList userList = m_AccessControl.GetUsers();
             var message = new StringBuilder();
@@ -259,7 +259,7 @@ namespace Ion.Services.Web
         public string Roles(HttpContext context, HttpRequestArgs args)
         {
             // Check our security.
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             IList roleList = m_AccessControl.GetRoles();
 
@@ -287,7 +287,7 @@ namespace Ion.Services.Web
         public string AddUser(HttpContext context, HttpRequestArgs args)
         {
             // Check our security.
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             string payload = args.Payload;
 
@@ -331,7 +331,7 @@ namespace Ion.Services.Web
         public string RemoveUser(HttpContext context, HttpRequestArgs args)
         {
             // Check our security.
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             string payload = args.Payload;
 
@@ -447,7 +447,7 @@ namespace Ion.Services.Web
                 //when password is changed for another user that is not current user check USER_ADMIN role
                 if (isSecurityInitialized && userXml.Attribute("name").Value != currentUser.Identity.Name)
                 {
-                    ValidateSecurity(args, IonRole.Admin);
+                    ValidateSecurity(args, IonRole.Administrator);
                 }
                 IAccessControlPasswordChangeInfo userAccount = new PasswordChangeInfo() { UserName = userXml.Attribute("name").Value, NewPassword = userXml.Attribute("password").Value };
                 passwordChange.Add(userAccount);
@@ -466,7 +466,7 @@ namespace Ion.Services.Web
         public string ChangeSystemPassphrase(HttpContext context, HttpRequestArgs args)
         {
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             string payload = args.Payload;
 
@@ -483,7 +483,7 @@ namespace Ion.Services.Web
         public string GetAccesControlHash(HttpContext context, HttpRequestArgs args)
         {
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             //check that request is made over SSL
             if (!(context.Response.ResponseStream is HttpServer.HttpSslStream))
@@ -498,7 +498,7 @@ namespace Ion.Services.Web
         {
             //check security
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             //check that request is made over SSL
             if (!(context.Response.ResponseStream is HttpServer.HttpSslStream))
@@ -540,7 +540,7 @@ namespace Ion.Services.Web
         {
             //check security
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             try
             {
@@ -559,7 +559,7 @@ namespace Ion.Services.Web
 
         public string GenerateCertificateSigningRequest(HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             try
             {
@@ -623,7 +623,7 @@ namespace Ion.Services.Web
         {
             //check security
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             int numCert = m_UserCertManager.GetCertificates().Count(cert => !cert.IsAutoGenerated);
             if (numCert >= m_UserCertManager.MaxCertificateCount)
@@ -787,7 +787,7 @@ namespace Ion.Services.Web
         {
             //check security
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             try
             {
@@ -821,7 +821,7 @@ namespace Ion.Services.Web
         {
             //check security
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             try
             {
@@ -895,7 +895,7 @@ namespace Ion.Services.Web
         {
             //check security
             // Check our security
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
 
             try
             {
@@ -923,7 +923,7 @@ namespace Ion.Services.Web
 
         public string SecurityKey(HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Admin);
+            ValidateSecurity(args, IonRole.Administrator);
             ValidateToken("key", args);
 
             // Stores result

@@ -18,7 +18,30 @@ namespace Ion.Services.Web
   public abstract class HttpService : IEventHandler
   {
     #region Constructor
+    /// <summary>
+    /// The service is known by the identifier its class declares ([ServiceIdentifier]); the
+    /// parameter actions every service answers are routed to the overridable methods, and the
+    /// subclasses add their own targets to VTable.
+    /// </summary>
+    protected HttpService()
+    {
+      ServiceIdentifierAttribute identifier = (ServiceIdentifierAttribute)Attribute.GetCustomAttribute(GetType(), typeof(ServiceIdentifierAttribute));
+      m_UniqueId = identifier != null ? identifier.Identifier : GetType().Name;
+      m_LockService = new object();
+      m_GenericSubscriber = new GenericSubscriber(this);
+      m_GenericEventHandler = new GenericEventHandler(m_GenericSubscriber.OnEventFired);
 
+      VTable = new Dictionary<string, Func<HttpContext, HttpRequestArgs, string>>();
+      VTable.Add(HttpConfigurationTargetConstants.ParamList, ParamList);
+      VTable.Add(HttpConfigurationTargetConstants.SetParams, SetParams);
+      VTable.Add(HttpConfigurationTargetConstants.SaveParams, SaveParams);
+      VTable.Add(HttpConfigurationTargetConstants.ReloadParams, ReloadParams);
+      m_VTable = new Dictionary<string, Delegate>();
+      foreach (KeyValuePair<string, Func<HttpContext, HttpRequestArgs, string>> action in VTable)
+      {
+        m_VTable.Add(action.Key, action.Value);
+      }
+    }
     #endregion
 
     #region Data member

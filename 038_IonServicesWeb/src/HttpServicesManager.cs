@@ -74,6 +74,15 @@ namespace Ion.Services.Web
         if (registerForEvents)
         {
           httpService.ProcessEventRegistration(true);
+
+          // The event topics the service lists in code (IEventSubscribers) reach it through the
+          // event manager, as those of the registered services do.
+          IEventSubscribers eventSubscribers = httpService as IEventSubscribers;
+          IEnumerator<EventSubscriberAttribute> subscribers = eventSubscribers != null ? eventSubscribers.GetEventSubscribers() : null;
+          while (subscribers != null && subscribers.MoveNext())
+          {
+            EventManager.GetInstance().Register(httpService, subscribers.Current);
+          }
         }
         if (registerForStatistics)
         {

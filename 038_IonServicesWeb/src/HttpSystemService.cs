@@ -1,12 +1,13 @@
 namespace Ion.Services.Web
 {
-    using Common.Extensions;
     using Ion.Common;
-    using Ion.FirmwareUpdate.BaseFirmwareArchive;
+    using Ion.FirmwareUpdate;
+    using static Ion.FirmwareUpdate.BaseFirmwareArchive;
     using Ion.Framework;
     using Ion.Framework.Core;
     using Ion.Framework.Helpers;
     using Ion.Framework.Http;
+    using LicenseManager = Ion.Integration.LicenseManager;
     using Framework.Logging;
     using Ion.Framework.Service;
     using Ion.Framework.UnitDiscovery;
@@ -298,7 +299,7 @@ namespace Ion.Services.Web
 
         public string Events(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             var OneTime = true;
             HttpEventManagerEntry entry = null;
@@ -560,8 +561,8 @@ namespace Ion.Services.Web
             try
             {
                 answer.AppendFormat("<param name='macaddress'>{0}</param>", m_SystemService.MacAddress);
-                answer.AppendFormat("<param name='ipaddressv4'>{0}</param>", m_SystemService.IPv4Address);
-                answer.AppendFormat("<param name='dhcpv4enabled'>{0}</param>", m_SystemService.DHCPv4Enabled);
+                answer.AppendFormat("<param name='ipaddressv4'>{0}</param>", ((INetworkConfiguration)m_SystemService).IPv4Address);
+                answer.AppendFormat("<param name='dhcpv4enabled'>{0}</param>", ((INetworkConfiguration)m_SystemService).DHCPv4Enabled);
             }
             catch(Exception ex)
             {
@@ -646,7 +647,7 @@ namespace Ion.Services.Web
 
         public string Reboot(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
 
             int id = 0;
             int delay = 0;
@@ -667,7 +668,7 @@ namespace Ion.Services.Web
                 }
             }
 
-            m_SystemService.Reboot(id, delay, RebootInfo.RebootInitiator_UserWebRequest);
+            m_SystemService.Reboot(id, delay, RebootInfo.HttpRequest);
             ((IUserAccessLogger)m_Logger).Log(TraceModule.HttpService, UserAccessAction.RebootInitiated, "HTTP : " + context.Request.Headers["remote_addr"]);
             return string.Empty;
         }
@@ -681,7 +682,7 @@ namespace Ion.Services.Web
             {
                 if (BoardInfoWrapper.GetBoardType(BoardInfoBoard.LocalBoard) == BoardInfoBoardType.UltraAndroid)
                 {
-                    ValidateSecurity(args, IonRole.ManagedApp);
+                    ValidateSecurity(args, IonRole.System);
                 }
                 else
                 {
@@ -783,7 +784,7 @@ namespace Ion.Services.Web
 
         public string Identify(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             ValidateToken("state", args);
             
             int duration = -1;
@@ -844,7 +845,7 @@ namespace Ion.Services.Web
 
         public string BoardStatus(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             int id = -1;
 
             StringBuilder answer = new StringBuilder();
@@ -885,7 +886,7 @@ namespace Ion.Services.Web
             var compressed = true;
             var reset = false;
             string output = null;
-            var infoType = SystemInfoType.None;
+            var infoType = SystemInfoType.all;
 
             lock (m_LockService)
             {
@@ -985,7 +986,7 @@ namespace Ion.Services.Web
         {
             ValidateSecurity(args, IonRole.Administrator);
 
-            var auditlog = Troubleshooting.GetInstance().GetAudit(AuditFilter.None, m_SystemService.DeviceName);
+            var auditlog = Troubleshooting.GetInstance().GetAudit(AuditFilter.all, m_SystemService.DeviceName);
 
             if (string.IsNullOrEmpty(auditlog) || !File.Exists(auditlog))
             {
@@ -1006,7 +1007,7 @@ namespace Ion.Services.Web
 
         public string QueryEvents(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             var start = System.DateTime.MinValue;
             var end = System.DateTime.MaxValue;
             string topic = "*";
@@ -1074,7 +1075,7 @@ namespace Ion.Services.Web
                                 throw new IonException("E_INVALID_LICENSE", 403);
                             }
 
-                            SystemReboot.DelayedReboot(1000, RebootInfo.RebootInitiator_Other);
+                            SystemReboot.DelayedReboot(1000, RebootInfo.Unknown);
                         }
                     }
                 }
@@ -1092,7 +1093,7 @@ namespace Ion.Services.Web
         {
             try
             {
-                ValidateSecurity(args, IonRole.Observer);
+                ValidateSecurity(args, IonRole.User);
 
                 args.ResponseFormat = ResponseFormat.textxml;
 
@@ -1115,7 +1116,7 @@ namespace Ion.Services.Web
 
             try
             {
-                ValidateSecurity(args, IonRole.Observer);
+                ValidateSecurity(args, IonRole.User);
 
                 IProductManager productManager = ProductManager.GetInstance();
 
@@ -1220,7 +1221,7 @@ namespace Ion.Services.Web
                     {
                         if (ConfigurationSettings.GetInstance().IsEmulator == false && BoardInfoWrapper.GetBoardType(BoardInfoBoard.LocalBoard) != BoardInfoBoardType.UltraLinuxEmulator)
                         {
-                            m_SystemService.Reboot(-1, 2000, RebootInfo.RebootInitiator_ProductDefinition);
+                            m_SystemService.Reboot(-1, 2000, RebootInfo.ProductDefinitionChanged);
                         }
                         Console.WriteLine("Reboot system");
                     }
@@ -1314,7 +1315,7 @@ namespace Ion.Services.Web
 
         public string DiscoverDevices(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             ValidateToken("protocol", args);
             ValidateToken("filter", args);
@@ -1331,7 +1332,7 @@ namespace Ion.Services.Web
             }
 
             var protocols = UnitDiscoveryProtocol.Default;
-            if (!EnumUtil.EnumTryParse(args["protocol"], ref protocols))
+            if (!EnumUtil.EnumTryParse(args["protocol"], out protocols))
             {
                 throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
             }
@@ -1356,7 +1357,7 @@ namespace Ion.Services.Web
 
         public string DiscoverDeviceCapabilities(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             ValidateToken("protocol", args);
             ValidateToken("port", args);
@@ -1441,7 +1442,7 @@ namespace Ion.Services.Web
                 }
 
                 var protocols = UnitDiscoveryProtocol.Default;
-                if (!EnumUtil.EnumTryParse(args["protocol"], ref protocols))
+                if (!EnumUtil.EnumTryParse(args["protocol"], out protocols))
                 {
                     throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
                 }
@@ -1553,7 +1554,7 @@ namespace Ion.Services.Web
 
         public string TriggerNtpSynchronization(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Operator);
+            ValidateSecurity(args, IonRole.User);
             if(m_SystemService != null)
             {
                 m_SystemService.TriggerNtpSynchronization();
@@ -1716,7 +1717,7 @@ namespace Ion.Services.Web
 
         public string RemoveMetadata(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             ValidateToken("provider", args);
             ValidateToken("startdate", args);
@@ -1732,7 +1733,7 @@ namespace Ion.Services.Web
             var endDate = DateTime.ParseExact(args["enddate"], new string[] { "yyyy-MM-ddTHH:mm:ss.fff", "yyyy-MM-ddTHH:mm:ss.fffZ", "yyyy-MM-ddTHH:mm:ss.fff'Z'", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd" }, null, System.Globalization.DateTimeStyles.AssumeUniversal).ToUniversalTime();
 
             MetadataProvider provider = default(MetadataProvider);
-            if (!EnumUtil.EnumTryParse(args["provider"], ref provider))
+            if (!EnumUtil.EnumTryParse(args["provider"], out provider))
             {
                 throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
             }
@@ -1747,7 +1748,7 @@ namespace Ion.Services.Web
 
         public string QueryMetadata(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             ValidateToken("provider", args);
             MetadataProvider provider = new MetadataProvider();
@@ -1757,7 +1758,7 @@ namespace Ion.Services.Web
             var maxSpeed = -1.0;
             var minAcc = -1.0;
             var maxAcc = -1.0;
-            GpsStatus status = GpsStatus.Invalid;
+            GpsStatus status = GpsStatus.Unknown;
             bool showDetails = true;
             MetadataOutputFormat output = new MetadataOutputFormat();
             string[] fields = null;
@@ -1780,7 +1781,7 @@ namespace Ion.Services.Web
 
             if (args["provider"] != null)
             {
-                if (!EnumUtil.EnumTryParse(args["provider"], ref provider))
+                if (!EnumUtil.EnumTryParse(args["provider"], out provider))
                 {
                     throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
                 }
@@ -1828,7 +1829,7 @@ namespace Ion.Services.Web
 
             if (args["gpsstatus"] != null)
             {
-                if (!EnumUtil.EnumTryParse(args["gpsstatus"], ref status))
+                if (!EnumUtil.EnumTryParse(args["gpsstatus"], out status))
                 {
                     throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
                 }
@@ -1836,7 +1837,7 @@ namespace Ion.Services.Web
 
             if (args["output"] != null)
             {
-                if (!EnumUtil.EnumTryParse(args["output"], ref output))
+                if (!EnumUtil.EnumTryParse(args["output"], out output))
                 {
                     throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
                 }
@@ -1874,7 +1875,7 @@ namespace Ion.Services.Web
                 constraint += (string.IsNullOrEmpty(constraint) ? "" : "and ") + "@acc <= " + maxAcc.ToString();
             }
 
-            if (status != GpsStatus.Invalid)
+            if (status != GpsStatus.Unknown)
             {
                 constraint += (string.IsNullOrEmpty(constraint) ? "" : "and ") + "@status = '" + status.ToString() + "'";
             }
@@ -1988,7 +1989,7 @@ namespace Ion.Services.Web
 
         public string QueryMetadata2(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             ValidateToken("provider", args);
             MetadataProvider provider = new MetadataProvider();
@@ -2016,7 +2017,7 @@ namespace Ion.Services.Web
 
             if (args["provider"] != null)
             {
-                if (!EnumUtil.EnumTryParse(args["provider"], ref provider))
+                if (!EnumUtil.EnumTryParse(args["provider"], out provider))
                 {
                     throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
                 }
@@ -2024,7 +2025,7 @@ namespace Ion.Services.Web
             
             if (args["output"] != null)
             {
-                if (!EnumUtil.EnumTryParse(args["output"], ref output))
+                if (!EnumUtil.EnumTryParse(args["output"], out output))
                 {
                     throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
                 }
@@ -2054,9 +2055,9 @@ namespace Ion.Services.Web
                 }
             }
 
-            if (output == MetadataOutputFormat.Invalid)
+            if (output == MetadataOutputFormat.Default)
             {
-                output = (provider == MetadataProvider.Gps) ? MetadataOutputFormat.GPX : MetadataOutputFormat.Json;
+                output = (provider == MetadataProvider.Gps) ? MetadataOutputFormat.Gpx : MetadataOutputFormat.Json;
             }            
 
             string result = "";
@@ -2066,7 +2067,7 @@ namespace Ion.Services.Web
 
                 switch (output)
                 {
-                    case (MetadataOutputFormat.GPX):
+                    case (MetadataOutputFormat.Gpx):
                         {
                             var oem = new BoardInfoString();
                             BoardInfoWrapper.GetOemName(ref oem);
@@ -2082,7 +2083,7 @@ namespace Ion.Services.Web
                             break;
                         }
 
-                    case (MetadataOutputFormat.Invalid):
+                    case (MetadataOutputFormat.Default):
                     default:
                         {
                             throw new IonException("E_REQUEST_INVALID_QUERYSTRING", 101);
@@ -2102,7 +2103,7 @@ namespace Ion.Services.Web
         {
             try
             {
-                ValidateSecurity(args, IonRole.Observer);
+                ValidateSecurity(args, IonRole.User);
 
                 if (!GpsManager.GetInstance().IsGpsSupported)
                 {
@@ -2331,7 +2332,7 @@ namespace Ion.Services.Web
                 throw;
             }
 
-            SystemReboot.DelayedReboot(2000, RebootInfo.RebootInitiator_Other);
+            SystemReboot.DelayedReboot(2000, RebootInfo.Unknown);
 
             return string.Empty;
         }
@@ -2513,7 +2514,7 @@ namespace Ion.Services.Web
 
         public string LoadOvpnProfile(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.ManagedApp);
+            ValidateSecurity(args, IonRole.System);
             ValidateService(m_SystemService);
             ValidateToken("interface", args);
 
@@ -2578,7 +2579,7 @@ namespace Ion.Services.Web
 
         public string RemoveOvpnProfile(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.ManagedApp);
+            ValidateSecurity(args, IonRole.System);
             ValidateService(m_SystemService);
             ValidateToken("interface", args);
 
@@ -2656,7 +2657,7 @@ namespace Ion.Services.Web
 
         public string HealthStatus(Core.HttpContext context, HttpRequestArgs args)
         {
-            ValidateSecurity(args, IonRole.Observer);
+            ValidateSecurity(args, IonRole.User);
 
             return HealthCheckManager.GetInstance().ExportHealthCheckStatus();
         }

@@ -109,7 +109,7 @@ namespace Ion.Services.Web
 
             try
             {
-                ValidateSecurity(args, IonRole.Admin);
+                ValidateSecurity(args, IonRole.Administrator);
 
                 // Creates the private store folder if it is absent, then adds the "upload"
                 // subfolder below it.

@@ -1,5 +1,4 @@
 using HttpServer.HttpModules;
-using Ion.Framework.Serialize;
 using Ion.Services.Core;
 using System;
 

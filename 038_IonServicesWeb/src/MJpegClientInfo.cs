@@ -2,7 +2,6 @@ using System;
 using System.Security.Principal;
 using System.Net.Security;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Logging;
 using Ion.Services.Core.Common;
 using Ion.Services.Core;

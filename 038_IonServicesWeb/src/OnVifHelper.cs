@@ -1,5 +1,3 @@
-using Ion.Services.Media.Plugin;
-using Ion.Services.Media.Plugin.ServicePlugin;
 using Ion.Framework.Core;
 namespace Ion.Services.Web
 {

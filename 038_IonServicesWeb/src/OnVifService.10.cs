@@ -19,11 +19,6 @@ namespace Ion.Services.Web
     {
 
         /// <summary>
-        /// Unused by the audio refresh below; matches a component name against a common string.
-        /// </summary>
-        private delegate bool ComponentSelector(string ComponentName, string CommonString);
-
-        /// <summary>
         /// Rebuilds audio attachments on every fixed profile from each video source's
         /// "mediaassociation" property. Both profile lists are stripped first, so an entry no
         /// longer listed ends up detached, and every attach or detach moves the config's UseCount

@@ -43,7 +43,7 @@ namespace Ion.Services.Web
     using Ion.Services.Web.OnVif.Media2.Common;
 
     [Description("OnVif Service Manager")]
-    [HealthCheckAttribute("OnVifService", "OnVif Service", "internalservice", "Internal Services", HealthCheckState.Normal)]
+    [HealthCheckAttribute("OnVifService", "OnVif Service", "internalservice", "Internal Services", HealthCheckState.healthy)]
     [ServiceCategory("B3D26ADF-37E2-4838-95CB-1DB0B55AC951")]
     [ServiceVersion("1.0")]
     [ServiceIdentifier("OnVifService")]

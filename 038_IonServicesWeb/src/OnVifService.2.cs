@@ -8,25 +8,22 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Transactions;
+using Ion.Services.Core.Common;
 
 using HttpServer;
 
 using Ion.Framework;
 using Ion.Framework.Logging;
 using Ion.Framework.Core;
-using Ion.Framework.Security;
 using Ion.Framework.Service;
 using Ion.Framework.Helpers;
 using Ion.Framework.UnitDiscovery;
 
-using Ion.Services.Core.Includes;
-using Ion.Services.Media.Includes;
 
 using Ion.Services.Web.Data;
 using Ion.Services.Web.OnVif;
 using Ion.Services.Web.OnVif.Common;
 using Ion.Services.Web.OnVif.Device;
-using Ion.Services.Web.OnVif.Device.Wsdl;
 using Ion.Services.Web.OnVif.Media2.Common;
 using Ion.Services.Web.OnVif.Serializer;
 
@@ -353,7 +350,7 @@ namespace Ion.Services.Web
       catch (Exception ex)
       {
         Console.WriteLine(ex.ToString());
-        throw new SoapException("Deserialize", SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed, SoapFaultReason.ActionFailed, SoapFaultDetail.ActionFailed);
+        throw new SoapException("Deserialize", SoapErrorCode.Receiver, SoapErrorSubCode.Action, SoapFaultReason.ActionFailed, SoapFaultDetail.ActionFailed);
       }
       finally
       {
@@ -390,7 +387,7 @@ namespace Ion.Services.Web
           }
           catch
           {
-            throw new SoapException("ResetScopes", SoapErrorCode.Sender, SoapErrorSubCode.OperationProcessingFailure, SoapErrorSubSubCode.None, SoapFaultDetail.ResourceUnknownFault);
+            throw new SoapException("ResetScopes", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
           }
         }
 
@@ -411,7 +408,7 @@ namespace Ion.Services.Web
         {
           if (!DiscoveryHelper.GetInstance().IsScopeConfigurable(unescped))
           {
-            throw new SoapException("AddScope", SoapErrorCode.Sender, SoapErrorSubCode.OnvifFault, SoapErrorSubSubCode.ScopeOverwrite, SoapFaultDetail.ScopeOverwrite);
+            throw new SoapException("AddScope", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.ScopeOverwrite, SoapFaultDetail.ScopeOverwrite);
           }
         }
         else
@@ -433,7 +430,7 @@ namespace Ion.Services.Web
             }
             catch
             {
-              throw new SoapException("AddScope", SoapErrorCode.Sender, SoapErrorSubCode.OperationProcessingFailure, SoapErrorSubSubCode.None, SoapFaultDetail.ResourceUnknownFault);
+              throw new SoapException("AddScope", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
             }
           }
 
@@ -457,7 +454,7 @@ namespace Ion.Services.Web
         {
           if (!DiscoveryHelper.GetInstance().IsScopeConfigurable(unescped))
           {
-            throw new SoapException("RemoveScope", SoapErrorCode.Sender, SoapErrorSubCode.OnvifFault, SoapErrorSubSubCode.FixedScope, SoapFaultDetail.FixedScope);
+            throw new SoapException("RemoveScope", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.FixedScope, SoapFaultDetail.FixedScope);
           }
           else
           {
@@ -477,7 +474,7 @@ namespace Ion.Services.Web
               }
               catch
               {
-                throw new SoapException("RemoveScope", SoapErrorCode.Sender, SoapErrorSubCode.OperationProcessingFailure, SoapErrorSubSubCode.None, SoapFaultDetail.ResourceUnknownFault);
+                throw new SoapException("RemoveScope", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
               }
             }
 
@@ -488,7 +485,7 @@ namespace Ion.Services.Web
         }
         else
         {
-          throw new SoapException("RemoveScope", SoapErrorCode.Sender, SoapErrorSubCode.SoapReceiver, SoapErrorSubSubCode.NoScope, SoapFaultDetail.NoScope);
+          throw new SoapException("RemoveScope", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.NoScope, SoapFaultDetail.NoScope);
         }
       }
     }
@@ -527,7 +524,7 @@ namespace Ion.Services.Web
 
       return true;
     }
-    [Property(ComponentAttributeName = "#.enableunauthenticatedsnapshot", ServiceName = "OnVifService", HttpServiceName = "system", ReadAccess = AccessLevel.Admin)]
+    [Property(ComponentAttributeName = "#.enableunauthenticatedsnapshot", ServiceName = "OnVifService", HttpServiceName = "system", ReadAccess = IonRole.Administrator)]
     public bool EnableUnauthenticatedSnapshot
     {
       get
@@ -585,7 +582,7 @@ namespace Ion.Services.Web
         // The limit counts profiles on every board, not only the caller's.
         if (TotalProfileCount() >= m_MaxNumberOfProfiles)
         {
-          throw new SoapException("CreateProfile", SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultDetail.MaxNVTProfiles);
+          throw new SoapException("CreateProfile", SoapErrorCode.Receiver, SoapErrorSubCode.Action, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultDetail.MaxNVTProfiles);
         }
 
         int currentBoardId = GetCurrentBoardIdFromCallContext();
@@ -612,13 +609,13 @@ namespace Ion.Services.Web
         }
         else if (profileIndex.ContainsKey(token))
         {
-          throw new SoapException("CreateProfile", SoapErrorCode.Sender, SoapErrorSubCode.SoapReceiver, SoapErrorSubSubCode.ProfileExists, SoapFaultReason.ProfileExists, SoapFaultDetail.ProfileExists);
+          throw new SoapException("CreateProfile", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.ProfileExists, SoapFaultReason.ProfileExists, SoapFaultDetail.ProfileExists);
         }
 
         // Reached only when the search above found no token.
         if (String.IsNullOrEmpty(token))
         {
-          throw new SoapException("CreateProfile", SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultReason.ActionFailed, SoapFaultDetail.MaxNVTProfiles);
+          throw new SoapException("CreateProfile", SoapErrorCode.Receiver, SoapErrorSubCode.Action, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultReason.ActionFailed, SoapFaultDetail.MaxNVTProfiles);
         }
 
         Profile profile = null;
@@ -645,7 +642,7 @@ namespace Ion.Services.Web
           }
           catch
           {
-            throw new SoapException("CreateProfile", SoapErrorCode.Sender, SoapErrorSubCode.OperationProcessingFailure, SoapErrorSubSubCode.None, SoapFaultDetail.ResourceUnknownFault);
+            throw new SoapException("CreateProfile", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
           }
         }
 
@@ -689,7 +686,7 @@ namespace Ion.Services.Web
 
         if (TotalMediaProfileCount() >= m_MaxNumberOfProfiles)
         {
-          throw new SoapException("CreateMediaProfile", SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultDetail.MaxNVTProfiles);
+          throw new SoapException("CreateMediaProfile", SoapErrorCode.Receiver, SoapErrorSubCode.Action, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultDetail.MaxNVTProfiles);
         }
 
         List<string> tokenlist = Configuration.RetrieveList<OnVifMediaProfilesConfiguration>(GetType().Name).Select(
@@ -709,7 +706,7 @@ namespace Ion.Services.Web
 
         if (String.IsNullOrEmpty(token))
         {
-          throw new SoapException("CreateMediaProfile", SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultReason.ActionFailed, SoapFaultDetail.MaxNVTProfiles);
+          throw new SoapException("CreateMediaProfile", SoapErrorCode.Receiver, SoapErrorSubCode.Action, SoapErrorSubSubCode.MaxNVTProfiles, SoapFaultReason.ActionFailed, SoapFaultDetail.MaxNVTProfiles);
         }
 
         OnVifMediaProfilesConfiguration config = null;
@@ -731,7 +728,7 @@ namespace Ion.Services.Web
           }
           catch
           {
-            throw new SoapException("CreateMediaProfile", SoapErrorCode.Sender, SoapErrorSubCode.OperationProcessingFailure, SoapErrorSubSubCode.None, SoapFaultDetail.ResourceUnknownFault);
+            throw new SoapException("CreateMediaProfile", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
           }
         }
 

@@ -7,24 +7,12 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.SystemDataType;
-using Ion.Framework.Events;
 using Ion.Services.Cloud.Common;
 using Ion.Services.Media.Common;
 using Ion.Services.Web.OnVif;
-using Ion.Services.Web.OnVif.Analytic.V1;
 using Ion.Services.Web.OnVif.Common;
-using Ion.Services.Web.OnVif.Device.V2;
-using Ion.Services.Web.OnVif.Events.V1;
-using Ion.Services.Web.OnVif.Io.V2;
-using Ion.Services.Web.OnVif.Media.V1;
 using Ion.Services.Web.OnVif.Media2.Common;
-using Ion.Services.Web.OnVif.Ptz.V2;
-using Ion.Services.Web.OnVif.Recording.V1;
-using Ion.Services.Web.OnVif.Search.V1;
-using Ion.Services.Web.OnVif.Video.V1;
 using Ion.Soap.Common;
-using Microsoft.Extensions.Logging;
 public partial class OnVifService : Framework.Service.BaseService, IOnVifService, IOnVifServiceMedia,
                             IOnVifServicePtz, IOnVifServiceRecording, IOnVifServiceIo, IOnVifServiceAnalytic
 {
@@ -50,7 +38,7 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
     {
       // RecordMode is tested as flags, so any mode that includes RecordOnDemand is accepted.
       if ((recordMode & RecordMode.RecordOnDemand) != RecordMode.RecordOnDemand)
-        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.BadModeRequest, SoapFaultDetail.BadMode);
+        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.BadMode, SoapFaultDetail.BadMode);
     }
     // A missing RecorderService is reported as a missing recording job. A service that does not
     // implement IMediaRecorder throws InvalidCastException instead.
@@ -77,7 +65,7 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
     }
     else
     {
-      throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.BadModeRequest, SoapFaultDetail.BadMode);
+      throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.BadMode, SoapFaultDetail.BadMode);
     }
   }
 
@@ -355,7 +343,7 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
           }
           catch
           {
-            throw new SoapException(nameof(DeleteProfile), SoapErrorCode.Sender, SoapErrorSubCode.NONE, SoapErrorSubSubCode.NONE, SoapFaultDetail.ResourceUnknownFault);
+            throw new SoapException(nameof(DeleteProfile), SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
           }
         }
 
@@ -470,7 +458,7 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
           }
           catch
           {
-            throw new SoapException("DeleteMediaProfile", SoapErrorCode.Sender, SoapErrorSubCode.NONE, SoapErrorSubSubCode.NONE, SoapFaultDetail.ResourceUnknownFault);
+            throw new SoapException("DeleteMediaProfile", SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
           }
         }
 
@@ -642,7 +630,7 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
         }
         catch
         {
-          throw new SoapException(nameof(UpdateProfileConfiguration), SoapErrorCode.Sender, SoapErrorSubCode.NONE, SoapErrorSubSubCode.NONE, SoapFaultDetail.ResourceUnknownFault);
+          throw new SoapException(nameof(UpdateProfileConfiguration), SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
         }
       }
     }
@@ -737,7 +725,7 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
         }
         catch
         {
-          throw new SoapException(nameof(UpdateMediaProfileConfiguration), SoapErrorCode.Sender, SoapErrorSubCode.NONE, SoapErrorSubSubCode.NONE, SoapFaultDetail.ResourceUnknownFault);
+          throw new SoapException(nameof(UpdateMediaProfileConfiguration), SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.Unknown, SoapFaultDetail.ResourceUnknownFault);
         }
       }
     }
@@ -752,511 +740,137 @@ public partial class OnVifService : Framework.Service.BaseService, IOnVifService
   #region Media Association Events
 
   /// <summary>
-  /// Rebuilds one fixed media profile for each video input that is routed to videooutput_1 and has
-  /// a map entry and a media stream. Inputs that fail any of these checks are skipped, most of them
-  /// with a logged error. The method always returns true.
+  /// Attaches to each fixed media profile the audio that the "&lt;video source&gt;.mediaassociation"
+  /// property of its video source names (audioinput_x: source and encoder, audiooutput_x: output
+  /// and decoder), keeping each configuration's UseCount equal to the number of profiles holding it.
+  /// Returns true when a profile changed.
   /// </summary>
   public bool UpdateMediaProfilesFromMediaAssociation()
   {
-    var ret = true;
+    var ret = false;
     var sm = ServiceManager.GetInstance();
-    IPropertyManager sourceManager = null;
-    sm.GetPropertyInstanceNames("videoinput_", true, true)
-      .ForEach(alias =>
-               {
-                 var profileManager = sm.GetPropertyDescriptionValue(alias, null, true) as IPropertyManager;
-                 if (profileManager != null)
-                 {
-                   if (!profileManager.HasAlias("videooutput_1", 1))
-                   {
-                     return;
-                   }
-                   var mediaEntity = profileManager.GetInstance<IMediaEntity>(1);
-                   // The input must be both the entity's first video input and paired with
-                   // videooutput_1. Other routings produce no profile.
-                   if (!string.IsNullOrWhiteSpace(mediaEntity.VideoInputs[1]) && mediaEntity.VideoInputs[1] == alias && mediaEntity.VideoOutputs[1] == "videooutput_1")
-                   {
-                     var mapAlias = profileManager.GetPropertyInstanceNames("map_", true).FirstOrDefault();
-                     if (mapAlias == null)
-                     {
-                       this.Logger.LogError("Unable to find map alias associated with {alias} to update OnVif Media Profiles. Unable to update profiles for this video input.", alias);
-                       return;
-                     }
-                     var mapManager = profileManager.GetInstance<IPropertyManager>(mapAlias);
-                     if (mapManager == null)
-                     {
-                       this.Logger.LogError("Unable to get map instance associated with {alias} to update OnVif Media Profiles. Unable to update profiles for this video input.", alias);
-                       return;
-                     }
-                     var boardAlias = sm.GetPropertyInstanceNames("remoteboard_", true).FirstOrDefault(s =>
-                                                                                                       {
-                                                                                                         // Board 255 is excluded from the MAC match.
-                                                                                                         if (string.Compare(s, "remoteboard_255", StringComparison.Ordinal) == 0)
-                                                                                                           return false;
-                                                                                                         var remoteBoardManager = sm.GetInstance<IPropertyManager>(s);
-                                                                                                         return remoteBoardManager != null && remoteBoardManager.GetInstance<ICommissioning>().MacAddress == sm.GetInstance<IPropertyManager>(mapAlias).GetInstance<ICommissioning>().MacAddress;
-                                                                                                       });
-                     var boardId = sm.GetInstance<IPropertyManager>(mapAlias).InstanceId;
-                     // Whatever the map's instance id is, the profile is always attributed to this
-                     // board.
-                     if (boardId != BoardInfoWrapper.ThisBoardId)
-                     {
-                       boardId = BoardInfoWrapper.ThisBoardId;
-                     }
+    foreach (var mp in m_MediaProfiles.Where(x => x.@fixed && x.Configurations?.VideoSource != null).ToList())
+    {
+      var pd = sm.GetPropertyDescription(mp.Configurations.VideoSource.token + ".mediaassociation");
+      if (pd == null)
+      {
+        continue;
+      }
+      var input = GetMediaAssociationKey(Convert.ToString(pd.Value), "audioinput_");
+      var output = GetMediaAssociationKey(Convert.ToString(pd.Value), "audiooutput_");
 
-                     var mediaProfileManager = sm.GetInstance<IPropertyManager>(alias);
-                     var mediaStreamEx = mediaProfileManager.GetInstance<IMediaStreamEx>(1);
-                     if (mediaStreamEx == null)
-                     {
-                       this.Logger.LogError("Unable to get media stream  associated with {alias} to update OnVif Media Profiles. Unable to update profiles for this video input.", alias);
-                       return;
-                     }
+      AudioSourceConfiguration source = null;
+      AudioEncoder2Configuration encoder = null;
+      AudioOutputConfiguration audioOutput = null;
+      AudioDecoderConfiguration decoder = null;
+      if (input != null)
+      {
+        m_AudioSources.TryGetValue(input, out source);
+        m_AudioEncoders2.TryGetValue(input + ".codec", out encoder);
+      }
+      if (output != null)
+      {
+        m_AudioOutputs.TryGetValue(output, out audioOutput);
+        m_AudioDecoders.TryGetValue(output + ".codec", out decoder);
+      }
 
-                     var pms = mediaProfileManager.GetPropertyInstanceNames("playback_", true);
-                     if (pms.Any())
-                     {
-                       // The playback alias is chosen in this order: "playback_1", then the one
-                       // that matches the board id, then the first one found. It becomes part of
-                       // the token, for example "onvif.playback_1.2".
-                       var pa = pms.FirstOrDefault(s => string.Compare(s, "playback_1", StringComparison.OrdinalIgnoreCase) == 0) ??
-                                pms.FirstOrDefault(s => string.Compare(s, $"playback_{boardId}", StringComparison.OrdinalIgnoreCase) == 0) ??
-                                pms.First();
-                       var pm = mediaProfileManager.GetInstance<IPropertyManager>(pa);
-                       // "videoinput_3" gives the source token "videosource.3".
-                       var mpSourceToken = $"videosource.{alias.Replace("videoinput_", string.Empty)}";
-                       var mp = new MediaProfile
-                       {
-                         Name = pm.Name,
-                         token = $"onvif.{pa}.{boardId}",
-                         BoardId = boardId,
-                         Configurations = new MediaProfileConfiguration
-                         {
-                           VideoSource = new VideoSourceConfiguration
-                           {
-                             Name = pm.Name,
-                             token = mpSourceToken,
-                             UseCount = 1,
-                             SourceToken = alias,
-                             Bounds = new IntRectangle
-                             {
-                               X = 0,
-                               Y = 0,
-                               Width = mediaStreamEx.ScreenWidth,
-                               Height = mediaStreamEx.ScreenHeight
-                             }
-                           }
-                         },
-                         @fixed = true,
-                         version = new Version("2.0.0")
-                       };
-                       // Enum.Parse throws if the stream reports an encoder name outside
-                       // IMediaStreamEncoding, and that aborts the rest of the ForEach as well.
-                       var enc = (IMediaStreamEncoding) Enum.Parse(typeof(IMediaStreamEncoding), mediaStreamEx.VideoEncoder);
-                       // When several encoder instances of this type exist, each one overwrites
-                       // VideoEncoder, so the last one enumerated is kept, although UpdateMap runs
-                       // for every one of them.
-                       sm.GetPropertyInstanceNames($"encoder_{enc}_", true, true)
-                         .ForEach(a =>
-                                  {
-                                    sourceManager = sm.GetInstance<IPropertyManager>(a);
-                                    VideoEncoderConfiguration vec = null;
-                                    switch (enc)
-                                    {
-                                      case IMediaStreamEncoding.MPEG4:
-                                        {
-                                          var encoder = sourceManager.GetInstance<IMPEG4Encoder>(1);
-                                          vec = new VideoEncoderConfiguration
-                                          {
-                                            Name = sourceManager.Name,
-                                            UseCount = 1,
-                                            token = "onvif." + a + "." + boardId,
-                                            Encoding = IMediaStreamEncoding.MPEG4.ToString(),
-                                            GovLength = encoder.GOV,
-                                            Resolution = new VideoResolution
-                                            {
-                                              Width = encoder.ResolutionWidth,
-                                              Height = encoder.ResolutionHeight
-                                            },
-                                            Quality = encoder.Quality / 100.0f,
-                                            Profile = encoder.Profile
-                                          };
-                                          mp.Configurations.VideoEncoder = vec;
-                                          break;
-                                        }
-                                      case IMediaStreamEncoding.H264:
-                                        {
-                                          var encoder = sourceManager.GetInstance<IH264Encoder>(1);
-                                          vec = new VideoEncoderConfiguration
-                                          {
-                                            Name = sourceManager.Name,
-                                            UseCount = 1,
-                                            token = "onvif." + a + "." + boardId,
-                                            Encoding = IMediaStreamEncoding.H264.ToString(),
-                                            GovLength = encoder.GOV,
-                                            Resolution = new VideoResolution
-                                            {
-                                              Width = encoder.ResolutionWidth,
-                                              Height = encoder.ResolutionHeight
-                                            },
-                                            Quality = encoder.Quality / 100.0f,
-                                            Profile = encoder.Profile
-                                          };
-                                          mp.Configurations.VideoEncoder = vec;
-                                          break;
-                                        }
-                                      case IMediaStreamEncoding.MJPEG:
-                                        {
-                                          var encoder = sourceManager.GetInstance<IMJPEGEncoder>(1);
-                                          vec = new VideoEncoderConfiguration
-                                          {
-                                            Name = sourceManager.Name,
-                                            UseCount = 1,
-                                            token = "onvif." + a + "." + boardId,
-                                            Encoding = IMediaStreamEncoding.MJPEG.ToString(),
-                                            GovLength = 1,
-                                            Resolution = new VideoResolution
-                                            {
-                                              Width = mediaStreamEx.ScreenWidth,
-                                              Height = mediaStreamEx.ScreenHeight
-                                            },
-                                            Quality = encoder.Quality / 100.0f,
-                                            Profile = "MAIN"
-                                          };
-                                          mp.Configurations.VideoEncoder = vec;
-                                          break;
-                                        }
-                                    }
-
-                                    if (vec != null)
-                                      UpdateMap(alias, mapManager, boardId, mpSourceToken, vec.token, vec);
-                                  });
-                       sm.GetPropertyInstanceNames("encoder_audio_", true, true)
-                         .ForEach(a =>
-                                  {
-                                    // Only audio encoders whose MAC matches the map's commissioned
-                                    // MAC are attached; the comparison ignores case.
-                                    if (!mediaStreamEx.AudioEncoderMAC.Equals(mapManager.GetInstance<ICommissioning>().MacAddress, StringComparison.OrdinalIgnoreCase))
-                                      return;
-                                    sourceManager = sm.GetInstance<IPropertyManager>(a);
-                                    var encoder = sourceManager.GetInstance<IAudioEncoder>(1);
-                                    AudioEncoderConfiguration aec = null;
-                                    // Encodings other than G711 A-law and µ-law leave the profile
-                                    // without audio.
-                                    switch (encoder.Encoding.ToLower())
-                                    {
-                                      case "g711a":
-                                        aec = new AudioEncoderConfiguration
-                                        {
-                                          Name = sourceManager.Name,
-                                          UseCount = 1,
-                                          token = "onvif." + a + "." + boardId,
-                                          Encoding = "G711A"
-                                        };
-                                        mp.Configurations.AudioEncoder = aec;
-                                        break;
-                                      case "g711u":
-                                        aec = new AudioEncoderConfiguration
-                                        {
-                                          Name = sourceManager.Name,
-                                          UseCount = 1,
-                                          token = "onvif." + a + "." + boardId,
-                                          Encoding = "G711U"
-                                        };
-                                        mp.Configurations.AudioEncoder = aec;
-                                        break;
-                                    }
-
-                                    if (aec != null)
-                                      UpdateMap(alias, mapManager, boardId, mpSourceToken, aec.token, aec);
-                                  });
-                       // Metadata is added only when the second archive source lies on another
-                       // board. Its name comes from whichever manager was assigned last by the
-                       // loops above, and if no encoder loop ran, that manager is still null and
-                       // this throws.
-                       if (mediaStreamEx.SecondArciveSrc != null && mediaStreamEx.SecondArciveSrc.source.BoardSerialNum != BoardInfoWrapper.ThisBoardSerialNum)
-                       {
-                         var md = new MetadataConfiguration
-                         {
-                           Name = sourceManager.Name,
-                           UseCount = 1,
-                           token = "onvif." + sourceManager.Name + "." + boardId,
-                           AnalyticsEngineConfiguration = new MetadataAnalyticsEngineConfiguration
-                           {
-                             AnalyticsModule = new List<MetadataAnalyticsModule>()
-                           }
-                         };
-                         mp.Configurations.Metadata = md;
-                         UpdateMap(sourceManager.Name, mapManager, boardId, mpSourceToken, md.token, md);
-                       }
-
-                       UpdateMediaProfiles(mp);
-                     }
-                   }
-                 }
-               });
+      var configurations = mp.Configurations;
+      ret |= ReplaceConfiguration(configurations.AudioSource, source, x => configurations.AudioSource = x);
+      ret |= ReplaceConfiguration(configurations.AudioEncoder, encoder, x => configurations.AudioEncoder = x);
+      ret |= ReplaceConfiguration(configurations.AudioOutput, audioOutput, x => configurations.AudioOutput = x);
+      ret |= ReplaceConfiguration(configurations.AudioDecoder, decoder, x => configurations.AudioDecoder = x);
+    }
     return ret;
   }
 
   /// <summary>
-  /// Builds the fixed profile for each eligible video input, then derives the media profile from
-  /// it. The eligibility rules are the same as in UpdateMediaProfilesFromMediaAssociation.
+  /// Attaches to each fixed profile the audio its video source's media association names, as
+  /// UpdateMediaProfilesFromMediaAssociation does for the media profiles. Returns true when a
+  /// profile changed.
   /// </summary>
   public bool UpdateProfilesFromMediaAssociation()
   {
-    var ret = true;
+    var ret = false;
     var sm = ServiceManager.GetInstance();
-    IPropertyManager sourceManager = null;
-    sm.GetPropertyInstanceNames("videoinput_", true, true)
-      .ForEach(alias =>
-               {
-                 var profileManager = sm.GetPropertyDescriptionValue(alias, null, true) as IPropertyManager;
-                 if (profileManager != null)
-                 {
-                   if (!profileManager.HasAlias("videooutput_1", 1))
-                   {
-                     return;
-                   }
-                   var mediaEntity = profileManager.GetInstance<IMediaEntity>(1);
-                   if (!string.IsNullOrWhiteSpace(mediaEntity.VideoInputs[1]) && mediaEntity.VideoInputs[1] == alias && mediaEntity.VideoOutputs[1] == "videooutput_1")
-                   {
-                     var mapAlias = profileManager.GetPropertyInstanceNames("map_", true).FirstOrDefault();
-                     if (mapAlias == null)
-                     {
-                       this.Logger.LogError("Unable to find map alias associated with {alias} to update OnVif Profiles. Unable to update profiles for this video input.", alias);
-                       return;
-                     }
-                     var mapManager = profileManager.GetInstance<IPropertyManager>(mapAlias);
-                     if (mapManager == null)
-                     {
-                       this.Logger.LogError("Unable to get map instance associated with {alias} to update OnVif Profiles. Unable to update profiles for this video input.", alias);
-                       return;
-                     }
-                     var boardAlias = sm.GetPropertyInstanceNames("remoteboard_", true).FirstOrDefault(s =>
-                                                                                                       {
-                                                                                                         if (string.Compare(s, "remoteboard_255", StringComparison.Ordinal) == 0)
-                                                                                                           return false;
-                                                                                                         var remoteBoardManager = sm.GetInstance<IPropertyManager>(s);
-                                                                                                         return remoteBoardManager != null && remoteBoardManager.GetInstance<ICommissioning>().MacAddress == sm.GetInstance<IPropertyManager>(mapAlias).GetInstance<ICommissioning>().MacAddress;
-                                                                                                       });
-                     var boardId = sm.GetInstance<IPropertyManager>(mapAlias).InstanceId;
-                     if (boardId != BoardInfoWrapper.ThisBoardId)
-                     {
-                       boardId = BoardInfoWrapper.ThisBoardId;
-                     }
+    foreach (var profile in m_Profiles.Where(x => x.@fixed && x.VideoSourceConfiguration != null).ToList())
+    {
+      var pd = sm.GetPropertyDescription(profile.VideoSourceConfiguration.token + ".mediaassociation");
+      if (pd == null)
+      {
+        continue;
+      }
+      var input = GetMediaAssociationKey(Convert.ToString(pd.Value), "audioinput_");
+      var output = GetMediaAssociationKey(Convert.ToString(pd.Value), "audiooutput_");
 
-                     var mediaProfileManager = sm.GetInstance<IPropertyManager>(alias);
-                     var mediaStreamEx = mediaProfileManager.GetInstance<IMediaStreamEx>(1);
-                     if (mediaStreamEx == null)
-                     {
-                       this.Logger.LogError("Unable to get media stream  associated with {alias} to update OnVif Profiles. Unable to update profiles for this video input.", alias);
-                       return;
-                     }
+      AudioSourceConfiguration source = null;
+      AudioEncoderConfiguration encoder = null;
+      AudioOutputConfiguration audioOutput = null;
+      AudioDecoderConfiguration decoder = null;
+      if (input != null)
+      {
+        m_AudioSources.TryGetValue(input, out source);
+        m_AudioEncoders.TryGetValue(input + ".codec", out encoder);
+      }
+      if (output != null)
+      {
+        m_AudioOutputs.TryGetValue(output, out audioOutput);
+        m_AudioDecoders.TryGetValue(output + ".codec", out decoder);
+      }
 
-                     var pms = mediaProfileManager.GetPropertyInstanceNames("playback_", true);
-                     if (pms.Any())
-                     {
-                       var pa = pms.FirstOrDefault(s => string.Compare(s, "playback_1", StringComparison.OrdinalIgnoreCase) == 0) ??
-                                pms.FirstOrDefault(s => string.Compare(s, $"playback_{boardId}", StringComparison.OrdinalIgnoreCase) == 0) ??
-                                pms.First();
-                       var pm = mediaProfileManager.GetInstance<IPropertyManager>(pa);
-                       var p = new Profile
-                       {
-                         Name = pm.Name,
-                         token = $"onvif.{pa}.{boardId}",
-                         BoardId = boardId,
-                         VideoSourceConfiguration = new Framework.Service.VideoSourceConfiguration
-                         {
-                           Name = pm.Name,
-                           token = $"videosource.{alias.Replace("videoinput_", string.Empty)}",
-                           UseCount = 1,
-                           SourceToken = alias,
-                           Bounds = new Bounds
-                           {
-                             x = 0,
-                             y = 0,
-                             height = mediaStreamEx.ScreenHeight,
-                             width = mediaStreamEx.ScreenWidth
-                           }
-                         },
-                         @fixed = true,
-                         version = new Version("1.0.0")
-                       };
-                       var enc = (IMediaStreamEncoding) Enum.Parse(typeof(IMediaStreamEncoding), mediaStreamEx.VideoEncoder);
-                       sm.GetPropertyInstanceNames($"encoder_{enc}_", true, true)
-                         .ForEach(a =>
-                                  {
-                                    sourceManager = sm.GetInstance<IPropertyManager>(a);
-                                    switch (enc)
-                                    {
-                                      case IMediaStreamEncoding.MPEG4:
-                                        {
-                                          var encoder = sourceManager.GetInstance<IMPEG4Encoder>(1);
-                                          p.VideoEncoderConfiguration = new VideoEncoderConfiguration
-                                          {
-                                            Name = sourceManager.Name,
-                                            UseCount = 1,
-                                            Quality = encoder.Quality / 100.0,
-                                            token = $"onvif.{a}.{boardId}",
-                                            SessionTimeout = encoder.SessionTimeout,
-                                            MPEG4 = new Mpeg4Configuration
-                                            {
-                                              GovLength = encoder.GOV,
-                                              Mpeg4Profile = encoder.Profile,
-                                              ResolutionHeight = encoder.ResolutionHeight,
-                                              ResolutionWidth = encoder.ResolutionWidth,
-                                              FrameRateLimit = encoder.FrameRateLimit,
-                                              ConstantBitRate = encoder.ConstantBitRate,
-                                              BitrateLimit = encoder.BitrateLimit,
-                                              EncodingInterval = encoder.EncodingInterval
-                                            },
-                                            RateControl = new VideoRateControl
-                                            {
-                                              BitrateLimit = encoder.BitrateLimit,
-                                              ConstantBitRate = encoder.ConstantBitRate,
-                                              EncodingInterval = encoder.EncodingInterval,
-                                              FrameRateLimit = encoder.FrameRateLimit
-                                            },
-                                            SupportedResolutions = new List<VideoResolution>
-                                            {
-                                              new VideoResolution
-                                              {
-                                                Width = encoder.ResolutionWidth,
-                                                Height = encoder.ResolutionHeight
-                                              }
-                                            }
-                                          };
-                                          break;
-                                        }
-                                      case IMediaStreamEncoding.H264:
-                                        {
-                                          var encoder = sourceManager.GetInstance<IH264Encoder>(1);
-                                          p.VideoEncoderConfiguration = new VideoEncoderConfiguration
-                                          {
-                                            Name = sourceManager.Name,
-                                            UseCount = 1,
-                                            Quality = encoder.Quality / 100.0,
-                                            token = $"onvif.{a}.{boardId}",
-                                            SessionTimeout = encoder.SessionTimeout,
-                                            H264 = new H264Configuration
-                                            {
-                                              GovLength = encoder.GOV,
-                                              H264Profile = encoder.Profile,
-                                              ResolutionHeight = encoder.ResolutionHeight,
-                                              ResolutionWidth = encoder.ResolutionWidth,
-                                              FrameRateLimit = encoder.FrameRateLimit,
-                                              ConstantBitRate = encoder.ConstantBitRate,
-                                              BitrateLimit = encoder.BitrateLimit,
-                                              EncodingInterval = encoder.EncodingInterval
-                                            },
-                                            RateControl = new VideoRateControl
-                                            {
-                                              BitrateLimit = encoder.BitrateLimit,
-                                              ConstantBitRate = encoder.ConstantBitRate,
-                                              EncodingInterval = encoder.EncodingInterval,
-                                              FrameRateLimit = encoder.FrameRateLimit
-                                            },
-                                            SupportedResolutions = new List<VideoResolution>
-                                            {
-                                              new VideoResolution
-                                              {
-                                                Width = encoder.ResolutionWidth,
-                                                Height = encoder.ResolutionHeight
-                                              }
-                                            }
-                                          };
-                                          break;
-                                        }
-                                      case IMediaStreamEncoding.MJPEG:
-                                        {
-                                          var encoder = sourceManager.GetInstance<IMJPEGEncoder>(1);
-                                          p.VideoEncoderConfiguration = new VideoEncoderConfiguration
-                                          {
-                                            Name = sourceManager.Name,
-                                            UseCount = 1,
-                                            Quality = encoder.Quality / 100.0,
-                                            token = $"onvif.{a}.{boardId}",
-                                            SessionTimeout = encoder.SessionTimeout,
-                                            JPEG = new JpegConfiguration
-                                            {
-                                              FrameRateLimit = encoder.FrameRateLimit,
-                                              GovLength = encoder.GOV,
-                                              JpegProfile = encoder.Profile,
-                                              ResolutionHeight = encoder.ResolutionHeight,
-                                              ResolutionWidth = encoder.ResolutionWidth
-                                            },
-                                            RateControl = new VideoRateControl
-                                            {
-                                              BitrateLimit = Convert.ToInt32(encoder.FrameRateLimit),
-                                              FrameRateLimit = Convert.ToInt32(encoder.FrameRateLimit)
-                                            },
-                                            SupportedResolutions = new List<VideoResolution>
-                                            {
-                                              new VideoResolution
-                                              {
-                                                Width = encoder.ResolutionWidth,
-                                                Height = encoder.ResolutionHeight
-                                              }
-                                            }
-                                          };
-                                          break;
-                                        }
-                                    }
-                                  });
-                       sm.GetPropertyInstanceNames("encoder_audio_", true, true)
-                         .ForEach(a =>
-                                  {
-                                    if (!mediaStreamEx.AudioEncoderMAC.Equals(mapManager.GetInstance<ICommissioning>().MacAddress, StringComparison.OrdinalIgnoreCase))
-                                      return;
-                                    sourceManager = sm.GetInstance<IPropertyManager>(a);
-                                    var encoder = sourceManager.GetInstance<IAudioEncoder>(1);
-                                    switch (encoder.Encoding.ToLower())
-                                    {
-                                      case "g711a":
-                                        p.AudioEncoderConfiguration = new AudioEncoderConfiguration
-                                        {
-                                          Name = sourceManager.Name,
-                                          UseCount = 1,
-                                          token = $"onvif.{a}.{boardId}",
-                                          Encoding = "G711"
-                                        };
-                                        break;
-                                      case "g711u":
-                                        p.AudioEncoderConfiguration = new AudioEncoderConfiguration
-                                        {
-                                          Name = sourceManager.Name,
-                                          UseCount = 1,
-                                          token = $"onvif.{a}.{boardId}",
-                                          Encoding = "G711"
-                                        };
-                                        break;
-                                    }
-                                  });
-                       if (mediaStreamEx.SecondArciveSrc != null && mediaStreamEx.SecondArciveSrc.source.BoardSerialNum != BoardInfoWrapper.ThisBoardSerialNum)
-                       {
-                         p.MetadataConfiguration = new MetadataConfiguration
-                         {
-                           Name = sourceManager.Name,
-                           UseCount = 1,
-                           token = $"onvif.{sourceManager.Name}.{boardId}",
-                           AnalyticsEngineConfiguration = new MetadataAnalyticsEngineConfiguration
-                           {
-                             AnalyticsModule = new List<MetadataAnalyticsModule>()
-                           }
-                         };
-                       }
-
-                       // The fixed profile is stored first, then converted, and the conversion's
-                       // source token is replaced with the video input alias so the media profile
-                       // points at the physical input.
-                       UpdateProfiles(p);
-                       var mp = p.ToMediaProfile();
-                       mp.Configurations.VideoSource.SourceToken = alias;
-                       UpdateMediaProfiles(mp);
-                     }
-                   }
-                 }
-               });
+      ret |= ReplaceConfiguration(profile.AudioSourceConfiguration, source, x => profile.AudioSourceConfiguration = x);
+      ret |= ReplaceConfiguration(profile.AudioEncoderConfiguration, encoder, x => profile.AudioEncoderConfiguration = x);
+      if (profile.Extension == null && (audioOutput != null || decoder != null))
+      {
+        profile.Extension = new ProfileExtension();
+      }
+      if (profile.Extension != null)
+      {
+        ret |= ReplaceConfiguration(profile.Extension.AudioOutputConfiguration, audioOutput, x => profile.Extension.AudioOutputConfiguration = x);
+        ret |= ReplaceConfiguration(profile.Extension.AudioDecoderConfiguration, decoder, x => profile.Extension.AudioDecoderConfiguration = x);
+      }
+    }
     return ret;
+  }
+
+  /// <summary>
+  /// The key of the first entry of a media association ("audioinput_1" or "audioinput_1:2") that
+  /// starts with the prefix, in the form the audio configurations are stored under ("audioinput_1:0"),
+  /// or null when the association names none.
+  /// </summary>
+  private static string GetMediaAssociationKey(string mediaAssociation, string prefix)
+  {
+    var entry = (mediaAssociation ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+      .Select(x => x.Trim())
+      .FirstOrDefault(x => x.StartsWith(prefix));
+    if (entry == null)
+    {
+      return null;
+    }
+    var parts = entry.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+    var index = parts.Length == 2 ? Convert.ToInt32(parts[1]) : 0;
+    return string.Format("{0}:{1}", entry, index);
+  }
+
+  /// <summary>
+  /// Puts the new configuration in place of the current one, moving both UseCounts; returns false
+  /// when they are the same.
+  /// </summary>
+  private static bool ReplaceConfiguration<T>(T current, T replacement, Action<T> assign) where T : ConfigurationEntity
+  {
+    if (ReferenceEquals(current, replacement))
+    {
+      return false;
+    }
+    if (current != null)
+    {
+      current.UseCount--;
+    }
+    if (replacement != null)
+    {
+      replacement.UseCount++;
+    }
+    assign(replacement);
+    return true;
   }
 
   #endregion

@@ -849,7 +849,7 @@ namespace Ion.Services.Web
                 // ranges that are rebuilt here for the current board on every read.
                 lock (m_LockEVTR)
                 {
-                    VideoClipRangeBuilder.BuildEventVideoTimeRange(this.GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges, null, null, null);
+                    VideoClipRangeBuilder.BuildEventVideoTimeRange(GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges, null, null, null);
 
                     var retList = new List<string>();
                     // A token is added once per time range, so a recording with several ranges

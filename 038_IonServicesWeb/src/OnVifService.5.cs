@@ -9,22 +9,14 @@ using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Core.Common;
-using IonmDns;
 using Ion.Services.Analytics.Common;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.EventArgs;
 using Ion.Services.Ports;
 using Ion.Services.Ports.Common;
 using Ion.Services.Web.Core;
-using Ion.Services.Web.Core.Events;
-using Ion.Services.Web.Core.EventArgs;
 using Ion.Services.Web.Data;
 using Ion.Services.Web.OnVif;
 using Ion.Services.Web.OnVif.Common;
-using Ion.Services.Web.OnVif.RecordingService;
-using Ion.Services.Web.OnVif.TopicNs;
-using Ion.Soap.Common.OnVif.RecordingService;
-using Address = IonmDns.Address;
 using SearchState = Ion.Services.Web.OnVif.Common.SearchState;
 
 namespace Ion.Services.Web
@@ -48,7 +40,7 @@ namespace Ion.Services.Web
                 var isNew = true;
                 // Only on-board engines are exposed through this profile. Other engine types are
                 // ignored and never added to m_VideoAnalytics.
-                if (engine.AnalyticEngineType == AnalyticEngineType.Onboard)
+                if (engine.AnalyticEngineType == AnalyticEngineType.Video)
                 {
                     // s_Lock is the lock shared by all the configuration update methods. The
                     // dictionaries and m_TopicSet are only changed while it is held.
@@ -283,7 +275,7 @@ namespace Ion.Services.Web
                         {
                             // The digital input format is first translated to a resolution string.
                             // If that yields nothing, the raw value is used.
-                            var format = ((string)prop.Value).GetResolutionFromDigitalInputFormat();
+                            var format = VideoHelper.GetResolutionFromDigitalInputFormat((string)prop.Value);
                             if (string.IsNullOrEmpty(format))
                             {
                                 format = ((string)prop.Value).ToString();
@@ -317,7 +309,7 @@ namespace Ion.Services.Web
                             prop = sm.GetPropertyDescription(source + @".standard");
                             if (prop != null)
                             {
-                                (string.Compare(((string)prop.Value), @"NTSC") == 0).GetAnalogInputFormat(out var width, out var height);
+                                VideoHelper.GetAnalogInputFormat(string.Compare(((string)prop.Value), @"NTSC") == 0, out var width, out var height);
                                 oVideoSourceConfiguration.Bounds.width = width;
                                 oVideoSourceConfiguration.Bounds.height = height;
                             }
@@ -996,11 +988,11 @@ namespace Ion.Services.Web
                         // The stored compression name must match an AudioCodecType member exactly,
                         // or Enum.Parse throws.
                         var codec = (AudioCodecType)Enum.Parse(typeof(AudioCodecType), Convert.ToString(httpComponent.GetAttribute(@"compression").PropertyDescription.Value));
-                        if (codec == AudioCodecType.ACodecAAC)
+                        if (codec == AudioCodecType.AAC)
                         {
                             oAudioEncoderConfiguration.Encoding = AudioEncoding.AAC;
                         }
-                        else if (codec == AudioCodecType.ACodecG711)
+                        else if (codec == AudioCodecType.G711)
                         {
                             oAudioEncoderConfiguration.Encoding = AudioEncoding.G711;
                         }

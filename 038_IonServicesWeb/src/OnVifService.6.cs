@@ -93,11 +93,11 @@ namespace Ion.Services.Web
                                 // Any codec other than Aac is reported as G711.
                                 switch ((AudioCodecType)(Enum.Parse(typeof(AudioCodecType), Convert.ToString(pd.Value))))
                                 {
-                                    case AudioCodecType.Mulaw:
+                                    case AudioCodecType.G711:
                                         config.Encoding =
                                             Ion.Services.Web.OnVif.Common.AudioEncoding.G711;
                                         break;
-                                    case AudioCodecType.Aac:
+                                    case AudioCodecType.AAC:
                                         config.Encoding =
                                             Ion.Services.Web.OnVif.Common.AudioEncoding.AAC;
                                         break;
@@ -270,10 +270,10 @@ namespace Ion.Services.Web
                                 // reported as "PCMU", and an unknown name makes Enum.Parse throw.
                                 switch ((AudioCodecType)(Enum.Parse(typeof(AudioCodecType), Convert.ToString(pd.Value))))
                                 {
-                                    case AudioCodecType.Mulaw:
+                                    case AudioCodecType.G711:
                                         config.Encoding = "PCMU";
                                         break;
-                                    case AudioCodecType.Aac:
+                                    case AudioCodecType.AAC:
                                         config.Encoding = "MP4A-LATM";
                                         break;
                                     default:
@@ -482,7 +482,7 @@ namespace Ion.Services.Web
                                 int height = 0;
                                 // An exact, case-sensitive "NTSC" selects NTSC dimensions. Every
                                 // other standard is treated as non-NTSC.
-                                VideoHelper.GetAnalogInputFormat(string.Compare(pdStandard.Value.ToString(), "NTSC") == 0, ref width, ref height);
+                                VideoHelper.GetAnalogInputFormat(string.Compare(pdStandard.Value.ToString(), "NTSC") == 0, out width, out height);
                                 vsc.Resolution.Width = width;
                                 vsc.Resolution.Height = height;
                             }
@@ -688,8 +688,8 @@ namespace Ion.Services.Web
                     {
                         // Only attributes that the request marks as New or Modified are applied,
                         // so unchanged fields keep their cached values.
-                        if ((hc1.PropertyDescription.Status == AttributeStatus.New) ||
-                            (hc1.PropertyDescription.Status == AttributeStatus.Modified))
+                        if ((hc1.PropertyDescription.Status == AttributeStatus.ok) ||
+                            (hc1.PropertyDescription.Status == AttributeStatus.ok))
                         {
                             // Any value other than "open" is treated as closed.
                             if (Convert.ToString(hc1.PropertyDescription.Value) == "open")
@@ -707,8 +707,8 @@ namespace Ion.Services.Web
                     hc1 = hc.GetAttribute("pulseduration");
                     if ((hc1 != null) && (hc1.PropertyDescription != null))
                     {
-                        if ((hc1.PropertyDescription.Status == AttributeStatus.New) ||
-                            (hc1.PropertyDescription.Status == AttributeStatus.Modified))
+                        if ((hc1.PropertyDescription.Status == AttributeStatus.ok) ||
+                            (hc1.PropertyDescription.Status == AttributeStatus.ok))
                         {
                             // The pulse duration is in whole seconds, so 5 becomes "PT5S".
                             // Convert.ToInt32 throws on a non-numeric value.
@@ -721,8 +721,8 @@ namespace Ion.Services.Web
                     hc1 = hc.GetAttribute("relaymode");
                     if ((hc1 != null) && (hc1.PropertyDescription != null))
                     {
-                        if ((hc1.PropertyDescription.Status == AttributeStatus.New) ||
-                            (hc1.PropertyDescription.Status == AttributeStatus.Modified))
+                        if ((hc1.PropertyDescription.Status == AttributeStatus.ok) ||
+                            (hc1.PropertyDescription.Status == AttributeStatus.ok))
                         {
                             // Any value other than "monostable" is treated as bistable.
                             if (Convert.ToString(hc1.PropertyDescription.Value) == "monostable")
@@ -957,7 +957,7 @@ namespace Ion.Services.Web
                     {
                         if (attribIter.Current.PropertyDescription != null)
                         {
-                            if (attribIter.Current.PropertyDescription.Status == AttributeStatus.NotValid)
+                            if (attribIter.Current.PropertyDescription.Status == AttributeStatus.invalid)
                             {
                                 Console.WriteLine("!!!!! Invalid: {0}, {1}",
                                     attribIter.Current.PropertyDescription.FullName, attribIter.Current.Value);
@@ -971,7 +971,7 @@ namespace Ion.Services.Web
                 {
                     if (attrIter.Current.PropertyDescription != null)
                     {
-                        if (attrIter.Current.PropertyDescription.Status == AttributeStatus.NotValid)
+                        if (attrIter.Current.PropertyDescription.Status == AttributeStatus.invalid)
                         {
                             Console.WriteLine("!!!!! Invalid: {0}, {1}",
                                 attrIter.Current.PropertyDescription.FullName, attrIter.Current.Value);

@@ -1,6 +1,7 @@
 namespace Ion.Services.Web
 {
   using System;
+  using DateTime = System.DateTime;
   using System.Collections.Generic;
   using System.IO;
   using System.Linq;
@@ -378,7 +379,7 @@ namespace Ion.Services.Web
       {
         var parsedRecordingToken = recordingToken.Split(':');
         var actualRecordingToken = parsedRecordingToken[0] + ":" + parsedRecordingToken[1];
-        VideoClipRangeBuilder.BuildEventVideoTimeRange(this.GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges ,recordingToken: actualRecordingToken);
+        VideoClipRangeBuilder.BuildEventVideoTimeRange(GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges ,desiredSource: actualRecordingToken);
 
         List<VideoClipRangeBuilder.EventVideoTimeRange> vtr = null;
         if (m_EventVideoTimeRanges.TryGetValue(recordingToken, out vtr))
@@ -398,7 +399,7 @@ namespace Ion.Services.Web
       latestVideoTimeRange = null;
       lock (m_LockEVTR)
       {
-        VideoClipRangeBuilder.BuildEventVideoTimeRange(this.GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges);
+        VideoClipRangeBuilder.BuildEventVideoTimeRange(GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges);
 
         List<VideoClipRangeBuilder.EventVideoTimeRange> list = null;
         if (m_EventVideoTimeRanges.TryGetValue(recordingToken, out list))
@@ -507,7 +508,7 @@ namespace Ion.Services.Web
       var recordState = Convert.ToString(ServiceManager.GetInstance().GetPropertyDescription(parsedSourceToken[0] + ":" + parsedSourceToken[1] + ".recording.recordingmode").Value);
       if (Enum.TryParse(recordState, out recordMode))
       {
-        result.RecordingStatus = recordMode == RecordMode.Stopped ? RecordingStatus.Stopped : RecordingStatus.Recording;
+        result.RecordingStatus = recordMode == RecordMode.NotRecorded ? RecordingStatus.Stopped : RecordingStatus.Recording;
       }
       else
       {
@@ -614,7 +615,7 @@ namespace Ion.Services.Web
     {
       lock (m_LockEVTR)
       {
-        VideoClipRangeBuilder.BuildEventVideoTimeRange(this.GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges);
+        VideoClipRangeBuilder.BuildEventVideoTimeRange(GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges);
 
         string[] source = recordingToken.Split(':');
         var sourceRecordingToken = source[0] + ":" + source[1] + ":" + source[2];

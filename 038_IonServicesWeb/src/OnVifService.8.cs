@@ -45,7 +45,7 @@ namespace Ion.Services.Web
                 throw new SoapException("GetMediaAttributes",
                                         SoapErrorCode.Receiver,
                                         SoapErrorSubCode.ActionNotSupported,
-                                        SoapErrorSubSubCode.NoDataAvailable,
+                                        SoapErrorSubSubCode.NoEntity,
                                         SoapFaultDetail.InvalidToken);
             }
             // The first two parts name the source and are used only in the log line below.
@@ -425,7 +425,7 @@ namespace Ion.Services.Web
 
             // Only video analytic engines are bound to profiles. The configurations are refreshed
             // first, so the entry for the engine's id exists when it is looked up.
-            if (eng != null && eng.AnalyticEngineType == AnalyticEngineType.VideoAnalyticEngine)
+            if (eng != null && eng.AnalyticEngineType == AnalyticEngineType.Video)
             {
                 this.UpdateVideoAnalyticsConfiguration();
                 lock (s_Lock)
@@ -454,6 +454,11 @@ namespace Ion.Services.Web
             }
         }
 
+
+        /// <summary>
+        /// Matches a component name against a common string.
+        /// </summary>
+        private delegate bool ComponentSelector(string ComponentName, string CommonString);
 
         private void ProcessInstanceUpdate(List<string> AddedComponents, List<string> RemovedComponents, ComponentSelector Selector, string SelectorString, Action<string> AddUpdateAction, Action<string> RemoveUpdateAction)
         {

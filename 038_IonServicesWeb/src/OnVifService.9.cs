@@ -10,40 +10,24 @@ using System.Text;
 using System.Xml.Serialization;
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Eventing;
 using Ion.Framework.Logging;
-using Ion.Framework.Persistence;
-using Ion.Framework.Repository;
-using Ion.Framework.Server;
 using Ion.Framework.Service;
 using Ion.Services.Analytics.Common;
-using Ion.Services.Analytics.Configuration;
 using Ion.Services.Core;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.Feed;
 using Ion.Services.Media.Recorder;
 using Ion.Services.Ports.Common;
 using Ion.Services.Web.Data;
 using Ion.Services.Web.OnVif;
 using Ion.Services.Web.OnVif.Common;
 using Ion.Services.Web.OnVif.Device;
-using Ion.Services.Web.OnVif.Device.Service_Capabilities;
-using Ion.Services.Web.OnVif.Events;
-using Ion.Services.Web.OnVif.Events.Service_Capabilities;
 using Ion.Services.Web.OnVif.Media;
-using Ion.Services.Web.OnVif.Media.ServiceCapabilities;
-using Ion.Services.Web.OnVif.Security;
-using Ion.Services.Web.OnVif.Security.ServiceCapabilities;
 using Ion.Services.Web.OnVif.Media2.Common;
 using Ion.Services.Web.OnVif.Ptz;
-using Ion.Services.Web.OnVif.Ptz.Service_Capabilities;
 using Ion.Services.Web.OnVif.Search;
 using Ion.Services.Web.OnVif.Recording;
 using Ion.Services.Web.OnVif.Replay;
-using Ion.Services.Web.ThirdParties;
 using Ion.Soap.Common;
-using Ion.Services.Media.Common.AudioCoding;
-using Ion.Services.Media.Specs;
 
 namespace Ion.Services.Web
 {
@@ -144,7 +128,7 @@ namespace Ion.Services.Web
 				{
 					// Only edge engines bound to this video input are linked; when several match,
 					// the last one found wins, yet every match increments its own use count.
-					if (analyticEngine.AnalyticEngineType != AnalyticEngineType.EDGE ||
+					if (analyticEngine.AnalyticEngineType != AnalyticEngineType.Video ||
 						analyticEngine.SourceId != videoInputInstName)
 						continue;
 					// The analytics dictionary is read under s_Lock; engines with no stored
@@ -236,7 +220,7 @@ namespace Ion.Services.Web
 			{
 				foreach (var analyticEngine in analyticManager.AnalyticEngines)
 				{
-					if (analyticEngine.AnalyticEngineType != AnalyticEngineType.EDGE ||
+					if (analyticEngine.AnalyticEngineType != AnalyticEngineType.Video ||
 						analyticEngine.SourceId != videoInputInstName)
 						continue;
 					lock (s_Lock)

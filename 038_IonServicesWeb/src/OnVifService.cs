@@ -16,14 +16,11 @@ namespace Ion.Services.Web
     using Ionic.Zip;
 
     using Ion.Common;
-    using Ion.OnVif.Client;
     using Ion.Framework;
     using Ion.Framework.Core;
     using Ion.Framework.Logging;
     using Ion.Framework.Service;
-    using Ion.Framework.Service.Attributes;
     using Ion.Framework.UnitDiscovery;
-    using Ion.Framework.Visualization;
     using Ion.Services.Core.Common;
     using Ion.Services.Media;
     using Ion.Services.Media.Common;
@@ -31,18 +28,12 @@ namespace Ion.Services.Web
     using Ion.Services.Ports.Common;
     using Ion.Services.Web.Data;
     using Ion.Framework.Helpers;
-    using Ion.Framework.Visualization.Attributes;
     using Ion.Services.Web.OnVif;
     using Ion.Services.Web.OnVif.Common;
-    using Ion.Services.Media2.Common;
     using Ion.Services.Web.OnVif.Media2.Common;
     using Ion.Services.Web.OnVif.Search;
-    using Ion.Services.Web.Security;
 
-    using StatefulnessCookie = Ion.Framework.Visualization.Effect.Cookie.Statefulness;
-    using static Ion.Services.Web.OnVif.Search.SearchEngine;
     using Ion.Services.Web.OnVif.DeviceIO;
-    using Ion.Framework.BinaryLog;
 
     /// <summary>
     /// OnVif service main class.
@@ -60,12 +51,18 @@ namespace Ion.Services.Web
         IOnVifServicePtz, 
         IOnVifServiceRecording, 
         IOnVifServiceIo, 
-        IOnVifServiceAnalytic
+        IOnVifServiceAnalytic,
+        IEventSubscribers
     {
         /// <summary>
         /// An atomic flag for synchronizing the creation of the next profile ID.
         /// </summary>
         private readonly object m_NextVideoProfileIdLock = new object();
+
+        /// <summary>
+        /// Namespace of the Media2 (ver20) service, in which its responses are written
+        /// </summary>
+        public const string MEDIANAMESPACE2 = "http://www.onvif.org/ver20/media/wsdl";
 
         /// <summary>
         /// Supported Profiles (List of Profiles available)
@@ -316,14 +313,14 @@ namespace Ion.Services.Web
                 {
                     // if the database format changed, we need to recreate it.
 
-                    if (Configuration.DatabaseExist("OnVifProfilesConfiguration.xml"))
+                    if (DatabaseExist("OnVifProfilesConfiguration.xml"))
                     {
-                        Configuration.DeleteDatabase("OnVifProfilesConfiguration.xml");
+                        DeleteDatabase("OnVifProfilesConfiguration.xml");
                     }
 
-                    if (Configuration.DatabaseExist("OnVifMediaProfilesConfiguration.xml"))
+                    if (DatabaseExist("OnVifMediaProfilesConfiguration.xml"))
                     {
-                        Configuration.DeleteDatabase("OnVifMediaProfilesConfiguration.xml");
+                        DeleteDatabase("OnVifMediaProfilesConfiguration.xml");
                     }
                 }
 
@@ -351,8 +348,8 @@ namespace Ion.Services.Web
             }
             catch
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.ONVIF_DB_ERROR);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
             }
 
@@ -369,8 +366,8 @@ namespace Ion.Services.Web
             // error before returning.
             if (!base.Initialize())
             {
-                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Error;
-                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.ONVIF_SERVICE_ERROR);
+                HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
 
@@ -532,7 +529,7 @@ namespace Ion.Services.Web
 
             // The health state is set to working only after all the tables, spaces and scopes
             // above are in place.
-            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.Working;
+            HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 

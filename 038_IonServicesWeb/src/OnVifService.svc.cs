@@ -14,31 +14,19 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 
 using Ion.Framework;
-using Ion.Framework.Auditing;
-using Ion.Framework.Auth;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;
-using Ion.Framework.Scheduling;
-using Ion.Framework.Utility;
-using Ion.Framework.Wcf;
+using Ion.Framework.Service;
 using Ion.Soap.Common;
 using Ion.Services.Core.Common;
 using Ion.Services.Media;
 using Ion.Services.Media.Common;
-using Ion.Services.Media.ImageRecorder;
-using Ion.Services.Media.MediaRecorder;
 using Ion.Services.Media.SnapshotRecorder;
 using Ion.Services.Ports.Common;
 using Ion.Services.Web.Data;
 using Ion.Services.Web.OnVif.Common;
-using Ion.Services.Web.OnVif.Device.Common;
 using Ion.Services.Web.OnVif.Media2.Common;
-using Ion.Services.Web.Helpers;
-using Ion.Services.Web.OnVif.Media.Common;
-using Ion.Services.Web.OnVif.Ptz.Common;
-using Ion.Services.Web.OnVif.Search.Common;
-using Ion.Services.Web.RecordingServices;
 
 using Microsoft.Win32;
 
@@ -152,7 +140,7 @@ namespace Ion.Services.Web
             /// we need the video track
             foreach (KeyValuePair<string, TrackConfiguration> trackItem in trackList)
             {
-                if (trackItem.Value.TrackType == OnVif.Common.TrackKind.Video)
+                if (trackItem.Value.TrackType == OnVif.Common.TrackType.Video)
                 {
                     videoTrackToken = trackItem.Key;
                     break;
@@ -308,16 +296,16 @@ namespace Ion.Services.Web
 
             if (!m_RecordingTracks.TryGetValue(srcRecToken, out Dictionary<string, TrackConfiguration> trackList))
             {
-                throw new SoapException("GetNextRecordingEvents", SoapErrorCode.InvalidArgVal, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidToken, SoapFaultDetail.InvalidToken);
+                throw new SoapException("GetNextRecordingEvents", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidToken, SoapFaultDetail.InvalidToken);
             }
 
             lock (m_LockEVTR)
             {
                 // The first search for a recording token leaves an empty list in the cache, so
                 // later lookups find an entry and yield no ranges.
-                if (!m_EventVideoTimeRanges.TryGetValue(srcRecToken, out List<EventVideoTimeRange> evtrList))
+                if (!m_EventVideoTimeRanges.TryGetValue(srcRecToken, out List<VideoClipRangeBuilder.EventVideoTimeRange> evtrList))
                 {
-                    evtrList = new List<EventVideoTimeRange>();
+                    evtrList = new List<VideoClipRangeBuilder.EventVideoTimeRange>();
                     m_EventVideoTimeRanges[srcRecToken] = evtrList;
                 }
 
@@ -341,7 +329,7 @@ namespace Ion.Services.Web
                 // stops.
                 for (index = 0, resultCount = 0; (index < evtrList.Count) && (resultCount <= maxResult); ++index)
                 {
-                    EventVideoTimeRange etr = evtrList[index];
+                    var etr = evtrList[index];
                     DateTime trimmedStartEventTime = new DateTime(etr.StartEventResult.Time.Ticks - (etr.StartEventResult.Time.Ticks % TimeSpan.TicksPerSecond), etr.StartEventResult.Time.Kind);
                     DateTime trimmedEndEventTime = new DateTime(etr.EndEventResult.Time.Ticks - (etr.EndEventResult.Time.Ticks % TimeSpan.TicksPerSecond), etr.EndEventResult.Time.Kind);
 
@@ -350,7 +338,7 @@ namespace Ion.Services.Web
                     if (startpoint > trimmedEndEventTime || endpoint < trimmedStartEventTime)
                         continue;
 
-                    IEnumerable<FindEventResult> tmp = GetRecordingEvent(ss, etr, trackList, startpoint, endpoint);
+                    IEnumerable<FindEventResult> tmp = GetRecordingEvent(ss, Ion.Services.Web.OnVif.Helper.ConversionHelper.ConvertEventVideoTimeRange(etr), trackList, startpoint, endpoint);
 
                     if (tmp.Any())
                     {
@@ -527,7 +515,7 @@ namespace Ion.Services.Web
                     }
                     else
                     {
-                        sources.ForEach((source) => VideoClipRangeBuilder.BuildEventVideoTimeRange(ssTemp.DeviceId, m_EventVideoTimeRanges, source: source));
+                        sources.ForEach((source) => VideoClipRangeBuilder.BuildEventVideoTimeRange(ssTemp.DeviceId, m_EventVideoTimeRanges, desiredSource: source));
                     }
                 }
             }

@@ -1,6 +1,5 @@
 using System;
 using Ion.Framework;
-using Ion.Framework.Configuration;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 using Ion.Framework.Logging;

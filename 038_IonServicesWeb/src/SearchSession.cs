@@ -5,6 +5,7 @@ namespace Ion.Services.Web
     using System.Linq;
     using System.Text;
     using Ion.Services.Web.OnVif.Common;
+    using DateTime = System.DateTime;
 
     /// <summary>
     /// OnVif Search Session class

@@ -56,7 +56,7 @@ namespace Ion.Services.Web
 	[ServiceIdentifier("WebServerService")]
 	[DisplayName("Web Server Service")]
 	[Description("Web Server")]
-	[HealthCheck("WebServerService", "WebServer Service", "internalservice", "Internal Services", HealthCheckState.NotMonitored)]
+	[HealthCheck("WebServerService", "WebServer Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	[ServiceVersion("1.0")]
 	[ServiceConfiguration("Ion.Services.Web.Data.WebServerServiceConfiguration, Ion.Services.Web")]
 	public sealed partial class WebServerService : BaseService, IWebServer, IInternalWebServerService, IEventSubscribers, IStatisticProviders

@@ -26,6 +26,7 @@ using Ion.IonmDns;
 using Ion.Services.Core;
 using Ion.Services.Core.Authentication;
 using Ion.Services.Core.Common;
+using Ion.Services.Ftp;
 using Ion.Services.Media.SnapshotRecorder;
 using Ion.Services.Web.Core;
 
@@ -69,6 +70,8 @@ namespace Ion.Services.Web
             AddPropertyRegInfo("EnableAuthenticationDelayOnFailure");
             AddPropertyRegInfo("AuthenticationDelayOnFailure");
             AddPropertyRegInfo("AuthenticationFailureAttempts");
+            AddPropertyRegInfo("EnableFtp");
+            AddPropertyRegInfo("FtpServerPort");
 
             AddEventSubscriber("System/ArchiveStorageInitialized", OnArchiveStorageInitialized);
             AddEventSubscriber("System/BoardStarted", OnCpuStart, OnPostCpuStart);
@@ -114,7 +117,7 @@ namespace Ion.Services.Web
             try
             {
                 Ion.Framework.BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.This);
-                BoardInfoString oemId = BoardInfoWrapper.GetOemId();
+                BoardInfoOemId oemId = BoardInfoWrapper.GetOemId();
 
                 CreateDatabase("WebServerConfiguration.xml", "WebServerConfiguration", Resource.ResourceManager);
 
@@ -138,8 +141,8 @@ namespace Ion.Services.Web
             }
             catch
             {
-                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Unhealthy;
-                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.ConfigurationCorrupted);
+                Ion.Framework.Core.HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                Ion.Framework.Core.HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.invalid_data_format);
                 return false;
             }
             return true;
@@ -192,8 +195,8 @@ namespace Ion.Services.Web
             if (m_SystemService == null)
             {
                 m_Logger.Log(TraceModule.WebServer, TraceLevel.Error, "Cannot access the System service");
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Unhealthy;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, "System", HealthCheckErrorCode.InitializationError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, "System", HealthCheckErrorCode.initialization);
                 return false;
             }
 
@@ -215,17 +218,17 @@ namespace Ion.Services.Web
                 m_Logger.Log(TraceModule.WebServer, TraceLevel.Verbose, "CreateWebServer");
                 if (CreateWebServer() == false)
                 {
-                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Unhealthy;
+                    HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
                     return false;
                 }
             }
             else
             {
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Unhealthy;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.GeneralError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.internal_error);
                 return false;
             }
-            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Healthy;
+            HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.healthy;
             return true;
         }
 
@@ -271,6 +274,9 @@ namespace Ion.Services.Web
 
                 // Start the singleton here  
                 HttpAttributeInfoManager.GetInstance();
+
+                //start FTP server for all ports and bind all ips
+                StartFtpServer();
             }
             catch (Exception ex)
             {
@@ -308,6 +314,8 @@ namespace Ion.Services.Web
                 }
 
                 m_MainBoardServerStarted = false;
+
+                StopFtpServer();
 
                 // close websocket server immediately
                 WebSocketServiceManager.GetInstance().Stop(new WebSocketSharp.CloseEventArgs(), true, true);
@@ -896,6 +904,8 @@ namespace Ion.Services.Web
         private readonly List<FileModule> m_MediaStoreFileModules = new List<FileModule>();
         private readonly List<FileModule> m_SnapshotStoreFileModules = new List<FileModule>();
         private System.Threading.Timer m_WatcherTimer;
+        private FtpServer.Net.FtpServer<AltetixFtpSession> m_FtpServer;
+        private readonly object m_FtpLock = new object();
         private IonStopWatch m_StopWatchWatchDog;
         private bool m_LogActive;
 
@@ -907,6 +917,8 @@ namespace Ion.Services.Web
         private const string c_AcceptHttpsOnly = "AcceptHttpsOnly";
         private const string c_DiscoveryDomain = "DiscoveryDomain";
         private const string c_AuthenticationMode = "AuthenticationMode";
+        private const string c_EnableFtp = "EnableFtp";
+        private const string c_FtpServerPort = "FtpServerPort";
         private const string c_ChallengeString = "Watchdog.Validate";
         private const int c_WatchdogLoopCountdown = 5;
 
@@ -918,7 +930,7 @@ namespace Ion.Services.Web
         /// </summary>
         /// <value>The URL.</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.url",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -929,7 +941,7 @@ namespace Ion.Services.Web
         }
 
         [Ion.Framework.Property(ComponentAttributeName = "#.protocolversion",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -946,7 +958,7 @@ namespace Ion.Services.Web
         [Ion.Framework.Property(ComponentAttributeName = "#.port",
             MinValue = (UInt16)1,
             MaxValue = (UInt16)65535,
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -1006,7 +1018,7 @@ namespace Ion.Services.Web
         [Ion.Framework.Property(ComponentAttributeName = "#.sslport",
             MinValue = (UInt16)1,
             MaxValue = (UInt16)65535,
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -1070,7 +1082,7 @@ namespace Ion.Services.Web
         /// <value>if set to <c>true</c> [use HTTPS].</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.usehttps",
             DynamicReadOnly = "UseHTTPSReadOnly",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -1093,7 +1105,7 @@ namespace Ion.Services.Web
         /// </summary>
         /// <value>if set to <c>true</c> [accept HTTPS only].</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.accepthttpsonly",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -1113,7 +1125,7 @@ namespace Ion.Services.Web
         /// <value>The authentication mode.</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.authenticationmode",
             PossibleValues = "Digest",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             IsExportable = false
@@ -1146,7 +1158,7 @@ namespace Ion.Services.Web
         /// </summary>
         /// <value>The discovery domain.</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.discoverydomain",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             MinSize = 0,
@@ -1176,7 +1188,7 @@ namespace Ion.Services.Web
         [Ion.Framework.Property(ComponentAttributeName = "#.httpdigestnoncetimeout",
             MinValue = (Int32)0,
             MaxValue = (Int32)1800,
-            ReadAccess = (Int32)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             MeasuringUnit = "sec"
@@ -1204,7 +1216,7 @@ namespace Ion.Services.Web
             }
         }
         [Ion.Framework.Property(ComponentAttributeName = "#.allowmd5",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService"
             )]
@@ -1237,7 +1249,7 @@ namespace Ion.Services.Web
         /// <c>true</c> if [enable authenticate delay on failure]; otherwise, <c>false</c>.
         /// </value>
         [Ion.Framework.Property(ComponentAttributeName = "#.enableauthenticationdelayonfailure",
-            ReadAccess = (int)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService"
             )]
@@ -1268,7 +1280,7 @@ namespace Ion.Services.Web
         [Ion.Framework.Property(ComponentAttributeName = "#.authenticationdelayonfailure",
             MinValue = (Int32)10,
             MaxValue = (Int32)600,
-            ReadAccess = (Int32)PropertyAccessMode.User,
+            ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
             MeasuringUnit = "sec"
@@ -1301,7 +1313,7 @@ namespace Ion.Services.Web
         [Ion.Framework.Property(ComponentAttributeName = "#.authenticationfailureattempts",
            MinValue = (Int32)1,
            MaxValue = (Int32)10,
-           ReadAccess = (Int32)PropertyAccessMode.User,
+           ReadAccess = IonRole.User,
            HttpServiceName = "system",
            ServiceName = "WebServerService"
            )]
@@ -1321,6 +1333,60 @@ namespace Ion.Services.Web
                 {
                     m_HttpServer.AuthenticationFailureAttempt = AuthenticationFailureAttempts;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets or Sets whether FTP server should start when WebHost service start.
+        /// </summary>
+        [Ion.Framework.Property(ComponentAttributeName = "#.enableftp",
+            ReadAccess = IonRole.System,
+            HttpServiceName = "system",
+            ServiceName = "WebServerService"
+            )]
+        public bool EnableFtp
+        {
+            get { return Convert.ToBoolean(m_Configuration[c_EnableFtp]); }
+            set
+            {
+                m_Configuration[c_EnableFtp] = value;
+
+                // update now
+                if (value)
+                {
+                    StartFtpServer();
+                }
+                else
+                {
+                    StopFtpServer();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets and sets the port to use for FTP server
+        /// </summary>
+        [Ion.Framework.Property(ComponentAttributeName = "#.ftpport",
+            MinValue = (UInt16)1,
+            MaxValue = (UInt16)65535,
+            ReadAccess = IonRole.User,
+            HttpServiceName = "system",
+            ServiceName = "WebServerService"
+            )]
+        public UInt16 FtpServerPort
+        {
+            get { return Convert.ToUInt16(m_Configuration[c_FtpServerPort]); }
+            set
+            {
+                if (value == 0)
+                {
+                    throw new InvalidRangeException();
+                }
+                m_Configuration[c_FtpServerPort] = value;
+
+                // The server (when enabled) starts again on the new port.
+                StopFtpServer();
+                StartFtpServer();
             }
         }
         #endregion
@@ -1736,6 +1802,19 @@ namespace Ion.Services.Web
             }
         }
 
+        public IEnumerator<StatisticAttribute> GetStatisticProviders()
+        {
+            List<StatisticAttribute> list = new List<StatisticAttribute>()
+            {
+                new StatisticAttribute("wsserver", () => { return this.WebSocketMediaServiceStatistics; }),
+                new StatisticAttribute("wsserver", true, () => { return this.WebSocketMediaServiceStatistics2; }),
+                new StatisticAttribute("httpserver", () => { return this.WebServerStatistics; }),
+                new StatisticAttribute("mdns", () => { return this.MDnsStatistics; })
+            };
+
+            return list.GetEnumerator();
+        }
+
         #endregion
 
 
@@ -1932,7 +2011,7 @@ namespace Ion.Services.Web
                     ServerPort = VerifyHttpPortAvaibility(ServerPort);
 
                     // Remove error when starting
-                    HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.StartupError);
+                    HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
 
                     //make sure redirection rule is created
                     UpdateHttpsRedirectRule();
@@ -1941,8 +2020,8 @@ namespace Ion.Services.Web
             catch (Exception ex)
             {
                 m_Logger.Log(TraceModule.WebServer, TraceLevel.Critical, string.Format("Cannot create the webserver: {0}", ex.Message));
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Unhealthy;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.NotInstializedYet);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
                 return false;
             }
             return true;
@@ -2050,8 +2129,8 @@ namespace Ion.Services.Web
                 
 
                 // Update the health check interface
-                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Unhealthy;
-                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, port.ToString(), HealthCheckErrorCode.StartupError);
+                HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+                HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, port.ToString(), HealthCheckErrorCode.initialization);
 
                 // If we get an accept failure for the webserver, restart it
                 // If we get an accept failure for a cpu, request a cpu restart
@@ -2074,7 +2153,50 @@ namespace Ion.Services.Web
             else if (diagnosticCode == HttpServerDiagnosticCode.ListenerActive)
             {
                 int port = (int)source;
-                HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.StartupError);
+                HealthCheckManager.GetInstance().RemoveErrorCode(Description.Identifier, HealthCheckErrorCode.initialization);
+            }
+        }
+
+        /// <summary>
+        /// Starts the FTP server
+        /// </summary>
+        private void StartFtpServer()
+        {
+            lock (m_FtpLock)
+            {
+                if (m_FtpServer != null || !EnableFtp)
+                {
+                    return;
+                }
+
+                try
+                {
+                    // The users sign in with the access control service's users (AltetixFtpSession)
+                    // and see the media store.
+                    FtpServer.Net.FtpServer<AltetixFtpSession> ftpServer = new FtpServer.Net.FtpServer<AltetixFtpSession>(EnvironmentInfo.GetMediaStoreDirectory().FullName);
+                    ftpServer.Start(FtpServerPort);
+                    m_FtpServer = ftpServer;
+                    m_Logger.Log(TraceModule.WebServer, TraceLevel.Information, "Starting the FTP server on port: " + FtpServerPort);
+                }
+                catch (Exception ex)
+                {
+                    m_Logger.Log(TraceModule.WebServer, TraceLevel.Error, "Cannot start the FTP server: " + ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stops the FTP server
+        /// </summary>
+        private void StopFtpServer()
+        {
+            lock (m_FtpLock)
+            {
+                if (m_FtpServer != null)
+                {
+                    m_FtpServer.Dispose();
+                    m_FtpServer = null;
+                }
             }
         }
 
@@ -2101,7 +2223,7 @@ namespace Ion.Services.Web
                 {
                     foreach (PropertyDescription property in properties)
                     {
-                        property.Status = AttributeStatus.AttributeCantBeSet;
+                        property.Status = AttributeStatus.notwritable;
                     }
                     return false;
                 }
@@ -2171,7 +2293,7 @@ namespace Ion.Services.Web
                     }
                     catch
                     {
-                        item.Status = AttributeStatus.AttributeInvalidValue;
+                        item.Status = AttributeStatus.invalid;
                         if (item.Name == c_ServerPort)
                         {
                             item.Value = ServerPort.ToString();
@@ -2207,8 +2329,8 @@ namespace Ion.Services.Web
                 // to base.SetProperties.
                 if (isHttps == false && isHttpsOnly == true)
                 {
-                    httpsProperty.Status = AttributeStatus.AttributeInvalidValue;
-                    httpsOnlyProperty.Status = AttributeStatus.AttributeInvalidValue;
+                    httpsProperty.Status = AttributeStatus.invalid;
+                    httpsOnlyProperty.Status = AttributeStatus.invalid;
                 }
             }
             else if (httpsProperty != null)
@@ -2217,7 +2339,7 @@ namespace Ion.Services.Web
                 bool isHttps = Convert.ToBoolean(httpsProperty.Value);
                 if (isHttps == false && AcceptHttpsOnly == true)
                 {
-                    httpsProperty.Status = AttributeStatus.AttributeInvalidValue;
+                    httpsProperty.Status = AttributeStatus.invalid;
                 }
             }
             else if (httpsOnlyProperty != null)
@@ -2226,7 +2348,7 @@ namespace Ion.Services.Web
                 bool isHttpsOnly = Convert.ToBoolean(httpsOnlyProperty.Value);
                 if (isHttpsOnly == true && UseHTTPS == false)
                 {
-                    httpsOnlyProperty.Status = AttributeStatus.AttributeInvalidValue;
+                    httpsOnlyProperty.Status = AttributeStatus.invalid;
                 }
             }
 

@@ -131,7 +131,7 @@ namespace Ion.Services.Web
 
             // Requested before the client joins the list, so every entry has a matching request
             // that cleanup releases.
-            s_VideoInputManager.RequestStream(source, VideoSourceType.CAMERA_JPEG, 0);
+            s_VideoInputManager.RequestStream(source, VideoSourceType.mjpeg, 0);
 
             MJpegClientInfo clientInfo = new MJpegClientInfo();
             clientInfo.ByteSent = 0;
@@ -200,7 +200,7 @@ namespace Ion.Services.Web
                 client.UnmanagedInstance = IntPtr.Zero;
 
                 // Balances the RequestStream made before the client was added to the list.
-                s_VideoInputManager.ReleaseStream(client.Source, VideoSourceType.CAMERA_JPEG, 0);
+                s_VideoInputManager.ReleaseStream(client.Source, VideoSourceType.mjpeg, 0);
 
                 IonLogger.GetInstance().Log(TraceModule.IONVIDEO, TraceLevel.INFO,
                     "Request for MJPEG from WebSockey stream for: " + client.Source + " has been closed");
@@ -256,7 +256,7 @@ namespace Ion.Services.Web
                 {
                     // Paired with the ReleaseStream in the finally block, which runs only when a
                     // session was created.
-                    videoInput.RequestStream(source, VideoSourceType.CAMERA_JPEG, 0);
+                    videoInput.RequestStream(source, VideoSourceType.mjpeg, 0);
                     session = new HttpJpegClientSession(1, videoInput.GetJpegMaxFrameSize(source));
                     session.Start(jpegId, true);
                 }
@@ -295,7 +295,7 @@ namespace Ion.Services.Web
                     session.Stop();
                     session.Dispose();
                     session = null;
-                    videoInput.ReleaseStream(source, VideoSourceType.CAMERA_JPEG, 0);
+                    videoInput.ReleaseStream(source, VideoSourceType.mjpeg, 0);
                 }
             }
         }

@@ -115,12 +115,12 @@ namespace Ion.Services.Web
                 else if (boardFamily == BoardInfoBoardFamily.ION_BOARD_FAMILY_SiennaE)
                     m_MaxIofFileSize = m_MaxIofFileSize = 1024 * 1024 * 1024;
 
-                UserRole l_RequiredRole;
+                IonRole l_RequiredRole;
                 // Board type UIC_Off requires IONM_UIR; every other type requires SYSTEM.
                 if(BoardInfoWrapper.GetBoardType(BoardInfoBoard.ION_BOARD_SelfBoard) == BoardInfoBoardType.ION_BOARD_TYPE_UIC_Off)
-                    l_RequiredRole = UserRole.IONM_UIR;
+                    l_RequiredRole = IonRole.Administrator;
                 else
-                    l_RequiredRole = UserRole.SYSTEM;
+                    l_RequiredRole = IonRole.System;
 
                 if (!(context.Principal as IonPrincipal).IsInRole((int)l_RequiredRole))
                 {

@@ -46,7 +46,7 @@ namespace Ion.Services.Core.Tests
         [Fact]
         public void AgentWithSystemServicesProviderRegistersItsServicesAndServesTheConsole()
         {
-            // The console listens on a free port of this machine (-console) instead of 666.
+            // The console listens on a free port (-console) instead of 666; the test connects on 127.0.0.1.
             int port = FreePort();
             RunAgent(new[] { "-console", port.ToString() }, null, run =>
             {
@@ -68,7 +68,7 @@ namespace Ion.Services.Core.Tests
         /// SystemServicesProvider listed in its configuration; prepare may add files to the root
         /// before the start.
         /// </summary>
-        private static void RunAgent(string[] args, Action<string> prepare, Action<AgentRun> check)
+        internal static void RunAgent(string[] args, Action<string> prepare, Action<AgentRun> check)
         {
             string root = Path.Combine(Path.GetTempPath(), "ion-core-" + Guid.NewGuid().ToString("N"));
             string bin = Path.Combine(root, "ionapp", "bin");
@@ -79,6 +79,8 @@ namespace Ion.Services.Core.Tests
             Directory.CreateDirectory(Path.Combine(root, "ionprod"));
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
+                // The network job keeps its settings but leaves the interfaces of this machine alone.
+                "<networking apply=\"false\" />" +
                 "<service.providers><service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" /></service.providers>" +
                 "</configuration>");
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
@@ -108,7 +110,7 @@ namespace Ion.Services.Core.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -158,6 +160,14 @@ namespace Ion.Services.Core.Tests
                     Thread.Sleep(100);
                 }
                 return system.DeviceName;
+            }
+
+            /// <summary>
+            /// Runs a check (a static method) in the agent's domain and hands back its answer.
+            /// </summary>
+            public string Run(Func<string> check)
+            {
+                return check();
             }
 
             public bool Stop()

@@ -310,6 +310,14 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
+        /// "-http.internal" argument (port of the web server's internal channel), else -1 (no override).
+        /// </summary>
+        public int OverrideInternalWebServerPort
+        {
+            get { return GetPortArgument("http.internal", -1); }
+        }
+
+        /// <summary>
         /// "-rtsp" argument, else the emulator's rtsp attribute, else -1 (no override).
         /// </summary>
         public int OverrideRTSPServerPort

@@ -319,17 +319,23 @@ namespace Ion.Framework.Core
                     foreach (EventPublisherAttribute att in desc.Publishers)
                         eMgr.Register(service, att);
 
-                    // Registers the subscribers
-                    foreach (EventSubscriberAttribute att in desc.Subscribers)
-                        eMgr.Register(service, att);
-
-                    // Registers the subscribers the service lists in code; a handler that is also
-                    // marked with [EventSubscriber] for the same topic is registered once.
+                    // The subscribers the service lists in code.
+                    List<EventSubscriberAttribute> listedSubscribers = new List<EventSubscriberAttribute>();
                     IEventSubscribers eventSubscribers = service as IEventSubscribers;
                     IEnumerator<EventSubscriberAttribute> subscribers = eventSubscribers != null ? eventSubscribers.GetEventSubscribers() : null;
                     while (subscribers != null && subscribers.MoveNext())
+                        listedSubscribers.Add(subscribers.Current);
+
+                    // Registers the subscribers; a marked handler that a listed subscriber runs
+                    // first, followed by its post handler, is left to the listed one.
+                    foreach (EventSubscriberAttribute att in desc.Subscribers)
+                        if (!listedSubscribers.Exists(l => l.Method != att.Method && l.FirstMethod == att.Method && string.Equals(att.Topic, l.Topic, StringComparison.OrdinalIgnoreCase)))
+                            eMgr.Register(service, att);
+
+                    // Registers the subscribers the service lists in code; a handler that is also
+                    // marked with [EventSubscriber] for the same topic is registered once.
+                    foreach (EventSubscriberAttribute listed in listedSubscribers)
                     {
-                        EventSubscriberAttribute listed = subscribers.Current;
                         bool marked = false;
                         foreach (EventSubscriberAttribute att in desc.Subscribers)
                             marked |= att.Method == listed.Method && string.Equals(att.Topic, listed.Topic, StringComparison.OrdinalIgnoreCase);

@@ -13,6 +13,31 @@ namespace Ion.Framework.Helpers
     public class IPHelper
     {
         /// <summary>
+        /// The first TCP port from startPort up that can be listened on (on all addresses) at
+        /// this moment; -1 when none is free.
+        /// </summary>
+        public static int FindFreeTcpPort(int startPort)
+        {
+            for (int port = Math.Max(startPort, 1); port <= System.Net.IPEndPoint.MaxPort; port++)
+            {
+                TcpListener listener = new TcpListener(System.Net.IPAddress.Any, port);
+                try
+                {
+                    listener.Start();
+                    return port;
+                }
+                catch (SocketException)
+                {
+                }
+                finally
+                {
+                    listener.Stop();
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// Returns the adapter whose hardware address equals mac, or null if none matches. Throws
         /// NetworkInformationException for any other API error.
         /// </summary>

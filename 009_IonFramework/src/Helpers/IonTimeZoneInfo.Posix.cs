@@ -66,7 +66,11 @@ namespace Ion.Framework.Helpers
             if (timeZone == null)
                 throw new ArgumentNullException("timeZone");
             string zoneFile = Path.Combine(ZoneInfoDirectory, timeZone.Id);
-            File.Copy(zoneFile, "/etc/localtime", true);
+            // /etc/localtime is often a link into the zoneinfo directory: it is replaced, not
+            // written through (which would overwrite the zone file it points at).
+            File.Copy(zoneFile, "/etc/localtime.new", true);
+            File.Delete("/etc/localtime");
+            File.Move("/etc/localtime.new", "/etc/localtime");
             File.WriteAllText("/etc/timezone", timeZone.Id + "\n");
             TimeZoneInfo.ClearCachedData();
         }

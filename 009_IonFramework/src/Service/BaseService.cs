@@ -158,6 +158,12 @@ namespace Ion.Framework.Service
       /// </summary>
       protected List<Dictionary<int, IDataObject>> m_DataObjectCollections = new List<Dictionary<int, IDataObject>>();
 
+      /// <summary>
+      /// The service's data objects keyed by their component name (the controllers of the
+      /// extension manager); GetPropertyInfo resolves their components' properties on them too.
+      /// </summary>
+      protected List<Dictionary<string, IDataObject>> m_DataObjectCollections2 = new List<Dictionary<string, IDataObject>>();
+
       #endregion Members
 
       #region Properties
@@ -348,11 +354,13 @@ namespace Ion.Framework.Service
       }
 
       /// <summary>
-      /// Fires the event topic through the event manager.
+      /// Fires the event topic through the event manager, and to the listeners of OnEventFired
+      /// (the HTTP services that hand the service's events on to their clients).
       /// </summary>
       public void RaiseEvent(object sender, string topicName, EventArgs e)
       {
          EventManager.GetInstance().Fire(sender, topicName, e);
+         RaiseOnEventFired(Convert.ToString(sender), topicName, e);
       }
 
       /// <summary>
@@ -648,6 +656,30 @@ namespace Ion.Framework.Service
                component = component.Substring(0, Math.Min(component.Length, component.LastIndexOf('.') < 0 ? component.Length : component.LastIndexOf('.')));
                string lastComponent = component.Substring(component.LastIndexOf('.') + 1);
                foreach (Dictionary<int, IDataObject> collection in m_DataObjectCollections)
+               {
+                  foreach (IDataObject dataObject in collection.Values)
+                  {
+                     if (string.Equals(dataObject.ComponentName, component, StringComparison.OrdinalIgnoreCase) ||
+                         string.Equals(dataObject.ComponentName, lastComponent, StringComparison.OrdinalIgnoreCase))
+                     {
+                        instance = dataObject;
+                        return dataObject.GetType().GetProperty(propertyName);
+                     }
+                  }
+               }
+            }
+         }
+
+         if (!string.IsNullOrEmpty(alternatePropertyName) && m_DataObjectCollections2.Count > 0)
+         {
+            int boardId;
+            string component = ServiceManager.ParseName(alternatePropertyName, out boardId);
+            int dot = component.LastIndexOf('.');
+            if (dot > 0)
+            {
+               component = component.Substring(0, dot);
+               string lastComponent = component.Substring(component.LastIndexOf('.') + 1);
+               foreach (Dictionary<string, IDataObject> collection in m_DataObjectCollections2)
                {
                   foreach (IDataObject dataObject in collection.Values)
                   {

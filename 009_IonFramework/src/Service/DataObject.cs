@@ -200,7 +200,7 @@ namespace Ion.Framework.Service
             }
         }
 
-		protected readonly static object s_UniqueIdLockObject = new object();
+		public readonly static object s_UniqueIdLockObject = new object();
 
 		/// @InitTag: IAPI.DATAOBJECT.CLEANUPCOMPONENTS
 		/// This method releases the IONAPI components of a dataobject

@@ -403,7 +403,7 @@ namespace Ion.Framework.Service
         /// <summary>
         /// The value as a protocol module translated it for its answer.
         /// </summary>
-        public string TranslatedValue { get; set; }
+        public object TranslatedValue { get; set; }
 
         private bool InstanceFlag(string propertyName)
         {

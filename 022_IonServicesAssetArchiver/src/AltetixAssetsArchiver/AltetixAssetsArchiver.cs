@@ -168,7 +168,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsArchiver
 	[ServiceIdentifier("AltetixAssetService")]
 	[ServiceCategory("A8E4CFBB-88F2-4C3D-A9E7-3378C0E9F5A3")]
 	[ServiceVersion("1.0")]
-	[HealthCheck("AltetixAssetService", "Altetix Asset Service", "internalservice", "Internal Services", HealthCheckState.Unknown)]
+	[HealthCheck("AltetixAssetService", "Altetix Asset Service", "internalservice", "Internal Services", HealthCheckState.unknown)]
 	public sealed class AltetixAssetService : BaseService, IEventSubscribers
 	{
 		public AltetixAssetService()
@@ -233,8 +233,8 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsArchiver
 				// On failure the service shuts itself down and reports Faulted. Shutdown sets
 				// m_Stopped, so later start events will not retry.
 				Shutdown();
-				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.Faulted;
-				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.Unknown);
+				HealthCheckManager.GetInstance()[Description.Identifier] = HealthCheckState.critical;
+				HealthCheckManager.GetInstance().AddErrorCode(Description.Identifier, HealthCheckErrorCode.unknown);
 			}
 		}
 
@@ -247,7 +247,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsArchiver
 			}
 
 			HealthCheckManager.GetInstance()[Description.Identifier] =
-				degraded ? HealthCheckState.Degraded : HealthCheckState.Ok;
+				degraded ? HealthCheckState.degraded : HealthCheckState.healthy;
 		}
 
 		public override void Shutdown()

@@ -161,7 +161,6 @@ namespace Ion.Services.Cloud.BranoZo
 
         public void OnPostCpuStart(object sender, string topicName, EventArgs e)
         {
-            System.Console.Error.WriteLine("H024DBG OnPostCpuStart");
             m_AutomaticAssetsUploader?.Init(m_BranoZoDevice, m_AssetUploaderConfiguration);
             StartBranoZoThread();
         }
@@ -536,7 +535,6 @@ namespace Ion.Services.Cloud.BranoZo
 
         private void BranoZoThread()
         {
-            System.Console.Error.WriteLine("H024DBG thread enabled=" + Enabled + " reg=" + RegistrationComplete);
             // Handlers are attached on this thread and removed in the finally block, so each run
             // of the thread subscribes exactly once.
             m_BranoZoDevice.OnLog += OnBranoZoDeviceLog;
@@ -670,7 +668,6 @@ namespace Ion.Services.Cloud.BranoZo
 
         private void DeviceRegistration()
         {
-            System.Console.Error.WriteLine("H024DBG DeviceRegistration " + RegistrationEndpoint);
             if(!RegistrationComplete)
             {
                 try

@@ -3,6 +3,7 @@ namespace Ion.Services.Web.Core
     using System;
     using System.Security.Principal;
     using System.Threading;
+    using Ion.Framework;
     using Ion.Framework.Core;
     using Ion.Framework.Http;
     using Ion.Framework.Http.Authentication;

@@ -4,6 +4,7 @@ namespace Ion.Services.Web.Core
     using System.Net;
     using System.Security.Principal;
     using System.Threading;
+    using Ion.Framework;
     using Ion.Framework.Core;
     using Ion.Framework.Http;
     using Ion.Framework.Http.Authentication;

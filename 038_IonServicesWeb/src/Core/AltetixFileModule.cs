@@ -8,6 +8,7 @@ using Ion.Framework.Http;
 using Ion.Framework.Http.Exceptions;
 using Ion.Framework.Logging;
 using Ion.Framework.VideoArchive;
+using Ion.Integration;
 using Ion.Services.AssetArchiver.Common;
 using Ion.Services.AssetArchiver.Common.Assets;
 using Ion.Services.Core.Cellular;
@@ -31,6 +32,10 @@ namespace Ion.Services.Web.Core
         readonly ILogger m_Logger;
         readonly RecorderService m_Recorder;
         private bool m_Mp4FileRequested = false;
+
+        // Files are sent in chunks of this many bytes, paced to m_FileSendBandwidth (kbit/s).
+        private int m_FileSendChunkSize = 64 * 1024;
+        private int m_FileSendBandwidth = 100000;
  
 
         private readonly BoardInfoBoardType m_Board =
@@ -364,7 +369,7 @@ namespace Ion.Services.Web.Core
             {
                 string file = EnvironmentInfo.GetPrivateDataStoreDirectory(new Guid("DCE3FF24-05DF-4C91-9C37-9B0017BCB423"), false).FullName;
                 file = Path.Combine(file, pathItems[1].Split("?".ToCharArray())[0]);
-                file = HttpUtility.UrlDecode(file);
+                file = System.Web.HttpUtility.UrlDecode(file);
                 if (File.Exists(file))
                 {
                     ProcessRedirectStorageFile(file, request, response, session);
@@ -381,7 +386,7 @@ namespace Ion.Services.Web.Core
             {
                 string file = EnvironmentInfo.GetUserCertificateDirectory().FullName;
                 file = Path.Combine(file, pathItems[1].Split("?".ToCharArray())[0]);
-                file = HttpUtility.UrlDecode(file);
+                file = System.Web.HttpUtility.UrlDecode(file);
                 if (File.Exists(file))
                 {
                     ProcessRedirectStorageFile(file, request, response, session);
@@ -408,7 +413,7 @@ namespace Ion.Services.Web.Core
                         i++;
                         for (; i < pathItems.Length; i++)
                         {
-                            sb.AppendFormat("{0}/", HttpUtility.UrlDecode(pathItems[i]));
+                            sb.AppendFormat("{0}/", System.Web.HttpUtility.UrlDecode(pathItems[i]));
                         }
                         sb.Remove(sb.Length - 1, 1);
 
@@ -486,7 +491,7 @@ namespace Ion.Services.Web.Core
                         i++;
                         for (; i < pathItems.Length; i++)
                         {
-                            sb.AppendFormat("{0}/", HttpUtility.UrlDecode(pathItems[i]));
+                            sb.AppendFormat("{0}/", System.Web.HttpUtility.UrlDecode(pathItems[i]));
                         }
                         sb.Remove(sb.Length - 1, 1);
                         ISnapshotIndex svaIndex = SnapshotIndex.GetInstance();

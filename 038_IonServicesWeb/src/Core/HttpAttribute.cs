@@ -54,7 +54,7 @@ namespace Ion.Services.Web.Core
                 if (m_PropertyDescription != null)
                     return m_PropertyDescription.Status;
 
-                return AttributeStatus.Unknown;
+                return AttributeStatus.unknown;
             }
             set
             {

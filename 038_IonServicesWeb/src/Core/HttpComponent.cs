@@ -433,7 +433,7 @@ namespace Ion.Services.Web.Core {
                         // the received attribute was NOT found in the attributeinfo collection
                         HttpAttribute unknownAttribute = httpComponent.AddAttribute(new HttpAttributeInfo(attributeNode.Attribute("name").Value), attributeNode.Value);
                         unknownAttribute.PropertyDescription.Name = attributeNode.Attribute("name").Value;
-                        unknownAttribute.Status = AttributeStatus.UNKNOWN;
+                        unknownAttribute.Status = AttributeStatus.unknown;
                     }
                     else {
                         bool isGetAccess = requestArgs.IsGetAccess;
@@ -474,7 +474,7 @@ namespace Ion.Services.Web.Core {
                     // the received attribute was NOT found in the attributeinfo collection
                     HttpAttribute unknownAttribute = httpComponent.AddAttribute(new HttpAttributeInfo(p_Value[0]), p_Value[1]);
                     unknownAttribute.PropertyDescription.Name = p_Value[0];
-                    unknownAttribute.Status = AttributeStatus.UNKNOWN;
+                    unknownAttribute.Status = AttributeStatus.unknown;
                 }
                 else {
                     if (requestArgs.IsAuthorizationRequired) {
@@ -568,7 +568,7 @@ namespace Ion.Services.Web.Core {
         static void UpdateErrorComponent(HttpComponent httpComponent) {
             foreach (HttpAttributeInfo httpAttributeInfo in httpComponent.ComponentInfo.GetAttributeInfoList("*")) {
                 HttpAttribute attribute = httpComponent.AddAttribute(httpAttributeInfo, null);
-                attribute.Status = AttributeStatus.UNKNOWN;
+                attribute.Status = AttributeStatus.unknown;
             }
 
             List<HttpComponentInfo> componentInfoList = new List<HttpComponentInfo>(httpComponent.ComponentInfo.GetSubcomponentInfoList("*"));
@@ -583,7 +583,7 @@ namespace Ion.Services.Web.Core {
 
                     foreach (HttpAttributeInfo httpAttributeInfo in errorComponent.ComponentInfo.GetAttributeInfoList("*")) {
                         HttpAttribute attribute = errorComponent.AddAttribute(httpAttributeInfo, null);
-                        attribute.Status = AttributeStatus.UNKNOWN;
+                        attribute.Status = AttributeStatus.unknown;
                     }
 
                     httpComponent.m_Subcomponents.Add(errorComponent.Name, errorComponent);
@@ -619,7 +619,7 @@ namespace Ion.Services.Web.Core {
             if (!m_AttributesIndex.ContainsKey(name)) {
                 return null;
             }
-            if (m_AttributesIndex[name].Status == AttributeStatus.UNKNOWN) {
+            if (m_AttributesIndex[name].Status == AttributeStatus.unknown) {
                 return null;
             }
             return m_AttributesIndex[name];
@@ -783,7 +783,7 @@ namespace Ion.Services.Web.Core {
             // perform service call
             List<PropertyDescription> propertyDescriptionResponseList = service.ReloadProperties(propertyNameList);
             for (int index = 0, length = propertyDescriptionResponseList.Count; index < length; index++) {
-                if (propertyDescriptionResponseList[index].Status == AttributeStatus.ATTRERROR) {
+                if (propertyDescriptionResponseList[index].Status == AttributeStatus.invalid) {
                     throw new IonException("E_SERVICE_OPERATION_ERROR", 300);
                 }
                 attributeList[index].PropertyDescription = propertyDescriptionResponseList[index];
@@ -854,10 +854,10 @@ namespace Ion.Services.Web.Core {
 
                     if (outputFormat == ResquestOutputFormat.xml) {
                         if (attributeEnumerator.Current.PropertyDescription != null && !attributeEnumerator.Current.PropertyDescription.IsActive) {
-                            messageResponse.AppendLine(string.Format(@"<attribute name='{0}' stat='{1}'></attribute>", attributeEnumerator.Current.AttributeInfo.Name, AttributeStatus.UNKNOWN));
+                            messageResponse.AppendLine(string.Format(@"<attribute name='{0}' stat='{1}'></attribute>", attributeEnumerator.Current.AttributeInfo.Name, AttributeStatus.unknown));
                         }
-                        else if (attributeEnumerator.Current.Status != AttributeStatus.OK) {
-                            if (attributeEnumerator.Current.Status != AttributeStatus.READONLY && attributeEnumerator.Current.Status != AttributeStatus.LOCKED) {
+                        else if (attributeEnumerator.Current.Status != AttributeStatus.ok) {
+                            if (attributeEnumerator.Current.Status != AttributeStatus.notwritable && attributeEnumerator.Current.Status != AttributeStatus.notwritable) {
                                 messageResponse.AppendLine(string.Format(@"<attribute name='{0}' stat='{1}'></attribute>", attributeEnumerator.Current.AttributeInfo.Name, Convert.ToString(attributeEnumerator.Current.Status)));
                             }
                         }
@@ -903,7 +903,7 @@ namespace Ion.Services.Web.Core {
                                     }
                                 }
 
-                                if (attributeEnumerator.Current.Status != AttributeStatus.READONLY && attributeEnumerator.Current.Status != AttributeStatus.OK) {
+                                if (attributeEnumerator.Current.Status != AttributeStatus.notwritable && attributeEnumerator.Current.Status != AttributeStatus.ok) {
                                     messageResponse.AppendLine(string.Format(@"<attribute name='{0}' stat='{1}'></attribute>", attributeEnumerator.Current.AttributeInfo.Name, Convert.ToString(attributeEnumerator.Current.Status)));
                                 }
                                 else {
@@ -920,7 +920,7 @@ namespace Ion.Services.Web.Core {
                                     }
                                 }
 
-                                if (attributeEnumerator.Current.Status != AttributeStatus.READONLY && attributeEnumerator.Current.Status != AttributeStatus.OK) {
+                                if (attributeEnumerator.Current.Status != AttributeStatus.notwritable && attributeEnumerator.Current.Status != AttributeStatus.ok) {
                                     messageResponse.AppendLine(String.Format(@"<attribute name='{0}' stat='{1}'></attribute>", attributeEnumerator.Current.AttributeInfo.Name, Convert.ToString(attributeEnumerator.Current.Status)));
                                 }
                                 else {
@@ -946,8 +946,8 @@ namespace Ion.Services.Web.Core {
                             componentName = string.Format("{0}.{1}", componentName, attributeEnumerator.Current.AttributeInfo.Name);
                         }
                         if (attributeEnumerator.Current.PropertyDescription == null || attributeEnumerator.Current.PropertyDescription.IsActive) {
-                            if (attributeEnumerator.Current.Status != AttributeStatus.OK) {
-                                if (attributeEnumerator.Current.Status != AttributeStatus.READONLY && attributeEnumerator.Current.Status != AttributeStatus.LOCKED) {
+                            if (attributeEnumerator.Current.Status != AttributeStatus.ok) {
+                                if (attributeEnumerator.Current.Status != AttributeStatus.notwritable && attributeEnumerator.Current.Status != AttributeStatus.notwritable) {
                                     messageResponse.AppendLine(componentName);
                                     IonLogger.GetInstance().Log(TraceModule.WEBSERVER, TraceLevel.INFORMATION, "Error in attribute: {0}. Status is: {1}", componentName, attributeEnumerator.Current.Status);
                                 }

@@ -12,7 +12,6 @@ using Ion.Framework;
 using Ion.Framework.VideoArchive;
 using Ion.Framework.Logging;
 using Ion.Framework.Http;
-using Ion.Framework.Plugins;
 using Ion.Framework.Core;
 using Ion.Framework.Helpers;
 
@@ -27,6 +26,7 @@ using Ion.Services.Ports.Common;
 using Ion.Services.Web;
 using Ion.Services.Web.Core;
 using Ion.Services.Web.Helper;
+using HttpServer;
 
 namespace Ion.Services.Web.Core
 {
@@ -371,7 +371,7 @@ namespace Ion.Services.Web.Core
                                     if (m_OmnicastIsAlive)
                                     {
                                         EventManagerArgs eventManagerArgs = new EventManagerArgs("NvrWatchdog");
-                                        eventManagerArgs.Args.Add("NvrServerDetectMethod", RecorderService.NvrServerDetectMethod.LantedorApi);
+                                        eventManagerArgs.Args.Add("NvrServerDetectMethod", RecorderService.NvrServerDetectMethod.ServerApiHeartbeat);
                                         EventManager.GetInstance().Fire(this, "System/NvrServerApiHeartbeatLost", eventManagerArgs);
                                         m_OmnicastIsAlive = false;
                                     }
@@ -382,7 +382,7 @@ namespace Ion.Services.Web.Core
                                     {
                                         // Notify that we have resumed the heartbeat exchange
                                         EventManagerArgs eventManagerArgs = new EventManagerArgs("NvrWatchdog");
-                                        eventManagerArgs.Args.Add("NvrServerDetectMethod", RecorderService.NvrServerDetectMethod.LantedorApi);
+                                        eventManagerArgs.Args.Add("NvrServerDetectMethod", RecorderService.NvrServerDetectMethod.ServerApiHeartbeat);
                                         EventManager.GetInstance().Fire(this, "System/NvrServerApiHeartbeatRestored", eventManagerArgs);
                                         m_OmnicastIsAlive = true;
                                     }
@@ -413,6 +413,7 @@ namespace Ion.Services.Web.Core
             var lbi = ((ListenerBindingInfo)AltetixCallContext.GetInstance()["tid"]);
 
             var sb = new StringBuilder();
+            StringBuilder contentStringBuilder = new StringBuilder();
 
             var parts = context.Request.Uri.AbsolutePath.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             if (String.Compare(parts[1], "param.cgi", true) == 0 &&
@@ -1077,16 +1078,16 @@ namespace Ion.Services.Web.Core
                             panSpeed = Convert.ToInt32(tokens[i + 1]);
                             if (panSpeed > 0)
                             {
-                                ptzMove |= PtzMoveCommand.PtzPanRight;
+                                ptzMove |= PtzMoveCommand.RightStart;
                             }
                             else if (panSpeed < 0)
                             {
                                 panSpeed *= -1;
-                                ptzMove |= PtzMoveCommand.PtzPanLeft;
+                                ptzMove |= PtzMoveCommand.LeftStart;
                             }
                             else
                             {
-                                ptzMove |= PtzMoveCommand.PtzPanLeftStop | PtzMoveCommand.PtzPanRightStop;
+                                ptzMove |= PtzMoveCommand.LeftStop | PtzMoveCommand.RightStop;
                             }
 
                             break;
@@ -1095,16 +1096,16 @@ namespace Ion.Services.Web.Core
                             tiltSpeed = Convert.ToInt32(tokens[i + 1]);
                             if (tiltSpeed > 0)
                             {
-                                ptzMove |= PtzMoveCommand.PtzTiltUp;
+                                ptzMove |= PtzMoveCommand.UpStart;
                             }
                             else if (tiltSpeed < 0)
                             {
                                 tiltSpeed *= -1;
-                                ptzMove |= PtzMoveCommand.PtzTiltDown;
+                                ptzMove |= PtzMoveCommand.DownStart;
                             }
                             else
                             {
-                                ptzMove |= PtzMoveCommand.PtzTiltUpStop | PtzMoveCommand.PtzTiltDownStop;
+                                ptzMove |= PtzMoveCommand.UpStop | PtzMoveCommand.DownStop;
                             }
                             break;
 
@@ -1964,7 +1965,7 @@ namespace Ion.Services.Web.Core
                         continue;
                     }
 
-                    if (sortedByMappingName[i].PropertyDescription.Status == AttributeStatus.Unknown)
+                    if (sortedByMappingName[i].PropertyDescription.Status == AttributeStatus.unknown)
                     {
                         writer.Write("#error.");
                         writer.Write(result.MappingAttributesNames[i]);
@@ -2058,7 +2059,7 @@ namespace Ion.Services.Web.Core
                     continue;
                 }
 
-                if (httpAttribute.Status == AttributeStatus.Unknown)
+                if (httpAttribute.Status == AttributeStatus.unknown)
                 {
                     stringBuilder.AppendFormat("#error.{0}.{1}=501:Parameter is not supported", result.MappingAttributesNames[i], attribute.Name);
                     continue;
@@ -2069,7 +2070,7 @@ namespace Ion.Services.Web.Core
                 stringBuilder.Append(attribute.Name);
                 stringBuilder.Append("=");
 
-                if (httpAttribute.Status == AttributeStatus.ValueTranslated)
+                if (httpAttribute.Status == AttributeStatus.ok)
                 {
                     stringBuilder.Append(httpAttribute.Value.ToString());
                 }
@@ -2179,7 +2180,7 @@ namespace Ion.Services.Web.Core
                                     startTime = t1.ToString("yyyy-MM-dd'T'HH:mm:ss.fff");
                                 }
                                 writerSequences.WriteElementString("StartTime", startTime);
-                                if ((((VideoTimeRange)previous).LockState & VideoTimeRange.LockStates.Permanent) == VideoTimeRange.LockStates.Permanent)
+                                if ((((VideoTimeRange)previous).LockState & LockState.UserLocked) == LockState.UserLocked)
                                 {
                                     writerSequences.WriteElementString("EndTime", "");
                                 }

@@ -214,7 +214,7 @@ namespace Ion.Services.Web.Core
 
             while (totalTimeout < timeout)
             {
-                onVifEventInfo = m_EventQueue.Dequeue(sleepTimeout, IonServiceModuleManager.GetModuleManager().StopWaitHandle, out timedOut);
+                onVifEventInfo = m_EventQueue.Dequeue(sleepTimeout, Framework.Core.ServiceManager.StopServicesWaitHandle, ref timedOut);
                 if ((threadSyncInfo != null && threadSyncInfo.ManualResetEvent.WaitOne(0)) || timedOut || onVifEventInfo != null)
                 {
                     break;

@@ -324,7 +324,7 @@ namespace Ion.Services.Web.Core
           {
             throw new SoapException(
               SoapErrorCode.Receiver,
-              SoapErrorSubCode.ActionFailed,
+              SoapErrorSubCode.Action,
               SoapFaultReason.ActionFailed,
               SoapFaultDetail.ActionFailed);
           }
@@ -335,7 +335,7 @@ namespace Ion.Services.Web.Core
             {
               throw new SoapException(
                 SoapErrorCode.Receiver,
-                SoapErrorSubCode.ActionFailed,
+                SoapErrorSubCode.Action,
                 SoapFaultReason.ActionFailed,
                 SoapFaultDetail.ActionFailed);
             }
@@ -361,7 +361,7 @@ namespace Ion.Services.Web.Core
                 {
                   throw new SoapException(
                   SoapErrorCode.Receiver,
-                  SoapErrorSubCode.ActionFailed,
+                  SoapErrorSubCode.Action,
                   SoapFaultReason.ActionFailed,
                   SoapFaultDetail.ActionFailed);
                 }
@@ -382,7 +382,7 @@ namespace Ion.Services.Web.Core
               isWriteAccess = false;
             }
 
-            if(onvifObj.GetAccessLevel == Framework.Http.OnVifBoardAccessLevel.NoAuthenticationRequired)
+            if(onvifObj.GetAccessLevel == OnVifAccess.preauth)
             {
               isWriteAccess = false;
             }
@@ -432,7 +432,7 @@ namespace Ion.Services.Web.Core
           reqArgs.ErrorCode = 3;
           payload = new SoapException(
               SoapErrorCode.Receiver,
-              SoapErrorSubCode.ActionFailed,
+              SoapErrorSubCode.Action,
               SoapFaultReason.ActionFailed,
               SoapFaultDetail.ActionFailed).ToString();
           response.Status = HttpStatusCode.BadRequest;
@@ -451,7 +451,7 @@ namespace Ion.Services.Web.Core
           {
             soapException = new SoapException(
               SoapErrorCode.Receiver,
-              SoapErrorSubCode.ActionFailed,
+              SoapErrorSubCode.Action,
               SoapFaultReason.ActionFailed,
               SoapFaultDetail.ActionFailed);
           }
@@ -492,7 +492,7 @@ namespace Ion.Services.Web.Core
           {
             soapException = new SoapException(
               SoapErrorCode.Receiver,
-              SoapErrorSubCode.ActionFailed,
+              SoapErrorSubCode.Action,
               SoapFaultReason.ActionFailed,
               SoapFaultDetail.ActionFailed);
           }
@@ -534,7 +534,7 @@ namespace Ion.Services.Web.Core
               reqArgs.ErrorCode = 3;
               payload = new SoapException(
                 SoapErrorCode.Receiver,
-                SoapErrorSubCode.ActionFailed,
+                SoapErrorSubCode.Action,
                 SoapFaultReason.ActionFailed,
                 SoapFaultDetail.ActionFailed).ToString();
               response.Status = HttpStatusCode.InternalServerError ;

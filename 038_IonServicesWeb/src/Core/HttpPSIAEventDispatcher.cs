@@ -83,7 +83,7 @@ namespace Ion.Services.Web.Core
             }
 
             StringBuilder eventMessage = new StringBuilder( "<EventNotificationAlert version='1.0' xmlns='urn:psialliance-org'>" );
-            eventMessage.AppendFormat( "<ipAddress>{0}</ipAddress>", m_SystemService.IPv4Address );
+            eventMessage.AppendFormat( "<ipAddress>{0}</ipAddress>", ((INetworkConfiguration)m_SystemService).IPv4Address );
             eventMessage.AppendFormat( "<macAddress>{0}</macAddress>", m_SystemService.MacAddress );
             eventMessage.AppendFormat( "<dateTime>{0}</dateTime>", DateTime.UtcNow.ToString( "yyyy-MM-ddTHH:mm:ss" ) );
             // Post-increment: the message carries the value before the step, so the first message
@@ -113,7 +113,7 @@ namespace Ion.Services.Web.Core
             response.Encoding = Encoding.UTF8;
 
             StringBuilder eventMessage = new StringBuilder("<EventNotificationAlert version='1.0' xmlns='urn:psialliance-org'>");
-            eventMessage.AppendFormat("<ipAddress>{0}</ipAddress>", m_SystemService.IPv4Address);
+            eventMessage.AppendFormat("<ipAddress>{0}</ipAddress>", ((INetworkConfiguration)m_SystemService).IPv4Address);
             eventMessage.AppendFormat("<macAddress>{0}</macAddress>", m_SystemService.MacAddress);
             eventMessage.AppendFormat("<dateTime>{0}</dateTime>", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss"));
             // The counter is advanced here, before the topic check, so an unhandled topic still
@@ -135,7 +135,7 @@ namespace Ion.Services.Web.Core
                 // Splitting on '=', space and angle brackets with empty entries removed, the third
                 // token is taken as the source id; data with fewer than three tokens throws
                 // IndexOutOfRangeException.
-                int PSIACamId = PSIAProtocolHelper.GenerateId(eventData.Split(new char[] { '=', ' ', '<', '>' }, StringSplitOptions.RemoveEmptyEntries)[2], out camId, out capId, out encId, out vWinId);
+                int PSIACamId = PSIAProtocolHelper.GenerateId(eventData.Split(new char[] { '=', ' ', '<', '>' }, StringSplitOptions.RemoveEmptyEntries)[2], ref camId, ref capId, ref encId, ref vWinId);
 
                 eventMessage.AppendFormat("<channelID>{0}</channelID>", PSIACamId); 
             }
@@ -151,7 +151,7 @@ namespace Ion.Services.Web.Core
 
                 // Same token rule as the video-loss branch; only the returned number is used and
                 // the out values are discarded.
-                int PSIAInputId = PSIAProtocolHelper.GenerateId(eventData.Split(new char[] { '=', ' ', '<', '>' }, StringSplitOptions.RemoveEmptyEntries)[2], out inputId, out inputState, out drivenId, out driverId);
+                int PSIAInputId = PSIAProtocolHelper.GenerateId(eventData.Split(new char[] { '=', ' ', '<', '>' }, StringSplitOptions.RemoveEmptyEntries)[2], ref inputId, ref inputState, ref drivenId, ref driverId);
 
                 eventMessage.AppendFormat("<inputIOPortID>{0}</inputIOPortID>", PSIAInputId);
             }

@@ -1063,7 +1063,7 @@ namespace Ion.Services.Web.Core
 
 			if (result.PrimaryId > 0)
 			{
-				PSIAProtocolHelper.ParseId(result.PrimaryId, out currentNum, out eid, out boardid, out specific);
+				PSIAProtocolHelper.ParseId(result.PrimaryId, ref currentNum, ref eid, ref boardid, ref specific);
 			}
 			for (int index = 0, indexTo = result.MappingAttributes.Count; index < indexTo; ++index)
 			{
@@ -1108,7 +1108,7 @@ namespace Ion.Services.Web.Core
 			string specific = string.Empty;
 			if (result.PrimaryId >= 0)
 			{
-				PSIAProtocolHelper.ParseId(result.PrimaryId, out currentNum, out eid, out boardid, out specific);
+				PSIAProtocolHelper.ParseId(result.PrimaryId, ref currentNum, ref eid, ref boardid, ref specific);
 			}
 
 			string resolutionWidth = null;
@@ -1385,7 +1385,7 @@ namespace Ion.Services.Web.Core
 
 			if (id > 0)
 			{
-				PSIAProtocolHelper.ParseId(id, out currentNum, out eid, out boardId, out specific);
+				PSIAProtocolHelper.ParseId(id, ref currentNum, ref eid, ref boardId, ref specific);
 			}
 
 			foreach (HttpPSIAMappingAttribute httpMappingAttribute in rootMappingComponent.Attributes.Values)
@@ -1517,7 +1517,7 @@ namespace Ion.Services.Web.Core
 			List<int> indexes = new List<int>();
 			foreach (string key in payloadIndex.Keys)
 			{
-				int id = PSIAProtocolHelper.GenerateId(key, out currentNum, out eid, out boardId, out specific);
+				int id = PSIAProtocolHelper.GenerateId(key, ref currentNum, ref eid, ref boardId, ref specific);
 				if (!indexes.Contains(id))
 				{
 					indexes.Add(id);
@@ -1698,7 +1698,7 @@ namespace Ion.Services.Web.Core
 				{
 					HttpAttribute httpAttribute = httpComponent.GetAttribute(i);
 
-					if (httpAttribute.PropertyDescription.Status == AttributeStatus.Obsolete)
+					if (httpAttribute.PropertyDescription.Status == AttributeStatus.wrongversion)
 					{
 						return 6;
 					}
@@ -1730,7 +1730,7 @@ namespace Ion.Services.Web.Core
 					string eid = string.Empty;
 
 					// The likes of Video.VideoInput0e001000 should be formatted as 1.
-					int num = PSIAProtocolHelper.GenerateId(tokens[0], out currentNum, out boardid, out eid, out specific);
+					int num = PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific);
 
 					return num.ToString();
 				}
@@ -1787,7 +1787,7 @@ namespace Ion.Services.Web.Core
 					string eid = string.Empty;
 
 					// The likes of Video.VideoInput0e001000 should be formatted as 1.
-					int num = PSIAProtocolHelper.GenerateId(tokens[0], out currentNum, out boardid, out eid, out specific);
+					int num = PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific);
 
 					return num.ToString();
 				}
@@ -1864,7 +1864,7 @@ namespace Ion.Services.Web.Core
 					string eid = string.Empty;
 
 					// The likes of Video.VideoInput0e001000 should be formatted as 1.
-					return PSIAProtocolHelper.GenerateId(tokens[0], out currentNum, out boardid, out eid, out specific).ToString();
+					return PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific).ToString();
 				}
 			}
 

@@ -96,7 +96,7 @@ namespace Ion.Services.Web.Core
 
 			if ((request.Uri.Host == "127.0.0.1") || (request.Uri.Host == "localhost"))
 			{
-				if (request.Headers.Contains("X-Internal-Session-Token"))
+				if (request.Headers["X-Internal-Session-Token"] != null)
 				{
 					if (InternalSessionToken.GetInstance().Validate(request.Headers["X-Internal-Session-Token"]))
 					{

@@ -83,7 +83,7 @@ namespace Ion.Services.Web.Core
 						while (attributeEnum.MoveNext())
 						{
 							HttpAttribute attribute = attributeEnum.Current;
-							if ((attribute.PropertyDescription.Status == AttributeStatus.ReadOnly) || (attribute.PropertyDescription.Status == AttributeStatus.Unknown))
+							if ((attribute.PropertyDescription.Status == AttributeStatus.notwritable) || (attribute.PropertyDescription.Status == AttributeStatus.unknown))
 							{
 								//Attributes with status readonly or unknown should never be sent as a SET http command parameter.
 								//Still add them to the attribute list but not to the property list.
@@ -132,7 +132,7 @@ namespace Ion.Services.Web.Core
 			//Bind the results to the attributes
 			for (int i = 0; i < propertyValues.Count; i++)
 			{
-				if (propertyValues[i].Status == AttributeStatus.ReadOnly)
+				if (propertyValues[i].Status == AttributeStatus.notwritable)
 					throw new IonException("E_SERVICE_OPERATION_ERROR", 300);
 				attributes[i].PropertyDescription = propertyValues[i];
 			}

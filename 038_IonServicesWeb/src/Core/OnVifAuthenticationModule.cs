@@ -69,7 +69,7 @@ namespace Ion.Services.Web.Core
                     XmlReader xmlReader = XmlReader.Create(body, readerSettings);
                     while (xmlReader.Read())
                     {
-                        if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "Security")
+                        if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.LocalName == "Security")
                         {
                             return true;
                         }
@@ -144,7 +144,7 @@ namespace Ion.Services.Web.Core
                                         {
                                             if (xmlReader.MoveToAttribute("Type") && xmlReader.Value.EndsWith("PasswordText"))
                                             {
-                                                return new Soap.Common.SoapException(Soap.Common.SoapErrorCode.sender, Soap.Common.SoapErrorSubCode.NotAuthorized, Soap.Common.SoapFaultReason.SenderNotAuthorized, Soap.Common.SoapFaultDetail.SenderNotAuthorized);
+                                                return new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.NotAuthorized, Soap.Common.SoapFaultReason.SenderNotAuthorized, Soap.Common.SoapFaultDetail.SenderNotAuthorized);
                                             }
                                             else if (xmlReader.Value.EndsWith("PasswordDigest"))
                                             {
@@ -193,7 +193,7 @@ namespace Ion.Services.Web.Core
 
             if (AccessControlService.HasAltAdminUser() && username == "admin" && !clientAddr.StartsWith("127."))
             {
-                s_Logger.Log(TraceModules.LOCAL_WEBSERVER, TraceLevel.WARNING, "User not allowed here. " + username + " " + clientAddr);
+                s_Logger.Log(TraceModule.WEBSERVER, TraceLevel.WARNING, "User not allowed here. " + username + " " + clientAddr);
                 return null;
             }
 
@@ -205,7 +205,7 @@ namespace Ion.Services.Web.Core
             if (String.IsNullOrEmpty(created) || String.IsNullOrEmpty(nonce) || !usernameToken || authMode == AuthenticationMode.AlwaysAuthorized)
             {
                 // Incomplete soap-digest security header
-                return new Soap.Common.SoapException(Soap.Common.SoapErrorCode.sender, Soap.Common.SoapErrorSubCode.NotAuthorized, Soap.Common.SoapFaultReason.SenderNotAuthorized, Soap.Common.SoapFaultDetail.SenderNotAuthorized);
+                return new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.NotAuthorized, Soap.Common.SoapFaultReason.SenderNotAuthorized, Soap.Common.SoapFaultDetail.SenderNotAuthorized);
             }
             if (authMode != AuthenticationMode.AlwaysAuthorized)
             {
@@ -263,8 +263,9 @@ namespace Ion.Services.Web.Core
 
         public override string[] CreateResponse(string realm, params object[] options)
         {
-            var soapFault = new Soap.Common.SoapException(Soap.Common.SoapErrorCode.sender, Soap.Common.SoapErrorSubCode.NotAuthorized, Soap.Common.SoapFaultReason.SenderNotAuthorized, Soap.Common.SoapFaultDetail.SenderNotAuthorized);
-            return new string[] { soapFault.ToString() };
+            var soapFault = new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.NotAuthorized, Soap.Common.SoapFaultReason.SenderNotAuthorized, Soap.Common.SoapFaultDetail.SenderNotAuthorized);
+            // The fault goes out in the SOAP 1.2 envelope the ONVIF module answers with.
+            return new string[] { string.Format(HttpOnVifServiceModule.SoapEnvelope, soapFault.ToString(), string.Empty) };
         }
     }
 }

@@ -48,10 +48,10 @@ namespace Ion.Services.Web.Data
                     }
                 }
                 // Makes sure AuthenticationMode exists, defaulting to NONE.
-                base.GenericConfigurationGuard<string>("AuthenticationMode", AuthenticationMode.NONE.ToString());
+                base.GenericConfigurationGuard<string>("AuthenticationMode", AuthenticationMode.None.ToString());
                 // A case-insensitive match on DIGEST is written back in the enum's own spelling,
                 // so the stored value becomes canonical.
-                if (string.Equals(Convert.ToString(base["AuthenticationMode"]), AuthenticationMode.DIGEST.ToString(), StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(Convert.ToString(base["AuthenticationMode"]), AuthenticationMode.Digest.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
                     using (TransactionScope transactionScope = new TransactionScope(TransactionScopeOption.Required))
                     {
@@ -59,7 +59,7 @@ namespace Ion.Services.Web.Data
                         {
                             throw new Exception(Referenced.CannotEnlistTransaction);
                         }
-                        base["AuthenticationMode"] = AuthenticationMode.DIGEST.ToString();
+                        base["AuthenticationMode"] = AuthenticationMode.Digest.ToString();
                         transactionScope.Complete();
                     }
                 }
@@ -137,6 +137,9 @@ namespace Ion.Services.Web.Data
                 // Both the key name and its default come from application settings instead of a
                 // fixed literal.
                 base.GenericConfigurationGuard<bool>(Settings.Default.ConfigurationDefault_AllowMD5_Tag, Settings.Default.ConfigurationDefault_AllowMD5_Value);
+                // The FTP server the web server starts (EnableFtp, FtpServerPort).
+                base.GenericConfigurationGuard<bool>("EnableFtp", true);
+                base.GenericConfigurationGuard<ushort>("FtpServerPort", 21);
 
                 if (base["EnableAuthenticationDelayOnFailure"] == null)
                 {

@@ -145,7 +145,7 @@ namespace Ion.Services.Web.OnVif
         /// <returns>the soap exception</returns>
         public virtual SoapException TranslateException(Exception ex)
         {
-            return new SoapException(SoapErrorCode.Transport, SoapErrorSubCode.TlsNegoFailure, SoapFaultReason.ActionFailed, SoapFaultDetail.ActionFailed);
+            return new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.TlsNegoFailure, SoapFaultReason.ActionFailed, SoapFaultDetail.ActionFailed);
         }
 
         
@@ -251,12 +251,12 @@ namespace Ion.Services.Web.OnVif
         /// Returns a string representation of the serializer providied
         /// </summary>
         /// <param name="serializer">the serializer concerned</param>
-        /// <param name="size">an estimation of the size of the serializer 
+        /// <param name="bufferSize">an estimation of the size of the serializer 
         /// to initalize the string builder (best guess) to optimize the creation process</param>
         /// <returns>the string containing the serialixized serializer</returns>
-        protected virtual string SerializeXmlResponse(IXmlSerializable serializer, int size)
+        protected virtual string SerializeXmlResponse(IXmlSerializable serializer, int bufferSize)
         {
-            StringBuilder builder = new StringBuilder(size);
+            StringBuilder builder = new StringBuilder(bufferSize);
             StringWriter writer = new StringWriter(builder);
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.OmitXmlDeclaration = true;
@@ -268,6 +268,16 @@ namespace Ion.Services.Web.OnVif
                 xmlwriter.Close();
             }
             return builder.ToString();
+        }
+        /// <summary>
+        /// Returns a string representation of the response provided (its own WriteXml or its serializer)
+        /// </summary>
+        /// <param name="response">the response to serialize</param>
+        /// <param name="bufferSize">an estimation of the size of the response</param>
+        /// <returns>the string containing the serialized response</returns>
+        protected virtual string SerializeXmlResponse(object response, int bufferSize = 65536)
+        {
+            return OnVifService.Serialize(response, bufferSize);
         }
         #endregion
     }

@@ -263,12 +263,16 @@ ION_EXPORT int32_t GetProductCategory(void) { return PRODCAT_VIDEO_SERVER; }
 ION_EXPORT uint32_t GetProductVersionInternal(void) { return VERSION_1_0_0_0; }
 /* void GetProductName(ref BoardInfoString) */
 ION_EXPORT void GetProductName(BoardInfoString *name) { copy_string(name->value, sizeof(name->value), "IonServer"); }
+/* [I1] bool GetProductOptionName(ref BoardInfoString): the plain product has no option, so empty and false */
+ION_EXPORT uint8_t GetProductOptionName(BoardInfoString *name) { copy_string(name->value, sizeof(name->value), ""); return 0; }
 /* void GetProductFullName(ref BoardInfoLongString) */
 ION_EXPORT void GetProductFullName(BoardInfoLongString *fullName) { copy_string(fullName->value, sizeof(fullName->value), "Ion Server"); }
 /* uint GetFirmwareVersionInternal() */
 ION_EXPORT uint32_t GetFirmwareVersionInternal(void) { return VERSION_1_0_0_0; }
 /* uint GetFirmwareBuild() */
 ION_EXPORT uint32_t GetFirmwareBuild(void) { return 0; }
+/* uint GetFirmwareBuildHash(): hash of the firmware build, none here */
+ION_EXPORT uint32_t GetFirmwareBuildHash(void) { return 0; }
 /* void GetFirmwareBuildDate(ref BoardInfoString): the day this stand-in was built */
 ION_EXPORT void GetFirmwareBuildDate(BoardInfoString *buildDate) { copy_string(buildDate->value, sizeof(buildDate->value), __DATE__); }
 /* void GetFirmwareName(ref BoardInfoString) */

@@ -1,12 +1,8 @@
 using Ion.Framework;
 using Ion.Framework.Core;
-using Ion.Framework.Server;
-using Ion.Ionm.Common;
-using Ion.Middle;
 using Ion.Services.Analytics.Common;
 using Ion.Services.Media.Common;
 using Ion.Services.Web.Core;
-using Ion.Services.Web.Forwarding;
 using Ion.Services.Web.OnVif.Common;
 using Ion.Services.Web.OnVif.Media;
 using Ion.Soap.Common;
@@ -112,7 +108,7 @@ namespace Ion.Services.Web.OnVif.Analytics
             GetSupportedRulesResponse response = new GetSupportedRulesResponse();
 
             if (string.IsNullOrEmpty(this.configurationTokenField))
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.opt_InvalidArgVal, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.NoConfig);
 
             var analyticManager = (IAnalyticManager)ServiceManager.GetInstance().GetService("AnalyticManagerService");
             if (analyticManager != null)
@@ -129,7 +125,7 @@ namespace Ion.Services.Web.OnVif.Analytics
                     }
                 }
                 if (engine == null)
-                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.opt_InvalidArgVal, SoapFaultDetail.NoConfig);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.NoConfig);
 
                 var ruleDescriptions = GenerateRuleDescription(engine);
 
@@ -399,7 +395,7 @@ namespace Ion.Services.Web.OnVif.Analytics
                 engine = analyticManager.GetAnalyticEngine(configurationTokenField);
 
                 if (engine == null)
-                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.opt_InvalidArgVal, SoapFaultDetail.NoConfig);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.NoConfig);
             }
 
             if (ruleField != null && ruleField.Length > 0)
@@ -490,14 +486,14 @@ namespace Ion.Services.Web.OnVif.Analytics
             GetRulesResponse response = new GetRulesResponse();
 
             if (string.IsNullOrEmpty(this.configurationTokenField))
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.opt_InvalidArgVal, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.NoConfig);
 
             OnVifHelper.GetAnalyticInstance().UpdateVideoAnalyticsConfiguration();
 
             var vac = OnVifHelper.GetAnalyticInstance().GetVideoAnalyticsConfiguration(this.configurationTokenField);
             if (vac == null)
             {
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.opt_InvalidArgVal, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.NoConfig);
             }
             else if (vac.RuleEngineConfiguration != null && vac.RuleEngineConfiguration.Rule != null && vac.RuleEngineConfiguration.Rule.Count() > 0)
             {
@@ -505,7 +501,7 @@ namespace Ion.Services.Web.OnVif.Analytics
             }
             else
             {
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.opt_InvalidArgVal, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.NoConfig);
             }
 
             return OnVifService.Serialize(response, 32768);

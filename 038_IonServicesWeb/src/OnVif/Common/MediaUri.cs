@@ -7,7 +7,7 @@ namespace Ion.Services.Web.OnVif.Common
     using System.Xml.Schema;
     using System.Xml.Serialization;
 
-    [GeneratedCode("xsd", "4.0.30319.17929"), Serializable, XmlType(Namespace="http://www.onvif.org/ver10/schema"), DesignerCategory("code")]
+    [GeneratedCode("xsd", "4.0.30319.17929"), Serializable, DesignerCategory("code")]
     public class MediaUri : IXmlSerializable
     {
         private string uriField;

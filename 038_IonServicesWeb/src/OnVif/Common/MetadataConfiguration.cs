@@ -8,7 +8,6 @@ namespace Ion.Services.Web.OnVif.Common
     [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
     [XmlRootAttribute(Namespace="http://www.onvif.org/ver10/schema", IsNullable=false)]
     public class MetadataConfiguration : ConfigurationEntity, IXmlSerializable
     {
@@ -281,7 +280,6 @@ namespace Ion.Services.Web.OnVif.Common
     [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
     public class PTZFilter : IXmlSerializable
     {
         
@@ -360,7 +358,6 @@ namespace Ion.Services.Web.OnVif.Common
     [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
     public class EventSubscription : IXmlSerializable
     {
         

@@ -8,7 +8,6 @@ namespace Ion.Services.Web.OnVif.Common
     [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
     [XmlRootAttribute(Namespace="http://www.onvif.org/ver10/schema", IsNullable=false)]
     public class AudioSourceConfiguration : ConfigurationEntity, IXmlSerializable
     {        
@@ -107,7 +106,6 @@ namespace Ion.Services.Web.OnVif.Common
     [GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [SerializableAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
     [XmlRootAttribute(Namespace="http://www.onvif.org/ver10/schema", IsNullable=false)]
     public class VideoSourceConfiguration : ConfigurationEntity, IXmlSerializable
     {       

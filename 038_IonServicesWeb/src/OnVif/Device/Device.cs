@@ -98,7 +98,7 @@ namespace Ion.Services.Web.OnVif.Device {
             response.NetworkInterfaces = networkInterfacesList.ToArray();
             
             // Mise en cache puis retour de la réponse
-            string xmlResponse = Ion.Services.Web.OnVif.OnVifService.Serialize(response);
+            string xmlResponse = Ion.Services.Web.OnVifService.Serialize(response);
             
             OnVifHelper.GetInstance().SetCachedOnVifResponse(OnVifCommands.GetNetworkInterfaces, xmlResponse);
             string cachedResponse = OnVifHelper.GetInstance().GetCachedOnVifResponse(OnVifCommands.GetNetworkInterfaces);
@@ -307,7 +307,7 @@ namespace Ion.Services.Web.OnVif.Device {
                             string[] splittedAddr = this.networkInterfaceField.IPv4.Manual[0].Address.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                             if (!System.Net.IPAddress.TryParse(this.networkInterfaceField.IPv4.Manual[0].Address, out ipAddress) || (splittedAddr.Length != 4))
                             {
-                                throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.SenderInvalidArgument, Soap.Common.SoapErrorSubSubCode.SenderInvArgInvalidIPAddress, Soap.Common.SoapFaultDetail.ServiceNotSupported);
+                                throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.InvalidIPv4Address, Soap.Common.SoapFaultDetail.ServiceNotSupported);
                             }
 
                             builder.AppendFormat("system.{0}.dhcpv4enabled={1}{2}", this.interfaceTokenField, false, Environment.NewLine);
@@ -330,7 +330,7 @@ namespace Ion.Services.Web.OnVif.Device {
                         string[] splittedAddr = this.networkInterfaceField.IPv4.Manual[0].Address.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                         if (!System.Net.IPAddress.TryParse(this.networkInterfaceField.IPv4.Manual[0].Address, out ipAddress) || (splittedAddr.Length != 4))
                         {
-                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.SenderInvalidArgument, Soap.Common.SoapErrorSubSubCode.SenderInvArgInvalidIPAddress, Soap.Common.SoapFaultDetail.ServiceNotSupported);
+                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.InvalidIPv4Address, Soap.Common.SoapFaultDetail.ServiceNotSupported);
                         }
 
                         builder.AppendFormat("system.{0}.dhcpv4enabled={1}{2}", this.interfaceTokenField, false, Environment.NewLine);
@@ -344,7 +344,7 @@ namespace Ion.Services.Web.OnVif.Device {
 
                 if (this.networkInterfaceField.Extension != null && this.networkInterfaceField.Extension.Dot11 != null && this.networkInterfaceField.Extension.Dot11.Length != 0)
                 {
-                    string wifiInterface = Web.OnVif.OnVifHelper.GetInstance().IsWireless80211Supported();
+                    string wifiInterface = Web.OnVifHelper.GetInstance().IsWireless80211Supported();
                     if (!String.IsNullOrEmpty(wifiInterface) && wifiInterface == this.interfaceTokenField)
                     {
                         string ssid = System.Text.Encoding.ASCII.GetString(this.networkInterfaceField.Extension.Dot11[0].SSID);
@@ -390,7 +390,7 @@ namespace Ion.Services.Web.OnVif.Device {
                         while (subAttributesEnumerator.MoveNext())
                         {
                             Web.Core.HttpAttribute attr = subAttributesEnumerator.Current;
-                            if ((attr != null) && (attr.PropertyDescription != null) && (attr.PropertyDescription.Status != Framework.AttributeStatus.System))
+                            if ((attr != null) && (attr.PropertyDescription != null) && (attr.PropertyDescription.Status != Framework.AttributeStatus.noaccess))
                             {
                                 isReboot = true;
                                 break;
@@ -484,7 +484,7 @@ namespace Ion.Services.Web.OnVif.Device {
                 Web.Core.HttpAttribute attr = enumerator.Current;
                 if (attr.PropertyDescription != null)
                 {
-                    if (attr.PropertyDescription.Status == Framework.AttributeStatus.Valid || attr.PropertyDescription.Status == Framework.AttributeStatus.ReadOnly)
+                    if (attr.PropertyDescription.Status == Framework.AttributeStatus.ok || attr.PropertyDescription.Status == Framework.AttributeStatus.notwritable)
                     {
                         switch (attr.AttributeInfo.Name)
                         {
@@ -515,7 +515,7 @@ namespace Ion.Services.Web.OnVif.Device {
                 Web.Core.HttpAttribute attr = enumerator.Current;
                 if (attr.PropertyDescription != null)
                 {
-                    if (attr.PropertyDescription.Status == Framework.AttributeStatus.Valid || attr.PropertyDescription.Status == Framework.AttributeStatus.ReadOnly)
+                    if (attr.PropertyDescription.Status == Framework.AttributeStatus.ok || attr.PropertyDescription.Status == Framework.AttributeStatus.notwritable)
                     {
                         switch (attr.AttributeInfo.Name)
                         {
@@ -631,7 +631,7 @@ namespace Ion.Services.Web.OnVif.Device {
                         }
                         else
                         {
-                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.SenderInvalidArgument, Soap.Common.SoapErrorSubSubCode.SenderInvArgInvalidPortNumber, Soap.Common.SoapFaultDetail.ServiceNotSupported);
+                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.SettingsInvalid, Soap.Common.SoapFaultDetail.ServiceNotSupported);
                         }
                     }
                     
@@ -651,9 +651,9 @@ namespace Ion.Services.Web.OnVif.Device {
                     var property = portAttribute != null ? portAttribute.PropertyDescription : null;
                     if(property != null)
                     {
-                        if(property.Status != Ion.Framework.AttributeStatus.Valid && property.Status != Ion.Framework.AttributeStatus.ReadOnly && property.Status != Ion.Framework.AttributeStatus.System)
+                        if(property.Status != Ion.Framework.AttributeStatus.ok && property.Status != Ion.Framework.AttributeStatus.notwritable && property.Status != Ion.Framework.AttributeStatus.noaccess)
                         {
-                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.SenderInvalidArgument, Soap.Common.SoapErrorSubSubCode.SenderInvArgPortAlreadyUsed, Soap.Common.SoapFaultDetail.PortAlreadyInUse);
+                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.PortAlreadyInUse, Soap.Common.SoapFaultDetail.PortAlreadyInUse);
                         }
                     }
                 }
@@ -663,16 +663,16 @@ namespace Ion.Services.Web.OnVif.Device {
                     var property = portAttribute != null ? portAttribute.PropertyDescription : null;
                     if(property != null)
                     {
-                        if(property.Status != Ion.Framework.AttributeStatus.Valid && property.Status != Ion.Framework.AttributeStatus.ReadOnly && property.Status != Ion.Framework.AttributeStatus.System)
+                        if(property.Status != Ion.Framework.AttributeStatus.ok && property.Status != Ion.Framework.AttributeStatus.notwritable && property.Status != Ion.Framework.AttributeStatus.noaccess)
                         {
-                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.SenderInvalidArgument, Soap.Common.SoapErrorSubSubCode.SenderInvArgPortAlreadyUsed, Soap.Common.SoapFaultDetail.PortAlreadyInUse);
+                            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.PortAlreadyInUse, Soap.Common.SoapFaultDetail.PortAlreadyInUse);
                         }
                     }
                 }
             }
 
             // Reset cache
-            Web.OnVif.OnVifHelper.GetInstance().ResetCachedOnVifResponse(OnVifCommands.GetNetworkProtocols);
+            Web.OnVifHelper.GetInstance().ResetCachedOnVifResponse(OnVifCommands.GetNetworkProtocols);
 
 
             return SerializeXmlResponse(new SetNetworkProtocolsResponse(), 1024);
@@ -739,7 +739,7 @@ namespace Ion.Services.Web.OnVif.Device {
                 {
                     if (attr.PropertyDescription != null)
                     {
-                        if (attr.PropertyDescription.Status == Framework.AttributeStatus.Valid || attr.PropertyDescription.Status == Framework.AttributeStatus.ReadOnly)
+                        if (attr.PropertyDescription.Status == Framework.AttributeStatus.ok || attr.PropertyDescription.Status == Framework.AttributeStatus.notwritable)
                         {
                             response.NetworkGateway.IPv4Address = new string[] { Convert.ToString(attr.PropertyDescription.Value) };
                         }
@@ -751,7 +751,7 @@ namespace Ion.Services.Web.OnVif.Device {
                 {
                     if (attr.PropertyDescription != null)
                     {
-                        if (attr.PropertyDescription.Status == Framework.AttributeStatus.Valid || attr.PropertyDescription.Status == Framework.AttributeStatus.ReadOnly)
+                        if (attr.PropertyDescription.Status == Framework.AttributeStatus.ok || attr.PropertyDescription.Status == Framework.AttributeStatus.notwritable)
                         {
                             response.NetworkGateway.IPv6Address = new string[] { Convert.ToString(attr.PropertyDescription.Value) };
                         }
@@ -761,7 +761,7 @@ namespace Ion.Services.Web.OnVif.Device {
 
 
             // Update cache
-            string xmlResponse = Ion.Services.Web.OnVif.OnVifService.Serialize(response);
+            string xmlResponse = Ion.Services.Web.OnVifService.Serialize(response);
             OnVifHelper.GetInstance().SetCachedOnVifResponse(OnVifCommands.GetNetworkDefaultGateway, xmlResponse);
 
             return OnVifHelper.GetInstance().GetCachedOnVifResponse(OnVifCommands.GetNetworkDefaultGateway);

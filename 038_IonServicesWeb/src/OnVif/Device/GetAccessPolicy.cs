@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Ion.Services.Web.OnVif.Common;
+using BinaryData = Ion.Services.Web.OnVif.Common.BinaryData;
 
 namespace Ion.Services.Web.OnVif.Device
 {

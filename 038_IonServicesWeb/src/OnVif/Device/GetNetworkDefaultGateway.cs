@@ -46,7 +46,7 @@ namespace Ion.Services.Web.OnVif.Device
       {
         string[] strArray = this.iPv4AddressField[0].Split( new char[1] { '.' }, StringSplitOptions.RemoveEmptyEntries );
         if ( !System.Net.IPAddress.TryParse( this.iPv4AddressField[0], out var _ ) || strArray.Length != 4 )
-          throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.ServicenotSupported, SoapFaultDetail.ServiceNotSupported );
+          throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.ServiceNotSupported, SoapFaultDetail.ServiceNotSupported );
         str.AppendFormat( "system.gatewayv4={0}{1}", this.iPv4AddressField[0], Environment.NewLine );
       }
       return this.GenerateSetParamsPayload( str.ToString(), true );

@@ -95,11 +95,11 @@ namespace Ion.Services.Web.OnVif.Device
         if ( attribute != null && attribute.PropertyDescription != null )
         {
           var status = attribute.PropertyDescription.Status;
-          if ( status != AttributeStatus.Excess && status != AttributeStatus.Normal && status != AttributeStatus.WriteOnly )
+          if ( status != AttributeStatus.invalid && status != AttributeStatus.ok && status != AttributeStatus.noaccess )
           {
             throw new SoapException( SoapErrorCode.Sender,
               SoapErrorSubCode.InvalidArgs,
-              SoapErrorSubSubCode.InvalidParam,
+              SoapErrorSubSubCode.SettingsInvalid,
               SoapFaultDetail.InvalidTimeZone );
           }
         }

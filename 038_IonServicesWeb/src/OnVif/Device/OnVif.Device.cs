@@ -92,7 +92,7 @@ namespace Ion.Services.Web.OnVif.Device {
 
             if ((ionEx != null) && (ionEx.Params.Length > 0) && (ionEx.Params[0] is Ion.Framework.UserAlreadyExistException))
             {
-                return new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.operationProhibited, Ion.Soap.Common.SoapErrorSubSubCode.usernameClash, Ion.Soap.Common.SoapFaultDetail.UsernameClash);
+                return new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.OperationProhibited, Ion.Soap.Common.SoapErrorSubSubCode.UsernameClash, Ion.Soap.Common.SoapFaultDetail.UsernameClash);
             }
 
             return base.TranslateException(ex);
@@ -171,7 +171,7 @@ namespace Ion.Services.Web.OnVif.Device {
 
             if ((ionEx != null) && (ionEx.Params.Length > 0) && (ionEx.Params[0] is Ion.Framework.InexistantUserException))
             {
-                return new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.felement, Ion.Soap.Common.SoapErrorSubSubCode.requiredElementMissing, Ion.Soap.Common.SoapFaultDetail.UsernameMissing);
+                return new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, Ion.Soap.Common.SoapErrorSubSubCode.Unknown, Ion.Soap.Common.SoapFaultDetail.UsernameMissing);
             }
 
             return base.TranslateException(ex);
@@ -252,7 +252,7 @@ namespace Ion.Services.Web.OnVif.Device {
 
             if ((ionEx != null)&&(ionEx.Params.Length > 0)&&(ionEx.Params[0] is Ion.Framework.InexistantUserException))
             {
-                return new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.felement, Ion.Soap.Common.SoapErrorSubSubCode.requiredElementMissing, Ion.Soap.Common.SoapFaultDetail.UsernameMissing);
+                return new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, Ion.Soap.Common.SoapErrorSubSubCode.Unknown, Ion.Soap.Common.SoapFaultDetail.UsernameMissing);
             }
 
             return base.TranslateException(ex);
@@ -668,7 +668,7 @@ namespace Ion.Services.Web.OnVif.Device {
                 {
                     //The user specifically asked for PTZ capabilities and the device doesn't support it
                     //report ter19: service not supported
-                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.action, Ion.Soap.Common.SoapErrorSubSubCode.serviceNotSupported, Ion.Soap.Common.SoapFaultDetail.NoSuchService);
+                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.Action, Ion.Soap.Common.SoapErrorSubSubCode.ServiceNotSupported, Ion.Soap.Common.SoapFaultDetail.NoSuchService);
                 }
             }
         }
@@ -697,7 +697,7 @@ namespace Ion.Services.Web.OnVif.Device {
             {
                 //The user has specifically asked for Analytics and the device doesn't support it
                 //report ter19: service not supported
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.action, Ion.Soap.Common.SoapErrorSubSubCode.serviceNotSupported, Ion.Soap.Common.SoapFaultDetail.NoSuchService);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.Action, Ion.Soap.Common.SoapErrorSubSubCode.ServiceNotSupported, Ion.Soap.Common.SoapFaultDetail.NoSuchService);
             }
         }
 

@@ -60,7 +60,7 @@ namespace Ion.Services.Web.OnVif.DeviceIO
 		{
 			if (Ion.Framework.Core.ServiceManager.GetInstance().GetPropertyDescription(relayOutputField.token + ".relaymode") == null)
 			{
-				throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.senderError, Soap.Common.SoapErrorSubCode.InvalidArgs, Soap.Common.SoapErrorSubSubCode.NoDigitalOutput, Soap.Common.SoapFaultDetail.RelayToken);
+				throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgs, Soap.Common.SoapErrorSubSubCode.RelayToken, Soap.Common.SoapFaultDetail.RelayToken);
 			}
 
 			StringBuilder parameters = new StringBuilder();
@@ -80,7 +80,7 @@ namespace Ion.Services.Web.OnVif.DeviceIO
 		{
 			if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
 			{
-				throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.senderError, Soap.Common.SoapErrorSubCode.InvalidArgs, Soap.Common.SoapErrorSubSubCode.InvalidArgs, Soap.Common.SoapFaultDetail.ConfigModify);
+				throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgs, Soap.Common.SoapErrorSubSubCode.SettingsInvalid, Soap.Common.SoapFaultDetail.ConfigModify);
 			}
 
 			OnVifHelper.GetIoInstance().UpdateRelayOutput2(relayOutputField.token);

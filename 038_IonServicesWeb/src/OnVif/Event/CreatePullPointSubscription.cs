@@ -1,5 +1,7 @@
 namespace Ion.Services.Web.OnVif.Event {
     using System.Xml.Serialization;
+    using AttributedURIType = Ion.Services.Web.OnVif.Common.AttributedURIType;
+    using DateTime = System.DateTime;
     using System;
     using System.Collections.Generic;
     using System.Xml;
@@ -11,7 +13,6 @@ namespace Ion.Services.Web.OnVif.Event {
     using System.Net.Sockets;
     using Ion.Framework.Helpers;
     using Ion.Framework.Data;
-    using Ion.Framework.Extensions;
     using Ion.Services.Core.Common;
     using Ion.Services.Core.Data;
     using Ion.Services.Web.Core;
@@ -73,20 +74,20 @@ namespace Ion.Services.Web.OnVif.Event {
                 if (filterField != null) {
                     if (filterField.Any == null) {
                         args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.InvalidFilter, SoapFaultDetail.InvalidFilterFault);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.InvalidFilterFault, SoapFaultDetail.InvalidFilterFault);
                     }
                     List <XElement> contentFilters = new List<XElement>();
                     foreach (XmlElement element in filterField.Any) {
                         if (String.Compare(element.LocalName, "TopicExpression", true) == 0) {
                             if ((element.Attributes["Dialect"] != null) && !OnVifHelper.GetInstance().IsTopicDialectSupported(element.Attributes["Dialect"].Value)) {
                                 args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.TopicExpressionDialect, SoapFaultDetail.TopicExpressionDialectUnknownFault);
+                                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.TopicExpressionDialectUnknownFault, SoapFaultDetail.TopicExpressionDialectUnknownFault);
                             }
                             foreach (string tp in element.InnerText.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries)) {
                                 string shortenName = null;
                                 if (!OnVifHelper.GetInstance().IsTopicSupported(tp, out shortenName)) {
                                     args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.TopicNotSupported, SoapFaultDetail.TopicNotSupportedFault);
+                                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.TopicNotSupportedFault, SoapFaultDetail.TopicNotSupportedFault);
                                 }
                                 topics.Add(shortenName);
                             }
@@ -97,12 +98,12 @@ namespace Ion.Services.Web.OnVif.Event {
                                 XPathExpression e = XPathExpression.Compile(xml.Value);
                                 if (e == null) {
                                     args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.InvMsgContentExprFlt, SoapFaultDetail.InvalidMessageContentExpressionFault);
+                                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.InvalidMessageContentExpressionFault, SoapFaultDetail.InvalidMessageContentExpressionFault);
                                 }
                             }
                             catch {
                                 args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.InvMsgContentExprFlt, SoapFaultDetail.InvalidMessageContentExpressionFault);
+                                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.InvalidMessageContentExpressionFault, SoapFaultDetail.InvalidMessageContentExpressionFault);
                             }
                             contentFilters.Add(xml);
                         }
@@ -125,7 +126,7 @@ namespace Ion.Services.Web.OnVif.Event {
             }
             catch {
                 args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.TopicNotSupported, SoapFaultDetail.TopicNotSupportedFault);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.TopicNotSupportedFault, SoapFaultDetail.TopicNotSupportedFault);
             }
 
             return OnVifService.Serialize(resp);

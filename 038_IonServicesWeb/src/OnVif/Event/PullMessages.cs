@@ -1,5 +1,6 @@
 namespace Ion.Services.Web.OnVif.Event {
     using System.Xml.Serialization;
+    using DateTime = System.DateTime;
     using System.Threading;
     using System;
     using System.Collections.Generic;
@@ -11,7 +12,6 @@ namespace Ion.Services.Web.OnVif.Event {
     using System.Net.Sockets;
     using Ion.Framework.Helpers;
     using Ion.Framework.Data;
-    using Ion.Framework.Extensions;
     using Ion.Services.Core.Common;
     using Ion.Services.Core.Data;
     using Ion.Services.Web.Core;
@@ -57,7 +57,7 @@ namespace Ion.Services.Web.OnVif.Event {
                 entryId = Convert.ToInt32(this.Data);
             }
             if (!OnVifHelper.GetInstance().IsSubscriberRegistered(entryId)) {
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.wsntw, SoapErrorSubSubCode.ResourceUnknown, SoapFaultDetail.ResourceUnknownFault);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.ResourceUnknownFault, SoapFaultDetail.ResourceUnknownFault);
             }
             OnVifHelper.GetInstance().RenewEventSubscriber(entryId, -1);
 
@@ -198,7 +198,10 @@ namespace Ion.Services.Web.OnVif.Event {
             writer.WriteElementString(CommonNamespaces.EventsNamespacePrefix, "TerminationTime", CommonNamespaces.EventsNamespace, XmlCustomSerializationWriter.FromDateTime(this.TerminationTime));
             if (this.NotificationMessage != null) {
                 foreach (NotificationMessageHolderType m in this.NotificationMessage) {
+                    // The holder writes its content (as XmlSerializer members are written); its element is written here.
+                    writer.WriteStartElement("NotificationMessage", "http://docs.oasis-open.org/wsn/b-2");
                     m.WriteXml(writer);
+                    writer.WriteEndElement();
                 }
             }
             writer.WriteEndElement();

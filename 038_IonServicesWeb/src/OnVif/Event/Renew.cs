@@ -54,7 +54,7 @@ namespace Ion.Services.Web.OnVif.Event
             if (!OnVifHelper.GetInstance().IsSubscriberRegistered(subscriberId))
             {
                 args.SoapHeaderAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-                throw new SoapException(SoapErrorCode.InvalidArgVal, SoapErrorSubCode.InvalidMessage, SoapErrorSubSubCode.ResourceUnknownFault, SoapFaultDetail.ResourceUnknownFault);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ResourceUnknownFault, SoapFaultDetail.ResourceUnknownFault);
             }
             args.SoapHeaderAction = @"http://docs.oasis-open.org/wsn/bw-2/SubscriptionManager/RenewResponse";
             double miliseconds = 60 * 1000;

@@ -30,7 +30,7 @@ namespace Ion.Services.Web.OnVif.FENRERO {
 
             public override string SerializeFromGetRequest(global::Ion.Services.Web.Core.HttpRequestArgs args)
             {
-                throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.receiver, global::Ion.Soap.Common.SoapErrorSubCode.action, global::Ion.Soap.Common.SoapErrorSubSubCode.notimplemented, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
+                throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.Receiver, global::Ion.Soap.Common.SoapErrorSubCode.Action, global::Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
             }
 
             /// <remarks/>
@@ -328,7 +328,7 @@ namespace Ion.Services.Web.OnVif.FENRERO {
                     var simstate = (global::Ion.Framework.Android.SimState)pd.Value;
                     var nInterface = new NetworkInterface()
                     {
-                        Connected = simstate == global::Ion.Framework.Android.SimState.ready ? true : false,
+                        Connected = simstate == global::Ion.Framework.Android.SimState.Ready ? true : false,
                         interfaceToken = x,
                         InterfaceType = 243,
                         CurrentNetworkInterface = false
@@ -424,37 +424,37 @@ namespace Ion.Services.Web.OnVif.FENRERO {
                 var sm = global::Ion.Framework.Core.ServiceManager.GetInstance();
                 global::Ion.Framework.Service.PropertyDescription pd = sm.GetPropertyDescription($"system.{wwanInterfaceTokenField}.state");
                 if (pd == null)
-                    throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.receiver, global::Ion.Soap.Common.SoapErrorSubCode.action, global::Ion.Soap.Common.SoapErrorSubSubCode.notimplemented, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
+                    throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.Receiver, global::Ion.Soap.Common.SoapErrorSubCode.Action, global::Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
 
                 var response = new GetWwanInterfaceStatusResponse();
                 response.Status = new WwanStatus();
                 response.Status.NetworkTypeSpecified = false;
                 response.Status.SignalStrengthSpecified = false;
                 var simstate = (global::Ion.Framework.Android.SimState)Enum.Parse(typeof(global::Ion.Framework.Android.SimState), Convert.ToString(pd.Value), true);
-                response.Status.Connected = simstate == global::Ion.Framework.Android.SimState.ready ? true :  false ;
+                response.Status.Connected = simstate == global::Ion.Framework.Android.SimState.Ready ? true :  false ;
                 pd = sm.GetPropertyDescription($"system.{wwanInterfaceTokenField}.carrier");
                 if (pd != null)
                     response.Status.CarrierName = Convert.ToString(pd.Value);
                 pd = sm.GetPropertyDescription($"system.cellular.signalquality");
                 if (pd == null)
-                    throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.receiver, global::Ion.Soap.Common.SoapErrorSubCode.action, global::Ion.Soap.Common.SoapErrorSubSubCode.notimplemented, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
+                    throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.Receiver, global::Ion.Soap.Common.SoapErrorSubCode.Action, global::Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
                 response.Status.SignalStrength = SignalStrength.Good;
                 response.Status.SignalStrengthSpecified = true;
                 switch ((global::Ion.Framework.SignalQuality)pd.Value)
                 {
-                    case global::Ion.Framework.SignalQuality.none:
+                    case global::Ion.Framework.SignalQuality.None:
                         response.Status.SignalStrength = SignalStrength.None;
                         break;
-                    case global::Ion.Framework.SignalQuality.weak:
+                    case global::Ion.Framework.SignalQuality.Moderate:
                         response.Status.SignalStrength = SignalStrength.Good;
                         break;
-                    case global::Ion.Framework.SignalQuality.strong:
+                    case global::Ion.Framework.SignalQuality.Good:
                         response.Status.SignalStrength = SignalStrength.VeryGood;
                         break;
-                    case global::Ion.Framework.SignalQuality.moderate:
+                    case global::Ion.Framework.SignalQuality.Moderate:
                         response.Status.SignalStrength = SignalStrength.Good;
                         break;
-                    case global::Ion.Framework.SignalQuality.poor:
+                    case global::Ion.Framework.SignalQuality.Poor:
                         response.Status.SignalStrength = SignalStrength.Bad;
                         break;
                     default:
@@ -465,11 +465,11 @@ namespace Ion.Services.Web.OnVif.FENRERO {
                 if(pd != null)
                 {
                     var cellType = (global::Ion.Framework.CellType)Enum.Parse(typeof(global::Ion.Framework.CellType), Convert.ToString(pd.Value), true);
-                    if(cellType == global::Ion.Framework.CellType.gsm)
+                    if(cellType == global::Ion.Framework.CellType.Gsm)
                     {
                         response.Status.NetworkType = MobileNetworkType.gsm;
                     }
-                    else if(cellType == global::Ion.Framework.CellType.lte)
+                    else if(cellType == global::Ion.Framework.CellType.Lte)
                     {
                         response.Status.NetworkType = MobileNetworkType.lte;
                     }

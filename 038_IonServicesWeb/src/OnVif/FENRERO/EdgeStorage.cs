@@ -273,7 +273,7 @@ namespace Ion.Services.Web.OnVif.FENRERO
 
 				if ( this.configurationField.RecordingConfig == null )
 				{
-					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.ConfigurationInvalid, SoapErrorSubSubCode.ModifyError, SoapFaultDetail.ConfigModify );
+					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify );
 				}
 
 				// Find the storage profile to change
@@ -291,7 +291,7 @@ namespace Ion.Services.Web.OnVif.FENRERO
 
 				if ( storageProfile == null )
 				{
-					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.ConfigurationInvalid, SoapErrorSubSubCode.ModifyError, SoapFaultDetail.ConfigModify );
+					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify );
 				}
 
 				storageProfile.IsActive = this.configurationField.RecordingConfig.RecordingEnabled;
@@ -379,7 +379,7 @@ namespace Ion.Services.Web.OnVif.FENRERO
 			{
 				if ( !OnVifHelper.GetInstance().ValidateRequestArgs( args ) )
 				{
-					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.ConfigurationInvalid, SoapErrorSubSubCode.ModifyError, SoapFaultDetail.ConfigModify );
+					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify );
 				}
 
 				return SerializeXmlResponse( new SetEdgeStorageRecordingConfigResponse(), 1024 );

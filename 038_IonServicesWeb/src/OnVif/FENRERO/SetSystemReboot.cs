@@ -6,7 +6,7 @@ using Ion.Framework.Core;
 using Ion.Soap.Common;
 using System.Xml.Serialization;
 using System.Xml;
-using Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.DeviceConnection;
+using Ion.Services.Web.OnVif.FENRERO.DeviceConnection;
 
 namespace Ion.Services.Web.OnVif.FENRERO
 {
@@ -31,13 +31,13 @@ namespace Ion.Services.Web.OnVif.FENRERO
 
 				if ( rebootTimeField == null )
 				{
-					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.ConfigurationInvalid, SoapErrorSubSubCode.ModifyError, SoapFaultDetail.ConfigModify );
+					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify );
 				}
 
 				// -1 = Cancel scheduled reboot
 				if ( rebootTimeField.RebootDay < -1 || rebootTimeField.RebootDay > 7 )
 				{
-					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.ConfigurationInvalid, SoapErrorSubSubCode.ModifyError, SoapFaultDetail.ConfigModify );
+					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify );
 				}
 
 				payload.Append( string.Format( "system.schedulerebootdayoftheweek={0}{1}", rebootTimeField.RebootDay, Environment.NewLine ) );
@@ -52,7 +52,7 @@ namespace Ion.Services.Web.OnVif.FENRERO
 			{
 				if ( !OnVifHelper.GetInstance().ValidateRequestArgs( args ) )
 				{
-					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.ConfigurationInvalid, SoapErrorSubSubCode.ModifyError, SoapFaultDetail.ConfigModify );
+					throw new SoapException( SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify );
 				}
 
 				var message = @"";

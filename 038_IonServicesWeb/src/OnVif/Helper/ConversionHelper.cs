@@ -68,7 +68,7 @@ namespace Ion.Services.Web.OnVif.Helper
                 {
 
                     TrackToken = trackInformation.TrackToken,
-                    TrackType = trackInformation.TrackType,
+                    TrackType = (TrackType)trackInformation.TrackType,
                     Description = trackInformation.Description,
                     DataFrom = trackInformation.DataFrom,
                     DataTo = trackInformation.DataTo,
@@ -131,7 +131,7 @@ namespace Ion.Services.Web.OnVif.Helper
                 {
                     Bitrate = audioAttributes.Bitrate,
                     BitrateSpecified = audioAttributes.BitrateSpecified,
-                    Encoding = audioAttributes.Encoding,
+                    Encoding = (AudioEncoding)audioAttributes.Encoding,
                     Samplerate = audioAttributes.Samplerate,
                     Any = audioAttributes.Any,
                     AnyAttr = audioAttributes.AnyAttr
@@ -155,7 +155,7 @@ namespace Ion.Services.Web.OnVif.Helper
                     BitrateSpecified = videoAttributes.BitrateSpecified,
                     Width = videoAttributes.Width,
                     Height = videoAttributes.Height,
-                    Encoding = videoAttributes.Encoding,
+                    Encoding = (VideoEncoding)videoAttributes.Encoding,
                     Framerate = videoAttributes.Framerate,
                     Any = videoAttributes.Any,
                     AnyAttr = videoAttributes.AnyAttr,

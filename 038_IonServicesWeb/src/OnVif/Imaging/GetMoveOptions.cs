@@ -8,7 +8,6 @@ namespace Ion.Services.Web.OnVif.Imaging {
     using Ion.Soap.Common;
     using System;
     using System.Xml.Serialization; 
-    using Ion.Framework.Boards;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [System.SerializableAttribute()]
@@ -31,7 +30,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
             {
                 if(OnVifHelper.GetMediaInstance().GetVideoSourceConfiguration(videoSourceTokenField) == null)
                 {
-                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.No_Source, SoapErrorSubSubCode.No_Source, SoapFaultDetail.NoSource);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoSource, SoapFaultDetail.NoSource);
                 }
             }
 
@@ -78,7 +77,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
             }
             else
             {
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.No_Source, SoapErrorSubSubCode.No_Source, SoapFaultDetail.NoSource);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoSource, SoapFaultDetail.NoSource);
             }
 
 			return OnVifService.Serialize(response);			

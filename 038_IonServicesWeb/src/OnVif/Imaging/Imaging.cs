@@ -146,7 +146,7 @@ namespace Ion.Services.Web.OnVif.Imaging
         {
             if (videoSourceTokenField != null && OnVifHelper.GetMediaInstance().GetVideoSourceConfiguration(videoSourceTokenField) == null)
             {
-                throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.NoSuchConfigurationEntity, Soap.Common.SoapFaultDetail.NoSource);
+                throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.NoEntity, Soap.Common.SoapFaultDetail.NoSource);
             }
 
             GetImagingSettingsResponse response = new GetImagingSettingsResponse();
@@ -251,7 +251,7 @@ namespace Ion.Services.Web.OnVif.Imaging
 
                             if (exposure != Ion.Services.Media.Common.ExposureMode.INDOOR)
                             {
-                                if (exposure == Ion.Services.Media.Common.ExposureMode.GAIN) //fixed gain
+                                if (exposure == Ion.Services.Media.Common.ExposureMode.gain) //fixed gain
                                 {
                                     Ion.Framework.Service.PropertyDescription pd = svcMgr.GetPropertyDescription(videoSourceTokenField + ".sensor.gainlevel");
                                     if (pd != null)
@@ -260,7 +260,7 @@ namespace Ion.Services.Web.OnVif.Imaging
                                         response.ImagingSettings.Exposure.Gain = Convert.ToSingle(pd.Value);
                                     }
                                 }
-                                else if (exposure == Ion.Services.Media.Common.ExposureMode.IRIS && !m_IrisRetrieved) //fixed iris
+                                else if (exposure == Ion.Services.Media.Common.ExposureMode.iris && !m_IrisRetrieved) //fixed iris
                                 {
                                     float? irisPos = imaging.CurrentIrisLevel(videoSourceTokenField);
                                     if (irisPos.HasValue)
@@ -333,7 +333,7 @@ namespace Ion.Services.Web.OnVif.Imaging
             }
             else
             {
-                throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Receiver, Soap.Common.SoapErrorSubCode.ActionFailed, Soap.Common.SoapErrorSubSubCode.ConfigurationError, Soap.Common.SoapFaultDetail.NoImagingForSource);
+                throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Receiver, Soap.Common.SoapErrorSubCode.Action, Soap.Common.SoapErrorSubSubCode.BadConfiguration, Soap.Common.SoapFaultDetail.NoImagingForSource);
             }
 
             return OnVifService.Serialize(response);

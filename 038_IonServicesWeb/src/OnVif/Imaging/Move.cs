@@ -42,7 +42,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
             {
                 if (OnVifHelper.GetMediaInstance().GetVideoSourceConfiguration(videoSourceTokenField) == null)
                 {
-                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.No_Source, SoapErrorSubSubCode.No_Source, SoapFaultDetail.NoSource);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoSource, SoapFaultDetail.NoSource);
                 }
             }
 
@@ -63,11 +63,11 @@ namespace Ion.Services.Web.OnVif.Imaging {
 				{
 					if ((supportedOptions & ImagingMoveOptions.Continuous) != ImagingMoveOptions.Continuous)
 					{
-						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 					if (this.focusField.Continuous.Speed > 1.0 || this.focusField.Continuous.Speed < -1)
 					{
-						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 					float speed = this.focusField.Continuous.Speed;
 					PtzFocusCommand test = PtzFocusCommand.Stop;
@@ -86,14 +86,14 @@ namespace Ion.Services.Web.OnVif.Imaging {
 				{
 					if ((supportedOptions & ImagingMoveOptions.Absolute) != ImagingMoveOptions.Absolute)
 					{
-						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 
 					IonLogger.GetInstance().Log(TraceModule.OnVif, TraceLevel.detail, "Absolute Move: {0}", this.focusField.Absolute.Position);
 
 					if (this.focusField.Absolute.Position < Convert.ToSingle(-65535) / 100 || this.focusField.Absolute.Position > Convert.ToSingle(65535) / 100)
 					{
-						throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+						throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 					imagingControl.GotoPosition(videoSourceTokenField, PtzPositionType.Absolute, new Dictionary<PtzPositionElement, int>() { { PtzPositionElement.Focus, Convert.ToInt32(this.focusField.Absolute.Position * 100) } });
 				}
@@ -101,12 +101,12 @@ namespace Ion.Services.Web.OnVif.Imaging {
 				{
 					if ((supportedOptions & ImagingMoveOptions.Relative) != ImagingMoveOptions.Relative)
 					{
-						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 
 					if (this.focusField.Relative.Distance < Convert.ToSingle(-65535) / 100 || this.focusField.Relative.Distance > Convert.ToSingle(65535) / 100)
 					{
-						throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+						throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 
 					imagingControl.GotoPosition(videoSourceTokenField, PtzPositionType.Relative, new Dictionary<PtzPositionElement, int>() { { PtzPositionElement.Focus, Convert.ToInt32(this.focusField.Relative.Distance * 100) } });
@@ -114,7 +114,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
 			}
 			else
 			{
-				throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+				throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 			}
 			
 			return SerializeXmlResponse(new Imaging.MoveResponse(), 1024);

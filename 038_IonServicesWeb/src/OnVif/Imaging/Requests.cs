@@ -54,21 +54,21 @@ namespace Ion.Services.Web.OnVif.Imaging
                     var min = Convert.ToSingle(UInt16.MaxValue) / 100f * -1f;
                     var max = 0f;
                     if (imagingSettingsField.Exposure.Iris < min || imagingSettingsField.Exposure.Iris > max)
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.InvalidArgVal, SoapFaultDetail.SettingsInvalid);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.SettingsInvalid);
                 }
                 if (imagingSettingsField.Exposure.MinIrisSpecified)
                 {
                     var min = Convert.ToSingle(UInt16.MaxValue) / 100f * -1f;
                     var max = Convert.ToSingle(UInt16.MaxValue) / 100f * -1f;
                     if (imagingSettingsField.Exposure.MinIris < min || imagingSettingsField.Exposure.MinIris > max)
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.InvalidArgVal, SoapFaultDetail.SettingsInvalid);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.SettingsInvalid);
                 }
                 if (imagingSettingsField.Exposure.MaxIrisSpecified)
                 {
                     var min = 0f;
                     var max = 0f;
                     if (imagingSettingsField.Exposure.MaxIris < min || imagingSettingsField.Exposure.MaxIris > max)
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.InvalidArgVal, SoapFaultDetail.SettingsInvalid);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.SettingsInvalid);
                 }
             }
             if (imagingSettingsField.Focus != null)
@@ -78,7 +78,7 @@ namespace Ion.Services.Web.OnVif.Imaging
                     var max = 1f;
                     var min = -1f;
                     if (imagingSettingsField.Focus.DefaultSpeed < min || imagingSettingsField.Focus.DefaultSpeed > max)
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.InvalidArgVal, SoapFaultDetail.SettingsInvalid);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.SettingsInvalid);
                 }
             }
             // Check for video source validity
@@ -134,11 +134,11 @@ namespace Ion.Services.Web.OnVif.Imaging
     
                 // Determine exposure mode
                 if (imagingSettingsField.Exposure.GainSpecified && imagingSettingsField.Exposure.IrisSpecified)
-                    cfgPackager.Append($"{videoSourceTokenField}.sensor.automaticexposure={MediaExposureMode.GainOverIris}{Environment.NewLine}");
+                    cfgPackager.Append($"{videoSourceTokenField}.sensor.automaticexposure={MediaExposureMode.GAIN_IRIS}{Environment.NewLine}");
                 else if (imagingSettingsField.Exposure.GainSpecified)
-                    cfgPackager.Append($"{videoSourceTokenField}.sensor.automaticexposure={MediaExposureMode.GainAllIris}{Environment.NewLine}");
+                    cfgPackager.Append($"{videoSourceTokenField}.sensor.automaticexposure={MediaExposureMode.gain}{Environment.NewLine}");
                 else if (imagingSettingsField.Exposure.IrisSpecified)
-                    cfgPackager.Append($"{videoSourceTokenField}.sensor.automaticexposure={MediaExposureMode.IrisAllGain}{Environment.NewLine}");
+                    cfgPackager.Append($"{videoSourceTokenField}.sensor.automaticexposure={MediaExposureMode.iris}{Environment.NewLine}");
             }
             return GenerateSetParamsPayload(cfgPackager.ToString());
         }
@@ -298,7 +298,7 @@ namespace Ion.Services.Web.OnVif.Imaging
             }
             if (imagingSettingsField.BacklightCompensation != null)
             {
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.InvalidArgVal, SoapFaultDetail.SettingsInvalid);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.SettingsInvalid, SoapFaultDetail.SettingsInvalid);
             }
 
             return SerializeXmlResponse(new SetImagingSettingsResponse(), 1024);
@@ -461,8 +461,8 @@ namespace Ion.Services.Web.OnVif.Imaging
                             MediaExposureMode exposureMode = imaging.GetExposureMode(videoSourceTokenField);
                             switch (exposureMode)
                             {
-                                case MediaExposureMode.GainOverIris:
-                                case MediaExposureMode.IrisAllGain:
+                                case MediaExposureMode.GAIN_IRIS:
+                                case MediaExposureMode.iris:
                                 case MediaExposureMode.Unknown:
                                     if (irisOptions.HasFlag(ImagingMoveOptions.AbsoluteMove))
                                     {

@@ -38,7 +38,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
             {
                 if (OnVifHelper.GetMediaInstance().GetVideoSourceConfiguration(videoSourceTokenField) == null)
                 {
-                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.No_Source, SoapErrorSubSubCode.No_Source, SoapFaultDetail.NoSource);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoSource, SoapFaultDetail.NoSource);
                 }
             }
 
@@ -59,7 +59,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
 			}
 			else
 			{
-				throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action_Not_Supported, SoapErrorSubSubCode.Move_Continuous_Not_Supported, SoapFaultDetail.NoImagingForSource);
+				throw new Ion.Soap.Common.SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 			}
 		
 			return SerializeXmlResponse(new Imaging.StopResponse(), 1024);

@@ -36,17 +36,17 @@ public class AddAudioEncoderConfiguration : OnVifBase, IXmlSerializable
         var config = OnVifHelper.GetMediaInstance().GetAudioEncoderConfiguration(configurationTokenField);
         if (config == null)
         {
-            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.NoConfig, Soap.SoapFaultDetail.NoConfig);
+            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.NoConfig, Soap.Common.SoapFaultDetail.NoConfig);
         }
         if (config.IsEnabled == false)
         {
-            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.ConfigurationConflict, Soap.SoapFaultDetail.ConfigurationConflict);
+            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.ConfigurationConflict, Soap.Common.SoapFaultDetail.ConfigurationConflict);
         }
         config.token.Split('.');
         var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
         if (profile == null)
         {
-            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.NoProfile, Soap.SoapFaultDetail.NoProfile);
+            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.NoProfile, Soap.Common.SoapFaultDetail.NoProfile);
         }
         
         OnVifHelper.GetMediaInstance().UpdateProfilesFromMediaAssociation();

@@ -41,23 +41,23 @@ using System.Xml.Serialization;
         var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
         if (profile == null)
         {
-            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
+            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
         }
 
         var config = OnVifHelper.GetMediaInstance().GetVideoEncoderConfiguration(configurationTokenField);
         if (config == null)
         {
-            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
         }
 
         if (config.IsEnabled == false)
         {
-            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.ConfigurationConflict, SoapFaultDetail.ConfigurationConflict);
+            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigurationConflict, SoapFaultDetail.ConfigurationConflict);
         }
 
         if ((profile.VideoSourceConfiguration != null) && (string.Compare(configurationTokenField.Split('.')[0], profile.VideoSourceConfiguration.token, true) != 0))
         {
-            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.ConfigurationConflict, SoapFaultDetail.ConfigurationConflict);
+            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigurationConflict, SoapFaultDetail.ConfigurationConflict);
         }
 
         if (profile.VideoEncoderConfiguration != null)

@@ -41,13 +41,13 @@ using System.Xml.Serialization;
         var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
         if (profile == null)
         {
-            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
+            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
         }
 
         var config = OnVifHelper.GetMediaInstance().GetVideoSourceConfiguration(configurationTokenField);
         if (config == null)
         {
-            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+            throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
         }
 
         if (profile.VideoSourceConfiguration != null)

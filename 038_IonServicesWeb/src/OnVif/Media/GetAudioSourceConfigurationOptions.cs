@@ -12,7 +12,6 @@ namespace Ion.Services.Web.OnVif.Media
     using Framework.Service;
     using Ion.Framework;
     using Web.Core;
-    using Ion.Framework.Core.Patterns.Visitor;
     using Ion.Services.Web.OnVif.Common;
     using Ion.Soap.Common;
 
@@ -49,7 +48,7 @@ namespace Ion.Services.Web.OnVif.Media
 
                 if (config == null)
                 {
-                    throw new SoapException(SoapErrorCode.ONVIF, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
                 }
             }
 
@@ -59,7 +58,7 @@ namespace Ion.Services.Web.OnVif.Media
                 config = OnVifHelper.GetMediaInstance().GetAudioSourceConfiguration(configurationTokenField);
                 if (config == null)
                 {
-                    throw new SoapException(SoapErrorCode.ONVIF, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
                 }
             }
 
@@ -69,7 +68,7 @@ namespace Ion.Services.Web.OnVif.Media
 
                 if (config == null)
                 {
-                    throw new SoapException(SoapErrorCode.ONVIF, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
                 }
             }
 

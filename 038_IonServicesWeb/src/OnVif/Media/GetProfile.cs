@@ -10,9 +10,7 @@ using System.Xml.Serialization;
 using Ion.Services.Core.Common;
 using System.Xml.Schema;
 using System.Xml;
-using Ion.Framework.Collections;
 using Ion.Framework.Core;
-using Ion.Framework.Document;
 using Ion.Framework.Service;
 using System.Xml.Serialization;
 using Ion.Framework;
@@ -63,7 +61,7 @@ namespace Ion.Services.Web.OnVif.Media
                 profile = OnVifHelper.GetMediaInstance().GetProfile(this.ProfileToken);
                 if (profile == null)
                 {
-                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.NoToken, SoapErrorSubSubCode.TokenNoneExist, SoapFaultDetail.NoProfile);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoToken, SoapFaultDetail.NoProfile);
                 }
                 else
                 {

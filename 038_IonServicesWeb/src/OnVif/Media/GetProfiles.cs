@@ -11,9 +11,7 @@ using System.Xml.Serialization;
 using Ion.Services.Core.Common;
 using System.Xml.Schema;
 using System.Xml;
-using Ion.Framework.Collections;
 using Ion.Framework.Core;
-using Ion.Framework.Document;
 using Ion.Framework.Service;
 using System.Xml.Serialization;
 using Ion.Framework;
@@ -58,11 +56,11 @@ namespace Ion.Services.Web.OnVif.Media
 
                 List<Profile> list = new List<Profile>();
                 List<Profile> profiles = OnVifHelper.GetMediaInstance().GetProfileList(boardId);
-                bool updateAssociation = OnVifHelper.GetMediaInstance().UpdateProfilesFromMediaAssociation();
+                // As in Media2's GetProfiles: the association is refreshed, and every profile is listed.
+                OnVifHelper.GetMediaInstance().UpdateProfilesFromMediaAssociation();
 
                 foreach (Profile profile in profiles)
                 {
-                    if (updateAssociation)
                     {
                         if (profile.VideoSourceConfiguration != null)
                         {

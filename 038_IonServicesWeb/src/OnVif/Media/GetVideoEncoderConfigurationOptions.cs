@@ -12,10 +12,8 @@ namespace Ion.Services.Web.OnVif.Media
     using Framework.Service;
     using Ion.Framework;
     using Web.Core;
-    using Ion.Framework.Core.Patterns.Visitor;
     using Ion.Services.Web.OnVif.Common;
     using Ion.Soap.Common;
-    using Ion.Framework.Service.Action;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [System.SerializableAttribute()]

@@ -1,6 +1,8 @@
 namespace Ion.Services.Web.OnVif.Media
 {
     using System;
+    using TraceLevel = Ion.Framework.Logging.TraceLevel;
+    using DateTime = System.DateTime;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Diagnostics;
@@ -76,7 +78,7 @@ namespace Ion.Services.Web.OnVif.Media
                 }
             }
 
-            IPropertyDescription ipLink = serviceManager.GetPropertyDescription("system.ipaddressv4");
+            Ion.Framework.Service.PropertyDescription ipLink = serviceManager.GetPropertyDescription("system.ipaddressv4");
             string strIpAddress = ipLink?.Value as string;
 
             ushort webPort = Convert.ToUInt16(serviceManager.GetPropertyDescription("webserver.port")?.Value);
@@ -522,7 +524,7 @@ namespace Ion.Services.Web.OnVif.Media
                 return this.SerializeXmlResponse(response, 16384);
             }
 
-            IPropertyDescription ipLink = serviceManager.GetPropertyDescription("system.ipaddressv4");
+            Ion.Framework.Service.PropertyDescription ipLink = serviceManager.GetPropertyDescription("system.ipaddressv4");
             string strIpAddress = ipLink?.Value as string;
 
             ushort webPort = Convert.ToUInt16(serviceManager.GetPropertyDescription("webserver.port")?.Value);

@@ -34,7 +34,7 @@ public class RemoveAudioEncoderConfiguration : OnVifBase, IXmlSerializable
         var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
         if (profile == null)
         {
-            throw new Soap.SoapException(Soap.SoapErrorCode.Sender, Soap.SoapErrorSubCode.Get, Soap.SoapErrorSubSubCode.NoProfile, Soap.SoapFaultDetail.NoProfile);
+            throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Sender, Soap.Common.SoapErrorSubCode.InvalidArgVal, Soap.Common.SoapErrorSubSubCode.NoProfile, Soap.Common.SoapFaultDetail.NoProfile);
         }
 
         OnVifHelper.GetMediaInstance().UpdateProfilesFromMediaAssociation();

@@ -41,7 +41,7 @@ using Ion.Soap.Common;
             var profile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
             if (profile == null)
             {
-                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.Get, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
             }
 
             if (profile.VideoSourceConfiguration != null)

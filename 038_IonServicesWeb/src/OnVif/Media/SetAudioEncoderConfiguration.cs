@@ -3,7 +3,6 @@ namespace Ion.Services.Web.OnVif.Media {
     using Ion.Framework.Core;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
-    using Ion.Framework.Persistence;
     using Ion.Framework.Service;
     using Ion.Services.Web.Core;
     using Ion.Services.Web.OnVif.Common;
@@ -31,8 +30,8 @@ namespace Ion.Services.Web.OnVif.Media {
             if (!IsValidToken(this.configurationField.token) ||
                 OnVifHelper.GetMediaInstance().GetAudioEncoderConfiguration(this.configurationField.token) == null)
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_NoConfig, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
             }
 
             sb.AppendFormat("{0}.{1}={2}{3}", this.configurationField.token, "bitrate",
@@ -63,16 +62,16 @@ namespace Ion.Services.Web.OnVif.Media {
             {
                 if (this.configurationField.Multicast.Port < 0 || this.configurationField.Multicast.Port > UInt16.MaxValue)
                 {
-                    throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                        SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                        SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
                 }
 
                 var ipAddress = IPAddressEx.TryParse(this.configurationField.Multicast.Address.IPv4Address);
                 if (ipAddress == null || (!ipAddress.IsIPv4Multicast &&
                     string.Compare("0.0.0.0", this.configurationField.Multicast.Address.IPv4Address) != 0))
                 {
-                    throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                        SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                        SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
                 }
                 // set 0.0.0.0 to disable multicast
                 if (string.Compare("0.0.0.0", this.configurationField.Multicast.Address.IPv4Address) != 0)
@@ -106,8 +105,8 @@ namespace Ion.Services.Web.OnVif.Media {
 
             if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
 
             AudioEncoderConfiguration config = OnVifHelper.GetMediaInstance().GetAudioEncoderConfiguration(this.configurationField.token);

@@ -57,7 +57,7 @@ namespace Ion.Services.Web.OnVif.Media
         {
             if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
             {
-                throw new SoapException(SoapErrorCode.ONVIF, SoapErrorSubCode.ter, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
 
             OnVifHelper.GetInstance().ResetCachedOnVifResponse(OnVifCommands.GetAudioOutputConfigurations);

@@ -3,7 +3,6 @@ namespace Ion.Services.Web.OnVif.Media {
     using Ion.Framework.Core;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
-    using Ion.Framework.Persistence;
     using Ion.Framework.Service;
     using Ion.Services.Web.Core;
     using Ion.Services.Web.OnVif.Common;
@@ -27,13 +26,13 @@ namespace Ion.Services.Web.OnVif.Media {
             var audioSourceConfig = OnVifHelper.GetMediaInstance().GetAudioSourceConfiguration(this.configurationField.token);
             if (audioSourceConfig == null)
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_NoConfig, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
             }
             if (audioSourceConfig.SourceToken != this.configurationField.SourceToken)
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
             
             m_MustSave = this.forcePersistenceField;

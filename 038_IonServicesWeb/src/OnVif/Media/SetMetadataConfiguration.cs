@@ -10,7 +10,6 @@ namespace Ion.Services.Web.OnVif.Media
     using System.Text;
     using System.Xml.Serialization;
 
-    using PropertyType = Ion.Framework.Service.PropertyType;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
     [System.SerializableAttribute()]
@@ -55,7 +54,7 @@ namespace Ion.Services.Web.OnVif.Media
             var config = OnVifHelper.GetAnalyticInstance().GetMetadataConfiguration(configurationField.token);
             if (config == null)
             {
-                throw new SoapException(SoapErrorCode.ONVIF, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
             }
             
             var payload = new StringBuilder();
@@ -66,7 +65,7 @@ namespace Ion.Services.Web.OnVif.Media
         {
             if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
             {
-                throw new SoapException(SoapErrorCode.ONVIF, SoapErrorSubCode.ter, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
 
             OnVifHelper.GetAnalyticInstance().UpdateMetadataConfiguration2(configurationField);

@@ -4,7 +4,6 @@ namespace Ion.Services.Web.OnVif.Media {
     using Ion.Framework.Core;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
-    using Ion.Framework.Persistence;
     using Ion.Framework.Service;
     using Ion.Services.Web.Core;
     using Ion.Services.Web.OnVif.Common;
@@ -32,8 +31,8 @@ namespace Ion.Services.Web.OnVif.Media {
 
             if (!IsValidToken(this.configurationField.token))
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_NoConfig, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
             }
 
             OnVifHelper.GetMediaInstance().UpdateVideoEncoderConfiguration2(this.configurationField.token);
@@ -41,8 +40,8 @@ namespace Ion.Services.Web.OnVif.Media {
             var vec = OnVifHelper.GetMediaInstance().GetVideoEncoderConfiguration(configurationField.token);
             if (vec == null)
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_NoConfig, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
             }
 
             var tokens = vec.token.Split(new char[] { ':', '.' }, StringSplitOptions.RemoveEmptyEntries);
@@ -56,8 +55,8 @@ namespace Ion.Services.Web.OnVif.Media {
                 }
                 else if (this.configurationField.H264.GovLength < 0)
                 {
-                    throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                        SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                        SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
                 }
 
                 sb.AppendFormat("{0}.{1}={2}{3}", this.configurationField.token, "profile",
@@ -120,16 +119,16 @@ namespace Ion.Services.Web.OnVif.Media {
                 if (this.configurationField.Multicast.Port < 0 || this.configurationField.Multicast.Port > UInt16.MaxValue)
                 {
                     IonLogger.GetInstance().Log(TraceModule.IONLICENSING, TraceLevel.FULLTRACE, "SetVideoEncoderConfiguration TranslateRequest invalid Poirt {0}", this.configurationField.Multicast.Port);
-                    throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                        SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                        SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
                 }
                 var ipAddress = IPAddressEx.TryParse(this.configurationField.Multicast.Address.IPv4Address);
                 if (ipAddress == null || (!ipAddress.IsIPv4Multicast &&
                     string.Compare("0.0.0.0",this.configurationField.Multicast.Address.IPv4Address) != 0))
                 {
                     IonLogger.GetInstance().Log(TraceModule.IONLICENSING, TraceLevel.FULLTRACE, "SetVideoEncoderConfiguration TranslateRequest invalid IP {0}", ipAddress == null?"null":this.configurationField.Multicast.Address.IPv4Address);
-                    throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                        SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                        SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
                 }
                 if (p2pOutput > 0)
                 {
@@ -169,8 +168,8 @@ namespace Ion.Services.Web.OnVif.Media {
 
             if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
 
             VideoEncoderConfiguration config = OnVifHelper.GetMediaInstance().GetVideoEncoderConfiguration(this.configurationField.token);

@@ -3,7 +3,6 @@ namespace Ion.Services.Web.OnVif.Media {
     using Ion.Framework.Core;
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
-    using Ion.Framework.Persistence;
     using Ion.Framework.Service;
     using Ion.Services.Media.Common;
     using Ion.Services.Web.Core;
@@ -72,8 +71,8 @@ namespace Ion.Services.Web.OnVif.Media {
                 }
                 if (string.IsNullOrEmpty(correspondingResFormat))
                 {
-                    throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                        SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                        SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
                 }
                 sb.AppendFormat("{0}.digitalinputformat={1}{2}", this.configurationField.token, correspondingResFormat, System.Environment.NewLine);
             }
@@ -86,8 +85,8 @@ namespace Ion.Services.Web.OnVif.Media {
 
             if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
             {
-                throw new SoapException(SoapErrorCode.SOAP_SENDER, SoapErrorSubCode.ter_InvalidArgs,
-                    SoapErrorSubSubCode.ter_ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs,
+                    SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
 
             VideoSourceConfiguration config = OnVifHelper.GetMediaInstance().

@@ -30,9 +30,9 @@ namespace Ion.Services.Web.OnVif.Media2
             StringBuilder sb = new StringBuilder();
             m_MustSave = true;
 
-            if (this.oSDField.Type != OSDTypeOptions.Text)
+            if (this.oSDField.Type != OSDType.Text)
             {
-                throw new SoapException("CreateOSD", SoapErrorCode.ACTION_NOT_SUPPORTED, SoapErrorSubCode.ACTION_NOT_SUPPORTED, SoapErrorSubSubCode.BAD_CONFIGURATION, SoapFaultDetail.ConfigModify);
+                throw new SoapException("CreateOSD", SoapErrorCode.Sender, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.ConfigModify);
             }
 
             bool available = false;
@@ -49,7 +49,7 @@ namespace Ion.Services.Web.OnVif.Media2
 
             if (!available)
             {
-                throw new SoapException("CreateOSD", SoapErrorCode.RECEIVER, SoapErrorSubCode.ACTION_FAILED, SoapErrorSubSubCode.MAX_OSDS, SoapFaultDetail.MaxOSDs);
+                throw new SoapException("CreateOSD", SoapErrorCode.Receiver, SoapErrorSubCode.Action, SoapErrorSubSubCode.MaxOSDs, SoapFaultDetail.MaxOSDs);
             }
 
             String ionChannelPath = this.oSDField.VideoSourceConfigurationToken.Value;
@@ -126,7 +126,7 @@ namespace Ion.Services.Web.OnVif.Media2
 		{
 			if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
 			{
-				throw new SoapException("CreateOSD", SoapErrorCode.ACTION_NOT_SUPPORTED, SoapErrorSubCode.ACTION_NOT_SUPPORTED, SoapErrorSubSubCode.BAD_CONFIGURATION, SoapFaultDetail.ConfigModify);
+				throw new SoapException("CreateOSD", SoapErrorCode.Sender, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.ConfigModify);
 			}
             String osdToken = this.oSDField.VideoSourceConfigurationToken.Value + ".osd";
 
@@ -182,14 +182,14 @@ namespace Ion.Services.Web.OnVif.Media2
 
             if (String.IsNullOrEmpty(this.oSDTokenField))
             {
-                throw new SoapException("DeleteOSD", SoapErrorCode.ACTION_NOT_SUPPORTED, SoapErrorSubCode.ACTION_NOT_SUPPORTED, SoapErrorSubSubCode.BAD_CONFIGURATION, SoapFaultDetail.ConfigModify);
+                throw new SoapException("DeleteOSD", SoapErrorCode.Sender, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.ConfigModify);
             }
 
             m_OSD = OnVifHelper.GetMediaInstance().GetOSDConfiguration(this.oSDTokenField);
 
             if (m_OSD == null)
             {
-                throw new SoapException("DeleteOSD", SoapErrorCode.ACTION_NOT_SUPPORTED, SoapErrorSubCode.ACTION_NOT_SUPPORTED, SoapErrorSubSubCode.BAD_CONFIGURATION, SoapFaultDetail.ConfigModify);
+                throw new SoapException("DeleteOSD", SoapErrorCode.Sender, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.ConfigModify);
             }
             sb.AppendFormat("{0}.text.enabled=false{1}", m_OSD.VideoSourceConfigurationToken.Value, Environment.NewLine);
 
@@ -207,7 +207,7 @@ namespace Ion.Services.Web.OnVif.Media2
 		{
 			if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
 			{
-				throw new SoapException("DeleteOSD", SoapErrorCode.ACTION_NOT_SUPPORTED, SoapErrorSubCode.ACTION_NOT_SUPPORTED, SoapErrorSubSubCode.BAD_CONFIGURATION, SoapFaultDetail.ConfigModify);
+				throw new SoapException("DeleteOSD", SoapErrorCode.Sender, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.ConfigModify);
 			}
 
             m_OSD.IsEnabled = false;

@@ -40,11 +40,11 @@ namespace Ion.Services.Web.OnVif.Media2
             CreateProfileResponse data = new CreateProfileResponse();
 
             // create media profile
-            var mp = this.OnVifHelper.GetMediaInstance().CreateMediaProfile(this.nameField, this.configurationField, this.Context.ListenerBindingInfo.BoardId);
+            var mp = OnVifHelper.GetMediaInstance().CreateMediaProfile(this.nameField, this.configurationField, this.Context.ListenerBindingInfo.BoardId);
 
             data.Token = mp.token;
 
-            this.OnVifHelper.GetMediaInstance().SendMediaProfileChangedEvent(mp.token);
+            OnVifHelper.GetMediaInstance().SendMediaProfileChangedEvent(mp.token);
 
             return base.SerializeXmlResponse(data, 8 * 1024);
         }

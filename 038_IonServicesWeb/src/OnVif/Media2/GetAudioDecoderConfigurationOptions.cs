@@ -40,8 +40,8 @@ namespace Ion.Services.Web.OnVif.Media2
                 {
                     throw new SoapException(MethodBase.GetCurrentMethod().DeclaringType.Name,
                                             SoapErrorCode.Sender,
-                                            SoapErrorSubCode.Config,
-                                            SoapErrorSubSubCode.TokenNoneExist,
+                                            SoapErrorSubCode.InvalidArgVal,
+                                            SoapErrorSubSubCode.NoToken,
                                             SoapFaultDetail.NoConfig);
                 }
             }
@@ -52,8 +52,8 @@ namespace Ion.Services.Web.OnVif.Media2
                 {
                     throw new SoapException(MethodBase.GetCurrentMethod().DeclaringType.Name,
                                             SoapErrorCode.Sender,
-                                            SoapErrorSubCode.Config,
-                                            SoapErrorSubSubCode.TokenNoneExist,
+                                            SoapErrorSubCode.InvalidArgVal,
+                                            SoapErrorSubSubCode.NoToken,
                                             SoapFaultDetail.NoConfig);
                 }
             }

@@ -50,7 +50,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 }
                 else
                 {
-                    throw new SoapException("GetAudioEncoderConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgument, SoapErrorSubSubCode.NoProfile,
+                    throw new SoapException("GetAudioEncoderConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile,
                                             SoapFaultDetail.NoProfile);
                 }
             }
@@ -60,7 +60,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 encoder = OnVifHelper.GetMediaInstance().GetAudioEncoder2Configuration(this.configurationTokenField);
                 if (encoder == null)
                 {
-                    throw new SoapException("GetAudioEncoderConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgument, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                    throw new SoapException("GetAudioEncoderConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
                 }
             }
 

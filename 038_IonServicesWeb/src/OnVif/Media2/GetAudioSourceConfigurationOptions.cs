@@ -52,7 +52,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 }
                 else
                 {
-                    throw new SoapException("GetAudioSourceConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgument, SoapErrorSubSubCode.NoProfile,
+                    throw new SoapException("GetAudioSourceConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile,
                                             SoapFaultDetail.NoProfile);
                 }
             }
@@ -62,7 +62,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 source = OnVifHelper.GetMediaInstance().GetAudioSourceConfiguration(this.configurationTokenField);
                 if (source == null)
                 {
-                    throw new SoapException("GetAudioSourceConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgument, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                    throw new SoapException("GetAudioSourceConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
                 }
             }
 

@@ -41,7 +41,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 if (OnVifHelper.GetMediaInstance().GetMediaProfile(this.profileTokenField) == null)
                 {
                     // Unknown profile token.
-                    throw new SoapException("GetMetadataConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgument, SoapErrorSubSubCode.NoConfig,
+                    throw new SoapException("GetMetadataConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig,
                                             SoapFaultDetail.NoConfig);
                 }
             }
@@ -50,7 +50,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 if (OnVifHelper.GetAnalyticInstance().GetMetadataConfiguration(this.configurationTokenField) == null)
                 {
                     // Unknown metadata config token.
-                    throw new SoapException("GetMetadataConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgument, SoapErrorSubSubCode.NoConfig,
+                    throw new SoapException("GetMetadataConfigurationOptions", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig,
                                             SoapFaultDetail.NoConfig);
                 }
 

@@ -36,11 +36,11 @@ namespace Ion.Services.Web.OnVif.Media2 {
 
             if (!String.IsNullOrEmpty(this.profileTokenField)) {
                 if (OnVifHelper.GetMediaInstance().GetMediaProfile(this.profileTokenField) == null) {
-                    throw new SoapException("GetMetadataConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Sender, SoapErrorSubSubCode.ConfigError, SoapFaultDetail.NoConfig);
+                    throw new SoapException("GetMetadataConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.NoConfig);
                 }
             } else if (!String.IsNullOrEmpty(this.configurationTokenField)) {
                 if (OnVifHelper.GetAnalyticInstance().GetMetadataConfiguration(this.configurationTokenField) == null) {
-                    throw new SoapException("GetMetadataConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Sender, SoapErrorSubSubCode.ConfigError, SoapFaultDetail.NoConfig);
+                    throw new SoapException("GetMetadataConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.NoConfig);
                 }
                 m_Token = this.configurationTokenField;
             }

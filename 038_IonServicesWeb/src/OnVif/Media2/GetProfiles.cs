@@ -1,6 +1,7 @@
 namespace Ion.Services.Web.OnVif.Media2
 {
     using System.Collections.Generic;
+    using DateTime = System.DateTime;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Xml;
@@ -11,7 +12,6 @@ namespace Ion.Services.Web.OnVif.Media2
     using System;
     using Ion.Services.Web.Core;
     using System.Security.Cryptography;
-    using Ion.Services.Web.OnVif.Media.Common.Serializers.GetProfilesResponse;
     using Ion.Framework.Core;
     using Ion.Framework.Service;
     using Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse;
@@ -59,10 +59,10 @@ namespace Ion.Services.Web.OnVif.Media2
 
                 List<MediaProfile> profileList = new List<MediaProfile>();
 
-                List<MediaProfile> profiles = this.OnVifHelper.GetMediaInstance().GetMediaProfileList(boardId);
+                List<MediaProfile> profiles = OnVifHelper.GetMediaInstance().GetMediaProfileList(boardId);
 
                 //If the profile is associated to a source or encoder/decoder then update the video profile
-                this.OnVifHelper.GetMediaInstance().UpdateMediaProfilesFromMediaAssociation();
+                OnVifHelper.GetMediaInstance().UpdateMediaProfilesFromMediaAssociation();
 
                 //Iterate through the list of created media profiles
                 foreach (MediaProfile mp in profiles)
@@ -89,29 +89,29 @@ namespace Ion.Services.Web.OnVif.Media2
 
                         if (mp.Configurations.VideoSource != null && mp.Configurations.VideoEncoder != null)
                         {
-                            this.OnVifHelper.GetMediaInstance().UpdateVideoSourceConfiguration2(mp.Configurations.VideoSource.token);
+                            OnVifHelper.GetMediaInstance().UpdateVideoSourceConfiguration2(mp.Configurations.VideoSource.token);
                         }
 
                         if (mp.Configurations.VideoEncoder != null)
                         {
-                            this.OnVifHelper.GetMediaInstance().UpdateVideoEncoder2Configuration(mp.Configurations.VideoEncoder.token);
+                            OnVifHelper.GetMediaInstance().UpdateVideoEncoder2Configuration(mp.Configurations.VideoEncoder.token);
                         }
 
                         if (mp.Configurations.AudioSource != null && mp.Configurations.AudioEncoder != null)
                         {
-                            this.OnVifHelper.GetMediaInstance().UpdateAudioSourceConfiguration2(mp.Configurations.AudioSource.token);
-                            this.OnVifHelper.GetMediaInstance().UpdateAudioEncoder2Configuration(mp.Configurations.AudioEncoder.token);
+                            OnVifHelper.GetMediaInstance().UpdateAudioSourceConfiguration2(mp.Configurations.AudioSource.token);
+                            OnVifHelper.GetMediaInstance().UpdateAudioEncoder2Configuration(mp.Configurations.AudioEncoder.token);
                         }
 
                         if (mp.Configurations.AudioOutput != null && mp.Configurations.AudioDecoder != null)
                         {
-                            this.OnVifHelper.GetMediaInstance().UpdateAudioOutputConfiguration(mp.Configurations.AudioOutput.token);
-                            this.OnVifHelper.GetMediaInstance().UpdateAudioDecoderConfiguration(mp.Configurations.AudioDecoder.token);
+                            OnVifHelper.GetMediaInstance().UpdateAudioOutputConfiguration(mp.Configurations.AudioOutput.token);
+                            OnVifHelper.GetMediaInstance().UpdateAudioDecoderConfiguration(mp.Configurations.AudioDecoder.token);
                         }
 
                         if (mp.Configurations.PTZ != null)
                         {
-                            this.OnVifHelper.GetPtzInstance().UpdatePtzConfiguration(mp.Configurations.PTZ.token);
+                            OnVifHelper.GetPtzInstance().UpdatePtzConfiguration(mp.Configurations.PTZ.token);
                         }
 
                         // create a new profile instance having the same information as the given profile
@@ -176,7 +176,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 if (!string.IsNullOrEmpty(this.tokenField) && profileList.Count == 0)
                 {
                     // no profile found for the given token.
-                    throw new SoapException("GetProfiles", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.InvalidProfile, SoapFaultDetail.NoProfile);
+                    throw new SoapException("GetProfiles", SoapErrorCode.Sender, SoapErrorSubCode.Action, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
                 }
 
                 data.Profiles = profileList.ToArray();

@@ -1,6 +1,8 @@
 namespace Ion.Services.Web.OnVif.Media2
 {
     using Ion.Framework;
+    using StreamingCapabilities = Ion.Services.Web.OnVif.Media2.Common.StreamingCapabilities;
+    using ProfileCapabilities1 = Ion.Services.Web.OnVif.Media2.Common.ProfileCapabilities1;
     using Ion.Framework.Core;
     using Ion.OnVif.Client;
     using Ion.Services.Core.Common;
@@ -41,7 +43,7 @@ namespace Ion.Services.Web.OnVif.Media2
             data.Capabilities.ProfileCapabilities = new ProfileCapabilities1();
 
             // maximum number of profiles
-            data.Capabilities.ProfileCapabilities.MaximumNumberOfProfiles = this.OnVifHelper.GetMediaInstance().MaximumNumberOfProfiles;
+            data.Capabilities.ProfileCapabilities.MaximumNumberOfProfiles = OnVifHelper.GetMediaInstance().MaximumNumberOfProfiles;
             data.Capabilities.ProfileCapabilities.MaximumNumberOfProfilesSpecified = true;
 
             List<string> lsConfig = new List<string>();

@@ -37,7 +37,7 @@ namespace Ion.Services.Web.OnVif.Media2
             {
                 throw new SoapException(MethodBase.GetCurrentMethod().DeclaringType.Name,
                                         SoapErrorCode.Sender,
-                                        SoapErrorSubCode.Config,
+                                        SoapErrorSubCode.InvalidArgVal,
                                         SoapErrorSubSubCode.InvalidStreamSetup,
                                         SoapFaultDetail.InvalidStreamSetup);
             }
@@ -82,7 +82,7 @@ namespace Ion.Services.Web.OnVif.Media2
             {
                 throw new SoapException(MethodBase.GetCurrentMethod().DeclaringType.Name,
                                         SoapErrorCode.Sender,
-                                        SoapErrorSubCode.Config,
+                                        SoapErrorSubCode.InvalidArgVal,
                                         SoapErrorSubSubCode.NoProfile,
                                         SoapFaultDetail.NoProfile);
             }

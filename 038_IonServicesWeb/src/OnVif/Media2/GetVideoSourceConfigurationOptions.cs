@@ -161,8 +161,8 @@ namespace Ion.Services.Web.OnVif.Media2
             {
                 VideoHelper.GetAnalogInputFormat(
                     String.Compare(nominalStandard, "NTSC", true) == 0, // ntsc?
-                    ref maximumWidth,
-                    ref maximumHeight);
+                    out maximumWidth,
+                    out maximumHeight);
             }
 
             response.Options.BoundsRange.XRange = new IntRange();

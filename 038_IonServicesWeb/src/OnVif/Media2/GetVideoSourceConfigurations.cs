@@ -31,11 +31,11 @@ namespace Ion.Services.Web.OnVif.Media2 {
         public override Uri GetIonApiRequest(HttpContext context) {
             if (!String.IsNullOrEmpty(this.configurationTokenField)) {
                 if (OnVifHelper.GetMediaInstance().GetVideoSourceConfiguration(this.configurationTokenField) == null) {
-                    throw new SoapException("GetVideoSourceConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Sender, SoapErrorSubSubCode.ConfigError, SoapFaultDetail.NoConfig);
+                    throw new SoapException("GetVideoSourceConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.NoConfig);
                 }
             } else if (!String.IsNullOrEmpty(this.profileTokenField)) {
                 if (OnVifHelper.GetMediaInstance().GetMediaProfile(this.profileTokenField) == null) {
-                    throw new SoapException("GetVideoSourceConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Sender, SoapErrorSubSubCode.ConfigError, SoapFaultDetail.NoConfig);
+                    throw new SoapException("GetVideoSourceConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.Unknown, SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.NoConfig);
                 }
             }
             UriBuilder builder = new UriBuilder(base.GetIonApiRequest(context));

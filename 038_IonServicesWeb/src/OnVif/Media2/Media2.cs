@@ -45,7 +45,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
             mediaProfile = OnVifHelper.GetMediaInstance().GetMediaProfile(this.profileTokenField);
 
             if (mediaProfile == null) {
-                throw new Ion.Soap.Common.SoapException("RemoveConfiguration", SoapErrorCode.Client, SoapErrorSubCode.NoSuchObject, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
+                throw new Ion.Soap.Common.SoapException("RemoveConfiguration", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoProfile, SoapFaultDetail.NoProfile);
             }
             else {
                 if (mediaProfile.Configurations == null) {
@@ -186,7 +186,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
 
         public override string SerializeFromActionRequest(string ionApiPayload, HttpRequestArgs args) {
             if (OnVifHelper.GetInstance().ValidateRequestArgs(args) == false) {
-                throw new Ion.Soap.Common.SoapException("RemoveConfiguration", SoapErrorCode.Client, SoapErrorSubCode.NoSuchObject, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
+                throw new Ion.Soap.Common.SoapException("RemoveConfiguration", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
             else {
                 RemoveConfigurationResponse obj = new RemoveConfigurationResponse();
@@ -322,12 +322,12 @@ namespace Ion.Services.Web.OnVif.Media2 {
         public override Uri GetIonApiRequest(HttpContext context) {
             if (!string.IsNullOrEmpty(this.configurationTokenField)) {
                 if (OnVifHelper.GetMediaInstance().GetVideoEncoder2Configuration(this.configurationTokenField) == null) {
-                    throw new Ion.Soap.Common.SoapException("GetVideoEncoderConfigurations", SoapErrorCode.Client, SoapErrorSubCode.NoSuchObject, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                    throw new Ion.Soap.Common.SoapException("GetVideoEncoderConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
                 }
             }
             else if (!string.IsNullOrEmpty(this.profileTokenField)) {
                 if (OnVifHelper.GetMediaInstance().GetMediaProfile(this.profileTokenField) == null) {
-                    throw new Ion.Soap.Common.SoapException("GetVideoEncoderConfigurations", SoapErrorCode.Client, SoapErrorSubCode.NoSuchObject, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+                    throw new Ion.Soap.Common.SoapException("GetVideoEncoderConfigurations", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
                 }
             }
 

@@ -94,12 +94,12 @@ namespace Ion.Services.Web.OnVif.Ptz
                 {
                     if ((this.positionField.PanTilt.x < -1) || (this.positionField.PanTilt.x > 1))
                     {
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.PositionOutOfRange, SoapFaultDetail.InvalidPosition);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.InvalidPosition, SoapFaultDetail.InvalidPosition);
                     }
 
                     if ((this.positionField.PanTilt.y < -1) || (this.positionField.PanTilt.y > 1))
                     {
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.PositionOutOfRange, SoapFaultDetail.InvalidPosition);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.InvalidPosition, SoapFaultDetail.InvalidPosition);
                     }
 
                     int panPosition = 0;
@@ -136,7 +136,7 @@ namespace Ion.Services.Web.OnVif.Ptz
                 {
                     if ((this.positionField.Zoom.x < 0) || (this.positionField.Zoom.x > 1))
                     {
-                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.PositionOutOfRange, SoapFaultDetail.InvalidPosition);
+                        throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgs, SoapErrorSubSubCode.InvalidPosition, SoapFaultDetail.InvalidPosition);
                     }
 
                     int zoomPosition = Convert.ToInt32(this.positionField.Zoom.x * 65535);

@@ -2,7 +2,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Ports.Common;
-using Ion.Services.Media2.Common;
 using Ion.Services.Web.Core;
 using Ion.Services.Web.OnVif.Common;
 using Ion.Services.Web.OnVif.Media2.Common;

@@ -2,7 +2,6 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Ports.Common;
-using Ion.Services.Media2.Common;
 using Ion.Services.Web.Core;
 using Ion.Services.Web.OnVif.Common;
 using Ion.Services.Web.OnVif.Media2.Common;
@@ -67,12 +66,12 @@ namespace Ion.Services.Web.OnVif.Ptz
 					PtzMoveStatus panTiltMoveState = ptzManager.PanTiltMoveStatus(sourceToken);
 					PtzMoveStatus zoomMoveState = ptzManager.ZoomMoveStatus(sourceToken);
 
-					if (panTiltMoveState == PtzMoveStatus.Busy)
+					if (panTiltMoveState == PtzMoveStatus.moving)
 					{
 						response.PTZStatus.MoveStatus.PanTilt = MoveStatus.MOVING;
 					}
 
-					if (zoomMoveState == PtzMoveStatus.Busy)
+					if (zoomMoveState == PtzMoveStatus.moving)
 					{
 						response.PTZStatus.MoveStatus.Zoom = MoveStatus.MOVING;
 					}

@@ -69,7 +69,7 @@ namespace Ion.Services.Web.OnVif.Ptz
             SendAuxiliaryCommandResponse resp = new SendAuxiliaryCommandResponse();
             if (string.IsNullOrEmpty(profileTokenField))
             {
-                throw new SoapException(SoapErrorCode.SOAPENV, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoEntity, SoapFaultDetail.NoProfile);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoEntity, SoapFaultDetail.NoProfile);
             }
 
             string videoSourceToken = null;
@@ -89,7 +89,7 @@ namespace Ion.Services.Web.OnVif.Ptz
 
             if (string.IsNullOrEmpty(videoSourceToken))
             {
-                throw new SoapException(SoapErrorCode.SOAPENV, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoEntity, SoapFaultDetail.NoProfile);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoEntity, SoapFaultDetail.NoProfile);
             }
 
             if (!string.IsNullOrEmpty(this.auxiliaryDataField))
@@ -98,14 +98,14 @@ namespace Ion.Services.Web.OnVif.Ptz
 
                 if (parts.Length != 2)
                 {
-                    throw new SoapException(SoapErrorCode.SOAPENV, SoapErrorSubCode.sen, SoapErrorSubSubCode.PtzNotSupported, SoapFaultDetail.PTZNotSupported);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.PTZNotSupported, SoapFaultDetail.PTZNotSupported);
                 }
 
                 int intVal = 0;
                 
                 if (!int.TryParse(parts[1], out intVal))
                 {
-                    throw new SoapException(SoapErrorCode.SOAPENV, SoapErrorSubCode.sen, SoapErrorSubSubCode.PtzNotSupported, SoapFaultDetail.PTZNotSupported);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.PTZNotSupported, SoapFaultDetail.PTZNotSupported);
                 }
 
                 if (string.Compare(parts[0], "setauxon", true) == 0)
@@ -122,7 +122,7 @@ namespace Ion.Services.Web.OnVif.Ptz
                 }
                 else
                 {
-                    throw new SoapException(SoapErrorCode.SOAPENV, SoapErrorSubCode.sen, SoapErrorSubSubCode.PtzNotSupported, SoapFaultDetail.PTZNotSupported);
+                    throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.PTZNotSupported, SoapFaultDetail.PTZNotSupported);
                 }
             }
 

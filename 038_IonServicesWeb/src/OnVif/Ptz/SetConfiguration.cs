@@ -68,7 +68,7 @@ namespace Ion.Services.Web.OnVif.Ptz
             }
             else
             {
-                throw new SoapException(SoapErrorCode.SOAPENV, SoapErrorSubCode.ter, SoapErrorSubSubCode.NoSuchConfiguration, SoapFaultDetail.NoConfig);
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
             }
 
             return string.Empty;

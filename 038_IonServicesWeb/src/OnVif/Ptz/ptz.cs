@@ -93,7 +93,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
                 getPresetsResponse.Preset = ptzPresetCollection.ToArray();
             }
             
-            string serialized = Ion.Services.Web.OnVif.OnVifService.Serialize(getPresetsResponse);
+            string serialized = Ion.Services.Web.OnVifService.Serialize(getPresetsResponse);
             return serialized;
         }        
         
@@ -185,7 +185,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
 
             if (string.IsNullOrEmpty(profileTokenField))
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.TooManyPresetsNoToken, Ion.Soap.Common.SoapFaultDetail.NoProfile);     
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.TooManyPresets, Ion.Soap.Common.SoapFaultDetail.NoProfile);     
             }
 
             Ion.Services.Ports.Common.IPtzControl ptzControl = (Ion.Services.Ports.Common.IPtzControl)Ion.Framework.Core.ServiceManager.GetInstance().GetService("PtzManager");
@@ -307,7 +307,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
       
                 if (desiredId == -1)
                 {
-                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, Ion.Soap.Common.SoapErrorSubSubCode.InvalidFilterExpressionSyntax, Ion.Soap.Common.SoapFaultDetail.TooManyPresets);     
+                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, Ion.Soap.Common.SoapErrorSubSubCode.InvalidFilterFault, Ion.Soap.Common.SoapFaultDetail.TooManyPresets);     
                 }
                 presetId = System.Convert.ToString(desiredId);                
                 response.PresetToken = "preset." + presetId;
@@ -471,13 +471,13 @@ namespace Ion.Services.Web.OnVif.Ptz {
             {
                 if (desiredId >= 1000)
                 {
-                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.OptionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.HomeNotSupported, Ion.Soap.Common.SoapFaultDetail.PTZNotSupported);
+                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported, Ion.Soap.Common.SoapFaultDetail.PTZNotSupported);
                 }
                 ptzControl.ClearPreset(writeTo, desiredId);                
             }
             else
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.OptionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.HomeNotSupported, Ion.Soap.Common.SoapFaultDetail.PTZNotSupported);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported, Ion.Soap.Common.SoapFaultDetail.PTZNotSupported);
             }
 
             RemovePresetResponse response = new RemovePresetResponse();
@@ -587,7 +587,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
 
             if (string.IsNullOrEmpty(videoSourceToken))
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.InvalidProfile, Ion.Soap.Common.SoapFaultDetail.NoPTZProfile);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.NoProfile, Ion.Soap.Common.SoapFaultDetail.NoPTZProfile);
             }
             
             string presetId = null;
@@ -631,7 +631,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
             }
             else
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.OptionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.HomeNotSupported, Ion.Soap.Common.SoapFaultDetail.PTZNotSupported);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported, Ion.Soap.Common.SoapFaultDetail.PTZNotSupported);
             }
 
             GotoPresetResponse response = new GotoPresetResponse();

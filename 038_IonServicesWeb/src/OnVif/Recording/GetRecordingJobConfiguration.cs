@@ -5,8 +5,6 @@ using Ion.Services.Core;
 using Ion.Services.Media.Common;
 using Ion.Services.Media;
 using Ion.Framework;
-using Ion.Services.Common.Security;
-using Ion.Framework.Data.Tables;
 using System.Xml.Schema;
 using System.Xml;
 using Ion.Soap.Common;
@@ -43,8 +41,8 @@ namespace Ion.Services.Web.OnVif.Recording
             response.JobConfiguration = OnVifHelper.GetRecordingInstance().GetRecordingJobConfiguration(this.jobTokenField);
             if (response.JobConfiguration == null)
             {
-                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed,
-                    SoapErrorSubSubCode.EmptyConfigList,
+                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
+                    SoapErrorSubSubCode.NoConfig,
                     SoapFaultDetail.NoConfig);
             }                       
 

@@ -107,14 +107,14 @@ namespace Ion.Services.Web.OnVif.Recording {
 
             if (recordingTokenParts.Length < 2)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NORECORDING, Ion.Soap.Common.SoapFaultDetail.NoRecording);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoRecording, Ion.Soap.Common.SoapFaultDetail.NoRecording);
             }
 
             var recEncoderProfileProperty = serviceManager.GetPropertyDescription(recordingTokenParts[0] + ":" + recordingTokenParts[1] + ".recording.encoderrecorded");
 
             if (recEncoderProfileProperty == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NOCONFIG, Ion.Soap.Common.SoapFaultDetail.NoConfig);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoConfig, Ion.Soap.Common.SoapFaultDetail.NoConfig);
             }
 
             var mediaProfileToken = recordingTokenParts[0] + ":" + recordingTokenParts[1] + "." + Convert.ToString(recEncoderProfileProperty.Value);
@@ -135,7 +135,7 @@ namespace Ion.Services.Web.OnVif.Recording {
                 }
                 else
                 {
-                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NOTRACK, Ion.Soap.Common.SoapFaultDetail.NoTrack);
+                    throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoTrack, Ion.Soap.Common.SoapFaultDetail.NoTrack);
                 }
             }
 
@@ -206,26 +206,26 @@ namespace Ion.Services.Web.OnVif.Recording {
 
             if (OnVifHelper.GetRecordingInstance().GetRecordingConfiguration(this.RecordingToken) == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NORECORDING, Ion.Soap.Common.SoapFaultDetail.NoRecording);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoRecording, Ion.Soap.Common.SoapFaultDetail.NoRecording);
             }
 
             var trackConfiguration = OnVifHelper.GetRecordingInstance().GetTrackConfiguration(this.RecordingToken, this.TrackToken);
 
             if (trackConfiguration == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NOTRACK, Ion.Soap.Common.SoapFaultDetail.NoTrack);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoTrack, Ion.Soap.Common.SoapFaultDetail.NoTrack);
             }
 
             if (string.IsNullOrEmpty(this.TrackConfiguration.Description))
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             trackConfiguration.Description = this.TrackConfiguration.Description;
 
             if (trackConfiguration.TrackType != this.TrackConfiguration.TrackType)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             return GenerateSetParamsPayload(paramList.ToString());
@@ -235,7 +235,7 @@ namespace Ion.Services.Web.OnVif.Recording {
         {
             if (OnVifHelper.GetInstance().ValidateRequestArgs(args) == false)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NORECORDINGJOB, Ion.Soap.Common.SoapFaultDetail.NoRecordingJob);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoRecordingJob, Ion.Soap.Common.SoapFaultDetail.NoRecordingJob);
             }
 
             OnVifHelper.GetRecordingInstance().UpdateTrackConfiguration(this.RecordingToken);
@@ -297,38 +297,38 @@ namespace Ion.Services.Web.OnVif.Recording {
 
             if (OnVifHelper.GetRecordingInstance().GetRecordingConfiguration(this.JobConfiguration.RecordingToken) == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NORECORDING, Ion.Soap.Common.SoapFaultDetail.NoRecording);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoRecording, Ion.Soap.Common.SoapFaultDetail.NoRecording);
             }
 
             var recordingTokenParts = this.JobConfiguration.RecordingToken.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
 
             if (recordingTokenParts.Length < 2)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             m_JobToken = recordingTokenParts[0] + ":" + recordingTokenParts[1];
 
             if (OnVifHelper.GetRecordingInstance().GetRecordingJobConfiguration(m_JobToken) != null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_MAXRECORDINGJOBS, Ion.Soap.Common.SoapFaultDetail.MaxRecordingJobs);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.MaxRecordingJobs, Ion.Soap.Common.SoapFaultDetail.MaxRecordingJobs);
             }
 
             if (this.JobConfiguration.Source == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             if (this.JobConfiguration.Source.Length != 1)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             var profile = OnVifHelper.GetMediaInstance().GetMediaProfile(this.JobConfiguration.Source[0].SourceToken?.Token);
 
             if (profile == null || profile.Configurations == null || profile.Configurations.VideoEncoder == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             OnVifHelper.GetRecordingInstance().StartStopRecording(m_JobToken, this.JobConfiguration.Mode, this.Context.Request.Headers["remote_addr"]);
@@ -343,7 +343,7 @@ namespace Ion.Services.Web.OnVif.Recording {
 
             if (jobConfiguration == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_BADCONFIGURATION, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
             var result = new CreateRecordingJobResponse();
@@ -397,7 +397,7 @@ namespace Ion.Services.Web.OnVif.Recording {
 
             if (OnVifHelper.GetRecordingInstance().GetRecordingJobConfiguration(this.JobToken) == null)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NORECORDINGJOB, Ion.Soap.Common.SoapFaultDetail.NoRecordingJob);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoRecordingJob, Ion.Soap.Common.SoapFaultDetail.NoRecordingJob);
             }
 
             state.JobToken = this.JobToken;
@@ -411,7 +411,7 @@ namespace Ion.Services.Web.OnVif.Recording {
         {
             if (OnVifHelper.GetInstance().ValidateRequestArgs(args) == false)
             {
-                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.SENDER, Ion.Soap.Common.SoapErrorSubCode.INVALIDARGS, Ion.Soap.Common.SoapErrorSubSubCode.ONVIF_NORECORDINGJOB, Ion.Soap.Common.SoapFaultDetail.NoRecordingJob);
+                throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.NoRecordingJob, Ion.Soap.Common.SoapFaultDetail.NoRecordingJob);
             }
 
             OnVifHelper.GetRecordingInstance().RemoveRecordingJobConfiguration(this.JobToken);

@@ -5,8 +5,6 @@ using Ion.Services.Media;
 using Ion.Services.Core.Common;
 using Ion.Services.Core;
 using Ion.Framework;
-using Ion.Services.Common.Security;
-using Ion.Framework.Data.Tables;
 using Ion.Soap.Common;
 using Ion.Services.Web.OnVif.Media2.Common;
 using Ion.Services.Web.OnVif.Common;
@@ -36,8 +34,8 @@ namespace Ion.Services.Web.OnVif.Recording
             RecordingJobConfiguration originalJobConfiguration = OnVifHelper.GetRecordingInstance().GetRecordingJobConfiguration(this.jobTokenField);
             if (originalJobConfiguration == null)
             {
-                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed,
-                    SoapErrorSubSubCode.NoSuchJob, SoapFaultDetail.NoRecordingJob);
+                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
+                    SoapErrorSubSubCode.NoRecordingJob, SoapFaultDetail.NoRecordingJob);
             }
             if (this.jobConfigurationField.Source != null)
             {
@@ -45,12 +43,12 @@ namespace Ion.Services.Web.OnVif.Recording
                 {
                     if (this.jobConfigurationField.Source[i].SourceToken.Type != originalJobConfiguration.Source[i].SourceToken.Type)
                     {
-                        throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed,
+                        throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
                             SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.BadConfiguration);
                     }
                     if (this.jobConfigurationField.Source[i].SourceToken.Token != originalJobConfiguration.Source[i].SourceToken.Token)
                     {
-                        throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed,
+                        throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
                             SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.BadConfiguration);
                     }
 
@@ -60,7 +58,7 @@ namespace Ion.Services.Web.OnVif.Recording
                         {
                             if (this.jobConfigurationField.Source[i].Tracks[j].Destination != originalJobConfiguration.Source[i].Tracks[j].Destination)
                             {
-                                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed,
+                                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
                                     SoapErrorSubSubCode.BadConfiguration, SoapFaultDetail.BadConfiguration);
                             }
                         }

@@ -5,8 +5,6 @@ using Ion.Services.Core;
 using Ion.Services.Media.Common;
 using Ion.Services.Media;
 using Ion.Framework;
-using Ion.Services.Common.Security;
-using Ion.Framework.Data.Tables;
 using System.Xml.Schema;
 using System.Xml;
 using Ion.Soap.Common;
@@ -35,8 +33,8 @@ namespace Ion.Services.Web.OnVif.Recording
             var originalConfiguration = OnVifHelper.GetRecordingInstance().GetRecordingJobConfiguration(jobTokenField);
             if (originalConfiguration == null)
             {
-                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionFailed,
-                    SoapErrorSubSubCode.NoSuchJob, SoapFaultDetail.NoRecordingJob);
+                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
+                    SoapErrorSubSubCode.NoRecordingJob, SoapFaultDetail.NoRecordingJob);
             }
             OnVifHelper.GetRecordingInstance().StartStopRecording(jobTokenField, this.modeField, Context.Request.Headers["remote_addr"]);
             return GenerateSetParamsPayload(string.Empty);

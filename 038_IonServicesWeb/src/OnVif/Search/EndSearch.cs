@@ -30,7 +30,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("EndSearch",
                                         SoapErrorCode.Sender,
                                         SoapErrorSubCode.InvalidArgVal,
-                                        SoapErrorSubSubCode.NoStateForTheToken,
+                                        SoapErrorSubSubCode.NoEntity,
                                         SoapFaultDetail.InvalidToken);
             }
 
@@ -41,7 +41,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("EndSearch",
                                         SoapErrorCode.Sender,
                                         SoapErrorSubCode.InvalidArgVal,
-                                        SoapErrorSubSubCode.NoStateForTheToken,
+                                        SoapErrorSubSubCode.NoEntity,
                                         SoapFaultDetail.InvalidToken);
             }
 

@@ -40,7 +40,7 @@ namespace Ion.Services.Web.OnVif.Search
 					"FindEvents",
 					SoapErrorCode.Receiver,
 					SoapErrorSubCode.Action,
-					SoapErrorSubSubCode.ResourceUnknown,
+					SoapErrorSubSubCode.ResourceUnknownFault,
 					SoapFaultDetail.ResourceProblem);
 			}
 

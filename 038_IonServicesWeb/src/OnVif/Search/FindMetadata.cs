@@ -58,7 +58,7 @@ namespace Ion.Services.Web.OnVif.Search
 					"FindMetadata",
 					SoapErrorCode.Receiver,
 					SoapErrorSubCode.Action,
-					SoapErrorSubSubCode.ResourceUnknown,
+					SoapErrorSubSubCode.ResourceUnknownFault,
 					SoapFaultDetail.ResourceProblem);
 			}
 

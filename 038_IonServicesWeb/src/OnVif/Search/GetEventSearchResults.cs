@@ -1,6 +1,8 @@
 namespace Ion.Services.Web.OnVif.Search
 {
     using System.CodeDom.Compiler;
+    using TraceLevel = Ion.Framework.Logging.TraceLevel;
+    using DateTime = System.DateTime;
     using System.Diagnostics;
     using System.Xml.Serialization;
     using System;
@@ -40,9 +42,9 @@ namespace Ion.Services.Web.OnVif.Search
 
 			if (String.IsNullOrEmpty (searchTokenField)) {
 				throw new Ion.Soap.Common.SoapException ("GetEventSearchResults",
-					SoapErrorCode.FAULTCODE_RECEIVER, 
-					SoapErrorSubCode.FAULTSUBCODE_NONE, 
-					SoapErrorSubSubCode.FAULTSUBSUBCODE_INVALID_ARGS, 
+					SoapErrorCode.Receiver, 
+					SoapErrorSubCode.Unknown, 
+					SoapErrorSubSubCode.SettingsInvalid, 
 					SoapFaultDetail.InvalidToken);
 			}
 
@@ -50,18 +52,18 @@ namespace Ion.Services.Web.OnVif.Search
 
             if (m_SearchSession == null) {
 				throw new Ion.Soap.Common.SoapException ("GetEventSearchResults",
-					SoapErrorCode.FAULTCODE_RECEIVER, 
-					SoapErrorSubCode.FAULTSUBCODE_NONE, 
-					SoapErrorSubSubCode.FAULTSUBSUBCODE_INVALID_ARGS, 
+					SoapErrorCode.Receiver, 
+					SoapErrorSubCode.Unknown, 
+					SoapErrorSubSubCode.SettingsInvalid, 
 					SoapFaultDetail.InvalidToken);
 			}
 
 			if (DateTime.UtcNow > m_SearchSession.Timeout) {
 				OnVifHelper.GetRecordingInstance ().RemoveSearchSession (m_SearchSession.Token);
 				throw new Ion.Soap.Common.SoapException ("GetEventSearchResults",
-					SoapErrorCode.FAULTCODE_RECEIVER, 
-					SoapErrorSubCode.FAULTSUBCODE_NONE, 
-					SoapErrorSubSubCode.FAULTSUBSUBCODE_INVALID_ARGS, 
+					SoapErrorCode.Receiver, 
+					SoapErrorSubCode.Unknown, 
+					SoapErrorSubSubCode.SettingsInvalid, 
 					SoapFaultDetail.InvalidToken);
 			}
 			
@@ -101,7 +103,7 @@ namespace Ion.Services.Web.OnVif.Search
 								)
 							);
 
-				((SearchEventSession) m_SearchSession).SearchHistory.Add (m_SearchSession.Clone () as SearchEventSession);
+				((SearchEventSession) m_SearchSession).SearchHistory.Add (((SearchEventSession) m_SearchSession).Clone () as SearchEventSession);
 
 				if (stateList == SearchState.Completed ||
 					stateList == SearchState.Unknown) {

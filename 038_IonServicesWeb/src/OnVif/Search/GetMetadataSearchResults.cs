@@ -1,5 +1,6 @@
 namespace Ion.Services.Web.OnVif.Search {
     using Ion.Services.Web.Core;
+    using DateTime = System.DateTime;
     using Ion.Services.Web.OnVif.Common;
     using Ion.Soap.Common;
     using System;
@@ -40,7 +41,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("GetMetadataSearchResults",
                                       SoapErrorCode.Sender,
                                       SoapErrorSubCode.InvalidArgVal,
-                                      SoapErrorSubSubCode.NoStateForTheToken,
+                                      SoapErrorSubSubCode.NoEntity,
                                       SoapFaultDetail.InvalidToken);
             }
 
@@ -51,7 +52,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("GetMetadataSearchResults",
                                       SoapErrorCode.Sender,
                                       SoapErrorSubCode.InvalidArgVal,
-                                      SoapErrorSubSubCode.NoStateForTheToken,
+                                      SoapErrorSubSubCode.NoEntity,
                                       SoapFaultDetail.InvalidToken);
             }
 
@@ -65,7 +66,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("GetMetadataSearchResults",
                                       SoapErrorCode.Sender,
                                       SoapErrorSubCode.InvalidArgVal,
-                                      SoapErrorSubSubCode.NoStateForTheToken,
+                                      SoapErrorSubSubCode.NoEntity,
                                       SoapFaultDetail.InvalidToken);
             }
 

@@ -29,7 +29,7 @@ namespace Ion.Services.Web.OnVif.Search
 					"GetRecordingSearchResults",
                     Soap.Common.SoapErrorCode.Sender,
 					Soap.Common.SoapErrorSubCode.InvalidArgVal,
-					Soap.Common.SoapErrorSubSubCode.InvalidSearchToken,
+					Soap.Common.SoapErrorSubSubCode.InvalidToken,
 					Soap.Common.SoapFaultDetail.InvalidToken);
 
 			//verify that the search session is alive
@@ -39,7 +39,7 @@ namespace Ion.Services.Web.OnVif.Search
 					"GetRecordingSearchResults",
                     Soap.Common.SoapErrorCode.Sender,
 					Soap.Common.SoapErrorSubCode.InvalidArgVal,
-					Soap.Common.SoapErrorSubSubCode.InvalidSearchToken,
+					Soap.Common.SoapErrorSubSubCode.InvalidToken,
 					Soap.Common.SoapFaultDetail.InvalidToken);
 			
 			if (DateTime.UtcNow > m_SearchSession.Timeout)
@@ -50,7 +50,7 @@ namespace Ion.Services.Web.OnVif.Search
 					"GetRecordingSearchResults",
                     Soap.Common.SoapErrorCode.Sender,
 					Soap.Common.SoapErrorSubCode.InvalidArgVal,
-					Soap.Common.SoapErrorSubSubCode.InvalidSearchToken,
+					Soap.Common.SoapErrorSubSubCode.InvalidToken,
 					Soap.Common.SoapFaultDetail.InvalidToken);
 			}
 

@@ -27,7 +27,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("GetSearchState",
                                       SoapErrorCode.Sender,
                                       SoapErrorSubCode.InvalidArgVal,
-                                      SoapErrorSubSubCode.NoStateForTheToken,
+                                      SoapErrorSubSubCode.NoEntity,
                                       SoapFaultDetail.InvalidToken);
             }
 
@@ -38,7 +38,7 @@ namespace Ion.Services.Web.OnVif.Search {
                 throw new SoapException("GetSearchState",
                                       SoapErrorCode.Sender,
                                       SoapErrorSubCode.InvalidArgVal,
-                                      SoapErrorSubSubCode.NoStateForTheToken,
+                                      SoapErrorSubSubCode.NoEntity,
                                       SoapFaultDetail.InvalidToken);
             }
 

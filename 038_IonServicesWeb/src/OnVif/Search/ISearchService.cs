@@ -171,7 +171,7 @@ namespace Ion.Services.Web.OnVif.Search
             if (config == null)
             {
                 throw new SoapException("GetRecordingInformation", Ion.Soap.Common.SoapErrorCode.Sender,
-                                        Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, Ion.Soap.Common.SoapErrorSubSubCode.GetRecordingInformation,
+                                        Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, Ion.Soap.Common.SoapErrorSubSubCode.Unknown,
                                         Ion.Soap.Common.SoapFaultDetail.InvalidToken);
             }
 
@@ -439,7 +439,7 @@ namespace Ion.Services.Web.OnVif.Search
             {
                 // Exceeded maximum number of supported concurrent searchsessions.
                 throw new SoapException("FindRecordings", Ion.Soap.Common.SoapErrorCode.Receiver,
-                                        Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.NoImplementation,
+                                        Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.ActionNotSupported,
                                         Ion.Soap.Common.SoapFaultDetail.ResourceProblem);
             }
 

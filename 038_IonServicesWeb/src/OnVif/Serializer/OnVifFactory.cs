@@ -124,10 +124,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.GetAudioDecoderConfigurationResponse.GetAudioDecoderConfigurationResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Media.GetCompatibleVideoEncoderConfigurationsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media.Serializers.GetCompatibleVideoEncoderConfigurationsResponse.GetCompatibleVideoEncoderConfigurationsResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Media.GetCompatibleVideoSourceConfigurationsResponse))
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.GetCompatibleVideoSourceConfigurationsResponse.GetCompatibleVideoSourceConfigurationsResponseSerializer();
@@ -152,10 +148,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.SetVideoEncoderConfiguration.SetVideoEncoderConfigurationSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Media.SetVideoSourceConfiguration))
-                {
-                    return new Ion.Services.Web.OnVif.Media.Serializers.SetVideoSourceConfiguration.SetVideoSourceConfigurationSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Media.SetAudioEncoderConfiguration))
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.SetAudioEncoderConfiguration.SetAudioEncoderConfigurationSerializer();
@@ -175,10 +167,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Media.SetAudioDecoderConfiguration))
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.SetAudioDecoderConfiguration.SetAudioDecoderConfigurationSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Media.GetVideoSourceConfigurationOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media.Serializers.GetVideoSourceConfigurationOptionsResponse.GetVideoSourceConfigurationOptionsResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Media.GetVideoEncoderConfigurationOptionsResponse))
                 {
@@ -200,10 +188,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.GetAudioOutputConfigurationOptionsResponse.GetAudioOutputConfigurationOptionsResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Media.GetAudioDecoderConfigurationOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media.Serializers.GetAudioDecoderConfigurationOptionsResponse.GetAudioDecoderConfigurationOptionsResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Media.GetGuaranteedNumberOfVideoEncoderInstancesResponse))
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.GetGuaranteedNumberOfVideoEncoderInstancesResponse.GetGuaranteedNumberOfVideoEncoderInstancesResponseSerializer();
@@ -212,20 +196,12 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Media.Serializers.GetOSDOptionsResponse.GetOSDOptionsResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Media.GetOSDsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media.Serializers.GetOSDsResponse.GetOSDsResponseSerializer();
-                }
                 //---------- Imaging
                 if (t == typeof(Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse))
                 {
                     // Because the tests compare exact types, the order of entries does not change
                     // which serializer a type receives. New entries can go in any section.
                     return new Ion.Services.Web.OnVif.Imaging.Serializers.GetServiceCapabilitiesResponse.GetServiceCapabilitiesResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Imaging.GetImagingSettingsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Imaging.Serializers.GetImagingSettingsResponse.GetImagingSettingsResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Imaging.SetImagingSettings))
                 {
@@ -260,35 +236,19 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.DeviceIO.Serializers.GetServiceCapabilitiesResponse.GetServiceCapabilitiesResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.GetRelayOutputOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.DeviceIO.Serializers.GetRelayOutputOptionsResponse.GetRelayOutputOptionsResponseSerializer();
-                }
                 // DeviceIO.SetRelayOutputSettings and Device.SetRelayOutputSettings are separate
                 // types with separate serializers, and both must stay listed.
                 if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.SetRelayOutputSettings))
                 {
                     return new Ion.Services.Web.OnVif.DeviceIO.Serializers.SetRelayOutputSettings.SetRelayOutputSettingsSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.GetDigitalInputsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.DeviceIO.Serializers.GetDigitalInputsResponse.GetDigitalInputsResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.GetSerialPortsResponse))
                 {
                     return new Ion.Services.Web.OnVif.DeviceIO.Serializers.GetSerialPortsResponse.GetSerialPortsResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.GetSerialPortConfigurationResponse))
-                {
-                    return new Ion.Services.Web.OnVif.DeviceIO.Serializers.GetSerialPortConfigurationResponse.GetSerialPortConfigurationResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.SetSerialPortConfiguration))
                 {
                     return new Ion.Services.Web.OnVif.DeviceIO.Serializers.SetSerialPortConfiguration.SetSerialPortConfigurationSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.DeviceIO.GetSerialPortConfigurationOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.DeviceIO.Serializers.GetSerialPortConfigurationOptionsResponse.GetSerialPortConfigurationOptionsResponseSerializer();
                 }
                 //---------- Device
                 if (t == typeof(Ion.Services.Web.OnVif.Device.GetServicesResponse))
@@ -331,10 +291,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Device.Serializers.SetScopesResponse.SetScopesResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Device.AddScopes))
-                {
-                    return new Ion.Services.Web.OnVif.Device.Serializers.AddScopes.AddScopesSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Device.RemoveScopes))
                 {
                     return new Ion.Services.Web.OnVif.Device.Serializers.RemoveScopes.RemoveScopesSerializer();
@@ -350,10 +306,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Device.GetUsersResponse))
                 {
                     return new Ion.Services.Web.OnVif.Device.Serializers.GetUsersResponse.GetUsersResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Device.CreateUsers))
-                {
-                    return new Ion.Services.Web.OnVif.Device.Serializers.CreateUsers.CreateUsersSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Device.DeleteUsers))
                 {
@@ -378,10 +330,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Device.SetHostnameFromDHCPResponse))
                 {
                     return new Ion.Services.Web.OnVif.Device.Serializers.SetHostnameFromDHCPResponse.SetHostnameFromDHCPResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Device.GetDNSResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Device.Serializers.GetDNSResponse.GetDNSResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Device.SetDNS))
                 {
@@ -448,10 +396,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                     return new Ion.Services.Web.OnVif.Device.Serializers.ScanAvailableDot11NetworksResponse.ScanAvailableDot11NetworksResponseSerializer();
                 }
                 //---------- Ptz
-                if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetServiceCapabilitiesResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Ptz.Serializers.GetServiceCapabilitiesResponse.GetServiceCapabilitiesResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetNodesResponse))
                 {
                     return new Ion.Services.Web.OnVif.Ptz.Serializers.GetNodesResponse.GetNodesResponseSerializer();
@@ -459,10 +403,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetNodeResponse))
                 {
                     return new Ion.Services.Web.OnVif.Ptz.Serializers.GetNodeResponse.GetNodeResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetCompatibleConfigurationsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Ptz.Serializers.GetCompatibleConfigurationsResponse.GetCompatibleConfigurationsResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetConfigurationsResponse))
                 {
@@ -476,17 +416,9 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Ptz.Serializers.SetConfiguration.SetConfigurationSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetConfigurationOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Ptz.Serializers.GetConfigurationOptionsResponse.GetConfigurationOptionsResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetPresetsResponse))
                 {
                     return new Ion.Services.Web.OnVif.Ptz.Serializers.GetPresetsResponse.GetPresetsResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Ptz.GetStatusResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Ptz.Serializers.GetStatusResponse.GetStatusResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Ptz.GotoHomePosition))
                 {
@@ -538,14 +470,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Event.DestroyPullPointResponse))
                 {
                     return new Ion.Services.Web.OnVif.Serializers.DestroyPullPointResponse.DestroyPullPointResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Event.CreatePullPoint))
-                {
-                    return new Ion.Services.Web.OnVif.Serializers.CreatePullPoint.CreatePullPointSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Event.CreatePullPointResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Serializers.CreatePullPointResponse.CreatePullPointResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Event.Renew))
                 {
@@ -640,20 +564,8 @@ namespace Ion.Services.Web.OnVif.Serializer
                     return new Ion.Services.Web.OnVif.Analytics.Serializers.DeleteRules.DeleteRulesSerializer();
                 }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.DeleteRulesResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.DeleteRulesResponse.DeleteRulesResponseSerializer();
-                }
 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.ModifyRules))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.ModifyRules.ModifyRulesSerializer();
-                }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.ModifyRulesResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.ModifyRulesResponse.ModifyRulesResponseSerializer();
-                }
 
                 if (t == typeof(Ion.Services.Web.OnVif.Analytics.GetRules))
                 {
@@ -675,15 +587,7 @@ namespace Ion.Services.Web.OnVif.Serializer
                     return new Ion.Services.Web.OnVif.Analytics.Serializers.GetRuleOptionsResponse.GetRuleOptionsResponseSerializer();
                 }
 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.GetSupportedAnalyticsModules))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.GetSupportedAnalyticsModules.GetSupportedAnalyticsModulesSerializer();
-                }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.GetSupportedAnalyticsModulesResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.GetSupportedAnalyticsModulesResponse.GetSupportedAnalyticsModulesResponseSerializer();
-                }
 
                 if (t == typeof(Ion.Services.Web.OnVif.Analytics.CreateAnalyticsModules))
                 {
@@ -705,15 +609,7 @@ namespace Ion.Services.Web.OnVif.Serializer
                     return new Ion.Services.Web.OnVif.Analytics.Serializers.DeleteAnalyticsModulesResponse.DeleteAnalyticsModulesResponseSerializer();
                 }
 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.ModifyAnalyticsModules))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.ModifyAnalyticsModules.ModifyAnalyticsModulesSerializer();
-                }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.ModifyAnalyticsModulesResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.ModifyAnalyticsModulesResponse.ModifyAnalyticsModulesResponseSerializer();
-                }
 
                 if (t == typeof(Ion.Services.Web.OnVif.Analytics.GetAnalyticsModules))
                 {
@@ -725,15 +621,7 @@ namespace Ion.Services.Web.OnVif.Serializer
                     return new Ion.Services.Web.OnVif.Analytics.Serializers.GetAnalyticsModulesResponse.GetAnalyticsModulesResponseSerializer();
                 }
 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.GetAnalyticsModuleOptions))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.GetAnalyticsModuleOptions.GetAnalyticsModuleOptionsSerializer();
-                }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Analytics.GetAnalyticsModuleOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Analytics.Serializers.GetAnalyticsModuleOptionsResponse.GetAnalyticsModuleOptionsResponseSerializer();
-                }
                 
                 if (t == typeof(Ion.Services.Web.OnVif.Media2.GetAnalyticsConfigurationsResponse))
                 {
@@ -764,18 +652,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Media2.SetVideoEncoderConfiguration))
                 {
                     return new Ion.Services.Web.OnVif.Media2.Serializers.SetVideoEncoderConfiguration.SetVideoEncoderConfigurationSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationsResponse.GetVideoSourceConfigurationsResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationOptionsResponse.GetVideoSourceConfigurationOptionsResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Media2.SetVideoSourceConfiguration))
-                {
-                    return new Ion.Services.Web.OnVif.Media2.Serializers.SetVideoSourceConfiguration.SetVideoSourceConfigurationSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Media2.GetVideoSourceModesResponse))
                 {
@@ -817,17 +693,9 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Media2.Serializers.GetOSDsResponse.GetOSDsResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Media2.GetOSDOptionsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Media2.Serializers.GetOSDOptionsResponse.GetOSDOptionsResponseSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Media2.SetOSD))
                 {
                     return new Ion.Services.Web.OnVif.Media2.Serializers.SetOSD.SetOSDSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Media2.CreateOSD))
-                {
-                    return new Ion.Services.Web.OnVif.Media2.Serializers.CreateOSD.CreateOSDSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Recording.GetServiceCapabilitiesResponse))
                 {
@@ -839,12 +707,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                     // GetServiceCapabilitiesResponse1. That name is distinct from the serializers
                     // of the other services' same-named response types.
                     return new Ion.Services.Web.OnVif.Search.Serializers.GetServiceCapabilitiesResponse1.GetServiceCapabilitiesResponse1Serializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Replay.GetServiceCapabilitiesResponse))
-                {
-                    // The Replay entry maps to the serializer named
-                    // GetServiceCapabilitiesResponse2, which is likewise distinct by name.
-                    return new Ion.Services.Web.OnVif.Replay.Serializers.GetServiceCapabilitiesResponse2.GetServiceCapabilitiesResponse2Serializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Recording.GetRecordingsResponse))
                 {
@@ -866,14 +728,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 {
                     return new Ion.Services.Web.OnVif.Recording.Serializers.GetRecordingJobStateResponse.GetRecordingJobStateResponseSerializer();
                 }
-                if (t == typeof(Ion.Services.Web.OnVif.Recording.GetTrackConfigurationResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Recording.Serializers.GetTrackConfigurationResponse.GetTrackConfigurationResponseSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Recording.SetRecordingConfiguration))
-                {
-                    return new Ion.Services.Web.OnVif.Recording.Serializers.SetRecordingConfiguration.SetRecordingConfigurationSerializer();
-                }
                 if (t == typeof(Ion.Services.Web.OnVif.Recording.GetRecordingOptionsResponse))
                 {
                     return new Ion.Services.Web.OnVif.Recording.Serializers.GetRecordingOptionsResponse.GetRecordingOptionsResponseSerializer();
@@ -881,10 +735,6 @@ namespace Ion.Services.Web.OnVif.Serializer
                 if (t == typeof(Ion.Services.Web.OnVif.Recording.CreateRecordingJob))
                 {
                     return new Ion.Services.Web.OnVif.Recording.Serializers.CreateRecordingJob.CreateRecordingJobSerializer();
-                }
-                if (t == typeof(Ion.Services.Web.OnVif.Recording.CreateRecordingJobResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Recording.Serializers.CreateRecordingJobResponse.CreateRecordingJobResponseSerializer();
                 }
                 if (t == typeof(Ion.Services.Web.OnVif.Recording.SetTrackConfiguration))
                 {
@@ -912,20 +762,8 @@ namespace Ion.Services.Web.OnVif.Serializer
                 }
                 // RecordingInformation is a Common type with a serializer in Common.Serializers.
                 // It is mapped here as well as through the Search responses that carry it.
-                if (t == typeof(Ion.Services.Web.OnVif.Common.RecordingInformation))
-                {
-                    return new Ion.Services.Web.OnVif.Common.Serializers.RecordingInformation.RecordingInformationSerializer();
-                }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Search.FindEvents))
-                {
-                    return new Ion.Services.Web.OnVif.Search.Serializers.FindEvents.FindEventsSerializer();
-                }
                 
-                if (t == typeof(Ion.Services.Web.OnVif.Search.GetEventSearchResultsResponse))
-                {
-                    return new Ion.Services.Web.OnVif.Search.Serializers.GetEventSearchResultsResponse.GetEventSearchResultsResponseSerializer();
-                }                
                 if (t == typeof(Ion.Services.Web.OnVif.Search.GetMetadataSearchResultsResponse))
                 {
                     return new Ion.Services.Web.OnVif.Search.Serializers.GetMetadataSearchResultsResponse.GetMetadataSearchResultsResponseSerializer();

@@ -77,7 +77,7 @@ namespace Ion.Services.Web.OnVif.FENRERO.DeviceConnection
             {
                 throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Receiver,
                     Soap.Common.SoapErrorSubCode.InvalidArgVal,
-                    Soap.Common.SoapErrorSubSubCode.MalformedSequence,
+                    Soap.Common.SoapErrorSubSubCode.Unknown,
                     Soap.Common.SoapFaultDetail.SettingsInvalid);
             }
 

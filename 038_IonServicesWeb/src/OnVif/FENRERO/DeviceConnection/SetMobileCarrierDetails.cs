@@ -48,12 +48,12 @@ namespace Ion.Services.Web.OnVif.FENRERO.DeviceConnection
         /// <exception cref="Ion.Soap.Common.SoapException">The request arguments are invalid.</exception>
         public override string SerializeFromActionRequest(string ionApiPayload, HttpRequestArgs args)
         {
-            var HelperObj = Ion.Services.Web.OnVif.OnVifHelper.GetInstance();
+            var HelperObj = Ion.Services.Web.OnVifHelper.GetInstance();
             if (!HelperObj.ValidateRequestArgs(args))
             {
                 throw new Soap.Common.SoapException(Soap.Common.SoapErrorCode.Receiver,
                     Soap.Common.SoapErrorSubCode.InvalidArgVal,
-                    Soap.Common.SoapErrorSubSubCode.InvalidArgVal,
+                    Soap.Common.SoapErrorSubSubCode.SettingsInvalid,
                     Soap.Common.SoapFaultDetail.ConfigModify);
             }
 

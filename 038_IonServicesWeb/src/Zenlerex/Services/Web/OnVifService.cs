@@ -3,30 +3,24 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Service;
-using Zenlerex.OnVif.Client;
-using Zenlerex.Services.Cloud.Common;
-using Zenlerex.Services.Cloud.Common.OnVif.Device;
-using Zenlerex.Services.Core.Common;
-using Zenlerex.Services.Core.Common.Information;
-using Zenlerex.Services.Media.Common;
-using Zenlerex.Services.Ports.Common;
-using Zenlerex.Services.Web.GenericServiceInterfaces;
-using Zenlerex.Services.Web.OnVif.Common;
-using Zenlerex.Services.Web.OnVif.Media2.Common;
-using Zenlerex.Services.Web.OnVif.Recording;
-using Zenlerex.Services.Web.OnVif.Schema;
-using Zenlerex.Soap.Common;
-using Zenlerex.Net;
-using Zenlerex.Services.Web.OnVif.Device;
-using Zenlerex.Services.Web.OnVif.Events;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Service;
+using Ion.OnVif.Client;
+using Ion.Services.Cloud.Common;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Ion.Services.Ports.Common;
+using Ion.Services.Web.OnVif.Common;
+using Ion.Services.Web.OnVif.Media2.Common;
+using Ion.Services.Web.OnVif.Recording;
+using Ion.Soap.Common;
+using Ion.Services.Web.OnVif.Device;
 
 
-namespace Zenlerex.Services.Web
+namespace Ion.Services.Web
 {
-    public partial class OnVifService : BaseService, ZenleRexVifService, ZenleRexVifServiceMedia, ZenleRexVifServicePtz, ZenleRexVifServiceRecording, ZenleRexVifServiceIo, ZenleRexVifServiceAnalytic
+    public partial class OnVifService : BaseService, IOnVifService, IOnVifServiceMedia, IOnVifServicePtz, IOnVifServiceRecording, IOnVifServiceIo, IOnVifServiceAnalytic
     {
         #region Internal
 
@@ -43,7 +37,7 @@ namespace Zenlerex.Services.Web
 
                 if(sp.Length < 3)
                 {
-                    throw new SoapException("AddRecordingConfiguration", SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.NoSuchToken, SoapFaultDetail.InvalidToken);
+                    throw new SoapException("AddRecordingConfiguration", SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.InvalidToken, SoapFaultDetail.InvalidToken);
                 }
 
                 string pValue = sp[0] + ":" + sp[1];
@@ -51,13 +45,13 @@ namespace Zenlerex.Services.Web
                 PropertyDescription serialNum = sm.GetPropertyDescription("system.serialnum");
                 if(string.Compare(sp[2], Convert.ToString(serialNum.Value), true) != 0)
                 {
-                    throw new SoapException("AddRecordingConfiguration", SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.NoSuchToken, SoapFaultDetail.InvalidToken);
+                    throw new SoapException("AddRecordingConfiguration", SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.InvalidToken, SoapFaultDetail.InvalidToken);
                 }
 
                 PropertyDescription recordingEnabled = sm.GetPropertyDescription(pValue + ".enabled");
                 if(recordingEnabled == null)
                 {
-                    throw new SoapException("AddRecordingConfiguration", SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.NoSuchToken, SoapFaultDetail.InvalidToken);
+                    throw new SoapException("AddRecordingConfiguration", SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.InvalidToken, SoapFaultDetail.InvalidToken);
                 }
 
                 // This is the same split as above, so after the earlier length check the two-part
@@ -134,7 +128,7 @@ namespace Zenlerex.Services.Web
                     // index. Otherwise every index instance is queried.
                     if(boardId > 0)
                     {
-                        IVideoArchiveIndexSearch videoArchiveIndex = VideoArchive.VideoArchiveIndex.GetArchiveIndexSearchInstance(boardId);
+                        IVideoArchiveIndexSearch videoArchiveIndex = Ion.Framework.VideoArchive.VideoArchiveIndex.GetArchiveIndexSearchInstance(boardId);
 
                         if(videoArchiveIndex != null)
                         {
@@ -145,7 +139,7 @@ namespace Zenlerex.Services.Web
                     {
                         ///////////////////////////////////////////////////////
                         // Query all the possible devices and their properties
-                        VideoArchive.VideoArchiveIndex.GetArchiveIndexSearchInstance()         
+                        Ion.Framework.VideoArchive.VideoArchiveIndex.GetArchiveIndexSearchInstance()         
                         .ForEach(x => inputs.AddRange(x.QueryVideoForInputs()));
                     }
                                  
@@ -323,7 +317,7 @@ namespace Zenlerex.Services.Web
                             Mode = "Idle",
                         };
 
-                        if(recordMode != RecordMode.None)
+                        if(recordMode != RecordMode.NotRecorded)
                         {
                             configuration.Mode = "Active";
                         }
@@ -478,7 +472,7 @@ namespace Zenlerex.Services.Web
                            {
                                rjc.Mode = "Idle";
 
-                               if(recordMode != RecordMode.None)
+                               if(recordMode != RecordMode.NotRecorded)
                                {
                                    rjc.Mode = "Active";
                                }

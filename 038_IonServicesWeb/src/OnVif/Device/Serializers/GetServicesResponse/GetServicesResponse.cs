@@ -81,7 +81,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetServicesResponse {
                 return null;
             }
             Ion.Services.Web.OnVif.Device.GetServicesResponse o = new Ion.Services.Web.OnVif.Device.GetServicesResponse();
-            global::Service[] a_0 = null;
+            global::Ion.Services.Web.OnVif.Device.Service[] a_0 = null;
             int ca_0 = 0;
             bool[] paramsRead = new bool[1];
             while (Reader.MoveToNextAttribute()) {
@@ -92,7 +92,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetServicesResponse {
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.Service = ((global::Service[])(ShrinkArray(((System.Array)(a_0)), ca_0, typeof(global::Service), true)));
+                o.Service = ((global::Ion.Services.Web.OnVif.Device.Service[])(ShrinkArray(((System.Array)(a_0)), ca_0, typeof(global::Ion.Services.Web.OnVif.Device.Service), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -104,7 +104,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetServicesResponse {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
                     if (((object)(Reader.LocalName) == (object)(this.id4_Service)) 
                                 && ((object)(Reader.NamespaceURI) == (object)(this.id2_Item))) {
-                        a_0 = ((global::Service[])(EnsureArrayIndex(((System.Array)(a_0)), ca_0, typeof(global::Service))));
+                        a_0 = ((global::Ion.Services.Web.OnVif.Device.Service[])(EnsureArrayIndex(((System.Array)(a_0)), ca_0, typeof(global::Ion.Services.Web.OnVif.Device.Service))));
                         a_0[ca_0++] = this.Read3_Service(false, false);
                     }
                     else {
@@ -118,7 +118,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetServicesResponse {
 
                 CheckReaderCount(ref whileIterations0, ref readerCount0);
             }
-            o.Service = ((global::Service[])(ShrinkArray(((System.Array)(a_0)), ca_0, typeof(global::Service), true)));
+            o.Service = ((global::Ion.Services.Web.OnVif.Device.Service[])(ShrinkArray(((System.Array)(a_0)), ca_0, typeof(global::Ion.Services.Web.OnVif.Device.Service), true)));
             ReadEndElement();
             return o;
         }
@@ -139,7 +139,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetServicesResponse {
             if (isNull) {
                 return null;
             }
-            global::Service o = new global::Service();
+            global::Ion.Services.Web.OnVif.Device.Service o = new global::Ion.Services.Web.OnVif.Device.Service();
             System.Xml.XmlElement[] a_5 = null;
             int ca_5 = 0;
             System.Xml.XmlAttribute[] a_6 = null;

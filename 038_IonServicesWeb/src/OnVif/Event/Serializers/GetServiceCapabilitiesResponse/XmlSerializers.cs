@@ -115,7 +115,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.GetServiceCapabilitiesRespons
             return o;
         }
 
-        private global::Capabilities1 Read2_Capabilities1(bool isNullable, bool checkType)
+        private global::Ion.Services.Web.OnVif.Event.Capabilities1 Read2_Capabilities1(bool isNullable, bool checkType)
         {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
@@ -129,8 +129,8 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.GetServiceCapabilitiesRespons
                     throw CreateUnknownTypeException((System.Xml.XmlQualifiedName)xsiType);
             }
             if (isNull) return null;
-            global::Capabilities1 o;
-            o = new global::Capabilities1();
+            global::Ion.Services.Web.OnVif.Event.Capabilities1 o;
+            o = new global::Ion.Services.Web.OnVif.Event.Capabilities1();
             System.Xml.XmlElement[] a_12 = null;
             int ca_12 = 0;
             System.Xml.XmlAttribute[] a_16 = null;

@@ -27,7 +27,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.GetServiceCapabilitiesRespo
         /// the extension attributes, then the extension child elements, then the close tag.
         /// Attributes have to be written before any child content.
         /// </summary>
-        void Write2_Capabilities1(string n, string ns, global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1 o, bool isNullable, bool needType)
+        void Write2_Capabilities1(string n, string ns, global::Ion.Services.Web.OnVif.Imaging.Capabilities1 o, bool isNullable, bool needType)
         {
             if ((object)o == null)
             {
@@ -37,29 +37,29 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.GetServiceCapabilitiesRespo
 
             // Without an xsi:type, only the exact Capabilities1 type may be written. A subclass is
             // rejected, because the reader could not rebuild it.
-            if (!needType && !(o.GetType() == typeof(global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1))) throw CreateUnknownTypeException(o);
+            if (!needType && !(o.GetType() == typeof(global::Ion.Services.Web.OnVif.Imaging.Capabilities1))) throw CreateUnknownTypeException(o);
             WriteStartElement(n, ns, o, false, null);
             // The schema type name is Capabilities, not the CLR name Capabilities1.
             if (needType) WriteXsiType(@"Capabilities", @"http://www.onvif.org/ver20/imaging/wsdl");
             // The attribute is left out unless the Specified flag is set. This keeps "not
             // reported" apart from "false".
-            if (((global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1)o).@ImageStabilizationSpecified)
+            if (((global::Ion.Services.Web.OnVif.Imaging.Capabilities1)o).@ImageStabilizationSpecified)
             {
                 // XmlConvert writes the lowercase xsd form, "true" or "false".
-                WriteAttribute(@"ImageStabilization", @"", System.Xml.XmlConvert.ToString((System.Boolean)(((global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1)o).@ImageStabilization)));
+                WriteAttribute(@"ImageStabilization", @"", System.Xml.XmlConvert.ToString((System.Boolean)(((global::Ion.Services.Web.OnVif.Imaging.Capabilities1)o).@ImageStabilization)));
             }
             // A null extension array writes no extension attributes. An empty array has the same
             // effect.
-            XmlAttribute[] a_6 = ((global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1)o).@AnyAttr;
+            XmlAttribute[] a_6 = ((global::Ion.Services.Web.OnVif.Imaging.Capabilities1)o).@AnyAttr;
             if (a_6 != null)
             {
                 for (int ia_6 = 0; ia_6 < ((System.Array)a_6).Length; ia_6++)
                 {
                     XmlAttribute a_6i = (XmlAttribute)a_6[ia_6];
-                    WriteXmlAttribute(a_6i, ((global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1)o));
+                    WriteXmlAttribute(a_6i, ((global::Ion.Services.Web.OnVif.Imaging.Capabilities1)o));
                 }
             }
-            XmlElement[] a_8 = ((global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1)o).@Any;
+            XmlElement[] a_8 = ((global::Ion.Services.Web.OnVif.Imaging.Capabilities1)o).@Any;
             if (a_8 != null)
             {
                 for (int ia_8 = 0; ia_8 < ((System.Array)a_8).Length; ia_8++)
@@ -153,7 +153,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.GetServiceCapabilitiesRespo
         /// Reads Capabilities. ImageStabilization is mapped to its property. Every other attribute
         /// that is not xmlns goes into AnyAttr, and every child element goes into Any.
         /// </summary>
-        global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1 Read2_Capabilities1(bool isNullable, bool checkType)
+        global::Ion.Services.Web.OnVif.Imaging.Capabilities1 Read2_Capabilities1(bool isNullable, bool checkType)
         {
             System.Xml.XmlQualifiedName xsiType = checkType ? GetXsiType() : null;
             bool isNull = false;
@@ -168,8 +168,8 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.GetServiceCapabilitiesRespo
                     throw CreateUnknownTypeException(((System.Xml.XmlQualifiedName)xsiType));
             }
             if (isNull) return null;
-            global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1 o;
-            o = new global::Ion.Services.Web.OnVif.Imaging.GetServiceCapabilitiesResponse.Capabilities1();
+            global::Ion.Services.Web.OnVif.Imaging.Capabilities1 o;
+            o = new global::Ion.Services.Web.OnVif.Imaging.Capabilities1();
             global::System.Xml.XmlElement[] a_8 = null;
             int ca_8 = 0;
             global::System.Xml.XmlAttribute[] a_9 = null;

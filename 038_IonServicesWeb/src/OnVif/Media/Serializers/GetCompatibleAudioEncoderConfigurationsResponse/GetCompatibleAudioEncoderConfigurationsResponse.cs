@@ -282,7 +282,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetCompatibleAudioEncoderConf
                                                 // inner whitespace runs are collapsed before
                                                 // storing, so padded text such as " PT60S " arrives
                                                 // trimmed.
-                                                o.SessionTimeout = System.Xml.XmlSerializationReader.CollapseWhitespace(Reader.ReadElementString());
+                                                o.SessionTimeout = CollapseWhitespace(Reader.ReadElementString());
                                                 paramsRead[7] = true;
                                             }
                                             else {
@@ -477,14 +477,14 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetCompatibleAudioEncoderConf
                                     && ((object)(Reader.NamespaceURI) == (object)this.id6_Item))) {
                             // Whitespace is collapsed but the address text is not validated. An
                             // IPv4Address is stored even when Type says IPv6.
-                            o.IPv4Address = System.Xml.XmlSerializationReader.CollapseWhitespace(Reader.ReadElementString());
+                            o.IPv4Address = CollapseWhitespace(Reader.ReadElementString());
                             paramsRead[1] = true;
                         }
                         else {
                             if (((!paramsRead[2]
                                         && ((object)(Reader.LocalName) == (object)this.id23_IPv6Address))
                                         && ((object)(Reader.NamespaceURI) == (object)this.id6_Item))) {
-                                o.IPv6Address = System.Xml.XmlSerializationReader.CollapseWhitespace(Reader.ReadElementString());
+                                o.IPv6Address = CollapseWhitespace(Reader.ReadElementString());
                                 paramsRead[2] = true;
                             }
                             else {

@@ -115,7 +115,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 // response element gives Configurations == null rather than an empty array, and
                 // callers must check for null. When items were read, the buffer is trimmed to
                 // exactly ca_0 entries: three Configurations give an array of length 3.
-                o.Configurations = ((Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration), true)));
+                o.Configurations = ((Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -134,7 +134,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                         // EnsureArrayIndex grows the buffer once ca_0 reaches its length, so any
                         // number of Configurations elements is accepted. ca_0 is always the count
                         // actually filled.
-                        a_0 = ((Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration))));
+                        a_0 = ((Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration))));
                         a_0[ca_0++] = Read82_VideoAnalyticsConfiguration(false, true);
                     }
                     else {
@@ -151,7 +151,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 // both do.
                 CheckReaderCount(ref whileIterations0, ref readerCount0);
             }
-            o.Configurations = ((Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration), true)));
+            o.Configurations = ((Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.VideoAnalyticsConfiguration), true)));
             // This is the base-class ReadEndElement, not Reader.ReadEndElement. When the input has
             // ended (NodeType None) it skips instead of throwing, which is how a reply cut off
             // early still returns the part read so far.
@@ -200,8 +200,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             // AnyAttr and Any are set before the empty-element check, so an element with
             // attributes but no content still returns with its extra attributes stored. Both are
             // set again after the loop, once the children are collected.
-            o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
+            o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
             // This returns the reader from the last attribute to the element node. IsEmptyElement
             // and ReadStartElement only give the right answer there.
             Reader.MoveToElement();
@@ -209,8 +209,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             // ReadStartElement, which would otherwise go on into the following content.
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
-                o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
+                o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -244,7 +244,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                     else {
                         // A child that is not one of the four known elements, or a repeat of one,
                         // is kept here as a raw XmlElement instead of being dropped.
-                        a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                        a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                         a_0[ca_0++] = ((global::System.Xml.XmlElement)ReadXmlNode(false));
                     }
                 }
@@ -257,8 +257,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations1, ref readerCount1);
             }
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
-            o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
+            o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -292,13 +292,13 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                     a_1 = (global::System.Xml.XmlAttribute[])EnsureArrayIndex((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute)); a_1[ca_1++] = attr;
                 }
             }
-            o.Rule = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+            o.Rule = ((Ion.Services.Web.OnVif.Common.Config[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.Rule = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
-                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+                o.Rule = ((Ion.Services.Web.OnVif.Common.Config[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
+                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -308,7 +308,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if (((object)(Reader.LocalName) == (object)(id12_Rule) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
-                        a_0 = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config))));
+                        a_0 = ((Ion.Services.Web.OnVif.Common.Config[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config))));
                         // Rule and AnalyticsModule entries are both read by Read9_Config, so a
                         // change there affects both lists.
                         a_0[ca_0++] = Read9_Config(false, true);
@@ -327,8 +327,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations2, ref readerCount2);
             }
-            o.Rule = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+            o.Rule = ((Ion.Services.Web.OnVif.Common.Config[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             ReadEndElement();
             return o;
         }
@@ -360,7 +360,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+                o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -369,7 +369,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             int readerCount3 = ReaderCount;
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
-                    a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                    a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                     a_0[ca_0++] = ((global::System.Xml.XmlElement)ReadXmlNode(false));
                 }
                 else {
@@ -380,7 +380,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations3, ref readerCount3);
             }
-            o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+            o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -478,15 +478,15 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                     a_3 = (global::System.Xml.XmlAttribute[])EnsureArrayIndex((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute)); a_3[ca_3++] = attr;
                 }
             }
-            o.SimpleItem = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem), true)));
-            o.ElementItem = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
+            o.SimpleItem = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem), true)));
+            o.ElementItem = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.SimpleItem = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem), true)));
-                o.ElementItem = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem), true)));
-                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
+                o.SimpleItem = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem), true)));
+                o.ElementItem = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem), true)));
+                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -496,11 +496,11 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if (((object)(Reader.LocalName) == (object)(id19_SimpleItem) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
-                        a_0 = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem))));
+                        a_0 = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem))));
                         a_0[ca_0++] = Read5_ItemListSimpleItem(false, true);
                     }
                     else if (((object)(Reader.LocalName) == (object)(id20_ElementItem) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
-                        a_1 = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem))));
+                        a_1 = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(EnsureArrayIndex((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem))));
                         a_1[ca_1++] = Read6_ItemListElementItem(false, true);
                     }
                     else if (!paramsRead[2] && ((object)(Reader.LocalName) == (object)(id13_Extension) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
@@ -519,9 +519,9 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations5, ref readerCount5);
             }
-            o.SimpleItem = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem), true)));
-            o.ElementItem = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
+            o.SimpleItem = ((Ion.Services.Web.OnVif.Common.ItemListSimpleItem[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.ItemListSimpleItem), true)));
+            o.ElementItem = ((Ion.Services.Web.OnVif.Common.ItemListElementItem[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(Ion.Services.Web.OnVif.Common.ItemListElementItem), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_3, ca_3, typeof(global::System.Xml.XmlAttribute), true)));
             ReadEndElement();
             return o;
         }
@@ -549,7 +549,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+                o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -558,7 +558,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             int readerCount6 = ReaderCount;
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
-                    a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                    a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                     a_0[ca_0++] = ((global::System.Xml.XmlElement)ReadXmlNode(false));
                 }
                 else {
@@ -567,7 +567,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations6, ref readerCount6);
             }
-            o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+            o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }
@@ -705,13 +705,13 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                     a_1 = (global::System.Xml.XmlAttribute[])EnsureArrayIndex((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute)); a_1[ca_1++] = attr;
                 }
             }
-            o.AnalyticsModule = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+            o.AnalyticsModule = ((Ion.Services.Web.OnVif.Common.Config[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.AnalyticsModule = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
-                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+                o.AnalyticsModule = ((Ion.Services.Web.OnVif.Common.Config[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
+                o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -721,7 +721,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if (((object)(Reader.LocalName) == (object)(id23_AnalyticsModule) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
-                        a_0 = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config))));
+                        a_0 = ((Ion.Services.Web.OnVif.Common.Config[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config))));
                         a_0[ca_0++] = Read9_Config(false, true);
                     }
                     else if (!paramsRead[1] && ((object)(Reader.LocalName) == (object)(id13_Extension) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
@@ -738,8 +738,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations9, ref readerCount9);
             }
-            o.AnalyticsModule = ((Ion.Services.Web.OnVif.Common.Config[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
-            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
+            o.AnalyticsModule = ((Ion.Services.Web.OnVif.Common.Config[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(Ion.Services.Web.OnVif.Common.Config), true)));
+            o.AnyAttr = ((global::System.Xml.XmlAttribute[])(ShrinkArray((global::System.Array)a_1, ca_1, typeof(global::System.Xml.XmlAttribute), true)));
             ReadEndElement();
             return o;
         }
@@ -770,7 +770,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             Reader.MoveToElement();
             if (Reader.IsEmptyElement) {
                 Reader.Skip();
-                o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+                o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
                 return o;
             }
             Reader.ReadStartElement();
@@ -779,7 +779,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
             int readerCount10 = ReaderCount;
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
-                    a_0 = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
+                    a_0 = ((global::System.Xml.XmlElement[])(EnsureArrayIndex((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement))));
                     a_0[ca_0++] = ((global::System.Xml.XmlElement)ReadXmlNode(false));
                 }
                 else {
@@ -788,7 +788,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetAnalyticsConfigurationsRe
                 Reader.MoveToContent();
                 CheckReaderCount(ref whileIterations10, ref readerCount10);
             }
-            o.Any = ((global::System.Xml.XmlElement[])(global::System.Xml.Serialization.XmlSerializationReader.ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
+            o.Any = ((global::System.Xml.XmlElement[])(ShrinkArray((global::System.Array)a_0, ca_0, typeof(global::System.Xml.XmlElement), true)));
             ReadEndElement();
             return o;
         }

@@ -3,7 +3,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Ion.Services.Media.Common;
-using Ion.Services.Core.OnVif.Common;
 using Ion.Services.Ports.Common;
 using Ion.Services.Web.OnVif.Common;
 using Ion.Services.Web.OnVif.Media2;

@@ -71,15 +71,15 @@ namespace Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse
             // A null Profiles array writes no Profiles elements, the same as an empty one. Each
             // entry becomes a sibling Profiles element directly under the response, in array
             // order, with no wrapping list element.
-            Ion.Services.Web.OnVif.Media2.MediaProfile[] profiles = ((Ion.Services.Web.OnVif.Media2.MediaProfile[])(o.Profiles));
-            if (((Ion.Services.Web.OnVif.Media2.MediaProfile[])(profiles)) != null)
+            Ion.Services.Web.OnVif.Media2.Common.MediaProfile[] profiles = ((Ion.Services.Web.OnVif.Media2.Common.MediaProfile[])(o.Profiles));
+            if (((Ion.Services.Web.OnVif.Media2.Common.MediaProfile[])(profiles)) != null)
             {
                 for (int ia = 0; ia < profiles.Length; ia++)
                 {
                     // Profiles are written in the media ver20 namespace. Their inner configuration
                     // types below switch to the ver10 schema namespace, so each element's
                     // namespace must match the schema that defines it.
-                    this.Write84_MediaProfile("Profiles", "http://www.onvif.org/ver20/media/wsdl", ((Ion.Services.Web.OnVif.Media2.MediaProfile)(profiles[ia])), false, false);
+                    this.Write84_MediaProfile("Profiles", "http://www.onvif.org/ver20/media/wsdl", ((Ion.Services.Web.OnVif.Media2.Common.MediaProfile)(profiles[ia])), false, false);
                 }
             }
             this.WriteEndElement(o);
@@ -98,7 +98,7 @@ namespace Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse
             if (!needType)
             {
                 System.Type t = o.GetType();
-                if (!(t == typeof(Ion.Services.Web.OnVif.Media2.MediaProfile)))
+                if (!(t == typeof(Ion.Services.Web.OnVif.Media2.Common.MediaProfile)))
                 {
                     throw this.CreateUnknownTypeException(o);
                 }
@@ -156,7 +156,7 @@ namespace Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse
             if (!needType)
             {
                 System.Type t = o.GetType();
-                if (!(t == typeof(Ion.Services.Web.OnVif.Media2.ConfigurationSet)))
+                if (!(t == typeof(Ion.Services.Web.OnVif.Media2.Common.ConfigurationSet)))
                 {
                     throw this.CreateUnknownTypeException(o);
                 }

@@ -1,17 +1,17 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Service;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Services.Web.OnVif.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Service;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
 using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Zenlerex.Soap.Common;
+using Ion.Soap.Common;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
 
     /// <remarks/>
@@ -20,7 +20,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
-    [ZenlerexApiMappingRequest("/services/configuration.zenlerex", "sel=paramlist&params=system.primarydnsv4,system.secondarydnsv4,system.defaultdomainname,system.automaticdefaultdomain,system.automaticdns,system.autoprimarydnsv4,system.autosecondarydnsv4,system.automaticdefaultdomainname&format=noformat", false)]
+    [IonApiMappingRequest("/services/configuration.ion", "sel=paramlist&params=system.primarydnsv4,system.secondarydnsv4,system.defaultdomainname,system.automaticdefaultdomain,system.automaticdns,system.autoprimarydnsv4,system.autosecondarydnsv4,system.automaticdefaultdomainname&format=noformat", false)]
     public class GetDNS : OnVifBase, IXmlSerializable
     {
         public override OnVifAccess GetAccessLevel

@@ -1,15 +1,15 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Service;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Services.Web.OnVif.Common;
-using Zenlerex.Soap.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Service;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
+using Ion.Soap.Common;
 using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
 	/// <remarks/>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]

@@ -1,13 +1,13 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Services.Web.OnVif.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
 using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
 
     /// <remarks/>
@@ -16,7 +16,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
-    [ZenlerexApiMappingRequest("/services/configuration.zenlerex", "sel=paramlist&params=system.hostname&format=noformat")]
+    [IonApiMappingRequest("/services/configuration.ion", "sel=paramlist&params=system.hostname&format=noformat")]
     public class GetHostname : OnVifBase, IXmlSerializable
     {
         public override OnVifAccess GetAccessLevel
@@ -39,7 +39,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                 HttpAttribute hostname = systemComponent.GetAttribute("hostname");
                 if (hostname != null && hostname.PropertyDescription != null)
                 {
-                    if (hostname.PropertyDescription.Status == AttributeStatus.Ok || hostname.PropertyDescription.Status == AttributeStatus.Unknown)
+                    if (hostname.PropertyDescription.Status == AttributeStatus.ok || hostname.PropertyDescription.Status == AttributeStatus.unknown)
                     {
                         response.HostnameInformation = new HostnameInformation();
                         response.HostnameInformation.FromDHCP = false;

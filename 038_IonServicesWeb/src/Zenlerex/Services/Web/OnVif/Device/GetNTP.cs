@@ -1,15 +1,15 @@
-using Zenlerex.Framework;
-using Zenlerex.Framework.Core;
-using Zenlerex.Framework.Helpers;
-using Zenlerex.Framework.Service;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Services.Web.OnVif.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Helpers;
+using Ion.Framework.Service;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
 using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
@@ -17,7 +17,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
-    [ZenlerexApiMappingRequest("/services/configuration.zenlerex", "sel=paramlist&params=system.ntpserver,system.dhcpntpserver,system.ntpservermode&format=noformat")]
+    [IonApiMappingRequest("/services/configuration.ion", "sel=paramlist&params=system.ntpserver,system.dhcpntpserver,system.ntpservermode&format=noformat")]
     public class GetNTP : OnVifBase, IXmlSerializable
     {
         public override OnVifAccess GetAccessLevel
@@ -40,7 +40,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                 bool fromdhcp = false;
                 if (ntpservermode != null && ntpservermode.PropertyDescription != null)
                 {
-                    if (ntpservermode.PropertyDescription.Status == AttributeStatus.Ok || ntpservermode.PropertyDescription.Status == AttributeStatus.Unknown)
+                    if (ntpservermode.PropertyDescription.Status == AttributeStatus.ok || ntpservermode.PropertyDescription.Status == AttributeStatus.unknown)
                     {
                         if (Convert.ToString(ntpservermode.PropertyDescription.Value) != "manual")
                             fromdhcp = true;
@@ -53,7 +53,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                 {
                     if (dhcpntpservers != null && dhcpntpservers.PropertyDescription != null)
                     {
-                        if (dhcpntpservers.PropertyDescription.Status == AttributeStatus.Ok || dhcpntpservers.PropertyDescription.Status == AttributeStatus.Unknown)
+                        if (dhcpntpservers.PropertyDescription.Status == AttributeStatus.ok || dhcpntpservers.PropertyDescription.Status == AttributeStatus.unknown)
                         {
                             response.NTPInformation.NTPFromDHCP = new NetworkHost[] { new NetworkHost() };
                             response.NTPInformation.NTPFromDHCP[0].IPv4Address = Convert.ToString(dhcpntpservers.PropertyDescription.Value);
@@ -65,11 +65,11 @@ namespace Zenlerex.Services.Web.OnVif.Device
                 {
                     if (ntpserver != null && ntpserver.PropertyDescription != null)
                     {
-                        if (ntpserver.PropertyDescription.Status == AttributeStatus.Ok || ntpserver.PropertyDescription.Status == AttributeStatus.Unknown)
+                        if (ntpserver.PropertyDescription.Status == AttributeStatus.ok || ntpserver.PropertyDescription.Status == AttributeStatus.unknown)
                         {
                             response.NTPInformation.NTPManual = new NetworkHost[] { new NetworkHost() };
                             string server_add = Convert.ToString(ntpserver.PropertyDescription.Value);
-                            if (Zenlerex.Framework.Helpers.IPAddressEx.TryParse(server_add) != null
+                            if (Ion.Framework.Helpers.IPAddressEx.TryParse(server_add) != null
                                 || String.IsNullOrEmpty(server_add) || String.Compare(server_add, "0.0.0.0", true) == 0)
                             {
                                 response.NTPInformation.NTPManual[0].IPv4Address = server_add;

@@ -1,14 +1,14 @@
 using System;
 using System.Text;
 using System.Net;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Framework;
+using Ion.Services.Web.Core;
+using Ion.Framework;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Zenlerex.Soap.Common;
+using Ion.Soap.Common;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
@@ -16,12 +16,12 @@ namespace Zenlerex.Services.Web.OnVif.Device
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
-    [ZenlerexApiMappingRequest("/services/configuration.zenlerex", "action=setparams&format=text", true)]
+    [IonApiMappingRequest("/services/configuration.ion", "action=setparams&format=text", true)]
     public class SetDNS : OnVifBase
     {
         private bool fromDHCPField;
         private string[] searchDomainField;
-        private Zenlerex.Services.Web.OnVif.Common.IPAddress[] dNSManualField;
+        private Ion.Services.Web.OnVif.Common.IPAddress[] dNSManualField;
         public override OnVifAccess GetAccessLevel
         {
             get
@@ -53,7 +53,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                         string[] fields = dNSManualField[0].IPv4Address.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                         if (!System.Net.IPAddress.TryParse(dNSManualField[0].IPv4Address, out address) || fields.Length != 4)
                             throw new SoapException(
-                                SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidArgumentsValue, SoapFaultDetail.ServiceNotSupported);
+                                SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidIPv4Address, SoapFaultDetail.ServiceNotSupported);
 
                         builder.AppendFormat("{0}={1}{2}", "system.primarydnsv4", dNSManualField[0].IPv4Address, Environment.NewLine);
 
@@ -62,7 +62,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                             fields = dNSManualField[1].IPv4Address.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                             if (!System.Net.IPAddress.TryParse(dNSManualField[1].IPv4Address, out address) || fields.Length != 4)
                                 throw new SoapException(
-                                    SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidArgumentsValue, SoapFaultDetail.ServiceNotSupported);
+                                    SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidIPv4Address, SoapFaultDetail.ServiceNotSupported);
 
                             builder.AppendFormat("{0}={1}{2}", "system.secondarydnsv4", dNSManualField[1].IPv4Address, Environment.NewLine);
                         }
@@ -74,7 +74,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                 {
                     if (searchDomainField[0] != null && searchDomainField[0].IndexOfAny(new char[] { '\r', '\n' }) >= 0)
                         throw new SoapException(
-                            SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidArgumentsValue, SoapFaultDetail.ServiceNotSupported);
+                            SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidIPv4Address, SoapFaultDetail.ServiceNotSupported);
 
                     builder.AppendFormat("{0}={1}{2}", "system.defaultdomainname", searchDomainField[0], Environment.NewLine);
                     builder.AppendFormat("{0}={1}{2}", "system.automaticdefaultdomain", false, Environment.NewLine);
@@ -84,7 +84,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
             return GenerateSetParamsPayload(builder.ToString(), true);
 
         }
-        public override string SerializeFromActionRequest(string zenlerexApiPayload, HttpRequestArgs args)
+        public override string SerializeFromActionRequest(string ionApiPayload, HttpRequestArgs args)
         {
             return SerializeXmlResponse(new SetDNSResponse(), 1024);
         }
@@ -114,7 +114,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
         }
 
         [System.Xml.Serialization.XmlElementAttribute("DNSManual")]
-        public Zenlerex.Services.Web.OnVif.Common.IPAddress[] DNSManual
+        public Ion.Services.Web.OnVif.Common.IPAddress[] DNSManual
         {
             get
             {

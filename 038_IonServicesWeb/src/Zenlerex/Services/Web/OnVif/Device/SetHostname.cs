@@ -3,12 +3,12 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Schema;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Soap.Common;
+using Ion.Services.Web.Core;
+using Ion.Soap.Common;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
-	[ZenlerexApiMappingRequest("/services/configuration.zenlerex", "action=setparams&format=text", true)]
+	[IonApiMappingRequest("/services/configuration.ion", "action=setparams&format=text", true)]
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
 	[System.SerializableAttribute()]
 	[System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -34,7 +34,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
 			{
 				if (!Regex.IsMatch(nameField, @"^(([a-zA-Z0-9]|[a-zA-Z0-9][a-zA-Z0-9\-]*[a-zA-Z0-9])\.)*([A-Za-z0-9]|[A-Za-z0-9][A-Za-z0-9\-]*[A-Za-z0-9])$"))
 						throw new SoapException(
-							SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidHostname, SoapFaultDetail.InvalidHostname);
+							SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidHostname, SoapFaultDetail.InvalidHostname);
 
 				builder.AppendFormat("{0}={1}{2}", "system.hostname", nameField, Environment.NewLine);
 			}
@@ -42,7 +42,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
 			return GenerateSetParamsPayload(builder.ToString(), true);
 		}
 
-		public override string SerializeFromActionRequest(string zenlerexApiPayload, HttpRequestArgs args)
+		public override string SerializeFromActionRequest(string ionApiPayload, HttpRequestArgs args)
 		{
 			HttpComponent systemComponent = args.GetHttpComponent("system");
 			if (systemComponent != null)
@@ -50,11 +50,11 @@ namespace Zenlerex.Services.Web.OnVif.Device
 				HttpAttribute hostname = systemComponent.GetAttribute("hostname");
 				if (hostname != null && hostname.PropertyDescription != null)
 				{
-					if (hostname.PropertyDescription.Status != Zenlerex.Framework.AttributeStatus.Ok &&
-						hostname.PropertyDescription.Status != Zenlerex.Framework.AttributeStatus.Unknown &&
-						hostname.PropertyDescription.Status != Zenlerex.Framework.AttributeStatus.Modified)
+					if (hostname.PropertyDescription.Status != Ion.Framework.AttributeStatus.ok &&
+						hostname.PropertyDescription.Status != Ion.Framework.AttributeStatus.unknown &&
+						hostname.PropertyDescription.Status != Ion.Framework.AttributeStatus.nochange)
 							throw new SoapException(
-								SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidHostname, SoapFaultDetail.InvalidHostname);
+								SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidHostname, SoapFaultDetail.InvalidHostname);
 				}
 			}
 			OnVifHelper.GetInstance().ResetCachedOnVifResponse(OnVifCommands.GetHostname);

@@ -1,10 +1,10 @@
 using System;
-using Zenlerex.Services.Web.Core;
-using Zenlerex.Services.Web.OnVif.Common;
+using Ion.Services.Web.Core;
+using Ion.Services.Web.OnVif.Common;
 using System.Text;
-using Zenlerex.Soap.Common;
+using Ion.Soap.Common;
 
-namespace Zenlerex.Services.Web.OnVif.Device
+namespace Ion.Services.Web.OnVif.Device
 {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.17929")]
@@ -12,7 +12,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true, Namespace = "http://www.onvif.org/ver10/device/wsdl")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "http://www.onvif.org/ver10/device/wsdl", IsNullable = false)]
-    [ZenlerexApiMappingRequest("/services/configuration.zenlerex", "action=setparams&format=text", true)]
+    [IonApiMappingRequest("/services/configuration.ion", "action=setparams&format=text", true)]
     public class SetNTP : OnVifBase
     {
 
@@ -52,7 +52,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
                             string[] fields = nTPManualField[0].IPv4Address.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                             if (!System.Net.IPAddress.TryParse(nTPManualField[0].IPv4Address, out address) || fields.Length != 4)
                                 throw new SoapException(
-                                    SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidArgumentsValue, SoapFaultDetail.ServiceNotSupported);
+                                    SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidIPv4Address, SoapFaultDetail.ServiceNotSupported);
                             else
                                 ntpserver = nTPManualField[0].IPv4Address;
                         }
@@ -63,13 +63,13 @@ namespace Zenlerex.Services.Web.OnVif.Device
                             ntpserver = "0.0.0.0";
                         else if (nTPManualField[0].DNSname.IndexOfAny(new char[] { '\r', '\n' }) >= 0)
                             throw new SoapException(
-                                SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidArgumentsValue, SoapFaultDetail.ServiceNotSupported);
+                                SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidIPv4Address, SoapFaultDetail.ServiceNotSupported);
                         else
                             ntpserver = nTPManualField[0].DNSname;
                     }
                     else
                         throw new SoapException(
-                               SoapErrorCode.Sender, SoapErrorSubCode.OptionNotSupported, SoapErrorSubSubCode.InvalidArgumentsValue, SoapFaultDetail.ServiceNotSupported);
+                               SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.InvalidIPv4Address, SoapFaultDetail.ServiceNotSupported);
 
                     builder.AppendFormat("{0}={1}{2}", "system.ntpservermode", "manual", Environment.NewLine);
                     builder.AppendFormat("{0}={1}{2}", "system.ntpserver", ntpserver, Environment.NewLine);
@@ -80,7 +80,7 @@ namespace Zenlerex.Services.Web.OnVif.Device
 
         }
 
-        public override string SerializeFromActionRequest(string zenlerexApiPayload, HttpRequestArgs args)
+        public override string SerializeFromActionRequest(string ionApiPayload, HttpRequestArgs args)
         {
             OnVifHelper.GetInstance().ResetCachedOnVifResponse(OnVifCommands.GetNTP);
             return SerializeXmlResponse(new SetNTPResponse(), 1024);

@@ -3,7 +3,7 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
+namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
     /// <remarks/>
     [Serializable()]
     [DesignerCategory("code")]

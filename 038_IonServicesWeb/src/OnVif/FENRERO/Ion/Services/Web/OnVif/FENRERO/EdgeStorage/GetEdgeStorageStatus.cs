@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage;
+using Ion.Services.Web.OnVif.FENRERO.EdgeStorage;
 using Ion.Framework.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
 using Ion.Framework;
 
-namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
+namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
     /// <summary>This class is responsible for interacting with various edge storage configuration on devices.</summary>
     [Serializable()]
     [DesignerCategory("code")]

@@ -2,9 +2,9 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage;
+using Ion.Services.Web.OnVif.FENRERO.EdgeStorage;
 
-namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
+namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
     /// <summary>This class is responsible for interacting with various edge storage configuration on devices.</summary>
     [Serializable()]
     [DesignerCategory("code")]

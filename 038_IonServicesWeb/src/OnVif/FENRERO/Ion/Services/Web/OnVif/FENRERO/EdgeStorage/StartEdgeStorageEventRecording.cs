@@ -2,13 +2,13 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage;
+using Ion.Services.Web.OnVif.FENRERO.EdgeStorage;
 using Ion.Framework.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Media.Common;
 using Ion.Soap.Common;
 
-namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
+namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
     /// <summary>This class is responsible for interacting with various edge storage configuration on devices.</summary>
     [Serializable()]
     [DesignerCategory("code")]
@@ -34,8 +34,8 @@ namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStor
         {
             if (!OnVifHelper.GetInstance().ValidateRequestArgs(args))
             {
-                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ConfigurationError,
-                                        SoapErrorSubSubCode.OperationProcessingFailed,
+                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
+                                        SoapErrorSubSubCode.Unknown,
                                         SoapFaultDetail.ConfigModify);
             }
 
@@ -56,8 +56,8 @@ namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStor
 
             if (storageProfile == null)
             {
-                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ConfigurationError,
-                                        SoapErrorSubSubCode.OperationProcessingFailed,
+                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
+                                        SoapErrorSubSubCode.Unknown,
                                         SoapFaultDetail.ConfigModify);
             }
 
@@ -66,8 +66,8 @@ namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStor
                     (storageProfile.RecorderType != RecorderType.FileBased && 
                      storageProfile.RecorderType != RecorderType.TimeBased))
             {
-                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ConfigurationError,
-                                        SoapErrorSubSubCode.OperationProcessingFailed,
+                throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.Action,
+                                        SoapErrorSubSubCode.Unknown,
                                         SoapFaultDetail.ConfigModify);
             }
 

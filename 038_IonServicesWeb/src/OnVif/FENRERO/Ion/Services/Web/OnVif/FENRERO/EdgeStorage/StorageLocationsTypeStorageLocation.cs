@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Ion.Framework.Helpers;
 
-namespace Ion.Services.Web.OnVif.FENRERO.Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
+namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
     /// <remarks/>
     [Serializable()]
     [DesignerCategory("code")]

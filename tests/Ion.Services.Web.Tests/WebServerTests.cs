@@ -1,0 +1,447 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Ion.Agent;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Framework.Http.Authentication;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Xunit;
+
+// The tests share one agent (service manager, event manager, data folder).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ion.Services.Web.Tests
+{
+    /// <summary>
+    /// The agent started once as the loader starts it, with SystemServicesProvider and
+    /// WebServicesProvider listed in its configuration and its web server on a free port of this
+    /// machine (-http, -http.internal for its watchdog channel), and a user added to its access control service.
+    /// </summary>
+    public class AgentFixture : IDisposable
+    {
+        public const string UserName = "webuser1";
+        public const string Password = "Sunny-Day42";
+        public const string PageText = "<html><body>ion web root</body></html>";
+
+        private readonly string m_Root;
+        private readonly string m_CurrentDirectory;
+        private readonly AppDomain m_Domain;
+
+        public AgentFixture()
+        {
+            m_Root = Path.Combine(Path.GetTempPath(), "ion-web-" + Guid.NewGuid().ToString("N"));
+            string bin = Path.Combine(m_Root, "ionapp", "bin");
+            string configuration = Path.Combine(m_Root, "ionapp", "configuration");
+            Directory.CreateDirectory(Path.Combine(bin, "www"));
+            Directory.CreateDirectory(configuration);
+            Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
+            Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics>" +
+                "<service.providers>" +
+                "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
+                "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
+                "</service.providers></configuration>");
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
+            }
+            File.WriteAllText(Path.Combine(bin, "www", "index.html"), PageText);
+
+            HttpPort = FreePort();
+            FtpPort = FreePort();
+            m_CurrentDirectory = Directory.GetCurrentDirectory();
+            m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
+            Run = (AgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
+            Assert.True(Run.Start(new[] { "-http", HttpPort.ToString(), "-http.internal", FreePort().ToString() }), "System/OnAgentStarted was not fired");
+            Assert.True(Run.AddUser(UserName, Password), "the user was not added");
+            Assert.True(WaitForListener(HttpPort), "the web server does not listen on its port");
+        }
+
+        public AgentRun Run { get; private set; }
+
+        public int HttpPort { get; private set; }
+
+        public int FtpPort { get; private set; }
+
+        public void Dispose()
+        {
+            try
+            {
+                Run.Stop();
+            }
+            finally
+            {
+                AppDomain.Unload(m_Domain);
+                Directory.SetCurrentDirectory(m_CurrentDirectory);
+                Directory.Delete(m_Root, true);
+            }
+        }
+
+        public static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static bool WaitForListener(int port)
+        {
+            for (int i = 0; i < 60; i++)
+            {
+                try
+                {
+                    using (TcpClient client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, port);
+                        return true;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(500);
+                }
+            }
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// The loader of the tests, living in the agent's domain.
+    /// </summary>
+    public class AgentRun : MarshalByRefObject, ILoader
+    {
+        private readonly ManualResetEvent m_Started = new ManualResetEvent(false);
+        private Thread m_Launch;
+
+        private class NewUser : IAccessControlUser
+        {
+            public string Name { get; set; }
+            public string Password { get; set; }
+            public List<string> Roles { get; set; }
+        }
+
+        public bool Start(string[] args)
+        {
+            EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
+            m_Launch = new Thread(() => IonAgent.Launch(args, this, false));
+            m_Launch.Start();
+            return m_Started.WaitOne(60000);
+        }
+
+        public bool Stop()
+        {
+            IonAgent.Stop();
+            return m_Launch.Join(60000);
+        }
+
+        public void Shutdown()
+        {
+        }
+
+        /// <summary>
+        /// Adds a user through the access control service, as the security service does.
+        /// </summary>
+        public bool AddUser(string name, string password)
+        {
+            AccessControlService accessControl = (AccessControlService)ServiceManager.GetInstance().GetService("AccessControlService");
+            return accessControl.AddUsers(new List<IAccessControlUser> { new NewUser { Name = name, Password = password, Roles = new List<string> { "User" } } });
+        }
+
+        /// <summary>
+        /// Publishes the event a storage cleaning raises.
+        /// </summary>
+        public void PublishCleanStorage(string drive)
+        {
+            EventManagerArgs args = new EventManagerArgs("system");
+            args["drive"] = drive;
+            args["success"] = true;
+            EventManager.GetInstance().Fire("system", "System/CleanStorage", args);
+        }
+
+        /// <summary>
+        /// Moves the web service's FTP server to the port and puts a file in the folder it serves.
+        /// </summary>
+        public void StartFtp(int port, string fileName)
+        {
+            File.WriteAllText(Path.Combine(EnvironmentInfo.GetMediaStoreDirectory().FullName, fileName), "clip");
+            WebServerService webServer = (WebServerService)ServiceManager.GetInstance().GetService("WebServerService");
+            webServer.FtpServerPort = (ushort)port;
+        }
+    }
+
+    /// <summary>
+    /// The web server of the agent, as its clients reach it on 127.0.0.1.
+    /// </summary>
+    public class WebServerTests : IClassFixture<AgentFixture>
+    {
+        private readonly AgentFixture m_Agent;
+
+        public WebServerTests(AgentFixture agent)
+        {
+            m_Agent = agent;
+        }
+
+        [Fact]
+        public void IonApiRefusesARequestWithoutCredentialsAndAnswersAUsersDigest()
+        {
+            const string target = "/services/system.ion?sel=healthstatus";
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = client.GetStream();
+                string refused = Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+                Assert.StartsWith("HTTP/1.1 401", refused);
+
+                string accepted = Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
+                    Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+                Assert.StartsWith("HTTP/1.1 200", accepted);
+                Assert.Contains("<ionrsp stat=\"ok\"", accepted);
+                Assert.Contains("<system.ion>", accepted);
+                Assert.Contains("<healthstatus>", accepted);
+
+                string wrong = Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
+                    Authorization(refused, "GET", target, AgentFixture.UserName, "Wrong-Pass42") + "\r\n\r\n");
+                Assert.StartsWith("HTTP/1.1 401", wrong);
+            }
+        }
+
+        [Fact]
+        public void IonApiAppliesTheUsersRoleAndRefusesAnUnknownTarget()
+        {
+            Assert.Contains("<user name='" + AgentFixture.UserName + "' role='User'/>", GetAsUser("/services/security.ion?sel=currentuser"));
+
+            // The user list is for administrators; an unknown target is a bad query string.
+            string users = GetAsUser("/services/security.ion?sel=users");
+            Assert.Contains("<err code=\"401\"", users);
+            Assert.DoesNotContain("<user ", users);
+            Assert.Contains("<err code=\"400\"", GetAsUser("/services/security.ion?sel=nosuchtarget"));
+        }
+
+        [Fact]
+        public void FileUnderTheWebRootIsServed()
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = client.GetStream();
+                string answer = Exchange(stream, "GET /index.html HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+                if (answer.StartsWith("HTTP/1.1 401", StringComparison.Ordinal))
+                {
+                    answer = Exchange(stream, "GET /index.html HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
+                        Authorization(answer, "GET", "/index.html", AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+                }
+                Assert.StartsWith("HTTP/1.1 200", answer);
+                Assert.EndsWith("\r\n\r\n" + AgentFixture.PageText, answer);
+            }
+        }
+
+        [Fact]
+        public void WebSocketOnTheSystemServiceReceivesAnEventTheAgentPublishes()
+        {
+            const string target = "/services/system.ion?sel=events&subs1=cleanstorage:*=on";
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = client.GetStream();
+                string upgrade = "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nUpgrade: websocket\r\nConnection: Upgrade\r\n" +
+                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n";
+                string refused = Exchange(stream, upgrade + "\r\n");
+                Assert.StartsWith("HTTP/1.1 401", refused);
+
+                byte[] request = Encoding.ASCII.GetBytes(upgrade + "Authorization: " +
+                    Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+                stream.Write(request, 0, request.Length);
+                string head = ReadHead(stream);
+                Assert.StartsWith("HTTP/1.1 101", head);
+                Assert.Contains("Sec-WebSocket-Accept: s3pPLMBiTxaQ9kYGzzhZRbK+xOo=", head);
+
+                // The service starts sending the events it is asked for on the client's first message.
+                WriteTextFrame(stream, "events");
+                client.ReceiveTimeout = 1000;
+                DateTime end = DateTime.UtcNow.AddSeconds(30);
+                string received = string.Empty;
+                while (DateTime.UtcNow < end && !received.Contains("type='cleanstorage'"))
+                {
+                    m_Agent.Run.PublishCleanStorage("D1");
+                    try
+                    {
+                        received += ReadTextFrame(stream);
+                    }
+                    catch (IOException)
+                    {
+                        // Nothing within the second: publish again.
+                    }
+                }
+
+                Assert.Contains("<ionrsp stat='ok'", received);
+                Assert.Contains("<cleanstorage drive='D1' success='True'>", received);
+            }
+        }
+
+        [Fact]
+        public void FtpClientLogsInWithAUsersCredentialsAndListsAFolder()
+        {
+            m_Agent.Run.StartFtp(m_Agent.FtpPort, "clip1.asf");
+            Assert.True(AgentFixture.WaitForListener(m_Agent.FtpPort), "the FTP server does not listen on its port");
+
+            using (TcpClient control = new TcpClient("127.0.0.1", m_Agent.FtpPort))
+            {
+                control.ReceiveTimeout = 10000;
+                StreamReader reader = new StreamReader(control.GetStream(), Encoding.ASCII);
+                StreamWriter writer = new StreamWriter(control.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
+                Assert.StartsWith("220", reader.ReadLine());
+
+                writer.WriteLine("USER " + AgentFixture.UserName);
+                Assert.StartsWith("331", reader.ReadLine());
+                writer.WriteLine("PASS Wrong-Pass42");
+                Assert.StartsWith("530", reader.ReadLine());
+
+                writer.WriteLine("USER " + AgentFixture.UserName);
+                Assert.StartsWith("331", reader.ReadLine());
+                writer.WriteLine("PASS " + AgentFixture.Password);
+                Assert.StartsWith("230", reader.ReadLine());
+
+                writer.WriteLine("PASV");
+                string passive = reader.ReadLine();
+                Match address = Regex.Match(passive, @"(\d+),(\d+),(\d+),(\d+),(\d+),(\d+)");
+                Assert.True(address.Success, passive);
+                int dataPort = int.Parse(address.Groups[5].Value) * 256 + int.Parse(address.Groups[6].Value);
+                using (TcpClient data = new TcpClient("127.0.0.1", dataPort))
+                {
+                    writer.WriteLine("LIST");
+                    Assert.StartsWith("150", reader.ReadLine());
+                    string listing = new StreamReader(data.GetStream(), Encoding.ASCII).ReadToEnd();
+                    Assert.Contains("clip1.asf", listing);
+                }
+                Assert.StartsWith("226", reader.ReadLine());
+            }
+        }
+
+        /// <summary>
+        /// Answers the challenge of the target with the user's digest and gives the response.
+        /// </summary>
+        private string GetAsUser(string target)
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = client.GetStream();
+                string refused = Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
+                return Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
+                    Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+            }
+        }
+
+        /// <summary>
+        /// The Authorization header answering the MD5 digest challenge of a 401 response
+        /// (RFC 2617, qop=auth).
+        /// </summary>
+        private static string Authorization(string refused, string method, string uri, string user, string password)
+        {
+            Match challenge = Regex.Match(refused, "WWW-Authenticate: Digest realm=\"([^\"]*)\", nonce=\"([^\"]*)\", opaque=\"([^\"]*)\", qop=\"auth\", algorithm=MD5");
+            Assert.True(challenge.Success, refused);
+            string realm = challenge.Groups[1].Value;
+            string nonce = challenge.Groups[2].Value;
+            string response = DigestAuthentication.Encrypt(realm, user, password, method, uri, "auth", nonce, "00000001", "0a4f113b");
+            return "Digest username=\"" + user + "\", realm=\"" + realm + "\", nonce=\"" + nonce + "\", uri=\"" + uri + "\", algorithm=MD5, " +
+                "qop=auth, nc=00000001, cnonce=\"0a4f113b\", response=\"" + response + "\", opaque=\"" + challenge.Groups[3].Value + "\"";
+        }
+
+        /// <summary>
+        /// Sends a request and reads the response, whose body has a Content-Length.
+        /// </summary>
+        private static string Exchange(NetworkStream stream, string request)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(request);
+            stream.Write(bytes, 0, bytes.Length);
+
+            string head = ReadHead(stream);
+            Match length = Regex.Match(head, "Content-Length: (\\d+)", RegexOptions.IgnoreCase);
+            int count = length.Success ? int.Parse(length.Groups[1].Value) : 0;
+            byte[] body = ReadExactly(stream, count);
+            return head + Encoding.UTF8.GetString(body);
+        }
+
+        /// <summary>
+        /// The head of a response, up to and with its empty line.
+        /// </summary>
+        private static string ReadHead(NetworkStream stream)
+        {
+            StringBuilder head = new StringBuilder();
+            while (!head.ToString().EndsWith("\r\n\r\n", StringComparison.Ordinal))
+            {
+                int b = stream.ReadByte();
+                if (b < 0)
+                {
+                    throw new IOException("The connection ended within a response head.");
+                }
+                head.Append((char)b);
+            }
+            return head.ToString();
+        }
+
+        private static byte[] ReadExactly(NetworkStream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n <= 0)
+                {
+                    throw new IOException("The connection ended within a body.");
+                }
+                read += n;
+            }
+            return buffer;
+        }
+
+        /// <summary>
+        /// Sends a masked text frame, as a client must (RFC 6455).
+        /// </summary>
+        private static void WriteTextFrame(NetworkStream stream, string text)
+        {
+            byte[] payload = Encoding.UTF8.GetBytes(text);
+            byte[] mask = { 0x12, 0x34, 0x56, 0x78 };
+            byte[] frame = new byte[6 + payload.Length];
+            frame[0] = 0x81;
+            frame[1] = (byte)(0x80 | payload.Length);
+            Buffer.BlockCopy(mask, 0, frame, 2, 4);
+            for (int i = 0; i < payload.Length; i++)
+            {
+                frame[6 + i] = (byte)(payload[i] ^ mask[i % 4]);
+            }
+            stream.Write(frame, 0, frame.Length);
+        }
+
+        /// <summary>
+        /// Reads one unmasked frame of the server and gives its payload as text.
+        /// </summary>
+        private static string ReadTextFrame(NetworkStream stream)
+        {
+            byte[] header = ReadExactly(stream, 2);
+            long length = header[1] & 0x7f;
+            if (length == 126)
+            {
+                byte[] extended = ReadExactly(stream, 2);
+                length = (extended[0] << 8) | extended[1];
+            }
+            else if (length == 127)
+            {
+                byte[] extended = ReadExactly(stream, 8);
+                length = 0;
+                for (int i = 0; i < 8; i++)
+                {
+                    length = (length << 8) | extended[i];
+                }
+            }
+            return Encoding.UTF8.GetString(ReadExactly(stream, (int)length));
+        }
+    }
+}
