@@ -96,7 +96,8 @@ namespace Ion.Services.Core
         /// <returns></returns>
         public IList<IAlarm> GetAlarms()
         {
-            return null;
+            // No alarm is kept here: the recorder counts the list it gets.
+            return new List<IAlarm>();
         }
 
         /// <summary>

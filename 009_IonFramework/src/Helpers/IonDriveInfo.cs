@@ -286,7 +286,7 @@ namespace Ion.Framework.Helpers
         /// <returns>The DriveInfo type of the drive</returns>
         private static DriveType ToDriveType(OSDriveType driveType, string driveFormat)
         {
-            // Only Linux names are mapped, and any name not listed, such as ext4, gives Unknown.
+            // Only Linux names are mapped, and any name not listed gives Unknown.
             if (driveType == OSDriveType.Linux)
             {
                 // Linux file system strings from http://en.wikipedia.org/wiki/Linux_file_systems
@@ -294,6 +294,7 @@ namespace Ion.Framework.Helpers
                 {
                     case "ext2":
                     case "ext3":
+                    case "ext4":
                     case "sysv":
                     case "reiserfs":
                     case "ufs":

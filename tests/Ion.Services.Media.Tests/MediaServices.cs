@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Ion.Agent;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Ion.Services.Media.Common;
+using Xunit;
+
+// The tests share the singletons (service manager, event manager) and the data folder.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ion.Services.Media.Tests
+{
+    /// <summary>
+    /// The agent started as the loader starts it, in a domain based on the bin folder of a
+    /// temporary root: Ion.Framework.config lists SystemServicesProvider and
+    /// MediaServicesProviders, the board's layout has one video encoder, a recording drive is
+    /// mounted (a folder bind-mounted onto itself, as an SD card is mounted), and the RTSP server
+    /// takes a free port of this machine through the -rtsp start argument. The product enables
+    /// JPEG upload and the look encoder's services. The native core announces the board, which
+    /// starts the media services.
+    /// </summary>
+    public sealed class MediaServices : IDisposable
+    {
+        public const string Operator = "operator1";
+        public const string OperatorPassword = "Sunny-Day42";
+
+        private readonly string m_Root;
+        private readonly AppDomain m_Domain;
+        private readonly string m_CurrentDirectory = Directory.GetCurrentDirectory();
+
+        public MediaServices()
+        {
+            m_Root = Path.Combine(Path.GetTempPath(), "ion-media-" + Guid.NewGuid().ToString("N"));
+            string bin = Path.Combine(m_Root, "ionapp", "bin");
+            string configuration = Path.Combine(m_Root, "ionapp", "configuration");
+            Directory.CreateDirectory(bin);
+            Directory.CreateDirectory(configuration);
+            Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
+            Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
+                "<networking apply=\"false\" />" +
+                "<service.providers><service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
+                "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" /></service.providers>" +
+                "</configuration>");
+            BoardInfoString name = new BoardInfoString();
+            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\">" +
+                "<Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
+                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder>" +
+                "</Codec></Cpu></BoardInfoConfig>");
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
+            }
+
+            Drive = Path.Combine(m_Root, "drive");
+            Directory.CreateDirectory(Drive);
+            File.WriteAllBytes(Path.Combine(Drive, "song.mp3"), new byte[] { 0xFF, 0xFB, 0x90, 0x00 });
+            File.WriteAllText(Path.Combine(Drive, "notes.txt"), "not media");
+            Run("mount", "--bind " + Drive + " " + Drive);
+
+            RtspPort = FreePort();
+
+            m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
+            try
+            {
+                Agent = (AgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
+                Assert.True(Agent.Start(new[] { "-rtsp", RtspPort.ToString(), "-console", FreePort().ToString() }), "the agent or its board did not start");
+                Assert.True(Agent.AddOperator(Operator, OperatorPassword));
+                // The board's start creates the input and its encoders, and the RTSP server their
+                // streams.
+                WaitFor(() => Agent.HasStream(LiveStream));
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The agent in its domain.
+        /// </summary>
+        public AgentRun Agent { get; private set; }
+
+        /// <summary>
+        /// The recording drive of the board.
+        /// </summary>
+        public string Drive { get; private set; }
+
+        public int RtspPort { get; private set; }
+
+        /// <summary>
+        /// The RTSP path of the first H.264 encoder of the board's video input.
+        /// </summary>
+        public const string LiveStream = "/videoinput_1:0/h264_1/media.stm";
+
+        public void Dispose()
+        {
+            try
+            {
+                if (Agent != null)
+                {
+                    Agent.Stop();
+                }
+                AppDomain.Unload(m_Domain);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(m_CurrentDirectory);
+                Run("umount", Drive);
+                Directory.Delete(m_Root, true);
+            }
+        }
+
+        /// <summary>
+        /// Waits up to 20 s for the condition, which the services reach on their own threads.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), "timed out");
+                Thread.Sleep(100);
+            }
+        }
+
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private static void Run(string program, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        /// <summary>
+        /// The loader of the test, living in the agent's domain.
+        /// </summary>
+        public class AgentRun : MarshalByRefObject, ILoader
+        {
+            private readonly ManualResetEvent m_Started = new ManualResetEvent(false);
+            private readonly ManualResetEvent m_BoardStarted = new ManualResetEvent(false);
+            private Thread m_Launch;
+
+            public override object InitializeLifetimeService()
+            {
+                return null;
+            }
+
+            /// <summary>
+            /// Starts the agent with the product's features that the tests use (a product
+            /// configures its features) enabled.
+            /// </summary>
+            public bool Start(string[] args)
+            {
+                ProductManager.GetInstance().GetFeature("jpeg.upload").Enable = true;
+                ProductManager.GetInstance().GetFeature("oem.look.encoder").Enable = true;
+                EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
+                EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) => m_BoardStarted.Set()));
+                m_Launch = new Thread(() => IonAgent.Launch(args, this, false));
+                m_Launch.Start();
+                return m_Started.WaitOne(60000) && m_BoardStarted.WaitOne(60000);
+            }
+
+            public bool AddOperator(string user, string password)
+            {
+                AccessControlService accessControl = (AccessControlService)ServiceManager.GetInstance().GetService("AccessControlService");
+                return accessControl.AddUsers(new List<IAccessControlUser> { new NewUser { Name = user, Password = password, Roles = new List<string> { "Poweruser" } } });
+            }
+
+            /// <summary>
+            /// Points JpegUploadService at an FTP server, enables it, and triggers one upload as
+            /// the web service does; the error code when the upload fails.
+            /// </summary>
+            public string UploadJpeg(int port, string folder, string user, string password, uint keep)
+            {
+                JpegUpload.JpegUploadService upload = (JpegUpload.JpegUploadService)ServiceManager.GetInstance().GetService("JpegUploadService");
+                upload.FtpServerAddress = "127.0.0.1";
+                upload.FtpServerPort = (ushort)port;
+                upload.FtpServerFolder = folder;
+                upload.FtpUsername = user;
+                upload.FtpPassword = password;
+                upload.PreviousImagesToKeep = keep;
+                upload.Enabled = true;
+                string code, param;
+                return upload.TriggerUpload(out code, out param) ? null : code + " " + param;
+            }
+
+            /// <summary>
+            /// The files of the type that SimpleMediaIndexService has indexed on the drives.
+            /// </summary>
+            public string[] IndexedFiles(MediaType type)
+            {
+                return new List<string>(((ISimpleMediaIndex)ServiceManager.GetInstance().GetService("SimpleMediaIndexService")).GetFilesForMedia(type)).ToArray();
+            }
+
+            public bool HasStream(string path)
+            {
+                return ((Rtsp.RtspServerService)ServiceManager.GetInstance().GetService("RtspServerService")).LookupMediaSession(path) != null;
+            }
+
+            public void Stop()
+            {
+                IonAgent.Stop();
+                m_Launch.Join(60000);
+            }
+
+            public void Shutdown()
+            {
+            }
+        }
+
+        private class NewUser : IAccessControlUser
+        {
+            public string Name { get; set; }
+            public string Password { get; set; }
+            public List<string> Roles { get; set; }
+        }
+    }
+
+    [CollectionDefinition("MediaServices")]
+    public class MediaServicesCollection : ICollectionFixture<MediaServices>
+    {
+    }
+}
