@@ -13,6 +13,7 @@ using System.Threading;
 using HttpServer.HttpModules;
 using HttpServer.Rules;
 using Ion.Framework;
+using Ion.Framework.Helpers;
 using Ion.Framework.Http;
 using Ion.Framework.Http.Authentication;
 using Ion.Framework.Http.Exceptions;
@@ -47,7 +48,19 @@ namespace HttpServer
         public HttpServer()
         {
             m_FormDecoderProviders.Add(new UrlDecoder());
+            // The threads the web services start for the server (the event dispatchers of the
+            // long-poll and ONVIF pull-point clients) are taken from the thread pool "HTTP".
+            lock (s_ThreadPoolLock)
+            {
+                if (ThreadManager.GetInstance().GetThreadPoolId(HttpThreadPoolName) == -1)
+                {
+                    ThreadManager.GetInstance().CreateThreadPool(HttpThreadPoolName, 64, true, 8);
+                }
+            }
         }
+
+        private const string HttpThreadPoolName = "HTTP";
+        private static readonly object s_ThreadPoolLock = new object();
 
         #region Settings
 

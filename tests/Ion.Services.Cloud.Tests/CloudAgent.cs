@@ -38,7 +38,7 @@ namespace Ion.Services.Cloud.Tests
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(ProductionDirectory);
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
-                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><service.providers>" +
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" /><service.providers>" +
                 "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
                 "<service.provider name=\"CloudServicesProviders\" type=\"Ion.Services.Cloud.ServiceProvider, Ion.Services.Cloud\" />" +
                 "</service.providers></configuration>");

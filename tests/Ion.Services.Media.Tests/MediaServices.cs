@@ -45,6 +45,8 @@ namespace Ion.Services.Media.Tests
             Directory.CreateDirectory(configuration);
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            // The factory data of the unit: its serial number names its folder in the archives.
+            File.WriteAllText(Path.Combine(m_Root, "ionprod", "BoardInfoData.dat"), "SerialNumber=10004217\n");
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
                 "<networking apply=\"false\" />" +
@@ -213,6 +215,51 @@ namespace Ion.Services.Media.Tests
             public string[] IndexedFiles(MediaType type)
             {
                 return new List<string>(((ISimpleMediaIndex)ServiceManager.GetInstance().GetService("SimpleMediaIndexService")).GetFilesForMedia(type)).ToArray();
+            }
+
+            /// <summary>
+            /// The state of RecorderService and the base path of its active archive.
+            /// </summary>
+            public string RecorderState(out string archive)
+            {
+                Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                archive = recorder.ArchiveConfiguration.ActiveArchiveProfile?.ArchiveBasePath;
+                return recorder.RecorderState.ToString();
+            }
+
+            /// <summary>
+            /// Disables RecorderService as the web service does, which ends its recordings.
+            /// </summary>
+            public void DisableRecorder()
+            {
+                ((Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService")).Enabled = false;
+            }
+
+            /// <summary>
+            /// The files of the clips in the archive index of RecorderService.
+            /// </summary>
+            public string[] Clips()
+            {
+                Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                return recorder.GetClipListInfo("*", "*", DateTime.MinValue, DateTime.MaxValue, true).ConvertAll(clip => clip.FullPath).ToArray();
+            }
+
+            /// <summary>
+            /// Takes a JPEG of the video input and stores it through SnapshotRecorderService as
+            /// the body camera's photo key does, once the snapshot recorder has its archive; the
+            /// files of the snapshots in its index.
+            /// </summary>
+            public string[] StoreSnapshot()
+            {
+                SnapshotRecorder.SnapshotRecorderService snapshots = (SnapshotRecorder.SnapshotRecorderService)ServiceManager.GetInstance().GetService("SnapshotRecorderService");
+                WaitFor(() => snapshots.RecorderState == RecorderStatus.Idle);
+                using (MemoryStream jpeg = new MemoryStream())
+                {
+                    ((IMediaProvider)ServiceManager.GetInstance().GetService("VideoInputManagerService")).RequestJpegToStream("videoinput_1:0", jpeg);
+                    jpeg.Position = 0;
+                    snapshots.SnapshotRecordToFile("videoinput_1:0", jpeg);
+                }
+                return snapshots.GetSnapshotListInfo("*", "*", DateTime.MinValue, DateTime.MaxValue, true).ConvertAll(snapshot => snapshot.FullPath).ToArray();
             }
 
             public bool HasStream(string path)

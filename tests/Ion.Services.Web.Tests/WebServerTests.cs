@@ -44,7 +44,7 @@ namespace Ion.Services.Web.Tests
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
-                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics>" +
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" />" +
                 "<service.providers>" +
                 "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
                 "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +

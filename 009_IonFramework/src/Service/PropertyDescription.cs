@@ -491,6 +491,7 @@ namespace Ion.Framework.Service
             // Passing null index arguments means an indexed property makes GetValue throw, even
             // though its index parameters are recorded above.
             m_Value = propertyInfo.GetValue(instance, null);
+            m_Status = AttributeStatus.ok;
             m_Name = propertyInfo.Name;
 
             m_Instance = instance;

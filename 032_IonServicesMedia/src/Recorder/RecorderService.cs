@@ -476,6 +476,12 @@ namespace Ion.Services.Media.Recorder
                 m_ArchiveIndex = VideoArchiveIndex.GetInstance() as VideoArchiveIndex;
                 m_ArchiveIndex.DefaultArchiveUnit = boardSerial.ToString().ToLower();
 
+                // The index, the storage manager (storage profiles, drive checks) and its drive
+                // changes follow the archive of the recorder.
+                m_ArchiveIndex.RegisterRecordingStorage(this);
+                StorageManager.GetInstance().RegisterRecordingStorage(this);
+                StorageManager.GetInstance().RegisterStorageObserver(this);
+
                 m_StopProcessRecorderEvents = false;
                 m_ProcessRecorderEventsThreadId = m_ThreadManager.CreateThread("ProcessRecorderEvents", ProcessRecorderEvents, true, null);
 
@@ -538,6 +544,10 @@ namespace Ion.Services.Media.Recorder
 
             m_Groomer.UnRegisterStorageFullUpdate(RecorderType);
             m_Groomer = null;
+
+            StorageManager.GetInstance().UnregisterStorageObserver(this);
+            StorageManager.GetInstance().UnregisterRecordingStorage(this);
+            m_ArchiveIndex.UnregisterRecordingStorage(this);
 
             base.Shutdown();
         }

@@ -301,6 +301,11 @@ namespace Ion.Services.Media.SnapshotRecorder
                 RecorderState = RecorderStatus.Disabled;
 
                 m_SnapshotIndex = SnapshotIndex.GetInstance();
+                // The index, the storage manager (storage profiles, drive checks) and its drive
+                // changes follow the archive of the recorder.
+                ((IRecordingStorageHandler)m_SnapshotIndex).RegisterRecordingStorage(this);
+                StorageManager.GetInstance().RegisterRecordingStorage(this);
+                StorageManager.GetInstance().RegisterStorageObserver(this);
 
                 m_MediaProvider = m_SvcMgr.GetService("VideoInputManagerService") as IMediaProvider;
                 // Starts the burst writer thread, which creates m_JpegList; captures must not be
@@ -361,6 +366,9 @@ namespace Ion.Services.Media.SnapshotRecorder
             m_Groomer.UnRegisterStorageFullUpdate(RecorderType);
             m_Groomer = null;
 
+            StorageManager.GetInstance().UnregisterStorageObserver(this);
+            StorageManager.GetInstance().UnregisterRecordingStorage(this);
+            ((IRecordingStorageHandler)m_SnapshotIndex).UnregisterRecordingStorage(this);
             ((IDisposable)m_SnapshotIndex).Dispose();
 
             base.Shutdown();

@@ -5,8 +5,9 @@
  * No encoder runs here, so a clip holds no media: when a recording of a registered input stops
  * (IonRecorderStop) or its file is closed (IonRecorderTriggerFileClose), the recorder writes a
  * minimal ASF clip (header with file properties, one 1280x720 H.264 video stream and the
- * recording session and wearer, an empty data object and an empty simple index) to
- *   <storage path>/<device serial>/videoinput_<input + 1>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
+ * recording session and wearer, an encryption object telling it is not encrypted, an empty data
+ * object and an empty simple index) to
+ *   <storage path>/<device serial>/videoinput_<input>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
  * (UTC) and reports it as the device does, with the System/RecorderClipUpdated event (action
  * "updated", creation time, duration in ticks). The converter writes an MP4 file holding the
  * frames it is sent in one mdat box after the ftyp box; there is no moov index.
@@ -131,6 +132,7 @@ GUID(file_properties, 0x8CABDCA1, 0xA947, 0x11CF, 0x8E, 0xE4, 0x00, 0xC0, 0x0C, 
 GUID(stream_properties, 0xB7DC0791, 0xA9B7, 0x11CF, 0x8E, 0xE6, 0x00, 0xC0, 0x0C, 0x20, 0x53, 0x65)
 GUID(extended_content, 0xD2D0A440, 0xE307, 0x11D2, 0x97, 0xF0, 0x00, 0xA0, 0xC9, 0x5E, 0xA8, 0x50)
 GUID(video_media, 0xBC19EFC0, 0x5B4D, 0x11CF, 0xA8, 0xFD, 0x00, 0x80, 0x5F, 0x5C, 0x44, 0x2B)
+GUID(encryption, 0x18890C99, 0xD83E, 0x4352, 0x8C, 0xF9, 0xAC, 0xB1, 0x65, 0xCA, 0x63, 0x9D)
 GUID(no_error_correction, 0x20FB5700, 0x5B55, 0x11CF, 0xA8, 0xFD, 0x00, 0x80, 0x5F, 0x5C, 0x44, 0x2B)
 
 /* An object: GUID, size (24-byte object header included), body. */
@@ -165,7 +167,7 @@ static void put_descriptor(Buffer *b, const char *name, const void *value, uint1
 
 static int write_clip(const char *path, const RecorderInput *in, int64_t startUs, int64_t endUs)
 {
-    Buffer fileProps = { 0 }, video = { 0 }, content = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
+    Buffer fileProps = { 0 }, video = { 0 }, content = { 0 }, encryption = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
     uint8_t fileId[16];
     uint64_t duration = (uint64_t)(endUs - startUs) * 10;
     uint16_t descriptors = (uint16_t)((in->hasSession ? 1 : 0) + (in->wearer[0] != '\0' ? 1 : 0));
@@ -215,11 +217,14 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     if (in->wearer[0] != '\0')
         put_descriptor(&content, "WearerId", in->wearer, (uint16_t)strlen(in->wearer));
 
-    put_u32(&headerBody, descriptors > 0 ? 3 : 2);
+    /* the encryption object: scheme 0, the clip is not encrypted (no key is set here) */
+    put_u32(&encryption, 0);
+    put_u32(&headerBody, descriptors > 0 ? 4 : 3);
     put_u8(&headerBody, 1);
     put_u8(&headerBody, 2);
     put_object(&headerBody, put_file_properties, &fileProps);
     put_object(&headerBody, put_stream_properties, &video);
+    put_object(&headerBody, put_encryption, &encryption);
     if (descriptors > 0)
         put_object(&headerBody, put_extended_content, &content);
 
@@ -249,6 +254,7 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     free(fileProps.data);
     free(video.data);
     free(content.data);
+    free(encryption.data);
     free(headerBody.data);
     free(dataBody.data);
     free(indexBody.data);
@@ -267,7 +273,7 @@ static void close_clip(Recorder *r, int id, RecorderInput *in, int restart, int 
     IonVariantWriter names, values;
 
     gmtime_r(&start, &tm);
-    snprintf(dir, sizeof(dir), "%s/%s/videoinput_%d-%d/%04d-%02d-%02d", r->storage, in->serial, in->input + 1, in->board,
+    snprintf(dir, sizeof(dir), "%s/%s/videoinput_%d-%d/%04d-%02d-%02d", r->storage, in->serial, in->input, in->board,
              tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday);
     snprintf(path, sizeof(path), "%s/%02d%02d%02d_%d.asf", dir, tm.tm_hour, tm.tm_min, tm.tm_sec, id);
     snprintf(created, sizeof(created), "%04d-%02d-%02dT%02d:%02d:%02d.%03dZ", tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday,

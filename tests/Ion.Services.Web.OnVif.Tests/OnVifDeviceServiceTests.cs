@@ -1,0 +1,392 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml.Linq;
+using Ion.Agent;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Ion.Services.Core;
+using Ion.Services.Core.Common;
+using Xunit;
+
+// The tests share one agent (service manager, event manager, data folder).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ion.Services.Web.OnVif.Tests
+{
+    /// <summary>
+    /// The agent started once as the loader starts it, with the core, media and web providers listed in
+    /// its configuration, its web server on a free port of this machine (-http) and an administrator
+    /// added to its access control service.
+    /// </summary>
+    public class OnVifAgentFixture : IDisposable
+    {
+        public const string UserName = "onvifadmin";
+        public const string Password = "Cloudy-Day42";
+
+        private readonly string m_Root;
+        private readonly string m_CurrentDirectory;
+        private readonly AppDomain m_Domain;
+
+        public OnVifAgentFixture()
+        {
+            m_Root = Path.Combine(Path.GetTempPath(), "ion-onvif-" + Guid.NewGuid().ToString("N"));
+            string bin = Path.Combine(m_Root, "ionapp", "bin");
+            string configuration = Path.Combine(m_Root, "ionapp", "configuration");
+            Directory.CreateDirectory(bin);
+            Directory.CreateDirectory(configuration);
+            Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
+            Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" />" +
+                "<service.providers>" +
+                "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
+                "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" />" +
+                "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
+                "</service.providers></configuration>");
+            // The board's layout: one video input with its encoder, from which the media service
+            // makes its encoders and the OnVif service its profiles.
+            BoardInfoString name = new BoardInfoString();
+            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\">" +
+                "<Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
+                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder>" +
+                "</Codec></Cpu></BoardInfoConfig>");
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
+            }
+
+            HttpPort = FreePort();
+            m_CurrentDirectory = Directory.GetCurrentDirectory();
+            m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
+            Run = (OnVifAgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(OnVifAgentRun).Assembly.FullName, typeof(OnVifAgentRun).FullName);
+            Assert.True(Run.Start(new[] { "-http", HttpPort.ToString(), "-http.internal", FreePort().ToString(), "-console", FreePort().ToString() }), "System/OnAgentStarted was not fired");
+            Assert.True(Run.AddUser(UserName, Password), "the user was not added");
+            Assert.True(WaitForListener(HttpPort), "the web server does not listen on its port");
+            for (int i = 0; i < 60 && Run.GetProfileTokens().Length == 0; i++)
+            {
+                Thread.Sleep(500);
+            }
+        }
+
+        public OnVifAgentRun Run { get; private set; }
+
+        public int HttpPort { get; private set; }
+
+        public void Dispose()
+        {
+            try
+            {
+                Run.Stop();
+            }
+            finally
+            {
+                AppDomain.Unload(m_Domain);
+                Directory.SetCurrentDirectory(m_CurrentDirectory);
+                Directory.Delete(m_Root, true);
+            }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static bool WaitForListener(int port)
+        {
+            for (int i = 0; i < 60; i++)
+            {
+                try
+                {
+                    using (TcpClient client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, port);
+                        return true;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(500);
+                }
+            }
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// The loader of the tests, living in the agent's domain.
+    /// </summary>
+    public class OnVifAgentRun : MarshalByRefObject, ILoader
+    {
+        private readonly ManualResetEvent m_Started = new ManualResetEvent(false);
+        private Thread m_Launch;
+
+        private class NewUser : IAccessControlUser
+        {
+            public string Name { get; set; }
+            public string Password { get; set; }
+            public List<string> Roles { get; set; }
+        }
+
+        public bool Start(string[] args)
+        {
+            EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
+            m_Launch = new Thread(() => IonAgent.Launch(args, this, false));
+            m_Launch.Start();
+            return m_Started.WaitOne(60000);
+        }
+
+        public bool Stop()
+        {
+            IonAgent.Stop();
+            return m_Launch.Join(60000);
+        }
+
+        public void Shutdown()
+        {
+        }
+
+        public bool AddUser(string name, string password)
+        {
+            AccessControlService accessControl = (AccessControlService)ServiceManager.GetInstance().GetService("AccessControlService");
+            return accessControl.AddUsers(new List<IAccessControlUser> { new NewUser { Name = name, Password = password, Roles = new List<string> { "Administrator" } } });
+        }
+
+        /// <summary>
+        /// The value a property of the system service holds.
+        /// </summary>
+        public string GetProperty(string name)
+        {
+            return Convert.ToString(ServiceManager.GetInstance().GetPropertyDescription(name)?.Value);
+        }
+
+        /// <summary>
+        /// The tokens of the profiles the OnVif service built from the media service's inputs and encoders.
+        /// </summary>
+        public string[] GetProfileTokens()
+        {
+            IOnVifServiceMedia media = (IOnVifServiceMedia)ServiceManager.GetInstance().GetService("OnVifService");
+            return media.GetProfileList(0).Select(profile => profile.token).ToArray();
+        }
+
+        /// <summary>
+        /// Publishes the event the OnVif service raises when a media profile changes.
+        /// </summary>
+        public void PublishProfileChanged(string token)
+        {
+            ((OnVifService)ServiceManager.GetInstance().GetService("OnVifService")).SendMediaProfileChangedEvent(token);
+        }
+    }
+
+    /// <summary>
+    /// SOAP 1.2 requests to the ONVIF device service of the agent's web server on 127.0.0.1.
+    /// </summary>
+    public class OnVifDeviceServiceTests : IClassFixture<OnVifAgentFixture>
+    {
+        private static readonly XNamespace s_Device = "http://www.onvif.org/ver10/device/wsdl";
+        private static readonly XNamespace s_Schema = "http://www.onvif.org/ver10/schema";
+        private static readonly XNamespace s_Media = "http://www.onvif.org/ver10/media/wsdl";
+        private static readonly XNamespace s_Events = "http://www.onvif.org/ver10/events/wsdl";
+        private static readonly XNamespace s_Notification = "http://docs.oasis-open.org/wsn/b-2";
+        private static readonly XNamespace s_Envelope = "http://www.w3.org/2003/05/soap-envelope";
+
+        private readonly OnVifAgentFixture m_Agent;
+
+        public OnVifDeviceServiceTests(OnVifAgentFixture agent)
+        {
+            m_Agent = agent;
+        }
+
+        [Fact]
+        public void GetDeviceInformationReturnsTheValuesOfTheSystemService()
+        {
+            XElement body = Post("/onvif/device_service", "<tds:GetDeviceInformation xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"/>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement response = body.Element(s_Device + "GetDeviceInformationResponse");
+            Assert.NotNull(response);
+            Assert.Equal(m_Agent.Run.GetProperty("system.company"), (string)response.Element(s_Device + "Manufacturer"));
+            Assert.Equal(m_Agent.Run.GetProperty("system.model"), (string)response.Element(s_Device + "Model"));
+            Assert.Equal(m_Agent.Run.GetProperty("system.firmwareversion"), (string)response.Element(s_Device + "FirmwareVersion"));
+            Assert.Equal(m_Agent.Run.GetProperty("system.serialnum"), (string)response.Element(s_Device + "SerialNumber"));
+        }
+
+        [Fact]
+        public void GetProfilesListsTheProfilesOfTheMediaService()
+        {
+            XElement body = Post("/onvif/device_service", "<trt:GetProfiles xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"/>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement response = body.Element(s_Media + "GetProfilesResponse");
+            Assert.NotNull(response);
+            string[] tokens = response.Elements(s_Media + "Profiles").Select(profile => (string)profile.Attribute("token")).ToArray();
+            Assert.NotEmpty(tokens);
+            Assert.Equal(m_Agent.Run.GetProfileTokens().OrderBy(x => x), tokens.OrderBy(x => x));
+        }
+
+        [Fact]
+        public void GetSystemDateAndTimeNeedsNoCredentialsAndGivesTheClock()
+        {
+            XElement body = Post("/onvif/device_service", "<tds:GetSystemDateAndTime xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"/>",
+                null, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement utc = body.Element(s_Device + "GetSystemDateAndTimeResponse").Element(s_Device + "SystemDateAndTime").Element(s_Schema + "UTCDateTime");
+            XElement date = utc.Element(s_Schema + "Date");
+            XElement time = utc.Element(s_Schema + "Time");
+            DateTime clock = new DateTime((int)date.Element(s_Schema + "Year"), (int)date.Element(s_Schema + "Month"), (int)date.Element(s_Schema + "Day"),
+                (int)time.Element(s_Schema + "Hour"), (int)time.Element(s_Schema + "Minute"), (int)time.Element(s_Schema + "Second"), DateTimeKind.Utc);
+            Assert.InRange((DateTime.UtcNow - clock).TotalSeconds, -60, 60);
+        }
+
+        [Fact]
+        public void WrongUsernameTokenDigestGetsTheFaultNotAuthorized()
+        {
+            XElement body = Post("/onvif/device_service", "<tds:GetDeviceInformation xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"/>",
+                "Wrong-Pass42", out HttpStatusCode status);
+
+            Assert.NotEqual(HttpStatusCode.OK, status);
+            XElement fault = body.Element(s_Envelope + "Fault");
+            Assert.NotNull(fault);
+            Assert.Contains("NotAuthorized", fault.ToString());
+        }
+
+        [Fact]
+        public void GetServicesAdvertisesTheDeviceServiceWithoutCredentials()
+        {
+            XElement body = Post("/onvif/device_service", "<tds:GetServices xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"><tds:IncludeCapability>false</tds:IncludeCapability></tds:GetServices>",
+                null, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement[] services = body.Element(s_Device + "GetServicesResponse").Elements(s_Device + "Service").ToArray();
+            XElement device = services.Single(x => (string)x.Element(s_Device + "Namespace") == s_Device.NamespaceName);
+            Assert.EndsWith("/onvif/device_service", (string)device.Element(s_Device + "XAddr"));
+            Assert.Contains(services, x => (string)x.Element(s_Device + "Namespace") == s_Media.NamespaceName);
+        }
+
+        [Fact]
+        public void GetUsersListsTheUsersOfTheAccessControlService()
+        {
+            XElement body = Post("/onvif/device_service", "<tds:GetUsers xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"/>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement user = body.Element(s_Device + "GetUsersResponse").Elements(s_Device + "User")
+                .Single(x => (string)x.Element(s_Schema + "Username") == OnVifAgentFixture.UserName);
+            Assert.Equal("Administrator", (string)user.Element(s_Schema + "UserLevel"));
+        }
+
+        [Fact]
+        public void AnOperationNoHandlerAnswersGetsAReceiverFault()
+        {
+            XElement body = Post("/onvif/device_service", "<tds:GetNothingKnown xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"/>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.BadRequest, status);
+            XElement code = body.Element(s_Envelope + "Fault").Element(s_Envelope + "Code");
+            Assert.Equal("soapenv:Receiver", (string)code.Element(s_Envelope + "Value"));
+            Assert.Equal("ter:Action", (string)code.Element(s_Envelope + "Subcode").Element(s_Envelope + "Value"));
+        }
+
+        [Fact]
+        public void PullMessagesReturnsAnEventTheAgentPublished()
+        {
+            XElement created = Post("/onvif/device_service", "<tev:CreatePullPointSubscription xmlns:tev=\"http://www.onvif.org/ver10/events/wsdl\">" +
+                "<tev:InitialTerminationTime>PT60S</tev:InitialTerminationTime></tev:CreatePullPointSubscription>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+            Assert.Equal(HttpStatusCode.OK, status);
+            string address = created.Descendants().First(x => x.Name.LocalName == "Address").Value;
+            string subscription = new Uri(address).AbsolutePath;
+            Assert.StartsWith("/onvif/subs_mgr/", subscription);
+
+            m_Agent.Run.PublishProfileChanged("OnVifTestProfile");
+
+            string pull = "<tev:PullMessages xmlns:tev=\"http://www.onvif.org/ver10/events/wsdl\"><tev:Timeout>PT5S</tev:Timeout><tev:MessageLimit>10</tev:MessageLimit></tev:PullMessages>";
+            XElement messages = null;
+            for (int i = 0; i < 5 && (messages == null || !messages.ToString().Contains("OnVifTestProfile")); i++)
+            {
+                messages = Post(subscription, pull, OnVifAgentFixture.Password, out status);
+                Assert.Equal(HttpStatusCode.OK, status);
+            }
+            XElement notification = messages.Element(s_Events + "PullMessagesResponse").Elements(s_Notification + "NotificationMessage")
+                .FirstOrDefault(x => x.ToString().Contains("OnVifTestProfile"));
+            Assert.NotNull(notification);
+            Assert.Contains("Media/ProfileChanged", (string)notification.Element(s_Notification + "Topic"));
+        }
+
+        /// <summary>
+        /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
+        /// password when one is given) and its action, and returns the answer's Body element.
+        /// </summary>
+        private XElement Post(string path, string bodyElement, string password, out HttpStatusCode status)
+        {
+            // The SOAP action of the body element, as clients give it in the content type.
+            XElement element = XElement.Parse(bodyElement);
+            string action = element.Name.NamespaceName + "/" + element.Name.LocalName;
+            string header = string.Empty;
+            if (password != null)
+            {
+                byte[] nonce = Guid.NewGuid().ToByteArray();
+                string created = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+                byte[] created8 = Encoding.UTF8.GetBytes(created);
+                byte[] password8 = Encoding.UTF8.GetBytes(password);
+                byte[] digested;
+                using (SHA1 sha1 = SHA1.Create())
+                {
+                    digested = sha1.ComputeHash(nonce.Concat(created8).Concat(password8).ToArray());
+                }
+                header = "<s:Header><wsse:Security xmlns:wsse=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd\" " +
+                    "xmlns:wsu=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd\"><wsse:UsernameToken>" +
+                    "<wsse:Username>" + OnVifAgentFixture.UserName + "</wsse:Username>" +
+                    "<wsse:Password Type=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-username-token-profile-1.0#PasswordDigest\">" + Convert.ToBase64String(digested) + "</wsse:Password>" +
+                    "<wsse:Nonce EncodingType=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-soap-message-security-1.0#Base64Binary\">" + Convert.ToBase64String(nonce) + "</wsse:Nonce>" +
+                    "<wsu:Created>" + created + "</wsu:Created></wsse:UsernameToken></wsse:Security></s:Header>";
+            }
+            string envelope = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><s:Envelope xmlns:s=\"http://www.w3.org/2003/05/soap-envelope\">" +
+                header + "<s:Body>" + bodyElement + "</s:Body></s:Envelope>";
+
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + m_Agent.HttpPort + path);
+            request.Method = "POST";
+            request.ContentType = "application/soap+xml; charset=utf-8; action=\"" + action + "\"";
+            request.Timeout = 30000;
+            byte[] content = Encoding.UTF8.GetBytes(envelope);
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(content, 0, content.Length);
+            }
+
+            HttpWebResponse response;
+            try
+            {
+                response = (HttpWebResponse)request.GetResponse();
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                response = (HttpWebResponse)e.Response;
+            }
+            using (response)
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                status = response.StatusCode;
+                string text = reader.ReadToEnd();
+                XElement root = XElement.Parse(text);
+                return root.Name == s_Envelope + "Envelope" ? root.Element(s_Envelope + "Body") : new XElement(s_Envelope + "Body", root);
+            }
+        }
+    }
+}
