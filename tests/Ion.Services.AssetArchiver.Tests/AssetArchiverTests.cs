@@ -52,7 +52,7 @@ namespace Ion.Services.AssetArchiver.Tests
                 Directory.Delete(m_Root, true);
         }
 
-        private static SpanAssetInfo MakeSpan(Guid session, out AssetInfo video)
+        internal static SpanAssetInfo MakeSpan(Guid session, out AssetInfo video)
         {
             video = new AssetInfo(Guid.NewGuid(), session, AssetType.Video, AssetFileFormat.Mp4, 1000, "/media/clip1.mp4", "clip1",
                 s_Start, s_Start.AddMinutes(5), null, AssetProperties.None, "videoinput_1");

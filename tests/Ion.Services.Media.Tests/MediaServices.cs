@@ -102,6 +102,30 @@ namespace Ion.Services.Media.Tests
 
         public int RtspPort { get; private set; }
 
+        private string[] m_Clips;
+        private string m_Archive;
+
+        /// <summary>
+        /// The clips of the recording that runs from the board's start, ended (once) by disabling
+        /// RecorderService as the web service does; archive is the base path of the archive it
+        /// recorded into.
+        /// </summary>
+        public string[] RecordedClips(out string archive)
+        {
+            lock (this)
+            {
+                if (m_Clips == null)
+                {
+                    WaitFor(() => Agent.RecorderState(out m_Archive) == "Recording");
+                    Agent.DisableRecorder();
+                    WaitFor(() => Agent.Clips().Length > 0);
+                    m_Clips = Agent.Clips();
+                }
+                archive = m_Archive;
+                return m_Clips;
+            }
+        }
+
         /// <summary>
         /// The RTSP path of the first H.264 encoder of the board's video input.
         /// </summary>
@@ -233,6 +257,23 @@ namespace Ion.Services.Media.Tests
             public void DisableRecorder()
             {
                 ((Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService")).Enabled = false;
+            }
+
+            /// <summary>
+            /// The MP4 file of a clip as the web server's file module exports it for download
+            /// (the conversion is deleted once sent).
+            /// </summary>
+            public byte[] ExportMp4(string clip)
+            {
+                Recorder.Mp4Converter.Mp4File mp4 = Recorder.Mp4Converter.ConvertMp4FileFromAsfFiles(new[] { clip }, null);
+                try
+                {
+                    return File.ReadAllBytes(mp4.Path);
+                }
+                finally
+                {
+                    mp4.DeleteFile();
+                }
             }
 
             /// <summary>

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text;
 using Xunit;
 
 namespace Ion.Services.Media.Tests
@@ -20,20 +23,37 @@ namespace Ion.Services.Media.Tests
         [Fact]
         public void ARecordingLandsInTheArchiveOfTheDrive()
         {
-            string archive = null;
-            MediaServices.WaitFor(() => m_Services.Agent.RecorderState(out archive) == "Recording");
+            string archive;
+            string[] clips = m_Services.RecordedClips(out archive);
             Assert.Equal(Path.Combine(m_Services.Drive, "IonVideoArchive"), archive);
 
-            m_Services.Agent.DisableRecorder();
-            MediaServices.WaitFor(() => m_Services.Agent.Clips().Length > 0);
-
-            foreach (string clip in m_Services.Agent.Clips())
+            foreach (string clip in clips)
             {
                 Assert.StartsWith(Path.Combine(archive, "10004217", "videoinput_1-0") + Path.DirectorySeparatorChar, clip);
                 byte[] asf = File.ReadAllBytes(clip);
                 // The ASF header object.
                 Assert.Equal(new byte[] { 0x30, 0x26, 0xB2, 0x75 }, new[] { asf[0], asf[1], asf[2], asf[3] });
             }
+        }
+
+        [Fact]
+        public void ARecordedClipIsExportedToMp4()
+        {
+            byte[] mp4 = m_Services.Agent.ExportMp4(m_Services.RecordedClips(out _).Max());
+
+            // The top-level boxes: the file type, the frames and the index of the video track.
+            List<string> boxes = new List<string>();
+            int mdat = 0;
+            for (int at = 0; at + 8 <= mp4.Length; at += (mp4[at] << 24) | (mp4[at + 1] << 16) | (mp4[at + 2] << 8) | mp4[at + 3])
+            {
+                boxes.Add(Encoding.ASCII.GetString(mp4, at + 4, 4));
+                mdat = boxes.Last() == "mdat" ? at : mdat;
+            }
+            Assert.Equal(new[] { "ftyp", "mdat", "moov" }, boxes);
+            // The first sample starts with the encoder's SPS as a length-prefixed NAL unit, which
+            // the track's avcC carries too.
+            Assert.Equal(0x67, mp4[mdat + 8 + 4]);
+            Assert.Contains("avcC", Encoding.ASCII.GetString(mp4));
         }
 
         [Fact]

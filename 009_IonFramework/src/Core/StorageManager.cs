@@ -392,7 +392,7 @@ namespace Ion.Framework.Core
                     {
                         // This runs once per recorder, so StorageProfileList repeats these device
                         // entries for each registered recorder type.
-                        StorageMonitor.GetLinuxDevices()
+                        (StorageMonitor.GetLinuxDevices() ?? new List<StorageMonitor.LinuxDevice>())
                         .Where(device => device.Type.HasFlag(StorageMonitor.LinuxDeviceType.DISK))
                         .ToList().ForEach(device =>
                         {

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using Ion.Framework.Core;
 using Ion.Framework.Logging;
 
 namespace Ion.Framework.VideoArchive
@@ -156,6 +158,9 @@ namespace Ion.Framework.VideoArchive
                 m_CompletedSessions.Add(sessionId);
             }
             m_Logger.Log(TraceModule.VideoArchive, TraceLevel.Debug, "Recording session {0} completed at {1}", sessionId, end);
+            EventManagerArgs args = new EventManagerArgs("VideoArchiveIndex");
+            args[EventArgsNames.SessionId] = sessionId;
+            EventManager.GetInstance().Fire("VideoArchiveIndex", "System/VideoArchiveSessionCompleted", args);
         }
 
         private Guid GetClipSessionId(VideoTimeRange clip)
@@ -215,6 +220,22 @@ namespace Ion.Framework.VideoArchive
         }
 
         /// <summary>
+        /// Reads the stream properties, the events and the wearer of a clip from its ASF header
+        /// into its entry, where the clip range builders take them.
+        /// </summary>
+        private static void ReadMediaInfo(VideoTimeRange clip, FileInfo file)
+        {
+            AsfHelper reader = new AsfHelper(false);
+            AsfFilesEventsInfo events;
+            AsfStreamInfo streamInfo;
+            if (reader.GetAsfFileEvents(file, out events, out streamInfo))
+            {
+                clip.MediaInfo = new VideoArchiveMediaInfo { StreamInfo = streamInfo, EventsInfo = events };
+            }
+            clip.WearerId = reader.GetAsfWearerId(file);
+        }
+
+        /// <summary>
         /// Indexes a clip the recorder has just closed: the clip starts at startTime and lasts
         /// duration (its video videoDuration). Its recording session is read from the file; with
         /// endOfSession the session is completed as well.
@@ -268,6 +289,7 @@ namespace Ion.Framework.VideoArchive
                 clip.HasAudio = hasAudio;
                 clip.RecordingSessionId = sessionId;
                 clip.State = VideoClipState.Present;
+                ReadMediaInfo(clip, new FileInfo(filePath));
                 end = clip.End;
                 MarkDayChanged(basePath, unitName, inputName, day);
             }
@@ -276,6 +298,19 @@ namespace Ion.Framework.VideoArchive
             {
                 m_Logger.Log(TraceModule.VideoArchive, TraceLevel.Info, "Clip {0} was repaired before indexing.", filePath);
             }
+            // The clip is in the index: its listeners (recorder, asset generators) take it from here.
+            clip.DirectoryPath = Path.GetDirectoryName(filePath);
+            EventManagerArgs args = new EventManagerArgs("VideoArchiveIndex");
+            args[EventArgsNames.ActionArchive] = "archived";
+            args[EventArgsNames.Clip] = filePath;
+            args[EventArgsNames.FullPath] = filePath;
+            args[EventArgsNames.Input] = inputName;
+            args[EventArgsNames.CreationTime] = startTime.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
+            args[EventArgsNames.HasBeenRepaired] = hasBeenRepaired;
+            args[EventArgsNames.EndOfSession] = endOfSession;
+            args[EventArgsNames.SessionId] = sessionId;
+            args[EventArgsNames.VideoTimeRange] = clip;
+            EventManager.GetInstance().Fire("VideoArchiveIndex", "System/RecorderClipUpdated", args);
             if (endOfSession && sessionId != Guid.Empty)
             {
                 OnEndOfSession(sessionId, end);

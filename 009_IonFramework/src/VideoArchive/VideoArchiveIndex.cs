@@ -325,6 +325,8 @@ namespace Ion.Framework.VideoArchive {
 
                 DateTime stopTime = System.DateTime.Now;
                 m_Logger.Log(TraceModule.VideoArchive, TraceLevel.Info, "Index rebuild time: {0}.", (stopTime - startTime));
+                // Cleared by ClearIndex; the groomer and the asset generators wait for it.
+                m_IndexReady = true;
             } catch {
                 m_Logger.Log(TraceModule.VideoArchive, TraceLevel.Error, "Unhandled exception while rebuilding archive index from path {0}.", path);
             }
@@ -1006,6 +1008,7 @@ namespace Ion.Framework.VideoArchive {
                     }
 
                     origRange.FileSize = file.Length;
+                    ReadMediaInfo(origRange, file);
 
                     // The clip is stored only if its start lies on the folder's day. On false,
                     // RebuildIndexFromPath deletes the file.

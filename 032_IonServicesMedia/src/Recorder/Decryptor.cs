@@ -323,9 +323,9 @@ public class Decryptor : IDisposable
 
             payloadBytes.AddRange(decryptedPacket.Take((int)length));
 
-            // The loop ends once the cursor is on the last packet. This also keeps the lookahead
+            // The loop ends once the cursor is past the last packet. This also keeps the lookahead
             // below inside the packet list.
-            if (m_PacketNum + 1 >= (int)GetPacketNum())
+            if (m_PacketNum >= (int)GetPacketNum())
             {
                 isFinished = true;
             }

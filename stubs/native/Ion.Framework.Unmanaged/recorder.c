@@ -2,15 +2,18 @@
  * Stand-in for the recorder calls of Ion.Framework.Unmanaged (DllImport
  * "Ion.Framework.Unmanaged.dll", 032 Recorder/LibWrap.cs): the native recorder that writes the
  * encoders' streams as ASF clips into the archive, and the FFmpeg converter of the MP4 export.
- * No encoder runs here, so a clip holds no media: when a recording of a registered input stops
- * (IonRecorderStop) or its file is closed (IonRecorderTriggerFileClose), the recorder writes a
- * minimal ASF clip (header with file properties, one 1280x720 H.264 video stream and the
- * recording session and wearer, an encryption object telling it is not encrypted, an empty data
- * object and an empty simple index) to
+ * When a recording of a registered input stops (IonRecorderStop) or its file is closed
+ * (IonRecorderTriggerFileClose), the recorder writes the clip of the time it ran: the frames its
+ * encoder gave meanwhile (30 per second, a key frame each second, see ionstub_h264_access_unit in
+ * videoinput.c), as an ASF file (header with file properties, one 1280x720 H.264 video stream,
+ * an encryption object telling it is not encrypted and the recording session and wearer; a data
+ * object of 4096-byte packets, each frame one media object of stream 1 split over payloads; a
+ * simple index giving the key frame packet of each second) to
  *   <storage path>/<device serial>/videoinput_<input>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
  * (UTC) and reports it as the device does, with the System/RecorderClipUpdated event (action
- * "updated", creation time, duration in ticks). The converter writes an MP4 file holding the
- * frames it is sent in one mdat box after the ftyp box; there is no moov index.
+ * "updated", creation time, duration in ticks). The converter writes the H.264 frames it is sent
+ * (Annex B) as an MP4 file: ftyp, mdat with the frames as length-prefixed NAL units, and a moov
+ * box with one video track whose avcC holds the first SPS and PPS of the stream.
  */
 #include <errno.h>
 #include <pthread.h>
@@ -150,7 +153,11 @@ static void random_bytes(uint8_t *out, size_t n)
         out[i] = (uint8_t)(rand() & 0xff);
 }
 
-#define PACKET_SIZE 3200u
+#define PACKET_SIZE 4096u
+#define FRAME_RATE 30
+#define PACKET_HEADER 14   /* error correction (3), flags (2), padding (2), send time, duration, payload flags */
+#define PAYLOAD_HEADER 17  /* stream, object number, offset, replicated length, object size and time, length */
+#define MAX_PAYLOADS 63
 /* FILETIME of 1970-01-01 (100 ns units since 1601) */
 #define FILETIME_UNIX_EPOCH 116444736000000000ull
 
@@ -165,21 +172,120 @@ static void put_descriptor(Buffer *b, const char *name, const void *value, uint1
     put(b, value, size);
 }
 
+/* The data packets of a clip being written: packets holds the finished ones, body the payloads
+ * of the one being filled. */
+typedef struct
+{
+    Buffer packets;
+    Buffer body;
+    uint32_t count;             /* finished packets */
+    uint32_t payloads;          /* payloads in body */
+    uint32_t sendTime;          /* ms, of the first payload in body */
+} Packetizer;
+
+static void flush_packet(Packetizer *p)
+{
+    static const uint8_t zeros[PACKET_SIZE] = { 0 };
+    uint16_t padding = (uint16_t)(PACKET_SIZE - PACKET_HEADER - p->body.size);
+    if (p->payloads == 0)
+        return;
+    put_u8(&p->packets, 0x82);                  /* error correction data present, 2 bytes */
+    put_u16(&p->packets, 0);
+    put_u8(&p->packets, 0x11);                  /* multiple payloads, padding length WORD */
+    put_u8(&p->packets, 0x5D);                  /* replicated length BYTE, offset DWORD, object number BYTE */
+    put_u16(&p->packets, padding);
+    put_u32(&p->packets, p->sendTime);
+    put_u16(&p->packets, 0);                    /* duration */
+    put_u8(&p->packets, (uint8_t)(0x80 | p->payloads)); /* payload lengths are WORDs */
+    put(&p->packets, p->body.data, p->body.size);
+    put(&p->packets, zeros, padding);
+    p->body.size = 0;
+    p->payloads = 0;
+    p->count++;
+}
+
+/* Adds a frame of stream 1 as media object number, split over payloads. Returns the packet that
+ * holds its first payload. */
+static uint32_t put_frame(Packetizer *p, uint8_t number, const uint8_t *frame, uint32_t size, uint32_t timeMs, int key)
+{
+    uint32_t offset = 0, first = p->count;
+    while (offset < size)
+    {
+        uint32_t room = PACKET_SIZE - PACKET_HEADER - (uint32_t)p->body.size, chunk;
+        if (room <= PAYLOAD_HEADER || p->payloads == MAX_PAYLOADS)
+        {
+            flush_packet(p);
+            continue;
+        }
+        chunk = size - offset < room - PAYLOAD_HEADER ? size - offset : room - PAYLOAD_HEADER;
+        if (offset == 0)
+            first = p->count;
+        if (p->payloads == 0)
+            p->sendTime = timeMs;
+        put_u8(&p->body, (uint8_t)(key ? 0x81 : 0x01));
+        put_u8(&p->body, number);
+        put_u32(&p->body, offset);
+        put_u8(&p->body, 8);
+        put_u32(&p->body, size);
+        put_u32(&p->body, timeMs);
+        put_u16(&p->body, (uint16_t)chunk);
+        put(&p->body, frame + offset, chunk);
+        p->payloads++;
+        offset += chunk;
+    }
+    return first;
+}
+
 static int write_clip(const char *path, const RecorderInput *in, int64_t startUs, int64_t endUs)
 {
     Buffer fileProps = { 0 }, video = { 0 }, content = { 0 }, encryption = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
     uint8_t fileId[16];
     uint64_t duration = (uint64_t)(endUs - startUs) * 10;
     uint16_t descriptors = (uint16_t)((in->hasSession ? 1 : 0) + (in->wearer[0] != '\0' ? 1 : 0));
+    uint32_t frames = (uint32_t)((endUs - startUs) * FRAME_RATE / 1000000), i, entries = (uint32_t)((duration + 9999999) / 10000000), entry;
+    uint32_t keyPacket = 0, keyCount = 0, maxCount = 0, *keyPackets, *keyCounts;
+    uint8_t frame[8192];
+    Packetizer packets = { { 0 } };
     FILE *f;
     int ok;
+
+    /* the frames, and for each second the packets of the key frame to start from */
+    frames = frames > 0 ? frames : 1;
+    entries = entries > 0 ? entries : 1;
+    keyPackets = calloc(entries, sizeof(uint32_t));
+    keyCounts = calloc(entries, sizeof(uint32_t));
+    if (keyPackets == NULL || keyCounts == NULL)
+        entries = 0;
+    for (i = 0, entry = 0; i < frames; i++)
+    {
+        uint32_t timeMs = (uint32_t)((uint64_t)i * 1000 / FRAME_RATE), first;
+        size_t size = ionstub_h264_access_unit(i, FRAME_RATE, frame, sizeof(frame));
+        first = put_frame(&packets, (uint8_t)i, frame, (uint32_t)size, timeMs, i % FRAME_RATE == 0);
+        if (i % FRAME_RATE == 0)
+        {
+            keyPacket = first;
+            keyCount = packets.count - first + (packets.payloads > 0 ? 1 : 0);
+            maxCount = keyCount > maxCount ? keyCount : maxCount;
+        }
+        for (; entry < entries && (uint64_t)entry * 1000 <= timeMs; entry++)
+        {
+            keyPackets[entry] = keyPacket;
+            keyCounts[entry] = keyCount;
+        }
+    }
+    flush_packet(&packets);
+    for (; entry < entries; entry++)
+    {
+        keyPackets[entry] = keyPacket;
+        keyCounts[entry] = keyCount;
+    }
 
     random_bytes(fileId, sizeof(fileId));
 
     put(&fileProps, fileId, 16);
     put_u64(&fileProps, 0);                                                   /* file size: set below */
     put_u64(&fileProps, FILETIME_UNIX_EPOCH + (uint64_t)startUs * 10);      /* creation date */
-    put_u64(&fileProps, 0);                                                   /* data packets */
+    put_u64(&fileProps, packets.count);                                       /* data packets */
     put_u64(&fileProps, duration);                                            /* play duration */
     put_u64(&fileProps, duration);                                            /* send duration */
     put_u64(&fileProps, 0);                                                   /* preroll (ms) */
@@ -228,14 +334,25 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     if (descriptors > 0)
         put_object(&headerBody, put_extended_content, &content);
 
+
     put(&dataBody, fileId, 16);
-    put_u64(&dataBody, 0);                                                    /* total data packets */
+    put_u64(&dataBody, packets.count);                                        /* total data packets */
     put_u16(&dataBody, 0x0101);
+    put(&dataBody, packets.packets.data, packets.packets.size);
 
     put(&indexBody, fileId, 16);
     put_u64(&indexBody, 10000000);                                            /* entry interval: 1 s */
-    put_u32(&indexBody, 0);                                                   /* max packet count */
-    put_u32(&indexBody, 0);                                                   /* entries */
+    put_u32(&indexBody, maxCount);                                            /* max packet count */
+    put_u32(&indexBody, entries);
+    for (entry = 0; entry < entries; entry++)
+    {
+        put_u32(&indexBody, keyPackets[entry]);
+        put_u16(&indexBody, (uint16_t)keyCounts[entry]);
+    }
+    free(keyPackets);
+    free(keyCounts);
+    free(packets.packets.data);
+    free(packets.body.data);
 
     put_object(&file, put_header, &headerBody);
     put_object(&file, put_data, &dataBody);
@@ -468,8 +585,8 @@ ION_EXPORT uint8_t IonRecorderSetSignatureFormat(void *instance, int32_t format)
     return 1;
 }
 
-/* void IonRecorderSetEncryptionKey(IntPtr, string key, EncryptionType type): the clips hold no media
- * to encrypt */
+/* void IonRecorderSetEncryptionKey(IntPtr, string key, EncryptionType type): the stand-in writes its
+ * clips unencrypted (encryption scheme 0) */
 ION_EXPORT void IonRecorderSetEncryptionKey(void *instance, const char *key, int32_t type) { (void)instance; (void)key; (void)type; }
 
 /* void IonRecorderSetDeviceName(IntPtr, string deviceName) */
@@ -558,17 +675,229 @@ ION_EXPORT void IonRecorderUpdateRecordingSession(void *instance, int32_t id, co
 
 /* ---- MP4 converter ---- */
 
+enum { CODEC_INVALID, CODEC_H264, CODEC_H265, CODEC_AAC, CODEC_NO_AUDIO };   /* LibWrap.CodecType */
+#define MP4_TIMESCALE 10000   /* the time base of the frames Mp4Converter sends */
+
 typedef struct
 {
     FILE *file;
     long mdatStart;
+    int32_t codec;
+    int32_t width;
+    int32_t height;
+    uint32_t samples;
+    Buffer sizes;               /* uint32 per sample */
+    Buffer times;               /* int64 pts per sample */
+    Buffer keys;                /* uint32 number (from 1) of each key sample */
+    uint32_t keyCount;
+    Buffer sps;
+    Buffer pps;
 } Converter;
+
+static void put_be16(Buffer *b, uint16_t v) { uint8_t x[2] = { (uint8_t)(v >> 8), (uint8_t)v }; put(b, x, 2); }
+static void put_be32(Buffer *b, uint32_t v) { uint8_t x[4] = { (uint8_t)(v >> 24), (uint8_t)(v >> 16), (uint8_t)(v >> 8), (uint8_t)v }; put(b, x, 4); }
+
+/* Starts a box (its size is written by box_end) and returns where it starts. */
+static size_t box_begin(Buffer *b, const char *type, int fullBox, uint32_t flags)
+{
+    size_t start = b->size;
+    put_be32(b, 0);
+    put(b, type, 4);
+    if (fullBox)
+        put_be32(b, flags);     /* version 0 and flags */
+    return start;
+}
+
+static void box_end(Buffer *b, size_t start)
+{
+    uint32_t size = (uint32_t)(b->size - start);
+    if (b->data == NULL)
+        return;
+    b->data[start] = (uint8_t)(size >> 24);
+    b->data[start + 1] = (uint8_t)(size >> 16);
+    b->data[start + 2] = (uint8_t)(size >> 8);
+    b->data[start + 3] = (uint8_t)size;
+}
+
+static void put_matrix(Buffer *b)
+{
+    static const uint32_t unity[9] = { 0x10000, 0, 0, 0, 0x10000, 0, 0, 0, 0x40000000 };
+    int i;
+    for (i = 0; i < 9; i++)
+        put_be32(b, unity[i]);
+}
+
+/* The moov box of the converted file: one video track whose samples lie one after the other in
+ * a single chunk at chunkOffset. */
+static void put_moov(Buffer *b, const Converter *c, uint32_t chunkOffset)
+{
+    const uint32_t *sizes = (const uint32_t *)c->sizes.data;
+    const int64_t *times = (const int64_t *)c->times.data;
+    uint32_t i, runs = 0, last = MP4_TIMESCALE / 30, duration;
+    size_t moov, trak, mdia, minf, dinf, stbl, stsd, entry, config, stts, runsAt;
+    int zeros[10] = { 0 };
+
+    duration = c->samples > 0 ? (uint32_t)(times[c->samples - 1] - times[0]) : 0;
+    if (c->samples > 1)
+        last = (uint32_t)(times[c->samples - 1] - times[c->samples - 2]);
+    duration += c->samples > 0 ? last : 0;
+
+    moov = box_begin(b, "moov", 0, 0);
+    box_begin(b, "mvhd", 1, 0);
+    put_be32(b, 0);
+    put_be32(b, 0);
+    put_be32(b, MP4_TIMESCALE);
+    put_be32(b, duration);
+    put_be32(b, 0x10000);                       /* rate 1.0 */
+    put_be16(b, 0x100);                         /* volume 1.0 */
+    put(b, zeros, 10);
+    put_matrix(b);
+    put(b, zeros, 24);
+    put_be32(b, 2);                             /* next track id */
+    box_end(b, moov + 8);
+
+    trak = box_begin(b, "trak", 0, 0);
+    box_begin(b, "tkhd", 1, 3);                 /* enabled, in movie */
+    put_be32(b, 0);
+    put_be32(b, 0);
+    put_be32(b, 1);                             /* track id */
+    put_be32(b, 0);
+    put_be32(b, duration);
+    put(b, zeros, 16);                          /* reserved, layer, group, volume, reserved */
+    put_matrix(b);
+    put_be32(b, (uint32_t)c->width << 16);
+    put_be32(b, (uint32_t)c->height << 16);
+    box_end(b, trak + 8);
+
+    mdia = box_begin(b, "mdia", 0, 0);
+    box_begin(b, "mdhd", 1, 0);
+    put_be32(b, 0);
+    put_be32(b, 0);
+    put_be32(b, MP4_TIMESCALE);
+    put_be32(b, duration);
+    put_be16(b, 0x55C4);                        /* language "und" */
+    put_be16(b, 0);
+    box_end(b, mdia + 8);
+    {
+        size_t hdlr = box_begin(b, "hdlr", 1, 0);
+        put_be32(b, 0);
+        put(b, "vide", 4);
+        put(b, zeros, 12);
+        put(b, "VideoHandler", 13);
+        box_end(b, hdlr);
+    }
+
+    minf = box_begin(b, "minf", 0, 0);
+    box_begin(b, "vmhd", 1, 1);
+    put(b, zeros, 8);
+    box_end(b, minf + 8);
+    dinf = box_begin(b, "dinf", 0, 0);
+    box_begin(b, "dref", 1, 0);
+    put_be32(b, 1);
+    box_end(b, box_begin(b, "url ", 1, 1));     /* the media is in this file */
+    box_end(b, dinf + 8);
+    box_end(b, dinf);
+
+    stbl = box_begin(b, "stbl", 0, 0);
+    stsd = box_begin(b, "stsd", 1, 0);
+    put_be32(b, 1);
+    entry = box_begin(b, c->codec == CODEC_H265 ? "hev1" : "avc1", 0, 0);
+    put(b, zeros, 6);
+    put_be16(b, 1);                             /* data reference index */
+    put(b, zeros, 16);
+    put_be16(b, (uint16_t)c->width);
+    put_be16(b, (uint16_t)c->height);
+    put_be32(b, 0x480000);                      /* 72 dpi */
+    put_be32(b, 0x480000);
+    put_be32(b, 0);
+    put_be16(b, 1);                             /* frame count */
+    put(b, zeros, 32);                          /* compressor name */
+    put_be16(b, 0x18);                          /* depth */
+    put_be16(b, 0xFFFF);
+    if (c->codec == CODEC_H264 && c->sps.size >= 4 && c->pps.size > 0)
+    {
+        config = box_begin(b, "avcC", 0, 0);
+        put_u8(b, 1);
+        put(b, c->sps.data + 1, 3);             /* profile, compatibility, level */
+        put_u8(b, 0xFF);                        /* 4-byte NAL lengths */
+        put_u8(b, 0xE1);                        /* one SPS */
+        put_be16(b, (uint16_t)c->sps.size);
+        put(b, c->sps.data, c->sps.size);
+        put_u8(b, 1);                           /* one PPS */
+        put_be16(b, (uint16_t)c->pps.size);
+        put(b, c->pps.data, c->pps.size);
+        box_end(b, config);
+    }
+    box_end(b, entry);
+    box_end(b, stsd);
+
+    stts = box_begin(b, "stts", 1, 0);
+    runsAt = b->size;
+    put_be32(b, 0);
+    for (i = 0; i < c->samples;)
+    {
+        uint32_t delta = i + 1 < c->samples ? (uint32_t)(times[i + 1] - times[i]) : last, count = 0;
+        while (i < c->samples && (i + 1 < c->samples ? (uint32_t)(times[i + 1] - times[i]) : last) == delta)
+        {
+            count++;
+            i++;
+        }
+        put_be32(b, count);
+        put_be32(b, delta);
+        runs++;
+    }
+    if (b->data != NULL)
+    {
+        b->data[runsAt] = (uint8_t)(runs >> 24); b->data[runsAt + 1] = (uint8_t)(runs >> 16);
+        b->data[runsAt + 2] = (uint8_t)(runs >> 8); b->data[runsAt + 3] = (uint8_t)runs;
+    }
+    box_end(b, stts);
+    {
+        size_t stss = box_begin(b, "stss", 1, 0), stsz, stsc, stco;
+        put_be32(b, c->keyCount);
+        for (i = 0; i < c->keyCount; i++)
+            put_be32(b, ((const uint32_t *)c->keys.data)[i]);
+        box_end(b, stss);
+        stsz = box_begin(b, "stsz", 1, 0);
+        put_be32(b, 0);
+        put_be32(b, c->samples);
+        for (i = 0; i < c->samples; i++)
+            put_be32(b, sizes[i]);
+        box_end(b, stsz);
+        stsc = box_begin(b, "stsc", 1, 0);
+        put_be32(b, 1);
+        put_be32(b, 1);                         /* first chunk */
+        put_be32(b, c->samples);                /* samples per chunk */
+        put_be32(b, 1);                         /* sample description */
+        box_end(b, stsc);
+        stco = box_begin(b, "stco", 1, 0);
+        put_be32(b, 1);
+        put_be32(b, chunkOffset);
+        box_end(b, stco);
+    }
+    box_end(b, stbl);
+    box_end(b, minf);
+    box_end(b, mdia);
+    box_end(b, trak);
+    box_end(b, moov);
+}
+
+static void converter_reset(Converter *c)
+{
+    free(c->sizes.data);
+    free(c->times.data);
+    free(c->keys.data);
+    free(c->sps.data);
+    free(c->pps.data);
+    memset(&c->samples, 0, sizeof(*c) - offsetof(Converter, samples));
+}
 
 /* IntPtr FfmpegConverterInit() */
 ION_EXPORT void *FfmpegConverterInit(void) { return calloc(1, sizeof(Converter)); }
 
 /* int FfmpegConverterCreateMp4File(IntPtr, string fileName, CodecType video, CodecType audio, int width, int height,
- * int audioSampleRate, int framerate): 0, or -1 when the file cannot be created */
+ * int audioSampleRate, int framerate): 0, or -1 when the file cannot be created; the video track
+ * only (the recorder writes no audio) */
 ION_EXPORT int32_t FfmpegConverterCreateMp4File(void *converter, const char *fileName, int32_t videoCodecType, int32_t audioCodecType,
                                                 int32_t videoWidth, int32_t videoHeight, int32_t audioSampleRate, int32_t framerate)
 {
@@ -576,46 +905,102 @@ ION_EXPORT int32_t FfmpegConverterCreateMp4File(void *converter, const char *fil
                                     'i', 's', 'o', 'm', 'm', 'p', '4', '1' };
     static const uint8_t mdat[] = { 0, 0, 0, 8, 'm', 'd', 'a', 't' };
     Converter *c = converter;
-    (void)videoCodecType; (void)audioCodecType; (void)videoWidth; (void)videoHeight; (void)audioSampleRate; (void)framerate;
-    if (c == NULL || fileName == NULL || (c->file = fopen(fileName, "wb")) == NULL)
+    (void)audioCodecType; (void)audioSampleRate; (void)framerate;
+    if (c == NULL || fileName == NULL || (videoCodecType != CODEC_H264 && videoCodecType != CODEC_H265) || (c->file = fopen(fileName, "wb")) == NULL)
         return -1;
+    converter_reset(c);
+    c->codec = videoCodecType;
+    c->width = videoWidth;
+    c->height = videoHeight;
     fwrite(ftyp, 1, sizeof(ftyp), c->file);
     c->mdatStart = ftell(c->file);
     fwrite(mdat, 1, sizeof(mdat), c->file);
     return 0;
 }
 
-/* int FfmpegConverterSendFrame(IntPtr, long pts, long dts, long duration, int framerate, byte[] data, int size, CodecType) */
+/* int FfmpegConverterSendFrame(IntPtr, long pts, long dts, long duration, int framerate, byte[] data, int size, CodecType):
+ * a video frame (Annex B) becomes one sample of length-prefixed NAL units; the first SPS and PPS
+ * go into the avcC */
 ION_EXPORT int32_t FfmpegConverterSendFrame(void *converter, int64_t pts, int64_t dts, int64_t duration, int32_t framerate,
                                             const uint8_t *data, int32_t size, int32_t codecType)
 {
     Converter *c = converter;
-    (void)pts; (void)dts; (void)duration; (void)framerate; (void)codecType;
+    int32_t i = 0, start, end;
+    uint32_t sampleSize = 0;
+    int key = 0;
+    (void)dts; (void)duration; (void)framerate;
     if (c == NULL || c->file == NULL || size < 0)
         return -1;
-    return (size == 0 || fwrite(data, 1, (size_t)size, c->file) == (size_t)size) ? 0 : -1;
+    if (codecType != c->codec)
+        return 0;
+    while (i + 3 <= size)
+    {
+        /* the NAL unit after the start code at i runs to the next start code (or the end) */
+        if (!(data[i] == 0 && data[i + 1] == 0 && data[i + 2] == 1))
+        {
+            i++;
+            continue;
+        }
+        start = i + 3;
+        for (end = start; end + 3 <= size && !(data[end] == 0 && data[end + 1] == 0 && (data[end + 2] == 1 || (data[end + 2] == 0 && end + 3 < size && data[end + 3] == 1))); end++)
+            ;
+        if (end + 3 > size)
+            end = size;
+        if (end > start)
+        {
+            uint8_t length[4] = { (uint8_t)((end - start) >> 24), (uint8_t)((end - start) >> 16), (uint8_t)((end - start) >> 8), (uint8_t)(end - start) };
+            int type = c->codec == CODEC_H264 ? (data[start] & 0x1F) : ((data[start] >> 1) & 0x3F);
+            if (fwrite(length, 1, 4, c->file) != 4 || fwrite(data + start, 1, (size_t)(end - start), c->file) != (size_t)(end - start))
+                return -1;
+            sampleSize += 4 + (uint32_t)(end - start);
+            if (c->codec == CODEC_H264 ? type == 5 : (type >= 16 && type <= 21))
+                key = 1;
+            if (c->codec == CODEC_H264 && type == 7 && c->sps.size == 0)
+                put(&c->sps, data + start, (size_t)(end - start));
+            if (c->codec == CODEC_H264 && type == 8 && c->pps.size == 0)
+                put(&c->pps, data + start, (size_t)(end - start));
+        }
+        i = end;
+    }
+    if (sampleSize == 0)
+        return 0;
+    put(&c->sizes, &sampleSize, sizeof(sampleSize));
+    put(&c->times, &pts, sizeof(pts));
+    c->samples++;
+    if (key)
+    {
+        put(&c->keys, &c->samples, sizeof(c->samples));
+        c->keyCount++;
+    }
+    return 0;
 }
 
 /* int FfmpegAddMetadata(IntPtr, string title, string content) */
 ION_EXPORT int32_t FfmpegAddMetadata(void *converter, const char *title, const char *content) { (void)title; (void)content; return converter != NULL ? 0 : -1; }
 
-/* int FfmpegConverterCloseMp4File(IntPtr): writes the size of the mdat box */
+/* int FfmpegConverterCloseMp4File(IntPtr): writes the size of the mdat box and the moov box */
 ION_EXPORT int32_t FfmpegConverterCloseMp4File(void *converter)
 {
     Converter *c = converter;
     long end;
     uint32_t size;
     uint8_t be[4];
+    Buffer moov = { 0 };
+    int ok;
     if (c == NULL || c->file == NULL)
         return -1;
     end = ftell(c->file);
     size = (uint32_t)(end - c->mdatStart);
     be[0] = (uint8_t)(size >> 24); be[1] = (uint8_t)(size >> 16); be[2] = (uint8_t)(size >> 8); be[3] = (uint8_t)size;
+    put_moov(&moov, c, (uint32_t)c->mdatStart + 8);
+    ok = moov.data != NULL && fwrite(moov.data, 1, moov.size, c->file) == moov.size;
     fseek(c->file, c->mdatStart, SEEK_SET);
-    fwrite(be, 1, 4, c->file);
-    fclose(c->file);
+    ok = fwrite(be, 1, 4, c->file) == 4 && ok;
+    ok = fclose(c->file) == 0 && ok;
+    free(moov.data);
     c->file = NULL;
-    return 0;
+    converter_reset(c);
+    return ok ? 0 : -1;
 }
 
 /* int FfmpegConverterDestroy(IntPtr) */
@@ -626,6 +1011,7 @@ ION_EXPORT int32_t FfmpegConverterDestroy(void *converter)
         return -1;
     if (c->file != NULL)
         fclose(c->file);
+    converter_reset(c);
     free(c);
     return 0;
 }

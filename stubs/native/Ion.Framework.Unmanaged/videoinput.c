@@ -5,10 +5,14 @@
  * machine: the native manager keeps its life-cycle state, every create/configure/start call
  * succeeds (0, no error list), and a status query answers each requested identifier with the
  * value 0 (no frame counted, input unlocked, PTZ at 0). The stream an encoder produces is what
- * the RTP stand-ins (rtp.c) and the media buffer sink (mediabuffer.c) hand out.
+ * the RTP stand-ins (rtp.c) and the media buffer sink (mediabuffer.c) hand out; its H.264 frames
+ * (ionstub_h264_access_unit, what the recorder writes) show a plain mid-gray picture: a key frame
+ * is the SPS, the PPS and an IDR slice of 16x16 DC-predicted macroblocks without residual, every
+ * other frame a P slice whose macroblocks are all skipped.
  */
 #include <pthread.h>
 #include <stdlib.h>
+#include <string.h>
 #include <time.h>
 #include "ionstub.h"
 
@@ -259,3 +263,135 @@ ION_EXPORT int32_t SendDataFromExternalSource(uint32_t sourceId, const uint8_t *
 }
 /* void FreeVariant(IntPtr variant) */
 ION_EXPORT void FreeVariant(void *variant) { free(variant); }
+
+/* ---- the encoder's H.264 frames ---- */
+
+#define H264_MBS (80 * 45)      /* 1280x720, the size of c_H264Sps */
+
+typedef struct
+{
+    uint8_t *out;
+    size_t capacity;
+    size_t size;
+    uint32_t bits;              /* pending bits, most significant first */
+    int count;                  /* number of pending bits */
+    int zeros;                  /* zero bytes just written (emulation prevention) */
+} NalWriter;
+
+static void nal_byte(NalWriter *w, uint8_t b)
+{
+    if (w->zeros >= 2 && b <= 3)
+    {
+        if (w->size < w->capacity)
+            w->out[w->size] = 3;
+        w->size++;
+        w->zeros = 0;
+    }
+    if (w->size < w->capacity)
+        w->out[w->size] = b;
+    w->size++;
+    w->zeros = b == 0 ? w->zeros + 1 : 0;
+}
+
+static void nal_bits(NalWriter *w, uint32_t value, int n)
+{
+    while (n-- > 0)
+    {
+        w->bits = (w->bits << 1) | ((value >> n) & 1);
+        if (++w->count == 8)
+        {
+            nal_byte(w, (uint8_t)w->bits);
+            w->bits = 0;
+            w->count = 0;
+        }
+    }
+}
+
+/* ue(v): Exp-Golomb code of value */
+static void nal_ue(NalWriter *w, uint32_t value)
+{
+    uint32_t v = value + 1;
+    int n = 0;
+    while ((v >> n) > 1)
+        n++;
+    nal_bits(w, 0, n);
+    nal_bits(w, v, n + 1);
+}
+
+/* A start code and a NAL unit header. */
+static void nal_begin(NalWriter *w, uint8_t header)
+{
+    static const uint8_t startCode[] = { 0, 0, 0, 1 };
+    size_t i;
+    for (i = 0; i < sizeof(startCode); i++)
+    {
+        if (w->size < w->capacity)
+            w->out[w->size] = startCode[i];
+        w->size++;
+    }
+    w->zeros = 0;
+    nal_bits(w, header, 8);
+}
+
+/* rbsp_trailing_bits */
+static void nal_end(NalWriter *w)
+{
+    nal_bits(w, 1, 1);
+    if (w->count > 0)
+        nal_bits(w, 0, 8 - w->count);
+}
+
+static void nal_copy(NalWriter *w, const uint8_t *nal, size_t n)
+{
+    size_t i;
+    nal_begin(w, nal[0]);
+    for (i = 1; i < n; i++)
+        nal_byte(w, nal[i]);
+}
+
+ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint8_t *out, size_t capacity)
+{
+    NalWriter w;
+    uint32_t inGop = gop > 0 ? index % gop : index;
+    int mb;
+    memset(&w, 0, sizeof(w));
+    w.out = out;
+    w.capacity = capacity;
+    if (inGop == 0)
+    {
+        nal_copy(&w, c_H264Sps, sizeof(c_H264Sps));
+        nal_copy(&w, c_H264Pps, sizeof(c_H264Pps));
+        nal_begin(&w, 0x65);            /* nal_ref_idc 3, IDR slice */
+        nal_ue(&w, 0);                  /* first_mb_in_slice */
+        nal_ue(&w, 7);                  /* slice_type: I */
+        nal_ue(&w, 0);                  /* pic_parameter_set_id */
+        nal_bits(&w, 0, 4);             /* frame_num */
+        nal_ue(&w, (index / (gop > 0 ? gop : 1)) & 0xffff); /* idr_pic_id */
+        nal_bits(&w, 0, 2);             /* no_output_of_prior_pics, long_term_reference */
+    }
+    else
+    {
+        nal_begin(&w, 0x41);            /* nal_ref_idc 2, non-IDR slice */
+        nal_ue(&w, 0);                  /* first_mb_in_slice */
+        nal_ue(&w, 5);                  /* slice_type: P */
+        nal_ue(&w, 0);                  /* pic_parameter_set_id */
+        nal_bits(&w, inGop & 15, 4);    /* frame_num */
+        nal_bits(&w, 0, 3);             /* num_ref_idx_active_override, ref_pic_list_modification_l0,
+                                           adaptive_ref_pic_marking_mode */
+    }
+    nal_bits(&w, 1, 1);                 /* slice_qp_delta: se(0) */
+    nal_ue(&w, 1);                      /* disable_deblocking_filter_idc */
+    if (inGop == 0)
+    {
+        /* per macroblock: mb_type I_16x16_2_0_0, intra_chroma_pred_mode DC, mb_qp_delta 0, an
+           Intra16x16 DC block with no coefficient (coeff_token 1) */
+        for (mb = 0; mb < H264_MBS; mb++)
+            nal_bits(&w, 0x27, 8);
+    }
+    else
+    {
+        nal_ue(&w, H264_MBS);           /* mb_skip_run */
+    }
+    nal_end(&w);
+    return w.size <= capacity ? w.size : 0;
+}

@@ -67,4 +67,12 @@ ION_INTERNAL char *ionstub_root_dir(char *buf, size_t size);
 /* A line on stderr telling what the stand-in did instead of the device. */
 ION_INTERNAL void ionstub_note(const char *fmt, ...) __attribute__((format(printf, 1, 2)));
 
+/* The H.264 stream of an encoder (Ion.Framework.Unmanaged only, videoinput.c): the parameter
+ * sets the stream monitors report (rtp.c) and frame number index of a stream whose key frame
+ * comes every gop frames, as one Annex B access unit written into out (at most capacity bytes).
+ * Returns its size, 0 when it does not fit. */
+ION_INTERNAL extern const uint8_t c_H264Sps[9];
+ION_INTERNAL extern const uint8_t c_H264Pps[4];
+ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint8_t *out, size_t capacity);
+
 #endif

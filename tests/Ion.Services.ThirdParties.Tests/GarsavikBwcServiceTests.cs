@@ -1,0 +1,235 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Ion.Agent;
+using Ion.Common;
+using Ion.Framework;
+using Ion.Framework.Core;
+using Mono.Security.Cryptography;
+using Mono.Security.X509;
+using Mono.Security.X509.Extensions;
+using Mp4Protection.Validation;
+using Mp4Protection.Validation.Models;
+using Xunit;
+
+namespace Ion.Services.ThirdParties.Tests
+{
+    /// <summary>
+    /// The agent started as the loader starts it, in a domain based on the bin folder of a
+    /// temporary root, with the system, media, asset archiver and third parties providers listed,
+    /// the GARSAVIK body camera features enabled, a board with one video encoder and a recording
+    /// drive mounted (a folder bind-mounted onto itself).
+    /// </summary>
+    public sealed class GarsavikBwcServiceTests : IDisposable
+    {
+        private readonly string m_Root = Path.Combine(Path.GetTempPath(), "ion-bwc-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_CurrentDirectory = Directory.GetCurrentDirectory();
+        private readonly string m_Drive;
+        private readonly AppDomain m_Domain;
+        private readonly AgentRun m_Agent;
+
+        public GarsavikBwcServiceTests()
+        {
+            string bin = Path.Combine(m_Root, "ionapp", "bin");
+            string configuration = Path.Combine(m_Root, "ionapp", "configuration");
+            Directory.CreateDirectory(bin);
+            Directory.CreateDirectory(configuration);
+            Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
+            Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            File.WriteAllText(Path.Combine(m_Root, "ionprod", "BoardInfoData.dat"), "SerialNumber=10004217\n");
+            string[] providers = { "SystemServicesProvider:Core", "MediaServicesProviders:Media", "AssetArchiverServicesProviders:AssetArchiver", "ThirdPartiesServicesProviders:ThirdParties" };
+            File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
+                "<networking apply=\"false\" /><service.providers>" + string.Concat(providers.Select(p => p.Split(':')).Select(p =>
+                    "<service.provider name=\"" + p[0] + "\" type=\"Ion.Services." + p[1] + ".ServiceProvider, Ion.Services." + p[1] + "\" />")) +
+                "</service.providers></configuration>");
+            BoardInfoString name = new BoardInfoString();
+            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\"><Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
+                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder></Codec></Cpu></BoardInfoConfig>");
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+            {
+                File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
+            }
+            m_Drive = Path.Combine(m_Root, "drive");
+            Directory.CreateDirectory(m_Drive);
+            Run("mount", "--bind " + m_Drive + " " + m_Drive);
+
+            m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
+            m_Agent = (AgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
+            Assert.True(m_Agent.Start(new[] { "-console", FreePort().ToString() }), "the agent or its board did not start");
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                // No IonAgent.Stop and join: with the asset archiver provider in the agent, Mono
+                // crashes (SIGSEGV) reading the launch thread's state once the agent stops;
+                // unloading the domain ends its threads.
+                AppDomain.Unload(m_Domain);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(m_CurrentDirectory);
+                Run("umount", m_Drive);
+                Directory.Delete(m_Root, true);
+            }
+        }
+
+        [Fact]
+        public void ARecordedClipBecomesASignedSegment()
+        {
+            string p12 = Path.Combine(m_Root, "signing.p12");
+            byte[] certificate = WriteAssetSigningCertificate(p12, "Signing-Pass1");
+            Assert.True(m_Agent.AddAssetSigningCertificate(p12, "Signing-Pass1"));
+
+            // The recording that runs from the board's start ends with its clip.
+            m_Agent.DisableRecorder();
+            // The segment is converted into the GARSAVIK workspace, then signed in place.
+            ValidationReport report = null;
+            Stopwatch watch = Stopwatch.StartNew();
+            while (report == null)
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "no signed segment");
+                Thread.Sleep(200);
+                try
+                {
+                    string segment = Directory.GetFiles(m_Drive, "*.mp4", SearchOption.AllDirectories).FirstOrDefault(f => f.Contains("GarsavikAssetsArchiver"));
+                    if (segment != null)
+                    {
+                        using (FileStream stream = new FileStream(segment, FileMode.Open, FileAccess.Read, FileShare.Read))
+                        {
+                            report = Mp4Validator.Validate(stream);
+                        }
+                    }
+                }
+                catch (IOException)
+                {
+                    // A folder or file came or went during the search, or the service is signing.
+                }
+            }
+            Assert.True(report.IsSignatureValid);
+            Assert.Equal(certificate, report.CertificateDer);
+        }
+
+        /// <summary>
+        /// A self-signed certificate for asset signing (digital signature, non-repudiation, code
+        /// signing) with its key as PKCS#12, as a user uploads it; returns the certificate's DER.
+        /// </summary>
+        private static byte[] WriteAssetSigningCertificate(string path, string password)
+        {
+            using (RSAManaged key = new RSAManaged(2048))
+            {
+                X509CertificateBuilder builder = new X509CertificateBuilder(3)
+                {
+                    SerialNumber = new byte[] { 0x41, 0x02, 0x03, 0x04 },
+                    IssuerName = "CN=10004217 asset signing",
+                    SubjectName = "CN=10004217 asset signing",
+                    NotBefore = DateTime.UtcNow.AddDays(-1),
+                    NotAfter = DateTime.UtcNow.AddYears(1),
+                    SubjectPublicKey = key,
+                    Hash = "SHA256"
+                };
+                builder.Extensions.Add(new KeyUsageExtension { KeyUsage = KeyUsages.digitalSignature | KeyUsages.nonRepudiation });
+                ExtendedKeyUsageExtension codeSigning = new ExtendedKeyUsageExtension();
+                codeSigning.KeyPurpose.Add("1.3.6.1.5.5.7.3.3");
+                builder.Extensions.Add(codeSigning);
+                byte[] certificate = builder.Sign(key);
+
+                PKCS12 pkcs12 = new PKCS12 { Password = password };
+                Hashtable attributes = new Hashtable { { "1.2.840.113549.1.9.21", new ArrayList { new byte[] { 1 } } } };
+                pkcs12.AddCertificate(new Mono.Security.X509.X509Certificate(certificate), attributes);
+                pkcs12.AddPkcs8ShroudedKeyBag(key, attributes);
+                File.WriteAllBytes(path, pkcs12.GetBytes());
+                return certificate;
+            }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private static void Run(string program, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        /// <summary>
+        /// The loader of the test, living in the agent's domain.
+        /// </summary>
+        public class AgentRun : MarshalByRefObject, ILoader
+        {
+            private readonly ManualResetEvent m_Started = new ManualResetEvent(false);
+            private readonly ManualResetEvent m_BoardStarted = new ManualResetEvent(false);
+            private Thread m_Launch;
+
+            public override object InitializeLifetimeService()
+            {
+                return null;
+            }
+
+            /// <summary>
+            /// Starts the agent with the product's GARSAVIK features enabled (a product configures
+            /// its features).
+            /// </summary>
+            public bool Start(string[] args)
+            {
+                ProductManager.GetInstance().GetFeature(FeatureNameIds.ProviderAssetArchiverServices).Enable = true;
+                ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikAssetAutomaticUpload).Enable = true;
+                ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikBwc).Enable = true;
+                EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
+                EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) => m_BoardStarted.Set()));
+                m_Launch = new Thread(() => IonAgent.Launch(args, this, false));
+                m_Launch.Start();
+                return m_Started.WaitOne(60000) && m_BoardStarted.WaitOne(60000);
+            }
+
+            /// <summary>
+            /// Gives the user certificate store an asset signing folder as SystemService does on a
+            /// body camera, and uploads the certificate into it.
+            /// </summary>
+            public bool AddAssetSigningCertificate(string p12, string password)
+            {
+                CertManager.GetInstance().Configure(EnvironmentInfo.GetUserCertificateDirectory().FullName, "10004217",
+                    new Dictionary<CertificateRole, string> { { CertificateRole.SigningCert, Constants.AssetSigningCertsDir } },
+                    new CertificateSubject(null, null, null, null, null, "10004217"));
+                return CertManager.GetUserCertificateManager().AddCertificate(p12, Path.GetFileName(p12), password, CertificateRole.AssetSigning);
+            }
+
+            /// <summary>
+            /// Disables RecorderService as the web service does, which ends its recordings.
+            /// </summary>
+            public void DisableRecorder()
+            {
+                Ion.Services.Media.Recorder.RecorderService recorder = (Ion.Services.Media.Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                Stopwatch watch = Stopwatch.StartNew();
+                while (recorder.RecorderState.ToString() != "Recording" && watch.Elapsed < TimeSpan.FromSeconds(20))
+                {
+                    Thread.Sleep(100);
+                }
+                recorder.Enabled = false;
+            }
+
+            public void Shutdown()
+            {
+            }
+        }
+    }
+}
