@@ -111,9 +111,10 @@ namespace Ion.Services.ThirdParties.Tests
                         }
                     }
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is InvalidDataException)
                 {
-                    // A folder or file came or went during the search, or the service is signing.
+                    // A folder or file came or went during the search, or the segment is still being
+                    // written or signed.
                 }
             }
             Assert.True(report.IsSignatureValid);
