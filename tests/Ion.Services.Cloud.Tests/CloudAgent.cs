@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Ion.Agent;
 using Ion.Framework;
@@ -38,7 +39,7 @@ namespace Ion.Services.Cloud.Tests
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(ProductionDirectory);
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
-                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" /><service.providers>" +
+                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Warn\" /></system.diagnostics><networking apply=\"false\" /><service.providers>" +
                 "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
                 "<service.provider name=\"CloudServicesProviders\" type=\"Ion.Services.Cloud.ServiceProvider, Ion.Services.Cloud\" />" +
                 "</service.providers></configuration>");
@@ -99,6 +100,7 @@ namespace Ion.Services.Cloud.Tests
     {
         private readonly ManualResetEvent m_Started = new ManualResetEvent(false);
         private readonly ManualResetEvent m_RebootTriggered = new ManualResetEvent(false);
+        private readonly StringWriter m_Console = new StringWriter();
         private Thread m_Launch;
         private bool m_Shutdown;
 
@@ -109,6 +111,8 @@ namespace Ion.Services.Cloud.Tests
         /// </summary>
         public bool Start()
         {
+            // The agent logs to the console: kept to tell why a connection failed.
+            Console.SetOut(TextWriter.Synchronized(m_Console));
             IProductManager products = ProductManager.GetInstance();
             products.GetFeature(FeatureNameIds.ProviderCloudServices).Enable = true;
             products.GetFeature(FeatureNameIds.BranoZo).Enable = true;
@@ -132,6 +136,15 @@ namespace Ion.Services.Cloud.Tests
         public string ConnectionStatus => BranoZo.CurrentConnectionStatus;
 
         public string DeviceId => BranoZo.DeviceId;
+
+        public string LastLogLines
+        {
+            get
+            {
+                string[] lines = m_Console.ToString().Split('\n').Where(line => line.Length > 2 && line[2] == ':').ToArray();
+                return string.Join("\n", lines.Skip(Math.Max(0, lines.Length - 6)));
+            }
+        }
 
         /// <summary>
         /// Points the registration at the test's provisioning endpoint, as the web page does.

@@ -49,7 +49,7 @@ namespace Ion.Services.Cloud.Tests
                 {
                     Thread.Sleep(200);
                 }
-                Assert.Equal("Connected", m_Agent.Run.ConnectionStatus);
+                Assert.True(m_Agent.Run.ConnectionStatus == "Connected", "BranoZoService did not connect; the agent logged:\n" + m_Agent.Run.LastLogLines);
                 Assert.Equal(CloudServers.DeviceId, m_Agent.Run.DeviceId);
                 s_Servers = servers;
             }

@@ -72,6 +72,11 @@ namespace Ion.Framework.Helpers
             // Each builder appends to the same list the caller passed in.
             lock (s_LockObject)
             {
+                // The default builder, as GetArchiveTimeRange registers it.
+                if (s_ClipVideoTimeRangeBuilders.Count == 0)
+                {
+                    s_ClipVideoTimeRangeBuilders.Add(new ClipVideoTimeRangeBuilder());
+                }
                 s_ClipVideoTimeRangeBuilders.ForEach(x =>
                 {
                     // A boardId above zero limits the call to builders that implement

@@ -6,9 +6,11 @@
  * (IonRecorderTriggerFileClose), the recorder writes the clip of the time it ran: the frames its
  * encoder gave meanwhile (30 per second, a key frame each second, see ionstub_h264_access_unit in
  * videoinput.c), as an ASF file (header with file properties, one 1280x720 H.264 video stream,
- * an encryption object telling it is not encrypted and the recording session and wearer; a data
- * object of 4096-byte packets, each frame one media object of stream 1 split over payloads; a
- * simple index giving the key frame packet of each second) to
+ * the binary stream of the alarm events with the alarm definitions and initial alarm state
+ * objects, an encryption object telling it is not encrypted and the recording session and
+ * wearer; a data object of 4096-byte packets, the first holding the alarm events payload of
+ * stream 2 alone (no alarms: the stand-in records none), then each frame one media object of
+ * stream 1 split over payloads; a simple index giving the key frame packet of each second) to
  *   <storage path>/<device serial>/videoinput_<input>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
  * (UTC) and reports it as the device does, with the System/RecorderClipUpdated event (action
  * "updated", creation time, duration in ticks). The converter writes the H.264 frames it is sent
@@ -99,6 +101,8 @@ typedef struct
 
 static void put(Buffer *b, const void *bytes, size_t n)
 {
+    if (n == 0)
+        return;
     if (b->size + n > b->capacity)
     {
         size_t capacity = b->capacity * 2 + n + 256;
@@ -137,6 +141,10 @@ GUID(extended_content, 0xD2D0A440, 0xE307, 0x11D2, 0x97, 0xF0, 0x00, 0xA0, 0xC9,
 GUID(video_media, 0xBC19EFC0, 0x5B4D, 0x11CF, 0xA8, 0xFD, 0x00, 0x80, 0x5F, 0x5C, 0x44, 0x2B)
 GUID(encryption, 0x18890C99, 0xD83E, 0x4352, 0x8C, 0xF9, 0xAC, 0xB1, 0x65, 0xCA, 0x63, 0x9D)
 GUID(no_error_correction, 0x20FB5700, 0x5B55, 0x11CF, 0xA8, 0xFD, 0x00, 0x80, 0x5F, 0x5C, 0x44, 0x2B)
+GUID(binary_media, 0x3AFB65E2, 0x47EF, 0x40F2, 0xAC, 0x2C, 0x70, 0xA9, 0x0D, 0x71, 0xD3, 0x43)
+GUID(alarm_subtype, 0x108E09AF, 0xDF50, 0x4D35, 0xA0, 0x07, 0x87, 0xBB, 0x9A, 0xC3, 0x2F, 0xAD)
+GUID(alarm_definitions, 0xFFEBD357, 0x005B, 0x4E1D, 0xBA, 0x1D, 0xEE, 0x4F, 0x70, 0xD3, 0xC3, 0xE3)
+GUID(alarm_initial_state, 0x26075665, 0xECF7, 0x4DA0, 0x8A, 0xF8, 0x73, 0x69, 0xF4, 0x45, 0xD0, 0xF0)
 
 /* An object: GUID, size (24-byte object header included), body. */
 static void put_object(Buffer *b, void (*guid)(Buffer *), const Buffer *body)
@@ -204,9 +212,9 @@ static void flush_packet(Packetizer *p)
     p->count++;
 }
 
-/* Adds a frame of stream 1 as media object number, split over payloads. Returns the packet that
- * holds its first payload. */
-static uint32_t put_frame(Packetizer *p, uint8_t number, const uint8_t *frame, uint32_t size, uint32_t timeMs, int key)
+/* Adds a media object of a stream (1 video, 2 alarm events) as object number, split over
+ * payloads. Returns the packet that holds its first payload. */
+static uint32_t put_frame(Packetizer *p, uint8_t stream, uint8_t number, const uint8_t *frame, uint32_t size, uint32_t timeMs, int key)
 {
     uint32_t offset = 0, first = p->count;
     while (offset < size)
@@ -222,7 +230,7 @@ static uint32_t put_frame(Packetizer *p, uint8_t number, const uint8_t *frame, u
             first = p->count;
         if (p->payloads == 0)
             p->sendTime = timeMs;
-        put_u8(&p->body, (uint8_t)(key ? 0x81 : 0x01));
+        put_u8(&p->body, (uint8_t)(key ? 0x80 | stream : stream));
         put_u8(&p->body, number);
         put_u32(&p->body, offset);
         put_u8(&p->body, 8);
@@ -238,13 +246,13 @@ static uint32_t put_frame(Packetizer *p, uint8_t number, const uint8_t *frame, u
 
 static int write_clip(const char *path, const RecorderInput *in, int64_t startUs, int64_t endUs)
 {
-    Buffer fileProps = { 0 }, video = { 0 }, content = { 0 }, encryption = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
+    Buffer fileProps = { 0 }, video = { 0 }, events = { 0 }, alarms = { 0 }, initial = { 0 }, content = { 0 }, encryption = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
     uint8_t fileId[16];
     uint64_t duration = (uint64_t)(endUs - startUs) * 10;
     uint16_t descriptors = (uint16_t)((in->hasSession ? 1 : 0) + (in->wearer[0] != '\0' ? 1 : 0));
     uint32_t frames = (uint32_t)((endUs - startUs) * FRAME_RATE / 1000000), i, entries = (uint32_t)((duration + 9999999) / 10000000), entry;
     uint32_t keyPacket = 0, keyCount = 0, maxCount = 0, *keyPackets, *keyCounts;
-    uint8_t frame[8192];
+    uint8_t frame[8192], alarmEvents[4] = { 1, 0, 0, 0 };    /* UInt16 1 (version), UInt16 0 events */
     Packetizer packets = { { 0 } };
     FILE *f;
     int ok;
@@ -256,11 +264,15 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     keyCounts = calloc(entries, sizeof(uint32_t));
     if (keyPackets == NULL || keyCounts == NULL)
         entries = 0;
+    /* the first packet: the alarm events payload of stream 2, alone; media objects are numbered
+     * in the order they are written (the events object 0, then the frames) */
+    put_frame(&packets, 2, 0, alarmEvents, sizeof(alarmEvents), 0, 0);
+    flush_packet(&packets);
     for (i = 0, entry = 0; i < frames; i++)
     {
         uint32_t timeMs = (uint32_t)((uint64_t)i * 1000 / FRAME_RATE), first;
         size_t size = ionstub_h264_access_unit(i, FRAME_RATE, frame, sizeof(frame));
-        first = put_frame(&packets, (uint8_t)i, frame, (uint32_t)size, timeMs, i % FRAME_RATE == 0);
+        first = put_frame(&packets, 1, (uint8_t)(i + 1), frame, (uint32_t)size, timeMs, i % FRAME_RATE == 0);
         if (i % FRAME_RATE == 0)
         {
             keyPacket = first;
@@ -317,6 +329,28 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     put_u32(&video, 0);
     put_u32(&video, 0);
 
+    /* the alarm events stream: binary media of the alarm subtype (type-specific data: major
+     * type, left zero, subtype, fixed-size samples, temporal compression, sample size, format
+     * type, left zero, and no format data) */
+    put_binary_media(&events);
+    put_no_error_correction(&events);
+    put_u64(&events, 0);                                                      /* time offset */
+    put_u32(&events, 64);                                                     /* type-specific length */
+    put_u32(&events, 0);                                                      /* error correction length */
+    put_u16(&events, 2);                                                      /* stream number 2 */
+    put_u32(&events, 0);                                                      /* reserved */
+    put_u64(&events, 0);                                                      /* major type */
+    put_u64(&events, 0);
+    put_alarm_subtype(&events);
+    put_u32(&events, 0);                                                      /* fixed-size samples */
+    put_u32(&events, 0);                                                      /* temporal compression */
+    put_u32(&events, 0);                                                      /* sample size */
+    put_u64(&events, 0);                                                      /* format type */
+    put_u64(&events, 0);
+    put_u32(&events, 0);                                                      /* format data size */
+    /* the alarm initial state: no alarm active (mask 0, no sources); no alarm definitions */
+    put_u16(&initial, 0);
+
     put_u16(&content, descriptors);
     if (in->hasSession)
         put_descriptor(&content, "RecordingSessionId", in->session, 16);
@@ -325,11 +359,14 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
 
     /* the encryption object: scheme 0, the clip is not encrypted (no key is set here) */
     put_u32(&encryption, 0);
-    put_u32(&headerBody, descriptors > 0 ? 4 : 3);
+    put_u32(&headerBody, descriptors > 0 ? 7 : 6);
     put_u8(&headerBody, 1);
     put_u8(&headerBody, 2);
     put_object(&headerBody, put_file_properties, &fileProps);
     put_object(&headerBody, put_stream_properties, &video);
+    put_object(&headerBody, put_stream_properties, &events);
+    put_object(&headerBody, put_alarm_definitions, &alarms);
+    put_object(&headerBody, put_alarm_initial_state, &initial);
     put_object(&headerBody, put_encryption, &encryption);
     if (descriptors > 0)
         put_object(&headerBody, put_extended_content, &content);
@@ -370,6 +407,8 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
         ok = (fclose(f) == 0) && ok;
     free(fileProps.data);
     free(video.data);
+    free(events.data);
+    free(initial.data);
     free(content.data);
     free(encryption.data);
     free(headerBody.data);

@@ -2,7 +2,8 @@
  * Stand-in for the network interface queries of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll",
  * 009 Helpers/LinuxHelper.cs, used by 026 IonNetInterfaceLinux and IonNetInterfaceLinuxSystemd):
  * the state and the counters of a network interface of this machine, read from getifaddrs and
- * /sys/class/net/<dev>.
+ * /sys/class/net/<dev>. The setting ION_STUB_NIC_<dev> (for example ION_STUB_NIC_eth0=lo) names the
+ * interface of this machine that stands for the device's <dev>; without it, the one of that name.
  */
 #define _GNU_SOURCE
 #include <arpa/inet.h>
@@ -10,8 +11,18 @@
 #include <net/if.h>
 #include <netinet/in.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 #include "ionstub.h"
+
+static const char *own_interface(const char *deviceName)
+{
+    char setting[64];
+    const char *own;
+    snprintf(setting, sizeof(setting), "ION_STUB_NIC_%s", deviceName);
+    own = getenv(setting);
+    return own != NULL && own[0] != '\0' ? own : deviceName;
+}
 
 /* void IonGetNicInfo(string deviceName, out IntPtr valueList): enabled, connected, IPv4 address,
  * netmask (by position), or no list when the interface does not exist. */
@@ -25,6 +36,7 @@ ION_EXPORT void IonGetNicInfo(const char *deviceName, void **valueList)
     *valueList = NULL;
     if (deviceName == NULL || getifaddrs(&list) != 0)
         return;
+    deviceName = own_interface(deviceName);
     for (it = list; it != NULL; it = it->ifa_next)
     {
         if (strcmp(it->ifa_name, deviceName) != 0)
@@ -54,7 +66,7 @@ static int64_t read_counter(const char *deviceName, const char *name)
     char path[256];
     long long value = 0;
     FILE *f;
-    snprintf(path, sizeof(path), "/sys/class/net/%s/%s", deviceName, name);
+    snprintf(path, sizeof(path), "/sys/class/net/%s/%s", own_interface(deviceName), name);
     f = fopen(path, "r");
     if (f == NULL)
         return 0;
