@@ -9,6 +9,9 @@ using Mono.Security.X509;
 using Mono.Security.X509.Extensions;
 using Xunit;
 
+// One test at a time: Mono keeps the keys of the certificates it loads in one per-user store.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Ion.Common.Tests
 {
     public class UserCertificateTests : IDisposable
