@@ -14,7 +14,9 @@ dir="${ION_TEST_MQTT_CERTS:-/tmp/ion-test-mqtt}"
 mkdir -p "$dir"
 cd "$dir"
 
-openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=Ion test CA" -keyout ca.key -out ca.crt 2>/dev/null
+# Each run's CA has a name of its own: cert-sync files a CA under its name's hash, and replacing an
+# earlier run's CA of the same name leaves Mono's store without either.
+openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj "/CN=Ion test CA $(date +%s%N)" -keyout ca.key -out ca.crt 2>/dev/null
 openssl req -newkey rsa:2048 -nodes -subj "/CN=127.0.0.1" -keyout server.key -out server.csr 2>/dev/null
 printf "subjectAltName=IP:127.0.0.1,DNS:localhost\n" > server.ext
 openssl x509 -req -days 30 -in server.csr -CA ca.crt -CAkey ca.key -CAcreateserial -extfile server.ext -out server.crt 2>/dev/null
