@@ -4,6 +4,15 @@ using System.Diagnostics;
 
 namespace Ion.OpenPlatform.Solution
 {
+    /// <summary>
+    /// Handler for a change to one organization, identified only by its id.
+    /// </summary>
+    public delegate void OrganizationChanged(string organizationId);
+    /// <summary>
+    /// Handler for one log entry; the id arguments name the organization, device and video source
+    /// the message concerns.
+    /// </summary>
+    public delegate void LogMessage(TraceLevel traceLevel, string organizationId, string cloudDeviceId, string videoSourceId, string message, DateTime timestamp);
     public delegate void DeviceUpdated(string organizationId, string cloudDeviceId);
     public delegate void DeviceListChanged(string organizationId, string addedCloudDeviceId, string removedCloudDeviceId);
     /// <summary>

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using System.Windows;
 using System.Xml.Linq;
@@ -436,11 +437,7 @@ namespace VelmeRio
         /// </summary>
         public void SetConfiguration(string parameters)
         {
-            var values = parameters.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                                   .Select(name => name.Trim())
-                                   .Where(name => ShellConfiguration[name] != null)
-                                   .Select(name => new KeyValuePair<string, string>(name, ShellConfiguration[name]))
-                                   .ToList();
+            var values = ((IonApiConfiguration)ShellConfiguration).ValuesOf(parameters);
             if (values.Count == 0)
             {
                 return;
@@ -773,7 +770,7 @@ namespace VelmeRio
         {
             return new IonApiClient
             {
-                DeviceAddress = "127.0.0.1",
+                DeviceAddress = IPAddress.Loopback,
                 DevicePort = GetServerPort(),
                 Protocol = IonApiProtocol.Http,
                 Username = ShellUsername,

@@ -10,8 +10,8 @@ using System.Xml.Linq;
 namespace IonApi
 {
     /// <summary>
-    /// Client of a device's ION HTTP API: GET or POST /services/&lt;service&gt;.ion?sel=&lt;action&gt;,
-    /// answered by &lt;ionrsp stat='ok|fail'&gt;&lt;service.ion&gt;&lt;action&gt;...&lt;/action&gt;&lt;/service.ion&gt;&lt;/ionrsp&gt;.
+    /// Client of a device's ION HTTP API: GET or POST /services/&lt;service&gt;.ion?action=&lt;action&gt;
+    /// (the web server reads a request's body only for an action), answered by &lt;ionrsp stat='ok|fail'&gt;&lt;service.ion&gt;&lt;action&gt;...&lt;/action&gt;&lt;/service.ion&gt;&lt;/ionrsp&gt;.
     /// Credentials go through <see cref="NetworkCredential"/>, which answers the device's Digest
     /// (or Basic) challenge.
     /// </summary>
@@ -24,6 +24,12 @@ namespace IonApi
         private HttpWebRequest m_EventsRequest;
         private volatile bool m_EventsCancelled;
 
+        /// <summary>
+        /// The parameters read by <see cref="ParamList(string, int)"/> and sent by
+        /// <see cref="SetParams(string, int)"/>, reached through the indexer.
+        /// </summary>
+        private readonly IonApiConfiguration m_Configuration = new IonApiConfiguration();
+
         #endregion
 
         #region Properties
@@ -31,7 +37,7 @@ namespace IonApi
         /// <summary>
         /// Host name or address of the device; the local agent by default.
         /// </summary>
-        public string DeviceAddress { get; set; } = "127.0.0.1";
+        public IPAddress DeviceAddress { get; set; } = IPAddress.Loopback;
 
         public int DevicePort { get; set; } = 80;
 
@@ -51,7 +57,17 @@ namespace IonApi
         /// </summary>
         public bool IsClientReady
         {
-            get { return !string.IsNullOrEmpty(DeviceAddress) && DevicePort > 0; }
+            get { return DeviceAddress != null && DevicePort > 0; }
+        }
+
+        /// <summary>
+        /// The value of a parameter as the last <see cref="ParamList(string, int)"/> read it, or
+        /// as set here for the next <see cref="SetParams(string, int)"/>; null when not held.
+        /// </summary>
+        public string this[string name]
+        {
+            get { return m_Configuration[name]; }
+            set { m_Configuration[name] = value; }
         }
 
         #endregion
@@ -74,20 +90,20 @@ namespace IonApi
         #region Calls
 
         /// <summary>
-        /// GET /services/&lt;service&gt;.ion?sel=&lt;action&gt;&amp;&lt;query&gt;. On Completed,
+        /// GET /services/&lt;service&gt;.ion?action=&lt;action&gt;&amp;&lt;query&gt;. On Completed,
         /// <paramref name="response"/> is the &lt;action&gt; element of the reply.
         /// </summary>
         public IonApiCallStatus Call(string service, string action, string query, out XElement response)
         {
-            return Send(service, action, query, null, null, out response);
+            return Send(service, action, query, null, null, Timeout, out response);
         }
 
         /// <summary>
-        /// POST of <paramref name="body"/> to /services/&lt;service&gt;.ion?sel=&lt;action&gt;&amp;&lt;query&gt;.
+        /// POST of <paramref name="body"/> to /services/&lt;service&gt;.ion?action=&lt;action&gt;&amp;&lt;query&gt;.
         /// </summary>
         public IonApiCallStatus Post(string service, string action, string query, byte[] body, string contentType, out XElement response)
         {
-            return Send(service, action, query, body ?? new byte[0], contentType, out response);
+            return Send(service, action, query, body ?? new byte[0], contentType, Timeout, out response);
         }
 
         /// <summary>
@@ -96,7 +112,21 @@ namespace IonApi
         /// </summary>
         public IonApiCallStatus ParamList(string parameters, IonApiConfiguration configuration)
         {
-            IonApiCallStatus status = Call("configuration", "paramlist", "format=text&params=" + Uri.EscapeDataString(parameters), out XElement response);
+            return ParamList(parameters, configuration, Timeout);
+        }
+
+        /// <summary>
+        /// Reads the given comma-separated parameters into the client's own values (see the
+        /// indexer). <paramref name="timeoutMs"/> of 0 keeps <see cref="Timeout"/>.
+        /// </summary>
+        public IonApiCallStatus ParamList(string parameters, int timeoutMs)
+        {
+            return ParamList(parameters, m_Configuration, timeoutMs > 0 ? timeoutMs : Timeout);
+        }
+
+        private IonApiCallStatus ParamList(string parameters, IonApiConfiguration configuration, int timeoutMs)
+        {
+            IonApiCallStatus status = Send("configuration", "paramlist", "format=text&params=" + Uri.EscapeDataString(parameters), null, null, timeoutMs, out XElement response);
             if (status == IonApiCallStatus.Completed)
             {
                 configuration.MergeText(response.Value);
@@ -109,13 +139,27 @@ namespace IonApi
         /// </summary>
         public IonApiCallStatus SetParams(IEnumerable<KeyValuePair<string, string>> values)
         {
+            return SetParams(values, Timeout);
+        }
+
+        /// <summary>
+        /// Sends the client's own values (see the indexer) of the given comma-separated parameters
+        /// to the device. <paramref name="timeoutMs"/> of 0 keeps <see cref="Timeout"/>.
+        /// </summary>
+        public IonApiCallStatus SetParams(string parameters, int timeoutMs)
+        {
+            return SetParams(m_Configuration.ValuesOf(parameters), timeoutMs > 0 ? timeoutMs : Timeout);
+        }
+
+        private IonApiCallStatus SetParams(IEnumerable<KeyValuePair<string, string>> values, int timeoutMs)
+        {
             var lines = new StringBuilder();
             foreach (var value in values)
             {
                 lines.Append(value.Key).Append('=').Append(value.Value).Append('\n');
             }
             var body = new XElement("configuration.ion", new XElement("setparams", lines.ToString()));
-            return Post("configuration", "setparams", "format=text", Encoding.UTF8.GetBytes(body.ToString(SaveOptions.DisableFormatting)), "text/xml", out XElement response);
+            return Send("configuration", "setparams", "format=text", Encoding.UTF8.GetBytes(body.ToString(SaveOptions.DisableFormatting)), "text/xml", timeoutMs, out XElement response);
         }
 
         /// <summary>
@@ -165,25 +209,137 @@ namespace IonApi
 
         #endregion
 
+        #region Open platform (openplatform.ion)
+
+        /// <summary>
+        /// The registered organizations, or only the one of <paramref name="organizationId"/>
+        /// when given: &lt;organization&gt; elements.
+        /// </summary>
+        public IonApiResult OrganizationsInfo(string organizationId)
+        {
+            return Execute("openplatform", "organizationsinfo", Arguments("organizationid", organizationId), null);
+        }
+
+        /// <summary>
+        /// The devices of an organization, or only <paramref name="deviceId"/> when given:
+        /// &lt;device&gt; elements, with their &lt;videosources&gt; when asked for.
+        /// </summary>
+        public IonApiResult DevicesInfo(string organizationId, string deviceId, bool includeVideoSources)
+        {
+            return Execute("openplatform", "devicesinfo",
+                Arguments("organizationid", organizationId, "deviceid", deviceId, "includevideosources", includeVideoSources ? "true" : "false"), null);
+        }
+
+        /// <summary>
+        /// Activates a device; the reply holds its &lt;activationinfo&gt;.
+        /// </summary>
+        public IonApiResult ActivateDevice(string organizationId, string deviceId)
+        {
+            return Execute("openplatform", "activatedevice", Arguments("organizationid", organizationId, "deviceid", deviceId), null);
+        }
+
+        /// <summary>
+        /// Deactivates a device; the reply holds its &lt;activationinfo&gt;.
+        /// </summary>
+        public IonApiResult DeactivateDevice(string organizationId, string deviceId)
+        {
+            return Execute("openplatform", "deactivatedevice", Arguments("organizationid", organizationId, "deviceid", deviceId), null);
+        }
+
+        /// <summary>
+        /// The &lt;activationinfo&gt; of a device.
+        /// </summary>
+        public IonApiResult DeviceActivationInfo(string organizationId, string deviceId)
+        {
+            return Execute("openplatform", "deviceactivationinfo", Arguments("organizationid", organizationId, "deviceid", deviceId), null);
+        }
+
+        /// <summary>
+        /// Registers the organization of a security key; the reply holds its
+        /// &lt;organizationid&gt;.
+        /// </summary>
+        public IonApiResult AddSecurityKey(string securityKey)
+        {
+            return Execute("openplatform", "addsecuritykey", null,
+                new XElement("openplatform.ion", new XElement("securitykey", securityKey)));
+        }
+
+        /// <summary>
+        /// Removes an organization, found by its security key or its id.
+        /// </summary>
+        public IonApiResult RemoveSecurityKey(string securityKey, string organizationId)
+        {
+            var body = new XElement("openplatform.ion");
+            if (securityKey != null)
+            {
+                body.Add(new XElement("securitykey", securityKey));
+            }
+            if (organizationId != null)
+            {
+                body.Add(new XElement("organizationid", organizationId));
+            }
+            return Execute("openplatform", "removesecuritykey", null, body);
+        }
+
+        /// <summary>
+        /// A call whose reply is kept whole: GET, or POST of an XML <paramref name="body"/>.
+        /// </summary>
+        private IonApiResult Execute(string service, string action, string query, XElement body)
+        {
+            IonApiCallStatus status = body == null
+                ? Call(service, action, query, out XElement response)
+                : Post(service, action, query, Encoding.UTF8.GetBytes(body.ToString(SaveOptions.DisableFormatting)), "text/xml", out response);
+            return IonApiResult.FromReply(status, response);
+        }
+
+        /// <summary>
+        /// The query of name/value pairs, leaving out the null values.
+        /// </summary>
+        private static string Arguments(params string[] namesAndValues)
+        {
+            var query = new StringBuilder();
+            for (int i = 0; i + 1 < namesAndValues.Length; i += 2)
+            {
+                if (namesAndValues[i + 1] != null)
+                {
+                    query.Append(query.Length > 0 ? "&" : string.Empty)
+                         .Append(namesAndValues[i]).Append('=').Append(Uri.EscapeDataString(namesAndValues[i + 1]));
+                }
+            }
+            return query.ToString();
+        }
+
+        #endregion
+
         #region Events connection
 
         /// <summary>
-        /// Opens a persistent events connection (system.ion?sel=events) subscribed to the given
+        /// Opens a persistent events connection (system.ion events) subscribed to the given
         /// topics from every source, and returns at once. Events arrive through
         /// <see cref="EventsReceived"/> until the connection ends.
         /// </summary>
         public void Events(IList<string> topics)
         {
-            var query = new StringBuilder("heartbeat=30");
-            for (int i = 0; i < topics.Count; i++)
+            Events(topics.Select(topic => topic + ":*").ToList(), 30, Timeout);
+        }
+
+        /// <summary>
+        /// Opens a persistent events connection with one subscription ("event:source", or
+        /// "event:source:board") each, a heartbeat every <paramref name="heartbeat"/> seconds and
+        /// <paramref name="timeoutMs"/> to open it, and returns at once.
+        /// </summary>
+        public void Events(IList<string> subscriptions, int heartbeat, int timeoutMs)
+        {
+            var query = new StringBuilder("heartbeat=" + heartbeat);
+            for (int i = 0; i < subscriptions.Count; i++)
             {
-                query.AppendFormat("&subs{0}={1}", i + 1, Uri.EscapeDataString(topics[i] + ":*:on"));
+                query.AppendFormat("&subs{0}={1}", i + 1, Uri.EscapeDataString(subscriptions[i] + ":on"));
             }
 
             lock (m_EventsLock)
             {
                 m_EventsCancelled = false;
-                m_EventsThread = new Thread(() => ReadEvents(query.ToString()))
+                m_EventsThread = new Thread(() => ReadEvents(query.ToString(), heartbeat, timeoutMs))
                 {
                     IsBackground = true,
                     Name = "IonApi events"
@@ -205,14 +361,14 @@ namespace IonApi
             }
         }
 
-        private void ReadEvents(string query)
+        private void ReadEvents(string query, int heartbeat, int timeoutMs)
         {
             IonApiCallStatus status;
             try
             {
-                HttpWebRequest request = CreateRequest("system", "events", query, Timeout);
-                // The heartbeat is 30 s, so a silent minute means the connection is gone.
-                request.ReadWriteTimeout = 60000;
+                HttpWebRequest request = CreateRequest("system", "events", query, timeoutMs);
+                // Two heartbeats without a word mean the connection is gone.
+                request.ReadWriteTimeout = heartbeat * 2000;
                 lock (m_EventsLock)
                 {
                     if (m_EventsCancelled)
@@ -312,12 +468,12 @@ namespace IonApi
 
         #region Helpers
 
-        private IonApiCallStatus Send(string service, string action, string query, byte[] body, string contentType, out XElement response)
+        private IonApiCallStatus Send(string service, string action, string query, byte[] body, string contentType, int timeoutMs, out XElement response)
         {
             response = null;
             try
             {
-                HttpWebRequest request = CreateRequest(service, action, query, Timeout);
+                HttpWebRequest request = CreateRequest(service, action, query, timeoutMs);
                 if (body != null)
                 {
                     request.Method = "POST";
@@ -349,10 +505,10 @@ namespace IonApi
 
         private HttpWebRequest CreateRequest(string service, string action, string query, int timeoutMs)
         {
-            var uri = new UriBuilder(Protocol == IonApiProtocol.Https ? "https" : "http", DeviceAddress, DevicePort,
+            var uri = new UriBuilder(Protocol == IonApiProtocol.Https ? "https" : "http", DeviceAddress.ToString(), DevicePort,
                                      "/services/" + service + ".ion")
             {
-                Query = "sel=" + action + (string.IsNullOrEmpty(query) ? string.Empty : "&" + query)
+                Query = "action=" + action + (string.IsNullOrEmpty(query) ? string.Empty : "&" + query)
             }.Uri;
 
             var request = (HttpWebRequest)WebRequest.Create(uri);
@@ -361,8 +517,9 @@ namespace IonApi
             request.KeepAlive = false;
             if (!string.IsNullOrEmpty(Username))
             {
+                // Answered after the device's challenge: no PreAuthenticate, with which Mono sends
+                // Basic first and then leaves the Digest challenge unanswered.
                 request.Credentials = new NetworkCredential(Username, Password ?? string.Empty);
-                request.PreAuthenticate = true;
             }
             return request;
         }

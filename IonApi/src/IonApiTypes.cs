@@ -113,6 +113,19 @@ namespace IonApi
                 }
             }
         }
+
+        /// <summary>
+        /// The names and values held of the given comma-separated parameters, in their order;
+        /// names not held are left out.
+        /// </summary>
+        public List<KeyValuePair<string, string>> ValuesOf(string parameters)
+        {
+            return parameters.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                             .Select(name => name.Trim())
+                             .Where(name => this[name] != null)
+                             .Select(name => new KeyValuePair<string, string>(name, this[name]))
+                             .ToList();
+        }
     }
 
     /// <summary>
@@ -136,6 +149,14 @@ namespace IonApi
         public XElement Element { get; set; }
 
         /// <summary>
+        /// The content of the &lt;event&gt; element as XML text, such as &lt;device&gt;...&lt;/device&gt;.
+        /// </summary>
+        public string InnerXml
+        {
+            get { return Element == null ? null : string.Concat(Element.Nodes()); }
+        }
+
+        /// <summary>
         /// Builds an event from an &lt;event source='' type=''&gt; element.
         /// </summary>
         public static IonApiEvent FromElement(XElement element)
@@ -146,6 +167,69 @@ namespace IonApi
                 Source = (string)element.Attribute("source"),
                 Element = element
             };
+        }
+    }
+
+    /// <summary>
+    /// Whether the device carried a call out: stat="ok" or stat="fail" of its reply.
+    /// </summary>
+    public enum IonResponseState
+    {
+        Success,
+        Fail
+    }
+
+    /// <summary>
+    /// The state of a reply and, for a refused call, the code of its &lt;err&gt;.
+    /// </summary>
+    public class IonApiResponseState
+    {
+        public IonResponseState ResponseState { get; set; }
+
+        public int ErrorCode { get; set; }
+    }
+
+    /// <summary>
+    /// The data of a completed call.
+    /// </summary>
+    public class IonApiResultArgs
+    {
+        /// <summary>
+        /// The &lt;action&gt; element of the reply, holding what the call returned.
+        /// </summary>
+        public XElement XmlDataPayload { get; set; }
+    }
+
+    /// <summary>
+    /// Outcome of a call whose reply the caller reads: its status, the state the device gave
+    /// (null when no reply came) and its data (empty unless completed).
+    /// </summary>
+    public class IonApiResult
+    {
+        public IonApiCallStatus Status { get; set; }
+
+        public IonApiResponseState ResponseState { get; set; }
+
+        public IonApiResultArgs ResultArgs { get; set; } = new IonApiResultArgs();
+
+        /// <summary>
+        /// Builds the result of a call from its status and the element the client parsed: the
+        /// &lt;action&gt; element when completed, the &lt;ionrsp stat="fail"&gt; root when refused.
+        /// </summary>
+        public static IonApiResult FromReply(IonApiCallStatus status, XElement response)
+        {
+            var result = new IonApiResult { Status = status };
+            if (status == IonApiCallStatus.Completed)
+            {
+                result.ResponseState = new IonApiResponseState { ResponseState = IonResponseState.Success };
+                result.ResultArgs.XmlDataPayload = response;
+            }
+            else if (response != null)
+            {
+                int.TryParse((string)response.Element("err")?.Attribute("code"), out int code);
+                result.ResponseState = new IonApiResponseState { ResponseState = IonResponseState.Fail, ErrorCode = code };
+            }
+            return result;
         }
     }
 
