@@ -35,7 +35,7 @@ namespace IonApi
         #region Properties
 
         /// <summary>
-        /// Host name or address of the device; the local agent by default.
+        /// Address of the device; the local agent by default.
         /// </summary>
         public IPAddress DeviceAddress { get; set; } = IPAddress.Loopback;
 
