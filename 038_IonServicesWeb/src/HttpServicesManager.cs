@@ -76,12 +76,18 @@ namespace Ion.Services.Web
           httpService.ProcessEventRegistration(true);
 
           // The event topics the service lists in code (IEventSubscribers) reach it through the
-          // event manager, as those of the registered services do.
+          // event manager, as those of the registered services do; a handler also marked with
+          // [EventSubscriber] for the topic is registered by the service itself (Register(this)).
           IEventSubscribers eventSubscribers = httpService as IEventSubscribers;
           IEnumerator<EventSubscriberAttribute> subscribers = eventSubscribers != null ? eventSubscribers.GetEventSubscribers() : null;
           while (subscribers != null && subscribers.MoveNext())
           {
-            EventManager.GetInstance().Register(httpService, subscribers.Current);
+            EventSubscriberAttribute listed = subscribers.Current;
+            EventSubscriberAttribute[] marks = (EventSubscriberAttribute[])listed.Method.GetCustomAttributes(typeof(EventSubscriberAttribute), true);
+            if (!Array.Exists(marks, mark => string.Equals(mark.Topic, listed.Topic, StringComparison.OrdinalIgnoreCase)))
+            {
+              EventManager.GetInstance().Register(httpService, listed);
+            }
           }
         }
         if (registerForStatistics)

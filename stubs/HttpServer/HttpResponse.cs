@@ -215,22 +215,11 @@ namespace HttpServer
             }
         }
 
-        public void SendMultipart(string header, string payload, string footer)
+        public void SendMultipart(string header, string payloadPath, string footer)
         {
-            lock (m_Lock)
+            using (FileStream file = new FileStream(payloadPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                byte[] headerBytes = Encoding.GetBytes(header ?? string.Empty);
-                byte[] payloadBytes = Encoding.GetBytes(payload ?? string.Empty);
-                byte[] footerBytes = Encoding.GetBytes(footer ?? string.Empty);
-                if (!m_HeadersSent && ContentLength < 0 && !Chunked)
-                {
-                    ContentLength = headerBytes.Length + payloadBytes.Length + footerBytes.Length;
-                }
-                SendHeaders();
-                WriteBody(headerBytes, 0, headerBytes.Length);
-                WriteBody(payloadBytes, 0, payloadBytes.Length);
-                WriteBody(footerBytes, 0, footerBytes.Length);
-                End();
+                SendMultipart(header, file, footer);
             }
         }
 

@@ -169,6 +169,16 @@ namespace Ion.Services.Web.Tests
         }
 
         /// <summary>
+        /// Publishes the event the command console's 'event system=memory:value' raises.
+        /// </summary>
+        public void PublishLowMemory(int value)
+        {
+            EventManagerArgs args = new EventManagerArgs("system");
+            args["value"] = value;
+            EventManager.GetInstance().Fire("System", "System/OnLowMemory", args);
+        }
+
+        /// <summary>
         /// Moves the web service's FTP server to the port and puts a file in the folder it serves.
         /// </summary>
         public void StartFtp(int port, string fileName)
@@ -246,25 +256,9 @@ namespace Ion.Services.Web.Tests
         [Fact]
         public void WebSocketOnTheSystemServiceReceivesAnEventTheAgentPublishes()
         {
-            const string target = "/services/system.ion?sel=events&subs1=cleanstorage:*=on";
             using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
             {
-                NetworkStream stream = client.GetStream();
-                string upgrade = "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nUpgrade: websocket\r\nConnection: Upgrade\r\n" +
-                    "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n";
-                string refused = Exchange(stream, upgrade + "\r\n");
-                Assert.StartsWith("HTTP/1.1 401", refused);
-
-                byte[] request = Encoding.ASCII.GetBytes(upgrade + "Authorization: " +
-                    Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
-                stream.Write(request, 0, request.Length);
-                string head = ReadHead(stream);
-                Assert.StartsWith("HTTP/1.1 101", head);
-                Assert.Contains("Sec-WebSocket-Accept: s3pPLMBiTxaQ9kYGzzhZRbK+xOo=", head);
-
-                // The service starts sending the events it is asked for on the client's first message.
-                WriteTextFrame(stream, "events");
-                client.ReceiveTimeout = 1000;
+                NetworkStream stream = OpenEvents(client, "cleanstorage:*=on");
                 DateTime end = DateTime.UtcNow.AddSeconds(30);
                 string received = string.Empty;
                 while (DateTime.UtcNow < end && !received.Contains("type='cleanstorage'"))
@@ -283,6 +277,54 @@ namespace Ion.Services.Web.Tests
                 Assert.Contains("<ionrsp stat='ok'", received);
                 Assert.Contains("<cleanstorage drive='D1' success='True'>", received);
             }
+        }
+
+        [Fact]
+        public void SubscribedConfigurationChangeArrivesOnce()
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = OpenEvents(client, "configurationchange:*=on");
+                Assert.Contains("<setparams>", Ask("POST", "/services/configuration.ion?action=setparams", "admin", "admin",
+                    "<ionreq><setparams><component name=\"system\"><attributes><attribute name=\"streamingmtu\">1300</attribute></attributes></component></setparams></ionreq>"));
+
+                // The change goes out a second after it is set; a second copy would follow within milliseconds.
+                string received = string.Empty;
+                DateTime end = DateTime.UtcNow.AddSeconds(20);
+                while (DateTime.UtcNow < end)
+                {
+                    try
+                    {
+                        received += ReadTextFrame(stream);
+                    }
+                    catch (IOException)
+                    {
+                    }
+                    if (received.Contains("<param>system.streamingmtu</param>") && end > DateTime.UtcNow.AddSeconds(3))
+                    {
+                        end = DateTime.UtcNow.AddSeconds(3);
+                    }
+                }
+
+                Assert.Single(Regex.Matches(received, "<param>system.streamingmtu</param>"));
+            }
+        }
+
+        [Fact]
+        public void QueryEventsSendsTheRecordedEvents()
+        {
+            // The shipped topic filters record System/OnLowMemory; the recorder stores it from its own thread.
+            m_Agent.Run.PublishLowMemory(7);
+            string answer = string.Empty;
+            DateTime end = DateTime.UtcNow.AddSeconds(20);
+            while (DateTime.UtcNow < end && !answer.Contains("topic=\"System/OnLowMemory\""))
+            {
+                Thread.Sleep(200);
+                answer = GetAsUser("/services/system.ion?sel=queryevents&topic=System/OnLowMemory");
+            }
+
+            Assert.Contains("<ionrsp stat=\"ok\"", answer);
+            Assert.Contains("<argument name=\"value\">7</argument>", answer);
         }
 
         [Fact]
@@ -329,13 +371,47 @@ namespace Ion.Services.Web.Tests
         /// </summary>
         private string GetAsUser(string target)
         {
+            return Ask("GET", target, AgentFixture.UserName, AgentFixture.Password, null);
+        }
+
+        /// <summary>
+        /// Sends the request with the user's digest (and an XML body when given) and gives the response.
+        /// </summary>
+        private string Ask(string method, string target, string user, string password, string body)
+        {
+            string content = body == null ? string.Empty : "Content-Type: text/xml\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\n";
             using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
             {
                 NetworkStream stream = client.GetStream();
                 string refused = Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
-                return Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
-                    Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+                return Exchange(stream, method + " " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\n" + content + "Authorization: " +
+                    Authorization(refused, method, target, user, password) + "\r\n\r\n" + body);
             }
+        }
+
+        /// <summary>
+        /// Opens the system service's event WebSocket for the subscription as the user and sends the
+        /// client's first message, on which the service starts sending the events.
+        /// </summary>
+        private static NetworkStream OpenEvents(TcpClient client, string subscription)
+        {
+            string target = "/services/system.ion?sel=events&subs1=" + subscription;
+            NetworkStream stream = client.GetStream();
+            string upgrade = "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nUpgrade: websocket\r\nConnection: Upgrade\r\n" +
+                "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n";
+            string refused = Exchange(stream, upgrade + "\r\n");
+            Assert.StartsWith("HTTP/1.1 401", refused);
+
+            byte[] request = Encoding.ASCII.GetBytes(upgrade + "Authorization: " +
+                Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+            stream.Write(request, 0, request.Length);
+            string head = ReadHead(stream);
+            Assert.StartsWith("HTTP/1.1 101", head);
+            Assert.Contains("Sec-WebSocket-Accept: s3pPLMBiTxaQ9kYGzzhZRbK+xOo=", head);
+
+            WriteTextFrame(stream, "events");
+            client.ReceiveTimeout = 1000;
+            return stream;
         }
 
         /// <summary>

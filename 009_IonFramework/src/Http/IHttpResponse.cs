@@ -88,9 +88,9 @@ namespace Ion.Framework.Http
         void Send(string text);
 
         /// <summary>
-        /// Sends the header, the payload and the footer as the body, ending the response.
+        /// Sends the header, the content of the payload file and the footer as the body, ending the response.
         /// </summary>
-        void SendMultipart(string header, string payload, string footer);
+        void SendMultipart(string header, string payloadPath, string footer);
 
         /// <summary>
         /// Sends the header, what is left in the payload stream and the footer as the body,
