@@ -25,7 +25,7 @@ namespace Ion.Framework
         private string m_HttpServiceName = string.Empty;
         private int m_ReadAccess;
         private int m_WriteAccess;
-        private bool m_IsPublic;
+        private bool m_IsPublic = true;
         private bool m_IsCodeDefined;
         private bool m_IsExportable = true;
         private bool m_ReadOnly;
@@ -117,7 +117,7 @@ namespace Ion.Framework
         }
 
         /// <summary>
-        /// Whether the attribute is published to clients.
+        /// Whether the attribute is published to clients (listed by "component.*"); true unless set.
         /// </summary>
         public bool IsPublic
         {

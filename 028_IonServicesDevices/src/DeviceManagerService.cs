@@ -678,6 +678,18 @@ namespace Ion.Services.Devices
         }
 
         /// <summary>
+        /// A device's attribute ("device:100.name") is a property of the device of that board.
+        /// </summary>
+        protected override System.Reflection.PropertyInfo GetPropertyInfo(string propertyName, string alternatePropertyName, out object instance)
+        {
+            IDevice device = (alternatePropertyName ?? string.Empty).StartsWith("device:", StringComparison.OrdinalIgnoreCase) ? GetDevice(ServiceManager.GetBoardIdFromComponentName(alternatePropertyName)) : null;
+            if (device == null)
+                return base.GetPropertyInfo(propertyName, alternatePropertyName, out instance);
+            instance = device;
+            return device.GetType().GetProperty(propertyName);
+        }
+
+        /// <summary>
         /// Gets a list of all devices.
         /// </summary>
         /// <value>

@@ -20,13 +20,15 @@ using Xunit;
 namespace Ion.Services.Web.Tests
 {
     /// <summary>
-    /// The agent started once as the loader starts it, with SystemServicesProvider and
-    /// WebServicesProvider listed in its configuration and its web server on a free port of this
-    /// machine (-http, -http.internal for its watchdog channel), and a user added to its access control service.
+    /// The agent started once as the loader starts it, with SystemServicesProvider,
+    /// PortServicesProviders and WebServicesProvider listed in its configuration, a board layout
+    /// with two relays, its web server on a free port of this machine (-http, -http.internal for
+    /// its watchdog channel), and a user added to its access control service.
     /// </summary>
     public class AgentFixture : IDisposable
     {
         public const string UserName = "webuser1";
+        public const string PowerUserName = "webpower1";
         public const string Password = "Sunny-Day42";
         public const string PageText = "<html><body>ion web root</body></html>";
 
@@ -47,8 +49,13 @@ namespace Ion.Services.Web.Tests
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" />" +
                 "<service.providers>" +
                 "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
+                "<service.provider name=\"PortServicesProviders\" type=\"Ion.Services.Ports.ServiceProvider, Ion.Services.Ports\" />" +
                 "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
                 "</service.providers></configuration>");
+            BoardInfoString name = new BoardInfoString();
+            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"2\" /></BoardInfoConfig>");
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
@@ -61,7 +68,7 @@ namespace Ion.Services.Web.Tests
             m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
             Run = (AgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
             Assert.True(Run.Start(new[] { "-http", HttpPort.ToString(), "-http.internal", FreePort().ToString() }), "System/OnAgentStarted was not fired");
-            Assert.True(Run.AddUser(UserName, Password), "the user was not added");
+            Assert.True(Run.AddUser(UserName, Password, "User") && Run.AddUser(PowerUserName, Password, "Poweruser"), "the users were not added");
             Assert.True(WaitForListener(HttpPort), "the web server does not listen on its port");
         }
 
@@ -151,10 +158,10 @@ namespace Ion.Services.Web.Tests
         /// <summary>
         /// Adds a user through the access control service, as the security service does.
         /// </summary>
-        public bool AddUser(string name, string password)
+        public bool AddUser(string name, string password, string role)
         {
             AccessControlService accessControl = (AccessControlService)ServiceManager.GetInstance().GetService("AccessControlService");
-            return accessControl.AddUsers(new List<IAccessControlUser> { new NewUser { Name = name, Password = password, Roles = new List<string> { "User" } } });
+            return accessControl.AddUsers(new List<IAccessControlUser> { new NewUser { Name = name, Password = password, Roles = new List<string> { role } } });
         }
 
         /// <summary>
@@ -224,6 +231,26 @@ namespace Ion.Services.Web.Tests
             Assert.Contains("<err code=\"401\"", users);
             Assert.DoesNotContain("<user ", users);
             Assert.Contains("<err code=\"400\"", GetAsUser("/services/security.ion?sel=nosuchtarget"));
+        }
+
+        [Fact]
+        public void IonApiSetsARelayByItsNumberedNameAndReadsItBack()
+        {
+            // The relay stands in the registry with its board (outputrelay_1:0); clients name it without.
+            string set = GetAsUser("/services/io.ion?action=setparams", AgentFixture.PowerUserName,
+                "<ion><setparams><component name='outputrelay_1'><attributes><attribute name='state'>closed</attribute></attributes></component></setparams></ion>");
+            Assert.Contains("<attribute name='state' readonly='False'>closed</attribute>", set);
+            Assert.Contains("<attribute name='state' readonly='False'>closed</attribute>", GetAsUser("/services/io.ion?sel=paramlist&params=outputrelay_1.state", AgentFixture.PowerUserName));
+        }
+
+        [Fact]
+        public void IonApiRefusesAValueOutsideTheAttributesPossibleValues()
+        {
+            // The web server checks its authentication mode under its type name (its ToString()).
+            string set = GetAsUser("/services/system.ion?action=setparams", AgentFixture.UserName,
+                "<ion><setparams><component name='webserver'><attributes><attribute name='authenticationmode'>Basic</attribute></attributes></component></setparams></ion>");
+            Assert.Matches("<attribute name=.authenticationmode. stat=.invalid.>", set);
+            Assert.Matches(">Digest</attribute>", GetAsUser("/services/system.ion?sel=paramlist&params=webserver.authenticationmode"));
         }
 
         [Fact]
@@ -325,16 +352,19 @@ namespace Ion.Services.Web.Tests
         }
 
         /// <summary>
-        /// Answers the challenge of the target with the user's digest and gives the response.
+        /// Answers the challenge of the target with the user's digest and gives the response; a
+        /// body is posted as XML.
         /// </summary>
-        private string GetAsUser(string target)
+        private string GetAsUser(string target, string user = AgentFixture.UserName, string body = null)
         {
+            string method = body == null ? "GET" : "POST";
+            string rest = body == null ? "\r\n" : "Content-Type: text/xml\r\nContent-Length: " + Encoding.UTF8.GetByteCount(body) + "\r\n\r\n" + body;
             using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
             {
                 NetworkStream stream = client.GetStream();
-                string refused = Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n");
-                return Exchange(stream, "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
-                    Authorization(refused, "GET", target, AgentFixture.UserName, AgentFixture.Password) + "\r\n\r\n");
+                string refused = Exchange(stream, method + " " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\n" + rest);
+                return Exchange(stream, method + " " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nAuthorization: " +
+                    Authorization(refused, method, target, user, AgentFixture.Password) + "\r\n" + rest);
             }
         }
 

@@ -830,7 +830,8 @@ namespace Ion.Framework.Core
         }
 
         /// <summary>
-        /// One tree per component instance (and board) of the named component or collection: the
+        /// One tree per component instance (and board) of the named component or collection, named
+        /// as callers address it ("serialport_1:0" when the board is part of the name): the
         /// component's attributes, with its sub-components below; null when none is registered.
         /// </summary>
         public static IEnumerable<AlternatePropertyAttribute> GetAlternatePropertyAttributes(string name)
@@ -854,7 +855,7 @@ namespace Ion.Framework.Core
                 string key = InstanceNameOf(entry, top);
                 if (!components.TryGetValue(key, out component))
                 {
-                    component = NewAlternatePropertyAttribute(entry, top);
+                    component = NewAlternatePropertyAttribute(entry, key);
                     components[key] = component;
                 }
 

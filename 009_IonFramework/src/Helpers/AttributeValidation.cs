@@ -65,6 +65,10 @@ namespace Ion.Framework.Helpers
             if (value == null || string.IsNullOrEmpty(componentAttributeName))
                 return;
 
+            // A service's ToString() is its type name; its attributes stand under its component name.
+            IApiComponent component = owner as IApiComponent;
+            if (component != null && componentAttributeName.StartsWith(owner.GetType().FullName + ".", StringComparison.Ordinal))
+                componentAttributeName = component.ComponentName + componentAttributeName.Substring(owner.GetType().FullName.Length);
             PropertyDescription description = ServiceManager.GetInstance().GetPropertyDescription(componentAttributeName);
             if (description == null || description.PropertyAttribute == null)
                 return;

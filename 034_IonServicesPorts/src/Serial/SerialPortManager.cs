@@ -1048,6 +1048,9 @@ namespace Ion.Services.Ports.Serial
                 foreach (PropertyDescription p in ret)
                 {
                     ISerialPort port = p.Instance as ISerialPort;
+                    // A description from the web service carries no instance: found by its name.
+                    if (port == null)
+                        GetInstance(p.AlternateName, out port);
                     if (port != null)
                     {
                         SerialPortResetInfo rstInfo;
