@@ -589,8 +589,9 @@ namespace Ion.Framework
 		}
 
 		/// <summary>
-		/// Empties the private data store and the volatile store of the given GUID: their files and
-		/// folders are deleted, the stores themselves stay.
+		/// Deletes the files of the private data store and of the volatile store of the given GUID.
+		/// Their folders stay: the services make them at their start (media store, sysinfo, export)
+		/// and keep their own content there.
 		/// </summary>
 		public static void CleanupStore(Guid storeId)
 		{
@@ -609,10 +610,6 @@ namespace Ion.Framework
 				foreach (FileInfo file in store.GetFiles())
 				{
 					file.Delete();
-				}
-				foreach (DirectoryInfo dir in store.GetDirectories())
-				{
-					dir.Delete(true);
 				}
 			}
 		}

@@ -50,7 +50,7 @@ namespace FtpServer.Tests
         [Fact]
         public void LoginListRetrieveAndStore()
         {
-            using (var control = new Control(m_Port))
+            using (var control = new FtpControl(m_Port))
             {
                 Assert.Equal(220, control.ReadCode());
                 Assert.Equal(331, control.Send("USER agent"));
@@ -74,7 +74,7 @@ namespace FtpServer.Tests
         [Fact]
         public void WrongPasswordIsRefusedAndFilesStayClosed()
         {
-            using (var control = new Control(m_Port))
+            using (var control = new FtpControl(m_Port))
             {
                 control.ReadCode();
                 Assert.Equal(331, control.Send("USER agent"));
@@ -124,75 +124,6 @@ namespace FtpServer.Tests
             public IIdentity Authenticate(string username, string password, string account)
             {
                 return username == "agent" && password == "secret" ? new GenericIdentity(username) : null;
-            }
-        }
-
-        /// <summary>
-        /// The client side of the control connection; each data transfer goes over PASV.
-        /// </summary>
-        private sealed class Control : IDisposable
-        {
-            private readonly TcpClient m_Client;
-            private readonly StreamReader m_Reader;
-            private readonly StreamWriter m_Writer;
-
-            public Control(int port)
-            {
-                m_Client = new TcpClient("127.0.0.1", port) { ReceiveTimeout = 10000 };
-                m_Reader = new StreamReader(m_Client.GetStream(), Encoding.ASCII);
-                m_Writer = new StreamWriter(m_Client.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
-            }
-
-            public string LastLine { get; private set; }
-
-            public int ReadCode()
-            {
-                LastLine = m_Reader.ReadLine();
-                Assert.NotNull(LastLine);
-                return int.Parse(LastLine.Substring(0, 3));
-            }
-
-            public int Send(string command)
-            {
-                m_Writer.WriteLine(command);
-                return ReadCode();
-            }
-
-            public byte[] Receive(string command)
-            {
-                using (var data = OpenPassive())
-                {
-                    Assert.Equal(150, Send(command));
-                    var buffer = new MemoryStream();
-                    data.GetStream().CopyTo(buffer);
-                    Assert.Equal(226, ReadCode());
-                    return buffer.ToArray();
-                }
-            }
-
-            public void Store(string command, byte[] content)
-            {
-                using (var data = OpenPassive())
-                {
-                    Assert.Equal(150, Send(command));
-                    data.GetStream().Write(content, 0, content.Length);
-                    data.Close();
-                    Assert.Equal(226, ReadCode());
-                }
-            }
-
-            private TcpClient OpenPassive()
-            {
-                Assert.Equal(227, Send("PASV"));
-                var numbers = LastLine.Substring(LastLine.IndexOf('(') + 1).TrimEnd(')').Split(',').Select(int.Parse).ToArray();
-                var address = string.Join(".", numbers.Take(4));
-                var data = new TcpClient(address, numbers[4] * 256 + numbers[5]) { ReceiveTimeout = 10000 };
-                return data;
-            }
-
-            public void Dispose()
-            {
-                m_Client.Close();
             }
         }
     }

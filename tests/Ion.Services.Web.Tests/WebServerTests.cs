@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using FtpServer.Tests;
 using Ion.Agent;
 using Ion.Framework;
 using Ion.Framework.Core;
@@ -23,6 +24,7 @@ namespace Ion.Services.Web.Tests
     /// The agent started once as the loader starts it, with SystemServicesProvider and
     /// WebServicesProvider listed in its configuration and its web server on a free port of this
     /// machine (-http, -http.internal for its watchdog channel), and a user added to its access control service.
+    /// A file left in the common store stands for an earlier session's: the board start deletes it.
     /// </summary>
     public class AgentFixture : IDisposable
     {
@@ -33,6 +35,7 @@ namespace Ion.Services.Web.Tests
         private readonly string m_Root;
         private readonly string m_CurrentDirectory;
         private readonly AppDomain m_Domain;
+        private readonly string m_EarlierSessionFile;
 
         public AgentFixture()
         {
@@ -43,6 +46,10 @@ namespace Ion.Services.Web.Tests
             Directory.CreateDirectory(configuration);
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            string commonStore = Path.Combine(m_Root, "iondata", "applicationdata", new Guid(Constants.CommonStoreId).ToString());
+            Directory.CreateDirectory(commonStore);
+            m_EarlierSessionFile = Path.Combine(commonStore, "earlier-session.tmp");
+            File.WriteAllText(m_EarlierSessionFile, "earlier session");
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" />" +
                 "<service.providers>" +
@@ -56,7 +63,6 @@ namespace Ion.Services.Web.Tests
             File.WriteAllText(Path.Combine(bin, "www", "index.html"), PageText);
 
             HttpPort = FreePort();
-            FtpPort = FreePort();
             m_CurrentDirectory = Directory.GetCurrentDirectory();
             m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
             Run = (AgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
@@ -69,7 +75,22 @@ namespace Ion.Services.Web.Tests
 
         public int HttpPort { get; private set; }
 
-        public int FtpPort { get; private set; }
+        /// <summary>
+        /// The port of the web service's FTP server, as shipped.
+        /// </summary>
+        public const int FtpPort = 21;
+
+        /// <summary>
+        /// Waits until the board start has emptied the common store of the earlier session's file.
+        /// </summary>
+        public bool WaitForBoardStartCleanup()
+        {
+            for (int i = 0; i < 120 && File.Exists(m_EarlierSessionFile); i++)
+            {
+                Thread.Sleep(500);
+            }
+            return !File.Exists(m_EarlierSessionFile);
+        }
 
         public void Dispose()
         {
@@ -166,16 +187,6 @@ namespace Ion.Services.Web.Tests
             args["drive"] = drive;
             args["success"] = true;
             EventManager.GetInstance().Fire("system", "System/CleanStorage", args);
-        }
-
-        /// <summary>
-        /// Moves the web service's FTP server to the port and puts a file in the folder it serves.
-        /// </summary>
-        public void StartFtp(int port, string fileName)
-        {
-            File.WriteAllText(Path.Combine(EnvironmentInfo.GetMediaStoreDirectory().FullName, fileName), "clip");
-            WebServerService webServer = (WebServerService)ServiceManager.GetInstance().GetService("WebServerService");
-            webServer.FtpServerPort = (ushort)port;
         }
     }
 
@@ -286,41 +297,24 @@ namespace Ion.Services.Web.Tests
         }
 
         [Fact]
-        public void FtpClientLogsInWithAUsersCredentialsAndListsAFolder()
+        public void FtpServerStartedByTheAgentServesItsUsersAfterTheBoardStart()
         {
-            m_Agent.Run.StartFtp(m_Agent.FtpPort, "clip1.asf");
-            Assert.True(AgentFixture.WaitForListener(m_Agent.FtpPort), "the FTP server does not listen on its port");
+            Assert.True(m_Agent.WaitForBoardStartCleanup(), "the board start did not clean the common store");
+            Assert.True(AgentFixture.WaitForListener(AgentFixture.FtpPort), "the FTP server does not listen on its port");
 
-            using (TcpClient control = new TcpClient("127.0.0.1", m_Agent.FtpPort))
+            using (FtpControl control = new FtpControl(AgentFixture.FtpPort))
             {
-                control.ReceiveTimeout = 10000;
-                StreamReader reader = new StreamReader(control.GetStream(), Encoding.ASCII);
-                StreamWriter writer = new StreamWriter(control.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" };
-                Assert.StartsWith("220", reader.ReadLine());
+                Assert.Equal(220, control.ReadCode());
+                Assert.Equal(331, control.Send("USER " + AgentFixture.UserName));
+                Assert.Equal(530, control.Send("PASS Wrong-Pass42"));
+                Assert.Equal(331, control.Send("USER " + AgentFixture.UserName));
+                Assert.Equal(230, control.Send("PASS " + AgentFixture.Password));
+                Assert.Equal(200, control.Send("TYPE I"));
 
-                writer.WriteLine("USER " + AgentFixture.UserName);
-                Assert.StartsWith("331", reader.ReadLine());
-                writer.WriteLine("PASS Wrong-Pass42");
-                Assert.StartsWith("530", reader.ReadLine());
-
-                writer.WriteLine("USER " + AgentFixture.UserName);
-                Assert.StartsWith("331", reader.ReadLine());
-                writer.WriteLine("PASS " + AgentFixture.Password);
-                Assert.StartsWith("230", reader.ReadLine());
-
-                writer.WriteLine("PASV");
-                string passive = reader.ReadLine();
-                Match address = Regex.Match(passive, @"(\d+),(\d+),(\d+),(\d+),(\d+),(\d+)");
-                Assert.True(address.Success, passive);
-                int dataPort = int.Parse(address.Groups[5].Value) * 256 + int.Parse(address.Groups[6].Value);
-                using (TcpClient data = new TcpClient("127.0.0.1", dataPort))
-                {
-                    writer.WriteLine("LIST");
-                    Assert.StartsWith("150", reader.ReadLine());
-                    string listing = new StreamReader(data.GetStream(), Encoding.ASCII).ReadToEnd();
-                    Assert.Contains("clip1.asf", listing);
-                }
-                Assert.StartsWith("226", reader.ReadLine());
+                byte[] clip = Encoding.ASCII.GetBytes("clip recorded elsewhere");
+                control.Store("STOR clip1.asf", clip);
+                Assert.Contains("clip1.asf", Encoding.ASCII.GetString(control.Receive("LIST")));
+                Assert.Equal(clip, control.Receive("RETR clip1.asf"));
             }
         }
 
