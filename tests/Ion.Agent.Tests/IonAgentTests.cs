@@ -28,10 +28,8 @@ namespace Ion.Agent.Tests
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\" /><service.providers /></configuration>");
             File.WriteAllText(Path.Combine(root, "ionprod", "BoardInfoData.dat"), "ProdDate = 01-Jan-2024\nSerialNumber = 0000AABBCCDDEEFF\nEth0Mac = AA-BB-CC-DD-EE-FF\n");
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
-            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"2\" /></BoardInfoConfig>");
+            // The layout of the stand-in board that the agent ships with.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BoardInfo.IonServer.1.0.0.0.config"), Path.Combine(configuration, "BoardInfo.IonServer.1.0.0.0.config"));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));

@@ -21,7 +21,8 @@ namespace Ion.Services.Media.Tests
     /// <summary>
     /// The agent started as the loader starts it, in a domain based on the bin folder of a
     /// temporary root: Ion.Framework.config lists SystemServicesProvider and
-    /// MediaServicesProviders, the board's layout has one video encoder, a recording drive is
+    /// MediaServicesProviders, the board's layout is the shipped one (a video input with its
+    /// encoders, audio input and output, a video output), a recording drive is
     /// mounted (a folder bind-mounted onto itself, as an SD card is mounted), and the RTSP server
     /// takes a free port of this machine through the -rtsp start argument. The product enables
     /// JPEG upload and the look encoder's services. The native core announces the board, which
@@ -29,6 +30,11 @@ namespace Ion.Services.Media.Tests
     /// </summary>
     public sealed class MediaServices : IDisposable
     {
+        /// <summary>
+        /// The layout of the stand-in board that the agent ships with.
+        /// </summary>
+        public const string Layout = "BoardInfo.IonServer.1.0.0.0.config";
+
         public const string Operator = "operator1";
         public const string OperatorPassword = "Sunny-Day42";
 
@@ -53,13 +59,7 @@ namespace Ion.Services.Media.Tests
                 "<service.providers><service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
                 "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" /></service.providers>" +
                 "</configuration>");
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
-            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\">" +
-                "<Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
-                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder>" +
-                "</Codec></Cpu></BoardInfoConfig>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Layout), Path.Combine(configuration, Layout));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));

@@ -13,7 +13,7 @@ namespace Ion.Services.Ports.Tests
 {
     /// <summary>
     /// The start of the port services as the agent and the board make it: the board described
-    /// by its config (two inputs, two relays, two RS-232 ports on pseudo-terminals),
+    /// by the shipped layout (two inputs, two relays, two RS-232 ports, here on pseudo-terminals),
     /// PortServicesProviders registering the services of the product's features, the agent
     /// started and the main board started.
     /// </summary>
@@ -35,16 +35,13 @@ namespace Ion.Services.Ports.Tests
             Port1 = new PtyLine(link + "a");
             Port2 = new PtyLine(link + "b");
 
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
+            // The layout the agent ships with, its UARTs on this run's pseudo-terminals.
+            const string layout = "BoardInfo.IonServer.1.0.0.0.config";
             DirectoryInfo configuration = EnvironmentInfo.GetConfigurationDirectory();
             configuration.Create();
-            m_BoardConfig = Path.Combine(configuration.FullName, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config");
-            File.WriteAllText(m_BoardConfig,
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"2\" NbIoOutputs=\"2\">" +
-                "<SerialPort Id=\"0\" BoardNo=\"0\" Path=\"" + Port1.Path + "\" SerialCommunicationType=\"RS-232\" />" +
-                "<SerialPort Id=\"1\" BoardNo=\"1\" Path=\"" + Port2.Path + "\" SerialCommunicationType=\"RS-232\" />" +
-                "</Cpu></BoardInfoConfig>");
+            m_BoardConfig = Path.Combine(configuration.FullName, layout);
+            File.WriteAllText(m_BoardConfig, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, layout))
+                .Replace("\"/dev/ttyUSB0\"", "\"" + Port1.Path + "\"").Replace("\"/dev/ttyUSB1\"", "\"" + Port2.Path + "\""));
             string message;
             Assert.True(BoardInfoWrapper.Init(out message), message);
 

@@ -52,11 +52,8 @@ namespace Ion.Services.ThirdParties.Tests
                 "<networking apply=\"false\" /><service.providers>" + string.Concat(new[] { "SystemServicesProvider:Core", "MediaServicesProviders:Media", "ThirdPartiesServicesProviders:ThirdParties" }
                     .Select(p => p.Split(':')).Select(p => "<service.provider name=\"" + p[0] + "\" type=\"Ion.Services." + p[1] + ".ServiceProvider, Ion.Services." + p[1] + "\" />")) +
                 "</service.providers></configuration>");
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
-            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\"><Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
-                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder></Codec></Cpu></BoardInfoConfig>");
+            // The layout of the stand-in board that the agent ships with.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BoardInfo.IonServer.1.0.0.0.config"), Path.Combine(configuration, "BoardInfo.IonServer.1.0.0.0.config"));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));

@@ -28,6 +28,7 @@ namespace Ion.Services.Web.OnVif.Tests
     /// </summary>
     public class OnVifAgentFixture : IDisposable
     {
+        public const string Layout = "BoardInfo.IonServer.1.0.0.0.config";
         public const string UserName = "onvifadmin";
         public const string Password = "Cloudy-Day42";
 
@@ -51,15 +52,9 @@ namespace Ion.Services.Web.OnVif.Tests
                 "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" />" +
                 "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
                 "</service.providers></configuration>");
-            // The board's layout: one video input with its encoder, from which the media service
-            // makes its encoders and the OnVif service its profiles.
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
-            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\">" +
-                "<Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
-                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder>" +
-                "</Codec></Cpu></BoardInfoConfig>");
+            // The board's layout that the agent ships with: its video input with the encoders, from
+            // which the media service makes its encoders and the OnVif service its profiles.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Layout), Path.Combine(configuration, Layout));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));

@@ -456,9 +456,9 @@ static uint32_t count_media(BoardInfoBoardCpuInfo CpuId, int32_t media, int32_t 
     const CpuDescription *cpu;
     uint32_t count = 0;
     int c, e, i;
-    if (CpuId.CpuId == CPU_ALL)
+    if (CpuId.CpuId == CPU_ALL || CpuId.CpuId == INVALID)
     {
-        /* every cpu of the board */
+        /* every cpu of the board (032 asks for the video outputs with the invalid cpu) */
         for (CpuId.CpuId = 0; CpuId.CpuId < MAX_CPUS; CpuId.CpuId++)
             count += count_media(CpuId, media, dir);
         return count;
@@ -474,7 +474,7 @@ static uint32_t count_media(BoardInfoBoardCpuInfo CpuId, int32_t media, int32_t 
     return count;
 }
 
-/* uint GetVideoInputCount(BoardInfoBoardCpuInfo): the cpu BOARDINFO_CPU_ALL counts the whole board */
+/* uint GetVideoInputCount(BoardInfoBoardCpuInfo): the cpu BOARDINFO_CPU_ALL (or INVALID) counts the whole board */
 ION_EXPORT uint32_t GetVideoInputCount(BoardInfoBoardCpuInfo cpuId) { return count_media(cpuId, MEDIA_VIDEO, DIR_ENCODER); }
 /* uint GetVideoOutputCount(BoardInfoBoardCpuInfo) */
 ION_EXPORT uint32_t GetVideoOutputCount(BoardInfoBoardCpuInfo cpuId) { return count_media(cpuId, MEDIA_VIDEO, DIR_DECODER); }
