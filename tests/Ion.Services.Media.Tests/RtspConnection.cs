@@ -11,7 +11,7 @@ namespace Ion.Services.Media.Tests
     /// <summary>
     /// An RTSP client connection (RFC 2326) as a player opens it: requests with a CSeq, answers
     /// read up to the end of their headers and body, and the Digest answer (RFC 7616, SHA-256) to
-    /// the server's challenge once it has sent one.
+    /// the server's challenge once it has sent one, and the packets interleaved after PLAY.
     /// </summary>
     public sealed class RtspConnection : IDisposable
     {
@@ -97,19 +97,38 @@ namespace Ion.Services.Media.Tests
                 answer.Headers.Add(new KeyValuePair<string, string>(lines[i].Substring(0, colon).Trim(), lines[i].Substring(colon + 1).Trim()));
             }
 
-            int length = Convert.ToInt32(answer.Header("Content-Length") ?? "0");
-            byte[] body = new byte[length];
+            answer.Body = Encoding.ASCII.GetString(ReadBytes(Convert.ToInt32(answer.Header("Content-Length") ?? "0")));
+            return answer;
+        }
+
+        /// <summary>
+        /// The next packet interleaved on the connection after PLAY (RFC 2326 10.12: '$', the
+        /// channel, the length) and its channel.
+        /// </summary>
+        public byte[] ReadInterleaved(out int channel)
+        {
+            byte[] head = ReadBytes(4);
+            if (head[0] != '$')
+            {
+                throw new InvalidDataException("No interleaved packet.");
+            }
+            channel = head[1];
+            return ReadBytes((head[2] << 8) | head[3]);
+        }
+
+        private byte[] ReadBytes(int length)
+        {
+            byte[] bytes = new byte[length];
             for (int read = 0; read < length;)
             {
-                int n = m_Stream.Read(body, read, length - read);
+                int n = m_Stream.Read(bytes, read, length - read);
                 if (n <= 0)
                 {
                     throw new EndOfStreamException("The server closed the connection.");
                 }
                 read += n;
             }
-            answer.Body = Encoding.ASCII.GetString(body);
-            return answer;
+            return bytes;
         }
     }
 

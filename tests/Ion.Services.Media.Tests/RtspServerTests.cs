@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,6 +29,7 @@ namespace Ion.Services.Media.Tests
         public void PlayerOpensTheLiveStream()
         {
             using (RtspConnection rtsp = new RtspConnection(m_Services.RtspPort))
+            using (UdpClient rtp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
                 RtspAnswer options = rtsp.Send("OPTIONS", Url);
                 Assert.Equal(200, options.Status);
@@ -36,29 +39,52 @@ namespace Ion.Services.Media.Tests
                 // The Digest challenge comes first, then the answer with the operator's login.
                 Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
                 rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
-                RtspAnswer describe = rtsp.Send("DESCRIBE", Url, "Accept: application/sdp");
-                Assert.Equal(200, describe.Status);
-                Assert.Equal("application/sdp", describe.Header("Content-Type"));
-                // The SDP carries the parameter sets of the running H.264 encoder.
-                Assert.Matches("m=video \\d+ RTP/AVP 96", describe.Body);
-                Assert.Contains("a=rtpmap:96 H264/90000", describe.Body);
-                Assert.Contains("sprop-parameter-sets=Z0LAH9oBQBbk,aM48gA==", describe.Body);
-                string control = Regex.Match(describe.Body, "a=control:(\\S+)").Groups[1].Value;
-                Assert.NotEmpty(control);
+                string sprop;
+                string track = Describe(rtsp, out sprop);
 
-                string track = control.StartsWith("rtsp:") ? control : Url + "/" + control;
-                RtspAnswer setup = rtsp.Send("SETUP", track, "Transport: RTP/AVP;unicast;client_port=50000-50001");
+                int port = ((IPEndPoint)rtp.Client.LocalEndPoint).Port;
+                string ports = "client_port=" + port + "-" + (port + 1);
+                RtspAnswer setup = rtsp.Send("SETUP", track, "Transport: RTP/AVP;unicast;" + ports);
                 Assert.Equal(200, setup.Status);
-                Assert.Contains("client_port=50000-50001", setup.Header("Transport"));
+                Assert.Contains(ports, setup.Header("Transport"));
                 Assert.Matches("server_port=\\d+-\\d+", setup.Header("Transport"));
                 string session = setup.Header("Session").Split(';')[0];
 
                 RtspAnswer play = rtsp.Send("PLAY", Url, "Session: " + session, "Range: npt=0.000-");
                 Assert.Equal(200, play.Status);
                 Assert.Equal(session, play.Header("Session").Split(';')[0]);
-                Assert.Matches("seq=\\d+", play.Header("RTP-Info"));
+                rtp.Client.ReceiveTimeout = 4000;
+                IPEndPoint from = null;
+                AssertLiveH264(() => rtp.Receive(ref from), sprop, play);
 
                 Assert.Equal(200, rtsp.Send("TEARDOWN", Url, "Session: " + session).Status);
+            }
+        }
+
+        [Fact]
+        public void PlayerReceivesTheLiveStreamInterleavedOnItsConnection()
+        {
+            using (RtspConnection rtsp = new RtspConnection(m_Services.RtspPort))
+            {
+                Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
+                rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
+                string sprop;
+                string track = Describe(rtsp, out sprop);
+
+                RtspAnswer setup = rtsp.Send("SETUP", track, "Transport: RTP/AVP/TCP;unicast;interleaved=0-1");
+                Assert.Equal(200, setup.Status);
+                Assert.Contains("interleaved=0-1", setup.Header("Transport"));
+                string session = setup.Header("Session").Split(';')[0];
+
+                RtspAnswer play = rtsp.Send("PLAY", Url, "Session: " + session, "Range: npt=0.000-");
+                Assert.Equal(200, play.Status);
+                AssertLiveH264(() =>
+                {
+                    int channel;
+                    byte[] packet = rtsp.ReadInterleaved(out channel);
+                    Assert.Equal(0, channel);
+                    return packet;
+                }, sprop, play);
             }
         }
 
@@ -75,6 +101,63 @@ namespace Ion.Services.Media.Tests
                 rtsp.Login(MediaServices.Operator, "Wrong-Day42");
                 Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
             }
+        }
+
+        /// <summary>
+        /// DESCRIBE with the login: the SDP of the H.264 track, whose parameter sets (sprop) are
+        /// those of the running encoder at its configured size, 704x480 (44x30 macroblocks, level
+        /// 3.0); the URL of the track.
+        /// </summary>
+        private string Describe(RtspConnection rtsp, out string sprop)
+        {
+            RtspAnswer describe = rtsp.Send("DESCRIBE", Url, "Accept: application/sdp");
+            Assert.Equal(200, describe.Status);
+            Assert.Equal("application/sdp", describe.Header("Content-Type"));
+            Assert.Matches("m=video \\d+ RTP/AVP 96", describe.Body);
+            Assert.Contains("a=rtpmap:96 H264/90000", describe.Body);
+            sprop = Regex.Match(describe.Body, "sprop-parameter-sets=(\\S+)").Groups[1].Value;
+            Assert.Equal("Z0LAHtoCwPZA,aM48gA==", sprop);
+            string control = Regex.Match(describe.Body, "a=control:(\\S+)").Groups[1].Value;
+            Assert.NotEmpty(control);
+            return control.StartsWith("rtsp:") ? control : Url + "/" + control;
+        }
+
+        /// <summary>
+        /// The RTP packets after PLAY (RFC 3550, payload 96, from the RTP-Info sequence number on)
+        /// carry the encoder's H.264 as RFC 6184 gives it: the first access unit is the SPS and PPS
+        /// of the SDP and a key frame (IDR slice, whole or in FU-A fragments), its last packet
+        /// marked; the next frame comes 1/30 s (3000 ticks) later.
+        /// </summary>
+        private static void AssertLiveH264(Func<byte[]> next, string sprop, RtspAnswer play)
+        {
+            string[] sets = sprop.Split(',');
+            ushort seq = ushort.Parse(Regex.Match(play.Header("RTP-Info"), "seq=(\\d+)").Groups[1].Value);
+            byte[] packet = next();
+            uint timestamp = (uint)((packet[4] << 24) | (packet[5] << 16) | (packet[6] << 8) | packet[7]);
+            Assert.Equal(Convert.FromBase64String(sets[0]), Payload(packet, 0, seq++, timestamp));
+            Assert.Equal(Convert.FromBase64String(sets[1]), Payload(next(), 0, seq++, timestamp));
+            do
+            {
+                packet = next();
+                byte[] payload = Payload(packet, packet[1] & 0x80, seq++, timestamp);
+                Assert.True((payload[0] & 0x1F) == 5 || ((payload[0] & 0x1F) == 28 && (payload[1] & 0x1F) == 5), "no IDR slice");
+            } while ((packet[1] & 0x80) == 0);
+            Assert.Equal(1, Payload(next(), 0x80, seq, timestamp + 3000)[0] & 0x1F);
+        }
+
+        /// <summary>
+        /// The payload of an RTP packet of version 2 and payload type 96 with the given marker,
+        /// sequence number and timestamp.
+        /// </summary>
+        private static byte[] Payload(byte[] packet, int marker, ushort seq, uint timestamp)
+        {
+            Assert.Equal(0x80, packet[0]);
+            Assert.Equal(marker | 96, packet[1]);
+            Assert.Equal(seq, (ushort)((packet[2] << 8) | packet[3]));
+            Assert.Equal(timestamp, (uint)((packet[4] << 24) | (packet[5] << 16) | (packet[6] << 8) | packet[7]));
+            byte[] payload = new byte[packet.Length - 12];
+            Array.Copy(packet, 12, payload, 0, payload.Length);
+            return payload;
         }
     }
 }

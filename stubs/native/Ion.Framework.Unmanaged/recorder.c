@@ -5,7 +5,8 @@
  * When a recording of a registered input stops (IonRecorderStop) or its file is closed
  * (IonRecorderTriggerFileClose), the recorder writes the clip of the time it ran: the frames its
  * encoder gave meanwhile (30 per second, a key frame each second, see ionstub_h264_access_unit in
- * videoinput.c), as an ASF file (header with file properties, one 1280x720 H.264 video stream,
+ * videoinput.c), as an ASF file (header with file properties, one H.264 video stream of the
+ * encoder's size,
  * the binary stream of the alarm events with the alarm definitions and initial alarm state
  * objects, an encryption object telling it is not encrypted and the recording session and
  * wearer; a data object of 4096-byte packets, the first holding the alarm events payload of
@@ -252,13 +253,19 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     uint16_t descriptors = (uint16_t)((in->hasSession ? 1 : 0) + (in->wearer[0] != '\0' ? 1 : 0));
     uint32_t frames = (uint32_t)((endUs - startUs) * FRAME_RATE / 1000000), i, entries = (uint32_t)((duration + 9999999) / 10000000), entry;
     uint32_t keyPacket = 0, keyCount = 0, maxCount = 0, *keyPackets, *keyCounts;
-    uint8_t frame[8192], alarmEvents[4] = { 1, 0, 0, 0 };    /* UInt16 1 (version), UInt16 0 events */
+    uint8_t *frame, alarmEvents[4] = { 1, 0, 0, 0 };        /* UInt16 1 (version), UInt16 0 events */
+    uint32_t width, height;
+    size_t capacity;
     Packetizer packets = { { 0 } };
     FILE *f;
     int ok;
 
-    /* the frames, and for each second the packets of the key frame to start from */
-    frames = frames > 0 ? frames : 1;
+    /* the frames of the input's encoder, and for each second the packets of the key frame to
+     * start from */
+    ionstub_stream_size((uint32_t)in->streamId, &width, &height);
+    capacity = ionstub_h264_frame_capacity(width, height);
+    frame = malloc(capacity);
+    frames = frame != NULL ? (frames > 0 ? frames : 1) : 0;
     entries = entries > 0 ? entries : 1;
     keyPackets = calloc(entries, sizeof(uint32_t));
     keyCounts = calloc(entries, sizeof(uint32_t));
@@ -271,7 +278,7 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     for (i = 0, entry = 0; i < frames; i++)
     {
         uint32_t timeMs = (uint32_t)((uint64_t)i * 1000 / FRAME_RATE), first;
-        size_t size = ionstub_h264_access_unit(i, FRAME_RATE, frame, sizeof(frame));
+        size_t size = ionstub_h264_access_unit(i, FRAME_RATE, width, height, frame, capacity);
         first = put_frame(&packets, 1, (uint8_t)(i + 1), frame, (uint32_t)size, timeMs, i % FRAME_RATE == 0);
         if (i % FRAME_RATE == 0)
         {
@@ -313,13 +320,13 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     put_u32(&video, 0);                                                       /* error correction length */
     put_u16(&video, 1);                                                       /* stream number 1 */
     put_u32(&video, 0);                                                       /* reserved */
-    put_u32(&video, 1280);
-    put_u32(&video, 720);
+    put_u32(&video, width);
+    put_u32(&video, height);
     put_u8(&video, 2);
     put_u16(&video, 40);                                                      /* format data size */
     put_u32(&video, 40);                                                      /* BITMAPINFOHEADER */
-    put_u32(&video, 1280);
-    put_u32(&video, 720);
+    put_u32(&video, width);
+    put_u32(&video, height);
     put_u16(&video, 1);
     put_u16(&video, 24);
     put(&video, "h264", 4);
@@ -386,6 +393,7 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
         put_u32(&indexBody, keyPackets[entry]);
         put_u16(&indexBody, (uint16_t)keyCounts[entry]);
     }
+    free(frame);
     free(keyPackets);
     free(keyCounts);
     free(packets.packets.data);

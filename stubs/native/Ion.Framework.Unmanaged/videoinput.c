@@ -4,11 +4,13 @@
  * device's capture inputs, sensors and H.264/H.265/MJPEG encoders. No camera is wired to this
  * machine: the native manager keeps its life-cycle state, every create/configure/start call
  * succeeds (0, no error list), and a status query answers each requested identifier with the
- * value 0 (no frame counted, input unlocked, PTZ at 0). The stream an encoder produces is what
- * the RTP stand-ins (rtp.c) and the media buffer sink (mediabuffer.c) hand out; its H.264 frames
- * (ionstub_h264_access_unit, what the recorder writes) show a plain mid-gray picture: a key frame
- * is the SPS, the PPS and an IDR slice of 16x16 DC-predicted macroblocks without residual, every
- * other frame a P slice whose macroblocks are all skipped.
+ * value 0 (no frame counted, input unlocked, PTZ at 0). Each encoder keeps the picture size it
+ * is configured with (RESOLUTION, width then height), which its streams follow. The stream an
+ * encoder produces is what the RTP sinks (rtp.c) send and the media buffer sink (mediabuffer.c)
+ * hands out; its H.264 frames (ionstub_h264_access_unit, what the RTP sinks and the recorder
+ * send) show a plain mid-gray picture of the encoder's size: a key frame is the SPS, the PPS and
+ * an IDR slice of 16x16 DC-predicted macroblocks without residual, every other frame a P slice
+ * whose macroblocks are all skipped.
  */
 #include <pthread.h>
 #include <stdlib.h>
@@ -18,8 +20,14 @@
 
 typedef enum { VIM_NONE, VIM_CREATED, VIM_INITIALIZED, VIM_STARTED, VIM_STOPPED } VimState;
 
+#define MAX_INPUTS 16
+#define MAX_ENCODERS 4
+#define ENCODER_RESOLUTION 1    /* MediaProviderRpcEncoderConfig.RESOLUTION */
+
 static pthread_mutex_t s_lock = PTHREAD_MUTEX_INITIALIZER;
 static VimState s_state = VIM_NONE;
+/* width and height of each encoder of each input, 0 until configured */
+static uint32_t s_sizes[MAX_INPUTS][MAX_ENCODERS][2];
 
 static uint8_t vim_step(VimState from, VimState to)
 {
@@ -41,7 +49,7 @@ static int32_t answer_status(const void *request, void **result)
     ionstub_vl_begin(&w);
     for (i = 0; i < count; i++)
     {
-        if (ionstub_vl_element(request, i, &id, &type) == 0)
+        if (ionstub_vl_element(request, i, &id, &type, NULL) == 0)
             ionstub_vl_add_uint32(&w, id, 0);
     }
     *result = ionstub_vl_end(&w);
@@ -150,11 +158,38 @@ ION_EXPORT int32_t VideoInputManagerCreateEncoder(int32_t Board, int32_t Cpu, in
     return 0;
 }
 
-/* int VideoInputManagerConfigureEncoder(Board, Cpu, int inputId, int encoderId, IntPtr, ref IntPtr) */
+/* int VideoInputManagerConfigureEncoder(Board, Cpu, int inputId, int encoderId, IntPtr, ref IntPtr):
+ * keeps the encoder's size, the two uint values of RESOLUTION (width, then height) */
 ION_EXPORT int32_t VideoInputManagerConfigureEncoder(int32_t Board, int32_t Cpu, int32_t inputId, int32_t encoderId, const void *list, void **result)
 {
-    (void)Board; (void)Cpu; (void)inputId; (void)encoderId; (void)list; (void)result;
+    uint32_t i, count = ionstub_vl_count(list), id, size[2], n = 0;
+    uint16_t type;
+    const void *value;
+    (void)Board; (void)Cpu; (void)result;
+    for (i = 0; i < count && n < 2; i++)
+    {
+        if (ionstub_vl_element(list, i, &id, &type, &value) == 0 && id == ENCODER_RESOLUTION && type == VT_UINT32)
+            memcpy(&size[n++], value, sizeof(uint32_t));
+    }
+    if (n == 2 && size[0] > 0 && size[1] > 0 && inputId >= 0 && inputId < MAX_INPUTS && encoderId >= 0 && encoderId < MAX_ENCODERS)
+    {
+        pthread_mutex_lock(&s_lock);
+        s_sizes[inputId][encoderId][0] = size[0];
+        s_sizes[inputId][encoderId][1] = size[1];
+        pthread_mutex_unlock(&s_lock);
+    }
     return 0;
+}
+
+/* The stream id of a video input's encoder (streamid.c): the input in bits 0-3, the encoder in
+ * bits 6-7. */
+ION_INTERNAL void ionstub_stream_size(uint32_t streamId, uint32_t *width, uint32_t *height)
+{
+    uint32_t input = streamId & 0xf, encoder = (streamId >> 6) & 0x3;
+    pthread_mutex_lock(&s_lock);
+    *width = s_sizes[input][encoder][0] > 0 ? s_sizes[input][encoder][0] : 1280;
+    *height = s_sizes[input][encoder][1] > 0 ? s_sizes[input][encoder][1] : 720;
+    pthread_mutex_unlock(&s_lock);
 }
 
 /* int VideoInputManagerRequestIFrame(Board, Cpu, int inputId, int encoderId) */
@@ -266,7 +301,8 @@ ION_EXPORT void FreeVariant(void *variant) { free(variant); }
 
 /* ---- the encoder's H.264 frames ---- */
 
-#define H264_MBS (80 * 45)      /* 1280x720, the size of c_H264Sps */
+/* macroblocks across and down a picture */
+#define MBS(size) (((size) + 15) / 16)
 
 typedef struct
 {
@@ -349,17 +385,69 @@ static void nal_copy(NalWriter *w, const uint8_t *nal, size_t n)
         nal_byte(w, nal[i]);
 }
 
-ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint8_t *out, size_t capacity)
+/* seq_parameter_set: constrained baseline (profile 66, constraint sets 0 and 1), the lowest
+ * level whose frame size and macroblock rate at 30 frames per second take the picture, POC type
+ * 2, one reference frame, frame MBs only, direct 8x8 inference, the picture cropped from the
+ * macroblocks when its size is not a multiple of 16. */
+static void sps_write(NalWriter *w, uint32_t width, uint32_t height)
+{
+    uint32_t mbs = MBS(width) * MBS(height);
+    int crop = width % 16 != 0 || height % 16 != 0;
+    nal_begin(w, 0x67);
+    nal_bits(w, 66, 8);                 /* profile_idc */
+    nal_bits(w, 0xC0, 8);               /* constraint_set0 and 1 */
+    nal_bits(w, mbs <= 1350 ? 30 : mbs <= 3600 ? 31 : mbs <= 8192 ? 40 : mbs <= 19660 ? 50 : 51, 8);
+    nal_ue(w, 0);                       /* seq_parameter_set_id */
+    nal_ue(w, 0);                       /* log2_max_frame_num_minus4 */
+    nal_ue(w, 2);                       /* pic_order_cnt_type */
+    nal_ue(w, 1);                       /* max_num_ref_frames */
+    nal_bits(w, 0, 1);                  /* gaps_in_frame_num_value_allowed */
+    nal_ue(w, MBS(width) - 1);
+    nal_ue(w, MBS(height) - 1);
+    nal_bits(w, 3, 2);                  /* frame_mbs_only, direct_8x8_inference */
+    nal_bits(w, crop, 1);               /* frame_cropping */
+    if (crop)
+    {
+        nal_ue(w, 0);
+        nal_ue(w, (MBS(width) * 16 - width) / 2);
+        nal_ue(w, 0);
+        nal_ue(w, (MBS(height) * 16 - height) / 2);
+    }
+    nal_bits(w, 0, 1);                  /* vui_parameters_present */
+    nal_end(w);
+}
+
+ION_INTERNAL size_t ionstub_h264_sps(uint32_t width, uint32_t height, uint8_t *out, size_t capacity)
+{
+    uint8_t nal[64];
+    NalWriter w;
+    memset(&w, 0, sizeof(w));
+    w.out = nal;
+    w.capacity = sizeof(nal);
+    sps_write(&w, width, height);
+    /* without its start code */
+    if (w.size > sizeof(nal) || w.size - 4 > capacity)
+        return 0;
+    memcpy(out, nal + 4, w.size - 4);
+    return w.size - 4;
+}
+
+ION_INTERNAL size_t ionstub_h264_frame_capacity(uint32_t width, uint32_t height)
+{
+    /* a byte a macroblock of the key frame, and its headers */
+    return (size_t)MBS(width) * MBS(height) + 256;
+}
+
+ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint32_t width, uint32_t height, uint8_t *out, size_t capacity)
 {
     NalWriter w;
-    uint32_t inGop = gop > 0 ? index % gop : index;
-    int mb;
+    uint32_t inGop = gop > 0 ? index % gop : index, mbs = MBS(width) * MBS(height), mb;
     memset(&w, 0, sizeof(w));
     w.out = out;
     w.capacity = capacity;
     if (inGop == 0)
     {
-        nal_copy(&w, c_H264Sps, sizeof(c_H264Sps));
+        sps_write(&w, width, height);
         nal_copy(&w, c_H264Pps, sizeof(c_H264Pps));
         nal_begin(&w, 0x65);            /* nal_ref_idc 3, IDR slice */
         nal_ue(&w, 0);                  /* first_mb_in_slice */
@@ -385,12 +473,12 @@ ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint8
     {
         /* per macroblock: mb_type I_16x16_2_0_0, intra_chroma_pred_mode DC, mb_qp_delta 0, an
            Intra16x16 DC block with no coefficient (coeff_token 1) */
-        for (mb = 0; mb < H264_MBS; mb++)
+        for (mb = 0; mb < mbs; mb++)
             nal_bits(&w, 0x27, 8);
     }
     else
     {
-        nal_ue(&w, H264_MBS);           /* mb_skip_run */
+        nal_ue(&w, mbs);                /* mb_skip_run */
     }
     nal_end(&w);
     return w.size <= capacity ? w.size : 0;

@@ -16,7 +16,7 @@ static int32_t answer_status(const void *request, void **result)
     ionstub_vl_begin(&w);
     for (i = 0; i < count; i++)
     {
-        if (ionstub_vl_element(request, i, &id, &type) == 0)
+        if (ionstub_vl_element(request, i, &id, &type, NULL) == 0)
             ionstub_vl_add_uint32(&w, id, 0);
     }
     *result = ionstub_vl_end(&w);

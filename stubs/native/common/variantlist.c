@@ -150,7 +150,7 @@ uint32_t ionstub_vl_count(const void *stream)
     return count;
 }
 
-int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_t *type)
+int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_t *type, const void **value)
 {
     const uint8_t *p, *end;
     int32_t size;
@@ -166,7 +166,11 @@ int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_
         memcpy(id, p, 4);
         memcpy(type, p + 4, 2);
         if (i == index)
+        {
+            if (value != NULL)
+                *value = p + 6;
             return 0;
+        }
         n = vl_value_size(p + 6, end, *type);
         if (n == 0)
             return -1;

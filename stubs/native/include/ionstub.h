@@ -48,10 +48,10 @@ ION_INTERNAL void ionstub_vl_add_bytes(IonVariantWriter *w, uint32_t id, const v
 ION_INTERNAL void *ionstub_vl_end(IonVariantWriter *w);
 
 /* Reader of a VariantList stream written by VariantList.SerializeToUnmanaged: the number of
- * elements, and the identifier and type of element i (-1 past the end or on a malformed
- * stream). */
+ * elements, and the identifier, type and (when value is not NULL) the value bytes of element i
+ * (-1 past the end or on a malformed stream). */
 ION_INTERNAL uint32_t ionstub_vl_count(const void *stream);
-ION_INTERNAL int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_t *type);
+ION_INTERNAL int ionstub_vl_element(const void *stream, uint32_t index, uint32_t *id, uint16_t *type, const void **value);
 
 /* Native event queue (Ion.Framework.Unmanaged only): the next EventManagerGetEvent hands the
  * event to the managed EventManager, which fires topic with the given arguments. The streams
@@ -67,12 +67,17 @@ ION_INTERNAL char *ionstub_root_dir(char *buf, size_t size);
 /* A line on stderr telling what the stand-in did instead of the device. */
 ION_INTERNAL void ionstub_note(const char *fmt, ...) __attribute__((format(printf, 1, 2)));
 
-/* The H.264 stream of an encoder (Ion.Framework.Unmanaged only, videoinput.c): the parameter
- * sets the stream monitors report (rtp.c) and frame number index of a stream whose key frame
- * comes every gop frames, as one Annex B access unit written into out (at most capacity bytes).
- * Returns its size, 0 when it does not fit. */
-ION_INTERNAL extern const uint8_t c_H264Sps[9];
+/* The encoders (Ion.Framework.Unmanaged only, videoinput.c). ionstub_stream_size: the picture
+ * size an encoder is configured with, for the stream id of one of its streams (1280x720 until
+ * it is configured). The H.264 stream of an encoder of that size: its sequence parameter set
+ * (a NAL unit without start code) and the picture parameter set the stream monitors report
+ * (rtp.c), and frame number index of a stream whose key frame comes every gop frames, as one
+ * Annex B access unit. Each is written into out (at most capacity bytes) and returns its size,
+ * 0 when it does not fit; ionstub_h264_frame_capacity is the size a frame needs at most. */
+ION_INTERNAL void ionstub_stream_size(uint32_t streamId, uint32_t *width, uint32_t *height);
 ION_INTERNAL extern const uint8_t c_H264Pps[4];
-ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint8_t *out, size_t capacity);
+ION_INTERNAL size_t ionstub_h264_sps(uint32_t width, uint32_t height, uint8_t *out, size_t capacity);
+ION_INTERNAL size_t ionstub_h264_frame_capacity(uint32_t width, uint32_t height);
+ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint32_t width, uint32_t height, uint8_t *out, size_t capacity);
 
 #endif
