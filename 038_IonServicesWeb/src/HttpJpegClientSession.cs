@@ -36,8 +36,8 @@ namespace Ion.Services.Web
                 // written and 0 is returned.
                 if (m_MediaBuffer.Count > 0)
                 {
-                    // With sendHeader false only the body and trailing CRLF go out, so the caller
-                    // must write any part headers itself.
+                    // With sendHeader false only the body goes out (a single image ends at its
+                    // end marker), so the caller writes any part headers and separator itself.
                     if (sendHeader)
                     {
                         outputStream.Write(m_ContentType, 0, m_ContentType.Length);
@@ -70,8 +70,11 @@ namespace Ion.Services.Web
                             sendCount += (int)length;
                         }
                     }
-                    outputStream.Write(m_LineFeed, 0, m_LineFeed.Length);
-                    sendCount += m_LineFeed.Length;
+                    if (sendHeader)
+                    {
+                        outputStream.Write(m_LineFeed, 0, m_LineFeed.Length);
+                        sendCount += m_LineFeed.Length;
+                    }
                 }
             }
             return sendCount;

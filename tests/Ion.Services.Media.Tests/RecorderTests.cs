@@ -62,8 +62,14 @@ namespace Ion.Services.Media.Tests
             string snapshot = Assert.Single(m_Services.Agent.StoreSnapshot());
 
             Assert.StartsWith(Path.Combine(m_Services.Drive, "IonSnapshotArchive") + Path.DirectorySeparatorChar, snapshot);
+            // A plain picture of the input's JPEG encoder at its configured size (704x480), from
+            // its start marker to its end marker.
             byte[] jpeg = File.ReadAllBytes(snapshot);
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, new[] { jpeg[0], jpeg[1] });
+            int frame = Enumerable.Range(0, jpeg.Length - 9).First(i => jpeg[i] == 0xFF && jpeg[i + 1] == 0xC0);
+            Assert.Equal(480, (jpeg[frame + 5] << 8) | jpeg[frame + 6]);
+            Assert.Equal(704, (jpeg[frame + 7] << 8) | jpeg[frame + 8]);
+            Assert.Equal(new byte[] { 0xFF, 0xD9 }, jpeg.Skip(jpeg.Length - 2));
         }
     }
 }

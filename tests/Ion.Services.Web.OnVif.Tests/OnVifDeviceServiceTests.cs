@@ -235,6 +235,31 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         [Fact]
+        public void GetSnapshotUriGivesThePictureOfTheProfilesSource()
+        {
+            string token = m_Agent.Run.GetProfileTokens().First();
+            XElement body = Post("/onvif/device_service", "<trt:GetSnapshotUri xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"><trt:ProfileToken>" + token +
+                "</trt:ProfileToken></trt:GetSnapshotUri>", OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            Uri uri = new Uri(body.Descendants().First(x => x.Name.LocalName == "Uri").Value);
+            Assert.Equal("?sel=jpeg&source=videoinput_1:0", uri.Query);
+            // The URI, opened with the user's login, gives a plain picture of the input's JPEG
+            // encoder at its configured size (704x480), which the reply ends with.
+            byte[] jpeg;
+            using (WebClient client = new WebClient())
+            {
+                string server = "http://127.0.0.1:" + m_Agent.HttpPort;
+                client.Credentials = new CredentialCache { { new Uri(server), "Digest", new NetworkCredential(OnVifAgentFixture.UserName, OnVifAgentFixture.Password) } };
+                jpeg = client.DownloadData(server + uri.PathAndQuery);
+            }
+            int frame = Enumerable.Range(0, jpeg.Length - 9).First(i => jpeg[i] == 0xFF && jpeg[i + 1] == 0xC0);
+            Assert.Equal(480, (jpeg[frame + 5] << 8) | jpeg[frame + 6]);
+            Assert.Equal(704, (jpeg[frame + 7] << 8) | jpeg[frame + 8]);
+            Assert.Equal(new byte[] { 0xFF, 0xD9 }, jpeg.Skip(jpeg.Length - 2));
+        }
+
+        [Fact]
         public void GetSystemDateAndTimeNeedsNoCredentialsAndGivesTheClock()
         {
             XElement body = Post("/onvif/device_service", "<tds:GetSystemDateAndTime xmlns:tds=\"http://www.onvif.org/ver10/device/wsdl\"/>",
