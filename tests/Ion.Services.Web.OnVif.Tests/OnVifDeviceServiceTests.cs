@@ -28,6 +28,7 @@ namespace Ion.Services.Web.OnVif.Tests
     /// </summary>
     public class OnVifAgentFixture : IDisposable
     {
+        public const string Layout = "BoardInfo.IonServer.1.0.0.0.config";
         public const string UserName = "onvifadmin";
         public const string Password = "Cloudy-Day42";
 
@@ -51,15 +52,9 @@ namespace Ion.Services.Web.OnVif.Tests
                 "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" />" +
                 "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
                 "</service.providers></configuration>");
-            // The board's layout: one video input with its encoder, from which the media service
-            // makes its encoders and the OnVif service its profiles.
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
-            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\">" +
-                "<Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
-                "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder>" +
-                "</Codec></Cpu></BoardInfoConfig>");
+            // The board's layout that the agent ships with: its video input with the encoders, from
+            // which the media service makes its encoders and the OnVif service its profiles.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Layout), Path.Combine(configuration, Layout));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
@@ -237,6 +232,31 @@ namespace Ion.Services.Web.OnVif.Tests
             string[] tokens = response.Elements(s_Media + "Profiles").Select(profile => (string)profile.Attribute("token")).ToArray();
             Assert.NotEmpty(tokens);
             Assert.Equal(m_Agent.Run.GetProfileTokens().OrderBy(x => x), tokens.OrderBy(x => x));
+        }
+
+        [Fact]
+        public void GetSnapshotUriGivesThePictureOfTheProfilesSource()
+        {
+            string token = m_Agent.Run.GetProfileTokens().First();
+            XElement body = Post("/onvif/device_service", "<trt:GetSnapshotUri xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"><trt:ProfileToken>" + token +
+                "</trt:ProfileToken></trt:GetSnapshotUri>", OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            Uri uri = new Uri(body.Descendants().First(x => x.Name.LocalName == "Uri").Value);
+            Assert.Equal("?sel=jpeg&source=videoinput_1:0", uri.Query);
+            // The URI, opened with the user's login, gives a plain picture of the input's JPEG
+            // encoder at its configured size (704x480), which the reply ends with.
+            byte[] jpeg;
+            using (WebClient client = new WebClient())
+            {
+                string server = "http://127.0.0.1:" + m_Agent.HttpPort;
+                client.Credentials = new CredentialCache { { new Uri(server), "Digest", new NetworkCredential(OnVifAgentFixture.UserName, OnVifAgentFixture.Password) } };
+                jpeg = client.DownloadData(server + uri.PathAndQuery);
+            }
+            int frame = Enumerable.Range(0, jpeg.Length - 9).First(i => jpeg[i] == 0xFF && jpeg[i + 1] == 0xC0);
+            Assert.Equal(480, (jpeg[frame + 5] << 8) | jpeg[frame + 6]);
+            Assert.Equal(704, (jpeg[frame + 7] << 8) | jpeg[frame + 8]);
+            Assert.Equal(new byte[] { 0xFF, 0xD9 }, jpeg.Skip(jpeg.Length - 2));
         }
 
         [Fact]
