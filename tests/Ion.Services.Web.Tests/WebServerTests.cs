@@ -22,8 +22,8 @@ namespace Ion.Services.Web.Tests
 {
     /// <summary>
     /// The agent started once as the loader starts it, with SystemServicesProvider,
-    /// PortServicesProviders and WebServicesProvider listed in its configuration, a board layout
-    /// with two relays, its web server on a free port of this machine (-http, -http.internal for
+    /// PortServicesProviders and WebServicesProvider listed in its configuration, the shipped board
+    /// layout (two relays among its I/O), its web server on a free port of this machine (-http, -http.internal for
     /// its watchdog channel), and a user added to its access control service.
     /// A file left in the common store stands for an earlier session's: the board start deletes it.
     /// </summary>
@@ -59,10 +59,7 @@ namespace Ion.Services.Web.Tests
                 "<service.provider name=\"PortServicesProviders\" type=\"Ion.Services.Ports.ServiceProvider, Ion.Services.Ports\" />" +
                 "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
                 "</service.providers></configuration>");
-            BoardInfoString name = new BoardInfoString();
-            BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
-            File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"2\" /></BoardInfoConfig>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BoardInfo.IonServer.1.0.0.0.config"), Path.Combine(configuration, "BoardInfo.IonServer.1.0.0.0.config"));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
