@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Xml.Serialization;
 
 using Ion.Framework;
+using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using System.Runtime.CompilerServices;
 using Ion.Services.Core.Data;
@@ -12,18 +13,16 @@ namespace Ion.Services.Core
     public class Alarm : DataObject, IAlarm
     {
         /// <summary>
-        /// Shared by every Alarm. It supplies the number used in Name and AttributePrefix, and each
-        /// registration reads its current value.
+        /// Shared by every Alarm: one above the highest id an alarm was built with.
         /// </summary>
         private static int s_Id = 1;
         public int InstanceId { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Alarm(int id) : base(id)
+        public Alarm(int id)
         {
-            // Registration runs before the counter moves, so the name uses the counter's value on
-            // entry. For example, with s_Id = 1, new Alarm(5) is named "alarm1", and afterwards
-            // s_Id = 6.
+            // The stored alarm of the id, created when there is none.
+            m_Configuration = Configuration.CreateNew(Convert.ToString(id), "Alarm", typeof(AlarmConfiguration));
             RegisterDataObject();
 
             // This sets the counter outright rather than only raising it, so a smaller id moves it
@@ -32,8 +31,9 @@ namespace Ion.Services.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Alarm(AlarmConfiguration ac) : base(ac)
+        public Alarm(AlarmConfiguration ac)
         {
+            m_Configuration = ac;
             RegisterDataObject();
 
             // The counter follows the configured ID in the same way as the int constructor: ID 9
@@ -46,31 +46,30 @@ namespace Ion.Services.Core
         /// changes the shared counter.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Alarm(int instanceId, Alarm defaultAlarm) : base(instanceId)
+        public Alarm(int instanceId, Alarm defaultAlarm)
         {
-            // InstanceId is assigned before registration, so it is already set while the name and
-            // prefix are built.
             InstanceId = instanceId;
+            m_Configuration = Configuration.CreateNew(Convert.ToString(instanceId), "Alarm", typeof(AlarmConfiguration));
             RegisterDataObject();
 
             InitializeConfiguration(defaultAlarm);
         }
 
         /// <summary>
-        /// Derives Name and AttributePrefix from the shared counter. With s_Id = 3 this gives
-        /// "alarm3" and "alarm.3".
+        /// Publishes the alarm's attributes under the component named after its id: alarm 3 is
+        /// "alarm_3" ("alarm_3.topic", ...).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RegisterDataObject()
         {
-            Name = "alarm" + s_Id;
-            AttributePrefix = "alarm." + s_Id;
-
-            GeneralConfiguration = AlarmGeneralConfiguration.GetInstance();
+            InstanceId = Id;
+            ComponentName = ToString();
+            IncludeBoardId = false;
+            m_SvcMgr.RegisterComponentAttributes(this);
         }
 
         /// <summary>
-        /// Copies defaults from defaultAlarm into every public property that carries a
+        /// Copies defaults from defaultAlarm into every writable public property that carries a
         /// PropertyAttribute. Properties without the attribute, such as IsFixed, are skipped.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -82,12 +81,9 @@ namespace Ion.Services.Core
                 // base property.
                 PropertyAttribute attribute = Attribute.GetCustomAttribute(propInfo, typeof(PropertyAttribute), true) as PropertyAttribute;
 
-                if (attribute != null)
+                if (attribute != null && propInfo.CanWrite)
                 {
-                    // The default is applied before the property is created, so the property is
-                    // created with the template's value in place.
-                    SetDefaultValue(attribute, defaultAlarm);
-                    CreateProperty(propInfo, attribute);
+                    propInfo.SetValue(this, propInfo.GetValue(defaultAlarm, null), null);
                 }
             }
         }
@@ -106,41 +102,41 @@ namespace Ion.Services.Core
         }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.name", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 32)]
-        public string Name { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string Name { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["Name"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("Name", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.type", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true)]
-        public global::Ion.Framework.AlarmType Type { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(global::Ion.Framework.AlarmType); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public global::Ion.Framework.AlarmType Type { [MethodImpl(MethodImplOptions.NoInlining)] get { return (global::Ion.Framework.AlarmType)Enum.Parse(typeof(global::Ion.Framework.AlarmType), Convert.ToString(m_Configuration["Type"]), true); } [MethodImpl(MethodImplOptions.NoInlining)] set { m_Configuration["Type"] = value.ToString(); } }
 
-        public bool IsFixed { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public bool IsFixed { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToBoolean(m_Configuration["IsFixed"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { m_Configuration["IsFixed"] = value; } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.topic", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 1024)]
-        public string Topic { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string Topic { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["Topic"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("Topic", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.triggeronargname", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 64)]
-        public string TriggerOnArgName { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string TriggerOnArgName { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["TriggerOnArgName"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("TriggerOnArgName", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.defaulttriggeronargvalue", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 32)]
-        public string DefaultTriggerOnArgValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string DefaultTriggerOnArgValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["DefaultTriggerOnArgValue"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("DefaultTriggerOnArgValue", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.triggeroffargname", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 64)]
-        public string TriggerOffArgName { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string TriggerOffArgName { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["TriggerOffArgName"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("TriggerOffArgName", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.defaulttriggeroffargvalue", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 32)]
-        public string DefaultTriggerOffArgValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string DefaultTriggerOffArgValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["DefaultTriggerOffArgValue"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("DefaultTriggerOffArgValue", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.sourceargname", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 64)]
-        public string SourceArgName { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string SourceArgName { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["SourceArgName"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("SourceArgName", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.sourceargname2", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 64)]
-        public string SourceArgName2 { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string SourceArgName2 { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["SourceArgName2"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("SourceArgName2", value); } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.filteronsourcevalue", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true)]
-        public bool FilterOnSourceValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return true; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public bool FilterOnSourceValue { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToBoolean(m_Configuration["FilterOnSourceValue"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { m_Configuration["FilterOnSourceValue"] = value; } }
 
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.alarmuniqueid", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true, MaxSize = 64)]
-        public string AlarmUniqueId { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public string AlarmUniqueId { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToString(m_Configuration["AlarmUniqueId"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("AlarmUniqueId", value); } }
 
-        public int AlarmUniqueIdHash { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+        public int AlarmUniqueIdHash { [MethodImpl(MethodImplOptions.NoInlining)] get { return string.IsNullOrEmpty(AlarmUniqueId) ? 0 : AlarmUniqueId.GetHashCode(); } }
 
         /// <summary>
         /// Whether the alarm waits for its trigger-off event before it can trigger again (AlarmConfiguration guards it to false).
@@ -155,12 +151,22 @@ namespace Ion.Services.Core
         /// Retention is limited to the range 1 to 365 days.
         /// </summary>
         [global::Ion.Framework.PropertyAttribute(ComponentAttributeName = "#.recordingretentiontime", MinValue = 1, MaxValue = 365, MeasuringUnit = "days", ReadAccess = 4, HttpServiceName = "system", ServiceName = "AlarmManagerService", IsAttributeActiveProperty = "IsAttributeActive", IsCodeDefined = true)]
-        public uint RecordingRetentionTime { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0u; } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
+        public uint RecordingRetentionTime { [MethodImpl(MethodImplOptions.NoInlining)] get { return Convert.ToUInt32(m_Configuration["RecordingRetentionTime"]); } [MethodImpl(MethodImplOptions.NoInlining)] set { SetChecked("RecordingRetentionTime", value); } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
         {
-            return default(string);
+            return "alarm_" + Id;
+        }
+
+        /// <summary>
+        /// Stores the value of the entry once its attribute ("alarm_1.topic" for Topic) accepts it;
+        /// a value outside its size or range throws InvalidRangeException.
+        /// </summary>
+        private void SetChecked(string entry, object value)
+        {
+            AttributeValidation.Validate(this, ToString() + "." + entry.ToLowerInvariant(), value);
+            m_Configuration[entry] = value;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,10 +1,12 @@
 namespace Ion.Services.Core
 {
+    using System;
     using System.Collections.Generic;
     using System.Data.Common;
     using System.Linq;
 
     using Ion.Framework;
+    using Ion.Framework.Logging;
     using Ion.Framework.Service;
     using Ion.Services.Core.Data;
 
@@ -19,6 +21,12 @@ namespace Ion.Services.Core
     [ServiceCategory("03E645C4-60A3-408A-8EE0-5A6933CBCEB9")]
     public sealed class AlarmManagerService : BaseService, Ion.Framework.IAlarmManagerService
     {
+        /// <summary>
+        /// The alarms of AlarmConfiguration.xml by id; GetPropertyInfo resolves the attributes of
+        /// their components ("alarm_1.topic") on them.
+        /// </summary>
+        private readonly Dictionary<int, IDataObject> m_Alarms = new Dictionary<int, IDataObject>();
+
         #region constructor
 
         public AlarmManagerService()
@@ -30,16 +38,19 @@ namespace Ion.Services.Core
         #region public method
 
         /// <summary>
-        /// Always succeeds, so no alarm storage is created or reset regardless of the flags.
+        /// Writes the default alarm files when they are missing (or on a reset) and retrieves the
+        /// service's configuration.
         /// </summary>
         public override bool InitializeDatabase(bool resetConfiguration, bool toDefault)
         {
-            return true;
+            CreateDatabase(new string[] { "AlarmManagerServiceConfiguration.xml", "AlarmConfiguration.xml" }, new string[] { "AlarmManagerServiceConfiguration", "AlarmConfiguration" }, Resource.ResourceManager, resetConfiguration);
+            m_Configuration = Configuration.Retrieve("AlarmManagerService", "AlarmManagerService", typeof(AlarmManagerConfiguration), false);
+            return m_Configuration != null;
         }
 
         public override bool Initialize()
         {
-            return true;
+            return base.Initialize() && CreateAlarm();
         }
 
         public override void Shutdown()
@@ -69,11 +80,16 @@ namespace Ion.Services.Core
             return true;
         }
         /// <summary>
-        /// Returns null for any list of names, so nothing is reported as saved.
+        /// Saves the alarms (their attributes set through the ION API) and the service's
+        /// configuration.
         /// </summary>
         public override List<PropertyDescription> SaveProperties(PropertyNameList propertyNames)
         {
-            return null;
+            foreach (Alarm alarm in m_Alarms.Values)
+            {
+                alarm.Persist();
+            }
+            return base.SaveProperties(propertyNames);
         }
 
         #endregion public method
@@ -87,7 +103,8 @@ namespace Ion.Services.Core
         /// <returns></returns>
         public IAlarm GetAlarm(int id)
         {
-            return null;
+            IDataObject alarm;
+            return m_Alarms.TryGetValue(id, out alarm) ? alarm as IAlarm : null;
         }
 
         /// <summary>
@@ -96,8 +113,7 @@ namespace Ion.Services.Core
         /// <returns></returns>
         public IList<IAlarm> GetAlarms()
         {
-            // No alarm is kept here: the recorder counts the list it gets.
-            return new List<IAlarm>();
+            return m_Alarms.Values.Cast<IAlarm>().ToList();
         }
 
         /// <summary>
@@ -106,6 +122,32 @@ namespace Ion.Services.Core
         /// <returns></returns>
         private bool CreateAlarm()
         {
+            try
+            {
+                // In the order of their ids; the template (-1) is no alarm.
+                foreach (AlarmConfiguration configuration in Configuration.RetrieveList<AlarmConfiguration>("Alarm").Where(c => c.ID > 0).OrderBy(c => c.ID))
+                {
+                    IDataObject alarm;
+                    if (m_Alarms.TryGetValue(configuration.ID, out alarm))
+                    {
+                        ((Alarm)alarm).DataConfiguration = configuration;
+                    }
+                    else
+                    {
+                        m_Alarms.Add(configuration.ID, new Alarm(configuration));
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                m_Logger.Log(TraceModule.Service, "Loading the alarms failed", e);
+                return false;
+            }
+
+            if (!m_DataObjectCollections.Contains(m_Alarms))
+            {
+                m_DataObjectCollections.Add(m_Alarms);
+            }
             return true;
         }
         #endregion IAlarmManagerService Members

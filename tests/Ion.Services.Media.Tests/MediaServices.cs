@@ -20,8 +20,9 @@ namespace Ion.Services.Media.Tests
 {
     /// <summary>
     /// The agent started as the loader starts it, in a domain based on the bin folder of a
-    /// temporary root: Ion.Framework.config lists SystemServicesProvider and
-    /// MediaServicesProviders, the board's layout has one video encoder, a recording drive is
+    /// temporary root: Ion.Framework.config lists SystemServicesProvider, PortServicesProviders
+    /// and MediaServicesProviders, the board's layout has one video encoder and two input pins, a
+    /// recording drive is
     /// mounted (a folder bind-mounted onto itself, as an SD card is mounted), and the RTSP server
     /// takes a free port of this machine through the -rtsp start argument. The product enables
     /// JPEG upload and the look encoder's services. The native core announces the board, which
@@ -51,12 +52,13 @@ namespace Ion.Services.Media.Tests
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
                 "<networking apply=\"false\" />" +
                 "<service.providers><service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
+                "<service.provider name=\"PortServicesProviders\" type=\"Ion.Services.Ports.ServiceProvider, Ion.Services.Ports\" />" +
                 "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" /></service.providers>" +
                 "</configuration>");
             BoardInfoString name = new BoardInfoString();
             BoardInfoWrapper.GetBoardName(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref name);
             File.WriteAllText(Path.Combine(configuration, "BoardInfo." + (string)name + "." + BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL) + ".config"),
-                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"0\" NbIoOutputs=\"0\">" +
+                "<BoardInfoConfig><Cpu Id=\"0\" Type=\"x86\" NbIoInputs=\"2\" NbIoOutputs=\"0\">" +
                 "<Codec Id=\"0\" CodecConfiguration=\"EncodeHD\" XIN=\"0\" AudioI2SMode=\"Master\">" +
                 "<VideoEncoder Id=\"0\" I2CAddress=\"0\" I2CBus=\"\" EncDecType=\"None\" Profile=\"0\"><Input Id=\"0\" BoardNo=\"0\" CodecNo=\"0\" /></VideoEncoder>" +
                 "</Codec></Cpu></BoardInfoConfig>");
@@ -249,6 +251,43 @@ namespace Ion.Services.Media.Tests
                 Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
                 archive = recorder.ArchiveConfiguration.ActiveArchiveProfile?.ArchiveBasePath;
                 return recorder.RecorderState.ToString();
+            }
+
+            /// <summary>
+            /// The value of a component attribute ("alarm_1.topic") as the ION API reads it.
+            /// </summary>
+            public string Attribute(string name)
+            {
+                return Convert.ToString(ServiceManager.GetInstance().GetPropertyDescriptionValue(name));
+            }
+
+            /// <summary>
+            /// Sets a component attribute through the service manager, which saves it.
+            /// </summary>
+            public void SetAttribute(string name, string value)
+            {
+                Ion.Framework.Service.PropertyDescription description = ServiceManager.GetInstance().GetPropertyDescription(name);
+                description.Value = value;
+                ServiceManager.GetInstance().SetAndSaveProperties(new[] { description });
+                Assert.Equal(AttributeStatus.ok, description.Status);
+            }
+
+            /// <summary>
+            /// The board reports the state of an input ("inputpin_1:0") as its I/O library does.
+            /// </summary>
+            public void FireInput(string pin, string state)
+            {
+                EventManagerArgs change = new EventManagerArgs(pin);
+                change.Args.Add(EventArgsNames.State, state);
+                EventManager.GetInstance().Fire("InputPin", "InputPin/StateChangeInternal", change);
+            }
+
+            /// <summary>
+            /// Enables RecorderService as the web service does.
+            /// </summary>
+            public void EnableRecorder()
+            {
+                ((Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService")).Enabled = true;
             }
 
             /// <summary>

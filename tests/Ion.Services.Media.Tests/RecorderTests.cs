@@ -57,6 +57,30 @@ namespace Ion.Services.Media.Tests
         }
 
         [Fact]
+        public void AnInputPinAlarmStartsAnAlarmRecording()
+        {
+            MediaServices.AgentRun agent = m_Services.Agent;
+            // The alarm manager's input pin alarm, which the first alarm input of the recorder names.
+            Assert.Equal("InputPin/StateChange", agent.Attribute("alarm_1.topic"));
+            Assert.Equal("1", agent.Attribute("videoinput_1:0.recordingalarm_1.alarmid"));
+
+            agent.EnableRecorder();
+            MediaServices.WaitFor(() => agent.RecorderState(out _) == "Recording");
+            agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordOnIOEvent");
+            try
+            {
+                Assert.DoesNotContain("RecordOnIOEvent", agent.Attribute("videoinput_1:0.recording.recordingmode"));
+                agent.FireInput("inputpin_1:0", "on");
+                MediaServices.WaitFor(() => agent.Attribute("videoinput_1:0.recording.recordingmode").Contains("RecordOnIOEvent"));
+            }
+            finally
+            {
+                agent.FireInput("inputpin_1:0", "off");
+                agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordContinuous");
+            }
+        }
+
+        [Fact]
         public void ASnapshotIsStoredInTheSnapshotArchive()
         {
             string snapshot = Assert.Single(m_Services.Agent.StoreSnapshot());

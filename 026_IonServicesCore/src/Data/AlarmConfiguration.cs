@@ -15,5 +15,13 @@ namespace Ion.Services.Core.Data
         {
             GenericConfigurationGuard<bool>("TriggerBalancingEn", false); 
         }
+
+        /// <summary>
+        /// The alarm's id: the configuration's unique id as a number.
+        /// </summary>
+        public int ID
+        {
+            get { return GetUniqueIdInt(); }
+        }
     }
 }

@@ -6,12 +6,12 @@ using System.Transactions;
 namespace Ion.Services.Core.Data
 {
     [XmlDataProvider("AlarmManagerServiceConfiguration.xml", "configuration.xsd")]
-    public sealed class AlarmManagerServiceConfiguration : Configuration
+    public sealed class AlarmManagerConfiguration : Configuration
     {
         /// <summary>
         /// Declares the XML-backed store and sets no defaults of its own.
         /// </summary>
-        public AlarmManagerServiceConfiguration(ConfigurationCreateInfo info)
+        public AlarmManagerConfiguration(ConfigurationCreateInfo info)
             : base(info)
         {
         }
