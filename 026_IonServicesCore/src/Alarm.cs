@@ -13,7 +13,8 @@ namespace Ion.Services.Core
     public class Alarm : DataObject, IAlarm
     {
         /// <summary>
-        /// Shared by every Alarm: one above the highest id an alarm was built with.
+        /// Shared by every Alarm: one above the id of the last alarm built from an id or a
+        /// configuration (UpdateMaxUniqueId only raises it).
         /// </summary>
         private static int s_Id = 1;
         public int InstanceId { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }

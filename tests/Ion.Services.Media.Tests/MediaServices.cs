@@ -283,11 +283,17 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
-            /// Enables RecorderService as the web service does.
+            /// Enables RecorderService as the web service does, once a disabling has ended.
             /// </summary>
             public void EnableRecorder()
             {
-                ((Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService")).Enabled = true;
+                Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                if (!recorder.Enabled)
+                {
+                    WaitFor(() => recorder.RecorderState == RecorderStatus.Disabled);
+                    recorder.Enabled = true;
+                }
+                WaitFor(() => recorder.RecorderState != RecorderStatus.Disabled);
             }
 
             /// <summary>

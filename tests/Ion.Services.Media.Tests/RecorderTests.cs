@@ -64,8 +64,8 @@ namespace Ion.Services.Media.Tests
             Assert.Equal("InputPin/StateChange", agent.Attribute("alarm_1.topic"));
             Assert.Equal("1", agent.Attribute("videoinput_1:0.recordingalarm_1.alarmid"));
 
+            // Enabled again when the recording of the board's start has been ended.
             agent.EnableRecorder();
-            MediaServices.WaitFor(() => agent.RecorderState(out _) == "Recording");
             agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordOnIOEvent");
             try
             {
