@@ -117,14 +117,15 @@ namespace Ion.Services.Core
         }
 
         /// <summary>
-        /// Represents a call to create an alarm in case it doesn't exist or update its information if it does exist.
+        /// Represents a call to create an alarm in case it doesn't exist or update its information if it does exist:
+        /// each alarm of AlarmConfiguration.xml, whose configuration an existing alarm takes over.
         /// </summary>
         /// <returns></returns>
         private bool CreateAlarm()
         {
             try
             {
-                // In the order of their ids; the template (-1) is no alarm.
+                // In the order of their ids; a negative id (a template) is no alarm.
                 foreach (AlarmConfiguration configuration in Configuration.RetrieveList<AlarmConfiguration>("Alarm").Where(c => c.ID > 0).OrderBy(c => c.ID))
                 {
                     IDataObject alarm;
