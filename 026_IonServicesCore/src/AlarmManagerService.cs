@@ -117,8 +117,8 @@ namespace Ion.Services.Core
         }
 
         /// <summary>
-        /// Represents a call to create an alarm in case it doesn't exist or update its information if it does exist:
-        /// each alarm of AlarmConfiguration.xml, whose configuration an existing alarm takes over.
+        /// Represents a call to create an alarm in case it doesn't exist or update its information if it does exist.
+        /// Each alarm of AlarmConfiguration.xml is created, or an existing alarm takes over its configuration.
         /// </summary>
         /// <returns></returns>
         private bool CreateAlarm()
