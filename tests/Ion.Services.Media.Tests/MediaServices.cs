@@ -20,9 +20,9 @@ namespace Ion.Services.Media.Tests
 {
     /// <summary>
     /// The agent started as the loader starts it, in a domain based on the bin folder of a
-    /// temporary root: Ion.Framework.config lists SystemServicesProvider and
-    /// MediaServicesProviders, the board's layout is the shipped one (a video input with its
-    /// encoders, audio input and output, a video output), a recording drive is
+    /// temporary root: Ion.Framework.config lists SystemServicesProvider, PortServicesProviders
+    /// and MediaServicesProviders, the board's layout is the shipped one (a video input with its
+    /// encoders, audio input and output, a video output, two input pins), a recording drive is
     /// mounted (a folder bind-mounted onto itself, as an SD card is mounted), and the RTSP server
     /// takes a free port of this machine through the -rtsp start argument. The product enables
     /// JPEG upload and the look encoder's services. The native core announces the board, which
@@ -57,6 +57,7 @@ namespace Ion.Services.Media.Tests
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
                 "<networking apply=\"false\" />" +
                 "<service.providers><service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
+                "<service.provider name=\"PortServicesProviders\" type=\"Ion.Services.Ports.ServiceProvider, Ion.Services.Ports\" />" +
                 "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" /></service.providers>" +
                 "</configuration>");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Layout), Path.Combine(configuration, Layout));
@@ -249,6 +250,49 @@ namespace Ion.Services.Media.Tests
                 Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
                 archive = recorder.ArchiveConfiguration.ActiveArchiveProfile?.ArchiveBasePath;
                 return recorder.RecorderState.ToString();
+            }
+
+            /// <summary>
+            /// The value of a component attribute ("alarm_1.topic") as the ION API reads it.
+            /// </summary>
+            public string Attribute(string name)
+            {
+                return Convert.ToString(ServiceManager.GetInstance().GetPropertyDescriptionValue(name));
+            }
+
+            /// <summary>
+            /// Sets a component attribute through the service manager, which saves it.
+            /// </summary>
+            public void SetAttribute(string name, string value)
+            {
+                Ion.Framework.Service.PropertyDescription description = ServiceManager.GetInstance().GetPropertyDescription(name);
+                description.Value = value;
+                ServiceManager.GetInstance().SetAndSaveProperties(new[] { description });
+                Assert.Equal(AttributeStatus.ok, description.Status);
+            }
+
+            /// <summary>
+            /// The board reports the state of an input ("inputpin_1:0") as its I/O library does.
+            /// </summary>
+            public void FireInput(string pin, string state)
+            {
+                EventManagerArgs change = new EventManagerArgs(pin);
+                change.Args.Add(EventArgsNames.State, state);
+                EventManager.GetInstance().Fire("InputPin", "InputPin/StateChangeInternal", change);
+            }
+
+            /// <summary>
+            /// Enables RecorderService as the web service does, once a disabling has ended.
+            /// </summary>
+            public void EnableRecorder()
+            {
+                Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                if (!recorder.Enabled)
+                {
+                    WaitFor(() => recorder.RecorderState == RecorderStatus.Disabled);
+                    recorder.Enabled = true;
+                }
+                WaitFor(() => recorder.RecorderState != RecorderStatus.Disabled);
             }
 
             /// <summary>
