@@ -9,6 +9,7 @@ using System.Threading;
 using Ion.Agent;
 using Ion.Framework;
 using Ion.Framework.Core;
+using Ion.Framework.UnitDiscovery;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Xunit;
@@ -72,7 +73,9 @@ namespace Ion.Services.AssetArchiver.Tests
             try
             {
                 // Not m_Agent.Stop(): Mono crashes (SIGSEGV) while an agent with the asset archiver
-                // stops, as in the third parties' tests; unloading the domain ends its threads.
+                // stops, as in the third parties' tests; unloading the domain ends its threads, once
+                // the WS-Discovery listener is stopped (its thread reopens its socket when aborted).
+                Agent.StopDiscovery();
                 AppDomain.Unload(m_Domain);
             }
             finally
@@ -150,6 +153,11 @@ namespace Ion.Services.AssetArchiver.Tests
                 Guid session = Guid.NewGuid();
                 Assert.True(producer.Produce(AssetArchiverTests.MakeSpan(session, out _)));
                 return session;
+            }
+
+            public void StopDiscovery()
+            {
+                DiscoveryHelper.GetInstance().StopListeners();
             }
 
             public void Shutdown()
