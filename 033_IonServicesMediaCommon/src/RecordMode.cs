@@ -28,7 +28,6 @@ namespace Ion.Services.Media.Common
 
         // Values that callers name and no member above holds.
         EdgePreRecording = 0x100,
-        TIME = 0x200,
         RECORD_MODE_VCA = 0x400,
         RECORD_MODE_ANPR = 0x800,
         RECORD_MODE_STRUCTURED_APPLICATION_DATA = 0x1000,

@@ -277,6 +277,21 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
+            /// A clip as the web server's file module sends it for download (/mediastore/...asf):
+            /// the recorder's decrypted stream of it.
+            /// </summary>
+            public byte[] DownloadAsf(string clip)
+            {
+                Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                using (Stream asf = recorder.GetDecryptedStream(clip))
+                using (MemoryStream copy = new MemoryStream())
+                {
+                    asf.CopyTo(copy);
+                    return copy.ToArray();
+                }
+            }
+
+            /// <summary>
             /// The files of the clips in the archive index of RecorderService.
             /// </summary>
             public string[] Clips()

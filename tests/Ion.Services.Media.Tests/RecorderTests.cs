@@ -57,6 +57,14 @@ namespace Ion.Services.Media.Tests
         }
 
         [Fact]
+        public void ADownloadedClipIsTheFileOnTheDrive()
+        {
+            string clip = m_Services.RecordedClips(out _).Max();
+
+            Assert.Equal(File.ReadAllBytes(clip), m_Services.Agent.DownloadAsf(clip));
+        }
+
+        [Fact]
         public void ASnapshotIsStoredInTheSnapshotArchive()
         {
             string snapshot = Assert.Single(m_Services.Agent.StoreSnapshot());

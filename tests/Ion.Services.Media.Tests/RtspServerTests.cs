@@ -40,7 +40,7 @@ namespace Ion.Services.Media.Tests
                 Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
                 rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
                 string sprop;
-                string track = Describe(rtsp, out sprop);
+                string track = Describe(rtsp, Url, out sprop);
 
                 int port = ((IPEndPoint)rtp.Client.LocalEndPoint).Port;
                 string ports = "client_port=" + port + "-" + (port + 1);
@@ -55,7 +55,8 @@ namespace Ion.Services.Media.Tests
                 Assert.Equal(session, play.Header("Session").Split(';')[0]);
                 rtp.Client.ReceiveTimeout = 4000;
                 IPEndPoint from = null;
-                AssertLiveH264(() => rtp.Receive(ref from), sprop, play);
+                uint[] times = AssertH264(() => rtp.Receive(ref from), sprop, play);
+                Assert.Equal(times[0] + 3000, times[1]);
 
                 Assert.Equal(200, rtsp.Send("TEARDOWN", Url, "Session: " + session).Status);
             }
@@ -68,24 +69,52 @@ namespace Ion.Services.Media.Tests
             {
                 Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
                 rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
-                string sprop;
-                string track = Describe(rtsp, out sprop);
-
-                RtspAnswer setup = rtsp.Send("SETUP", track, "Transport: RTP/AVP/TCP;unicast;interleaved=0-1");
-                Assert.Equal(200, setup.Status);
-                Assert.Contains("interleaved=0-1", setup.Header("Transport"));
-                string session = setup.Header("Session").Split(';')[0];
-
-                RtspAnswer play = rtsp.Send("PLAY", Url, "Session: " + session, "Range: npt=0.000-");
-                Assert.Equal(200, play.Status);
-                AssertLiveH264(() =>
-                {
-                    int channel;
-                    byte[] packet = rtsp.ReadInterleaved(out channel);
-                    Assert.Equal(0, channel);
-                    return packet;
-                }, sprop, play);
+                uint[] times = PlayInterleaved(rtsp, Url);
+                Assert.Equal(times[0] + 3000, times[1]);
             }
+        }
+
+        [Fact]
+        public void PlayerPlaysARecordedClip()
+        {
+            m_Services.RecordedClips(out _);
+            // The recorder announces the archive's input with its clips, which makes it playable.
+            const string playback = "/videoplayback_1:0/media.stm";
+            MediaServices.WaitFor(() => m_Services.Agent.HasStream(playback));
+            using (RtspConnection rtsp = new RtspConnection(m_Services.RtspPort))
+            {
+                Assert.Equal(401, rtsp.Send("DESCRIBE", "rtsp://127.0.0.1:" + m_Services.RtspPort + playback, "Accept: application/sdp").Status);
+                rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
+                // The clip's frames from its first key frame, stamped with their recording time:
+                // the start time of the PLAY answer, then 33 ms later.
+                uint[] times = PlayInterleaved(rtsp, "rtsp://127.0.0.1:" + m_Services.RtspPort + playback);
+                Assert.Equal(times[0] + 33 * 90, times[1]);
+            }
+        }
+
+        /// <summary>
+        /// DESCRIBE, SETUP on the RTSP connection and PLAY from the start; the H.264 stream that
+        /// comes interleaved on the connection; the timestamps of its key frame and of the next
+        /// frame.
+        /// </summary>
+        private static uint[] PlayInterleaved(RtspConnection rtsp, string url)
+        {
+            string sprop;
+            string track = Describe(rtsp, url, out sprop);
+            RtspAnswer setup = rtsp.Send("SETUP", track, "Transport: RTP/AVP/TCP;unicast;interleaved=0-1");
+            Assert.Equal(200, setup.Status);
+            Assert.Contains("interleaved=0-1", setup.Header("Transport"));
+            string session = setup.Header("Session").Split(';')[0];
+
+            RtspAnswer play = rtsp.Send("PLAY", url, "Session: " + session, "Range: npt=0.000-");
+            Assert.Equal(200, play.Status);
+            return AssertH264(() =>
+            {
+                int channel;
+                byte[] packet = rtsp.ReadInterleaved(out channel);
+                Assert.Equal(0, channel);
+                return packet;
+            }, sprop, play);
         }
 
         [Fact]
@@ -108,9 +137,9 @@ namespace Ion.Services.Media.Tests
         /// those of the running encoder at its configured size, 704x480 (44x30 macroblocks, level
         /// 3.0); the URL of the track.
         /// </summary>
-        private string Describe(RtspConnection rtsp, out string sprop)
+        private static string Describe(RtspConnection rtsp, string url, out string sprop)
         {
-            RtspAnswer describe = rtsp.Send("DESCRIBE", Url, "Accept: application/sdp");
+            RtspAnswer describe = rtsp.Send("DESCRIBE", url, "Accept: application/sdp");
             Assert.Equal(200, describe.Status);
             Assert.Equal("application/sdp", describe.Header("Content-Type"));
             Assert.Matches("m=video \\d+ RTP/AVP 96", describe.Body);
@@ -119,21 +148,22 @@ namespace Ion.Services.Media.Tests
             Assert.Equal("Z0LAHtoCwPZA,aM48gA==", sprop);
             string control = Regex.Match(describe.Body, "a=control:(\\S+)").Groups[1].Value;
             Assert.NotEmpty(control);
-            return control.StartsWith("rtsp:") ? control : Url + "/" + control;
+            return control.StartsWith("rtsp:") ? control : url + "/" + control;
         }
 
         /// <summary>
         /// The RTP packets after PLAY (RFC 3550, payload 96, from the RTP-Info sequence number on)
-        /// carry the encoder's H.264 as RFC 6184 gives it: the first access unit is the SPS and PPS
-        /// of the SDP and a key frame (IDR slice, whole or in FU-A fragments), its last packet
-        /// marked; the next frame comes 1/30 s (3000 ticks) later.
+        /// carry H.264 as RFC 6184 gives it: the first access unit (at the RTP-Info time when it
+        /// names one) is the SPS and PPS of the SDP and a key frame (IDR slice, whole or in FU-A
+        /// fragments), its last packet marked, then a frame of one packet; their timestamps.
         /// </summary>
-        private static void AssertLiveH264(Func<byte[]> next, string sprop, RtspAnswer play)
+        private static uint[] AssertH264(Func<byte[]> next, string sprop, RtspAnswer play)
         {
             string[] sets = sprop.Split(',');
             ushort seq = ushort.Parse(Regex.Match(play.Header("RTP-Info"), "seq=(\\d+)").Groups[1].Value);
+            Match rtptime = Regex.Match(play.Header("RTP-Info"), "rtptime=(\\d+)");
             byte[] packet = next();
-            uint timestamp = (uint)((packet[4] << 24) | (packet[5] << 16) | (packet[6] << 8) | packet[7]);
+            uint timestamp = rtptime.Success ? uint.Parse(rtptime.Groups[1].Value) : Timestamp(packet);
             Assert.Equal(Convert.FromBase64String(sets[0]), Payload(packet, 0, seq++, timestamp));
             Assert.Equal(Convert.FromBase64String(sets[1]), Payload(next(), 0, seq++, timestamp));
             do
@@ -142,7 +172,14 @@ namespace Ion.Services.Media.Tests
                 byte[] payload = Payload(packet, packet[1] & 0x80, seq++, timestamp);
                 Assert.True((payload[0] & 0x1F) == 5 || ((payload[0] & 0x1F) == 28 && (payload[1] & 0x1F) == 5), "no IDR slice");
             } while ((packet[1] & 0x80) == 0);
-            Assert.Equal(1, Payload(next(), 0x80, seq, timestamp + 3000)[0] & 0x1F);
+            packet = next();
+            Assert.Equal(1, Payload(packet, 0x80, seq, Timestamp(packet))[0] & 0x1F);
+            return new[] { timestamp, Timestamp(packet) };
+        }
+
+        private static uint Timestamp(byte[] packet)
+        {
+            return (uint)((packet[4] << 24) | (packet[5] << 16) | (packet[6] << 8) | packet[7]);
         }
 
         /// <summary>

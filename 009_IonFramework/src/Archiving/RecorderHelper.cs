@@ -54,6 +54,10 @@ namespace Ion.Framework.Archiving
                 recorderState = storageState;
                 return;
             }
+            // A Disabled recorder records nothing (EdgeRecordingState): it initialises until
+            // enableRecorder gives its state.
+            if (recorderState == RecorderStatus.Disabled)
+                recorderState = RecorderStatus.Initialising;
             enableRecorder();
         }
 

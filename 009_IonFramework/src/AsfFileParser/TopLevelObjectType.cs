@@ -16,7 +16,7 @@ namespace Ion.Framework.AsfFileParser
         Header = HeaderObject,
         ASF_Header_Object = HeaderObject,
         AsfHeader = HeaderObject,
-        AsfIndex = IndexObject,
+        AsfIndex = SimpleIndexObject,
         Data = DataObject,
         SimpleIndex = SimpleIndexObject,
     }

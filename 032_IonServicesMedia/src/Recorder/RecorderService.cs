@@ -3190,7 +3190,7 @@ namespace Ion.Services.Media.Recorder
                                 if (inpAlarm != null)
                                 {
                                     // If we are already in a continuous recording, record on event is handled separately.
-                                    if ((input.InputRecordingMode & RecordMode.TIME) != RecordMode.TIME)
+                                    if ((input.InputRecordingMode & RecordMode.RecordContinuous) != RecordMode.RecordContinuous)
                                     {
                                         // Determines if record mode should be changed
                                         lock (m_PostRecEndTimeLock)
@@ -3334,7 +3334,7 @@ namespace Ion.Services.Media.Recorder
             StartPostRecordingWatchThread();
 
             // Update recorder state
-            StartRecorder(RecordMode.TIME);
+            StartRecorder(RecordMode.RecordContinuous);
 
             // Update state of all inputs according to the recorder state
             //
@@ -3982,7 +3982,7 @@ namespace Ion.Services.Media.Recorder
                 RaiseEvent(component, "Recorder/StorageStateChanged", storageArgs);
                 HealthCheckManager.GetInstance().RemoveErrorCode("RecorderService", HealthCheckErrorCode.storage_full);
 
-                StartRecorder(RecordMode.TIME);
+                StartRecorder(RecordMode.RecordContinuous);
                 if ( EdgeRecordingState && (RecordingMode != RecordMode.NotRecorded))
                     RecorderState = RecorderStatus.Recording;
                 else

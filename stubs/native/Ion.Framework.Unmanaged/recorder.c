@@ -14,7 +14,9 @@
  * stream 1 split over payloads; a simple index giving the key frame packet of each second) to
  *   <storage path>/<device serial>/videoinput_<input>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
  * (UTC) and reports it as the device does, with the System/RecorderClipUpdated event (action
- * "updated", creation time, duration in ticks). The converter writes the H.264 frames it is sent
+ * "updated", creation time, duration in ticks), and the archive's input with
+ * System/VideoArchiveInputUpdated (unit: the serial, input videoinput_<input>:<board>, action
+ * "added"), which makes it playable. The converter writes the H.264 frames it is sent
  * (Annex B) as an MP4 file: ftyp, mdat with the frames as length-prefixed NAL units, and a moov
  * box with one video track whose avcC holds the first SPS and PPS of the stream.
  */
@@ -466,6 +468,17 @@ static void close_clip(Recorder *r, int id, RecorderInput *in, int restart, int 
         ionstub_vl_add_string8(&names, 6, "endofsession");
         ionstub_vl_add_int32(&values, 6, endOfSession);
         ionstub_event_post("Recorder", "System/RecorderClipUpdated", in->board, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
+        /* the archive holds the input (unit: the serial's folder), which playback can open */
+        snprintf(dir, sizeof(dir), "videoinput_%d:%d", in->input, in->board);
+        ionstub_vl_begin(&names);
+        ionstub_vl_begin(&values);
+        ionstub_vl_add_string8(&names, 0, "unit");
+        ionstub_vl_add_string8(&values, 0, in->serial);
+        ionstub_vl_add_string8(&names, 1, "input");
+        ionstub_vl_add_string8(&values, 1, dir);
+        ionstub_vl_add_string8(&names, 2, "action");
+        ionstub_vl_add_string8(&values, 2, "added");
+        ionstub_event_post("Recorder", "System/VideoArchiveInputUpdated", in->board, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
     }
     in->recording = restart;
     in->startUs = endUs;

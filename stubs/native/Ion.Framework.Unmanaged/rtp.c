@@ -6,7 +6,8 @@
  * the SDP.
  * A started sink sends the H.264 frames of the encoder stand-in (videoinput.c) of its stream as
  * RTP (RFC 6184), 30 a second from a key frame: on its UDP socket, or queued for the RTSP
- * server's TCP pull as interleaved packets. The H.264 monitor reports the parameter sets of the
+ * server's TCP pull as interleaved packets. A sink of a playback source's stream sends the frames
+ * of the clip the source plays (playback.c) instead, stamped with their recording time. The H.264 monitor reports the parameter sets of the
  * stream's encoder at its configured size; the others hand out fixed, valid ones: H.265 Main
  * level 3.1 of a 1280x720 stream, and the AudioSpecificConfig of AAC-LC 16 kHz mono.
  */
@@ -233,8 +234,8 @@ static void sink_access_unit(RtpSink *s, const uint8_t *unit, size_t size, uint3
     }
 }
 
-/* The sender: the encoder's frames of the sink's stream, 30 a second from a key frame, until the
- * sink is stopped. */
+/* The sender: the encoder's frames of the sink's stream (or the played clip's), 30 a second from
+ * a key frame, until the sink is stopped. */
 static void *sink_run(void *arg)
 {
     RtpSink *s = arg;
@@ -246,20 +247,33 @@ static void *sink_run(void *arg)
     pthread_mutex_lock(&s->lock);
     while (!s->stopping)
     {
-        uint32_t width, height;
-        size_t need, size;
-        ionstub_stream_size(s->streamId, &width, &height);
-        need = ionstub_h264_frame_capacity(width, height);
-        if (need > capacity)
+        uint8_t *played;
+        uint64_t timeMs;
+        size_t size;
+        if (ionstub_playback_frame(s->streamId, &played, &size, &timeMs))
         {
-            free(frame);
-            frame = malloc(need);
-            capacity = frame != NULL ? need : 0;
+            /* a playback stream: the frames of the clip it plays, stamped with their time (90 kHz) */
+            if (played != NULL)
+                sink_access_unit(s, played, size, (uint32_t)(timeMs * 90));
+            free(played);
         }
-        size = frame != NULL ? ionstub_h264_access_unit(index, FRAME_RATE, width, height, frame, capacity) : 0;
-        sink_access_unit(s, frame, size, s->timestamp + index * (90000 / FRAME_RATE));
+        else
+        {
+            uint32_t width, height;
+            size_t need;
+            ionstub_stream_size(s->streamId, &width, &height);
+            need = ionstub_h264_frame_capacity(width, height);
+            if (need > capacity)
+            {
+                free(frame);
+                frame = malloc(need);
+                capacity = frame != NULL ? need : 0;
+            }
+            size = frame != NULL ? ionstub_h264_access_unit(index, FRAME_RATE, width, height, frame, capacity) : 0;
+            sink_access_unit(s, frame, size, s->timestamp + index * (90000 / FRAME_RATE));
+            index++;
+        }
         pthread_cond_broadcast(&s->changed);
-        index++;
         next.tv_nsec += 1000000000L / FRAME_RATE;
         if (next.tv_nsec >= 1000000000L)
         {

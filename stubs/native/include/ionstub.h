@@ -80,4 +80,10 @@ ION_INTERNAL size_t ionstub_h264_sps(uint32_t width, uint32_t height, uint8_t *o
 ION_INTERNAL size_t ionstub_h264_frame_capacity(uint32_t width, uint32_t height);
 ION_INTERNAL size_t ionstub_h264_access_unit(uint32_t index, uint32_t gop, uint32_t width, uint32_t height, uint8_t *out, size_t capacity);
 
+/* The playback sources (Ion.Framework.Unmanaged only, playback.c): 0 when streamId is not the
+ * video stream of a playback source; else 1, with the next H.264 access unit it plays (malloc'ed,
+ * for the caller to free), its size and its time (ms since 1970) in frame, size and timeMs, or a
+ * NULL frame when none is due (not playing, between clips, past the range). */
+ION_INTERNAL int ionstub_playback_frame(uint32_t streamId, uint8_t **frame, size_t *size, uint64_t *timeMs);
+
 #endif
