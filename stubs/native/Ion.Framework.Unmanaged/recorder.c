@@ -432,7 +432,7 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
  * clip when restart is set. Called with the recorder's lock held. */
 static void close_clip(Recorder *r, int id, RecorderInput *in, int restart, int endOfSession)
 {
-    char dir[4608], path[4700], created[64];
+    char dir[4608], path[4700], created[64], input[64];
     int64_t endUs = now_us();
     time_t start = (time_t)(in->startUs / 1000000);
     struct tm tm;
@@ -469,13 +469,13 @@ static void close_clip(Recorder *r, int id, RecorderInput *in, int restart, int 
         ionstub_vl_add_int32(&values, 6, endOfSession);
         ionstub_event_post("Recorder", "System/RecorderClipUpdated", in->board, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
         /* the archive holds the input (unit: the serial's folder), which playback can open */
-        snprintf(dir, sizeof(dir), "videoinput_%d:%d", in->input, in->board);
+        snprintf(input, sizeof(input), "videoinput_%d:%d", in->input, in->board);
         ionstub_vl_begin(&names);
         ionstub_vl_begin(&values);
         ionstub_vl_add_string8(&names, 0, "unit");
         ionstub_vl_add_string8(&values, 0, in->serial);
         ionstub_vl_add_string8(&names, 1, "input");
-        ionstub_vl_add_string8(&values, 1, dir);
+        ionstub_vl_add_string8(&values, 1, input);
         ionstub_vl_add_string8(&names, 2, "action");
         ionstub_vl_add_string8(&values, 2, "added");
         ionstub_event_post("Recorder", "System/VideoArchiveInputUpdated", in->board, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
