@@ -282,6 +282,23 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
+            /// Starts or stops (without post recording) an on-demand recording of the sources as
+            /// the web service does (media.ion?action=startondemandrecording&amp;sources=...).
+            /// </summary>
+            public void OnDemandRecording(string sources, bool start)
+            {
+                Recorder.RecorderService recorder = (Recorder.RecorderService)ServiceManager.GetInstance().GetService("RecorderService");
+                if (start)
+                {
+                    recorder.StartOnDemandRecording(sources, "127.0.0.1");
+                }
+                else
+                {
+                    recorder.StopOnDemandRecording(sources, "127.0.0.1", true);
+                }
+            }
+
+            /// <summary>
             /// Enables RecorderService as the web service does, once a disabling has ended.
             /// </summary>
             public void EnableRecorder()

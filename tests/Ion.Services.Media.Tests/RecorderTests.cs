@@ -81,6 +81,29 @@ namespace Ion.Services.Media.Tests
         }
 
         [Fact]
+        public void AnOnDemandRecordingRecordsUntilItIsStopped()
+        {
+            MediaServices.AgentRun agent = m_Services.Agent;
+            // The alarm manager's on-demand alarm, which the second alarm input of the recorder names.
+            Assert.Equal("Recorder/OnDemandRecording", agent.Attribute("alarm_2.topic"));
+
+            agent.EnableRecorder();
+            agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordOnDemand");
+            try
+            {
+                Assert.DoesNotContain("RecordOnDemand", agent.Attribute("videoinput_1:0.recording.recordingmode"));
+                agent.OnDemandRecording("videoinput_1:0", true);
+                MediaServices.WaitFor(() => agent.Attribute("videoinput_1:0.recording.recordingmode").Contains("RecordOnDemand"));
+                agent.OnDemandRecording("videoinput_1:0", false);
+                MediaServices.WaitFor(() => !agent.Attribute("videoinput_1:0.recording.recordingmode").Contains("RecordOnDemand"));
+            }
+            finally
+            {
+                agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordContinuous");
+            }
+        }
+
+        [Fact]
         public void ADownloadedClipIsTheFileOnTheDrive()
         {
             string clip = m_Services.RecordedClips(out _).Max();

@@ -504,6 +504,9 @@ namespace Ion.Services.Media.Recorder
             case AlarmType.io:
                 return RecordMode.RecordOnIOEvent;
 
+            case AlarmType.ondemand:
+                return RecordMode.RecordOnDemand;
+
             default:
                 return RecordMode.NotRecorded;
             }
