@@ -29,7 +29,8 @@ namespace Ion.Services.Media.Tests
 
             foreach (string clip in clips)
             {
-                Assert.StartsWith(Path.Combine(archive, "10004217", "videoinput_1-0") + Path.DirectorySeparatorChar, clip);
+                // The folder of the unit's serial number, then of its input (videoinput_1-0, videoinput_2-0).
+                Assert.Matches("^" + System.Text.RegularExpressions.Regex.Escape(Path.Combine(archive, "10004217", "videoinput_")) + "[12]-0/", clip);
                 byte[] asf = File.ReadAllBytes(clip);
                 // The ASF header object.
                 Assert.Equal(new byte[] { 0x30, 0x26, 0xB2, 0x75 }, new[] { asf[0], asf[1], asf[2], asf[3] });
