@@ -13,13 +13,15 @@
  * stream 2 alone (no alarms: the stand-in records none), then each frame one media object of
  * stream 1 split over payloads; a simple index giving the key frame packet of each second) to
  *   <storage path>/<device serial>/videoinput_<input>-<board>/<yyyy-MM-dd>/<HHMMSS>_<id>.asf
- * (UTC) and reports it as the device does, with the System/RecorderClipUpdated event (action
+ * (UTC; the serial in lower case, as the recorder's RecordingDirectoryName and the archive's default
+ * unit name it) and reports it as the device does, with the System/RecorderClipUpdated event (action
  * "updated", creation time, duration in ticks), and the archive's input with
  * System/VideoArchiveInputUpdated (unit: the serial, input videoinput_<input>:<board>, action
  * "added"), which makes it playable. The converter writes the H.264 frames it is sent
  * (Annex B) as an MP4 file: ftyp, mdat with the frames as length-prefixed NAL units, and a moov
  * box with one video track whose avcC holds the first SPS and PPS of the stream.
  */
+#include <ctype.h>
 #include <errno.h>
 #include <pthread.h>
 #include <stdio.h>
@@ -581,6 +583,8 @@ ION_EXPORT int32_t IonRecorderRegisterVideoSource(void *instance, const char *de
         memset(in, 0, sizeof(*in));
         in->used = 1;
         copy_text(in->serial, sizeof(in->serial), deviceSerial);
+        for (char *c = in->serial; *c; c++)
+            *c = (char)tolower((unsigned char)*c);
         copy_text(in->name, sizeof(in->name), friendlyCameraName);
         in->board = board;
         in->input = input;
