@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Xml.Linq;
 using Ion.Agent;
 using Ion.Common;
 using Ion.Framework;
@@ -22,9 +23,10 @@ namespace Ion.Services.ThirdParties.Tests
 {
     /// <summary>
     /// The agent started as the loader starts it, in a domain based on the bin folder of a
-    /// temporary root, with the system, media, asset archiver and third parties providers listed,
-    /// the GARSAVIK body camera features enabled, a board with one video encoder and a recording
-    /// drive mounted (a folder bind-mounted onto itself).
+    /// temporary root, with the system, media, asset archiver, third parties and web providers
+    /// listed in the shipped order, the GARSAVIK body camera and clearance features enabled, a
+    /// board with one video encoder, a recording drive mounted (a folder bind-mounted onto itself)
+    /// and its web server on a free port.
     /// </summary>
     public sealed class GarsavikBwcServiceTests : IDisposable
     {
@@ -33,6 +35,7 @@ namespace Ion.Services.ThirdParties.Tests
         private readonly string m_Drive;
         private readonly AppDomain m_Domain;
         private readonly AgentRun m_Agent;
+        private readonly int m_HttpPort = FreePort();
 
         public GarsavikBwcServiceTests()
         {
@@ -43,12 +46,11 @@ namespace Ion.Services.ThirdParties.Tests
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
             File.WriteAllText(Path.Combine(m_Root, "ionprod", "BoardInfoData.dat"), "SerialNumber=10004217\n");
-            string[] providers = { "SystemServicesProvider:Core", "MediaServicesProviders:Media", "AssetArchiverServicesProviders:AssetArchiver", "ThirdPartiesServicesProviders:ThirdParties" };
-            File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
-                "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Info\" /></system.diagnostics>" +
-                "<networking apply=\"false\" /><service.providers>" + string.Concat(providers.Select(p => p.Split(':')).Select(p =>
-                    "<service.provider name=\"" + p[0] + "\" type=\"Ion.Services." + p[1] + ".ServiceProvider, Ion.Services." + p[1] + "\" />")) +
-                "</service.providers></configuration>");
+            // The shipped settings, with the providers the test needs.
+            string[] providers = { "SystemServicesProvider", "MediaServicesProviders", "AssetArchiverServicesProviders", "ThirdPartiesServicesProviders", "WebServicesProvider" };
+            XDocument settings = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ion.Framework.config"));
+            settings.Descendants("service.provider").Where(p => !providers.Contains((string)p.Attribute("name"))).Remove();
+            settings.Save(Path.Combine(configuration, "Ion.Framework.config"));
             // The layout of the stand-in board that the agent ships with.
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BoardInfo.IonServer.1.0.0.0.config"), Path.Combine(configuration, "BoardInfo.IonServer.1.0.0.0.config"));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
@@ -61,7 +63,7 @@ namespace Ion.Services.ThirdParties.Tests
 
             m_Domain = AppDomain.CreateDomain("IonAgent", null, new AppDomainSetup { ApplicationBase = bin + Path.DirectorySeparatorChar });
             m_Agent = (AgentRun)m_Domain.CreateInstanceAndUnwrap(typeof(AgentRun).Assembly.FullName, typeof(AgentRun).FullName);
-            Assert.True(m_Agent.Start(new[] { "-console", FreePort().ToString() }), "the agent or its board did not start");
+            Assert.True(m_Agent.Start(new[] { "-console", FreePort().ToString(), "-http", m_HttpPort.ToString(), "-http.internal", FreePort().ToString() }), "the agent or its board did not start");
         }
 
         public void Dispose()
@@ -118,6 +120,32 @@ namespace Ion.Services.ThirdParties.Tests
             Assert.Equal(certificate, report.CertificateDer);
         }
 
+        [Fact]
+        public void AThirdPartySettingIsSetAndReadOverTheWebServer()
+        {
+            Assert.Contains("<attribute name=\"enabled\" readonly=\"False\">true</attribute>", Ask("thirdparties.ion?action=setparams",
+                "<ion><setparams><component name='clearance'><attributes><attribute name='enabled'>true</attribute></attributes></component></setparams></ion>"));
+            Assert.Contains("<attribute name=\"enabled\" readonly=\"False\">True</attribute>", Ask("thirdparties.ion?sel=paramlist&params=clearance.enabled"));
+        }
+
+        /// <summary>
+        /// Asks the agent's web service as its administrator (the body is posted as XML).
+        /// </summary>
+        private string Ask(string request, string body = null)
+        {
+            // The web server listens once the board has started.
+            for (int attempt = 0; attempt < 60 && !Listening(m_HttpPort); attempt++)
+            {
+                Thread.Sleep(500);
+            }
+            using (WebClient client = new WebClient { Credentials = new NetworkCredential("admin", "admin") })
+            {
+                string url = "http://127.0.0.1:" + m_HttpPort + "/services/" + request;
+                client.Headers[HttpRequestHeader.ContentType] = "text/xml";
+                return body == null ? client.DownloadString(url) : client.UploadString(url, body);
+            }
+        }
+
         /// <summary>
         /// A self-signed certificate for asset signing (digital signature, non-repudiation, code
         /// signing) with its key as PKCS#12, as a user uploads it; returns the certificate's DER.
@@ -148,6 +176,19 @@ namespace Ion.Services.ThirdParties.Tests
                 pkcs12.AddPkcs8ShroudedKeyBag(key, attributes);
                 File.WriteAllBytes(path, pkcs12.GetBytes());
                 return certificate;
+            }
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                new TcpClient("127.0.0.1", port).Close();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
             }
         }
 
@@ -192,6 +233,7 @@ namespace Ion.Services.ThirdParties.Tests
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.ProviderAssetArchiverServices).Enable = true;
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikAssetAutomaticUpload).Enable = true;
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikBwc).Enable = true;
+                ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikMqttClearance).Enable = true;
                 EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
                 EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) => m_BoardStarted.Set()));
                 m_Launch = new Thread(() => IonAgent.Launch(args, this, false));

@@ -88,6 +88,9 @@ namespace Ion.Agent
         public static void Stop()
         {
             ServiceManager.s_StopServicesWaitHandle.Set();
+            // The statistics stop being recorded first: a recording reads the services, and one
+            // read after the service manager is gone would start a new one.
+            StatisticManager.GetInstance().Dispose();
             ServiceManager serviceManager = Interlocked.Exchange(ref s_ServiceManager, null);
             if (serviceManager != null)
             {

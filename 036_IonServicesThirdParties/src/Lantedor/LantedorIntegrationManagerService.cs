@@ -169,6 +169,14 @@ namespace Ion.Services.ThirdParties.Lantedor
 
         #region Member functions
 
+        /// <summary>
+        /// The component name the service is published under (its role is "lantedor.bwcrole").
+        /// </summary>
+        public override string ToString()
+        {
+            return "lantedor";
+        }
+
         private void RegisterDataObject()
         {
             this.DataConfiguration = this.m_Configuration;
@@ -248,6 +256,9 @@ namespace Ion.Services.ThirdParties.Lantedor
                 IonLogger.GetInstance().Log(TraceModule.ThirdParties, TraceLevel.Verbose, "Create the BWC Role");
                 // Enabled is set before Start so the role knows its state from creation.
                 this.m_BWCRole = new LantedorBWCRole { Enabled = this.BwcRoleEnabled };
+                // The role's settings ("lantedor.bwcrole.*") are read through this service.
+                this.m_DataObjectCollections.Clear();
+                this.m_DataObjectCollections.Add(new Dictionary<int, IDataObject> { { 0, this.m_BWCRole } });
 
                 if (this.BwcRoleEnabled == true)
                 {
