@@ -36,12 +36,13 @@ namespace Ion.Clearance.Common
         }
 
         /// <summary>
-        ///     Creates an instance of UserMetadata and initializes its fields.
+        ///     Creates an instance of UserMetadata and initializes its fields: no one logged in,
+        ///     GARSAVIK_FIELD_SLOTS unspecified fields.
         /// </summary>
         public GarsavikUserMetadata()
         {
             Login = new GarsavikLogin();
-            Fields = new GarsavikField[0];
+            Fields = Enumerable.Range(0, GARSAVIK_FIELD_SLOTS).Select(slot => new GarsavikField()).ToArray();
         }
 
         /// <summary>

@@ -24,9 +24,9 @@ namespace Ion.Services.ThirdParties.Tests
     /// <summary>
     /// The agent started as the loader starts it, in a domain based on the bin folder of a
     /// temporary root, with the system, media, asset archiver, third parties and web providers
-    /// listed in the shipped order, the GARSAVIK body camera and clearance features enabled, a
-    /// board with one video encoder, a recording drive mounted (a folder bind-mounted onto itself)
-    /// and its web server on a free port.
+    /// listed in the shipped order, the GARSAVIK body camera (with the features it depends on) and
+    /// clearance features enabled, a board with one video encoder, a recording drive mounted (a
+    /// folder bind-mounted onto itself) and its web server on a free port.
     /// </summary>
     public sealed class GarsavikBwcServiceTests : IDisposable
     {
@@ -118,6 +118,24 @@ namespace Ion.Services.ThirdParties.Tests
             }
             Assert.True(report.IsSignatureValid);
             Assert.Equal(certificate, report.CertificateDer);
+        }
+
+        [Fact]
+        public void ARecordedSessionIsCommittedAndListedByTheAssetArchiver()
+        {
+            // The recording that runs from the board's start ends its session.
+            m_Agent.DisableRecorder();
+            string spans = string.Empty;
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!spans.Contains("<Span SessionGuid="))
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(60), "no span listed: " + spans);
+                Thread.Sleep(500);
+                spans = Ask("assetarchiver.ion?action=getspanassetsinfo");
+            }
+            Assert.Contains("Type=\"Video\" Format=\"Mp4\"", spans);
+            Assert.Contains("Type=\"Metadata\" Format=\"Xmlw\"", spans);
+            Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(m_Drive, "GarsavikAssetsArchiver", "InProgress")));
         }
 
         [Fact]
@@ -233,6 +251,7 @@ namespace Ion.Services.ThirdParties.Tests
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.ProviderAssetArchiverServices).Enable = true;
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikAssetAutomaticUpload).Enable = true;
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikBwc).Enable = true;
+                ProductManager.GetInstance().EnableDependentFeatures(FeatureNameIds.garsaVikBwc);
                 ProductManager.GetInstance().GetFeature(FeatureNameIds.garsaVikMqttClearance).Enable = true;
                 EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
                 EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) => m_BoardStarted.Set()));

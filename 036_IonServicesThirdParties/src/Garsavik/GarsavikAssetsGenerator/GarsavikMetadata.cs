@@ -247,11 +247,14 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
                 new XElement("Recorder",
                     new XAttribute("model", systemService.Model),
                     new XAttribute("serial", systemService.SerialNum)),
-                new XElement("Slot1",
+                // The card's details, as the metadata packagers add them, when the board reports
+                // its card.
+                storageInformations == null ? null : new XElement("Slot1",
                     new XAttribute("sd", storageInformations.ModelNumber),
                     new XAttribute("serial", storageInformations.SerialNumber),
                     new XAttribute("fwversion", storageInformations.FwVersion)),
-                new XElement("MACAddress", new XAttribute(systemService.ActiveInterface, systemService.MacAddress))
+                // The address is named after the active interface, on the boards that have one.
+                new XElement("MACAddress", systemService.ActiveInterfaceAvailable() ? new XAttribute(systemService.ActiveInterface, systemService.MacAddress) : null)
             );
 
             return vInfo;

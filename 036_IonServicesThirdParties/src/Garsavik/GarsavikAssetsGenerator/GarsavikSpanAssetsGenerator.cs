@@ -79,7 +79,13 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
                 CancellationToken.None,
                 TaskCreationOptions.LongRunning,
                 TaskScheduler.Default);
-            services.EventManager.Register(this);
+            // Register(object) takes only the [EventSubscriber] methods: the topics listed below
+            // (the session's end among them) are registered one by one.
+            IEnumerator<EventSubscriberAttribute> subscribers = GetEventSubscribers();
+            while (subscribers.MoveNext())
+            {
+                services.EventManager.Register(this, subscribers.Current);
+            }
         }
 
         // ISpanAssetsGenerator
