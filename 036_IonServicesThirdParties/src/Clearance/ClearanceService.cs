@@ -7,6 +7,8 @@ namespace Ion.Services.ThirdParties.Clearance
     using Ion.Framework.Helpers;
     using Ion.Framework.Logging;
     using Ion.Framework.Service;
+    using Ion.Services.AssetArchiver.Common;
+    using Ion.Services.AssetArchiver.Common.Assets;
     using Ion.Services.Core.Common;
     using Ion.Services.Media;
     using Ion.Services.ThirdParties.Common;
@@ -14,8 +16,12 @@ namespace Ion.Services.ThirdParties.Clearance
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.IO;
     using System.Linq;
+    using System.Net;
+    using System.Text;
     using System.Threading;
+    using Newtonsoft.Json;
 
     /// <summary>
     /// Registered as a service under the identifier "ClearanceService"; other services look it up
@@ -56,7 +62,7 @@ namespace Ion.Services.ThirdParties.Clearance
         private string m_ClientId = null;
 
         /// <summary>
-        /// Starts as Removed, so no upload begins until a docking event reports Placed or Charged.
+        /// Starts as Undock, so no upload begins until a docking event reports Online or Charging.
         /// </summary>
         private DockingStationState m_BodyCamDockingState = DockingStationState.Undock;
         /// <summary>
@@ -384,9 +390,9 @@ namespace Ion.Services.ThirdParties.Clearance
                     return;
                 }
 
-                // Flag tests, so a state combining Placed or Charged with other flags still
+                // Flag tests, so a state combining Online or Charging with other flags still
                 // qualifies.
-                if (m_BodyCamDockingState.HasFlag(DockingStationState.Online) || m_BodyCamDockingState.HasFlag(DockingStationState.Online))
+                if (m_BodyCamDockingState.HasFlag(DockingStationState.Online) || m_BodyCamDockingState.HasFlag(DockingStationState.Charging))
                 {
                     // Waits up to 100 ms for the single slot. If it is held, this call starts
                     // nothing and gives no retry.
@@ -496,8 +502,56 @@ namespace Ion.Services.ThirdParties.Clearance
             FetchAndUploadEvidences(LastFetchAndUpload, DateTime.Now);
         }
 
+        /// <summary>
+        /// The evidences are the spans of the asset archiver (the GARSAVIK archive) recorded in the
+        /// window, their segments the spans' videos. Each segment is uploaded with the metadata
+        /// linked to it, the span's own sidecar with its last segment, in up to c_UploadMaxRetry
+        /// tries; the first segment that fails ends the job. Only a job that uploaded everything
+        /// moves the window's start to its end.
+        /// </summary>
         private void FetchAndUploadEvidences(DateTime startTime, DateTime endTime)
         {
+            int uploadedEvidences = 0;
+            List<ISpanAssets> evidences = new List<ISpanAssets>();
+            try
+            {
+                IAssetArchiverService archiver = ServiceManager.GetInstance().GetService<IAssetArchiverService>();
+                evidences = archiver?.QuerySpanAssets(startTime.ToUniversalTime(), endTime.ToUniversalTime()) ?? evidences;
+                bool uploaded = true;
+                while (uploaded && uploadedEvidences < evidences.Count)
+                {
+                    List<IAssetFile> assets = evidences[uploadedEvidences].AllAssets.OfType<IAssetFile>().ToList();
+                    List<IAssetFile> segments = assets.Where(asset => asset.Type == AssetType.Video).ToList();
+                    for (int segment = 0; segment < segments.Count && uploaded; segment++)
+                    {
+                        FireUploadClearanceEvent(true, segment + 1, segments.Count, uploadedEvidences + 1, evidences.Count);
+                        List<Guid> links;
+                        segments[segment].Relations.TryGetValue(AssetRelation.Links, out links);
+                        List<IAssetFile> files = assets.Where(asset => asset == segments[segment] ||
+                            (asset.Type == AssetType.Metadata && links != null && links.Contains(asset.AssetGuid)) ||
+                            (asset.Type == AssetType.Session && segment == segments.Count - 1)).ToList();
+                        uploaded = false;
+                        for (int attempt = 0; attempt < c_UploadMaxRetry && !uploaded; attempt++)
+                        {
+                            uploaded = UploadEvidence(files);
+                        }
+                    }
+                    uploadedEvidences += uploaded ? 1 : 0;
+                }
+                if (uploaded)
+                {
+                    LastFetchAndUpload = endTime;
+                }
+            }
+            catch (Exception ex)
+            {
+                m_Logger.Log(TraceModule.THIRDPARTIES, TraceLevel.Warning, $"ClearanceService::FetchAndUploadEvidences: {ex}");
+            }
+            finally
+            {
+                FireUploadClearanceEvent(false, 0, 0, uploadedEvidences, evidences.Count);
+                m_FetchAndUploadSem.Release();
+            }
         }
 
         private IClearanceUploadUrlFetcher CreateClearanceUploadUrlFetcher()
@@ -516,7 +570,11 @@ namespace Ion.Services.ThirdParties.Clearance
             return retVal;
         }
 
-        private bool UploadEvidence()
+        /// <summary>
+        /// Fetches an upload address and posts the files to it; the upload succeeds when the
+        /// evidence the server answers lists each file under its name with its size.
+        /// </summary>
+        private bool UploadEvidence(List<IAssetFile> files)
         {
             // The fetcher is created outside the try block, so an invalid mode throws to the
             // caller.
@@ -525,14 +583,21 @@ namespace Ion.Services.ThirdParties.Clearance
             try
             {
                 // Connect to MQTT Broker
-                clearanceUploadReponse.Connect(m_Broker, m_Port, m_CustomerId, m_ClientId, m_DeviceName,
-                    m_Username, m_Password);
+                if (clearanceUploadReponse.Connect(m_Broker, m_Port, m_CustomerId, m_ClientId, m_DeviceName,
+                    m_Username, m_Password))
+                {
+                    ClearanceEvidence evidence = PostFiles(clearanceUploadReponse.Url, files);
+                    m_Logger.Log(TraceModule.THIRDPARTIES, TraceLevel.Information,
+                        $"Clearance upload: evidence status {evidence?.Status}, files {string.Join(", ", (evidence?.Files ?? new ClearanceFile[0]).Select(file => file.ToString()))}");
+                    isUploadSuccessful = evidence?.Files != null && files.All(file => evidence.Files.Any(received =>
+                        received.OriginalFilename == Path.GetFileName(file.Path) && received.Fsize == new FileInfo(file.Path).Length));
+                }
             }
             catch (Exception ex)
             {
                 m_Logger.Log(TraceModule.THIRDPARTIES, TraceLevel.PedanticWarning,
                     $"Clearance upload failed, retrying...: {ex}");
-                // Waits 2 s after a failed connect before returning.
+                // Waits 2 s after a failed connect or upload before returning.
                 Thread.Sleep(2000);
             }
             finally
@@ -545,6 +610,40 @@ namespace Ion.Services.ThirdParties.Clearance
             }
 
             return isUploadSuccessful;
+        }
+
+        /// <summary>
+        /// One multipart/form-data POST with a part per file, the answer read as JSON.
+        /// </summary>
+        private static ClearanceEvidence PostFiles(string url, List<IAssetFile> files)
+        {
+            string boundary = Guid.NewGuid().ToString("N");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=" + boundary;
+            request.Timeout = c_HttpResponseTimeoutMilliseconds;
+            request.ReadWriteTimeout = c_HttpFileUploadTimeoutMilliseconds;
+            using (Stream body = request.GetRequestStream())
+            {
+                foreach (IAssetFile file in files)
+                {
+                    byte[] head = Encoding.UTF8.GetBytes($"--{boundary}\r\nContent-Disposition: form-data; name=\"file\"; filename=\"{Path.GetFileName(file.Path)}\"\r\n" +
+                        "Content-Type: application/octet-stream\r\n\r\n");
+                    body.Write(head, 0, head.Length);
+                    using (FileStream content = File.OpenRead(file.Path))
+                    {
+                        content.CopyTo(body);
+                    }
+                    body.Write(Encoding.ASCII.GetBytes("\r\n"), 0, 2);
+                }
+                byte[] end = Encoding.ASCII.GetBytes($"--{boundary}--\r\n");
+                body.Write(end, 0, end.Length);
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+            {
+                return JsonConvert.DeserializeObject<ClearanceEvidence>(reader.ReadToEnd());
+            }
         }
 
         private void FireUploadClearanceEvent(bool enabled, int currentSegment, int totalSegment, int currentEvidence, int totalEvidence)
