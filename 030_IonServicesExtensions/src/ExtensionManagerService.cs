@@ -28,8 +28,8 @@ namespace Ion.Services.Extensions
     public class ExtensionManagerService : BaseService
     {
         /// <summary>
-        /// Maps each controller's ProviderIdentifier to its lifecycle manager. Entries are only
-        /// added while manifests are processed.
+        /// Maps each extension's id to its lifecycle manager. Entries are only added while
+        /// manifests are processed.
         /// </summary>
         private readonly ExtensionRepository m_ExtensionRepository = new ExtensionRepository();
         private readonly Dictionary<string, ExtensionLifecycleManager> m_ManagedExtensions = new();
@@ -161,10 +161,7 @@ namespace Ion.Services.Extensions
 
             ServiceManager.GetInstance().RegisterService(lifecycleManager.Controller, "Extensions");
 
-            // Dictionary.Add throws when two controllers share a ProviderIdentifier. That
-            // exception reaches the per-extension catch in ProcessExtensionManifests, where it is
-            // logged, and loading continues with the next manifest.
-            m_ManagedExtensions.Add(lifecycleManager.Controller.Description.ProviderIdentifier, lifecycleManager);
+            m_ManagedExtensions.Add(manifest.Extension.Id, lifecycleManager);
 
             IonLogger.GetInstance().Log(TraceModule.Generic, TraceLevel.Verbose, "Extension Controller loaded: " + controllerTypeName);
         }

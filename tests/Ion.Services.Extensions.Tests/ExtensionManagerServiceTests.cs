@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Threading;
@@ -13,7 +14,8 @@ namespace Ion.Services.Extensions.Tests
 {
     /// <summary>
     /// A controller as an extension ships it: built by the manager with the extension's manifest.
-    /// It stays disabled, so the manager never starts a virtual machine for it.
+    /// It stays disabled, so the manager never starts a virtual machine for it; the extensions whose
+    /// lifecycle asked whether it is enabled are noted.
     /// </summary>
     [ServiceIdentifier("TestVmExtensionController")]
     public sealed class TestVmExtensionController : BaseService, IVMExtensionController
@@ -26,9 +28,11 @@ namespace Ion.Services.Extensions.Tests
 
         public ExtensionManifest Manifest { get; }
 
+        public static readonly ConcurrentDictionary<string, bool> Asked = new ConcurrentDictionary<string, bool>();
+
         public override bool Enabled
         {
-            get { return false; }
+            get { Asked[Manifest.Extension.Id] = true; return false; }
             set { }
         }
 
@@ -68,16 +72,27 @@ namespace Ion.Services.Extensions.Tests
             return directory;
         }
 
-        [Fact]
-        public void ControllerNamedByAManifestIsLoadedAndRegistered()
+        /// <summary>
+        /// Writes a manifest for each id naming the test controller, in the folder the manager
+        /// falls back to when no fixed drive holds an "extensions" folder: "D:/extensions",
+        /// relative to the working folder.
+        /// </summary>
+        private void WriteExtensions(params string[] ids)
         {
-            // No fixed drive holds an "extensions" folder here, so the manager falls back to
-            // "D:/extensions", relative to the working folder.
             Directory.CreateDirectory(m_Root);
             Environment.CurrentDirectory = m_Root;
             string assembly = typeof(TestVmExtensionController).Assembly.Location;
             string controller = Path.GetFileName(assembly) + ";" + typeof(TestVmExtensionController).AssemblyQualifiedName;
-            File.Copy(assembly, Path.Combine(WriteManifest("ext1", controller), Path.GetFileName(assembly)));
+            foreach (string id in ids)
+            {
+                File.Copy(assembly, Path.Combine(WriteManifest(id, controller), Path.GetFileName(assembly)));
+            }
+        }
+
+        [Fact]
+        public void ControllerNamedByAManifestIsLoadedAndRegistered()
+        {
+            WriteExtensions("ext1");
 
             ServiceManager sm = ServiceManager.GetInstance();
             sm.RegisterService(new ExtensionManagerService(), "ExtensionServicesProviders");
@@ -85,6 +100,22 @@ namespace Ion.Services.Extensions.Tests
             var registered = Assert.IsType<TestVmExtensionController>(sm.GetService("TestVmExtensionController"));
             Assert.Equal("ext1", registered.Manifest.Extension.Id);
             Assert.IsType<ExtensionInfoVirtualMachineV1>(registered.Manifest.Extension);
+        }
+
+        [Fact]
+        public void EachExtensionIsManaged()
+        {
+            WriteExtensions("ext2", "ext3");
+            ServiceManager.GetInstance().RegisterService(new ExtensionManagerService(), "ExtensionServicesProviders");
+
+            // The lifecycle of each managed extension checks at once whether its controller is
+            // enabled.
+            for (int i = 0; i < 50 && !(TestVmExtensionController.Asked.ContainsKey("ext2") && TestVmExtensionController.Asked.ContainsKey("ext3")); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.True(TestVmExtensionController.Asked.ContainsKey("ext2"), "ext2 is not managed");
+            Assert.True(TestVmExtensionController.Asked.ContainsKey("ext3"), "ext3 is not managed");
         }
     }
 }
