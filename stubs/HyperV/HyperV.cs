@@ -2,9 +2,13 @@
 // management service (VMMS) of a Windows host. No registry serves it, and a Hyper-V host is a
 // whole host program that is not rebuilt here: this file holds only the members 030
 // VmExtensionLifecycleManager calls. VMMS keeps the machines it is asked to create in memory and
-// moves them between the states the calls name; no virtual machine runs.
+// moves them between the states the calls name; no virtual machine runs. The host's virtual
+// switches, which the cmdlets of the powershell.exe stand-in (PowerShell/) make and list in their
+// own process, are kept in a file both read (VirtualSwitches).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace HyperV
 {
@@ -154,6 +158,54 @@ namespace HyperV
     }
 
     /// <summary>
+    /// A virtual switch of the host: "Internal" (the host's own "Default Switch") or "External",
+    /// bound to a network adapter.
+    /// </summary>
+    public sealed class VirtualSwitch
+    {
+        public string Name { get; set; }
+
+        public string SwitchType { get; set; }
+
+        public string NetAdapterInterfaceDescription { get; set; }
+    }
+
+    /// <summary>
+    /// The host's virtual switches: the Default Switch and those made on an adapter, one a line
+    /// (name, type, adapter, tab-separated) in "HyperV.VMSwitches" beside the assemblies, where the
+    /// management service and the cmdlets' process both find them.
+    /// </summary>
+    public static class VirtualSwitches
+    {
+        public const string DefaultSwitchName = "Default Switch";
+
+        private static string FilePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HyperV.VMSwitches");
+
+        public static List<VirtualSwitch> Get()
+        {
+            List<VirtualSwitch> switches = new List<VirtualSwitch> { new VirtualSwitch { Name = DefaultSwitchName, SwitchType = "Internal" } };
+            if (File.Exists(FilePath))
+            {
+                switches.AddRange(File.ReadAllLines(FilePath).Select(line => line.Split('\t')).Where(fields => fields.Length == 3)
+                    .Select(fields => new VirtualSwitch { Name = fields[0], SwitchType = fields[1], NetAdapterInterfaceDescription = fields[2] }));
+            }
+            return switches;
+        }
+
+        /// <summary>
+        /// Makes an external switch on the adapter; a name the host holds already is refused.
+        /// </summary>
+        public static void AddExternal(string name, string adapterDescription)
+        {
+            if (Get().Any(existing => string.Equals(existing.Name, name, StringComparison.OrdinalIgnoreCase)))
+            {
+                throw new InvalidOperationException($"A virtual switch named '{name}' exists already.");
+            }
+            File.AppendAllText(FilePath, name + "\tExternal\t" + adapterDescription + Environment.NewLine);
+        }
+    }
+
+    /// <summary>
     /// The virtual machine management service of a host. Each call on a machine the service does
     /// not hold throws, as the host's service does.
     /// </summary>
@@ -176,6 +228,15 @@ namespace HyperV
                 if (m_Machines.ContainsKey(definition.Name))
                 {
                     throw new InvalidOperationException($"A virtual machine named '{definition.Name}' exists already.");
+                }
+
+                List<VirtualSwitch> switches = VirtualSwitches.Get();
+                foreach (NetworkAdapter adapter in definition.NetworkAdapters)
+                {
+                    if (!switches.Any(existing => string.Equals(existing.Name, adapter.VirtualSwitch, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        throw new InvalidOperationException($"No virtual switch named '{adapter.VirtualSwitch}'.");
+                    }
                 }
 
                 m_Machines[definition.Name] = VirtualMachineState.Off;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
@@ -47,9 +48,43 @@ namespace Ion.Services.Extensions.Tests
         public Task NotifyVmStateChange(VmState state, CancellationToken token = default) => Task.FromResult(0);
     }
 
+    /// <summary>
+    /// A controller whose virtual machine runs: it notes the states the manager reports.
+    /// </summary>
+    [ServiceIdentifier("RunningVmExtensionController")]
+    public sealed class RunningVmExtensionController : BaseService, IVMExtensionController
+    {
+        public static readonly ConcurrentQueue<VmState> States = new ConcurrentQueue<VmState>();
+
+        public RunningVmExtensionController(ExtensionManifest manifest)
+            : base("runningvmextension", true)
+        {
+        }
+
+        public override bool Enabled
+        {
+            get { return true; }
+            set { }
+        }
+
+        public override bool Validate() => true;
+
+        public Task CleanUserDataAsync() => Task.FromResult(0);
+
+        public Task StartAsync(IPAddress ipAddress, CancellationToken token = default) => Task.FromResult(0);
+
+        public Task StopAsync() => Task.FromResult(0);
+
+        public Task NotifyVmStateChange(VmState state, CancellationToken token = default)
+        {
+            States.Enqueue(state);
+            return Task.FromResult(0);
+        }
+    }
+
     public class ExtensionManagerServiceTests : IDisposable
     {
-        private readonly string m_Root = Path.Combine(Path.GetTempPath(), "extensions-" + Guid.NewGuid().ToString("N"));
+        private string m_Root = Path.Combine(Path.GetTempPath(), "extensions-" + Guid.NewGuid().ToString("N"));
         private readonly string m_PreviousDirectory = Environment.CurrentDirectory;
 
         public void Dispose()
@@ -57,8 +92,13 @@ namespace Ion.Services.Extensions.Tests
             ServiceManager sm = ServiceManager.GetInstance();
             sm.UnregisterService("ExtensionManagerService", true, true);
             sm.UnregisterService("TestVmExtensionController", true, true);
+            sm.UnregisterService("RunningVmExtensionController", true, true);
             Environment.CurrentDirectory = m_PreviousDirectory;
-            Directory.Delete(m_Root, true);
+            foreach (string folder in new[] { Path.Combine(m_Root, "D:"), Path.Combine(m_Root, @"E:\VMs") }.Where(Directory.Exists))
+            {
+                Directory.Delete(folder, true);
+            }
+            File.Delete(Path.Combine(m_Root, "HyperV.VMSwitches"));
         }
 
         private string WriteManifest(string id, string controller)
@@ -77,12 +117,12 @@ namespace Ion.Services.Extensions.Tests
         /// falls back to when no fixed drive holds an "extensions" folder: "D:/extensions",
         /// relative to the working folder.
         /// </summary>
-        private void WriteExtensions(params string[] ids)
+        private void WriteExtensions(Type controllerType, params string[] ids)
         {
             Directory.CreateDirectory(m_Root);
             Environment.CurrentDirectory = m_Root;
-            string assembly = typeof(TestVmExtensionController).Assembly.Location;
-            string controller = Path.GetFileName(assembly) + ";" + typeof(TestVmExtensionController).AssemblyQualifiedName;
+            string assembly = controllerType.Assembly.Location;
+            string controller = Path.GetFileName(assembly) + ";" + controllerType.AssemblyQualifiedName;
             foreach (string id in ids)
             {
                 File.Copy(assembly, Path.Combine(WriteManifest(id, controller), Path.GetFileName(assembly)));
@@ -92,7 +132,7 @@ namespace Ion.Services.Extensions.Tests
         [Fact]
         public void ControllerNamedByAManifestIsLoadedAndRegistered()
         {
-            WriteExtensions("ext1");
+            WriteExtensions(typeof(TestVmExtensionController), "ext1");
 
             ServiceManager sm = ServiceManager.GetInstance();
             sm.RegisterService(new ExtensionManagerService(), "ExtensionServicesProviders");
@@ -105,7 +145,7 @@ namespace Ion.Services.Extensions.Tests
         [Fact]
         public void EachExtensionIsManaged()
         {
-            WriteExtensions("ext2", "ext3");
+            WriteExtensions(typeof(TestVmExtensionController), "ext2", "ext3");
             ServiceManager.GetInstance().RegisterService(new ExtensionManagerService(), "ExtensionServicesProviders");
 
             // The lifecycle of each managed extension checks at once whether its controller is
@@ -116,6 +156,29 @@ namespace Ion.Services.Extensions.Tests
             }
             Assert.True(TestVmExtensionController.Asked.ContainsKey("ext2"), "ext2 is not managed");
             Assert.True(TestVmExtensionController.Asked.ContainsKey("ext3"), "ext3 is not managed");
+        }
+
+        [Fact]
+        public void AVmExtensionIsDeployedAndItsMachineRunsOnTheHyperVStandIn()
+        {
+            // The working folder is the assemblies' folder, as the agent's, where the
+            // powershell.exe stand-in lies.
+            m_Root = AppDomain.CurrentDomain.BaseDirectory;
+            WriteExtensions(typeof(RunningVmExtensionController), "vm1");
+            byte[] disk = Guid.NewGuid().ToByteArray();
+            File.WriteAllBytes(Path.Combine(m_Root, "D:", "extensions", "vm1", "vm1.vhdx"), disk);
+
+            ServiceManager.GetInstance().RegisterService(new ExtensionManagerService(), "ExtensionServicesProviders");
+
+            // The disk is deployed, the switches ensured and listed through the cmdlets, then the
+            // machine is made and started; the manager reports its state as it polls it.
+            for (int i = 0; i < 300 && !RunningVmExtensionController.States.Contains(VmState.Running); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Contains(VmState.Running, RunningVmExtensionController.States);
+            Assert.Equal(disk, File.ReadAllBytes(Path.Combine(m_Root, @"E:\VMs", "vm1", "current.vhdx")));
+            Assert.Equal("1.0", File.ReadAllText(Path.Combine(m_Root, @"E:\VMs", "vm1", "version.txt")));
         }
     }
 }
