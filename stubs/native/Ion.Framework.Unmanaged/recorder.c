@@ -8,7 +8,8 @@
  * videoinput.c), as an ASF file (header with file properties, one H.264 video stream of the
  * encoder's size,
  * the binary stream of the alarm events with the alarm definitions and initial alarm state
- * objects, an encryption object telling it is not encrypted and the recording session and
+ * objects, an encryption object telling it is not encrypted, a header extension with the
+ * recorder's video stream info (target bitrate and frame rate) and the recording session and
  * wearer; a data object of 4096-byte packets, the first holding the alarm events payload of
  * stream 2 alone (no alarms: the stand-in records none), then each frame one media object of
  * stream 1 split over payloads; a simple index giving the key frame packet of each second) to
@@ -150,6 +151,9 @@ GUID(binary_media, 0x3AFB65E2, 0x47EF, 0x40F2, 0xAC, 0x2C, 0x70, 0xA9, 0x0D, 0x7
 GUID(alarm_subtype, 0x108E09AF, 0xDF50, 0x4D35, 0xA0, 0x07, 0x87, 0xBB, 0x9A, 0xC3, 0x2F, 0xAD)
 GUID(alarm_definitions, 0xFFEBD357, 0x005B, 0x4E1D, 0xBA, 0x1D, 0xEE, 0x4F, 0x70, 0xD3, 0xC3, 0xE3)
 GUID(alarm_initial_state, 0x26075665, 0xECF7, 0x4DA0, 0x8A, 0xF8, 0x73, 0x69, 0xF4, 0x45, 0xD0, 0xF0)
+GUID(header_extension, 0x5FBF03B5, 0xA92E, 0x11CF, 0x8E, 0xE3, 0x00, 0xC0, 0x0C, 0x20, 0x53, 0x65)
+GUID(reserved_1, 0xABD3D211, 0xA9BA, 0x11CF, 0x8E, 0xE6, 0x00, 0xC0, 0x0C, 0x20, 0x53, 0x65)
+GUID(video_stream_info, 0x975647B9, 0x6450, 0x4169, 0xBE, 0xD3, 0xB3, 0x8C, 0xAA, 0x9E, 0x93, 0xC5)
 
 /* An object: GUID, size (24-byte object header included), body. */
 static void put_object(Buffer *b, void (*guid)(Buffer *), const Buffer *body)
@@ -251,7 +255,7 @@ static uint32_t put_frame(Packetizer *p, uint8_t stream, uint8_t number, const u
 
 static int write_clip(const char *path, const RecorderInput *in, int64_t startUs, int64_t endUs)
 {
-    Buffer fileProps = { 0 }, video = { 0 }, events = { 0 }, alarms = { 0 }, initial = { 0 }, content = { 0 }, encryption = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
+    Buffer fileProps = { 0 }, video = { 0 }, events = { 0 }, alarms = { 0 }, initial = { 0 }, content = { 0 }, encryption = { 0 }, streamInfo = { 0 }, extension = { 0 }, headerBody = { 0 }, dataBody = { 0 }, indexBody = { 0 }, file = { 0 };
     uint8_t fileId[16];
     uint64_t duration = (uint64_t)(endUs - startUs) * 10;
     uint16_t descriptors = (uint16_t)((in->hasSession ? 1 : 0) + (in->wearer[0] != '\0' ? 1 : 0));
@@ -370,7 +374,15 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
 
     /* the encryption object: scheme 0, the clip is not encrypted (no key is set here) */
     put_u32(&encryption, 0);
-    put_u32(&headerBody, descriptors > 0 ? 7 : 6);
+    /* the header extension: the recorder's video stream info, the encoder's target bitrate and
+     * frame rate */
+    put_u32(&streamInfo, 4000000);
+    put_u32(&streamInfo, FRAME_RATE);
+    put_reserved_1(&extension);
+    put_u16(&extension, 6);
+    put_u32(&extension, (uint32_t)(24 + streamInfo.size));
+    put_object(&extension, put_video_stream_info, &streamInfo);
+    put_u32(&headerBody, descriptors > 0 ? 8 : 7);
     put_u8(&headerBody, 1);
     put_u8(&headerBody, 2);
     put_object(&headerBody, put_file_properties, &fileProps);
@@ -379,6 +391,7 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     put_object(&headerBody, put_alarm_definitions, &alarms);
     put_object(&headerBody, put_alarm_initial_state, &initial);
     put_object(&headerBody, put_encryption, &encryption);
+    put_object(&headerBody, put_header_extension, &extension);
     if (descriptors > 0)
         put_object(&headerBody, put_extended_content, &content);
 
@@ -423,6 +436,8 @@ static int write_clip(const char *path, const RecorderInput *in, int64_t startUs
     free(initial.data);
     free(content.data);
     free(encryption.data);
+    free(streamInfo.data);
+    free(extension.data);
     free(headerBody.data);
     free(dataBody.data);
     free(indexBody.data);
