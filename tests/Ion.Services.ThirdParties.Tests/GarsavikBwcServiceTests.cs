@@ -12,6 +12,7 @@ using Ion.Agent;
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
+using Ion.Framework.UnitDiscovery;
 using Mono.Security.Cryptography;
 using Mono.Security.X509;
 using Mono.Security.X509.Extensions;
@@ -72,7 +73,9 @@ namespace Ion.Services.ThirdParties.Tests
             {
                 // No IonAgent.Stop and join: with the asset archiver provider in the agent, Mono
                 // crashes (SIGSEGV) reading the launch thread's state once the agent stops;
-                // unloading the domain ends its threads.
+                // unloading the domain ends its threads. WS-Discovery's receive thread reopens its
+                // socket on a new thread when it is aborted, so its listeners are stopped first.
+                m_Agent.StopDiscoveryListeners();
                 AppDomain.Unload(m_Domain);
             }
             finally
@@ -284,6 +287,11 @@ namespace Ion.Services.ThirdParties.Tests
                     Thread.Sleep(100);
                 }
                 recorder.Enabled = false;
+            }
+
+            public void StopDiscoveryListeners()
+            {
+                DiscoveryHelper.GetInstance().StopListeners();
             }
 
             public void Shutdown()
