@@ -38,6 +38,8 @@ namespace Ion.Services.Cloud.Tests
             Directory.CreateDirectory(configuration);
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(ProductionDirectory);
+            // The factory data as shipped, which the agent completes with its serial number.
+            File.WriteAllText(Path.Combine(ProductionDirectory, "BoardInfoData.dat"), string.Empty);
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Warn\" /></system.diagnostics><networking apply=\"false\" /><service.providers>" +
                 "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
@@ -130,6 +132,10 @@ namespace Ion.Services.Cloud.Tests
         private static OmniCloudService OmniCloud => (OmniCloudService)ServiceManager.GetInstance().GetService("OmniCloudService");
 
         public string MacAddress => ((ISystemService)ServiceManager.GetInstance().GetService("SystemService")).MacAddress.Replace("-", ":").ToUpper();
+
+        public string SerialNumber => ((ISystemService)ServiceManager.GetInstance().GetService("SystemService")).SerialNum;
+
+        public string FirmwareVersion => BoardInfoWrapper.GetFirmwareVersion().ToString();
 
         public string Pin => BranoZo.Pin;
 

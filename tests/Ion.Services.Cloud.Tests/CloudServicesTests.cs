@@ -64,6 +64,11 @@ namespace Ion.Services.Cloud.Tests
             var capabilities = servers.WaitFor("$iothub/twin/PATCH/properties/reported/", "\"capabilities\"", s_Timeout);
             Assert.Contains("system.maintenance.reboot.v1", CloudServers.Text(capabilities));
             Assert.Contains("system.security.setAdminPassword.v1", CloudServers.Text(capabilities));
+
+            // The system's properties, read from the board and the system service.
+            string system = CloudServers.Text(servers.WaitFor("$iothub/twin/PATCH/properties/reported/", "\"SystemV1\"", s_Timeout));
+            Assert.Contains("\"serialNum\":\"" + m_Agent.Run.SerialNumber + "\"", system);
+            Assert.Contains("\"fwVer\":\"" + m_Agent.Run.FirmwareVersion + "\"", system);
         }
 
         [Fact]

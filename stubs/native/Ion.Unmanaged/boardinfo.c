@@ -2,8 +2,8 @@
  * Stand-in for the BoardInfo calls of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll", 009
  * BoardInfoWrapper.cs): the identity and the hardware layout of the device's boards. The
  * stand-in describes one plain board: board 0, type ION_SERVER (a server, family SERVER), one
- * x86 cpu, product 0 of category VIDEO_SERVER, OEM 0, versions 1.0.0.0, no options, no boot
- * loader. Its factory data (serial number, production date, MAC addresses) is read by
+ * x86 cpu, product 0 (IonServer, of the line Ion) of category VIDEO_SERVER, OEM 0, versions
+ * 1.0.0.0, no options, no boot loader. Its factory data (serial number, production date, MAC addresses) is read by
  * BoardInfoInit from <root>/ionprod/BoardInfoData.dat ("Key = Value" lines, as
  * BoardInfoWrapper.SetHwFields completes it); its media, serial and storage layout is the
  * BoardDescription that AddBoard receives (BoardInfoWrapper.Init parses it from the board
@@ -265,6 +265,8 @@ ION_EXPORT uint32_t GetProductVersionInternal(void) { return VERSION_1_0_0_0; }
 ION_EXPORT void GetProductName(BoardInfoString *name) { copy_string(name->value, sizeof(name->value), "IonServer"); }
 /* [I1] bool GetProductOptionName(ref BoardInfoString): the plain product has no option, so empty and false */
 ION_EXPORT uint8_t GetProductOptionName(BoardInfoString *name) { copy_string(name->value, sizeof(name->value), ""); return 0; }
+/* [I1] bool GetProductLineString(ref BoardInfoString): the line the product belongs to */
+ION_EXPORT uint8_t GetProductLineString(BoardInfoString *name) { copy_string(name->value, sizeof(name->value), "Ion"); return 1; }
 /* void GetProductFullName(ref BoardInfoLongString) */
 ION_EXPORT void GetProductFullName(BoardInfoLongString *fullName) { copy_string(fullName->value, sizeof(fullName->value), "Ion Server"); }
 /* uint GetFirmwareVersionInternal() */
