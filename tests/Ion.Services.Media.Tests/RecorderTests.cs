@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace Ion.Services.Media.Tests
@@ -90,17 +91,22 @@ namespace Ion.Services.Media.Tests
 
             agent.EnableRecorder();
             agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordOnDemand");
+            agent.SetAttribute("videoinput_2:0.recording.recordmode", "RecordOnDemand");
             try
             {
                 Assert.DoesNotContain("RecordOnDemand", agent.Attribute("videoinput_1:0.recording.recordingmode"));
                 agent.OnDemandRecording("videoinput_1:0", true);
                 MediaServices.WaitFor(() => agent.Attribute("videoinput_1:0.recording.recordingmode").Contains("RecordOnDemand"));
+                // Only the input asked for records.
+                Thread.Sleep(1000);
+                Assert.DoesNotContain("RecordOnDemand", agent.Attribute("videoinput_2:0.recording.recordingmode"));
                 agent.OnDemandRecording("videoinput_1:0", false);
                 MediaServices.WaitFor(() => !agent.Attribute("videoinput_1:0.recording.recordingmode").Contains("RecordOnDemand"));
             }
             finally
             {
                 agent.SetAttribute("videoinput_1:0.recording.recordmode", "RecordContinuous");
+                agent.SetAttribute("videoinput_2:0.recording.recordmode", "RecordContinuous");
             }
         }
 

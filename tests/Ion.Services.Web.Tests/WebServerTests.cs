@@ -259,6 +259,9 @@ namespace Ion.Services.Web.Tests
                 "<ion><setparams><component name='outputrelay_1'><attributes><attribute name='state'>closed</attribute></attributes></component></setparams></ion>");
             Assert.Contains("<attribute name='state' readonly='False'>closed</attribute>", set);
             Assert.Contains("<attribute name='state' readonly='False'>closed</attribute>", GetAsUser("/services/io.ion?sel=paramlist&params=outputrelay_1.state", AgentFixture.PowerUserName));
+            // The serial port's UART is absent here: its attribute answers unknown, as its read does.
+            Assert.Matches("<attribute name=.baudrate. stat=.unknown.", GetAsUser("/services/io.ion?action=setparams", AgentFixture.PowerUserName,
+                "<ion><setparams><component name='serialport_1'><attributes><attribute name='baudrate'>9600</attribute></attributes></component></setparams></ion>"));
         }
 
         [Fact]

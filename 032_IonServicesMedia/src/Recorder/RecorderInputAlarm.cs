@@ -420,6 +420,12 @@ namespace Ion.Services.Media.Recorder
                     this.FilterOnAlarmSource = Alarm?.FilterOnSourceValue ?? false;
                     break;
 
+                case AlarmType.ondemand:
+                    // An on-demand request names the inputs it records: the event's source.
+                    this.AlarmSourceFilter = videoInputId;
+                    this.FilterOnAlarmSource = true;
+                    break;
+
                 case AlarmType.recordinganalyticmetadata:
                     this.AlarmSourceFilter = videoInputId;
                     // Filter on source id (heatmap name, event id, etc.).

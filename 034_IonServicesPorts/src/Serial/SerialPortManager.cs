@@ -1048,8 +1048,9 @@ namespace Ion.Services.Ports.Serial
                 foreach (PropertyDescription p in ret)
                 {
                     ISerialPort port = p.Instance as ISerialPort;
-                    // A description from the web service carries no instance: found by its name.
-                    if (port == null)
+                    // A description from the web service carries no instance: found by its name,
+                    // unless the base found no port under it (unknown).
+                    if (port == null && p.Status != AttributeStatus.unknown)
                         GetInstance(p.AlternateName, out port);
                     if (port != null)
                     {
