@@ -75,6 +75,38 @@ namespace Ion.Services.Media.Tests
         }
 
         [Fact]
+        public void PlayerReceivesTheMjpegStreamAsItsSdpAnnouncesIt()
+        {
+            string url = "rtsp://127.0.0.1:" + m_Services.RtspPort + "/videoinput_1:0/mjpeg_3/media.stm";
+            using (RtspConnection rtsp = new RtspConnection(m_Services.RtspPort))
+            {
+                Assert.Equal(401, rtsp.Send("DESCRIBE", url, "Accept: application/sdp").Status);
+                rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
+                RtspAnswer describe = rtsp.Send("DESCRIBE", url, "Accept: application/sdp");
+                Assert.Equal(200, describe.Status);
+                Assert.Matches("m=video \\d+ RTP/AVP 26\r\n", describe.Body);
+                string control = Regex.Match(describe.Body, "a=control:(\\S+)").Groups[1].Value;
+                RtspAnswer setup = rtsp.Send("SETUP", control.StartsWith("rtsp:") ? control : url + "/" + control, "Transport: RTP/AVP/TCP;unicast;interleaved=0-1");
+                Assert.Equal(200, setup.Status);
+                Assert.Equal(200, rtsp.Send("PLAY", url, "Session: " + setup.Header("Session").Split(';')[0], "Range: npt=0.000-").Status);
+
+                // A frame as RTP/JPEG (RFC 2435, payload type 26): each packet's JPEG header goes
+                // on from the fragment offset 0 and gives the size of the input's JPEG encoder
+                // (704x480, in units of 8 pixels); the frame's last packet is marked.
+                int offset = 0, channel;
+                byte[] packet;
+                do
+                {
+                    packet = rtsp.ReadInterleaved(out channel);
+                    Assert.Equal(26, packet[1] & 0x7F);
+                    Assert.Equal(offset, (packet[13] << 16) | (packet[14] << 8) | packet[15]);
+                    Assert.Equal(new byte[] { 704 / 8, 480 / 8 }, new[] { packet[18], packet[19] });
+                    offset += packet.Length - 20;
+                } while ((packet[1] & 0x80) == 0);
+            }
+        }
+
+        [Fact]
         public void PlayerPlaysARecordedClip()
         {
             m_Services.RecordedClips(out _);

@@ -4,10 +4,14 @@
  * packetize an encoder's stream to a UDP or interleaved TCP destination, the named locks the RTSP
  * sessions share with them, and the monitors that read the parameter sets of a running stream for
  * the SDP.
- * A started sink sends the H.264 frames of the encoder stand-in (videoinput.c) of its stream as
- * RTP (RFC 6184), 30 a second from a key frame: on its UDP socket, or queued for the RTSP
- * server's TCP pull as interleaved packets. A sink of a playback source's stream sends the frames
- * of the clip the source plays (playback.c) instead, stamped with their recording time. The H.264 monitor reports the parameter sets of the
+ * A started sink sends what the encoder of its stream is, with the payload type the SDP announces:
+ * the H.264 frames of the encoder stand-in (videoinput.c) as RTP (RFC 6184), 30 a second from a
+ * key frame; for an MJPEG encoder, 30 JPEG frames a second of the encoder's size, the plain gray
+ * picture of the snapshots (mediabuffer.c), as RTP/JPEG (RFC 2435, payload type 26); for an audio
+ * input, G.711 mu-law silence (PCMU, payload type 0, 8000 Hz) in 20 ms packets. The packets go on
+ * its UDP socket, or are queued for the RTSP server's TCP pull as interleaved packets. A sink of a
+ * playback source's stream sends the frames of the clip the source plays (playback.c) instead,
+ * stamped with their recording time. The H.264 monitor reports the parameter sets of the
  * stream's encoder at its configured size; the others hand out fixed, valid ones: H.265 Main
  * level 3.1 of a 1280x720 stream, and the AudioSpecificConfig of AAC-LC 16 kHz mono.
  */
@@ -234,17 +238,62 @@ static void sink_access_unit(RtpSink *s, const uint8_t *unit, size_t size, uint3
     }
 }
 
+/* The fields of a stream id (Ion.Unmanaged streamid.c): the stream type in bits 24-31, a video
+ * input's compression in bits 8-11. */
+#define STREAM_AUDIO_INPUT 2
+#define COMPRESSION_MJPEG 1
+#define AUDIO_PACKET_RATE 50    /* 20 ms, 160 samples at 8000 Hz */
+
+/* A frame of a plain mid-gray picture of width x height as RTP/JPEG (RFC 2435): each packet has
+ * the main JPEG header (type 1: YUV 4:2:0 in MCUs of 16x16; Q 50: the standard tables; the size
+ * in units of 8 pixels) and the scan from the fragment offset it gives, the marker on the frame's
+ * last packet. Coded with the standard Huffman tables the receiver's headers name, each MCU (four
+ * luminance and two chrominance blocks, every one with no DC difference and an end of block) is
+ * the same four bytes. */
+static void sink_jpeg(RtpSink *s, uint32_t width, uint32_t height, uint32_t timestamp)
+{
+    static const uint8_t mcu[4] = { 0x28, 0xA2, 0x8A, 0x00 };
+    uint8_t head[8], scan[1500];
+    size_t max = (s->tcp ? TCP_MTU : s->mtu) - 40 - sizeof(head), size, offset, i;
+    width = (width + 7) / 8;
+    height = (height + 7) / 8;
+    size = (size_t)((width + 1) / 2) * ((height + 1) / 2) * sizeof(mcu);
+    max -= max % sizeof(mcu);
+    for (i = 0; i < max; i++)
+        scan[i] = mcu[i % sizeof(mcu)];
+    for (offset = 0; offset < size; offset += max)
+    {
+        size_t chunk = size - offset < max ? size - offset : max;
+        head[0] = 0;
+        head[1] = (uint8_t)(offset >> 16);
+        head[2] = (uint8_t)(offset >> 8);
+        head[3] = (uint8_t)offset;
+        head[4] = 1;
+        head[5] = 50;
+        head[6] = (uint8_t)width;
+        head[7] = (uint8_t)height;
+        sink_packet(s, head, sizeof(head), scan, chunk, timestamp, offset + chunk == size);
+    }
+}
+
 /* The sender: the encoder's frames of the sink's stream (or the played clip's), 30 a second from
- * a key frame, until the sink is stopped. */
+ * a key frame, or an audio input's packets, 50 a second, until the sink is stopped. */
 static void *sink_run(void *arg)
 {
     RtpSink *s = arg;
+    uint8_t silence[8000 / AUDIO_PACKET_RATE];
     uint8_t *frame = NULL;
     size_t capacity = 0;
     uint32_t index = 0;
+    int audio, mjpeg;
     struct timespec next;
+    memset(silence, 0xFF, sizeof(silence));     /* mu-law 0 */
     clock_gettime(CLOCK_REALTIME, &next);
     pthread_mutex_lock(&s->lock);
+    /* the static payload types the SDP announces for them (RFC 3551): PCMU 0, JPEG 26 */
+    audio = s->streamId >> 24 == STREAM_AUDIO_INPUT;
+    mjpeg = s->streamId >> 24 == 0 && ((s->streamId >> 8) & 0xf) == COMPRESSION_MJPEG;
+    s->payloadType = audio ? 0 : mjpeg ? 26 : s->payloadType;
     while (!s->stopping)
     {
         uint8_t *played;
@@ -256,6 +305,18 @@ static void *sink_run(void *arg)
             if (played != NULL)
                 sink_access_unit(s, played, size, (uint32_t)(timeMs * 90));
             free(played);
+        }
+        else if (audio)
+        {
+            sink_packet(s, NULL, 0, silence, sizeof(silence), s->timestamp + index * sizeof(silence), 0);
+            index++;
+        }
+        else if (mjpeg)
+        {
+            uint32_t width, height;
+            ionstub_stream_size(s->streamId, &width, &height);
+            sink_jpeg(s, width, height, s->timestamp + index * (90000 / FRAME_RATE));
+            index++;
         }
         else
         {
@@ -274,7 +335,7 @@ static void *sink_run(void *arg)
             index++;
         }
         pthread_cond_broadcast(&s->changed);
-        next.tv_nsec += 1000000000L / FRAME_RATE;
+        next.tv_nsec += 1000000000L / (audio ? AUDIO_PACKET_RATE : FRAME_RATE);
         if (next.tv_nsec >= 1000000000L)
         {
             next.tv_sec++;
