@@ -526,7 +526,9 @@ namespace IonApi
 
         /// <summary>
         /// Checks the &lt;ionrsp stat&gt; of a reply and returns its
-        /// &lt;service.ion&gt;&lt;action&gt; element.
+        /// &lt;service.ion&gt;&lt;action&gt; element. A setparams reply names a parameter the
+        /// device refused without a value (text form) or with a stat other than ok (XML form):
+        /// the call is then an error.
         /// </summary>
         private static IonApiCallStatus ParseReply(byte[] reply, string service, string action, out XElement response)
         {
@@ -556,7 +558,10 @@ namespace IonApi
             }
 
             response = root.Element(service + ".ion")?.Element(action) ?? root;
-            return IonApiCallStatus.Completed;
+            bool refused = action == "setparams" && (response.HasElements
+                ? response.Descendants().Any(element => element.Attribute("stat") != null && (string)element.Attribute("stat") != "ok")
+                : response.Value.Split('\r', '\n').Any(line => line.Trim().Length > 0 && line.IndexOf('=') < 0));
+            return refused ? IonApiCallStatus.Error : IonApiCallStatus.Completed;
         }
 
         private static IonApiCallStatus FromWebException(WebException e)

@@ -180,5 +180,42 @@ namespace IonApi.Tests
             Assert.Equal(IonApiCallStatus.Completed, client.ParamList("openplatform.tracelevel", configuration));
             Assert.Equal("Verbose", configuration["openplatform.tracelevel"]);
         }
+
+        /// <summary>
+        /// A value the agent refuses (a trace level it does not know) makes SetParams an error.
+        /// </summary>
+        [Fact]
+        public void SetParamsOfARefusedValueIsAnError()
+        {
+            var client = new IonApiClient { DevicePort = m_Agent.HttpPort, Username = "admin", Password = "admin" };
+            Assert.Equal(IonApiCallStatus.Error, client.SetParams(new[] { new KeyValuePair<string, string>("openplatform.tracelevel", "Loud") }));
+        }
+
+        /// <summary>
+        /// The solution hears the log message the open platform service raises when it refuses a
+        /// call. Its events connection opens in the background, so the call is repeated until heard.
+        /// </summary>
+        [Fact]
+        public void SolutionHearsTheLogMessageOfARefusedCall()
+        {
+            using (IOpenPlatformClient client = OpenPlatformSolution.GetClientInstance(IPAddress.Loopback, (ushort)m_Agent.HttpPort, "admin", "admin"))
+            using (var heard = new ManualResetEventSlim())
+            {
+                string logged = null;
+                client.OnLogMessage += (level, organization, device, videoSource, message, timestamp) =>
+                {
+                    logged = organization + " " + device + ": " + message;
+                    heard.Set();
+                };
+                Assert.True(client.Connect());
+                for (int i = 0; i < 20 && !heard.IsSet; i++)
+                {
+                    Assert.Throws<OpenPlatformException>(() => client.ActivateDevice("organization-2", "device-2"));
+                    heard.Wait(1000);
+                }
+                Assert.True(heard.IsSet, "no logmessage event");
+                Assert.StartsWith("organization-2 device-2: Device activation failed", logged);
+            }
+        }
     }
 }
