@@ -236,9 +236,9 @@ namespace Ion.BranoZo.Client.Protocol
 
         public void Refresh()
         {
-            // Rebuilds the organization base path by cutting the cache path at "\" plus the id;
-            // for "C:\org\dev1" and id "dev1" this gives "C:\org".
-            InitializeDevice( m_Id, m_DeviceCachePath.Substring( 0, m_DeviceCachePath.IndexOf( "\\" + m_Id ) ) );
+            // The organization base path is the folder of the device's cache path, which
+            // InitializeDevice combined from it and the id; for "C:\org\dev1" this gives "C:\org".
+            InitializeDevice( m_Id, Path.GetDirectoryName( m_DeviceCachePath ) );
         }
 
         /// <summary>

@@ -707,7 +707,7 @@ namespace Ion.Services.Devices
             // locally produced messages face the same TraceLevel filter as incoming ones.
             OnOpenPlatformLogMessage("OpenPlatformService", "OPS/OpenPlatformSolutionLogMessage", args);
 
-            m_Logger.Log(TraceModule.OpenPlatformService, ConvertTraceLevel(logMessageInfo.TraceLevel), logMessageInfo.Message);
+            m_Logger.Log(TraceModule.OpenPlatformService, ConvertTraceLevel(logMessageInfo.TraceLevel), "{0}", logMessageInfo.Message);
         }
 
         #endregion
@@ -1137,7 +1137,7 @@ namespace Ion.Services.Devices
 
             // The verbose log entry is written whether or not the message was forwarded, so
             // filtered messages still reach the local log.
-            m_Logger.Log(TraceModule.OpenPlatformService, Ion.Framework.Logging.TraceLevel.Verbose, "OnOpenPlatformLogMessage for organization: " + organizationId + ", device: " + deviceId + ", message: " + message);
+            m_Logger.Log(TraceModule.OpenPlatformService, Ion.Framework.Logging.TraceLevel.Verbose, "OnOpenPlatformLogMessage for organization: {0}, device: {1}, message: {2}", organizationId, deviceId, message);
         }
 
         private IBranoZoDevice GetDeviceByDeviceId(int boardId)

@@ -16,8 +16,9 @@ using Xunit;
 namespace IonApi.Tests
 {
     /// <summary>
-    /// The agent started as the loader starts it, with the system, web and device providers listed
-    /// in its configuration and its web server on a free port of this machine. Without an
+    /// The agent started as the loader starts it, with the system, web, media and device providers
+    /// listed in its configuration (the media services take an activated cloud device's video inputs)
+    /// and its web server on a free port of this machine. Without an
     /// ip.camera licence, and on a board other than the HeroNetbookBTTouch, the device provider
     /// registers nothing: the test registers what it registers on that board.
     /// </summary>
@@ -43,6 +44,7 @@ namespace IonApi.Tests
                 "<service.providers>" +
                 "<service.provider name=\"SystemServicesProvider\" type=\"Ion.Services.Core.ServiceProvider, Ion.Services.Core\" />" +
                 "<service.provider name=\"WebServicesProvider\" type=\"Ion.Services.Web.ServiceProvider, Ion.Services.Web\" />" +
+                "<service.provider name=\"MediaServicesProviders\" type=\"Ion.Services.Media.ServiceProvider, Ion.Services.Media\" />" +
                 "<service.provider name=\"DeviceServicesProviders\" type=\"Ion.Services.Devices.ServiceProvider, Ion.Services.Devices\" />" +
                 "</service.providers></configuration>");
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
