@@ -25,6 +25,9 @@ namespace Ion.Services.Ports.Tests
 
         private readonly string m_BoardConfig;
 
+        [System.Runtime.InteropServices.DllImport("Ion.Framework.Unmanaged.dll")]
+        private static extern void ServiceManagerServicesStarted();
+
         public PortServices()
         {
             DeleteDatabases();
@@ -50,10 +53,12 @@ namespace Ion.Services.Ports.Tests
             provider.RegisterServices();
             EventManager.GetInstance().Fire(ServiceManager.GetInstance(), "System/PostOnAgentStarted", null);
 
-            // The native core announces the board once it has booted; the services, registered
+            // The native core announces the board once it has booted, which it does when told, as
+            // the agent tells it, that the services have registered; the services, registered
             // before this subscriber, have made its ports by the time it runs.
             System.Threading.ManualResetEvent started = new System.Threading.ManualResetEvent(false);
             EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/BoardStarted", (sender, topic, e) => started.Set()));
+            ServiceManagerServicesStarted();
             Assert.True(started.WaitOne(30000), "the native core did not announce the board");
         }
 

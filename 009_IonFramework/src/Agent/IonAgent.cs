@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Ion.Framework;
 using Ion.Framework.Core;
@@ -17,6 +18,12 @@ namespace Ion.Agent
         private static readonly ManualResetEvent s_StoppedEvent = new ManualResetEvent(false);
         private static ILoader s_Loader;
         private static ServiceManager s_ServiceManager;
+
+        /// <summary>
+        /// Tells the native core that the managed services have registered.
+        /// </summary>
+        [DllImport("Ion.Framework.Unmanaged.dll")]
+        private static extern void ServiceManagerServicesStarted();
 
         /// <summary>
         /// Starts the agent and returns once it is stopped (or at once when the service manager
@@ -73,6 +80,8 @@ namespace Ion.Agent
             s_ServiceManager = serviceManager;
             serviceManager.Start();
             logger.Log(TraceModule.Framework, TraceLevel.Info, "The service manager has started.");
+            // The native core boots the board once the services have registered (and subscribed).
+            ServiceManagerServicesStarted();
 
             IEventManager eventManager = EventManager.GetInstance();
             eventManager.Fire(serviceManager, "System/OnAgentStarted", null);

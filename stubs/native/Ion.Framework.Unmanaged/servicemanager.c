@@ -3,9 +3,12 @@
  * "Ion.Framework.Unmanaged.dll", 009 Core/LibWrap.cs and 007 CertificateNativeMethods): the
  * device's native core (codec, I/O and board services). Here it keeps its life-cycle state;
  * every step succeeds. Like the device's core, once started it boots the local board and then
- * announces it through the native event queue: System/BoardStarted for board 0, new, BOOT_MS
- * after the start (a board takes that long; the managed services have registered by then).
- * A core stopped before that announces nothing.
+ * announces it through the native event queue: System/BoardStarted for board 0, new. On the
+ * first start the board boots once the host reports its managed services started
+ * (ServiceManagerServicesStarted, called by IonAgent after the service manager has started),
+ * so they have subscribed however long they took; a later start (a configuration reset, its
+ * services still subscribed) announces it BOOT_MS after the start. A core stopped before that
+ * announces nothing.
  */
 #include <pthread.h>
 #include <stdint.h>
@@ -20,6 +23,8 @@ static pthread_mutex_t s_lock = PTHREAD_MUTEX_INITIALIZER;
 static SmState s_state = SM_NONE;
 /* Counts the starts, so a board boot announces only the start it belongs to. */
 static uintptr_t s_starts;
+/* Whether the board of the first start has been announced. */
+static uint8_t s_first_announced;
 
 static uint8_t sm_step(SmState from, SmState to)
 {
@@ -46,28 +51,34 @@ ION_EXPORT uint8_t ServiceManagerInitialize(void)
     return sm_step(SM_CREATED, SM_INITIALIZED);
 }
 
-/* The local board boots; once booted, and if the core still runs the same start, the core
- * announces it as the managed subscribers read it: boardId (Int32) and isNew (Boolean). */
-static void *board_boot(void *start)
+/* The local board has booted: the core announces it as the managed subscribers read it,
+ * boardId (Int32) and isNew (Boolean). */
+static void board_announce(void)
 {
     IonVariantWriter names, values;
+    ionstub_vl_begin(&names);
+    ionstub_vl_add_string8(&names, 0, "boardId");
+    ionstub_vl_add_string8(&names, 1, "isNew");
+    ionstub_vl_begin(&values);
+    ionstub_vl_add_int32(&values, 0, 0);
+    ionstub_vl_add_boolean(&values, 1, 1);
+    ionstub_event_post("System", "System/BoardStarted", 0, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
+}
+
+/* The local board of a later start boots; once booted, and if the core still runs the same
+ * start, the core announces it. */
+static void *board_boot(void *start)
+{
     usleep(BOOT_MS * 1000);
     pthread_mutex_lock(&s_lock);
     if (s_state == SM_STARTED && s_starts == (uintptr_t)start)
-    {
-        ionstub_vl_begin(&names);
-        ionstub_vl_add_string8(&names, 0, "boardId");
-        ionstub_vl_add_string8(&names, 1, "isNew");
-        ionstub_vl_begin(&values);
-        ionstub_vl_add_int32(&values, 0, 0);
-        ionstub_vl_add_boolean(&values, 1, 1);
-        ionstub_event_post("System", "System/BoardStarted", 0, 0, ionstub_vl_end(&names), ionstub_vl_end(&values));
-    }
+        board_announce();
     pthread_mutex_unlock(&s_lock);
     return NULL;
 }
 
-/* [return: I1] bool ServiceManagerStart(): true once initialized; the local board boots */
+/* [return: I1] bool ServiceManagerStart(): true once initialized; the local board of a later
+ * start boots (that of the first start waits for ServiceManagerServicesStarted) */
 ION_EXPORT uint8_t ServiceManagerStart(void)
 {
     pthread_t boot;
@@ -76,14 +87,29 @@ ION_EXPORT uint8_t ServiceManagerStart(void)
     if (ok)
     {
         pthread_mutex_lock(&s_lock);
-        s_starts++;
-        pthread_attr_init(&attr);
-        pthread_attr_setdetachstate(&attr, PTHREAD_CREATE_DETACHED);
-        pthread_create(&boot, &attr, board_boot, (void *)s_starts);
-        pthread_attr_destroy(&attr);
+        if (++s_starts > 1)
+        {
+            pthread_attr_init(&attr);
+            pthread_attr_setdetachstate(&attr, PTHREAD_CREATE_DETACHED);
+            pthread_create(&boot, &attr, board_boot, (void *)s_starts);
+            pthread_attr_destroy(&attr);
+        }
         pthread_mutex_unlock(&s_lock);
     }
     return ok;
+}
+
+/* void ServiceManagerServicesStarted(): the host's managed services have registered; while the
+ * core runs its first start, its board boots now and is announced once */
+ION_EXPORT void ServiceManagerServicesStarted(void)
+{
+    pthread_mutex_lock(&s_lock);
+    if (s_state == SM_STARTED && s_starts == 1 && !s_first_announced)
+    {
+        s_first_announced = 1;
+        board_announce();
+    }
+    pthread_mutex_unlock(&s_lock);
 }
 
 /* void ServiceManagerStop() */
