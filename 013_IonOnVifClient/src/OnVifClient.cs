@@ -43,7 +43,14 @@ namespace Ion.OnVif.Client
 
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(uri);
             webRequest.Method = "POST";
-            webRequest.ContentType = string.Format("application/soap+xml; charset=utf-8; action=\"{0}\"", soapCallHelper.Action);
+            // An action that ends in the placeholder "request" is named after the body's element, the operation called.
+            string action = soapCallHelper.Action;
+            if (soapCallHelper.RequestObject != null && action != null && action.EndsWith("/request", StringComparison.Ordinal))
+            {
+                action = action.Substring(0, action.Length - "request".Length) + new XmlReflectionImporter(soapCallHelper.RequestNamespace)
+                    .ImportTypeMapping(soapCallHelper.RequestType ?? soapCallHelper.RequestObject.GetType()).ElementName;
+            }
+            webRequest.ContentType = string.Format("application/soap+xml; charset=utf-8; action=\"{0}\"", action);
             webRequest.Timeout = soapCallHelper.Timeout;
             webRequest.ReadWriteTimeout = soapCallHelper.Timeout;
             webRequest.KeepAlive = soapCallHelper.KeepAlive;

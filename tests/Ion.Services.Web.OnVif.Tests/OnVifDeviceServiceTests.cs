@@ -14,6 +14,7 @@ using Ion.Framework;
 using Ion.Framework.Core;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
+using Ion.Services.Devices;
 using Xunit;
 
 // The tests share one agent (service manager, event manager, data folder).
@@ -45,6 +46,8 @@ namespace Ion.Services.Web.OnVif.Tests
             Directory.CreateDirectory(configuration);
             Directory.CreateDirectory(Path.Combine(m_Root, "iondata"));
             Directory.CreateDirectory(Path.Combine(m_Root, "ionprod"));
+            // The factory data as shipped, which the agent completes with its serial number.
+            File.WriteAllText(Path.Combine(m_Root, "ionprod", "BoardInfoData.dat"), string.Empty);
             File.WriteAllText(Path.Combine(configuration, "Ion.Framework.config"),
                 "<configuration><system.diagnostics log.module.mask=\"FFFFFFFF\"><logger destination=\"Console\" level=\"Error\" /></system.diagnostics><networking apply=\"false\" />" +
                 "<service.providers>" +
@@ -55,6 +58,8 @@ namespace Ion.Services.Web.OnVif.Tests
             // The board's layout that the agent ships with: its video input with the encoders, from
             // which the media service makes its encoders and the OnVif service its profiles.
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Layout), Path.Combine(configuration, Layout));
+            // The ONVIF device plugin's event mapping, which it reads from there.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OnVifEventsMapping.xml"), Path.Combine(configuration, "OnVifEventsMapping.xml"));
             foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
                 File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
@@ -178,6 +183,26 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// Behind the licence check: the device manager registered as its provider registers it, then
+        /// an ONVIF camera added to it as device.ion adds one, pointed at this agent's ONVIF services.
+        /// Gives the device's connection status, model and serial number once it is connected and reports
+        /// them (or after 60 s), then removes it.
+        /// </summary>
+        public string AddOnVifCamera(int port, string profile)
+        {
+            DeviceManagerService manager = new DeviceManagerService();
+            ServiceManager.GetInstance().RegisterService(manager, "DeviceServicesProviders");
+            IDevice device = manager.RegisterOnvifDevice("Camera", string.Empty, "127.0.0.1", port, OnVifAgentFixture.UserName, OnVifAgentFixture.Password, profile, DeviceTransport.Unicast);
+            for (int i = 0; i < 120 && !(device.IsConnected && !string.IsNullOrEmpty(device.SerialNumber)); i++)
+            {
+                Thread.Sleep(500);
+            }
+            string reported = device.DeviceState + " " + device.Model + " " + device.SerialNumber;
+            manager.UnRegisterDevice(device.Id);
+            return reported;
+        }
+
+        /// <summary>
         /// Publishes the event the OnVif service raises when a media profile changes.
         /// </summary>
         public void PublishProfileChanged(string token)
@@ -218,6 +243,19 @@ namespace Ion.Services.Web.OnVif.Tests
             Assert.Equal(m_Agent.Run.GetProperty("system.model"), (string)response.Element(s_Device + "Model"));
             Assert.Equal(m_Agent.Run.GetProperty("system.firmwareversion"), (string)response.Element(s_Device + "FirmwareVersion"));
             Assert.Equal(m_Agent.Run.GetProperty("system.serialnum"), (string)response.Element(s_Device + "SerialNumber"));
+        }
+
+        /// <summary>
+        /// 015's ONVIF device, with 014's calls through 013's client, connects to the agent's ONVIF
+        /// services (which check each call's action) and reports the camera's model and serial number.
+        /// </summary>
+        [Fact]
+        public void OnVifDeviceConnectsToTheAgentAndReportsItsModelAndSerialNumber()
+        {
+            string serial = m_Agent.Run.GetProperty("system.serialnum");
+            Assert.NotEmpty(serial);
+            Assert.Equal("Connected " + m_Agent.Run.GetProperty("system.model") + " " + serial,
+                m_Agent.Run.AddOnVifCamera(m_Agent.HttpPort, m_Agent.Run.GetProfileTokens().First()));
         }
 
         [Fact]
