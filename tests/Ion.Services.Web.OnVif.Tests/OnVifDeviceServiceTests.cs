@@ -12,9 +12,11 @@ using System.Xml.Linq;
 using Ion.Agent;
 using Ion.Framework;
 using Ion.Framework.Core;
+using Ion.OnVif.Protocol;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Devices;
+using Ion.Services.Media;
 using Xunit;
 
 // The tests share one agent (service manager, event manager, data folder).
@@ -185,19 +187,22 @@ namespace Ion.Services.Web.OnVif.Tests
         /// <summary>
         /// Behind the licence check: the device manager registered as its provider registers it, then
         /// an ONVIF camera added to it as device.ion adds one, pointed at this agent's ONVIF services.
-        /// Gives the device's connection status, model and serial number once it is connected and reports
-        /// them (or after 60 s), then removes it.
+        /// Gives the device's connection status, model and serial number once it is connected, reports
+        /// them and has built its video sources (or after 60 s), with the stream URI its first video
+        /// source plays, then removes it.
         /// </summary>
         public string AddOnVifCamera(int port, string profile)
         {
             DeviceManagerService manager = new DeviceManagerService();
             ServiceManager.GetInstance().RegisterService(manager, "DeviceServicesProviders");
             IDevice device = manager.RegisterOnvifDevice("Camera", string.Empty, "127.0.0.1", port, OnVifAgentFixture.UserName, OnVifAgentFixture.Password, profile, DeviceTransport.Unicast);
-            for (int i = 0; i < 120 && !(device.IsConnected && !string.IsNullOrEmpty(device.SerialNumber)); i++)
+            for (int i = 0; i < 120 && !(device.IsConnected && device.IsStarted && !string.IsNullOrEmpty(device.SerialNumber)); i++)
             {
                 Thread.Sleep(500);
             }
-            string reported = device.DeviceState + " " + device.Model + " " + device.SerialNumber;
+            IVideoInputManager inputs = (IVideoInputManager)ServiceManager.GetInstance().GetService("VideoInputManagerService");
+            string uri = inputs.VideoInputList.SelectMany(input => input.VideoSourceList).OfType<OnVifVideoSource>().Select(source => source.ClientUri).FirstOrDefault();
+            string reported = device.DeviceState + " " + device.Model + " " + device.SerialNumber + " " + uri;
             manager.UnRegisterDevice(device.Id);
             return reported;
         }
@@ -254,7 +259,7 @@ namespace Ion.Services.Web.OnVif.Tests
         {
             string serial = m_Agent.Run.GetProperty("system.serialnum");
             Assert.NotEmpty(serial);
-            Assert.Equal("Connected " + m_Agent.Run.GetProperty("system.model") + " " + serial,
+            Assert.Matches("^" + Regex.Escape("Connected " + m_Agent.Run.GetProperty("system.model") + " " + serial + " rtsp://") + @"\S+/onvif\.stm$",
                 m_Agent.Run.AddOnVifCamera(m_Agent.HttpPort, m_Agent.Run.GetProfileTokens().First()));
         }
 

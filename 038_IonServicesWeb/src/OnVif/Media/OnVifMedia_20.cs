@@ -102,6 +102,7 @@ namespace Ion.Services.Web.OnVif.Media
                 mediaPath = mediaPath.Replace("media.stm", "onvif.stm");
 
                 if (this.streamSetupField.Transport.Protocol == TransportProtocol.RTSP
+                    || this.streamSetupField.Transport.Protocol == TransportProtocol.UDP
                     || this.streamSetupField.Transport.Protocol == TransportProtocol.Unknown)
                 {
                     response.MediaUri.Uri = $"rtsp://{strIpAddress}:{rtspPort}{mediaPath}";
