@@ -123,6 +123,9 @@ namespace IonApi.Tests
 
                 Assert.True(client.ActivateDevice("org-standin-1", "dev-lobby-1").IsActive);
                 Assert.True(activated.WaitOne(10000), "The device's activation was not heard");
+                // The cloud's change is made once the agent's device has started, not while its own
+                // start still builds its video inputs.
+                Assert.True(m_Agent.CloudDeviceStarted("dev-lobby-1"), "The agent's device of dev-lobby-1 did not start");
 
                 // The organization's devices are synchronized every 30 s as well: the change must be
                 // heard from the cloud's event well before that.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -60,6 +61,14 @@ namespace IonApi.Tests
             {
                 Thread.Sleep(500);
             }
+        }
+
+        /// <summary>
+        /// Whether the agent's device of the given cloud device has started, within 30 s.
+        /// </summary>
+        public bool CloudDeviceStarted(string cloudDeviceId)
+        {
+            return m_Run.CloudDeviceStarted(cloudDeviceId);
         }
 
         public void Dispose()
@@ -123,6 +132,16 @@ namespace IonApi.Tests
             m_Launch = new Thread(() => IonAgent.Launch(args, this, false));
             m_Launch.Start();
             return m_Started.WaitOne(60000);
+        }
+
+        public bool CloudDeviceStarted(string cloudDeviceId)
+        {
+            var manager = (IDeviceManager)ServiceManager.GetInstance().GetService("DeviceManagerService");
+            for (int i = 0; i < 60 && !manager.DeviceList.Any(device => device.IsStarted && (device as ICloudDevice)?.CloudDeviceId == cloudDeviceId); i++)
+            {
+                Thread.Sleep(500);
+            }
+            return manager.DeviceList.Any(device => device.IsStarted && (device as ICloudDevice)?.CloudDeviceId == cloudDeviceId);
         }
 
         public bool Stop()
