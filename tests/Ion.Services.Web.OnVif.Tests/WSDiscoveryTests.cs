@@ -182,17 +182,19 @@ namespace Ion.Services.Web.OnVif.Tests
                 StringBuilder received = new StringBuilder();
                 byte[] buffer = new byte[4096];
                 DateTime end = DateTime.UtcNow.AddSeconds(30);
-                stream.ReadTimeout = 1000;
-                while (!received.ToString().Contains(expected) && DateTime.UtcNow < end)
+                // Mono ends a read that times out with a WebException and aborts the stream, so a
+                // read waits for the whole 30 s.
+                stream.ReadTimeout = 30000;
+                try
                 {
-                    try
+                    int read;
+                    while (!received.ToString().Contains(expected) && DateTime.UtcNow < end && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
                     {
-                        int read = stream.Read(buffer, 0, buffer.Length);
                         received.Append(Encoding.UTF8.GetString(buffer, 0, read));
                     }
-                    catch (IOException)
-                    {
-                    }
+                }
+                catch (WebException)
+                {
                 }
                 Assert.True(received.ToString().Contains(expected), "the camera was not reported; probes it got: " + camera.Probes + "; events: " + received);
             }
