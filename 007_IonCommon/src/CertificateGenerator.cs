@@ -37,7 +37,7 @@ namespace Ion.Common
         public string GenerateWebServerCertificate(string directory, string serialNumber, string password, CertificateSubject subject)
         {
             string subjectName = GetSubjectName(subject, serialNumber);
-            using (RSA key = new RSAManaged(RSA_KEY_SIZE))
+            using (RSA key = CreateKey())
             {
                 var builder = new X509CertificateBuilder(3)
                 {
@@ -79,7 +79,7 @@ namespace Ion.Common
                 File.Delete(previous);
 
             string name = SafeFileName(serialNumber);
-            using (RSA key = new RSAManaged(RSA_KEY_SIZE))
+            using (RSA key = CreateKey())
             {
                 var requestInfo = new ASN1(0x30);
                 requestInfo.Add(ASN1Convert.FromInt32(0));
@@ -114,6 +114,23 @@ namespace Ion.Common
             string name = subject?.ToX500Name();
             if (!string.IsNullOrEmpty(name)) return name;
             return new CertificateSubject(null, null, null, null, null, serialNumber).ToX500Name();
+        }
+
+        /// <summary>
+        /// Mono.Security writes the private key's numbers at their full length, so a number that
+        /// starts with a zero byte is not DER and the runtime's PKCS#12 reader drops the key: such
+        /// a key is made again.
+        /// </summary>
+        private static RSA CreateKey()
+        {
+            while (true)
+            {
+                var key = new RSAManaged(RSA_KEY_SIZE);
+                RSAParameters numbers = key.ExportParameters(true);
+                if (numbers.D[0] != 0 && numbers.DP[0] != 0 && numbers.DQ[0] != 0 && numbers.InverseQ[0] != 0)
+                    return key;
+                key.Dispose();
+            }
         }
 
         private static byte[] CreatePkcs12(byte[] certificate, RSA key, string password)

@@ -99,7 +99,14 @@ namespace Ion.Common.Tests
 
         private string WritePkcs12(string name, int keySize, DateTime notAfter, string purpose)
         {
-            var key = new RSAManaged(keySize);
+            // A private number that starts with a zero byte is written as no DER and the key dropped.
+            RSAManaged key;
+            RSAParameters numbers;
+            do
+            {
+                key = new RSAManaged(keySize);
+                numbers = key.ExportParameters(true);
+            } while (numbers.D[0] == 0 || numbers.DP[0] == 0 || numbers.DQ[0] == 0 || numbers.InverseQ[0] == 0);
             var builder = new X509CertificateBuilder(3)
             {
                 SerialNumber = new byte[] { 0x41, 0x02, 0x03 },
