@@ -118,8 +118,8 @@ namespace Ion.Common
 
         /// <summary>
         /// Mono.Security writes the private key's numbers at their full length, so a number that
-        /// starts with a zero byte is not DER and the runtime's PKCS#12 reader drops the key: such
-        /// a key is made again.
+        /// starts with a zero byte is often not DER and the runtime's PKCS#12 reader drops the
+        /// key: such a key is made again.
         /// </summary>
         private static RSA CreateKey()
         {

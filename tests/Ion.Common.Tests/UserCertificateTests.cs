@@ -99,7 +99,7 @@ namespace Ion.Common.Tests
 
         private string WritePkcs12(string name, int keySize, DateTime notAfter, string purpose)
         {
-            // A private number that starts with a zero byte is written as no DER and the key dropped.
+            // A private number that starts with a zero byte is often written as no DER and the key dropped.
             RSAManaged key;
             RSAParameters numbers;
             do

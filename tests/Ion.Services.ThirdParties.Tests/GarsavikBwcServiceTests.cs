@@ -173,7 +173,15 @@ namespace Ion.Services.ThirdParties.Tests
         /// </summary>
         private static byte[] WriteAssetSigningCertificate(string path, string password)
         {
-            using (RSAManaged key = new RSAManaged(2048))
+            // A private number that starts with a zero byte is often written as no DER and the key dropped.
+            RSAManaged key;
+            System.Security.Cryptography.RSAParameters numbers;
+            do
+            {
+                key = new RSAManaged(2048);
+                numbers = key.ExportParameters(true);
+            } while (numbers.D[0] == 0 || numbers.DP[0] == 0 || numbers.DQ[0] == 0 || numbers.InverseQ[0] == 0);
+            using (key)
             {
                 X509CertificateBuilder builder = new X509CertificateBuilder(3)
                 {
