@@ -231,11 +231,12 @@ namespace FtpServer.IO
         }
 
         /// <summary>
-        /// Expects localPath to start with rootDirectory; the remainder becomes the virtual path.
+        /// Expects localPath to start with the full path of rootDirectory; the remainder becomes the virtual path.
         /// Example: root "C:\ftp", "C:\ftp\a\b" gives "/a/b/".
         /// </summary>
         private string LocalToVirtual(string localPath) {
-            return VirtualPath.NormalizeDirectory(localPath.Substring(rootDirectory.Length).Replace('\\', '/'));
+            string fullRoot = Path.GetFullPath(String.IsNullOrEmpty(rootDirectory) ? "." : rootDirectory);
+            return VirtualPath.NormalizeDirectory(localPath.Substring(fullRoot.Length).Replace('\\', '/'));
         }
     }
 }
