@@ -72,6 +72,23 @@ namespace FtpServer.Tests
         }
 
         [Fact]
+        public void ChangeDirectoryFollowsAParentStepInARelativePath()
+        {
+            Directory.CreateDirectory(Path.Combine(m_Root, "a"));
+            Directory.CreateDirectory(Path.Combine(m_Root, "b"));
+            using (var control = new FtpControl(m_Port))
+            {
+                control.ReadCode();
+                Assert.Equal(331, control.Send("USER agent"));
+                Assert.Equal(230, control.Send("PASS secret"));
+
+                Assert.Equal(250, control.Send("CWD a/../b"));
+                Assert.Equal(257, control.Send("PWD"));
+                Assert.Contains(" /b/ ", control.LastLine);
+            }
+        }
+
+        [Fact]
         public void WrongPasswordIsRefusedAndFilesStayClosed()
         {
             using (var control = new FtpControl(m_Port))

@@ -46,7 +46,7 @@ namespace FtpServer.IO
                     // Removes the preceding segment together with "/..". Example: "/a/b/../c/"
                     // becomes "/a/c/".
                     int index2 = path.LastIndexOf('/', index - 1);
-                    path = path.Remove(index2, (index - index2 + 3));
+                    path = index2 == -1 ? path.Remove(0, index + 4) : path.Remove(index2, (index - index2 + 3));
                 }
 
                 index = path.IndexOf("/../");
