@@ -72,6 +72,25 @@ namespace FtpServer.Tests
         }
 
         [Fact]
+        public void StoreUniqueWritesANewFileInTheWorkingDirectory()
+        {
+            using (var control = new FtpControl(m_Port))
+            {
+                control.ReadCode();
+                Assert.Equal(331, control.Send("USER agent"));
+                Assert.Equal(230, control.Send("PASS secret"));
+                Assert.Equal(200, control.Send("TYPE I"));
+
+                var upload = Encoding.ASCII.GetBytes("stored under a unique name\n");
+                control.Store("STOU", upload);
+
+                var stored = Directory.GetFiles(m_Root).Where(f => Path.GetFileName(f) != "hello.txt").ToArray();
+                Assert.Single(stored);
+                Assert.Equal(upload, File.ReadAllBytes(stored[0]));
+            }
+        }
+
+        [Fact]
         public void ChangeDirectoryFollowsAParentStepInARelativePath()
         {
             Directory.CreateDirectory(Path.Combine(m_Root, "a"));

@@ -4,7 +4,7 @@ using FtpServer.IO;
 namespace FtpServer.Net.Ftp.Commands
 {
     /// <summary>
-    /// STOU takes no argument; it creates the file from the working directory alone.
+    /// STOU takes no argument; it creates a uniquely named file in the working directory.
     /// </summary>
     public class FtpStouCommand : FtpTransferCommand
     {
@@ -34,7 +34,7 @@ namespace FtpServer.Net.Ftp.Commands
             }
 
             // create file
-            Destination = Session.FileStore.CreateFile(VirtualPath.Combine(Session.WorkingDirectory, Arguments));
+            Destination = Session.FileStore.CreateFile(VirtualPath.Combine(Session.WorkingDirectory, Guid.NewGuid().ToString("N")));
 
             // Null means the target exists or cannot be created, reported as 553.
             if (Destination == null) {
