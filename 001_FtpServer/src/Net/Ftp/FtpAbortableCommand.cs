@@ -41,10 +41,19 @@ namespace FtpServer.Net.Ftp
 
         private void HandleLong(object state)
         {
-            HandleLongImpl();
-
-            joinEvent.Set();
-            running = false;
+            try
+            {
+                HandleLongImpl();
+            }
+            catch (Exception)
+            {
+                // The command ends here; a pool thread must not let the exception escape.
+            }
+            finally
+            {
+                joinEvent.Set();
+                running = false;
+            }
         }
 
         protected abstract bool HandleImpl();
