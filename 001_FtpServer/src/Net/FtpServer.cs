@@ -98,7 +98,8 @@ namespace FtpServer.Net
             var session = Activator.CreateInstance<T>();
             session.BaseDirectory = m_BasePath;
             session.Closed += Session_Closed;
-            sessions.Add(session);
+            lock (sessions)
+                sessions.Add(session);
 
             OnSessionConnected(new DataEventArgs<T>(session));
 
@@ -114,7 +115,8 @@ namespace FtpServer.Net
         private void Session_Closed(Object sender, EventArgs e)
         {
             var session = sender as T;
-            sessions.Remove(session);
+            lock (sessions)
+                sessions.Remove(session);
             session.Closed -= Session_Closed;
 
             OnSessionClosed(new DataEventArgs<T>(session));
@@ -135,10 +137,15 @@ namespace FtpServer.Net
                 }
                 listeners.Clear();
 
-                foreach (var session in sessions)
-                    session.Dispose();
+                Session[] open;
+                lock (sessions)
+                {
+                    open = sessions.ToArray();
+                    sessions.Clear();
+                }
 
-                sessions.Clear();
+                foreach (var session in open)
+                    session.Dispose();
             }
         }
 
