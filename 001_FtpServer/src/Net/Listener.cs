@@ -99,12 +99,24 @@ namespace FtpServer.Net
                 TcpClient client = listener.EndAcceptTcpClient(result);
                 // Handlers run on the accept callback thread, and the next accept is only queued
                 // after they return, so a slow handler delays further connections.
-                OnConnected(new DataEventArgs<TcpClient>(client));
+                try
+                {
+                    OnConnected(new DataEventArgs<TcpClient>(client));
+                }
+                catch (Exception)
+                {
+                    // A failing handler must not end the accept loop.
+                }
                 AcceptConnection();
             }
             catch (ObjectDisposedException)
             {
                 //The socket has been closed.
+            }
+            catch (SocketException)
+            {
+                // The client went away before it was accepted; keep accepting.
+                AcceptConnection();
             }
         }
 
