@@ -91,8 +91,7 @@ namespace Ion.Clearance.Common
 
         /// <summary>
         /// Needs at least five ';'-separated parts and ignores any after the fifth. The parsed
-        /// timestamp usually has Kind Unspecified, so ToDictionary's UTC conversion treats it as
-        /// local time.
+        /// timestamp is read as UTC and has Kind Utc.
         /// </summary>
         public static GarsavikLogin DeserializeGarsavikFieldsArrayFromString(string garsavikLoginStr)
         {
@@ -102,7 +101,7 @@ namespace Ion.Clearance.Common
             var lastName = garsavikLoginFields[2];
             var loginID = garsavikLoginFields[3];
             var loginTimestampStr = garsavikLoginFields[4];
-            var loginTimestamp = DateTime.Parse(loginTimestampStr,CultureInfo.InvariantCulture);
+            var loginTimestamp = DateTime.Parse(loginTimestampStr,CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
 
             var garsavikLogin = new GarsavikLogin(firstName, middleName, lastName, loginID, loginTimestamp);
             return garsavikLogin;

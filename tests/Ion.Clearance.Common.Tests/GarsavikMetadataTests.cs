@@ -37,5 +37,16 @@ namespace Ion.Clearance.Common.Tests
             Assert.Equal("V4", values["/user/login/0/field/4"]);
             Assert.Equal("L4", values["/user/fieldDefinition/4/fieldName"]);
         }
+
+        [Fact]
+        public void LoginReadBackKeepsItsUtcTime()
+        {
+            var login = new GarsavikLogin("Ann", "M", "Lee", "7", new DateTime(2020, 1, 31, 14, 5, 9, DateTimeKind.Utc));
+
+            var read = GarsavikLogin.DeserializeGarsavikFieldsArrayFromString(GarsavikLogin.SerializeGarsavikLoginToString(login));
+
+            Assert.Equal(DateTimeKind.Utc, read.Timestamp.Kind);
+            Assert.Equal(login.Timestamp, read.Timestamp);
+        }
     }
 }
