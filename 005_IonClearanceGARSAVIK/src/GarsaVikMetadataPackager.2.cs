@@ -67,8 +67,8 @@ namespace Ion.Clearance.GARSAVIK
                 endTime.Add(TimeSpan.FromSeconds(1)),
                 "videoinput_1:0");
 
-            // Without clip ranges the recording fields are skipped. However,
-            // ExtractMetadataFromAsfFiles still calls First on an empty list and throws.
+            // Without clip ranges the recording fields are skipped, and so are the ASF header
+            // fields below.
             if (clipRanges.Count > 0)
             {
                 ExtractMetadataFromVideoTimeRange(clipRanges, metadata);
@@ -93,7 +93,10 @@ namespace Ion.Clearance.GARSAVIK
                     fileList.Add(apf.GetTopLevelObject<AsfHeaderObject>(TopLevelObjectType.HeaderObject));
                 }
             }
-            ExtractMetadataFromAsfFiles(fileList, metadata);
+            if (fileList.Count > 0)
+            {
+                ExtractMetadataFromAsfFiles(fileList, metadata);
+            }
             GetMiscMetadata(metadata);
 
             return metadata;
@@ -281,6 +284,11 @@ namespace Ion.Clearance.GARSAVIK
                             if (reader.HasAttributes)
                             {
                                 ExtractAttribute(reader, currentElementPath, metadata);
+                            }
+                            if (reader.IsEmptyElement)
+                            {
+                                var emptyIndex = currentElementPath.LastIndexOf("/" + reader.Name);
+                                currentElementPath = currentElementPath.Remove(emptyIndex, currentElementPath.Length - emptyIndex);
                             }
                             break;
                         case XmlNodeType.EndElement:

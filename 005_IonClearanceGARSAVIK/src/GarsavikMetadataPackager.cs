@@ -64,8 +64,8 @@ namespace Ion.Clearance.GARSAVIK
                                                                                 startTime.Subtract(TimeSpan.FromSeconds(1d)),
                                                                                 endTime.Add(TimeSpan.FromSeconds(1d)),
                                                                                 "videoinput_1:0");
-            // With no ranges the recording keys are left out. The ASF step below then has no
-            // headers, and indexing fileHeaders[0] throws.
+            // With no ranges the recording keys are left out, and so are the ASF header keys
+            // below.
             if (clipRange.Count > 0)
             {
                 ExtractMetadataFromVideoTimeRange(clipRange, metadata);
@@ -87,7 +87,10 @@ namespace Ion.Clearance.GARSAVIK
                     asfHeaders.Add(asfParser.GetTopLevelObject<AsfHeaderObject>(TopLevelObjectType.ASF_Header_Object));
                 }
             }
-            ExtractMetadataFromAsfFiles(asfHeaders, metadata);
+            if (asfHeaders.Count > 0)
+            {
+                ExtractMetadataFromAsfFiles(asfHeaders, metadata);
+            }
 
             // Misc metadata
             GetMiscMetadata(metadata);
