@@ -261,12 +261,17 @@ namespace Ion.Clearance.GARSAVIK
                             {
                                 ExtractAttribute(reader, parent, metadata);
                             }
+                            if (reader.IsEmptyElement)
+                            {
+                                int emptyIndex = parent.LastIndexOf("/" + reader.Name, StringComparison.Ordinal);
+                                parent = parent.Remove(emptyIndex, parent.Length - emptyIndex);
+                            }
                             break;
                         case XmlNodeType.EndElement:
-                            // The path is cut at the first occurrence of "/name", so a parent
-                            // element with the same name can make it cut too much. A suffixed path
+                            // The path is cut at the last occurrence of "/name", which is the
+                            // current element's own segment. A suffixed path
                             // still starts with "/name" and is cut there.
-                            int index = parent.IndexOf("/" + reader.Name, StringComparison.Ordinal);
+                            int index = parent.LastIndexOf("/" + reader.Name, StringComparison.Ordinal);
                             parent = parent.Remove(index, parent.Length - index);
                             break;
                         case XmlNodeType.Text:
