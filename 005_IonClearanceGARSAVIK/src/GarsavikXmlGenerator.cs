@@ -269,7 +269,7 @@ namespace Ion.Clearance.GARSAVIK
             if (!string.IsNullOrEmpty(metadata.GetMetadataValue("/gpx/trk/trkseg/trkpt/time")))
             {
                 //index 0 does not have an underscore
-                var dateTimeUtc = DateTime.Parse(metadata.GetMetadataValue("/gpx/trk/trkseg/trkpt/time"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal);
+                var dateTimeUtc = DateTime.Parse(metadata.GetMetadataValue("/gpx/trk/trkseg/trkpt/time"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
                 // The date and time are joined with no separator, e.g. "03-04-202105:06:07"; the
                 // same string fills TS and GPS_TS.
                 var date = dateTimeUtc.ToString("MM-dd-yyyyHH:mm:ss");
@@ -298,7 +298,7 @@ namespace Ion.Clearance.GARSAVIK
                 // time makes DateTime.Parse throw and loses the whole XMLm.
                 while (!string.IsNullOrEmpty(metadata.GetMetadataValue($"/gpx/trk/trkseg/trkpt_{index}/lat")))
                 {
-                    dateTimeUtc = DateTime.Parse(metadata.GetMetadataValue($"/gpx/trk/trkseg/trkpt_{index}/time"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal);
+                    dateTimeUtc = DateTime.Parse(metadata.GetMetadataValue($"/gpx/trk/trkseg/trkpt_{index}/time"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
                     date = dateTimeUtc.ToString("MM-dd-yyyyHH:mm:ss");
                     indexElement = new XElement("Index", new XAttribute("no", index.ToString()));
                     ts = new XElement("TS", date);
@@ -358,9 +358,9 @@ namespace Ion.Clearance.GARSAVIK
                                                       new XElement("F-Name", Path.GetFileName(segment.Path)),
                                                       new XElement("EV", metadata.GetMetadataValue("StartEvent")),
                                                       new XElement("StopEV", metadata.GetMetadataValue("StopEvent")),
-                                                      new XElement("PreST", DateTime.Parse(metadata.GetMetadataValue("PreStart"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal).ToString("yyyy-MM-dd,HH:mm:ss")),
-                                                      new XElement("RecST", DateTime.Parse(metadata.GetMetadataValue("RecStart"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal).ToString("yyyy-MM-dd,HH:mm:ss")),
-                                                      new XElement("RecET", DateTime.Parse(metadata.GetMetadataValue("RecEnd"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal).ToString("yyyy-MM-dd,HH:mm:ss")),
+                                                      new XElement("PreST", DateTime.Parse(metadata.GetMetadataValue("PreStart"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal).ToString("yyyy-MM-dd,HH:mm:ss")),
+                                                      new XElement("RecST", DateTime.Parse(metadata.GetMetadataValue("RecStart"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal).ToString("yyyy-MM-dd,HH:mm:ss")),
+                                                      new XElement("RecET", DateTime.Parse(metadata.GetMetadataValue("RecEnd"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal).ToString("yyyy-MM-dd,HH:mm:ss")),
                                                       new XElement("RecDR", metadata.GetMetadataValue("RecDR")))),
                 loginInfo,
                 systemSetting,
