@@ -98,10 +98,9 @@ namespace Ion.Cloud.Client.AzureIotHubMqttClient.Internal
             {
                 if (OnMessageReceived != null)
                 {
-                    // The lambda returns the configured awaitable of the callback's task, not the
-                    // task itself, so Task.Run completes once the callback is started. Exceptions
-                    // thrown after the callback's first await are not caught by this try block.
-                    await Task.Run(() => OnMessageReceived(message).ConfigureAwait(false));
+                    // The lambda returns the callback's task, so Task.Run completes only when the
+                    // callback has finished. Exceptions thrown after its first await are caught here.
+                    await Task.Run(() => OnMessageReceived(message)).ConfigureAwait(false);
                 }
             }
             catch (Exception ex)
