@@ -75,7 +75,7 @@ namespace Ion.Cloud.Client.AzureIotHubMqttClient
                 // A value that does not match the exact format reads back as null, not as an
                 // exception.
                 if (Properties.TryGetValue(CREATION_TIME_UTC_PROPERTY_KEY, out var ctime) &&
-                    DateTime.TryParseExact(ctime, "yyyy-MM-ddTHH:mm:ss.fffZ", null, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out DateTime dt))
+                    DateTime.TryParseExact(ctime, "yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out DateTime dt))
                 {
                     return dt;
                 }
@@ -91,7 +91,7 @@ namespace Ion.Cloud.Client.AzureIotHubMqttClient
                 {
                     // Local times are converted to UTC before formatting, so the trailing Z is
                     // always correct; anything below milliseconds is dropped.
-                    Properties[CREATION_TIME_UTC_PROPERTY_KEY] = value.Value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+                    Properties[CREATION_TIME_UTC_PROPERTY_KEY] = value.Value.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
                 }
             }
         }
