@@ -15,7 +15,7 @@ namespace Ion.Cloud.Client.Capabilities.CommandEvent.System.Media.Recording
 
     public sealed class GetAllRecordingSessionsRequestParam
     {
-        private DateTime? StartedAt { get; set; }
-        private DateTime? EndedAt { get; set; }
+        public DateTime? StartedAt { get; set; }
+        public DateTime? EndedAt { get; set; }
     }
 }
