@@ -64,10 +64,10 @@ namespace Ion.Cloud.Client.Capabilities.Commands.System.Network.Wifi
         public string Bands { get; set; } = string.Empty;
         public string Security { get; set; } = string.Empty;
         /// <summary>
-        /// Both flags start as true, so a network the scanner never checked is reported as safe and
+        /// Both flags start as false, so a network the scanner never checked is not reported as safe or
         /// connectable.
         /// </summary>
-        public bool IsSafe { get; set; } = true;
-        public bool CanConnect { get; set; } = true;
+        public bool IsSafe { get; set; } = false;
+        public bool CanConnect { get; set; } = false;
     }
 }
