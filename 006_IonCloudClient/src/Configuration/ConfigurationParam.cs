@@ -85,7 +85,7 @@ namespace Ion.Cloud.Client.Configuration
             {
                 throw new System.FormatException();
             }
-            return System.Convert.ToDouble(Value);
+            return System.Convert.ToDouble(Value, System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Enum is accepted here as well as string, so enum values stored as names can be read as
@@ -101,7 +101,7 @@ namespace Ion.Cloud.Client.Configuration
             return Value;
         }
         /// <summary>
-        /// Convert.ToDateTime parses with the current culture. A null Value gives
+        /// Convert.ToDateTime parses with the invariant culture. A null Value gives
         /// DateTime.MinValue.
         /// </summary>
         public System.DateTime AsDateTime()
@@ -110,7 +110,7 @@ namespace Ion.Cloud.Client.Configuration
             {
                 throw new System.FormatException();
             }
-            return System.Convert.ToDateTime(Value);
+            return System.Convert.ToDateTime(Value, System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Only DataType "ipv4Address" is accepted. IPAddress.Parse throws on a null or malformed
@@ -185,15 +185,16 @@ namespace Ion.Cloud.Client.Configuration
         public ConfigurationParam(double value)
         {
             DataType = ConfigurationParamDataTypes.Decimal;
-            // Uses the current culture, so 1.5 may be written as "1,5".
-            Value = value.ToString();
+            // Uses the invariant culture, so 1.5 is always written as "1.5".
+            Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         public ConfigurationParam(System.DateTime value)
         {
             DataType = ConfigurationParamDataTypes.DateTime;
-            // Builds text such as "2020-01-02T03:04:05.006Z" from the value's own clock fields,
-            // with no conversion to another time zone.
-            Value = value.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+            // Builds text such as "2020-01-02T03:04:05.006Z" from the value's clock fields,
+            // converting a local time to UTC first.
+            Value = (value.Kind == System.DateTimeKind.Local ? value.ToUniversalTime() : value)
+                .ToString("yyyy-MM-ddTHH:mm:ss.fffZ", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
