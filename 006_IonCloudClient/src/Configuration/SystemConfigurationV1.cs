@@ -39,6 +39,7 @@ namespace Ion.Cloud.Client.Configuration
         /// The setter is internal, so code outside this assembly cannot assign the list. Any
         /// further settings go here as raw parameters.
         /// </summary>
+        [JsonInclude]
         [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
         public List<ConfigurationParam> Custom { get; internal set; }
         /// <summary>

@@ -32,6 +32,7 @@ namespace Ion.Cloud.Client.Configuration.Network
         /// <summary>
         /// The setter is internal, so outside code cannot replace the list.
         /// </summary>
+        [JsonInclude]
         [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
         public List<ConfigurationParam> Custom { get; internal set; }
         /// <summary>

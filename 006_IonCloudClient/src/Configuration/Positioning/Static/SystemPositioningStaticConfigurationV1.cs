@@ -21,6 +21,7 @@ namespace Ion.Cloud.Client.Configuration.Positioning.Static
         /// <summary>
         /// Only settable inside this assembly. It holds further settings as raw parameters.
         /// </summary>
+        [JsonInclude]
         [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
         public List<ConfigurationParam> Custom { get; internal set; }
         public override string ToString()
