@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.Json.Serialization;
 
 namespace Ion.Cloud.Client.Messages.Events
@@ -28,7 +29,7 @@ namespace Ion.Cloud.Client.Messages.Events
         /// Formatted to whole seconds. The literal Z is correct because the value comes from
         /// UtcNow, unless DateTimeCreatedUtc is set to a non-UTC value.
         /// </summary>
-        public string Time => DateTimeCreatedUtc.ToString("yyyy-MM-ddTHH:mm:ssZ");
+        public string Time => DateTimeCreatedUtc.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
 
         [JsonIgnore]
         public override string MessageCode { get; internal set; }
