@@ -94,8 +94,11 @@ namespace Ion.Cloud.Client.VideoServer
             var sessionKey = videoSourceId + profileId;
 
             // A missing key means nothing to stop and is ignored.
-            if (m_Sessions.TryGetValue(sessionKey, out var session))
-                RemoveSession(session);
+            lock (m_Lock)
+            {
+                if (m_Sessions.TryGetValue(sessionKey, out var session))
+                    RemoveSession(session);
+            }
         }
 
         // exceptions
