@@ -102,8 +102,11 @@ namespace Ion.Cloud.Client.VideoServer
         public void Stop(string sessionId)
         {
             // An unknown session ID is ignored rather than reported.
-            if (m_Sessions.TryGetValue(sessionId, out var session))
-                RemoveSession(session);
+            lock (m_Lock)
+            {
+                if (m_Sessions.TryGetValue(sessionId, out var session))
+                    RemoveSession(session);
+            }
         }
 
         // exceptions
