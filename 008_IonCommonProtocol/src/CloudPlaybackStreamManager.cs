@@ -59,7 +59,16 @@ namespace Ion.Common.Protocol
 
             // PlaybackPlay runs inside StartStream with m_SessionId already set, so it does not
             // call StartStream again and only seeks and plays.
-            return !string.IsNullOrEmpty(m_SessionId) && PlaybackPlay();
+            if (string.IsNullOrEmpty(m_SessionId))
+            {
+                return false;
+            }
+            if (!PlaybackPlay())
+            {
+                StopDeviceStream();
+                return false;
+            }
+            return true;
         }
 
         protected override void StopDeviceStream()
