@@ -347,18 +347,19 @@ namespace Ion.Common.Protocol
 		{
 			get {
 				// Both query paths read the same "StreamingUri" setting, so the fallback returns
-				// the same value either way. When that value is empty and a username is set,
-				// inserting at position 7 throws.
+				// the same value either way. When that value has no scheme separator, no
+				// credentials are inserted.
 				var uri = !String.IsNullOrEmpty(PrimaryStreamingQueryPath) ? PrimaryStreamingQueryPath : SecondaryStreamingQueryPath;
 
 				// Fix streaming uri to include username and password if supplied
 				if (!String.IsNullOrEmpty(Username))
 				{
 					string usernameToInject = $"{Username}:{Password}@";
+					int insertAt = uri.IndexOf("://");
 
-					if (uri.IndexOf(usernameToInject) != 7)
+					if (insertAt >= 0 && uri.IndexOf(usernameToInject) != insertAt + 3)
 					{
-						uri = uri.Insert(7, usernameToInject);
+						uri = uri.Insert(insertAt + 3, usernameToInject);
 					}
 				}
 

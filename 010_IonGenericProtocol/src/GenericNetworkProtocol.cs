@@ -58,9 +58,10 @@ namespace Ion.Generic.Protocol
             if (!string.IsNullOrEmpty(m_Device.Username))
             {
                 var cred = $"{m_Device.Username}:{m_Device.Password}@";
-                if (streamingUri.IndexOf(cred) != 7)
+                int insertAt = streamingUri.IndexOf("://");
+                if (insertAt >= 0 && streamingUri.IndexOf(cred) != insertAt + 3)
                 {
-                    streamingUri = streamingUri.Insert(7, cred);
+                    streamingUri = streamingUri.Insert(insertAt + 3, cred);
                 }
             }
 

@@ -374,9 +374,10 @@ namespace Ion.Services.Devices
                 if (!string.IsNullOrEmpty(Username))
                 {
                     string startUri = string.Format("{0}:{1}@", Username, Password);
-                    if (StreamUriWithProfile.IndexOf(startUri) != 7)
+                    int insertAt = StreamUriWithProfile.IndexOf("://");
+                    if (insertAt >= 0 && StreamUriWithProfile.IndexOf(startUri) != insertAt + 3)
                     {
-                        StreamUriWithProfile = StreamUriWithProfile.Insert(7, startUri);
+                        StreamUriWithProfile = StreamUriWithProfile.Insert(insertAt + 3, startUri);
                     }
                 }
 
