@@ -269,11 +269,19 @@ namespace Ion.Framework.Android
                 {
                     m_Socket.SendArray(File.ReadAllBytes(CaCertificatePathName));
                 }
+                else
+                {
+                    m_Socket.SendArray(new byte[0]);
+                }
 
                 // Send the private Client certificate
                 if (File.Exists(PrivateClientCertifPathName))
                 {
                     m_Socket.SendArray(File.ReadAllBytes(PrivateClientCertifPathName));
+                }
+                else
+                {
+                    m_Socket.SendArray(new byte[0]);
                 }
 
                 WifiSendStaticIpInfo(staticIpInfo);
@@ -750,8 +758,8 @@ namespace Ion.Framework.Android
 
         public bool CreateApn(ApnCreateInfo createInfo)
         {
-            // This starts as true, so an exception after the send still returns true; only a
-            // failed status check reports false. The same pattern applies to the other APN setters
+            // This starts as true for the emulator path; a failed status check or an exception
+            // reports false. The same pattern applies to the other APN setters
             // below.
             bool status = true;
             if (ConfigurationSettings.GetInstance().IsEmulator)
@@ -784,6 +792,7 @@ namespace Ion.Framework.Android
                 }
                 catch (Exception ex)
                 {
+                    status = false;
                     m_Logger.Log(TraceModule.System, TraceLevel.Info, "CreateApn exception: " + ex.Message);
                 }
             }
@@ -813,6 +822,7 @@ namespace Ion.Framework.Android
                 }
                 catch (Exception ex)
                 {
+                    status = false;
                     m_Logger.Log(TraceModule.System, TraceLevel.Info, "SetPreferredApn exception: " + ex.Message);
                 }
             }
@@ -850,6 +860,7 @@ namespace Ion.Framework.Android
                 }
                 catch (Exception ex)
                 {
+                    status = false;
                     m_Logger.Log(TraceModule.System, TraceLevel.Info, "UpdateApn exception: " + ex.Message);
                 }
             }
@@ -878,6 +889,7 @@ namespace Ion.Framework.Android
                 }
                 catch (Exception ex)
                 {
+                    status = false;
                     m_Logger.Log(TraceModule.System, TraceLevel.Info, "DeleteApn exception: " + ex.Message);
                 }
             }
@@ -905,6 +917,7 @@ namespace Ion.Framework.Android
                 }
                 catch (Exception ex)
                 {
+                    status = false;
                     m_Logger.Log(TraceModule.System, TraceLevel.Info, "ResetApns exception: " + ex.Message);
                 }
             }
