@@ -60,6 +60,8 @@ namespace Ion.Framework.Core
             // may fail again in the same way.
             try
             {
+                m_ServiceProviders.Clear();
+                m_ServiceProviderList.Clear();
                 this.LoadConfigFile(false);
             }
             catch (Exception e)
