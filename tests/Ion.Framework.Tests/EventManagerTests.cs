@@ -54,5 +54,18 @@ namespace Ion.Framework.Tests
 
             Assert.Equal(new[] { "Test/Code/Handler" }, topics);
         }
+
+        [Fact]
+        public void WildcardTopicThatIsNoRegexDoesNotStopOtherWildcardSubscribers()
+        {
+            List<string> topics = new List<string>();
+            IEventManager manager = EventManager.GetInstance();
+            manager.Register(this, new EventSubscriberAttribute("*/Alarm/Raised", (s, topic, e) => { }));
+            manager.Register(this, new EventSubscriberAttribute("Test/Alarm/.*", (s, topic, e) => topics.Add(topic)));
+
+            manager.Fire(this, "Test/Alarm/Raised", new EventManagerArgs("test"));
+
+            Assert.Equal(new[] { "Test/Alarm/Raised" }, topics);
+        }
     }
 }

@@ -113,7 +113,10 @@ namespace Ion.Framework.Core
                 {
                     // The wildcard table keeps the pattern exactly as given, while the topic table
                     // keeps it uppercased. Both point to the same entry.
-                    m_WildcardSubscribers[subscriber.Topic] = ei;
+                    lock (m_WildcardSubscribers)
+                    {
+                        m_WildcardSubscribers[subscriber.Topic] = ei;
+                    }
                 }
             }
         }
@@ -151,7 +154,10 @@ namespace Ion.Framework.Core
 
                         if (subInfo.HasWildcards)
                         {
-                            m_WildcardSubscribers[eventSubscriberAttr.Topic] = ei;
+                            lock (m_WildcardSubscribers)
+                            {
+                                m_WildcardSubscribers[eventSubscriberAttr.Topic] = ei;
+                            }
                         }
 
                     }
@@ -202,27 +208,44 @@ namespace Ion.Framework.Core
                     message.BodyEncoding = System.Text.Encoding.UTF8;
                     message.Subject = oem.ToString() + " alert from device : " + m_ProductType + " : " + m_SerialNumber + " : " + m_Ip;
                     message.SubjectEncoding = System.Text.Encoding.UTF8;
-                    m_SmtpClient.SendAsync(message, null);
+                    SmtpClient client = new SmtpClient(m_SmtpClient.Host, m_SmtpClient.Port);
+                    client.Credentials = m_SmtpClient.Credentials;
+                    client.SendAsync(message, null);
                 }
             }
 
-            foreach (String reTopic in m_WildcardSubscribers.Keys)
+            List<KeyValuePair<String, EventManagerEventInfo>> wildcards;
+            lock (m_WildcardSubscribers)
             {
+                wildcards = new List<KeyValuePair<String, EventManagerEventInfo>>(m_WildcardSubscribers);
+            }
+            foreach (KeyValuePair<String, EventManagerEventInfo> wildcard in wildcards)
+            {
+                String reTopic = wildcard.Key;
                 // A lone "*" is not a valid .NET regex because there is nothing for it to repeat,
                 // so it is handled here as match-all instead of being compiled.
                 if (reTopic == "*")
                 {
-                    ei = m_WildcardSubscribers[reTopic];
+                    ei = wildcard.Value;
                     ei.Fire(sender, topicName, args);
                     continue;
                 }
                 // The key is the subscriber's topic as registered, neither uppercased nor with '.'
                 // mapped to '/', so '.' is the regex any-character and the match is unanchored.
                 // Example: pattern "Motor.*" matches "MOTOR/START", "MOTORX" and "SUBMOTOR".
-                Regex re = new Regex(reTopic, RegexOptions.IgnoreCase);
+                Regex re;
+                try
+                {
+                    re = new Regex(reTopic, RegexOptions.IgnoreCase);
+                }
+                catch (ArgumentException)
+                {
+                    // A pattern that is not a valid regex matches no topic.
+                    continue;
+                }
                 if (re.IsMatch(topicName))
                 {
-                    ei = m_WildcardSubscribers[reTopic];
+                    ei = wildcard.Value;
                     ei.Fire(sender, topicName, args);
                 }
             }
@@ -272,17 +295,20 @@ namespace Ion.Framework.Core
             topicName = topicName.ToUpper();
 
             EventManagerEventInfo ei = null;
-            if (m_EventDictionary.ContainsKey(topicName))
+            lock (m_EventDictionary)
             {
-                ei = m_EventDictionary[topicName];
-            }
-
-            if (ei == null)
-            {
-                if (createIfEmpty)
+                if (m_EventDictionary.ContainsKey(topicName))
                 {
-                    ei = new EventManagerEventInfo();
-                    m_EventDictionary[topicName] = ei;
+                    ei = m_EventDictionary[topicName];
+                }
+
+                if (ei == null)
+                {
+                    if (createIfEmpty)
+                    {
+                        ei = new EventManagerEventInfo();
+                        m_EventDictionary[topicName] = ei;
+                    }
                 }
             }
 
