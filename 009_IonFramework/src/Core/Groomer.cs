@@ -911,13 +911,12 @@ namespace Ion.Framework.Core
         {
             lock (m_GroomerLock)
             {
-                // A type already created by an earlier configuration call is skipped, so its
-                // storage is never attached and its events are not subscribed; registration must
-                // come before any other call for that type.
-                if (!m_GroomerSources.ContainsKey(recordingStorage.RecorderType))
+                // A type that already has a storage attached is skipped, so its events are
+                // subscribed only once; a source created by an earlier configuration call still
+                // receives its storage here.
+                var recorderSource = GetGroomerSource(recordingStorage.RecorderType);
+                if (null == recorderSource.RecordingStorage)
                 {
-                    var recorderSource = GetGroomerSource(recordingStorage.RecorderType);
-
                     recorderSource.RecordingStorage = recordingStorage;
 
                     recordingStorage.ArchiveConfiguration.OnArchiveConfigurationChanged += ArchiveConfiguration_OnArchiveConfigurationChanged;
