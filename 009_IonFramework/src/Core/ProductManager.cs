@@ -357,8 +357,12 @@ namespace Ion.Framework.Core
                 {
                     m_Logger.Log(TraceModule.System, TraceLevel.Critical,
                         "Unable to get version of the Product definition file", localFile);
-                    // Throws if a .corrupted file already exists, because File.Move does not
+                    // Clears an older .corrupted copy first, because File.Move does not
                     // overwrite.
+                    if (File.Exists(localFile + ".corrupted"))
+                    {
+                        File.Delete(localFile + ".corrupted");
+                    }
                     File.Move(localFile, localFile + ".corrupted");
                     localDoc = null;
                     return;
@@ -544,8 +548,8 @@ namespace Ion.Framework.Core
                 LoadProductWithRessources(localDoc, currResVer, newHardware, ref localProdDef);
 
                 // Resource-built definitions are written back only for non-default products.
-                // Throws if LoadProductWithRessources left it null.
-                if (localProdDef.IsDefault == false)
+                // Nothing is saved if LoadProductWithRessources left it null.
+                if (localProdDef?.IsDefault == false)
                 {
                     savePersistent = true;
                 }
