@@ -204,7 +204,7 @@ namespace Ion.Framework.Core
                         // The key is added before the enable and threshold checks. A recorder type
                         // whose profiles are all disabled is therefore updated with an empty list,
                         // which removes all its archive profiles.
-                        if (!validProfiles.ContainsKey(recorderType))
+                        if (!validProfiles.ContainsKey(recorderType) && m_RecordingStorage.ContainsKey(recorderType))
                         {
                             validProfiles[recorderType] = new List<ArchiveProfile>();
                         }
@@ -452,10 +452,17 @@ namespace Ion.Framework.Core
             // check.
             var notifiers = m_StorageObservers.Where(_observer => _observer.StoragePaths.Contains(storageBasePath)).ToList();
             notifiers.ForEach(notifier => notifier.SuspendStorage());
-            m_Logger.Log(TraceModule.Recorder, TraceLevel.Warn, "Preparing to {0} recorder storage {1}.", repair ? "repair" : "check", storageBasePath);
-            uint errorCode = CheckDriveForErrors(storageBasePath, repair);
-            IonIO.CleanupLostDir(storageBasePath);
-            notifiers.ForEach(notifier => notifier.ResumeStorage());
+            uint errorCode;
+            try
+            {
+                m_Logger.Log(TraceModule.Recorder, TraceLevel.Warn, "Preparing to {0} recorder storage {1}.", repair ? "repair" : "check", storageBasePath);
+                errorCode = CheckDriveForErrors(storageBasePath, repair);
+                IonIO.CleanupLostDir(storageBasePath);
+            }
+            finally
+            {
+                notifiers.ForEach(notifier => notifier.ResumeStorage());
+            }
             // Codes 0 and 1 count as success. uint.MaxValue, returned when no check could run,
             // counts as failure.
             return errorCode <= 1;//when repair a error will be fixed but errorCode is 1
@@ -1267,8 +1274,8 @@ namespace Ion.Framework.Core
                             // family.
                             case BoardInfoBoardFamily.BOARDINFO_BOARD_FAMILY_RENNEDOR_IM:
                                 cmdFsck = "/bin/umount " + device + "; "
-                                        + "/sbin/fsck -t " + fs + " " + (repair ? "-a" : "") + " " + device + "; "
-                                        + "/bin/mount " + device + " /mnt/sdcard";
+                                        + "/sbin/fsck -t " + fs + " " + (repair ? "-a" : "") + " " + device + "; rc=$?; "
+                                        + "/bin/mount " + device + " /mnt/sdcard || exit $?; exit $rc";
                                 break;
                             default:
                                 cmdFsck = "/sbin/fsck -t " + fs + " " + (repair ? "-a" : "") + " " + device;
