@@ -89,8 +89,8 @@ namespace Ion.Framework.Core
                 field[8] = RecorderType.ToString() + ":" + (RecorderTypeEnable ? "true" : "false");
                 field[9] = IsActive.ToString();
                 field[10] = IsFull.ToString();
-                // The trailing pipe gives one extra empty element when FromString splits on both
-                // separators. Eleven fields therefore come back as twelve pieces.
+                // FromString trims the trailing pipe before it splits on both separators. Eleven
+                // fields therefore come back as eleven pieces.
                 str = string.Join(";", field) + "|";
             }
             else if (this.DriveType != DriveType.Unknown && this.DriveType != DriveType.Ram)
@@ -120,10 +120,10 @@ namespace Ion.Framework.Core
         /// </summary>
         public static StorageProfileInfo FromString(string profileString)
         {
-            // Splitting on both ';' and '|' means a trailing pipe adds an empty element. A string
-            // exactly as ToString writes it yields twelve elements and is rejected by this count,
-            // so only a string without the pipe passes.
-            string[] fields = profileString.Split(new char[] { ';', '|' });
+            // Splitting on both ';' and '|' would make a trailing pipe add an empty element, so
+            // the pipe is trimmed first. A string as ToString writes it, or without the pipe,
+            // yields eleven elements.
+            string[] fields = profileString.TrimEnd('|').Split(new char[] { ';', '|' });
             if (fields.Length != PROFILE_FIELD_COUNT)
             {
                 throw new ArgumentException("Invalid storage profile string format.");
