@@ -314,7 +314,7 @@ namespace Ion.Framework.Data
 				{
 					AddValue((string) it.Key, (double) it.Value);
 				}
-				else if (type.Name == "float" || type.Name == "Float")
+				else if (type.Name == "float" || type.Name == "Float" || type.Name == "Single")
 				{
 					AddValue((string) it.Key, (float) it.Value);
 				}
@@ -388,8 +388,8 @@ namespace Ion.Framework.Data
 					m_reader.MoveToAttribute("value_type");
 					string keyType = m_reader.Value;
 
-					// Only bool, string, int, long, ushort and hashtable are read back; the other
-					// types AddValue writes are skipped on reading.
+					// Every type AddValue writes is read back; elements of any other type are
+					// skipped on reading.
 					if ( 0 == string.Compare(keyType, "bool", true) )
 					{
 						m_reader.MoveToAttribute("value");
@@ -415,10 +415,64 @@ namespace Ion.Framework.Data
 						m_reader.MoveToAttribute("value");
 						values[keyElementName] = Convert.ToUInt16(m_reader.Value);
 					}
+					else if ( 0 == string.Compare(keyType, "byte", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToByte(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "char", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToChar(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "DateTime", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToDateTime(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "decimal", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToDecimal(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "double", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToDouble(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "float", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToSingle(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "sbyte", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToSByte(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "short", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToInt16(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "uint", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToUInt32(m_reader.Value);
+					}
+					else if ( 0 == string.Compare(keyType, "ulong", true) )
+					{
+						m_reader.MoveToAttribute("value");
+						values[keyElementName] = Convert.ToUInt64(m_reader.Value);
+					}
 					else if ( 0 == string.Compare(keyType, "hashtable", true) )
 					{
 						Hashtable values_aux = new Hashtable();
-						Deserialize(values_aux);
+						m_reader.MoveToElement();
+						if (!m_reader.IsEmptyElement)
+						{
+							Deserialize(values_aux);
+						}
 						// The nested table is stored in m_values, not in the table passed to this
 						// call.
 						m_values[keyElementName] = values_aux;
