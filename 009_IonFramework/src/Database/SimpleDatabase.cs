@@ -68,9 +68,9 @@ namespace Ion.Framework.Database
                     // Pending transactions are committed before the queue is completed, because
                     // the worker must still be consuming to run the commit.
                     this.CommitAsync().Wait();
-                    m_CancellationTokenSource?.Cancel();
                     m_ActionQueue?.CompleteAdding();
                     ThreadManager.GetInstance().StopThread(m_DedicatedThreadId, DISCONNECT_TIMEOUT_MS);
+                    m_CancellationTokenSource?.Cancel();
                     m_DedicatedThreadId = -1;
                     m_ActionQueue?.Dispose();
                     m_ActionQueue = null;
@@ -284,6 +284,10 @@ namespace Ion.Framework.Database
                         m_Logger.Log(TraceModule.SimpleDatabase, TraceLevel.Error, "Error executing databaseaction: "+ ex.Message);
                     }
                 }
+
+                // Writes queued after the final commit of Disconnect ran above; they are
+                // committed here, before the database is disposed.
+                m_Database.Commit();
             }
             catch(OperationCanceledException)
             {
