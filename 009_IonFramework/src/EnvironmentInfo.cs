@@ -418,7 +418,8 @@ namespace Ion.Framework
                                     storage.value = di.FullName;
                                     while (storage.value.Contains(Constants.IonDeviceDir))
                                     {
-                                        storage.value = di.Parent.FullName;
+                                        di = di.Parent;
+                                        storage.value = di.FullName;
                                     }
                                     if (BoardInfoWrapper.IsStorageDevicePathPresent(ref storage))
                                     {
