@@ -170,9 +170,13 @@ namespace Ion.Framework.Helpers
                         {
                             Byte[] bytes = m_Socket.ReceiveArray();
                             // A record is expected to hold at least 10 comma-separated ASCII
-                            // fields in the order read below; fewer fields throw an
-                            // IndexOutOfRangeException.
+                            // fields in the order read below; records with fewer fields are
+                            // skipped.
                             var textList = Encoding.ASCII.GetString(bytes).Split(separator);
+                            if (textList.Length < 10)
+                            {
+                                continue;
+                            }
                             EventManagerArgs eventArgs = new EventManagerArgs("AiOutputStream");
 
                             eventArgs["modelId"] = textList[0];
