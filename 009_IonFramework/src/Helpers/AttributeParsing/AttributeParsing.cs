@@ -158,7 +158,7 @@ namespace Ion.Framework.Helpers.AttributeParsing
                     result.FullName = result.AppendInstanceStringInternal(builder, false).ToString();
                     builder.Clear();
                     result.FullNameExplicit = result.AppendInstanceStringInternal(builder, true).ToString();
-                    result.ContainsWildcard = (false == result.FullName.Contains("*"));
+                    result.ContainsWildcard = (true == result.FullName.Contains("*"));
 
                     ret = result;
                 }
