@@ -90,6 +90,11 @@ namespace Ion.Framework.Helpers
                         String value = null;
                         while (line != null)
                         {
+                            if (String.IsNullOrWhiteSpace(line))
+                            {
+                                break;
+                            }
+
                             // The match is by prefix, so a name that is a prefix of a longer key
                             // matches that key as well.
                             if (line.StartsWith(name))
@@ -161,6 +166,11 @@ namespace Ion.Framework.Helpers
                                     String value = null;
                                     while (line != null)
                                     {
+                                        if (String.IsNullOrWhiteSpace(line))
+                                        {
+                                            return null;
+                                        }
+
                                         if (line.StartsWith(key))
                                         {
                                             value = line.Substring(key.Length + 1).Trim();
@@ -266,6 +276,8 @@ namespace Ion.Framework.Helpers
                         process.Kill();
                         return false;
                     }
+
+                    process.WaitForExit();
 
                     if (process.ExitCode != 0)
                     {
