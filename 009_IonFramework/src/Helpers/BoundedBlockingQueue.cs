@@ -48,8 +48,9 @@ namespace Ion.Framework.Helpers
 
 		public T Dequeue(int timeout)
 		{
-			// The wait result is ignored; on timeout the empty-queue branch returns default(T).
-			m_ItemsAvailable.WaitOne(timeout, true);
+			// On timeout no item is taken and default(T) is returned.
+			if (!m_ItemsAvailable.WaitOne(timeout, true))
+				return default(T);
 
 			T returnValue;
 
@@ -77,9 +78,12 @@ namespace Ion.Framework.Helpers
 
 			WaitHandle[] handles = { handle, m_ItemsAvailable };
 
-			// Index 0 is the external handle, so it wins when both are signaled; WaitTimeout also
-			// falls through and returns default(T) when empty.
+			// Index 0 is the external handle, so it wins when both are signaled; WaitTimeout
+			// returns default(T) without taking an item.
 			int index = WaitHandle.WaitAny(handles, timeout, true);
+
+			if (index == WaitHandle.WaitTimeout)
+				return returnValue;
 
 			if (index == 0)
 			{
