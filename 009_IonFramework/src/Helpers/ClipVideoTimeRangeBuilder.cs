@@ -151,6 +151,10 @@ namespace Ion.Framework.Helpers
                         for (; index < entryList.Count; index++)
                         {
                             next = entryList[index] as VideoTimeRange;
+                            if (next == null)
+                            {
+                                break;
+                            }
 
                             // Entries more than 2 seconds apart close the range; a gap of exactly
                             // 2 seconds or an overlap, which gives a negative gap, keeps it going.
