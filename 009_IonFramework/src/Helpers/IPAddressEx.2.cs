@@ -44,7 +44,7 @@ namespace Ion.Framework.Helpers
 		public static new readonly IPAddressEx Any = s_Wildcard;
 		public static new readonly IPAddressEx Broadcast = s_Broadcast;
 		public static new readonly IPAddressEx Loopback = s_LoopbackStart;
-		public static new readonly IPAddressEx None = s_Wildcard;
+		public static new readonly IPAddressEx None = s_Broadcast;
 
 		/// <summary>
 		/// Construct a new IPAddressEx from the provided address byte array.

@@ -147,6 +147,11 @@ namespace Ion.Framework.Helpers
 
         #endregion
 
+        public static new readonly IPAddressEx Any;
+        public static new readonly IPAddressEx Broadcast;
+        public static new readonly IPAddressEx Loopback;
+        public static new readonly IPAddressEx None;
+
         #region Private Static Members
         /// <summary>
         /// The range bounds are built in a single pass, so each classification property can compare
@@ -155,12 +160,11 @@ namespace Ion.Framework.Helpers
         [MethodImpl(MethodImplOptions.NoInlining)]
         static IPAddressEx()
         {
-            // Parse is given "0" rather than a dotted quad; this same value later feeds both Any
-            // and None.
+            // Parse is given "0" rather than a dotted quad; this same value later feeds Any.
             s_Wildcard = Parse("0");
             s_Reserved1Start = Parse("224.0.0.0");
             s_Reserved1End = Parse("224.0.0.255");
-            s_UnicastStart = Parse("224.0.1.0");
+            s_UnicastStart = Parse("1.0.0.0");
             s_LoopbackStart = Parse("127.0.0.0");
             s_LoopbackEnd = Parse("127.255.255.255");
             s_LinkLocalStart = Parse("169.254.0.0");
@@ -177,12 +181,12 @@ namespace Ion.Framework.Helpers
             s_Reserved2End = Parse("255.255.255.255");
             s_Broadcast = Parse("255.255.255.255");
 
-            // These assignments replace the inherited static fields with IPAddressEx instances,
+            // These assignments set the hiding static fields to IPAddressEx instances,
             // and they run only after every bound above has been set.
             Any = s_Wildcard;
             Broadcast = s_Broadcast;
-            Loopback = s_LoopbackStart;
-            None = s_Wildcard;
+            Loopback = Parse("127.0.0.1");
+            None = s_Broadcast;
         }
         #endregion
     }
