@@ -112,8 +112,9 @@ namespace Ion.Framework.Helpers
         {
             // Reset
             bool isAlive = false;
-            // isAlive reflects the last attempt only, since each attempt sets it. isTimedOut, once
-            // set, stays true for the rest of the call.
+            bool anyReply = false;
+            // isAlive reflects the last attempt only, since each attempt sets it; anyReply records
+            // whether any attempt got a reply. isTimedOut, once set, stays true for the rest of the call.
             Socket socket = null;
             EndPoint remoteEP = null;
             EndPoint localEP = null;
@@ -188,9 +189,9 @@ namespace Ion.Framework.Helpers
                 try
                 {
                     addresses = Dns.GetHostAddresses(remoteHost);
-                    // Only the first resolved address is pinged; localEP receives the sender of
+                    // Only the first resolved IPv4 address is pinged; localEP receives the sender of
                     // each reply.
-                    remoteEP = new IPEndPoint(addresses[0], 0);
+                    remoteEP = new IPEndPoint(Array.Find(addresses, a => a.AddressFamily == AddressFamily.InterNetwork), 0);
                     localEP = new IPEndPoint(IPAddress.Any, 0);
                 }
                 catch (ThreadAbortException)
@@ -309,6 +310,7 @@ namespace Ion.Framework.Helpers
                                     }
 
                                     isAlive = true;
+                                    anyReply = true;
                                 }
                                 else if (replyTime < timeout)
                                 {
@@ -397,7 +399,7 @@ namespace Ion.Framework.Helpers
                 socket.Close();
             }
 
-            return isAlive;
+            return isAlive || anyReply;
         }
 
         /// <summary>
