@@ -73,7 +73,11 @@ namespace Ion.Framework.Helpers {
                 string smtpUsername = manager.GetPropertyDescription("system.smtpusername")?.Value as string;
                 string smtpPassword = manager.GetPropertyDescription("system.smtppassword")?.Value as string;
                 
-                // With no host configured nothing is sent, yet the method still returns true.
+                // With no host configured nothing is sent and the method returns false.
+                if (string.IsNullOrEmpty(smptHost)) {
+                    return false;
+                }
+
                 if (!string.IsNullOrEmpty(smptHost) && smtpPort.HasValue) {
                     using (SmtpClient smtpClient = new SmtpClient() {
                         Timeout = 5000
@@ -109,6 +113,10 @@ namespace Ion.Framework.Helpers {
                 bool? encrypted = Convert.ToBoolean(manager.GetPropertyDescription("system.smtpencrypted")?.Value);
                 string smtpUsername = manager.GetPropertyDescription("system.smtpusernamesecondary")?.Value as string;
                 string smtpPassword = manager.GetPropertyDescription("system.smtppasswordsecondary")?.Value as string;
+
+                if (string.IsNullOrEmpty(smptHost)) {
+                    return false;
+                }
                 
                 if (!string.IsNullOrEmpty(smptHost) && smtpPort.HasValue) {
                     using (SmtpClient smtpClient = new SmtpClient() {
