@@ -164,7 +164,7 @@ namespace Ion.Framework.Helpers
                         }
                         else
                         {
-                            all.Append(item + ";0;0;0;0|");
+                            all.Append(item + ";0;0;0;0;0|");
                         }
 
                         m_LastTime[item] = nowTime;
@@ -240,7 +240,7 @@ namespace Ion.Framework.Helpers
                     // The rx and tx lists are filled together, so checking rx is enough for both.
                     if (rxList.Count == 0)
                     { 
-                        all.Append(networkNameSample + ";0;0;0;0|");
+                        all.Append(networkNameSample + ";0;0;0;0;0|");
                     }
                     else
                     {
