@@ -214,10 +214,10 @@ namespace Ion.Framework.Helpers
             {
                 int latest = m_ListSampleRead.Count - 1;
 
-                // These values are separated by colons, unlike the semicolons used everywhere
+                // These values are separated by semicolons, like those used everywhere
                 // else. The read and write lists are appended together under the lock, so the same
                 // index matches up, but this read itself is not locked.
-                return String.Format("{0}:{1}:{2}", m_ListSampleRead[latest], m_ListSampleWrite[latest], m_ListSampleRead[latest] + m_ListSampleWrite[latest]);
+                return String.Format("{0};{1};{2}", m_ListSampleRead[latest], m_ListSampleWrite[latest], m_ListSampleRead[latest] + m_ListSampleWrite[latest]);
             }
         }
 
