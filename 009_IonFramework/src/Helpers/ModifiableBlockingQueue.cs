@@ -192,9 +192,15 @@ namespace Ion.Framework.Helpers
                 return Dequeue();
             }
 
-            // Resetting outside the lock can race with an Enqueue that has just set the event,
-            // leaving an item in the queue without a signal.
-            m_event.Reset();
+            // The reset happens under the lock and only while the list is still empty, so an
+            // Enqueue that has just added an item keeps its signal.
+            lock (m_LockObject)
+            {
+                if (m_List.Count == 0)
+                {
+                    m_event.Reset();
+                }
+            }
             return default(T);
         }
 
@@ -210,7 +216,13 @@ namespace Ion.Framework.Helpers
             {
                 return Peek();
             }
-            m_event.Reset();
+            lock (m_LockObject)
+            {
+                if (m_List.Count == 0)
+                {
+                    m_event.Reset();
+                }
+            }
             return default(T);
         }
         #endregion
