@@ -250,13 +250,17 @@ namespace Ion.Framework.Helpers
 		}
 		public void CheckIn(object obj)
 		{
-			// When the pool already holds MaxVolume objects the returned object is dropped without
-			// ReleaseObject.
+			// When the pool already holds MaxVolume objects the returned object is passed to
+			// ReleaseObject instead.
 			lock(m_availableObjects.SyncRoot)
 			{
 				if(m_availableObjects.Count < this.MaxVolume)
 				{
 					m_availableObjects.Push(obj);
+				}
+				else
+				{
+					m_factory.ReleaseObject(obj);
 				}
 			}
 		}
@@ -303,9 +307,16 @@ namespace Ion.Framework.Helpers
 		#endregion
 		public void Dispose()
 		{
-			// Setting the period to zero stops the cleaning thread, and pooled objects are not
+			// Setting the period to zero stops the cleaning thread, and pooled objects are then
 			// released.
 			this.StagnantPeriod = 0;
+			lock(m_availableObjects.SyncRoot)
+			{
+				while(m_availableObjects.Count > 0)
+				{
+					m_factory.ReleaseObject(m_availableObjects.Pop());
+				}
+			}
 		}
 	}
 }
