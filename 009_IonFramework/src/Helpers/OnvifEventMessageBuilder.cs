@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security;
 using System.Text;
 
 namespace Ion.Framework.Helpers
@@ -220,9 +221,9 @@ namespace Ion.Framework.Helpers
 
             this.m_SourceItems.ForEach( x =>
             {
-                // Names and values are inserted with no XML escaping, so a quote or & in a value
-                // produces malformed XML. Source items are always written as SimpleItem.
-                this.m_MessageSourceItemsBuilder.AppendFormat( this.m_MessageSampleSimpleItem, x.Item1, x.Item2 );
+                // Names and values are XML-escaped before they are inserted.
+                // Source items are always written as SimpleItem.
+                this.m_MessageSourceItemsBuilder.AppendFormat( this.m_MessageSampleSimpleItem, SecurityElement.Escape( x.Item1 ), SecurityElement.Escape( x.Item2 ) );
             } );
 
             this.m_DataItems.ForEach( x =>
@@ -230,7 +231,7 @@ namespace Ion.Framework.Helpers
                 string itemFormat = x.Item3 == OnvifItemType.SimpleItem ? this.m_MessageSampleSimpleItem : this.m_MessageSampleElementItem;
                 // For ElementItem, the value goes in as raw inner XML, so it must already be
                 // well-formed markup.
-                this.m_MessageDataItemsBuilder.AppendFormat( itemFormat, x.Item1, x.Item2 );
+                this.m_MessageDataItemsBuilder.AppendFormat( itemFormat, SecurityElement.Escape( x.Item1 ), x.Item3 == OnvifItemType.SimpleItem ? SecurityElement.Escape( x.Item2 ) : x.Item2 );
             } );
 
             // The placeholder order matches m_MessageTemplate: {0} timestamp, {1} property
