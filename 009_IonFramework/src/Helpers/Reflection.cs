@@ -244,7 +244,16 @@ namespace Ion.Framework.Helpers
 			try
 			{
 				// The method name is matched case-insensitively among public instance methods.
-				MethodInfo mi = objectToInvoke.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+				MethodInfo mi;
+				try
+				{
+					mi = objectToInvoke.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+				}
+				catch (AmbiguousMatchException)
+				{
+					// Several candidates: let the binder pick the one that fits the parameters.
+					return objectToInvoke.GetType().InvokeMember(method, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase, null, objectToInvoke, parameters, CultureInfo.CurrentCulture);
+				}
 				if(mi == null)
 				{
 					// A missing method also gives null, the same result as a void method.
