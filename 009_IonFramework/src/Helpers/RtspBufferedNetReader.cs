@@ -414,6 +414,7 @@ namespace Ion.Framework.Helpers
 
                                     // The body follows the header already read
                                     totalDataSize += currDataSize;
+                                    finished = (totalDataSize == currDataSize);
                                 }
                             }
                         }
