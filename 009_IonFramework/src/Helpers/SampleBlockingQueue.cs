@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-
+using System.Runtime.Serialization;
 using System.Threading;
 
 namespace Ion.Framework.Helpers
@@ -12,11 +12,21 @@ namespace Ion.Framework.Helpers
     public class SampleBlockingQueue<T> : Queue<T>, IDisposable
     {
         /// <summary>
-        /// The event is not serialized and field initializers do not run on deserialization, so a
-        /// deserialized queue has no event. Dispose allows for the null.
+        /// The event is not serialized and field initializers do not run on deserialization, so the
+        /// event is recreated once deserialization completes. Dispose allows for the null.
         /// </summary>
         [NonSerialized]
         private ManualResetEvent m_event = new ManualResetEvent(false);
+
+        [NonSerialized]
+        private object m_lock = new object();
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            m_lock = new object();
+            m_event = new ManualResetEvent(base.Count > 0);
+        }
 
         /// <summary>
         /// Blocking queue constructor
@@ -51,10 +61,13 @@ namespace Ion.Framework.Helpers
         {
             // These members hide Queue<T>'s rather than override them. Calls made through a
             // Queue<T> reference skip the event, and blocked readers are not woken.
-            base.Enqueue(item);
-            // The event is set after the item is added, so a woken reader finds it. It stays
-            // signalled while any items remain.
-            m_event.Set();
+            lock (m_lock)
+            {
+                base.Enqueue(item);
+                // The event is set after the item is added, so a woken reader finds it. It stays
+                // signalled while any items remain.
+                m_event.Set();
+            }
         }
 
 
@@ -64,15 +77,18 @@ namespace Ion.Framework.Helpers
         /// <returns></returns>
         public new T Dequeue()
         {
-            T item = base.Dequeue();
-            // The event is reset only once the queue is empty, so readers keep passing while items
-            // are left.
-            if (base.Count == 0)
+            lock (m_lock)
             {
-                m_event.Reset();
-            }
+                T item = base.Dequeue();
+                // The event is reset only once the queue is empty, so readers keep passing while items
+                // are left.
+                if (base.Count == 0)
+                {
+                    m_event.Reset();
+                }
 
-            return item;
+                return item;
+            }
         }
 
         /// <summary>
@@ -80,8 +96,11 @@ namespace Ion.Framework.Helpers
         /// </summary>
         public new void Clear()
         {
-            base.Clear();
-            m_event.Reset();
+            lock (m_lock)
+            {
+                base.Clear();
+                m_event.Reset();
+            }
         }
 
         /// <summary>
@@ -106,15 +125,18 @@ namespace Ion.Framework.Helpers
             // WaitOne also returns on timeout, so the count decides the outcome. A timeout returns
             // default(T), which cannot be told apart from a queued default value.
             m_event.WaitOne(timeout, false);
-            if (base.Count > 0)
+            lock (m_lock)
             {
-                return Dequeue();
-            }
-            else
-            {
-                // This re-arms the event so the next wait blocks.
-                m_event.Reset();
-                return default(T);
+                if (base.Count > 0)
+                {
+                    return Dequeue();
+                }
+                else
+                {
+                    // This re-arms the event so the next wait blocks.
+                    m_event.Reset();
+                    return default(T);
+                }
             }
         }
 
