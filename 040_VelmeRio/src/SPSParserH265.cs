@@ -489,9 +489,19 @@ namespace VelmeRio
             vui.ChronofIndentPresentFlag = reader.ReadBit();
             if (vui.ChronofIndentPresentFlag)
             {
-                reader.ReadBit(); // chroma_loc_info_top
-                reader.ReadBit(); // chroma_loc_info_bottom
-                reader.ReadBit(); // chroma_sample_loc_type_indicate
+                reader.ReadUe(); // chroma_sample_loc_type_top_field
+                reader.ReadUe(); // chroma_sample_loc_type_bottom_field
+            }
+
+            reader.ReadBit(); // neutral_chroma_indication_flag
+            reader.ReadBit(); // field_seq_flag
+            reader.ReadBit(); // frame_field_info_present_flag
+            if (reader.ReadBit()) // default_display_window_flag
+            {
+                reader.ReadUe();
+                reader.ReadUe();
+                reader.ReadUe();
+                reader.ReadUe();
             }
 
             vui.TimingInfoPresentFlag = reader.ReadBit();

@@ -134,12 +134,12 @@ namespace Ion.Framework.Helpers
                                 // 0, then 64 for every larger sizeId, because the Min caps the
                                 // shift result of 256 or 1024 at 64.
                                 int coefNum = Math.Min(64, (1 << (4 + (sizeId << 1))));
-                                // For sizeIds 2 and 3, scaling_list_dc_coef_minus8 is not read
-                                // before the deltas, so later fields in the bitstream may be
-                                // misaligned when these lists are present.
+                                // For sizeIds 2 and 3, scaling_list_dc_coef_minus8 is read
+                                // before the deltas and seeds the running coefficient.
                                 if (sizeId > 1)
                                 {
-                                    int nextCoef = 8;
+                                    int scalingListDcCoefMinus8 = reader.ReadSe();
+                                    int nextCoef = scalingListDcCoefMinus8 + 8;
                                     for (int i = 0; i < coefNum; i++)
                                     {
                                         // The values are read only to advance the reader past
@@ -402,9 +402,19 @@ namespace Ion.Framework.Helpers
             vuiParams.ChronofIndentPresentFlag = reader.ReadBit();
             if (vuiParams.ChronofIndentPresentFlag)
             {
-                reader.ReadBit();
-                reader.ReadBit();
-                reader.ReadBit();
+                reader.ReadUe(); // chroma_sample_loc_type_top_field
+                reader.ReadUe(); // chroma_sample_loc_type_bottom_field
+            }
+
+            reader.ReadBit(); // neutral_chroma_indication_flag
+            reader.ReadBit(); // field_seq_flag
+            reader.ReadBit(); // frame_field_info_present_flag
+            if (reader.ReadBit()) // default_display_window_flag
+            {
+                reader.ReadUe();
+                reader.ReadUe();
+                reader.ReadUe();
+                reader.ReadUe();
             }
 
             vuiParams.TimingInfoPresentFlag = reader.ReadBit();
