@@ -451,7 +451,10 @@ namespace Ion.Framework.Helpers
 		/// <returns>the current drives</returns>
 		public List<DriveDescription> GetCurrentDrives()
 		{
-			return (List<DriveDescription>)m_StorageToMonitor.Values.ToList();
+			lock (m_StorageToMonitorLock)
+			{
+				return (List<DriveDescription>)m_StorageToMonitor.Values.ToList();
+			}
 		}
 
 
@@ -576,9 +579,8 @@ namespace Ion.Framework.Helpers
 				{
 					string[] pathSplit = driverPath.Split('/');
 					// Splitting "/mnt/media_rw/X" on '/' gives 4 parts with a leading empty one.
-					// The Length == 3 test never holds for such paths, so none of them is
-					// classified here as an external card.
-					if (pathSplit.Length == 3 && Regex.IsMatch(pathSplit[2], "[0-9A-Fa-f]{4}-[0-9A-Fa-f]{4}"))
+					// The last part is tested as the card's volume name.
+					if (pathSplit.Length == 4 && Regex.IsMatch(pathSplit[3], "[0-9A-Fa-f]{4}-[0-9A-Fa-f]{4}"))
 					{
 						androidType = BoardInfoStorageDeviceType.BOARDINFO_STORAGE_EXTERNAL_CARD;
 					}
@@ -771,6 +773,11 @@ namespace Ion.Framework.Helpers
 			// Serializes the monitor thread and SuspendMonitoring, which can both run this update.
 			lock (m_ProcessDriveStatusUpdateLock)
 			{
+				if (m_Suspended)
+				{
+					return;
+				}
+
 				try
 				{
 
