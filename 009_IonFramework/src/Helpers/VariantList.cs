@@ -241,6 +241,9 @@ namespace Ion.Framework.Helpers
                 else if(element.VariantType == VariantEnum.VT_BYTEARRAY)
                     // size of array length
                     size += 4;
+                else if(element.VariantType == VariantEnum.VT_SERIALIZEDVARIANT)
+                    // size of the nested list written after the size prefix
+                    size += SerializeNested(element.VariantList).Length;
             }
             // add 6 bytes for each variants type header (identifier and variant type)
             size += 6 * c;
@@ -369,9 +372,8 @@ namespace Ion.Framework.Helpers
 
                         break;
 
-                    // The size pass counts only the fixed 6 bytes plus Size (4) for this element,
-                    // but 12 bytes are written after the type, and the nested list itself is not
-                    // written.
+                    // The size pass counts the fixed 6 bytes, Size (4) for the size prefix and the
+                    // bytes of the nested list, which follows the prefix with its own header.
                     case VariantEnum.VT_SERIALIZEDVARIANT:
                         us.WriteUInt32(element.Identifier);
                         us.WriteUInt16(Convert.ToUInt16(element.VariantType));
@@ -379,11 +381,9 @@ namespace Ion.Framework.Helpers
                         // write the size of the data
                         us.WriteUInt32(Convert.ToUInt32(element.Size));
 
-                        // write the offset of the next variant
-                        us.WriteUInt32(Convert.ToUInt32(8));
-
-                        // write the variant identifier (empty) - ignore because serialized variant list doesnt need the return identifier
-                        us.WriteUInt32(0);
+                        // write the nested list, header included
+                        byte[] nestedBytes = SerializeNested(element.VariantList);
+                        us.WriteByte(nestedBytes, 0, nestedBytes.Length);
                         break;
                 }
             }
@@ -393,6 +393,16 @@ namespace Ion.Framework.Helpers
             data = us.Data;
 
             return (size);
+        }
+
+        private static byte[] SerializeNested(VariantList list)
+        {
+            IntPtr nested;
+            int n = list.SerializeToUnmanaged(out nested);
+            byte[] bytes = new byte[n];
+            Marshal.Copy(nested, bytes, 0, n);
+            VariantListReleaseStream(nested);
+            return bytes;
         }
 
         // Deserializing differs because we need to know how
