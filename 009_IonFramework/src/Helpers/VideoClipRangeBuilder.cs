@@ -122,10 +122,11 @@ namespace Ion.Framework.Helpers
 
         public static TimeRange GetArchiveTimeRange(string desiredSource)
         {
-            // Both dates start at DateTime.MinValue. Because of this the StartDate check never
-            // moves the start, and StartDate stays MinValue. Only EndDate is widened, to the
-            // latest end returned.
+            // Both dates start at DateTime.MinValue. The first range returned sets StartDate,
+            // and later ones only move it earlier. EndDate is widened to the latest end
+            // returned.
             TimeRange timeRange = new TimeRange();
+            bool hasStart = false;
             lock (s_LockObject)
             {
                 // When no clip builder is registered, a default ClipVideoTimeRangeBuilder is
@@ -140,9 +141,10 @@ namespace Ion.Framework.Helpers
                     // A builder that returns null adds nothing to the span.
                     if (r != null)
                     {
-                        if (r.StartDate < timeRange.StartDate)
+                        if (!hasStart || r.StartDate < timeRange.StartDate)
                         {
                             timeRange.StartDate = r.StartDate;
+                            hasStart = true;
                         }
                         if (r.EndDate > timeRange.EndDate)
                         {
