@@ -357,8 +357,7 @@ namespace Ion.Framework.Helpers
             }
             else if (string.Compare(sensorFormat, "720p25") == 0)
             {
-                // The 720p25 format is given 30 rather than 25 here.
-                framerate = 30;
+                framerate = 25;
             }
             else if (string.Compare(sensorFormat, "1080p") == 0)
             {
