@@ -1338,7 +1338,7 @@ namespace Ion.Framework.Helpers
                 }
 
                 // fill the according tile information.
-                if (showTiles)
+                if (showTiles && tileIndex < MAX_VIEW_TILES)
                 { 
                     // Fractions of the occupied area, not of the full 48-row grid. With
                     // "alritra,4:1,1,2", the 2-size tile sits at col 2, row 0, and maxRows is 2,
