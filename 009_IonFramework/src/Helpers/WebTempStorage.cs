@@ -194,7 +194,18 @@ namespace Ion.Framework.Helpers
                     foreach (WebTempStorageInfo info in outdatedFiles)
                     {
                         // remove external relative web path to both temporary file and information
-                        RemoveFile(info.WebPath, true);
+                        try
+                        {
+                            RemoveFile(info.WebPath, true);
+                        }
+                        catch (IOException)
+                        {
+                            // file still in use; the entry stays and is tried again on the next pass
+                        }
+                        catch (UnauthorizedAccessException)
+                        {
+                            // file not deletable now; the entry stays and is tried again on the next pass
+                        }
                     }
 
                     outdatedFiles.Clear();
