@@ -190,7 +190,7 @@ namespace Ion.Framework.Helpers
         /// <param name="warnings"></param>
         public static bool AssignPermissionsToUsers(string shareName, Win32User[] users, ref string[] warnings)
         {
-            // Returns false only when the share's security setting or descriptor cannot be read;
+            // Returns false when the share's security setting or descriptor cannot be read or written;
             // warnings is then left unchanged. Unknown users only add warnings, and the result
             // stays true.
             List<string> allwarnings = new List<string>();
@@ -272,7 +272,13 @@ namespace Ion.Framework.Helpers
                 //write back to the security descriptor
                 ManagementBaseObject baseObjectForSetSecurityDescriptor = shareSecuritySetting.GetMethodParameters("SetSecurityDescriptor");
                 baseObjectForSetSecurityDescriptor["Descriptor"] = descriptor;
-                shareSecuritySetting.InvokeMethod("SetSecurityDescriptor", baseObjectForSetSecurityDescriptor, null);
+                ManagementBaseObject setResult = shareSecuritySetting.InvokeMethod("SetSecurityDescriptor", baseObjectForSetSecurityDescriptor, null);
+
+                if (setResult == null || Convert.ToInt32(setResult.Properties["ReturnValue"].Value) != 0)
+                {
+                    IonLogger.GetInstance().Log(TraceModule.Framework, TraceLevel.Warn, "Error writing security descriptor of the shared path {0}.", shareName);
+                    return false;
+                }
             }
             else
             {
@@ -485,9 +491,10 @@ namespace Ion.Framework.Helpers
                     foreach (var win32User in win32ShareInfo.UsersList)
                     {
                         IonLogger.GetInstance().Log(TraceModule.Framework, TraceLevel.Info, "User on share found : {0}", win32User.UserName);
-                        // Substring match, case-sensitive. For example, "bob" matches both
-                        // DOMAIN\bobby and DOMAIN\jbob.
-                        if (win32User.UserName.Contains(username))
+                        // Case-sensitive match on the whole DOMAIN\UserName or on the name after
+                        // the backslash.
+                        if (string.Equals(win32User.UserName, username, StringComparison.Ordinal) ||
+                            win32User.UserName.EndsWith("\\" + username, StringComparison.Ordinal))
                         {
                             isUserSetOnShare = true;
                             break;
