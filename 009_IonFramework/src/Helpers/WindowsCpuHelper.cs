@@ -3,7 +3,7 @@ using System;
 namespace Ion.Framework.Helpers
 {
     /// <summary>
-    /// Processor use in percent, read from the utility counter and, when that read throws, from 100
+    /// Processor use in percent, read from the utility counter and, when it is missing or its read throws, from 100
     /// minus idle time.
     /// </summary>
     public class WindowsCpuHelper : ResourcesHelper
@@ -54,7 +54,7 @@ namespace Ion.Framework.Helpers
                 }
             }
 
-            if(m_CpuIdleCounter != null && cpuUsage == -1)
+            if(m_CpuIdleCounter != null && (cpuUsage == -1 || m_CpuUtilityCounter == null))
             {
                 try
                 {
@@ -69,7 +69,7 @@ namespace Ion.Framework.Helpers
             lock (m_LockObj)
             {
                 // Convert.ToUInt64 rounds to the nearest whole number, so 37.6 is stored as 38.
-                AddSampleToList(m_ListOfSamples, Convert.ToUInt64(cpuUsage));
+                AddSampleToList(m_ListOfSamples, Convert.ToUInt64(Math.Max(cpuUsage, 0f)));
             }
 
             return cpuUsage;
