@@ -93,12 +93,26 @@ namespace Ion.Framework.Helpers
                 {
                     foreach (PerformanceCounter item in m_Gpu3DCounters)
                     {
-                        totalGPU3DUsage += item.NextValue();
+                        try
+                        {
+                            totalGPU3DUsage += item.NextValue();
+                        }
+                        catch
+                        {
+                            // An engine instance whose process has exited adds nothing.
+                        }
                     }
 
                     foreach (PerformanceCounter item in m_GpuVideoDecodeCounters)
                     {
-                        totalGPUVideoDecodeUsage += item.NextValue();
+                        try
+                        {
+                            totalGPUVideoDecodeUsage += item.NextValue();
+                        }
+                        catch
+                        {
+                            // An engine instance whose process has exited adds nothing.
+                        }
                     }
                 }
                 catch
