@@ -156,7 +156,7 @@ namespace Ion.Framework.Helpers
                     {
                         memoryTypeStr = "DDR3";
                     }
-                    else if (memoryType == 35 || supplementaryMemoryType == 35)
+                    else if (memoryType == 34 || supplementaryMemoryType == 34)
                     {
                         memoryTypeStr = "DDR5";
                     }
