@@ -211,11 +211,11 @@ namespace Ion.Framework.Helpers
                 var networkNames = m_ServiceManager.GetPropertySubComponentNames("system", "networkinterface_", true);
                 foreach (var item in networkNames)
                 {
-                    bool isEnabled = Convert.ToBoolean(m_ServiceManager.GetPropertyDescription("system." + item + ".enabled").Value);
+                    bool isEnabled = Convert.ToBoolean(m_ServiceManager.GetPropertyDescription("system." + item + ".enabled")?.Value);
                     if (!isEnabled)
                         continue;
 
-                    String currentMacAddress = Convert.ToString(m_ServiceManager.GetPropertyDescription("system." + item + ".macaddress").Value).Replace("-", "").ToLower();
+                    String currentMacAddress = Convert.ToString(m_ServiceManager.GetPropertyDescription("system." + item + ".macaddress")?.Value).Replace("-", "").ToLower();
                     DateTime currentTime = DateTime.Now;
 
                     try
@@ -304,7 +304,7 @@ namespace Ion.Framework.Helpers
                     // transmit entry too.
                     if (l_SamplesRx.Count == 0)
                     {
-                        s.Append(friendlyName + ";0;0;0;0|");
+                        s.Append(friendlyName + ";0;0;0;0;0|");
                     }
                     else
                     {
