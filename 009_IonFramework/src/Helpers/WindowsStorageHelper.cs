@@ -54,13 +54,12 @@ namespace Ion.Framework.Helpers
                 var instanceNames = category.GetInstanceNames();
                 foreach (var item in instanceNames)
                 {
-                    // Instance names are split on spaces and digits, the last token is kept and
-                    // then reduced to letters. "0 C:" gives key "C", and a disk holding several
-                    // volumes is keyed by its last letter only.
+                    // Instance names are split on spaces and digits and each token is reduced to
+                    // letters. "0 C:" gives key "C", and a disk holding several volumes gives one
+                    // key per letter, each using that disk's counters.
                     var splitInstanceName = item.Split(" 1234567890".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
-                    String instanceName = splitInstanceName.Length != 0 ? splitInstanceName[splitInstanceName.Length - 1] : "";
-
+                    foreach (String instanceName in splitInstanceName)
                     if (!String.IsNullOrEmpty(instanceName) && instanceName != "_Total")
                     {
                         var finalInstanceName = new string((instanceName.Where(c => char.IsLetter(c)).ToArray()));
@@ -93,8 +92,10 @@ namespace Ion.Framework.Helpers
                 foreach (var item in m_ListOfDrives)
                 {
                     // The drive name must reduce to a key built in Initialize, e.g. "C:\" to "C";
-                    // a missing key throws and the whole sample becomes "0;0;0".
+                    // a drive without such a key is skipped.
                     var finalInstanceName = new string((item.Name.Where(c => char.IsLetter(c)).ToArray()));
+                    if (!m_ReadSpeedCounters.ContainsKey(finalInstanceName))
+                        continue;
                     var nextReadSpeedCounterInstance = (UInt64)m_ReadSpeedCounters[finalInstanceName].NextValue();
                     var nextWriteSpeedCounterInstance = (UInt64)m_WriteSpeedCounters[finalInstanceName].NextValue();
 
