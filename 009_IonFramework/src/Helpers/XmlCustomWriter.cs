@@ -102,16 +102,18 @@ namespace Ion.Framework.Helpers
         }
 
         /// <summary>
-        /// Does not mark the current element non-empty, so this goes to the inner writer even while
-        /// the element's start tag is still held back.
+        /// Marks the current element non-empty, so its held start tag is written before the
+        /// CDATA section.
         /// </summary>
         public override void WriteCData(string text)
         {
+            ChangeNodeEmptyness(false);
             m_XmlWriter.WriteCData(text);
         }
 
         public override void WriteCharEntity(char ch)
         {
+            ChangeNodeEmptyness(false);
             m_XmlWriter.WriteCharEntity(ch);
         }
 
@@ -207,11 +209,12 @@ namespace Ion.Framework.Helpers
 
         public override void WriteSurrogateCharEntity(char lowChar, char highChar)
         {
+            ChangeNodeEmptyness(false);
             m_XmlWriter.WriteSurrogateCharEntity(lowChar, highChar);
         }
 
         /// <summary>
-        /// Like WriteCData, whitespace does not count as content and is not held back with the
+        /// Whitespace does not count as content and is not held back with the
         /// element.
         /// </summary>
         public override void WriteWhitespace(string ws)
