@@ -703,9 +703,9 @@ namespace Ion.Framework
                             catch (Exception ex)
                             {
                                 Log.Exception(ex);
-                                // Returning here skips the outer catch, so this batch of dirty
-                                // folders is not put back into m_DirectoryToWatch.
-                                return;
+                                // Rethrowing here reaches the outer catch, so this batch of dirty
+                                // folders is put back into m_DirectoryToWatch.
+                                throw;
                             }
                         }
                         else
@@ -720,7 +720,7 @@ namespace Ion.Framework
                             catch (Exception ex)
                             {
                                 Log.Exception(ex);
-                                return;
+                                throw;
                             }
                         }
                     }
