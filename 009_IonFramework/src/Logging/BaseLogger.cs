@@ -158,7 +158,7 @@ namespace Ion.Framework.Logging
         /// </summary>
         private void RemoveOldestLogDedupEntry()
         {
-            if (m_LastLogTimes.Count == 0 || m_LastLogTimes.Count <= VolatileMaximumLogItems)
+            if (m_LastLogTimes.Count == 0 || m_LastLogTimes.Count <= Math.Max(1, VolatileMaximumLogItems))
             {
                 return;
             }
