@@ -147,8 +147,8 @@ namespace Ion.Framework.Logging
                             boardCpu.CpuId = (BoardInfoCpu)j;
                             if (BoardInfoWrapper.IsCpuPresent(boardCpu))
                             {
-                                // The same pointer variable is reused for each cpu; only the last
-                                // non-zero value is released in the finally block.
+                                // The same pointer variable is reused for each cpu; each stream is
+                                // released once read, and the finally block releases one left over.
                                 ExportVolatileLogs(boardCpu, ref listOfList);
                                 if (listOfList != IntPtr.Zero)
                                 {
@@ -169,6 +169,8 @@ namespace Ion.Framework.Logging
                                                                           flatLogs[offset+3].String,
                                                                           flatLogs[offset+4].String));
                                     }
+                                    VariantList.VariantListReleaseStream(listOfList);
+                                    listOfList = IntPtr.Zero;
                                 }
                             }
                         }
@@ -1029,10 +1031,9 @@ namespace Ion.Framework.Logging
         /// </param>
         public void Log(TraceModule module, string message, System.Exception ex)
         {
-            // The exception text is passed as the format string with no arguments; FormatLog then
-            // returns an empty message because msgParams is an empty array only when the params
-            // array is supplied.
-            this.Log(module, TraceLevel.Error, message + Environment.NewLine + ex.ToString());
+            // The exception text is passed as an argument to a fixed format string, so braces in
+            // it are kept as plain text.
+            this.Log(module, TraceLevel.Error, "{0}", message + Environment.NewLine + ex.ToString());
         }
 
         /// <summary>
