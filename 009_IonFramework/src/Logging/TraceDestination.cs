@@ -17,7 +17,7 @@ namespace Ion.Framework.Logging
         Bootup      = 0x0010,
         Internal    = 0x0020,
 
-        All         = 0x0021,
+        All         = 0x003F,
         // Other spellings of the members above, used by other parts (same values).
         TraceOnGui = Console,
     }
