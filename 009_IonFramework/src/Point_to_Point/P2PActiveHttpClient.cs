@@ -135,6 +135,7 @@ namespace Ion.Framework.Point_to_Point
         
         public override void Dispose()
         {
+            StopThread();
             if (m_UnmanagedInst != IntPtr.Zero)
             {
                 P2PActiveHttpClientDelete(m_UnmanagedInst);
@@ -284,9 +285,11 @@ namespace Ion.Framework.Point_to_Point
             {
                 // Digest Authentication
                 string response = DigestAuthentication.Encrypt(m_realm, m_Username, m_Password, "GET", Uri, null, m_nonce, null, m_opaque);
-                // The Digest header carries only username, realm, nonce, uri and response. No qop,
-                // cnonce or opaque is sent.
+                // The Digest header carries username, realm, nonce, uri and response, plus opaque
+                // when the server sent one. No qop or cnonce is sent.
                 lResult = string.Format("Authorization: {0} username=\"{1}\", realm=\"{2}\", nonce=\"{3}\", uri=\"{4}\", response=\"{5}\"", m_AuthType, m_Username, m_realm, m_nonce, Uri, response);
+                if (m_opaque != string.Empty)
+                    lResult += string.Format(", opaque=\"{0}\"", m_opaque);
             }
 
             return (lResult);
@@ -312,7 +315,7 @@ namespace Ion.Framework.Point_to_Point
             {
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("GET {0} HTTP/1.1" + LINE_FEED, Uri);
-                sb.AppendFormat("Host: {0}" + LINE_FEED, m_ClientIp);
+                sb.AppendFormat("Host: {0}" + LINE_FEED, Server);
                 sb.AppendFormat("User-Agent: {0} {1}/{2}" + LINE_FEED, m_OemName, m_ProductName, m_Version);
                 if (m_AuthType != string.Empty)
                 {
