@@ -159,7 +159,7 @@ namespace Ion.Framework.Service
                   }
 
                   // if there's no change on the old value, mark the status as such
-                  if (!p.GetValue(childInstance, null).Equals(value))
+                  if (!object.Equals(p.GetValue(childInstance, null), value))
                   {
                      p.SetValue(childInstance, value, null);
                      pd.Status = AttributeStatus.ok;
@@ -172,7 +172,7 @@ namespace Ion.Framework.Service
                catch
                {
                   pd.Status = AttributeStatus.invalid;
-                  pd.Value = p.GetValue(childInstance, null).ToString();
+                  pd.Value = Convert.ToString(p.GetValue(childInstance, null));
                }
             }
             else

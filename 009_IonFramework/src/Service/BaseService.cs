@@ -478,7 +478,7 @@ namespace Ion.Framework.Service
 
                   // if there's no change on the old value, mark the status as such (unless the
                   // caller forces the update)
-                  if (iterator.Current.ForceUpdate || !p.GetValue(childInstance, null).Equals(value))
+                  if (iterator.Current.ForceUpdate || !object.Equals(p.GetValue(childInstance, null), value))
                   {
                      p.SetValue(childInstance, value, null);
                      iterator.Current.Status = AttributeStatus.ok;
@@ -493,7 +493,7 @@ namespace Ion.Framework.Service
                   iterator.Current.Status = AttributeStatus.invalid;
                   // On a failed conversion the entry value is replaced with the current value, so
                   // the caller sees what is still in effect.
-                  iterator.Current.Value = p.GetValue(childInstance, null).ToString();
+                  iterator.Current.Value = Convert.ToString(p.GetValue(childInstance, null));
                }
             }
          }
