@@ -305,9 +305,10 @@ namespace Ion.Framework.Service
             if (!m_Disposed && disposing)
             {
                 CleanUpComponents();
-                // m_Logger defaults to the shared IonLogger instance, so this disposes the shared
-                // logger as well.
-                m_Logger?.Dispose();
+                // m_Logger defaults to the shared IonLogger instance, which is left open for
+                // other objects; only a logger assigned in its place is disposed here.
+                if (!ReferenceEquals(m_Logger, IonLogger.GetInstance()))
+                    m_Logger?.Dispose();
             }
 
             m_Disposed = true;
