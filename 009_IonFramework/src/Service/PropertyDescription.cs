@@ -178,8 +178,9 @@ namespace Ion.Framework.Service
             m_Namespace = propertyDescription.Namespace;
             m_Status = propertyDescription.Status;
             m_PropertyType = propertyDescription.PropertyType;
-            // m_Instance is not copied, so a copy whose attribute marks possible values as dynamic
-            // has no object to read them from.
+            // m_Instance is copied so a copy whose attribute marks possible values as dynamic
+            // can still read them from the owning object.
+            m_Instance = propertyDescription.m_Instance;
             m_BoardId = propertyDescription.m_BoardId;
             m_PropertyAttributeIncluded = propertyDescription.PropertyAttributeIncluded;
         }       
