@@ -56,7 +56,7 @@ namespace Ion.Framework
             m_LongMinValue = min;
             m_LongMaxValue = max;
             m_Topic = topic;
-            m_IsInt = true;
+            m_IsLong = true;
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Ion.Framework
             m_LongMinValue = min;
             m_LongMaxValue = max;
             m_Topic = topic;
-            m_IsInt = true;
+            m_IsLong = true;
             m_BoardTypes.AddRange(boardTypes);
         }
 
@@ -191,7 +191,7 @@ namespace Ion.Framework
         }
 
         /// <summary>
-        /// Reflects m_IsLong. No constructor shown here assigns it.
+        /// Reflects m_IsLong. Only the long range overloads set it.
         /// </summary>
         public bool IsLongThreshold
         {
