@@ -35,7 +35,7 @@ namespace Ion.Framework.UnitDiscovery.Serializers.AttributedURIType {
                     // The key is made of the type, namespace, element name, a nullability flag and
                     // a trailing empty part. The value must match a method name on the generated
                     // reader.
-                    _tmp[@"Ion.Framework.Data.AttributedUriType:http://schemas.xmlsoap.org/ws/2004/08/addressing:MessageID:False:"] = @"Read3_MessageID";
+                    _tmp[@"Ion.Framework.Data.AttributedURIType:http://schemas.xmlsoap.org/ws/2004/08/addressing:MessageID:False:"] = @"Read3_MessageID";
                     // This is re-checked before storing so that a table already assigned is not
                     // replaced. It is built without a lock.
                     if ((this.readMethods == null)) {
@@ -51,7 +51,7 @@ namespace Ion.Framework.UnitDiscovery.Serializers.AttributedURIType {
                 if ((this.writeMethods == null)) {
                     System.Collections.Hashtable _tmp5 = new System.Collections.Hashtable();
                     // The value must match a method name on the generated writer.
-                    _tmp5[@"Ion.Framework.Data.AttributedUriType:http://schemas.xmlsoap.org/ws/2004/08/addressing:MessageID:False:"] = @"Write3_MessageID";
+                    _tmp5[@"Ion.Framework.Data.AttributedURIType:http://schemas.xmlsoap.org/ws/2004/08/addressing:MessageID:False:"] = @"Write3_MessageID";
                     if ((this.writeMethods == null)) {
                         this.writeMethods = _tmp5;
                     }
@@ -64,7 +64,7 @@ namespace Ion.Framework.UnitDiscovery.Serializers.AttributedURIType {
             get {
                 if ((this.typedSerializers == null)) {
                     System.Collections.Hashtable _tmp10 = new System.Collections.Hashtable();
-                    _tmp10.Add(@"Ion.Framework.Data.AttributedUriType:http://schemas.xmlsoap.org/ws/2004/08/addressing:MessageID:False:", new Ion.Framework.UnitDiscovery.Serializers.AttributedURIType.AttributedURITypeSerializer());
+                    _tmp10.Add(@"Ion.Framework.Data.AttributedURIType:http://schemas.xmlsoap.org/ws/2004/08/addressing:MessageID:False:", new Ion.Framework.UnitDiscovery.Serializers.AttributedURIType.AttributedURITypeSerializer());
                     if ((this.typedSerializers == null)) {
                         this.typedSerializers = _tmp10;
                     }
