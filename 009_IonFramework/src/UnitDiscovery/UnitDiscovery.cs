@@ -279,11 +279,13 @@ namespace Ion.Framework.UnitDiscovery
                     discovery = LoadDiscoveryProtocol(protocol);
                     if (discovery == null)
                         return;
-
-                    // Set device discovered
-                    discovery.DeviceDiscovered += OnUnitDiscovered;
-                    discovery.DeviceDiscoveryStopped += DeviceDiscoveryStopped;
                 }
+
+                // Set device discovered
+                discovery.DeviceDiscovered -= OnUnitDiscovered;
+                discovery.DeviceDiscovered += OnUnitDiscovered;
+                discovery.DeviceDiscoveryStopped -= DeviceDiscoveryStopped;
+                discovery.DeviceDiscoveryStopped += DeviceDiscoveryStopped;
             }
 
             try
@@ -449,7 +451,8 @@ namespace Ion.Framework.UnitDiscovery
                 }
 
                 // Loop linked list
-                current.Next = head;
+                if (current != null)
+                    current.Next = head;
             }
 
             // Start address from head of the linked list
@@ -574,15 +577,20 @@ namespace Ion.Framework.UnitDiscovery
         /// </param>
         private HttpWebRequest AsyncDiscoverUnit(IPAddress address)
         {
+            return AsyncDiscoverUnit(address, UnicastDiscoveryPort, DiscoveryProtocol);
+        }
+
+        private HttpWebRequest AsyncDiscoverUnit(IPAddress address, ushort port, UnitDiscoveryProtocol protocol)
+        {
             HttpWebRequest request = null;
 
             try
             {
                 // Detect which protocol to use
-                string protocolName = (DiscoveryProtocol == UnitDiscoveryProtocol.HTTPS) ? "https" : "http";
+                string protocolName = (protocol == UnitDiscoveryProtocol.HTTPS) ? "https" : "http";
 
                 // Create HTTP request
-                request = WebRequest.Create(string.Format("{0}://{1}:{2}/services/system.ion?sel=discover", protocolName, address, UnicastDiscoveryPort)) as HttpWebRequest;
+                request = WebRequest.Create(string.Format("{0}://{1}:{2}/services/system.ion?sel=discover", protocolName, address, port)) as HttpWebRequest;
 
                 // Configure request headers
                 request.Headers["Cache-Control"] = "no-cache";
@@ -949,9 +957,7 @@ namespace Ion.Framework.UnitDiscovery
         public void AsyncPingUnit(UnitDiscoveryEntry unit)
         {
             // We default the port to IONAPI because UNIT X uses this channel.
-            UnicastDiscoveryPort = ((AltetixUnitDiscoveryEntry)unit).IonApiPort;
-            DiscoveryProtocol = UnitDiscoveryProtocol.HTTP;
-            var discoveryRequest = AsyncDiscoverUnit(unit.IpAddress);
+            var discoveryRequest = AsyncDiscoverUnit(unit.IpAddress, ((AltetixUnitDiscoveryEntry)unit).IonApiPort, UnitDiscoveryProtocol.HTTP);
 
             // Timeout the request
             var timer = new Timer(OnAsyncPingUnitTimeout, discoveryRequest, UnicastDiscoveryTimeout, -1);
