@@ -65,6 +65,8 @@ namespace Ion.Framework.UnitDiscovery
             MacAddress = entry.MacAddress;
             IpAddress = entry.IpAddress;
             IsDhcp = entry.IsDhcp;
+            ApiPort = entry.ApiPort;
+            ApiSecurePort = entry.ApiSecurePort;
             SupportRTSPOverTCP = entry.SupportRTSPOverTCP;
             SupportMulticast = entry.SupportMulticast;
             Host = entry.Host;
