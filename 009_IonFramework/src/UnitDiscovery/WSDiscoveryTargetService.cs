@@ -525,16 +525,19 @@ namespace Ion.Framework.UnitDiscovery
 
                                             SoapHeader header = new SoapHeader()
                                             {
-                                                Action = "http://schemas.xmlsoap.org/ws/2005/04/discovery/ProbeMatches",
+                                                Action = "http://schemas.xmlsoap.org/ws/2005/04/discovery/ResolveMatches",
                                                 RelatesTo = resolveId.InnerText
                                             };
 
                                             XmlNode probeReplyTo = doc.SelectSingleNode("//soap:Envelope/soap:Header/a:ReplyTo/a:Address", nsman);
-                                            header.To = probeReplyTo.InnerText;
-                                            header.MessageID = "uuid:" + Guid.NewGuid().ToString("D");
-                                            header.InstanceId = Process.GetCurrentProcess().Id;
-                                            ++m_MessageNumber;
-                                            header.MessageNumber = m_MessageNumber;
+                                            if (probeReplyTo != null)
+                                            {
+                                                header.To = probeReplyTo.InnerText;
+                                                header.MessageID = "uuid:" + Guid.NewGuid().ToString("D");
+                                                header.InstanceId = Process.GetCurrentProcess().Id;
+                                                ++m_MessageNumber;
+                                                header.MessageNumber = m_MessageNumber;
+                                            }
 
                                             string envelope = string.Format(s_SoapEnvelope.ToString(), header.ToString(), Serialize(rmt));
 
@@ -945,7 +948,17 @@ namespace Ion.Framework.UnitDiscovery
             if (!recreateSocket)
             {
                 StopProbingSession();
-                StartProbingSession();
+                OpenProbingSocket();
+                StartReceivingProbingData();
+
+                try
+                {
+                    SendDiscoveryMessages();
+                }
+                catch (Exception e)
+                {
+                    IonLogger.GetInstance().Log(TraceModule.Framework, TraceLevel.Warn, string.Format("Failed to send discovery message to {0}:{1} : {2}", m_TargetIP, m_TargetPort, e.Message));
+                }
             }
         }
 
