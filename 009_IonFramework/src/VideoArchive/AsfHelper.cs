@@ -311,7 +311,7 @@ namespace Ion.Framework.VideoArchive
                 }
             }
 
-            return true;
+            return m_AsfParser != null;
         }
 
         public bool GetAsfAudioInfo(FileInfo file, out AsfAudioSpecificData audioInfo)
@@ -334,7 +334,7 @@ namespace Ion.Framework.VideoArchive
                 }
             }
 
-            return true;
+            return m_AsfParser != null;
         }
 
         public static bool AsfHasAudio(AsfFileParser.AsfFileParser parser)
