@@ -317,6 +317,8 @@ namespace Ion.Framework.VideoArchive {
                             }
                         }
                     }
+
+                    result = true;
                 }
 
                 // This runs even when the base path does not exist, writing out any unsaved day
