@@ -168,7 +168,8 @@ namespace Ion.Framework.VideoArchive {
                                 case CacheField.FILENAME:
                                     //Store the video record in memory.
                                     if (!String.IsNullOrEmpty(vtr.File) && vtr.FileSize > 0 &&
-                                        vtr.Start != DateTime.MinValue && vtr.End != DateTime.MinValue &&
+                                        vtr.Start != DateTime.MinValue && (vtr.End != DateTime.MinValue
+                                        || vtr.State == VideoClipState.Partial) &&
                                         vtr.Start.Date == day) {
                                         m_VideoTimeLine.Add(vtr.Start, vtr);
                                         vtr = new VideoTimeRange();
