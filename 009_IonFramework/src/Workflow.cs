@@ -237,7 +237,7 @@ namespace Ion.Framework
             {
                 // Compared with == here, so the match is case-sensitive, while the initial and
                 // final state were found case-insensitively while loading.
-                if (name == m_FinalState.Name)
+                if (m_FinalState != null && name == m_FinalState.Name)
                 {
                     Console.WriteLine("Set the current state to: " + m_FinalState.Name);
                     // The final state only runs its actions; it is not initialized and not handed
