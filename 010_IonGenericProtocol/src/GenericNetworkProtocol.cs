@@ -237,7 +237,7 @@ namespace Ion.Generic.Protocol
                     return ConnectionStatus.InvalidUri;
 
                 case "notconnected":
-                    return ConnectionStatus.TLSCertificateNotTrusted;
+                    return ConnectionStatus.ConnectionError;
 
                 case "connecting":
                 case "servernotfound":
