@@ -160,14 +160,25 @@ namespace Ion.Lantedor.Client
 
             var clientHttp = new HttpClient();
             // The short 5 second limit keeps the endpoint fallback loop from stalling on addresses
-            // that cannot be reached. A timeout throws instead of returning false.
+            // that cannot be reached. A timeout returns false so the next endpoint can be tried.
             clientHttp.Timeout = new TimeSpan(0, 0, 5);
 
-            HttpResponseMessage responseMessage = clientHttp.PostAsync(endpoint + "/connect/token", postData).GetAwaiter().GetResult();
+            HttpResponseMessage responseMessage;
+            try
+            {
+                responseMessage = clientHttp.PostAsync(endpoint + "/connect/token", postData).GetAwaiter().GetResult();
+            }
+            catch (OperationCanceledException)
+            {
+                return false;
+            }
+            catch (HttpRequestException)
+            {
+                return false;
+            }
 
-            // The status code is not checked, so an error response with a body goes down this
-            // path. In that case access_token may be null and expires_in may fail to convert.
-            if (responseMessage.Content != null)
+            // Only a success status is read as a token response; an error status returns false.
+            if (responseMessage.IsSuccessStatusCode && responseMessage.Content != null)
             {
                 dynamic responseBody = JsonConvert.DeserializeObject(responseMessage.Content.ReadAsStringAsync().GetAwaiter().GetResult());
                 string accessToken = responseBody.access_token;
@@ -374,8 +385,11 @@ namespace Ion.Lantedor.Client
                 content.Headers.Add("x-ms-blob-type", "BlockBlob");
 
                 // The uri is expected to be a full blob URL carrying its own SAS token. The bearer
-                // Authorization header from m_ClientHttp is still sent with it.
-                return m_ClientHttp.PutAsync(new Uri(uri), content).GetAwaiter().GetResult();
+                // Authorization header from m_ClientHttp is not sent with it.
+                using (var blobClient = new HttpClient())
+                {
+                    return blobClient.PutAsync(new Uri(uri), content).GetAwaiter().GetResult();
+                }
             }
         }
 

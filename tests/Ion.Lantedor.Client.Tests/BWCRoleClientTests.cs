@@ -118,6 +118,109 @@ namespace Ion.Lantedor.Client.Tests
             File.Delete(connectionFile);
         }
 
+        /// <summary>
+        /// The endpoint the subnet chooses refuses the connection and the next one answers 401:
+        /// the client goes on to the endpoint that gives a token.
+        /// </summary>
+        [Fact]
+        public async Task FallsBackPastUnreachableAndRefusingTokenEndpoints()
+        {
+            var key = new RSACryptoServiceProvider(2048).ExportParameters(true);
+            string down = $"http://127.0.0.1:{FreePort()}", refusing = $"http://127.0.0.1:{FreePort()}", good = $"http://127.0.0.1:{FreePort()}";
+            var connectionFile = WriteConnectionFile(key, down, refusing, good);
+            using (var refusingEndpoint = Listen(refusing))
+            using (var goodEndpoint = Listen(good))
+            {
+                var refused = Answer(refusingEndpoint, 401, "{\"error\":\"invalid_client\"}");
+                var answered = Answer(goodEndpoint, 200, "{\"access_token\":\"token-1\",\"expires_in\":3600}");
+
+                var client = new BWCRoleClient();
+                client.InitializeConnectInstance(connectionFile, "127.0.0.1", "255.255.255.0");
+                await Task.WhenAll(refused, answered);
+
+                Assert.Equal(good, client.BaseAddress);
+                Assert.InRange((client.TokenExpiration - DateTime.UtcNow).TotalMinutes, 59, 61);
+            }
+            File.Delete(connectionFile);
+        }
+
+        /// <summary>
+        /// The blob address carries its own SAS token; the service's bearer token is not sent there.
+        /// </summary>
+        [Fact]
+        public async Task UploadToBlobAddressSendsNoBearerToken()
+        {
+            var key = new RSACryptoServiceProvider(2048).ExportParameters(true);
+            string documentStore = $"http://127.0.0.1:{FreePort()}", storage = $"http://127.0.0.1:{FreePort()}";
+            var connectionFile = WriteConnectionFile(key, documentStore);
+            using (var tokenEndpoint = Listen(documentStore))
+            using (var blobHost = Listen(storage))
+            {
+                var answered = Answer(tokenEndpoint, 200, "{\"access_token\":\"token-1\",\"expires_in\":3600}");
+                var client = new BWCRoleClient();
+                client.InitializeConnectInstance(connectionFile, "127.0.0.1", "255.255.255.0");
+                await answered;
+
+                string authorization = "not received";
+                var uploaded = Answer(blobHost, 201, "", request => authorization = request.Headers["Authorization"]);
+                var response = client.UploadVideoToResource(storage + "/evidence/clip.mp4?sig=abc", new MemoryStream(new byte[] { 1, 2, 3 }));
+                await uploaded;
+
+                Assert.True(response.IsSuccessStatusCode);
+                Assert.Null(authorization);
+            }
+            File.Delete(connectionFile);
+        }
+
+        private static string WriteConnectionFile(RSAParameters key, params string[] addresses)
+        {
+            var connectionFile = Path.GetTempFileName();
+            File.WriteAllText(connectionFile, JsonConvert.SerializeObject(new ConnectionFileData
+            {
+                DocumentStoreBaseAddresses = addresses,
+                ServicePrincipalId = "camera",
+                TenantId = "tenant1",
+                ServicePrincipalKey = new ServicePrincipalKey
+                {
+                    kty = "RSA",
+                    n = Base64UrlEncoder.Encode(key.Modulus),
+                    e = Base64UrlEncoder.Encode(key.Exponent),
+                    d = Base64UrlEncoder.Encode(key.D),
+                    p = Base64UrlEncoder.Encode(key.P),
+                    q = Base64UrlEncoder.Encode(key.Q),
+                    dp = Base64UrlEncoder.Encode(key.DP),
+                    dq = Base64UrlEncoder.Encode(key.DQ),
+                    qi = Base64UrlEncoder.Encode(key.InverseQ)
+                }
+            }));
+            return connectionFile;
+        }
+
+        private static HttpListener Listen(string address)
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add(address + "/");
+            listener.Start();
+            return listener;
+        }
+
+        /// <summary>
+        /// Answers one request with the given status and body.
+        /// </summary>
+        private static Task Answer(HttpListener listener, int status, string body, Action<HttpListenerRequest> seen = null)
+        {
+            return Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                seen?.Invoke(context.Request);
+                new StreamReader(context.Request.InputStream).ReadToEnd();
+                context.Response.StatusCode = status;
+                var bytes = Encoding.UTF8.GetBytes(body);
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            });
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
