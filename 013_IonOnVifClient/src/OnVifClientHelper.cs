@@ -521,6 +521,7 @@ namespace Ion.OnVif.Client
                 // authenticated, timestamped request can be built. The credentialed retry runs
                 // only if that attempt throws. Neither request sets WSSecurityDateTime, because
                 // that property calls back into this method.
+                lock (m_LockDeviceAuthenticationChannel)
                 lock (m_LockDeviceNoAuthenticationChannel)
                 {
                     GetSystemDateAndTimeResponse response = null;
@@ -550,7 +551,7 @@ namespace Ion.OnVif.Client
                         OnErrorLog?.Invoke(this, "Failed to retrieve unauthentified device datetime");
 
                         // Inside this method the locks are taken in this order: the
-                        // no-authentication channel first, then the authentication channel.
+                        // authentication channel first, then the no-authentication channel.
                         lock (m_LockDeviceAuthenticationChannel)
                         {
                             response = OnVifClient.OnVifHttpRequest(new SoapCallHelper()
@@ -674,8 +675,8 @@ namespace Ion.OnVif.Client
                     }
                 }
 
-                // The cached device clock is not refreshed here. WSSecurityDateTime keeps the old
-                // offset until its next resync, at most one hour after the previous one.
+                // The cached device clock is refreshed after the request, so WSSecurityDateTime
+                // uses the new offset at once.
                 lock (m_LockDeviceAuthenticationChannel)
                 {
 					SetSystemDateAndTime request = new SetSystemDateAndTime();
@@ -701,6 +702,8 @@ namespace Ion.OnVif.Client
                             UseDigestAuthentication = m_UseDigestAuthentication
                         });
                 }
+
+                InternalGetSystemDateTime();
             }
             catch
             {
@@ -934,6 +937,8 @@ namespace Ion.OnVif.Client
                         Media2.GetProfilesResponse response = null;
                         // Media2 profiles are fetched only for Profile T devices. The Type "All"
                         // asks for every configuration type.
+                        try
+                        {
                         response = OnVifClient.OnVifHttpRequest(new SoapCallHelper()
                         {
                             Action = string.Format("{0}/{1}", Namespaces.wsdl_Media2, "GetProfiles"),
@@ -952,6 +957,11 @@ namespace Ion.OnVif.Client
                             Timeout = c_LongLongTimeout,
                             UseDigestAuthentication = m_UseDigestAuthentication
                         }) as Media2.GetProfilesResponse;
+                        }
+                        catch (Exception exception)
+                        {
+                            OnErrorLog?.Invoke(this, "DiscoverOnvifProfiles - Exception when retrieving Media2 profiles: " + exception.ToString());
+                        }
 
                         if (response != null)
                         {
@@ -1319,6 +1329,7 @@ namespace Ion.OnVif.Client
         public Profile GetOrCreateProfile(string name, string profileToken, string vsToken, string veToken)
         {
             Profile profile = null;
+            bool created = false;
 
             try
             {
@@ -1360,6 +1371,7 @@ namespace Ion.OnVif.Client
                         if (createProfileResponse != null)
                         {
                             profile = createProfileResponse.Profile;
+                            created = true;
                         }
                     }
                 }
@@ -1425,12 +1437,11 @@ namespace Ion.OnVif.Client
             }
             catch
             {
-                // After a failure with a known profile, the profile with this token is deleted and
-                // null is returned. This happens whether the profile was created here or already
-                // existed.
+                // After a failure, null is returned. A profile created here is deleted first; an
+                // already existing profile is kept.
                 try
                 {
-                    if (profile != null)
+                    if (profile != null && created)
                     {
                         lock (m_LockMediaChannel)
                         {
@@ -1455,6 +1466,10 @@ namespace Ion.OnVif.Client
 
                             profile = null;
                         }
+                    }
+                    else
+                    {
+                        profile = null;
                     }
                 }
                 catch
@@ -3349,7 +3364,7 @@ namespace Ion.OnVif.Client
 				lock (m_LockPullPointSubscriptionChannel)
 				{
 					// While a pull thread exists, further calls return null. The thread clears
-					// this field itself after a successful pull, and CancelPullMessages clears it
+					// this field itself when its pull ends, and CancelPullMessages clears it
 					// too.
 					if (m_PullMessagesThread == null)
 					{
@@ -3399,6 +3414,7 @@ namespace Ion.OnVif.Client
 								}
 								catch
 								{
+									m_PullMessagesThread = null;
 									callback(null);
 								}
 							});

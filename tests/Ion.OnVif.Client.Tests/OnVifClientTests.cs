@@ -159,6 +159,35 @@ namespace Ion.OnVif.Client.Tests
         }
 
         [Fact]
+        public void GetOrCreateProfile_KeepsAnExistingProfile_WhenAddingAConfigurationFails()
+        {
+            DateTime now = DateTime.UtcNow;
+            using (TestDevice device = new TestDevice("secret", baseUrl => new Dictionary<string, string>
+            {
+                ["GetNetworkInterfaces"] = "<tds:GetNetworkInterfacesResponse><tds:NetworkInterfaces token=\"eth0\"><tt:Enabled>true</tt:Enabled><tt:Info><tt:HwAddress>00:11:22:33:44:55</tt:HwAddress></tt:Info></tds:NetworkInterfaces></tds:GetNetworkInterfacesResponse>",
+                ["GetSystemDateAndTime"] = string.Format("<tds:GetSystemDateAndTimeResponse><tds:SystemDateAndTime><tt:DateTimeType>NTP</tt:DateTimeType><tt:DaylightSavings>false</tt:DaylightSavings><tt:UTCDateTime><tt:Time><tt:Hour>{0}</tt:Hour><tt:Minute>{1}</tt:Minute><tt:Second>{2}</tt:Second></tt:Time><tt:Date><tt:Year>{3}</tt:Year><tt:Month>{4}</tt:Month><tt:Day>{5}</tt:Day></tt:Date></tt:UTCDateTime></tds:SystemDateAndTime></tds:GetSystemDateAndTimeResponse>", now.Hour, now.Minute, now.Second, now.Year, now.Month, now.Day),
+                ["GetServices"] = "<tds:GetServicesResponse><tds:Service><tds:Namespace>http://www.onvif.org/ver10/device/wsdl</tds:Namespace><tds:XAddr>" + baseUrl + "/onvif/device_service</tds:XAddr></tds:Service></tds:GetServicesResponse>",
+                ["GetScopes"] = "<tds:GetScopesResponse><tds:Scopes><tt:ScopeDef>Fixed</tt:ScopeDef><tt:ScopeItem>onvif://www.onvif.org/Profile/Streaming</tt:ScopeItem></tds:Scopes></tds:GetScopesResponse>",
+                ["GetProfiles"] = "<trt:GetProfilesResponse><trt:Profiles token=\"user\" fixed=\"false\"><tt:Name>User</tt:Name></trt:Profiles></trt:GetProfilesResponse>",
+                ["GetProfile"] = "<trt:GetProfileResponse><trt:Profile token=\"user\" fixed=\"false\"><tt:Name>User</tt:Name></trt:Profile></trt:GetProfileResponse>",
+                ["GetDeviceInformation"] = "<tds:GetDeviceInformationResponse><tds:Manufacturer>Acme</tds:Manufacturer><tds:Model>Cam1</tds:Model><tds:FirmwareVersion>1.0</tds:FirmwareVersion><tds:SerialNumber>SN42</tds:SerialNumber><tds:HardwareId>HW7</tds:HardwareId></tds:GetDeviceInformationResponse>",
+                ["DeleteProfile"] = "<trt:DeleteProfileResponse/>"
+            }))
+            {
+                OnVifClientHelper helper = OnVifClientHelper.GetInstance("127.0.0.1", device.Port);
+                helper.Username = "admin";
+                helper.Password = "secret";
+                Assert.True(helper.IsConnected);
+
+                // The device refuses AddVideoSourceConfiguration (no reply is set for it).
+                Assert.Null(helper.GetOrCreateProfile("User", "user", "vs1", "ve1"));
+
+                Assert.Contains(device.Bodies, b => b.LocalName == "AddVideoSourceConfiguration");
+                Assert.DoesNotContain(device.Bodies, b => b.LocalName == "DeleteProfile");
+            }
+        }
+
+        [Fact]
         public void FaultReply_IsParsedIntoSoapException()
         {
             using (TestDevice device = new TestDevice("secret", baseUrl => new Dictionary<string, string>()))
