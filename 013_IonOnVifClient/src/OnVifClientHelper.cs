@@ -3340,7 +3340,7 @@ namespace Ion.OnVif.Client
         /// <summary>
         /// Starts one background long poll per instance and returns at once. Returns null when a
         /// pull is already running or setup fails. The callback runs on the pull thread, with the
-        /// result carrying the response, or with null when the pull throws.
+        /// result carrying the response, or with null when the pull throws or gets no response.
         /// </summary>
         public IAsyncResult BeginPullMessages(string subscriptionEndpoint, XmlElement additionalHeader, int timeout, int messageLimit, AsyncCallback callback)
         {
@@ -3407,6 +3407,10 @@ namespace Ion.OnVif.Client
 									{
 									    pmResult.Response = response;
 										callback(pmResult);
+									}
+									else
+									{
+										callback(null);
 									}
 
 									m_PullMessageCallContext.Reset();

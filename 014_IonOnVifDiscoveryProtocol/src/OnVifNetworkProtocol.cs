@@ -1496,21 +1496,23 @@ namespace Ion.OnVif.Discovery.Protocol
 									if (response != null)
 									{
 										pmResult.Response = response;
-										// The callback runs only when there is a response. A null
-										// response clears the thread without calling it.
+										// A null response is reported like a failure, as a
+										// callback with a null result.
 										callback(pmResult);
 									}
+									else
+									{
+										callback(null);
+									}
 									m_PullMessageCallContext.Reset();
-									// The field is cleared only on success. After an exception it
-									// still points at the finished thread, so later
-									// BeginPullMessages calls return null until CancelPullMessages
-									// clears it.
 									m_PullMessagesThread = null;
 								}
 								catch
 								{
-									// Failures are reported to the caller as a callback with a
-									// null result.
+									// Failures clear the thread and are reported to the caller
+									// as a callback with a null result.
+									m_PullMessageCallContext.Reset();
+									m_PullMessagesThread = null;
 									callback(null);
 								}
 							});
@@ -2152,6 +2154,7 @@ namespace Ion.OnVif.Discovery.Protocol
 		public Profile GetOrCreateProfile(string name, string profileToken, string vsToken, string veToken)
 		{
 			Profile profile = null;
+			bool profileCreated = false;
 			try
 			{
 				// An existing profile with this token is reused as is. Only a missing one is
@@ -2185,6 +2188,7 @@ namespace Ion.OnVif.Discovery.Protocol
 							if (response != null)
 							{
 								profile = response.Profile;
+								profileCreated = true;
 							}
 						}//end if
 					}//end lock
@@ -2258,15 +2262,15 @@ namespace Ion.OnVif.Discovery.Protocol
 			}
 			catch
 			{
-				// On any failure after the profile is known, this tries to delete it and returns
-				// null. A profile that already existed beforehand can be deleted here as well.
+				// On any failure after the profile is known, this tries to delete it if this call
+				// created it, and returns null.
 				try
 				{
 					if (profile != null)
 					{
 						lock (this.m_LockMediaChannel)
 						{
-							if (ConfigurationSettings.GetInstance().UseWcf == false)
+							if (profileCreated && ConfigurationSettings.GetInstance().UseWcf == false)
 							{
 								///Delete profile                                
 								OnVifClient.OnVifHttpRequest(new SoapCallHelper()
