@@ -619,7 +619,7 @@ namespace Ion.OnVif.Protocol
             // The interval in milliseconds is the GOP length divided by the frames per second. A
             // GOP of 30 at 15 fps gives 30 * 1000 / 15 = 2000. The frame rate is truncated to an
             // integer first.
-            get { return IntraInterval * 1000 / (int)FrameRate; }
+            get { return (int)FrameRate < 1 ? 0 : IntraInterval * 1000 / (int)FrameRate; }
             set
             {
                 // The accepted range runs from 33 ms to 1,000,000 ms.
