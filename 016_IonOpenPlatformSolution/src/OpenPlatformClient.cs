@@ -73,14 +73,22 @@ namespace Ion.OpenPlatform.Solution
 
         /// <summary>
         /// Runs on the monitor thread. It resubscribes every two seconds while
-        /// m_EventsConnectionActive is false. Any exception is swallowed and retried, so a failure
-        /// here never ends the thread.
+        /// m_EventsConnectionActive is false. Any exception in the loop is swallowed and retried; the
+        /// thread ends early only when no ready client can be built at start.
         /// </summary>
         private void MonitorEventConnection()
         {
             // The client is fetched once, so the loop keeps the same IonApiClient even if
             // GetIonApiClient later replaces m_ApiClient.
-            var client = GetIonApiClient();
+            IonApiClient client;
+            try
+            {
+                client = GetIonApiClient();
+            }
+            catch (OpenPlatformException)
+            {
+                return;
+            }
 
             do
             {
@@ -185,9 +193,9 @@ namespace Ion.OpenPlatform.Solution
 								        var cloudDeviceId = xVideoSource.Descendants("clouddevice")?.First().Value;
 								        // Convert.ToInt32(null) gives 0, so a missing element
 								        // counts as no change.
-								        var added = Convert.ToInt32(xVideoSource.Descendants("videosourceadded")?.First().Value);
-								        var removed = Convert.ToInt32(xVideoSource.Descendants("videosourceremoved")?.First().Value);
-								        var updated = Convert.ToInt32(xVideoSource.Descendants("videosourceupdated")?.First().Value);
+								        var added = Convert.ToInt32(xVideoSource.Descendants("videosourceadded")?.FirstOrDefault()?.Value);
+								        var removed = Convert.ToInt32(xVideoSource.Descendants("videosourceremoved")?.FirstOrDefault()?.Value);
+								        var updated = Convert.ToInt32(xVideoSource.Descendants("videosourceupdated")?.FirstOrDefault()?.Value);
 								        // One event can raise both the updated and the
 								        // list-changed notifications.
 								        if (updated > 0)
@@ -234,9 +242,9 @@ namespace Ion.OpenPlatform.Solution
 							        if (xDevice != null)
 							        {
 								        var organization = xDevice.Descendants("organization").First().Value;
-								        var addedCloudDeviceId = xDevice.Descendants("deviceadded")?.First().Value;
-								        var removedCloudDeviceId = xDevice.Descendants("deviceremoved")?.First().Value;
-								        var updatedCloudDeviceId = xDevice.Descendants("deviceupdated")?.First().Value;
+								        var addedCloudDeviceId = xDevice.Descendants("deviceadded")?.FirstOrDefault()?.Value;
+								        var removedCloudDeviceId = xDevice.Descendants("deviceremoved")?.FirstOrDefault()?.Value;
+								        var updatedCloudDeviceId = xDevice.Descendants("deviceupdated")?.FirstOrDefault()?.Value;
 								        // Updated is raised before list-changed, and both can fire
 								        // for one event.
 								        if (!string.IsNullOrEmpty(updatedCloudDeviceId))
