@@ -4,7 +4,7 @@ using System.Net;
 namespace Ion.OpenPlatform.Solution
 {
     /// <summary>
-    /// Process-wide cache with one client per host:port key.
+    /// Process-wide cache with one client per host, port, credentials and security setting.
     /// </summary>
     public sealed class OpenPlatformSolution
     {
@@ -20,13 +20,13 @@ namespace Ion.OpenPlatform.Solution
 
             lock (s_LockObject)
             {
-                // Username, password and secured aren't part of the key, so a later call with
-                // different credentials gets the first client.
-                string key = $"{host}:{port}";
+                // Username, password and secured are part of the key, so each distinct set of
+                // credentials gets its own client.
+                string key = $"{host}:{port}\0{username}\0{password}\0{secured}";
                 if (!s_Clients.TryGetValue(key, out result))
                 {
                     result = new OpenPlatformClient(host, port, username, password, secured);
-					result.OnClientDisposed += Client_OnClientDisposed;
+					result.OnClientDisposed += _ => Client_OnClientDisposed(key);
 					s_Clients[key] = result;
 				}
             }
