@@ -1222,9 +1222,9 @@ namespace Ion.BranoZo.Client
             {
                 return hasChanged;
             }
-            // The cached list is null when the cached device has no video sources; Except then
-            // throws and the catch below skips adding and removing.
-            List<VideoSourceProperty> targetVSProperties = currentCloudDevice.VideoSources?.VideoSources?.ToList();
+            // The cached list starts empty when the cached device has no video sources, so every
+            // fetched source counts as added.
+            List<VideoSourceProperty> targetVSProperties = currentCloudDevice.VideoSources?.VideoSources?.ToList() ?? new List<VideoSourceProperty>();
             List<VideoSourceProperty> sourceVSProperties = cloudDevice.VideoSources.VideoSources.ToList();
             try
             {
@@ -1246,7 +1246,7 @@ namespace Ion.BranoZo.Client
                 {
                     // The count before adding, compared with the count after, is used to report a
                     // change.
-                    int oldCount = currentCloudDevice.VideoSources.VideoSources.Length;
+                    int oldCount = currentCloudDevice.VideoSources?.VideoSources?.Length ?? 0;
                     newVSources.ForEach(x =>
                     {
                         targetVSProperties.Add(x);
@@ -1317,14 +1317,12 @@ namespace Ion.BranoZo.Client
                         {
                             return;
                         }
-                        // An empty fetched list replaces a cached list that was not generated, but
-                        // the return skips recording the change, so it is not added to the updated
-                        // list unless another source changed.
+                        // An empty fetched list replaces a cached list that was not generated, and
+                        // the change is recorded below.
                         if (!isCurrentGenerated && isUpdatedEmpty)
                         {
                             currentVSProperty.VideoProfiles = newVSProperties;
                             hasPropertyChanged = true;
-                            return;
                         }
                     }
                     if (hasPropertyChanged)
@@ -1342,6 +1340,16 @@ namespace Ion.BranoZo.Client
             {
                 // The cached device's array is replaced only when a change was recorded; otherwise
                 // edits to shared profile arrays above are still visible.
+                if (currentCloudDevice.VideoSources == null)
+                {
+                    // The cached device has no video property to hold the list, so it is replaced
+                    // by one with the fetched property.
+                    currentCloudDevice = new CloudDevice(currentCloudDevice.DeviceInformation, cloudDevice.VideoSources);
+                    lock (m_LockObject)
+                    {
+                        m_CloudDevices[deviceId] = currentCloudDevice;
+                    }
+                }
                 currentCloudDevice.VideoSources.VideoSources = targetVSProperties.ToArray();
             }
             return hasChanged;
@@ -1515,7 +1523,7 @@ namespace Ion.BranoZo.Client
             lock (s_LockObject)
             {
                 m_CloudEventRunning = true;
-                m_ProcessCloudEventThread = new Thread(new ThreadStart(this.ProcessCloudEvent));
+                m_ProcessCloudEventThread = new Thread(new ThreadStart(this.ProcessCloudEvent)) { IsBackground = true };
                 m_ProcessCloudEventThread.Start();
             }
         }
@@ -1541,7 +1549,7 @@ namespace Ion.BranoZo.Client
                     m_CloudEventResetEvent.Set();
                     // Waits at most one second; if the thread is still inside Connect it keeps
                     // running in the background until the loop notices the flag.
-                    m_ProcessCloudEventThread.Join(1000);
+                    m_ProcessCloudEventThread?.Join(1000);
                     m_ProcessCloudEventThread = null;
                 }
             }
