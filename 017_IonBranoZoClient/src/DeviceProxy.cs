@@ -233,8 +233,10 @@ namespace Ion.BranoZo.Client
                     }
                     catch
                     {
-                        // A failed launch leaves the process object set, so later starts take the
-                        // already-running branch until StopDeviceProxy clears it.
+                        // A failed launch clears the process object so a later start can try
+                        // again.
+                        m_DeviceProxyProcess.Dispose();
+                        m_DeviceProxyProcess = null;
                         returnedDPCI = new DeviceProxyConnectionInfo();
                         UpdateConnectionInfoState(ports, returnedDPCI);
                     }
