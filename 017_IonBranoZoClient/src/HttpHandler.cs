@@ -396,8 +396,8 @@ namespace Ion.BranoZo.Client
             // The payload is built by string formatting, so sourceId is inserted raw. The Z suffix
             // is a literal; startDate is formatted as given and is not converted to UTC, so
             // callers must pass UTC values.
-            command += string.Format("\"payload\": {{ \"videoSourceId\": \"{0}\", \"startTimeUtc\": \"{1:yyyy-MM-ddTHH:mm:ss.fffZ}\", ", sourceId, startDate);
-            command += string.Format("\"endTimeUtc\": \"{0:yyyy-MM-ddTHH:mm:ss.fffZ}\", \"includeDetails\": true }}}}", endDate);
+            command += string.Format(CultureInfo.InvariantCulture, "\"payload\": {{ \"videoSourceId\": \"{0}\", \"startTimeUtc\": \"{1:yyyy-MM-ddTHH:mm:ss.fffZ}\", ", sourceId, startDate);
+            command += string.Format(CultureInfo.InvariantCulture, "\"endTimeUtc\": \"{0:yyyy-MM-ddTHH:mm:ss.fffZ}\", \"includeDetails\": true }}}}", endDate);
             string response = PostHttpRequest(url, Constants.ApplicationJson, command, 60000, out HttpStatusCode statusCode);
             if (statusCode == HttpStatusCode.OK)
             {
@@ -450,7 +450,7 @@ namespace Ion.BranoZo.Client
         public string PlaybackStream(string deviceId, string videoSourceId, DateTime startDateTime)
         {
             string url = GetMediaEndpoint("api/v2/media/playback/device/" + deviceId + "/videoinput/" + videoSourceId);
-            string body = string.Format("{{\"startTimeUtc\": \"{0:yyyy-MM-ddTHH:mm:ss.fffZ}\"}}", startDateTime);
+            string body = string.Format(CultureInfo.InvariantCulture, "{{\"startTimeUtc\": \"{0:yyyy-MM-ddTHH:mm:ss.fffZ}\"}}", startDateTime);
             string response = PostHttpRequest(url, Constants.ApplicationJson, body, 60000, out HttpStatusCode statusCode);
             if (statusCode == HttpStatusCode.OK)
             {
@@ -489,7 +489,7 @@ namespace Ion.BranoZo.Client
             string url = GetDeviceEndpoint("api/v1/devices/" + deviceId + "/commands");
             // seekDateTime is written with a literal Z and no conversion, so it must already be in
             // UTC.
-            string command = string.Format("{{\"commandName\": \"system.media.video.streaming.playback.seek.v1\", \"connectTimeoutInSeconds\": 0, \"responseTimeoutInSeconds\": 60, \"payload\": {{ \"sessionId\": \"{0}\",\"seekTimeUtc\": \"{1:yyyy-MM-ddTHH:mm:ss.fffZ}\"}}}}", sessionId, seekDateTime);
+            string command = string.Format(CultureInfo.InvariantCulture, "{{\"commandName\": \"system.media.video.streaming.playback.seek.v1\", \"connectTimeoutInSeconds\": 0, \"responseTimeoutInSeconds\": 60, \"payload\": {{ \"sessionId\": \"{0}\",\"seekTimeUtc\": \"{1:yyyy-MM-ddTHH:mm:ss.fffZ}\"}}}}", sessionId, seekDateTime);
             PostHttpRequest(url, Constants.ApplicationJson, command, 60000, out HttpStatusCode statusCode);
             return statusCode == HttpStatusCode.OK;
         }
