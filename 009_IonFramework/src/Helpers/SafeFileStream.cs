@@ -63,6 +63,7 @@ namespace Ion.Framework.Helpers
       }
       catch (Exception)
       {
+        throw;
       }
       return fileStream;
     }
