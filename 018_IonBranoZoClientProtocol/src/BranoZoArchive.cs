@@ -219,6 +219,9 @@ namespace Ion.BranoZo.Client.Protocol
                         // This replaces any list the caller already held under the same key.
                         eventVideoTimeRanges[srcRecToken] = evtrList;
                         infoList.ForEach(t => {
+                            // A range without a video track has no track to report and is left out.
+                            if (t.Details?.VideoTrack == null)
+                                return;
                             var evtr = new VideoClipRangeBuilder.EventVideoTimeRange();
                             evtr.RecordingToken = string.Format("{0}:{1}", srcRecToken, t.StartTimeUtc.Value.Ticks);
 

@@ -74,6 +74,8 @@ namespace Ion.BranoZo.Client.Protocol
                 }
 
                 mediaArchive.TimeRanges.ToList().ForEach(tr => {
+                    if (tr.Details?.VideoTrack == null)
+                        return;
                     tr.Details.VideoTrack.ProfileId = tr.Details?.VideoTrack?.ProfileId?.Replace("\\u0000","");
                     if (String.IsNullOrEmpty(tr.Details.VideoTrack.ProfileId))
                     {
