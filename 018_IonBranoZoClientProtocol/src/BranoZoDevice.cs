@@ -360,9 +360,9 @@ namespace Ion.BranoZo.Client.Protocol
                 m_VideoStreamingInstanceDictionary.Clear();
             }
 
-            // This assumes StartInternal got at least as far as getting the organization helper.
-            // Otherwise this field is null.
-            m_BranoZoOrganizationClientHelper.ReleaseDeviceClientHelperInstance(CloudDeviceId);
+            // This field is null if StartInternal did not get as far as getting the organization
+            // helper; nothing is released then.
+            m_BranoZoOrganizationClientHelper?.ReleaseDeviceClientHelperInstance(CloudDeviceId);
             m_BranoZoDeviceClientHelper = null;
             m_BranoZoOrganizationClientHelper = null;
 
