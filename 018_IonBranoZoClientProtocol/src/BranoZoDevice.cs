@@ -852,7 +852,7 @@ namespace Ion.BranoZo.Client.Protocol
                 var vsp = m_BranoZoDeviceClientHelper.VideoSourceProperty.VideoSources.FirstOrDefault(
                 x =>
                 {
-                    return BranoZoDeviceClientHelper.GetCloudVideoSourceId(x.VideoSourceId) == BranoZoDeviceClientHelper.GetCloudVideoSourceId(cloudVideoSource.Id.Value);
+                    return x != null && BranoZoDeviceClientHelper.GetCloudVideoSourceId(x.VideoSourceId) == BranoZoDeviceClientHelper.GetCloudVideoSourceId(cloudVideoSource.Id.Value);
                 });
 
                 if (vsp != null)

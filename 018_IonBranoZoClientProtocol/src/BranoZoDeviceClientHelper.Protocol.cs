@@ -448,7 +448,7 @@ namespace Ion.BranoZo.Client.Protocol
                         foreach ( var videoSource in m_VC.VideoSources )
                         {
                             var videoSourceProperty = m_VP.VideoSources != null
-                                ? Array.Find( m_VP.VideoSources, p => string.Compare( p.VideoSourceId, videoSource.Id.Value, true ) == 0 )
+                                ? Array.Find( m_VP.VideoSources, p => p != null && string.Compare( p.VideoSourceId, videoSource.Id.Value, true ) == 0 )
                                 : null;
                             if ( videoSourceProperty != null && videoSource.VideoProfiles != null && videoSource.VideoProfiles.Length > 0 )
                             {
