@@ -26,8 +26,8 @@ namespace Ion.BranoZo.Client.Protocol
             m_BranoZoOrganizationClientHelper = GetOrganizationClientHelperInstance( m_SecurityKey, supportedProperties, supportedCommands);
             if ( m_BranoZoOrganizationClientHelper == null )
             {
-                // No helper means there is nothing to check, which counts as success.
-                return true;
+                // Without a helper the organization cannot be used.
+                return false;
             }
 
             // If we can't get any info from the server on this organization, something is wrong.
