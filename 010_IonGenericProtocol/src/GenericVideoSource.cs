@@ -513,10 +513,10 @@ namespace Ion.Generic.Protocol
         {
             get
             {
-                // Integer division happens from left to right. IntraInterval is always 0, so this
-                // returns 0. If FrameRate truncates to 0, for example when fps is below 1, it
-                // throws DivideByZeroException.
-                return this.IntraInterval / (int)FrameRate * 1000;
+                // The multiplication happens before the division. IntraInterval is always 0, so
+                // this returns 0. If FrameRate truncates to 0, for example when fps is below 1, it
+                // returns 0 as well.
+                return (int)FrameRate < 1 ? 0 : this.IntraInterval * 1000 / (int)FrameRate;
             }
             set
             {
@@ -524,8 +524,9 @@ namespace Ion.Generic.Protocol
                 {
                     throw new InvalidRangeException();
                 }
-                // value / 1000 truncates first, so any value below 1000 ms gives an interval of 0.
-                this.IntraInterval = value / 1000 * (int)FrameRate;
+                // The milliseconds are scaled by the frame rate before dividing, so 1500 ms at
+                // 30 fps gives 45.
+                this.IntraInterval = value * (int)FrameRate / 1000;
             }
         }
 

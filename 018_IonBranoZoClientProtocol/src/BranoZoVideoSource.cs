@@ -544,10 +544,10 @@ namespace Ion.BranoZo.Client.Protocol
         {
             get
             {
-                // Integer math is used, so the division happens before the multiplication. For
-                // example, 30 frames at 30 fps gives 1000, and 15 frames at 30 fps gives 0. A
-                // frame rate below 1 throws DivideByZeroException.
-                return IntraInterval / (int)FrameRate * 1000;
+                // Integer math is used, so the multiplication happens before the division. For
+                // example, 30 frames at 30 fps gives 1000, and 15 frames at 30 fps gives 500. A
+                // frame rate below 1 gives 0.
+                return (int)FrameRate < 1 ? 0 : IntraInterval * 1000 / (int)FrameRate;
             }
             set
             {
@@ -555,9 +555,9 @@ namespace Ion.BranoZo.Client.Protocol
                 {
                     throw new InvalidRangeException();
                 }
-                // Integer division floors the milliseconds to whole seconds first. For example,
-                // 1500 ms at 30 fps gives 30, not 45.
-                IntraInterval = value / 1000 * (int)FrameRate;
+                // The milliseconds are scaled by the frame rate before dividing. For example,
+                // 1500 ms at 30 fps gives 45.
+                IntraInterval = value * (int)FrameRate / 1000;
             }
         }
 

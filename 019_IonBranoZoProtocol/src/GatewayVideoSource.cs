@@ -672,10 +672,9 @@ namespace Ion.BranoZo.Protocol
 
         public int KeyFrameInterval
         {
-            // Converts a frame count to milliseconds using whole seconds, e.g. 30 frames at 15 fps
-            // gives 2000; intervals under one GOP second truncate to 0, and a frame rate below 1
-            // divides by zero.
-            get { return (IntraInterval / (int)FrameRate) * 1000; }
+            // Converts a frame count to milliseconds, e.g. 30 frames at 15 fps gives 2000 and 15
+            // frames at 30 fps gives 500; a frame rate below 1 gives 0.
+            get { return (int)FrameRate < 1 ? 0 : IntraInterval * 1000 / (int)FrameRate; }
 
             set
             {
@@ -684,9 +683,9 @@ namespace Ion.BranoZo.Protocol
                     throw new InvalidRangeException();
                 }
 
-                // value / 1000 truncates, so e.g. 1500 ms at 30 fps becomes 30 frames and anything
-                // under 1000 ms becomes 0.
-                IntraInterval = (value / 1000) * (int)FrameRate;
+                // The milliseconds are scaled by the frame rate before dividing, so e.g. 1500 ms at
+                // 30 fps becomes 45 frames.
+                IntraInterval = value * (int)FrameRate / 1000;
             }
         }
 
