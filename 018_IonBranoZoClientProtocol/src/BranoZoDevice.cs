@@ -349,7 +349,7 @@ namespace Ion.BranoZo.Client.Protocol
                     {
                         // Playback sources are marked Stopped before disposal, so the
                         // suspended-source monitor will not pick them up.
-                        if (streamingInstance.Value is BranoZoVideoPlaybackStreamingInstance)
+                        if ((streamingInstance.Value as BranoZoVideoPlaybackStreamingInstance)?.VideoPlaybackSource != null)
                         {
                             (streamingInstance.Value as BranoZoVideoPlaybackStreamingInstance).VideoPlaybackSource.StreamingState = StreamingState.Stopped;
                         }
@@ -661,7 +661,7 @@ namespace Ion.BranoZo.Client.Protocol
                     entries.TryGetValue(profileIdOrSessionId, out var streamingInstance)
                     )
                 {
-                    if (streamingInstance is BranoZoVideoPlaybackStreamingInstance)
+                    if ((streamingInstance as BranoZoVideoPlaybackStreamingInstance)?.VideoPlaybackSource != null)
                     {
                         (streamingInstance as BranoZoVideoPlaybackStreamingInstance).VideoPlaybackSource.StreamingState = StreamingState.Stopped;
                     }

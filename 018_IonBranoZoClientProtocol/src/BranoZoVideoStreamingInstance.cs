@@ -160,8 +160,12 @@ namespace Ion.BranoZo.Client.Protocol
 
         public override void Dispose()
         {
-            // This throws if no playback source is found, and in that case Stop is not reached.
-            VideoPlaybackSource.StreamingState = StreamingState.Stopped;
+            // The playback source is marked stopped only if one is found; Stop is reached either way.
+            var playbackSource = VideoPlaybackSource;
+            if (playbackSource != null)
+            {
+                playbackSource.StreamingState = StreamingState.Stopped;
+            }
             m_PlaybackSessionManager?.Stop(m_SourceId);
         }
     }
