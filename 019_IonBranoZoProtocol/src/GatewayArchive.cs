@@ -198,6 +198,12 @@ namespace Ion.BranoZo.Protocol
 
                         timeRanges.ForEach(t =>
                         {
+                            // A range without a video track has no track to report and is left out.
+                            if (t.Details?.VideoTrack == null)
+                            {
+                                return;
+                            }
+
                             var evtr = new VideoClipRangeBuilder.EventVideoTimeRange();
                             evtr.RecordingToken = $"{sourceRecToken}:{t.StartTimeUtc.Value.Ticks}";
                             evtr.StartEventResult = new VideoClipRangeBuilder.FindEventResult()

@@ -159,10 +159,10 @@ namespace Ion.BranoZo.Protocol
                                 // overlapping answer from the sync request adds no duplicates.
                                 mediaArchive.TimeRanges.Where(tr => tr.StartTimeUtc > lastTr.EndTimeUtc).ToList().ForEach(tr =>
                                 {
-                                    tr.Details.VideoTrack.ProfileId = tr.Details?.VideoTrack?.ProfileId?.Replace("\\u0000", "");
+                                    if (tr.Details?.VideoTrack != null) tr.Details.VideoTrack.ProfileId = tr.Details.VideoTrack.ProfileId?.Replace("\\u0000", "");
                                     // An empty profile id is filled from the encoding, with
                                     // "h264_1" for anything other than h265 or a missing encoding.
-                                    if (string.IsNullOrEmpty(tr.Details.VideoTrack.ProfileId))
+                                    if (tr.Details?.VideoTrack != null && string.IsNullOrEmpty(tr.Details.VideoTrack.ProfileId))
                                     {
                                         if(!string.IsNullOrEmpty(tr.Details?.VideoTrack?.Encoding))
                                         {
