@@ -51,6 +51,10 @@ namespace Ion.BranoZo.Protocol
 
         private readonly object m_VideoStreamingInstanceDictionaryLock = new object();
         /// <summary>
+        /// Set once the playback sources have been added to the playback service.
+        /// </summary>
+        private bool m_PlaybackSourcesAdded;
+        /// <summary>
         /// Limits the start exception log to one entry until the next stop.
         /// </summary>
         private bool m_ErrorReported;
@@ -439,9 +443,9 @@ namespace Ion.BranoZo.Protocol
             // Without a RecorderService the playback sources get an empty encryption key.
             var encryptionKey = (recorderService != null ? recorderService.EncryptionKey : string.Empty);
             // One playback source per allowed concurrent playback connection, each with its own
-            // video and audio stream id. These are added on every start and are not removed by
-            // UnregisterVideoInputSource.
-            for (uint i = 0; i < VideoPlaybackService.MaxConcurrentConnections; ++i)
+            // video and audio stream id. These are added on the first start only and are not
+            // removed by UnregisterVideoInputSource.
+            for (uint i = 0; !m_PlaybackSourcesAdded && i < VideoPlaybackService.MaxConcurrentConnections; ++i)
             {
                 var videoStreamId = StreamIdGenerator.GetPlaybackStreamId(i, StreamIdGeneratorTrackId.Video);
                 var audioStreamId = StreamIdGenerator.GetPlaybackStreamId(i, StreamIdGeneratorTrackId.Audio);
@@ -449,6 +453,7 @@ namespace Ion.BranoZo.Protocol
                 videoPlaybackSource.Initialize(this);
                 VideoPlaybackService.AddVideoPlaybackSource(videoPlaybackSource);
             }
+            m_PlaybackSourcesAdded = true;
         }
 
         private void UnregisterVideoInputSource(bool deleted)
