@@ -122,8 +122,8 @@ namespace Ion.BranoZo.Protocol
         #endregion
          
         /// <summary>
-        /// Does nothing when the profile or device is null; any exception is only written to the
-        /// console, so a failed call leaves the source without a stream manager.
+        /// Does nothing when the profile or device is null; any exception is written to the
+        /// console and disables the source, so a failed call leaves it without a stream manager.
         /// </summary>
         public void Initialize(CloudVideoSource videoSourceConfiguration, CloudVideoProfile videoEncoderConfiguration, GatewayDevice gatewayDevice)
         {
@@ -148,13 +148,14 @@ namespace Ion.BranoZo.Protocol
                     UpdateConfigurationFromDestination();
 
                     // Created last; if the config update above throws, no stream manager exists
-                    // and StreamRequest will fail on the null reference.
+                    // and the catch below disables the source.
                     m_StreamManager = new CloudLiveStreamManager(m_Device, StreamManagerStreamId, m_CloudVideoSourceConfiguration.Id.Value, m_CloudVideoEncoderConfiguration.ProfileId.Value);
                 }
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                Enabled = false;
             }
         }
         
@@ -189,9 +190,9 @@ namespace Ion.BranoZo.Protocol
             Resolution = m_CloudVideoEncoderConfiguration.Resolution.Value ?? "";
             SetPossibleValues(m_ComponentName + ".resolution", Resolution);
 
-            // Integer division of profile frame rate by source frame rate, e.g. 30 / 15 gives 2
-            // and 10 / 15 gives 0; a source frame rate of 0 throws.
-            var SkipRateInt = Convert.ToInt32(Convert.ToInt32(m_CloudVideoEncoderConfiguration.Framerate.Value) / Convert.ToInt32(m_CloudVideoSourceConfiguration.Framerate.Value));
+            // Integer division of source frame rate by profile frame rate, e.g. 30 / 15 gives 2
+            // and 10 / 15 gives 0; a profile frame rate of 0 throws.
+            var SkipRateInt = Convert.ToInt32(Convert.ToInt32(m_CloudVideoSourceConfiguration.Framerate.Value) / Convert.ToInt32(m_CloudVideoEncoderConfiguration.Framerate.Value));
             SetPossibleValues(m_ComponentName + ".skiprate", SkipRateInt, SkipRateInt);
             // The range is set first because the SkipRate setter validates against it.
             SkipRate = SkipRateInt;
