@@ -292,16 +292,14 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             var existing = storedAssets == null
                 ? m_Store.ReadStoredSession(sessionId).FirstOrDefault(asset => asset.IsVideo && asset.SourcePath == sourceKey)
                 : storedAssets.TryGetValue(sourceKey, out var cachedAsset) ? cachedAsset : null;
-            // A stored source with no metadata is kept unchanged and only cached; no metadata is
-            // created for it here.
+            // A stored source with no metadata is cached and gets a new metadata record below,
+            // keeping its source id.
             if (existing?.Source != null && existing.Metadata == null)
             {
                 if (storedAssets != null)
                 {
                     storedAssets[sourceKey] = existing;
                 }
-
-                return;
             }
 
             // An identical pair is written again only outside recovery, and only when the index
@@ -324,10 +322,10 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 return;
             }
 
-            // New pairs get fresh metadata and source ids; an existing pair keeps its ids and only
-            // gets the new input and time range.
-            var asset = existing == null
-                ? CreateSegmentMetadata(System.Guid.NewGuid(), System.Guid.NewGuid(), input, sourcePath, startTimeUtc, endTimeUtc, sessionId, directoryPath, recovering)
+            // New pairs get fresh metadata and source ids (a stored source without metadata keeps
+            // its source id); an existing pair keeps its ids and only gets the new input and time range.
+            var asset = existing == null || existing.Metadata == null
+                ? CreateSegmentMetadata(System.Guid.NewGuid(), existing?.Source?.AssetGuid ?? System.Guid.NewGuid(), input, sourcePath, startTimeUtc, endTimeUtc, sessionId, directoryPath, recovering)
                 : AltetixAssetDirectory.UpdateVideoMetadata(existing, input, startTimeUtc, endTimeUtc);
             // Throws so a source that vanished between the existence check and metadata creation
             // is not recorded as a metadata-only pair.
