@@ -591,7 +591,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
             }
 
             // This covers every indexed session plus the sessions that just gained snapshot pairs.
-            // Sessions skipped earlier are excluded.
+            // Sessions skipped earlier, and the empty session, are excluded.
             foreach (Guid sessionId in m_AssetIndex.ListAllGuid().Union(snapshotSessions.Keys))
             {
                 if (!canContinue())
@@ -599,7 +599,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                     return false;
                 }
 
-                if (skippedSessionIds.Contains(sessionId))
+                if (sessionId == Guid.Empty || skippedSessionIds.Contains(sessionId))
                 {
                     continue;
                 }
