@@ -249,6 +249,7 @@ namespace Ion.Services.AssetArchiver
 
                         IEnumerable<AssetRecord> overlapping = collection
                             .Find(x =>
+                                x.SessionGuid != Guid.Empty &&
                                 (x.SessionGuid == firstSessionId || x.SessionGuid == lastSessionId) &&
                                 (!hasTypeFilter || types.Contains(x.Type)));
 

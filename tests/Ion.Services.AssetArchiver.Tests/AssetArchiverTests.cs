@@ -89,6 +89,21 @@ namespace Ion.Services.AssetArchiver.Tests
         }
 
         [Fact]
+        public void OverlappingSpansLeaveOutAssetsOfNoSessionOutsideTheWindow()
+        {
+            var index = new AssetArchiveIndex(m_Root);
+            var inWindow = new AssetInfo(Guid.NewGuid(), Guid.Empty, AssetType.Image, AssetFileFormat.Jpg, 10, "/media/a.jpg", "a",
+                s_Start, s_Start, null, AssetProperties.None, "videoinput_1");
+            var otherDay = new AssetInfo(Guid.NewGuid(), Guid.Empty, AssetType.Image, AssetFileFormat.Jpg, 10, "/media/b.jpg", "b",
+                s_Start.AddDays(3), s_Start.AddDays(3), null, AssetProperties.None, "videoinput_1");
+            Assert.True(index.IndexAssets(Guid.Empty, new IAssetFile[] { inWindow, otherDay }));
+
+            var assets = index.QueryAssets(new[] { AssetType.Image }, s_Start.AddMinutes(-1), s_Start.AddMinutes(1), true);
+
+            Assert.Equal(inWindow.AssetGuid, Assert.Single(assets).AssetGuid);
+        }
+
+        [Fact]
         public void DeletedSpanLeavesTheIndex()
         {
             var index = new AssetArchiveIndex(m_Root);
