@@ -259,7 +259,7 @@ namespace Ion.Services.AssetArchiver
                 if (assetFile.Type == AssetType.Video || assetFile.Type == AssetType.Image || assetFile.Type == AssetType.PACKAGE)
                 {
                     // Attempt reading the EventId from relationship if available
-                    var relations = assetFile.Relations.FirstOrDefault(r => r.Key == AssetRelation.EVENTID).Value;
+                    var relations = assetFile.Relations?.FirstOrDefault(r => r.Key == AssetRelation.EVENTID).Value;
                     // A present but empty EventId list makes FirstOrDefault return Guid.Empty,
                     // which is written as the display name.
                     if (relations != null)
