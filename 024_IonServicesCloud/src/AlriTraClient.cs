@@ -947,8 +947,8 @@ namespace Ion.Services.Cloud
                 endpointResponse.Close();
 
                 var layoutName = layoutRecord["name"].Value<string>();
-                var layoutSettings = layoutRecord["configuration"]["settings"].Value<JObject>();
-                var layoutPanes = layoutRecord["configuration"]["panes"].Value<JArray>();
+                var layoutSettings = layoutRecord["configuration"]["settings"]?.ToString() ?? "";
+                var layoutPanes = layoutRecord["configuration"]["panes"]?.ToString() ?? "";
                 m_Logger.Log(TraceModule.CloudSync, TraceLevel.Info, $"AlriTra Response ({(int)endpointResponse.StatusCode} {endpointResponse.StatusCode}):"
                     + $"\n\rlayout_name = \"{layoutName}\""
                     + $"\n\rlayout_settings =\n\r{CleanUpJson(layoutSettings.ToString())}"
