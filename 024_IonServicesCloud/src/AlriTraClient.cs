@@ -877,6 +877,7 @@ namespace Ion.Services.Cloud
                 {
                     int statusCode = (int)endpointResponse.StatusCode;
                     m_Logger.Log(TraceModule.CloudSync, TraceLevel.Error, $"AlriTra Response: GetCameraRtspUrls returned status code ({statusCode}) for camera id {cameraId}.");
+                    endpointResponse.Close();
                 }
                 else
                 {

@@ -648,6 +648,7 @@ namespace Ion.Services.Cloud
                 {
                     int status = (int)response.StatusCode;
                     m_Logger.Log(TraceModule.SERVICE_DETAIL, TraceLevel.ERROR, $"AlriTra Response: GetCameraRtspUrls returned status code ({status}) for camera id {cameraId}.");
+                    response.Close();
                 }
                 else
                 {
