@@ -63,7 +63,7 @@ namespace Ion.Services.Cloud
                 System.Threading.Thread.Sleep(1000);
 
                 // Refresh the access tokens and update the connection status accordingly
-                GetAccessToken().Wait();
+                GetAccessToken().GetAwaiter().GetResult();
 
                 // If we got here, we are connected 
                 UpdateConnectionStatus(ConnectionStatus.Connected);
@@ -305,14 +305,14 @@ namespace Ion.Services.Cloud
             int tile_num = 1;
             
             // This must skip the same panes as the loop above, or tile numbers stop matching the
-            // custom layout. Here panes without a cameraId are skipped as well.
+            // custom layout. Panes without a cameraId keep their slot but stay unassigned.
             if (!String.IsNullOrEmpty(layoutId) && layoutRsp["panes"] != null)
             {
                 foreach (JObject tile in layoutRsp["panes"].Children<JObject>())
                 {
-                    if (tile.HasValues && tile["cameraId"] != null && tile_num <= 16)
+                    if (tile.HasValues && tile_num <= 16)
                     {
-                        string cameraId = tile["cameraId"].Value<string>() ?? "";
+                        string cameraId = tile["cameraId"]?.Value<string>() ?? "";
                         int datasourceId = -1;
                         // A camera shared by several tiles or views reuses one datasource. Once
                         // m_MaxDatasources is reached, new cameras get -1, which leaves the tile
@@ -321,7 +321,7 @@ namespace Ion.Services.Cloud
                         {
                             datasourceId = m_Cameras[cameraId];
                         }
-                        else if (m_Cameras.Count < m_MaxDatasources)
+                        else if (!String.IsNullOrEmpty(cameraId) && m_Cameras.Count < m_MaxDatasources)
                         {
                             datasourceId = m_Cameras.Count + 1;
                             m_Cameras[cameraId] = datasourceId;
