@@ -250,7 +250,7 @@ namespace Ion.Services.Cloud
 
         public void OnRefreshTokenChanged(string refreshToken)
         {
-            RefreshToken = refreshToken;
+            m_Configuration["RefreshToken"] = refreshToken;
             Persist();
         }
 
