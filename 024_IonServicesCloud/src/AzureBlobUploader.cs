@@ -112,7 +112,7 @@ namespace Ion.Services.Cloud {
                         });
 
                         // A false return with no error callback still counts as failure.
-                        if (!success) throw new InvalidOperationException("Internal error in StageBlock");
+                        if (!success && caughtException == null) throw new InvalidOperationException("Internal error in StageBlock");
                     }
                 } finally {
                     dataHandle.Free();
