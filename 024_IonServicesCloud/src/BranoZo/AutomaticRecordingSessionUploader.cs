@@ -594,6 +594,22 @@ namespace Ion.Services.Cloud.BranoZo
 				IEnumerable<VideoArchiveRecordingSession> sessions = m_VideoArchiveIndex.GetAllRecordingSessions();
 				IEnumerable<IEnumerable<VideoArchiveRecordingSession>> batchSessions = sessions.BatchBy(m_GetAllRecordingsessionsBatchSize);
 
+				if (!sessions.Any())
+				{
+					var emptyResponse = new CommandEventResponse<GetAllRecordingSessionsResponseParam>()
+					{
+						CorrelationId = messageId,
+						Data = new GetAllRecordingSessionsResponseParam()
+						{
+							HasMoreResults = false,
+							RecordingSessions = new List<RecordingSession>(),
+						}
+					};
+
+					await m_GetAllRecordingsessionsCommand.SendResponse(emptyResponse, token);
+					return;
+				}
+
 				foreach (IEnumerable<VideoArchiveRecordingSession> batchSession in batchSessions)
 				{
 					// Compares by reference against the last session of the whole sequence to
