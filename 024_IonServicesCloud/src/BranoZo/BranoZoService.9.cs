@@ -161,7 +161,7 @@ namespace Ion.Services.Cloud.BranoZo
                 var options = new List<string> { "0:0" };
                 var sysinfoPath = Path.Combine(EnvironmentInfo.GetPrivateDataStoreDirectory(new Guid(Ion.Framework.Constants.CommonStoreId), true).FullName, "sysinfo");
                 // Clears earlier sysinfo output so that only the new archive is in the folder.
-                var files = Directory.GetFiles(sysinfoPath);
+                var files = Directory.Exists(sysinfoPath) ? Directory.GetFiles(sysinfoPath) : null;
                 if (files != null && files.Any())
                 {
                     foreach (var file in files)
@@ -186,7 +186,7 @@ namespace Ion.Services.Cloud.BranoZo
                             response.IsSuccess = true;
                             // On success the returned path is the SAS link itself, not a local
                             // file path.
-                            response.Payload.FilePath = sasUri.ToString();
+                            response.Payload.FilePath = sasUri?.ToString() ?? string.Empty;
                             response.Messages = new List<IContextMessage>
                             {
                                 new GetSystemInfoV1SuccessMessage()
