@@ -93,7 +93,7 @@ namespace Ion.Services.Cloud.BranoZo
             lock (m_Lock)
             {
                 // Gracefully close process
-                if (CurrentStatus == Status.Started)
+                if (CurrentStatus == Status.Started || CurrentStatus == Status.Starting)
                 {
                     UpdateStatus(Status.Stopping);
                     CleanupProcess();
