@@ -738,9 +738,10 @@ namespace Ion.Services.Cloud.BranoZo
             }          
 
             // Iterates backwards so RemoveAt does not shift items that have not been checked yet.
+            // JPEG is the zero value, so it is matched by value rather than as a flag.
             for (int i = discoveryProfiles.Count - 1;  i >= 0; i--)
             {
-                if (!discoveryProfiles[i].VideoEncoding.HasFlag(supportedEncoding))
+                if (discoveryProfiles[i].VideoEncoding != VideoSourceEncoding.JPEG && (discoveryProfiles[i].VideoEncoding & supportedEncoding) == 0)
                 {
                     discoveryProfiles.RemoveAt(i);
                 }
