@@ -452,10 +452,10 @@ namespace Ion.Services.Cloud
 						lock (m_GpsPosLock)
 						{
 							if (m_LastGpsPos != null && m_LastGpsPos.Status == GpsStatus.Online)
-								if ((DateTime.UtcNow - m_LastGpsPos.Timestamp).TotalSeconds > 30.0)
+								if ((DateTime.UtcNow - m_LastGpsPos.Timestamp).TotalSeconds <= 30.0)
 								{
 									// we can't really send timeout/invalid GPS position as a flag (NMEA queries the shared memory, so it's unaffected),
-									// but old position can be sent as "offline/stationary"
+									// so an old position is left at zero, read as "offline/stationary"
 									lat = String.Format("{0:F6}", m_LastGpsPos.Latitude);
 									lon = String.Format("{0:F6}", m_LastGpsPos.Longitude);
 									// 10 m/s is sent as "36.00".
