@@ -36,8 +36,8 @@ namespace Ion.Services.Core
         {
             // The JSON is built by hand, not by Newtonsoft, so attributes on this class do not
             // affect it. The "o" format writes an ISO 8601 round-trip timestamp.
-            return
-                $"{{ \"timestamp\": \"{Timestamp:o}\", \"x\": {X}, \"y\": {Y}, \"z\": {Z} }}";
+            return System.FormattableString.Invariant(
+                $"{{ \"timestamp\": \"{Timestamp:o}\", \"x\": {X}, \"y\": {Y}, \"z\": {Z} }}");
         }
 
         #endregion

@@ -37,7 +37,7 @@ namespace Ion.Services.Core
             // Pan, tilt and roll are written as bare numbers in the units given by
             // OrientationRecordUnits.
             return
-                $"{{ \"timestamp\": \"{Timestamp:o}\", \"pan\": {Pan}, \"tilt\": {Tilt}, \"roll\": {Roll} }}";
+                System.FormattableString.Invariant($"{{ \"timestamp\": \"{Timestamp:o}\", \"pan\": {Pan}, \"tilt\": {Tilt}, \"roll\": {Roll} }}");
         }
 
         #endregion
