@@ -27,7 +27,7 @@ namespace Ion.Services.Core
             // Built by hand like the other records. Pressure is written as a bare number whose
             // unit is given by BarometerRecordUnits.
             return
-                $"{{ \"timestamp\": \"{Timestamp:o}\", \"pressure\": {Pressure} }}";
+                $"{{ \"timestamp\": \"{Timestamp:o}\", \"pressure\": {Pressure.ToString(System.Globalization.CultureInfo.InvariantCulture)} }}";
         }
 
         #endregion
