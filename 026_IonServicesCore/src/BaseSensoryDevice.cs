@@ -312,9 +312,13 @@ namespace Ion.Services.Core
             }
             
             
-            // A string that passed the whitespace check but fails parsing gives null here, and the
-            // Count call below would then throw.
+            // A string that passed the whitespace check but fails parsing gives null here, and then
+            // no calibration is applied.
             List<int> calibrationList = this.ParseCalibration(calibData);
+            if (calibrationList == null)
+            {
+                return retVal;
+            }
 
             VariantList valist = new VariantList();
 
