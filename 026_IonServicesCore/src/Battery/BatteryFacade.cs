@@ -274,9 +274,8 @@ namespace Ion.Services.Core.Battery
             int tempMin;
             int tempMax;
             GetChargingTemperatureLimit(out tempMin, out tempMax);
-            // Only the lower limit is checked. A temperature above the maximum still allows
-            // charging.
-            if (currentTemp < tempMin)
+            // Both limits are checked. A temperature outside the window disables charging.
+            if (currentTemp < tempMin || currentTemp > tempMax)
             {
                 m_TempAllowCharge = false;
             }
