@@ -141,9 +141,14 @@ namespace Ion.Services.Core
                 // process being absent.
                 if (LinuxHelper.ExecuteLinuxCommandEx("cat /proc/$(pidof \"" + entry.Key + "\")/status | grep VmRSS | awk '{print $2}' | xargs", ref result, ref error) == 0)
                 {
-                    // int.Parse throws on output that is not a number. Nothing here catches it, so
-                    // it reaches the caller and the remaining entries are skipped.
-                    int iVmRSS = int.Parse(result);
+                    // Output that is not a number, such as when the process is absent, leaves this
+                    // entry unchecked and the next entry is tried.
+                    int iVmRSS;
+                    if (!int.TryParse(result, out iVmRSS))
+                    {
+                        ms_Logger.Log(TraceModule.BODYCAM_CORE, TraceLevel.Info, "MISSING PROCESS " + entry.Key);
+                        continue;
+                    }
                     // The limit is exclusive. For example, lowi-server at exactly 25000 kB is left
                     // running, while 25001 kB is killed.
                     if (iVmRSS > entry.Value)
@@ -510,11 +515,11 @@ namespace Ion.Services.Core
                 try
                 {
                     // The 250 ms timeout makes the stop check run about four times a second even
-                    // when nothing is signalled. Only one instruction is taken for each wake-up,
-                    // and the rest stay queued until the event is set again.
+                    // when nothing is signalled. Every queued instruction is taken on each
+                    // wake-up, oldest first.
                     if (recordingInstructionsResetEvent.WaitOne(250))
                     {
-                        if (recordingInstructions.Count > 0)
+                        while (recordingInstructions.Count > 0)
                         {
                             if (mediaRecorder == null)
                             {
