@@ -776,7 +776,7 @@ namespace Ion.Services.Core
                     WorkingBuffer.CurrentState.StateLineFrench = "Offline";
                     WorkingBuffer.CurrentState.StateLineEnglish = "";
                 }
-                AppState.ActiveInterface.TryGetValue(BCSettings.BC_SYSTEM, out var value);
+                var value = activeInterface != null && activeInterface.TryGetValue(BCSettings.BC_SYSTEM, out var activeValue) ? activeValue : null;
                 if ((value == null) || (value.Equals("Offline")) || (value.Equals("Terminated")))
                 {
                     WorkingBuffer.CurrentState.StateLineFrench = "Hors ligne";
@@ -1131,7 +1131,7 @@ namespace Ion.Services.Core
                         {   // Pad string for conversion of just a week
                             if (parts[1].Length == 2)
                             {
-                                parts[1] = "00" + parts[1];
+                                parts[1] = DateTime.Now.Year.ToString("0000") + parts[1] + "000000";
                             }
                             else
                             {   // Pad, we fill the left side, if any remaining spot, we pad the right one
