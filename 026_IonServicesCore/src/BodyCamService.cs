@@ -1663,7 +1663,7 @@ namespace Ion.Services.Core
                             this.RefreshAutoShutdownTimer();
                             break;
 
-                        case "System/FirmwareUpgradeFailed ":
+                        case "System/FirmwareUpgradeFailed":
                             m_DisplayScreens.DisplayTimeout = this.m_DefaultDisplayTimeout;
                             m_Warning &= ~BCWarning.FirmwareUpdate;
                             m_Warning |= BCWarning.FirmwareUpdateFailed;
