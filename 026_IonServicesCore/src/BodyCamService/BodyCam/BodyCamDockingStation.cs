@@ -101,9 +101,10 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
         private          SystemService          m_SystemService  = null;
         private          IBaseVideoInputManager m_videoInputMgr  = null;
         private          object                 m_LockDataTransfert= new Object();
+        private readonly object                 m_StateLock      = new Object();
         /// <summary>
         /// Transfer clients keyed by the GUID returned from Register. The loop thread and the
-        /// callers of Register and Unregister access it without a lock.
+        /// callers of Register and Unregister access it under m_LockDataTransfert.
         /// </summary>
         private          System.Collections.Generic.Dictionary<String,IDataTransferStatus> m_DataTransfertClients = new System.Collections.Generic.Dictionary<string, IDataTransferStatus>();
 
@@ -368,6 +369,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
             // Cycles through the modes Automatic -> Manual_Charging -> Manual_Offload ->
             // Automatic. Nothing happens while undocked.
             if(m_LogActive) m_Logger.Log(TraceModule.LOG_MODULE_ODOC, TraceLevel.Warning, string.Format("SetNextDockerStateMode. Docked: {0}", DockerFound));
+            lock (m_StateLock)
             if (DockerFound)
             {
                 if (m_DockerStateMode == DockerStateMode.Automatic)
@@ -491,6 +493,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                 m_DockerMutex.WaitOne(200);
                 if (m_DockerStationThreadRunning)
                 {
+                    lock (m_StateLock)
                     try
                     {
                         // Re-enables discovery once the network is back, if it was left disabled
@@ -571,6 +574,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
             // A new GUID per call, so the same client registered twice gets two entries and must
             // unregister each id.
             string l_sId = System.Guid.NewGuid().ToString();
+            lock (m_LockDataTransfert)
             m_DataTransfertClients[l_sId] = client;
             return l_sId;
         }
@@ -581,9 +585,20 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
         /// <param name="id">id of client to remove from list</param>
         public void Unregister(string id)
         {
+            lock (m_LockDataTransfert)
             if (m_DataTransfertClients.ContainsKey(id))
             {
                 m_DataTransfertClients.Remove(id);
+            }
+        }
+
+        private IDataTransferStatus[] GetDataTransfertClients()
+        {
+            lock (m_LockDataTransfert)
+            {
+                IDataTransferStatus[] l_clients = new IDataTransferStatus[m_DataTransfertClients.Count];
+                m_DataTransfertClients.Values.CopyTo(l_clients, 0);
+                return l_clients;
             }
         }
 
@@ -694,7 +709,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                     }
                     // Any active registered transfer keeps offload alive. One is enough, so the
                     // scan stops at the first.
-                    foreach (var l_client in m_DataTransfertClients.Values)
+                    foreach (var l_client in GetDataTransfertClients())
                     {
                         if (l_client.IsTransfertActive)
                         {
@@ -980,7 +995,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
             }
             m_Recorder.ManageDownloadPermission();
             m_videoInputMgr.ManageStillImgMode();
-            foreach(var l_client in m_DataTransfertClients.Values)
+            foreach(var l_client in GetDataTransfertClients())
             {
                 l_client.ManagePermission();
             }

@@ -62,6 +62,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         private DockerStateMode m_DockerStateMode;
 
         private object m_LockDataTransfert = new object();
+        private readonly object m_StateLock = new object();
         private Dictionary<string, IDataTransferStatus> m_DataTransfertClients = new Dictionary<string, IDataTransferStatus>();
 
         // This stopwatch measures the delay in the current state (mainly the online state banner)
@@ -296,6 +297,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 m_Logger.Log(TraceModule.TRACE_SYSTEM, TraceLevel.L_INFO, string.Format("SetNextDockerStateMode. Docked: {0}", DockerFound));
             }
 
+            lock (m_StateLock)
             if (DockerFound)
             {
                 if (DockerStateMode.Automatic == m_DockerStateMode)
@@ -417,6 +419,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                 m_DockerMutex.WaitOne(200);
                 if (m_DockerStationThreadRunning)
                 {
+                    lock (m_StateLock)
                     try
                     {
                         // The discovery temporary-disable flag is lifted here once no restart is
@@ -505,6 +508,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             // Each registration gets a new GUID key, so the same client registered twice is held
             // and refreshed twice.
             string id = Guid.NewGuid().ToString();
+            lock (m_LockDataTransfert)
             this.m_DataTransfertClients[id] = client;
             return id;
         }
@@ -515,9 +519,20 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
         /// <param name="id">component unique id</param>
         public void Unregister(string id)
         {
+            lock (m_LockDataTransfert)
             if (this.m_DataTransfertClients.ContainsKey(id))
             {
                 this.m_DataTransfertClients.Remove(id);
+            }
+        }
+
+        private IDataTransferStatus[] GetDataTransfertClients()
+        {
+            lock (m_LockDataTransfert)
+            {
+                IDataTransferStatus[] clients = new IDataTransferStatus[m_DataTransfertClients.Count];
+                m_DataTransfertClients.Values.CopyTo(clients, 0);
+                return clients;
             }
         }
 
@@ -619,7 +634,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         m_StateStopwatch.Restart();
                     }
 
-                    foreach (var key in m_DataTransfertClients.Values)
+                    foreach (var key in GetDataTransfertClients())
                     {
                         if (key.IsTransfertActive)
                         {
@@ -903,7 +918,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
 
             m_videoInputMgr.ManageStillImgMode();
 
-            foreach (var key in m_DataTransfertClients.Values)
+            foreach (var key in GetDataTransfertClients())
             {
                 key.ManagePermission();
             }
