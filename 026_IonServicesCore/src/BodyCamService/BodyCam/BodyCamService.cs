@@ -906,6 +906,9 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                 bool triggerRecording = true;
                 // Stopping always wakes the worker, even when nothing was queued, because
                 // triggerRecording stays true.
+                lock (m_LockRecObject)
+                lock (m_RecordingInstructions)
+                {
                 if (stop)
                 {
                     if (m_LatestRecState == BCRecordingState.CRecording ||
@@ -958,6 +961,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                         });
                     }
                 }
+                }
                 if (triggerRecording)
                 {
                     m_RecordingInstructionsResetEvent.Set();
@@ -1007,6 +1011,9 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
             }
             if (RecorderReady())
             {
+                lock (m_LockRecObject)
+                lock (m_RecordingInstructions)
+                {
                 if (stop)
                 {
                     if (m_LatestRecState == BCRecordingState.CRecording ||
@@ -1046,6 +1053,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                             StartRecording = true,
                         });
                     }
+                }
                 }
                 // The worker is woken even when a stop request found nothing to stop.
                 m_RecordingInstructionsResetEvent.Set();

@@ -956,6 +956,9 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
                 // This stays true unless the state is neither None nor a recording state, so the
                 // instruction thread is woken for every normal start.
                 bool startedRecordGoingOn = true;
+                lock (m_LockRecObject)
+                lock (m_RecordingInstructions)
+                {
                 if (stop)
                 {
                     // A stop request only queues work while something is recording. In both modes
@@ -1007,6 +1010,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
                         });
                     }
                 }
+                }
 
                 // Start recording only if background thread is not already processing queue.
                 if (startedRecordGoingOn)
@@ -1032,6 +1036,9 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
         {
             if (RecorderReady())
             {
+                lock (m_LockRecObject)
+                lock (m_RecordingInstructions)
+                {
                 if (stop)
                 {
                     if (m_LatestRecState == BCRecordingState.CRecording || m_LatestRecState == BCRecordingState.ERecording)
@@ -1070,6 +1077,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam2025
                             StartRecording = true
                         });
                     }
+                }
                 }
                 m_RecordingInstructionsResetEvent.Set();
             }

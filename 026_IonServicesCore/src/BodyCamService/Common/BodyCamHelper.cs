@@ -460,10 +460,14 @@ namespace Ion.Services.Core.BodyCamService.Common
                                 // let's try getting the recorder service again to fix the startup race condition where we sometimes miss the signal
                                 mediaRecorder = serviceManager.GetService("RecorderService") as IMediaRecorder;
                             }
-                            // The list is used with no lock here, so producers must not modify it
-                            // at the same time.
-                            RecordingInstruction instr = recordingInstructions[0];
-                            recordingInstructions.RemoveAt(0);
+                            // The list is locked while an instruction is taken, as the producers
+                            // lock it while they add.
+                            RecordingInstruction instr;
+                            lock (recordingInstructions)
+                            {
+                                instr = recordingInstructions[0];
+                                recordingInstructions.RemoveAt(0);
+                            }
                             ms_Logger.Log(TraceModule.SERVICE, TraceLevel.DEBUG, string.Format("ProcessRecordingInstruction: {0} : {1} - latest: {2}", instr.BCRecState, instr.StartRecording, latestRecState));
                             bool bProcessed = false;
                             // A changed state is stored before acting. A stop request ends with
