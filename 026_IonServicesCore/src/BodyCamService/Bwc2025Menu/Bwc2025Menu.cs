@@ -386,7 +386,7 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu
 
         /// <summary>
         /// When the screen is off, waking always lands on the home default component. When it is
-        /// on, waking only extends the timeout.
+        /// on with a page shown, waking only extends the timeout.
         /// </summary>
         public void WakeUpScreen()
         {
@@ -395,7 +395,7 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu
                 ChangePage(m_HomePage, MenuMode.HomeMenuMode, delegate { m_HomePage.ShowSpecificComponent(Interfaces.SpecificComponentId.DefaultComponent); });
                 ComponentChangedRoutine();
             }
-            else
+            else if (m_CurrentPage != null)
             {
                 ResetInactivityTimer();
             }
