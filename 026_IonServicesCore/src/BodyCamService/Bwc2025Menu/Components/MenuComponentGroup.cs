@@ -163,8 +163,8 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu.Components
             }
         }
         /// <summary>
-        /// This restores the remembered container without calling OnMenuEnter; the caller handles
-        /// that.
+        /// This restores the remembered container and calls its OnMenuEnter; the calling child
+        /// has lost focus.
         /// </summary>
         private void GoBackFunction(out bool focusLost)
         {
@@ -174,7 +174,8 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu.Components
             }
 
             m_CurrentComponent = m_GoBackComponent;
-            focusLost = false;
+            focusLost = true;
+            m_CurrentComponent.OnMenuEnter();
         }
 
         private void ComponentGroupComponentTransition(IMenuComponent component)
@@ -208,8 +209,7 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu.Components
             // TriggerGoBack handles OnMenuEnter, so do not call OnMenuEnter when focus was lost.
             if (!focusLost)
             {
-                // After a go-back within the group, this re-enters the restored container, which
-                // restarts it at its top page.
+                // This enters the new current component; a container restarts at its top page.
                 m_CurrentComponent.OnMenuEnter();
             }
         }

@@ -216,11 +216,12 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Components
                 throw new InvalidOperationException("Trying to go back into a null component.");
             }
 
-            // OnMenuEnter is not called here. Returning focusLost false lets
-            // ComponentGroupComponentTransition call OnMenuEnter on the restored component.
+            // The restored component is entered here, and the calling child has lost focus, so
+            // it does not re-enter its own component.
             m_CurrentComponent = m_GoBackComponent;
 
-            focusLost = false;
+            focusLost = true;
+            m_CurrentComponent.OnMenuEnter();
         }
         /// <summary>
         /// Delegate method that response to the component transition request to the specified component.

@@ -189,7 +189,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Components
         protected void TriggerGoBack(out bool focusLost)
         {
             // The go-back delegate given to the constructor decides focusLost. For example,
-            // MenuComponentGroup.GoBackFunction always sets it to false.
+            // MenuComponentGroup.GoBackFunction always sets it to true.
             m_GoBackFunction.Invoke(out focusLost);
         }
         /// <summary>
