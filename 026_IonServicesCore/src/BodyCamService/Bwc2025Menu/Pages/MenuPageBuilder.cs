@@ -211,6 +211,10 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu.Pages
             // The group itself transitions at page level. Only its children use the group-internal
             // delegate.
             m_ComponentGroup.AddComponentTransitionRequest(m_DefaultTransitionRequest);
+
+            // The pending page was made before the group existed, so it is replaced by one that
+            // goes back through the group.
+            Reset();
         }
 
         public void LinkComponentPackageToInteraction(MenuInteraction interaction, IMenuComponent component)

@@ -181,6 +181,10 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 				m_ComponentGroup = new MenuComponentGroup(m_PageGoBackFunc);
 			}
 			m_ComponentGroup.AddComponentTransitionRequest(m_DefaultTransitionRequest);
+
+			// The pending component was made before the group existed, so it is replaced by one
+			// that goes back through the group.
+			Reset();
 		}
 
 		public void LinkComponentPackageToInteraction(MenuInteraction interaction, IMenuComponent component)
