@@ -269,31 +269,35 @@ namespace Ion.Services.Core.BodyCamService.Common
 
         private void HandleSnapshotBurstMode(string token, string topic)
         {
-            var gpsManager = GpsManager.GetInstance();
-
-            var msNewest = new MemoryStream();
-            var msOldest = new MemoryStream();
-
-            // The position read before the blocking burst call is sent with the newest frame, and
-            // the one read after it with the oldest frame.
-            var beforeGpsPosition = gpsManager.GpsPosition;
-
-            IonLogger.GetInstance().Log(TraceModule.Services, TraceLevel.Verbose, "Snapshot Burst recording STARTED");
-            SnapshotRecorder.BurstModeSnapshotBlock("videoinput_1:0", msNewest, msOldest, MediaProvider);
-
-            var afterGpsPosition = gpsManager.GpsPosition;
-
-            msNewest.Position = 0;
-            msOldest.Position = 0;
-            SendSnapshotEvent(msNewest, beforeGpsPosition, topic, token);
-            SendSnapshotEvent(msOldest, afterGpsPosition, topic, token);
-            IonLogger.GetInstance().Log(TraceModule.Services, TraceLevel.Verbose, "Snapshot Burst recording ENDED");
-
-            lock (m_LockBurstMode)
+            try
             {
-                // If the burst call throws, this line is never reached and the flag stays set, so
-                // no later burst will start.
-                BurstModeCurrentlyRunning = false;
+                var gpsManager = GpsManager.GetInstance();
+
+                var msNewest = new MemoryStream();
+                var msOldest = new MemoryStream();
+
+                // The position read before the blocking burst call is sent with the newest frame, and
+                // the one read after it with the oldest frame.
+                var beforeGpsPosition = gpsManager.GpsPosition;
+
+                IonLogger.GetInstance().Log(TraceModule.Services, TraceLevel.Verbose, "Snapshot Burst recording STARTED");
+                SnapshotRecorder.BurstModeSnapshotBlock("videoinput_1:0", msNewest, msOldest, MediaProvider);
+
+                var afterGpsPosition = gpsManager.GpsPosition;
+
+                msNewest.Position = 0;
+                msOldest.Position = 0;
+                SendSnapshotEvent(msNewest, beforeGpsPosition, topic, token);
+                SendSnapshotEvent(msOldest, afterGpsPosition, topic, token);
+                IonLogger.GetInstance().Log(TraceModule.Services, TraceLevel.Verbose, "Snapshot Burst recording ENDED");
+            }
+            finally
+            {
+                lock (m_LockBurstMode)
+                {
+                    // The flag is cleared even if the burst call throws, so a later burst can start.
+                    BurstModeCurrentlyRunning = false;
+                }
             }
         }
 

@@ -1418,25 +1418,30 @@ namespace Ion.Services.Core.PerceptServices.Common
         /// </summary>
         private void HandleSnapshotBurstMode(string token, string topic)
         {
-            MemoryStream ms = new MemoryStream();
-            MemoryStream msSecond = new MemoryStream();
-            
-            var gpsPosition = GpsManagerInst.GpsPosition;
-            IonLogger.GetInstance().Log(TraceModule.BodyCam, TraceLevel.Verbose, "Snapshot Burst recording STARTED");
-            SnapshotRecorder.BurstModeSnapshotBlock("videoinput_1:0", ms, msSecond, MediaProvider);
-            var secondGpsPosition = GpsManagerInst.GpsPosition;
-
-            ms.Position = 0;
-            msSecond.Position = 0;
-            SendSnapshotEvent(ms, gpsPosition, topic, token);
-            SendSnapshotEvent(msSecond, secondGpsPosition, topic, token);
-            IonLogger.GetInstance().Log(TraceModule.BodyCam, TraceLevel.Verbose, "Snapshot Burst recording ENDED");
-
-            // The flag is cleared only after both events are sent. If an earlier line throws, it
-            // stays set, and later bursts are skipped.
-            lock (m_LockBurstMode)
+            try
             {
-                BurstModeCurrentlyRunning = false;
+                MemoryStream ms = new MemoryStream();
+                MemoryStream msSecond = new MemoryStream();
+            
+                var gpsPosition = GpsManagerInst.GpsPosition;
+                IonLogger.GetInstance().Log(TraceModule.BodyCam, TraceLevel.Verbose, "Snapshot Burst recording STARTED");
+                SnapshotRecorder.BurstModeSnapshotBlock("videoinput_1:0", ms, msSecond, MediaProvider);
+                var secondGpsPosition = GpsManagerInst.GpsPosition;
+
+                ms.Position = 0;
+                msSecond.Position = 0;
+                SendSnapshotEvent(ms, gpsPosition, topic, token);
+                SendSnapshotEvent(msSecond, secondGpsPosition, topic, token);
+                IonLogger.GetInstance().Log(TraceModule.BodyCam, TraceLevel.Verbose, "Snapshot Burst recording ENDED");
+            }
+            finally
+            {
+                // The flag is cleared after both events are sent, and also if an earlier line
+                // throws, so a later burst can start.
+                lock (m_LockBurstMode)
+                {
+                    BurstModeCurrentlyRunning = false;
+                }
             }
         }
 
