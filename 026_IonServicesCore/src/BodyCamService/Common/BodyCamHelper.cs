@@ -37,9 +37,9 @@ namespace Ion.Services.Core.BodyCamService.Common
             {
                 string stdout = "", stderr = "";
                 // Reads the resident set size (VmRSS, in kB) of the named process; a non-zero exit
-                // code is treated as the process not running.
+                // code or empty output is treated as the process not running.
                 int retCode = LinuxHelper.ExecuteLinuxCommandEx("cat /proc/$(pidof \"" + keyValue.Key + "\")/status | grep VmRSS | awk '{print $2}' | xargs", ref stdout, ref stderr);
-                if (retCode == 0)
+                if (retCode == 0 && !string.IsNullOrWhiteSpace(stdout))
                 {
                     // The command output must be a single integer; any other text makes int.Parse
                     // throw, and nothing in this method catches that exception, so the rest of the
@@ -441,8 +441,8 @@ namespace Ion.Services.Core.BodyCamService.Common
 
         /// <summary>
         /// Runs until the stop callback returns true, checking every 250 ms. Each signal consumes
-        /// only the first queued instruction, so a single signal for several instructions leaves
-        /// the rest waiting for the next signal. Exceptions are logged, and the loop keeps going.
+        /// every queued instruction in order, so a single signal for several instructions handles
+        /// them all. Exceptions are logged, and the loop keeps going.
         /// </summary>
         public static void ProcessRecordingInstructions(Func<bool> stopProcessRecordingInstructions, AutoResetEvent recordingInstructionsResetEvent, List<RecordingInstruction> recordingInstructions, IMediaRecorder mediaRecorder, ref BCRecordingState latestRecState, Action refreshMainDisplayToDefault, IBodyCamDisplayScreens displayScreens, IServiceManager serviceManager, bool testConfig = false)
         {
@@ -453,7 +453,7 @@ namespace Ion.Services.Core.BodyCamService.Common
                 {
                     if (recordingInstructionsResetEvent.WaitOne(250))
                     {
-                        if (recordingInstructions.Count > 0)
+                        while (recordingInstructions.Count > 0)
                         {
                             if (mediaRecorder == null)
                             {

@@ -168,12 +168,10 @@ namespace Ion.Services.Core.PerceptServices.Common
                 string output = string.Empty;
                 string error = string.Empty;
                 // Reads the resident set size (VmRSS, in kB) of the process found by pidof. A zero
-                // exit status is taken as "the process exists"; anything else is logged as a
-                // missing process.
-                if (LinuxHelper.ExecuteLinuxCommandEx(@"cat /proc/$(pidof """ + monitoredProcess.Key + @""")/status | grep VmRSS | awk '{print $2}' | xargs", ref output, ref error) == 0)
+                // exit status with some output is taken as "the process exists"; anything else is
+                // logged as a missing process.
+                if (LinuxHelper.ExecuteLinuxCommandEx(@"cat /proc/$(pidof """ + monitoredProcess.Key + @""")/status | grep VmRSS | awk '{print $2}' | xargs", ref output, ref error) == 0 && !string.IsNullOrWhiteSpace(output))
                 {
-                    // int.Parse throws on empty or non-numeric output, and nothing here catches
-                    // it. One bad read therefore ends the loop for all the remaining processes.
                     int memoryValue = int.Parse(output);
                     // Each limit is in kB and taken from m_MonitoredProcs. For example,
                     // lowi-server at 26000 kB is over its 25000 limit and gets killed;

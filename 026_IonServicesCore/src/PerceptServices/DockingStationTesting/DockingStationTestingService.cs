@@ -474,8 +474,8 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
     }
 
     /// <summary>
-    /// The AutoResetEvent wakes this thread once per Set, and only one instruction is taken per
-    /// wake. Instructions queued between wakes wait until the next Set.
+    /// The AutoResetEvent wakes this thread once per Set, and every queued instruction is taken
+    /// on each wake, oldest first.
     /// </summary>
     private void ProcessRecordingInstructions()
     {
@@ -485,7 +485,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
             {
                 if (m_RecordingInstructionsResetEvent.WaitOne(250))
                 {
-                    if (m_RecordingInstructions.Count > 0)
+                    while (m_RecordingInstructions.Count > 0)
                     {
                         if (m_MediaRecorder == null)
                         {
