@@ -62,9 +62,9 @@ namespace Ion.Services.Core.BodyCamService.FunctionKeyScenarios
                 FunctionKeyState.KeysBeenPressed == 2)
                 return true;
 
-            // During the hold, this matches when either key is down and two keys are pressed in
+            // During the hold, this matches when both keys are down and two keys are pressed in
             // total.
-            if ((fkStates[0].State == FKState.pressed || fkStates[2].State == FKState.pressed) &&
+            if ((fkStates[0].State == FKState.pressed && fkStates[2].State == FKState.pressed) &&
                 FunctionKeyState.KeysPressed == 2)
                 return true;
             return false;
