@@ -375,6 +375,31 @@ namespace Ion.Services.Core.BodyCamService.QrCodeHelper
             catch (Exception e)
             {
                 m_Logger.Log(TraceModule.IONSERVICES, e);
+                if (m_QrCodeListenerRunning)
+                {
+                    // The listener failed on its own, so mark the reader stopped to allow a later start.
+                    m_QrCodeListenerRunning = false;
+                    m_QrCodeListenerThreadId = -1;
+                    if (m_QrCodeScanTimer != null)
+                    {
+                        m_QrCodeScanTimer.ExpirationCallback -= QrExpirationModeTimer;
+                        m_QrCodeScanTimer.CancelTimer();
+                        m_QrCodeScanTimer = null;
+                    }
+                    if (m_Socket != null)
+                    {
+                        try
+                        {
+                            m_Socket.Close();
+                        }
+                        catch (Exception ex)
+                        {
+                            m_Logger.Log(TraceModule.IONSERVICES, TraceLevel.WARNING,
+                                "QrCodeListenerThread exception when closing socket " + ex);
+                        }
+                        m_Socket = null;
+                    }
+                }
             }
             finally
             {
