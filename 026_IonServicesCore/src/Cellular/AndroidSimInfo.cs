@@ -208,6 +208,7 @@ namespace Ion.Services.Core.Cellular
             string origApn = m_PreferredApn;
 
             m_Logger.Log(TraceModule.GLOBAL, TraceLevel.VERBOSE, "RefreshApns for " + m_ComponentName);
+            lock (this)
             lock (m_ApnListLock)
             {
                 UpdateApnData();
@@ -298,7 +299,7 @@ namespace Ion.Services.Core.Cellular
                             System.Threading.Thread.Sleep(250);
                             m_LastApnCheck = DateTime.MinValue;
                             UpdateApnData();
-                        } while (Environment.TickCount - tc < 10000 && !m_ApnList.Any(x => string.Compare(x.Name, apns.First().Name) == 0));
+                        } while (Environment.TickCount - tc < 10000 && apns.Any() && !m_ApnList.Any(x => string.Compare(x.Name, apns.First().Name) == 0));
                     }
                     // If the device has no preferred APN after syncing, the first wanted APN is
                     // chosen. The setter throws InvalidRangeException when that name is not in the
