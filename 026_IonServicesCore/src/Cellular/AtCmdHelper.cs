@@ -56,13 +56,13 @@ namespace Ion.Services.Core.Cellular
 			{
 				m_ReadReady.Reset();
 				m_DoneEvt.Reset();
-				m_ThreadMgr.GetPoolThread(m_ThreadMgr.SystemThreadPoolId, "SIM AT Read", this.ReadThread, true, null);
+				m_ThreadId = m_ThreadMgr.GetPoolThread(m_ThreadMgr.SystemThreadPoolId, "SIM AT Read", this.ReadThread, true, null);
 				return m_ReadReady.WaitOne(100);
 			}
 
 			/// <summary>
-			/// m_ThreadId is never assigned from GetPoolThread here, so this only stops a thread
-			/// when the id was set elsewhere.
+			/// m_ThreadId is assigned from GetPoolThread in StartRead, so this stops the reader
+			/// thread it started.
 			/// </summary>
 			public void StopRead()
 			{
@@ -95,9 +95,12 @@ namespace Ion.Services.Core.Cellular
 						bool done = false;
 						do
 						{
-							// ReadLine returns null at end of stream. A null line is neither
-							// terminator, so the loop keeps reading.
+							// ReadLine returns null at end of stream, and the loop then stops.
 							string line = s.ReadLine();
+							if (line == null)
+							{
+								break;
+							}
 							m_Output.AppendLine(line);
 							if (line == "OK" || line == "ERROR")
 							{
