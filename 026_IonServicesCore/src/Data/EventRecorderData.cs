@@ -131,6 +131,7 @@ namespace Ion.Services.Core.Data
                     }
 
                     // Read Event Recorder Database, parse it and recompute the event counter
+                    m_CurrentNbRecordedEvents = 0;
                     if (TransactedFile.Exists(m_DatabaseFilePath))
                     {
                         try
@@ -248,12 +249,13 @@ namespace Ion.Services.Core.Data
         }
 
         /// <summary>
-        /// A non EventManagerArgs argument is enqueued as null, and the writer skips a null head
-        /// without dequeuing it.
+        /// A non EventManagerArgs argument is not queued and false is returned.
         /// </summary>
         public bool Add(string topicName, EventArgs e)
         {
             EventManagerArgs args = e as EventManagerArgs;
+            if (args == null)
+                return false;
 
             // Enqueue the event manager arguments
             lock (m_LockObject)
@@ -392,7 +394,7 @@ namespace Ion.Services.Core.Data
                             {
                                 eventNode.Add(new XElement("argument",
                                     new XAttribute("name", parameter.Key),
-                                    StringUtility.ToXml(parameter.Value.ToString())
+                                    StringUtility.ToXml(parameter.Value != null ? parameter.Value.ToString() : string.Empty)
                                     ));
                             }
 
@@ -495,7 +497,7 @@ namespace Ion.Services.Core.Data
                     continue;
                 }
 
-                // Each byte is taken as one character, so only ASCII content rebuilds unchanged.
+                // Each byte is taken as one character; the result is decoded as UTF-8 at the end.
                 char _char = (char)fileContent[i];
 
                 switch (_char)
@@ -641,6 +643,14 @@ namespace Ion.Services.Core.Data
                         break;
                 }
             }
+
+            // The text was rebuilt one byte per character; decode it back as UTF-8.
+            string rawEvents = eventString.ToString();
+            byte[] eventBytes = new byte[rawEvents.Length];
+            for (int k = 0; k < rawEvents.Length; k++)
+                eventBytes[k] = (byte)rawEvents[k];
+            eventString.Length = 0;
+            eventString.Append(Encoding.UTF8.GetString(eventBytes, 0, eventBytes.Length));
 
             return hasError;
         }
