@@ -61,6 +61,7 @@ namespace Ion.Services.Core.Data
             base.GenericConfigurationGuard<string>("PathNamePrivClientCert", string.Empty);
 
             base.GenericConfigurationGuard<string>("PhysicalAddress", string.Empty);
+            base.GenericConfigurationGuard<string>("InterfaceGUID", string.Empty);
         }
 
         public bool IsMatch(string guid, string mac)
