@@ -37,11 +37,12 @@ namespace Ion.Services.Core.Data
             // migration.
             if (this["Triggers"] == null)
             {
-                using (new TransactionScope())
+                using (TransactionScope transaction = new TransactionScope())
                 {
                     if (!Enlist(true))
                         throw new Exception("");
                     this["Triggers"] = (object)"NotDefined";
+                    transaction.Complete();
                 }
             }
         }
