@@ -278,12 +278,19 @@ namespace Ion.Services.Core.Data
                     }
                     catch
                     {
+                        throw;
                     }
                 }
 
-                foreach (User User in UserList.Values)
+                lock (s_LockObject)
                 {
-                    s_Users.Add(User.Username, User);
+                    if (s_Users == null)
+                        CacheUsers();
+                    else
+                        foreach (User User in UserList.Values)
+                        {
+                            s_Users.Add(User.Username, User);
+                        }
                 }
 
                 return new List<User>(UserList.Values);
@@ -369,12 +376,15 @@ namespace Ion.Services.Core.Data
                 if (s_Users.ContainsKey(User.Username))
                 {
                     IonLogger.GetInstance().Log(TraceModule.TRACE_ALL, TraceLevel.ALWAYS, "ERROR: Cannot cache duplicate user account!!!");
+                    var original = s_Users[User.Username];
                     using (var scope = new TransactionScope(TransactionScopeOption.Required))
                     {
                         User.Remove();
                         scope.Complete();
                     }
                     IonLogger.GetInstance().Log(TraceModule.TRACE_ALL, TraceLevel.ALWAYS, "Duplicate user account removed.");
+                    s_Users[original.Username] = original;
+                    continue;
                 }
 
                 s_Users.Add(User.Username, User);
