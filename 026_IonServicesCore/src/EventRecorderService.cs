@@ -495,12 +495,11 @@ namespace Ion.Services.Core
 			        {
                         try
                         {
-                            // An event that is not an EventManagerArgs makes this null, and the
-                            // next line then throws. Such an event stays at the head and is
-                            // retried.
+                            // An event that is not an EventManagerArgs makes this null. Such an
+                            // event cannot be recorded and is removed from the head.
                             EventManagerArgs eventmanagerargs = eventToProcess as EventManagerArgs;
 
-                            if( m_RecorderData.Add( eventmanagerargs.TopicName, eventToProcess) )
+                            if( eventmanagerargs == null || m_RecorderData.Add( eventmanagerargs.TopicName, eventToProcess) )
                             {
                                 lock (m_LockEventQueue)
                                 {
