@@ -64,10 +64,12 @@ namespace Ion.Services.Core
                     }
                 }
 
-                // Still holding both keys matches without a recording-state check. This claims the
-                // input early, before the keys are released.
+                // Still holding both keys matches when the reader is running or recording is stopped.
+                // This claims the input early, before the keys are released.
                 if (fkStates[1].State == FKState.pressed && fkStates[3].State == FKState.pressed &&
-                    FunctionKeyState.KeysPressed == 2)
+                    FunctionKeyState.KeysPressed == 2 &&
+                    (QrCodeConfigHelper?.QrCodeReaderStarted == true ||
+                     BodyCam.CurrentRecordingState == BodyCamRecordingState.Stopped))
                 {
                     return true;
                 }
