@@ -75,9 +75,9 @@ namespace Ion.Services.Core
                     return true;
                 }
 
-                // This uses OR, unlike the release check, so the held form needs only one of the
-                // two keys plus two keys pressed in total.
-                if (fkStates[0].State == FKState.pressed || fkStates[2].State == FKState.pressed)
+                // Like the release check, the held form needs both keys and exactly two keys
+                // pressed in total.
+                if (fkStates[0].State == FKState.pressed && fkStates[2].State == FKState.pressed)
                 {
                     if (FunctionKeyState.KeysPressed == 2)
                     {
@@ -92,9 +92,9 @@ namespace Ion.Services.Core
         public override void Run(IList<FunctionKeyState> fkStates)
         {
             BodyCam?.OnFKScenario(BCFKScenarios.Privacy);
-            // The local flag is flipped without reading the camera. It starts false, so the first
-            // run always asks to enable privacy.
-            m_PrivacyEnable = !m_PrivacyEnable;
+            // The flag is set from the camera's current state when available, otherwise the local
+            // flag is flipped.
+            m_PrivacyEnable = !(BodyCam?.IsPrivacyModeEnabled ?? m_PrivacyEnable);
             BodyCam?.PrivacyTriggered(m_PrivacyEnable);
 
             IonLogger.GetInstance().Log(TraceModule.TraceModuleServices, TraceLevel.TraceLevelInfo, 
