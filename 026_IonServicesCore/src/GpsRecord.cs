@@ -4,6 +4,7 @@ using Newtonsoft.Json.Serialization;
 using Ion.Framework;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -79,9 +80,14 @@ namespace Ion.Services.Core
             // converter gives.
             return
                 $"{{ \"timestamp\": \"{Timestamp:o}\", \"status\": \"{Status}\", " +
-                $"\"latitude\": {Latitude}, \"longitude\": {Longitude}, \"altitude\": {Altitude}, " +
-                $"\"speed\": {Speed}, \"acceleration\": {Acceleration}, \"accuracy\": {Accuracy}, " +
-                $"\"course\": {Course}, \"satellite\": {Satellite} }}";
+                $"\"latitude\": {JsonValue(Latitude)}, \"longitude\": {JsonValue(Longitude)}, \"altitude\": {JsonValue(Altitude)}, " +
+                $"\"speed\": {JsonValue(Speed)}, \"acceleration\": {JsonValue(Acceleration)}, \"accuracy\": {JsonValue(Accuracy)}, " +
+                $"\"course\": {JsonValue(Course)}, \"satellite\": {JsonValue(Satellite)} }}";
+        }
+
+        private static string JsonValue(IFormattable value)
+        {
+            return value == null ? "null" : value.ToString(null, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -92,11 +98,12 @@ namespace Ion.Services.Core
         {
             // A null nullable value is interpolated as empty text. The ticks element keeps the
             // full timestamp precision, which the text time may not show.
+            if (Latitude == null || Longitude == null) return string.Empty;
             return
-                $"<trkpt lat='{Latitude}' lon='{Longitude}'><time>{Timestamp:o}</time>" +
-                $"<magvar>{Course}</magvar><ele>{Altitude}</ele><sat>{Satellite}</sat>" +
-                $"<extension><speed>{Speed}</speed><acc>{Acceleration}</acc><status>{Status}</status>" +
-                $"<ticks>{Timestamp.Ticks}</ticks><accuracy>{Accuracy}</accuracy></extension>" +
+                FormattableString.Invariant($"<trkpt lat='{Latitude}' lon='{Longitude}'><time>{Timestamp:o}</time>") +
+                FormattableString.Invariant($"<magvar>{Course}</magvar><ele>{Altitude}</ele><sat>{Satellite}</sat>") +
+                FormattableString.Invariant($"<extension><speed>{Speed}</speed><acc>{Acceleration}</acc><status>{Status}</status>") +
+                FormattableString.Invariant($"<ticks>{Timestamp.Ticks}</ticks><accuracy>{Accuracy}</accuracy></extension>") +
                 $"</trkpt>";
         }
 
