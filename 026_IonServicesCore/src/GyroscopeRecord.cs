@@ -37,7 +37,7 @@ namespace Ion.Services.Core
             // Same layout as the accelerometer record. X, Y and Z are rates in the units given by
             // GyroscopeRecordUnits.
             return
-                $"{{ \"timestamp\": \"{Timestamp:o}\", \"x\": {X}, \"y\": {Y}, \"z\": {Z} }}";
+                System.FormattableString.Invariant($"{{ \"timestamp\": \"{Timestamp:o}\", \"x\": {X}, \"y\": {Y}, \"z\": {Z} }}");
         }
 
         #endregion
