@@ -244,7 +244,7 @@ namespace Ion.Services.Core.Haptics
 
         public IHapticsActionInstance StartHapticsPattern(IPattern pattern)
         {
-            if(HapticFacade.ms_Inst == null)
+            if(HapticFacade.ms_Inst == null || this.m_DisposedValue)
             {
                 throw new InvalidOperationException("The haptic instance no longer exist");
             }
