@@ -15,7 +15,7 @@ namespace Ion.Services.Core.IlluminationDevices
     /// <summary>
     /// Main Flir illumination device class
     /// </summary>
-    internal class FlirIlluminator : IlluminationBaseDevice
+    internal partial class FlirIlluminator : IlluminationBaseDevice
     {
         /// <summary>
         /// Every supported frequency is derived from this value by dividing by a power of two.
