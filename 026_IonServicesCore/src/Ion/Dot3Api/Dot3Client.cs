@@ -151,7 +151,7 @@ namespace Ion.Dot3Api
         /// https://docs.microsoft.com/en-us/previous-versions/windows/desktop/medianetdevn/dot3-reason-code-to-string
         /// </summary>
         [DllImport("dot3api.dll", CallingConvention = CallingConvention.Winapi,
-            EntryPoint = "Dot3ReasonCodeToString")]
+            EntryPoint = "Dot3ReasonCodeToString", CharSet = CharSet.Unicode)]
         public static extern Int32
         Dot3ReasonCodeToString(
           [In] int reasonCode,
