@@ -259,13 +259,12 @@ namespace Ion.FirmwareUpdate
                 }
 
                 // ToDictionary throws on duplicate keys, so a tag listed twice ends in the generic
-                // validation error. The dictionary keeps the bundle's own casing while the lookups
-                // use the constants, so a key spelled with different case causes a
-                // KeyNotFoundException that also ends in the generic error.
+                // validation error. The dictionary compares keys without regard to case, so the
+                // lookups by the constants find tags whatever their spelling in the bundle.
                 System.Collections.Generic.Dictionary<string, string> otherCompat =
                     (from x in OtherCompatibility where (String.Compare(x.Item1, MIN_VERSION_TAG, true)==0) ||
                                                         (String.Compare(x.Item1, MAX_VERSION_TAG, true)==0)
-                     select new { Key = x.Item1, Value = x.Item2}).ToDictionary( x=> x.Key, x=> x.Value);
+                     select new { Key = x.Item1, Value = x.Item2}).ToDictionary( x=> x.Key, x=> x.Value, StringComparer.OrdinalIgnoreCase);
 
                 // The image range is checked only when both tags are present; a bundle with only
                 // one of them skips this check.
