@@ -259,6 +259,7 @@ namespace Ion.FirmwareUpdate
         public bool InstallFirmware(string archivePath)
         {
             bool success = false;
+            bool validationStarted = false;
 
             try
             {
@@ -313,6 +314,7 @@ namespace Ion.FirmwareUpdate
 
                 InstallationStep = FirmwareInstallStep.ValidateFirmware;
                 RetryCount = 1;
+                validationStarted = true;
 
                 // The archive is moved rather than copied, so the caller's file no longer exists
                 // at archivePath afterwards.
@@ -372,6 +374,13 @@ namespace Ion.FirmwareUpdate
             {
                 m_Logger.Log(TraceModule.ModuleService, TraceLevel.Warning, "Install Update error ex: {0}", e.ToString());
                 UpdateProgressLog(100, BaseFirmwareArchive.FirmwareInstallCode.ValidationFailed, "Firmware is invalid, incompatible with this device or corrupt.");
+                if (validationStarted)
+                {
+                    m_LedMgr.ResetFirmwareUpdate();
+                    ResetStorage();
+                    InstallationStep = FirmwareInstallStep.Idle;
+                    RetryCount = 0;
+                }
                 success = false;
             }
 
@@ -417,10 +426,11 @@ namespace Ion.FirmwareUpdate
                     scriptCmd.RedirectStandardOutput = true;
                     using (Process process = Process.Start(scriptCmd))
                     {
+                        Task<string> errorTask = process.StandardError.ReadToEndAsync();
+                        outputl = process.StandardOutput.ReadToEnd();
                         process.WaitForExit();
                         rc = process.ExitCode;
-                        outputl = process.StandardOutput.ReadToEnd();
-                        error = process.StandardError.ReadToEnd();
+                        error = errorTask.Result;
                     }
                 }
                 if (rc != 0)
