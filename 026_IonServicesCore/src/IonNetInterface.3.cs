@@ -170,7 +170,7 @@ namespace Ion.Services.Core
             {
                 // Wireless adapters start with the DHCP server flag set and marked active, so the
                 // dhcpserverenabled attribute is live for them from the start.
-                m_dHCPServerEnabled = true;
+                m_dhcpServerEnabled = true;
                 m_isDHCPServerActive = ActiveStatus;
             }
             else
@@ -423,12 +423,12 @@ namespace Ion.Services.Core
             Framework.System.IFTABLE_ROW table;
             if (Framework.System.GetIfTableForIPv4(networkIndex, InterfaceName, out table))
             {
-                var totalPackets = table.dwInUcastPkts + table.dwInNUCastPkts + table.dwInDiscards + table.dwInErrors + table.dwInUnknownProtos -
-                    table.dwOutUcastPkts - table.dwOutNUCastPkts - table.dwOutDiscards - table.dwOutErrors -
+                var totalPackets = table.dwInUcastPkts + table.dwInNUCastPkts + table.dwInDiscards + table.dwInErrors + table.dwInUnknownProtos +
+                    table.dwOutUcastPkts + table.dwOutNUCastPkts + table.dwOutDiscards + table.dwOutErrors -
                     RxUCastPackets - RxNUCastPackets - RxDiscards - RxErrors - RxUnknownProtocol -
                     TxUCastPackets - TxNUCastPackets - TxDiscards - TxErrors;
 
-                var totalOctets = table.dwInOctets - table.dwOutOctets - RxOctets - TxOctets;
+                var totalOctets = table.dwInOctets + table.dwOutOctets - RxOctets - TxOctets;
 
                 // Bandwidth is octets / 1024 / 1024 * 8, truncated to an int. For example,
                 // 4,000,000 octets gives about 30.5, reported as 30.
@@ -1698,8 +1698,8 @@ namespace Ion.Services.Core
 
                             foreach (Wlan.WlanAvailableNetwork network in networks)
                             {
-                                if (network.dot11Ssid.SSID == ManagedWifi.Framework.Utilities.findIfNullThenEmpty(Encoding.ASCII.GetBytes(Ion.Common.IonAccessPoint.ApSSID)) ||
-                                    network.dot11Ssid.SSID == ManagedWifi.Framework.Utilities.findIfNullThenEmpty(Encoding.BigEndianUnicode.GetBytes(Ion.Common.IonAccessPoint.ApSSID)))
+                                if (network.dot11Ssid.SSID.SequenceEqual(ManagedWifi.Framework.Utilities.findIfNullThenEmpty(Encoding.ASCII.GetBytes(Ion.Common.IonAccessPoint.ApSSID))) ||
+                                    network.dot11Ssid.SSID.SequenceEqual(ManagedWifi.Framework.Utilities.findIfNullThenEmpty(Encoding.BigEndianUnicode.GetBytes(Ion.Common.IonAccessPoint.ApSSID))))
                                 {
                                     Log.Info("Found Access Point in availble networks");
                                     found = true;
