@@ -873,10 +873,9 @@ namespace Ion.Services.Core
 
                     var boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.BOARD_INFO_QUERY_THIS_BOARD);
 
-                    // HasFlag with a combined value is true only when all four flags are set
-                    // together, so a change to just one of them does not enter this block. The
+                    // A change to any one of the four IP flags enters this block. The
                     // AccessPointMode flag alone is enough.
-                    if ((m_ParamsChanged.HasFlag(ParamsChanged.DHCPv4Enabled | ParamsChanged.IPv4Address | ParamsChanged.IPv4SubnetMask | ParamsChanged.IPv4Gateway)) ||
+                    if (((m_ParamsChanged & (ParamsChanged.DHCPv4Enabled | ParamsChanged.IPv4Address | ParamsChanged.IPv4SubnetMask | ParamsChanged.IPv4Gateway)) != 0) ||
                         (m_ParamsChanged.HasFlag(ParamsChanged.AccessPointMode)))
                     {
                         // The running DHCP client is stopped, and the addresses and default route
@@ -1277,9 +1276,8 @@ namespace Ion.Services.Core
                     m_Logger.Log(TraceModule.TRC_IONSYS_GENERIC, TraceLevel.TRACE_INFO, "Restoring ICC interface config...");
                     DHCPv4Enabled = false;
                     IPv4Address = c_IccAddress;
-                    // These setters each raise change flags. Together they cover all four IP
-                    // flags, which the HasFlag check in ApplyAndSaveInternal requires before it
-                    // reapplies the address.
+                    // These setters each raise change flags, any of which makes
+                    // ApplyAndSaveInternal reapply the address.
                     IPv4SubnetMask = c_IccSubnet;
                     IPv4Gateway = c_IccGateway;
                     ApplyAndSave();
