@@ -425,9 +425,12 @@ namespace Ion.Services.Core
 
         public bool StopPreRecording()
         {
-            // Only an exact zero clears PreRecording. A count that goes negative leaves the state
-            // set.
-            m_PreRecordingCount--;
+            // The count does not go below zero, so an unmatched stop leaves it at 0 and
+            // PreRecording off.
+            if (m_PreRecordingCount > 0)
+            {
+                m_PreRecordingCount--;
+            }
             if (m_PreRecordingCount == 0)
             {
                 m_CurrentState.Remove(LedState.PreRecording);
