@@ -542,13 +542,16 @@ namespace Ion.Services.Core
             return false;
         }
         /// <summary>
-        /// Iterates without taking the lock. Each SaveSpecificIndex call takes it separately.
+        /// Iterates while holding the lock. Each SaveSpecificIndex call re-enters it.
         /// </summary>
         public void Save()
         {
-            foreach (var index in m_Indexes.Keys)
+            lock (s_LockObject)
             {
-                SaveSpecificIndex(index);
+                foreach (var index in m_Indexes.Keys)
+                {
+                    SaveSpecificIndex(index);
+                }
             }
         }
 
@@ -653,6 +656,11 @@ namespace Ion.Services.Core
             lock (s_LockObject)
             {
                 LoadIndexesFromArchives();
+
+                if (!string.IsNullOrEmpty(m_CurrentIndexPath))
+                {
+                    CurrentIndexPath = m_Indexes.ContainsKey(m_CurrentIndexPath) ? m_CurrentIndexPath : null;
+                }
             }
         }
 
@@ -674,7 +682,6 @@ namespace Ion.Services.Core
             {
                 lock (s_LockObject)
                 {
-                    m_CurrentIndexPath = value;
                     if (string.IsNullOrEmpty(value))
                     {
                         m_CurrentRecorderIndex = null;
@@ -683,6 +690,7 @@ namespace Ion.Services.Core
                     {
                         m_CurrentRecorderIndex = m_Indexes[value];
                     }
+                    m_CurrentIndexPath = value;
                 }
                 Console.WriteLine("MetaRecorderIndex: Change the index path to: {0}", m_CurrentIndexPath ?? "null");
             }
