@@ -417,7 +417,7 @@ namespace Ion.Services.Core
             {
               using (var sw = new StreamWriter(gzs))
               {
-                ExportMetadataContent(sw, sessionGuid, startDate, endDate);
+                ExportMetadataContent(sw, sessionGuid, providers, startDate, endDate);
               }
             }
           }
@@ -425,7 +425,7 @@ namespace Ion.Services.Core
           {
             using (var sw = new StreamWriter(fos))
             {
-              ExportMetadataContent(sw, sessionGuid, startDate, endDate);
+              ExportMetadataContent(sw, sessionGuid, providers, startDate, endDate);
             }
           }
         }
@@ -448,11 +448,12 @@ namespace Ion.Services.Core
       }
     }
 
-    private void ExportMetadataContent(StreamWriter sw, Guid sessionGuid, DateTime startDate, DateTime endDate)
+    private void ExportMetadataContent(StreamWriter sw, Guid sessionGuid, MetadataProvider providers, DateTime startDate, DateTime endDate)
     {
+      var selectedProviders = m_Recorders.Keys.Where(provider => (providers & provider) == provider).ToList();
       // Provider names are lower-cased here and when used as section keys below, so the
       // recordedProviders list matches the top-level section names of the file.
-      var availableProviders = m_Recorders.Keys.Select(provider => provider.ToString().ToLower()).ToList();
+      var availableProviders = selectedProviders.Select(provider => provider.ToString().ToLower()).ToList();
 
       // The root is a dictionary rather than a typed object so that one section per active
       // provider can be added under its own key. Adding two sections with the same key would
@@ -468,7 +469,7 @@ namespace Ion.Services.Core
         exportTime = DateTime.UtcNow
       });
 
-      foreach (var provider in m_Recorders.Keys)
+      foreach (var provider in selectedProviders)
       {
         // Each provider's records are read in full with no paging limit, so the whole time range
         // is held in memory before serialization.
@@ -911,10 +912,9 @@ namespace Ion.Services.Core
     {
       get
       {
-        // The path is the folder and file name under the active profile. Reading this property
+        // The path is the database file name under the active profile. Reading this property
         // with no active profile throws.
         string archivePath = Path.Combine(m_ArchiveConfiguration.ActiveArchiveProfile.ArchiveBasePath, 
-                                          METADATA_ARCHIVE_FOLDER,
                                           METADATA_ARCHIVE_NAME);
 
         // A missing database file reports size 0 instead of failing.
