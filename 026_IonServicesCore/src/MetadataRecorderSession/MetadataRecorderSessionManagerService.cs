@@ -470,7 +470,8 @@ namespace Ion.Services.Core.MetadataRecorderSession
 
                 // Complete any existing session that wasn't already archived.  This could be from a crash or power cycle.
                 // START times must be different, END times can be the same.
-                if ((session.IsCompleted == false) && (session.Start < m_SessionMgrStart))
+                if ((session.IsCompleted == false) && (session.Start < m_SessionMgrStart) &&
+                    (m_CurrentSession == null || session.SessionId != m_CurrentSession.SessionId))
                 {
                     try
                     {
