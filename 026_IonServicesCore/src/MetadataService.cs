@@ -107,7 +107,7 @@ namespace Ion.Services.Core
 						systemService = ServiceManager.GetInstance().GetService("SystemService") as SystemService;
 					}
 
-					MulticastIPAddress = systemService.GetMulticastIPAddress();
+					m_Configuration["MulticastIPAddress"] = systemService.GetMulticastIPAddress();
 				}
 
 				if (MulticastAuto)
@@ -767,6 +767,7 @@ namespace Ion.Services.Core
 		{
 			try
 			{
+				string message = null;
 				lock (m_LockObject)
 				{
 					var managerEvent = (EventManagerArgs)e;
@@ -810,9 +811,14 @@ namespace Ion.Services.Core
 							msgBuilder.SetTimestamp(DateTime.UtcNow);
 
 							// Send string
-							m_CustomMessage.Enqueue(msgBuilder.ToString());
+							message = msgBuilder.ToString();
 						}
 					}
+				}
+
+				if (message != null)
+				{
+					m_CustomMessage.Enqueue(message);
 				}
 			}
 			catch (Exception ex)
@@ -833,6 +839,7 @@ namespace Ion.Services.Core
 		{
 			try
 			{
+				string message = null;
 				lock (m_LockObject)
 				{
 					var managerEvent = (EventManagerArgs)e;
@@ -878,9 +885,14 @@ namespace Ion.Services.Core
 							msgBuilder.SetTimestamp(DateTime.UtcNow);
 
 							// Send string
-							m_CustomMessage.Enqueue(msgBuilder.ToString());
+							message = msgBuilder.ToString();
 						}
 					}
+				}
+
+				if (message != null)
+				{
+					m_CustomMessage.Enqueue(message);
 				}
 			}
 			catch (Exception ex)
@@ -895,6 +907,7 @@ namespace Ion.Services.Core
 		{
 			try
 			{
+				string message = null;
 				lock (m_LockObject)
 				{
 					var managerEvent = (EventManagerArgs)e;
@@ -939,9 +952,14 @@ namespace Ion.Services.Core
 							msgBuilder.SetTimestamp(DateTime.UtcNow);
 
 							// Send string
-							m_CustomMessage.Enqueue(msgBuilder.ToString());
+							message = msgBuilder.ToString();
 						}
 					}
+				}
+
+				if (message != null)
+				{
+					m_CustomMessage.Enqueue(message);
 				}
 			}
 			catch (Exception ex)
@@ -959,6 +977,7 @@ namespace Ion.Services.Core
 		{
 			try
 			{
+				string message = null;
 				lock (m_LockObject)
 				{
 					var managerEvent = (EventManagerArgs)e;
@@ -976,9 +995,14 @@ namespace Ion.Services.Core
 							msgBuilder.SetTimestamp(DateTime.UtcNow);
 
 							// Send string
-							m_CustomMessage.Enqueue(msgBuilder.ToString());
+							message = msgBuilder.ToString();
 						}
 					}
+				}
+
+				if (message != null)
+				{
+					m_CustomMessage.Enqueue(message);
 				}
 			}
 			catch (Exception ex)
@@ -996,6 +1020,7 @@ namespace Ion.Services.Core
 		{
 			try
 			{
+				string message = null;
 				lock (m_LockObject)
 				{
 					var managerEvent = (EventManagerArgs)e;
@@ -1013,9 +1038,14 @@ namespace Ion.Services.Core
 							msgBuilder.SetTimestamp(DateTime.UtcNow);
 
 							// Send string
-							m_CustomMessage.Enqueue(msgBuilder.ToString());
+							message = msgBuilder.ToString();
 						}
 					}
+				}
+
+				if (message != null)
+				{
+					m_CustomMessage.Enqueue(message);
 				}
 			}
 			catch (Exception ex)
@@ -1050,6 +1080,7 @@ namespace Ion.Services.Core
 		{
 			try
 			{
+				string message = null;
 				lock (m_LockObject)
 				{
 					var managerEvent = (EventManagerArgs)e;
@@ -1085,9 +1116,14 @@ namespace Ion.Services.Core
 							msgBuilder.SetTopic("tns1:RuleEngine/ObjectDetection/Object");
 
 							// Send string
-							m_CustomMessage.Enqueue(msgBuilder.ToString());
+							message = msgBuilder.ToString();
 						}
 					}
+				}
+
+				if (message != null)
+				{
+					m_CustomMessage.Enqueue(message);
 				}
 			}
 			catch (Exception ex)
