@@ -246,7 +246,12 @@ namespace Ion.Services.Core.Oled
         /// </summary>
         internal void UpdateScreens()
         {
-            foreach(DisplayScreen screen in m_Screens)
+            DisplayScreen[] screens;
+            lock (m_DataUpdateLock)
+            {
+                screens = m_Screens.ToArray();
+            }
+            foreach(DisplayScreen screen in screens)
             {
                 screen.updateItem(this);
             }
@@ -254,12 +259,18 @@ namespace Ion.Services.Core.Oled
 
         internal void AddScreen(DisplayScreen screen)
         {
-            m_Screens.Add(screen);
+            lock (m_DataUpdateLock)
+            {
+                m_Screens.Add(screen);
+            }
         }
 
         internal void removeScreen(DisplayScreen screen)
         {
-            m_Screens.Remove(screen);
+            lock (m_DataUpdateLock)
+            {
+                m_Screens.Remove(screen);
+            }
         }
 
         /// <summary>
@@ -373,8 +384,28 @@ namespace Ion.Services.Core.Oled
 
         public override string ToString()
         {
-            string value = System.Text.Encoding.UTF8.GetString(m_Rows[0].ToArray());
+            List<byte> row;
+            if (!m_Rows.TryGetValue(0, out row))
+            {
+                return string.Empty;
+            }
+            string value = DecodeRow(row);
             return value;
+        }
+
+        private static string DecodeRow(List<byte> row)
+        {
+            byte unknown = DisplayItem.GetCharData('?');
+            Dictionary<byte, char> glyphs = new Dictionary<byte, char> { { unknown, '?' } };
+            for (int c = char.MinValue; c <= char.MaxValue; c++)
+            {
+                byte b = DisplayItem.GetCharData((char)c);
+                if (!glyphs.ContainsKey(b))
+                {
+                    glyphs.Add(b, (char)c);
+                }
+            }
+            return new string(row.Select(b => glyphs.ContainsKey(b) ? glyphs[b] : '?').ToArray());
         }
 
         /// <summary>
