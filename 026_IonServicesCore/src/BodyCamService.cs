@@ -1089,6 +1089,7 @@ namespace Ion.Services.Core
             // The flag is set and the event is reset before the thread starts, so the thread's
             // loop does not exit at once on a reset left over from a previous run.
             this.m_TransportModeOn = true;
+            this.m_TransportModeBatLevelPhaseDone = false;
             this.m_TransportModeReset.Reset();
             Ion.Framework.Helpers.ThreadManager threadManager = Ion.Framework.Helpers.ThreadManager.GetInstance();
             this.m_TransportModeThreadId = threadManager.GetPoolThread(threadManager.SystemThreadPoolId, "BatteryTransport", new ThreadStart(this.BatteryTransportThread), true);
@@ -1697,7 +1698,7 @@ namespace Ion.Services.Core
                             m_DisplayScreens.CurrentScreen = BCScreens.Main;
                             LedManager.GetInstance().QRCodeMode(false);
                             UpdateWearerId();
-                            if (m_BoardType == BoardInfoBoardType.BoardInfo_Achilles && m_ProductId == BoardInfoProductId.BodyCamProto2)
+                            if (m_BoardType == BoardInfoBoardType.BoardInfo_Achilles && m_ProductId == BoardInfoProductId.BodyCamProto2 && !m_TransportModeOn)
                             {
                                 StartTransportMode();
                             }

@@ -1224,6 +1224,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
         {
             // Start the battery charger handler
             m_TransportModeOn = true;
+            m_TransportModeBatLevelPhaseDone = false;
             // The event is cleared so the new thread's loop does not leave at once after an
             // earlier Shutdown or stop.
             m_TransportModeReset.Reset();
@@ -1860,7 +1861,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                         LedManager.GetInstance().QRCodeMode(false);
                         UpdateWearerId();
                         // Start transport mode after QR Code scan done.
-                        if (m_BoardType == (BoardInfoBoardType)BodyCamBoardInfo.EBODYCAM && m_ProductId == BoardInfoProductId.BODYCAM_BODYCAM_2)
+                        if (m_BoardType == (BoardInfoBoardType)BodyCamBoardInfo.EBODYCAM && m_ProductId == BoardInfoProductId.BODYCAM_BODYCAM_2 && !m_TransportModeOn)
                         {
                             StartTransportMode();
                         }

@@ -1024,6 +1024,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
             // The reset event is cleared before the thread starts. Otherwise a reset left over
             // from an earlier stop would end the new loop at once.
             m_TransportModeOn = true;
+            m_TransportModeBatLevelPhaseDone = false;
             m_TransportModeReset.Reset();
             IThreadManager threadManager = ThreadManager.GetInstance();
 
@@ -1606,8 +1607,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         ResumeAlwaysRecordIfAllowed();
                         ForcePreRecordingEvaluation("QR scan stopped");
 
-                        // On the BDRFK52 E40, transport mode starts after every QR reader stop.
-                        if (m_BoardType == BoardInfoBoardType.BDRFK52 && m_ProductId == BoardInfoProductId.E40)
+                        // On the BDRFK52 E40, transport mode starts after a QR reader stop unless it is already on.
+                        if (m_BoardType == BoardInfoBoardType.BDRFK52 && m_ProductId == BoardInfoProductId.E40 && !m_TransportModeOn)
                         {
                             // Automatically start transport mode after first login
                             StartTransportMode();
