@@ -141,6 +141,12 @@ namespace Ion.Services.Core.BodyCamService.Bwc2025Menu
         {
             if (!m_Disposed)
             {
+                m_InactivityTimer.Elapsed -= InactivityTimerCallback;
+                m_AnimationTimer.Elapsed -= AnimationTimerCallback;
+                m_DelayedTransitionTimer.Elapsed -= DelayedTransistionTimerCallback;
+                m_InactivityTimer.Dispose();
+                m_AnimationTimer.Dispose();
+                m_DelayedTransitionTimer.Dispose();
                 m_OledManager.Dispose();
 
                 m_MenuInteraction.Clear();

@@ -206,8 +206,14 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu
         {
             if (m_Disposed) return;
 
-            // The timers are not stopped or disposed here. A callback that fires after disposal
-            // still reaches m_OledManager and m_CurrentPage.
+            // The timers are detached and disposed first, so no callback reaches m_OledManager or
+            // m_CurrentPage after disposal.
+            m_InactivityTimer.Elapsed -= InactivityTimerCallback;
+            m_AnimationTimer.Elapsed -= AnimationTimerCallback;
+            m_DelayedTransitionTimer.Elapsed -= DelayedTransistionTimerCallback;
+            m_InactivityTimer.Dispose();
+            m_AnimationTimer.Dispose();
+            m_DelayedTransitionTimer.Dispose();
             m_OledManager.Dispose();
             m_MenuInteractionRules.Clear();
             m_MenuInteractionRules = null;
