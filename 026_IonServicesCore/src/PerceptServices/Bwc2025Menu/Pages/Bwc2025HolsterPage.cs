@@ -129,7 +129,8 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
                 m_MenuBridge.RefreshCurrentHolster();
 
                 // Update the device info
-                m_HolsterPairedDeviceBody.Msg = m_MenuBridge.PairedHolsterCurrentIdGetter().Substring(3) ?? "";
+                string pairedHolsterId = m_MenuBridge.PairedHolsterCurrentIdGetter() ?? "";
+                m_HolsterPairedDeviceBody.Msg = pairedHolsterId.Length >= 3 ? pairedHolsterId.Substring(3) : "";
 
                 // Thresholds are inclusive upper bounds checked in ascending order. For example,
                 // 25 maps to BATTERY_25 and 26 maps to BATTERY_50. Because of the clamp above, the
