@@ -405,16 +405,15 @@ namespace Ion.Services.Core.BodyCamService.Common
             m_EthernetNetwork.Icon = val;
             m_EthernetDetail.Msg = str1;
             // An Ethernet connection takes over the main network icon. When Ethernet drops, the
-            // main icon falls back to disconnected only if Wi-Fi is also disconnected. Otherwise
-            // the main icon keeps its previous value until the next Wi-Fi refresh sets it.
+            // main icon falls back to the Wi-Fi icon.
             if (m_EthernetNetwork.Icon != DisplayIconItem.Status.NETWORK_ETHERNET_DISCONNECTED )
             {
                 m_MainNetworkIcon.Icon = m_EthernetNetwork.Icon;
                 m_EthernetNetworkIPDetail.Msg = ipaddr;
             }
-            else if (m_EthernetNetwork.Icon == DisplayIconItem.Status.NETWORK_ETHERNET_DISCONNECTED && m_WifiNetwork.Icon == DisplayIconItem.Status.NETWORK_DISCONNECTED)
+            else
             {
-                m_MainNetworkIcon.Icon = DisplayIconItem.Status.NETWORK_DISCONNECTED;
+                m_MainNetworkIcon.Icon = m_WifiNetwork.Icon;
             }
 
             if (m_EthernetNetwork.Icon == DisplayIconItem.Status.NETWORK_ETHERNET_DISCONNECTED)
@@ -499,6 +498,9 @@ namespace Ion.Services.Core.BodyCamService.Common
 
                 IonLogger.GetInstance().Log(TraceModule.NOT_APPLICABLE, TraceLevel.Debug, "Set message on screen WIFI to " + m_WifiNetworkDetail.Msg);
             }
+
+            m_WifiNetworkMacDetail.Msg = mac.Replace("-", "");
+            m_WifiNetworkIPDetail.Msg = (status != DisplayIconItem.Status.NETWORK_DISCONNECTED) ? ipaddr : "0.0.0.0";
         }
 
         /// <summary>
@@ -703,6 +705,7 @@ namespace Ion.Services.Core.BodyCamService.Common
             {
                 m_SDCard.Icon = DisplayIconItem.Status.NO_STORAGE;
                 m_SDCardDetail.Msg = this.GetString("nostorage");
+                m_LastStorageLevel = -1;
                 return;
             }
 
@@ -715,6 +718,7 @@ namespace Ion.Services.Core.BodyCamService.Common
             if(unInit)
             {
                 m_SDCardDetail.Msg = this.GetString("storagenotinit");
+                m_LastStorageLevel = -1;
                 return;
             }
 

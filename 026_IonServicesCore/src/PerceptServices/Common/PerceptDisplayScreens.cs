@@ -360,10 +360,9 @@ namespace Ion.Services.Core.PerceptServices.Common
                 m_MainNetworkIcon.Icon = m_EthernetNetwork.Icon;
                 m_EthernetNetworkIPDetail.Msg = ipaddr;
             }
-            else if ((m_EthernetNetwork.Icon == DisplayIconItem.Status.NETWORK_ETHERNET_DISCONNECTED) &&
-                     (m_WifiNetwork.Icon == DisplayIconItem.Status.NETWORK_DISCONNECTED))
+            else
             {
-                m_MainNetworkIcon.Icon = DisplayIconItem.Status.NETWORK_DISCONNECTED;
+                m_MainNetworkIcon.Icon = m_WifiNetwork.Icon;
             }
 
             if (m_EthernetNetwork.Icon == DisplayIconItem.Status.NETWORK_ETHERNET_DISCONNECTED)
@@ -425,7 +424,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             }
 
             // Updates are written only when the icon status changes or the LTE flag is set. A
-            // change in IP, MAC or SSID alone with the same status does not reach the screen.
+            // change in SSID alone with the same status does not reach the screen.
             if (status != m_LastWifiStatus || UpdateMsgLanguage.HasFlag(UpdateMsgLanguageEnum.LTE))
             {
                 m_WifiNetwork.Icon = status;
@@ -460,6 +459,9 @@ namespace Ion.Services.Core.PerceptServices.Common
 
                 IonLogger.GetInstance().Log(TraceModule.TERMSRVR, TraceLevel.IONINFO, "Set message on screen WIFI to " + m_WifiNetworkDetail.Msg);
             }
+
+            m_WifiNetworkMacDetail.Msg = mac.Replace("-","");
+            m_WifiNetworkIPDetail.Msg = (status != DisplayIconItem.Status.NETWORK_DISCONNECTED) ? ipaddr : "0.0.0.0";
         }
         public void RefreshVPNNetworkStatus(bool enabled, bool connected, string ipaddr)
         {
@@ -643,6 +645,7 @@ namespace Ion.Services.Core.PerceptServices.Common
             {
                 m_SDCard.Icon = DisplayIconItem.Status.NO_STORAGE;
                 m_SDCardDetail.Msg = GetString("nostorage");
+                m_LastStorageLevel = -1;
             }
             else
             {
@@ -653,6 +656,7 @@ namespace Ion.Services.Core.PerceptServices.Common
                 else if (unInit)
                 {
                     m_SDCardDetail.Msg = GetString("storagenotinit");
+                    m_LastStorageLevel = -1;
                 }
                 else if ((detected && (m_LastStorageLevel != level)) || UpdateMsgLanguage.HasFlag(UpdateMsgLanguageEnum.SdCard))
                 {
