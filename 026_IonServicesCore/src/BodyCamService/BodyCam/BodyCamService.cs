@@ -1874,8 +1874,7 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                         AltetixQrCodeConfiguration qrCodeConfig = (AltetixQrCodeConfiguration)args["config"];
 
                         // Silent mode is lifted for the length of scan handling so that haptic
-                        // feedback is felt. It is restored at the end, unless the error path below
-                        // has set Silent to false.
+                        // feedback is felt. It is restored at the end.
                         bool silentModeActive = Silent; // Save previous silent mode and disable Silent Mode temporarily to ensure feedback
                         if (silentModeActive)
                         {
@@ -1921,10 +1920,10 @@ namespace Ion.Services.Core.BodyCamService.BodyCam
                         else // In case of apply issue or qr code not aceptable for this implementation.
                         {
                             HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.QRCodeError);
-                            // A rejected code persists Silent = false, so the later restore call
-                            // turns silent mode on again for the device only, not in the
-                            // configuration.
-                            Silent = false; // Ensure that the silent mode is not set when the config is not accepted.
+                            // A rejected code applies non-silent behaviour without changing the
+                            // stored Silent setting. The later restore call turns silent mode on
+                            // again when it was on before the scan.
+                            ManageSilentMode(false);
 
                             // When no wearer id is needed, a failed public-info scan ends
                             // scanning. When an id is needed the reader keeps running.

@@ -1651,10 +1651,10 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                         else
                         {
                             HapticFacade?.StartHapticsPattern(PredifinedHapticsPattern.Short);
-                            // A failed scan writes Silent = false to the configuration. The
-                            // ManageSilentMode(true) below turns the hardware silent again but
-                            // leaves the stored value false.
-                            Silent = false;
+                            // A failed scan applies non-silent behaviour without changing the
+                            // stored Silent setting. The ManageSilentMode(true) below turns the
+                            // hardware silent again when it was on before the scan.
+                            ManageSilentMode(false);
 
                             if (QrCodeHelperInst.QrCodeReaderStarted && QrCodeHelperInst.CurrentScanMode == QrCodeScanMode.InitialSetup)
                             {

@@ -1117,10 +1117,10 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                         }
                         else
                         {
-                            // A rejected code also turns off the stored Silent setting. The block
-                            // below still re-applies silent behaviour when it was on before the
-                            // scan.
-                            this.Silent = false;
+                            // A rejected code also applies non-silent behaviour without changing
+                            // the stored Silent setting. The block below re-applies silent
+                            // behaviour when it was on before the scan.
+                            ManageSilentMode(false);
                         }
 
                         if (wasSilent)
