@@ -73,9 +73,9 @@ namespace Ion.Services.Core.BodyCamService.FunctionKeyScenarios
         public override void Run(IList<FunctionKeyState> fkStates)
         {
             BodyCam?.OnFKScenario(BCFKScenarios.Privacy);
-            // The toggle state is kept locally, starting at false, and is not read back from
-            // BodyCam.IsPrivacyModeEnabled, so both must stay in step.
-            m_PrivacyEnable = !m_PrivacyEnable;
+            // The local flag is toggled from the current BodyCam state, falling back to the last
+            // local value when BodyCam is unavailable.
+            m_PrivacyEnable = !(BodyCam?.IsPrivacyModeEnabled ?? m_PrivacyEnable);
             BodyCam?.PrivacyTriggered(m_PrivacyEnable);
             IonLogger.GetInstance().Log(TraceModule.BodyCam, TraceLevel.Info, string.Format("Run scenario privacy: {0}", m_PrivacyEnable));   
         }

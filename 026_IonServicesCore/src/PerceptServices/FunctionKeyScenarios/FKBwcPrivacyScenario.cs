@@ -11,8 +11,8 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
     public class FKBwcPrivacyScenario : FunctionKeyScenario
     {
         /// <summary>
-        /// Local toggle that starts false and flips on each run, independent of the privacy state
-        /// BodyCam reports.
+        /// Last requested privacy state. Each run requests the opposite of the state BodyCam
+        /// reports, or of this value when BodyCam is unavailable.
         /// </summary>
         private bool m_PrivacyEnable;
         private PropertyDescription m_PdAllowPrivacyMode;
@@ -51,7 +51,7 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         public override void Run()
         {
             BodyCam?.OnFKScenario(PerceptFKScenarios.Privacy);
-            m_PrivacyEnable = !m_PrivacyEnable;
+            m_PrivacyEnable = !(BodyCam?.IsPrivacyModeEnabled ?? m_PrivacyEnable);
             BodyCam?.PrivacyTriggered(m_PrivacyEnable);
             IonLogger.GetInstance().Log(TraceModule.TMIONSRVC, TraceLevel.DEBUGDETAIL, $"Run scenario privacy: {m_PrivacyEnable}");
         }

@@ -87,9 +87,9 @@ namespace Ion.Services.Core.PerceptServices.FunctionKeyScenarios
         public override void Run(IList<IFunctionKeyState> fkStates)
         {
             BodyCam?.OnFKScenario(PerceptFKScenarios.Privacy);
-            // The local flag is toggled and not read back from BodyCam, so it can drift if privacy
-            // is changed elsewhere.
-            m_PrivacyEnable = !m_PrivacyEnable;
+            // The local flag is toggled from the current BodyCam state, falling back to the last
+            // local value when BodyCam is unavailable.
+            m_PrivacyEnable = !(BodyCam?.IsPrivacyModeEnabled ?? m_PrivacyEnable);
             BodyCam?.PrivacyTriggered(m_PrivacyEnable);
 
             IonLogger.GetInstance().Log(TraceModule.kTraceFunctionKey, TraceLevel.kTraceInfo,
