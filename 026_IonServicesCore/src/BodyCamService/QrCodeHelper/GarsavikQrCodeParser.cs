@@ -197,7 +197,7 @@ namespace Ion.Services.Core.BodyCamService.QrCodeHelper
             {
                 var tar = new TarReader(uncompressedStream);
 
-                while (tar.MoveNext(false))
+                while (tar.MoveNext(true))
                 {
                     // Only the first entry named exactly config0.xml is read. Other entries are
                     // skipped.

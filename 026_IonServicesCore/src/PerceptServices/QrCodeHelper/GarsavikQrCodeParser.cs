@@ -201,7 +201,7 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
                 {
                     var reader = new tar_cs.TarReader(gZipInflateStream);
 
-                    while (reader.MoveNext(false))
+                    while (reader.MoveNext(true))
                     {
                         if (reader.FileInfo.FileName != "config0.xml") 
                             continue;
