@@ -325,9 +325,9 @@ namespace Ion.Services.Core.RinnoProtocol
                 // Split below throws, which ends up wrapped in RinnoProtocolException.
                 string response = SendCommand(RinnoProtocolCommand.GetBatteryChargingState);
                 // Charging echoes ON to SendCommand
-                string[] substrings = response.Split(new[] { ' ', '\r', '\n' });
-                // The reply's trailing CR LF is split out as separate tokens, so the last element
-                // is empty when the reply ends with "\r\n" and the comparison then fails. The
+                string[] substrings = response.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                // The reply's trailing CR LF is split out as separate tokens; empty tokens are
+                // dropped so the last element is the state word. The
                 // reply format is not shown, so keep this in mind when changing it.
                 return substrings[substrings.Length - 1] == "ON";
             }
@@ -359,7 +359,7 @@ namespace Ion.Services.Core.RinnoProtocol
                 // available, so this means plugged in rather than charging.
                 string response = SendCommand(RinnoProtocolCommand.GetBatteryChargingStateRaw);
                 // Whether the battery is actually charging, or there's just power available, ON is retuned to SendCommand
-                string[] substrings = response.Split(new[] { ' ', '\r', '\n' });
+                string[] substrings = response.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 return substrings[substrings.Length - 1] == "ON";
             }
             catch (Exception e)
@@ -387,12 +387,11 @@ namespace Ion.Services.Core.RinnoProtocol
             {
                 string response = SendCommand(RinnoProtocolCommand.GetBatteryCapacityPercent);
 
-                string[] substrings = response.Split(new[] { ' ', '\r', '\n' });
-                // Takes the second-to-last token. For a reply "... 87\r\n" the split gives [...,
-                // "87", "", ""], which makes index Length-2 the empty string. The number has to
-                // sit right before one trailing separator for this to parse. Convert.ToInt32 on an
-                // empty string throws, and that is wrapped below.
-                int result = Convert.ToInt32(substrings[substrings.Length - 2]);
+                string[] substrings = response.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                // Takes the last non-empty token. For a reply "... 87\r\n" the split drops the
+                // empty tokens from CR and LF, leaving "87" last. Convert.ToInt32 on a
+                // non-numeric token throws, and that is wrapped below.
+                int result = Convert.ToInt32(substrings[substrings.Length - 1]);
 
                 // Values outside 0 to 100 are only logged and are still returned to the caller.
                 if (result < 0 || result > 100)
@@ -427,8 +426,8 @@ namespace Ion.Services.Core.RinnoProtocol
             {
                 string response = SendCommand(RinnoProtocolCommand.GetBatteryTemperature);
 
-                string[] substrings = response.Split(new[] { ' ', '\r', '\n' });
-                double result = Convert.ToDouble(substrings[substrings.Length - 2]);
+                string[] substrings = response.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                double result = Convert.ToDouble(substrings[substrings.Length - 1]);
 
                 // The range -40 to 85 °C is only a logging sanity check; the value is returned
                 // unchanged.
@@ -464,8 +463,8 @@ namespace Ion.Services.Core.RinnoProtocol
             {
                 string response = SendCommand(RinnoProtocolCommand.GetBatteryInstantCurrent);
 
-                string[] substrings = response.Split(new[] { ' ', '\r', '\n' });
-                int result = Convert.ToInt32(substrings[substrings.Length - 2]);
+                string[] substrings = response.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                int result = Convert.ToInt32(substrings[substrings.Length - 1]);
 
                 // Readings above 5000 mA in either direction are logged and still returned. A
                 // negative sign is kept as sent.
@@ -501,9 +500,9 @@ namespace Ion.Services.Core.RinnoProtocol
             {
                 string response = SendCommand(RinnoProtocolCommand.GetBatteryVoltage);
 
-                string[] substrings = response.Split(new[] { ' ', '\r', '\n' });
+                string[] substrings = response.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 // Example: a reply of 7400 (mV) gives 7.4 V.
-                double result = Convert.ToDouble(substrings[substrings.Length - 2]) / 1000; // mV -> V
+                double result = Convert.ToDouble(substrings[substrings.Length - 1]) / 1000; // mV -> V
                 
                 // Anything over 15 V in magnitude is logged but still returned.
                 if (Math.Abs(result) > 15)
