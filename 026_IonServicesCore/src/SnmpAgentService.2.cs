@@ -34,6 +34,8 @@ namespace Ion.Services.Core
         /// </summary>
         public SnmpAgentService()
         {
+            delayedResetTimer = new System.Timers.Timer();
+            delayedResetTimer.Elapsed += DelayedResetTimerElapsed;
         }
         #endregion
 
