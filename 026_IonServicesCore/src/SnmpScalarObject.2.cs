@@ -74,7 +74,7 @@ namespace Ion.Services.Core
 		/// Covers every board and CPU, sized by BoardMax and CpuMax.
 		/// </summary>
 		public static BoardInfoBoardCpuInfo ms_AllCpus = new BoardInfoBoardCpuInfo(BoardInfoBoard.BoardMax, BoardInfoCpu.CpuMax);
-		public static ObjectIdentifier c_ObjectId = new ObjectIdentifier("1.3.4.19.16..25.1");
+		public static ObjectIdentifier c_ObjectId = new ObjectIdentifier("1.3.4.19.16.25.1");
 		/// <summary>
 		/// One shared SNMP Null instance for every use.
 		/// </summary>
