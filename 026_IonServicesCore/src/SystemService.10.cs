@@ -533,8 +533,9 @@ namespace Ion.Services.Core
 				{
 					this.m_ScheduleRebootTimer = new IonTimer(c_ScheduleRebootTimer);
 					this.m_ScheduleRebootCB = new ExpiredTimerHandler(this.ScheduleRebootCallback);
-					this.m_ScheduleRebootTimer.ExpirationCallback += this.m_ScheduleRebootCB;
 				}
+				this.m_ScheduleRebootTimer.ExpirationCallback -= this.m_ScheduleRebootCB;
+				this.m_ScheduleRebootTimer.ExpirationCallback += this.m_ScheduleRebootCB;
 
 				DateTime utcNow = DateTime.UtcNow;
 				DateTime nextReboot = new DateTime(utcNow.Year, utcNow.Month, utcNow.Day,
