@@ -136,7 +136,7 @@ namespace Ion.Services.Core
 
         /// <summary>
         /// Validates static IPv4 settings for every known interface. Invalid values are reverted to
-        /// the interface's current values and marked ValidationError. The list may gain temporary
+        /// the interface's current values and marked invalid. The list may gain temporary
         /// properties as a side effect.
         /// </summary>
         public bool ValidateIPv4Properties(List<PropertyDescription> properties)
@@ -176,7 +176,10 @@ namespace Ion.Services.Core
                 }
                 // Dictionary.Add throws ArgumentException if the same interface shows up twice for
                 // one setting. That happens, for example, when both "system.ipaddressv4" and its
-                // explicit per-interface form resolve to the same interface.
+                // explicit per-interface form resolve to the same interface. The later property is
+                // then marked invalid and the validation fails.
+                try
+                {
                 switch (p.AlternateName)
                 {
                     case "system.dhcpv4enabled":
@@ -229,6 +232,12 @@ namespace Ion.Services.Core
                         break;
                     default:
                         break;
+                }
+                }
+                catch (ArgumentException)
+                {
+                    p.Status = AttributeStatus.invalid;
+                    retVal = false;
                 }
             }
 
