@@ -323,7 +323,7 @@ namespace Ion.Services.Core
                         else if (RSSI >= -55)
                             wifiLink.SignalStrength = 99;
                         else
-                            wifiLink.SignalStrength = ((RSSI - -55) * 99) / (45);
+                            wifiLink.SignalStrength = ((RSSI - -100) * 99) / (45);
                         hasUpdated = true;
                     }
                 }
