@@ -276,13 +276,14 @@ namespace Ion.Services.Core
                     try
                     {
                         string overrideMac = ConfigurationSettings.GetInstance().OverrideMacAddress;
-                        // Only the first eight characters of the override are used, grouped in
-                        // pairs with dashes. For example, "0A1B2C3D" becomes "0A-1B-2C-3D". A
-                        // value shorter than eight characters throws, which is logged as a missing
+                        // The first twelve characters of the override are used, grouped in
+                        // pairs with dashes. For example, "0A1B2C3D4E5F" becomes "0A-1B-2C-3D-4E-5F". A
+                        // value shorter than twelve characters throws, which is logged as a missing
                         // interface.
-                        overrideMac = string.Format("{0}{1}-{2}{3}-{4}{5}-{6}{7}",
+                        overrideMac = string.Format("{0}{1}-{2}{3}-{4}{5}-{6}{7}-{8}{9}-{10}{11}",
                             overrideMac[0], overrideMac[1], overrideMac[2], overrideMac[3],
-                            overrideMac[4], overrideMac[5], overrideMac[6], overrideMac[7]);
+                            overrideMac[4], overrideMac[5], overrideMac[6], overrideMac[7],
+                            overrideMac[8], overrideMac[9], overrideMac[10], overrideMac[11]);
 
                         m_NetIfList["networkinterface_1"] =
                             IonNetInterfaceFactory.GetInterface(m_NetworkInfo, boardType, 1, "eth1", overrideMac, true, false, false);
@@ -446,6 +447,8 @@ namespace Ion.Services.Core
         }
         #endregion
 
+        private int m_NtpMonitorBusy;
+
         /// <summary>
         /// This timer call back can be re-entrant if time sync runs slow
         /// </summary>
@@ -453,9 +456,9 @@ namespace Ion.Services.Core
         {
             try
             {
-                // The guard prevents overlapping runs. While a worker thread is still busy, its id
-                // stays set and later timer ticks return without starting another one.
-                if (m_NtpMonitorThreadId != -1)
+                // The guard prevents overlapping runs. While a worker thread is still busy, the
+                // busy flag stays set and later timer ticks return without starting another one.
+                if (System.Threading.Interlocked.CompareExchange(ref m_NtpMonitorBusy, 1, 0) != 0)
                 {
                     return;
                 }
@@ -464,10 +467,17 @@ namespace Ion.Services.Core
                 IThreadManager threadManager = ThreadManager.GetInstance();
                 // The parsing runs on a pool thread rather than on the timer callback, so a slow
                 // external command does not block the timer.
-                m_NtpMonitorThreadId = threadManager.GetPoolThread(threadManager.SystemThreadPoolId, "NtpMonitor", NtpMonitorCallbackThread, true);
+                int threadId = threadManager.GetPoolThread(threadManager.SystemThreadPoolId, "NtpMonitor", NtpMonitorCallbackThread, true);
+                // With no worker started (pool full), the busy flag is cleared so the next tick tries again.
+                if (threadId == -1)
+                {
+                    System.Threading.Interlocked.Exchange(ref m_NtpMonitorBusy, 0);
+                }
+                m_NtpMonitorThreadId = threadId;
             }
             catch (Exception ex)
             {
+                System.Threading.Interlocked.Exchange(ref m_NtpMonitorBusy, 0);
                 m_Logger.Log(TraceModule.Misc, TraceLevel.Error, "NtpMonitorCallback exception {0}", ex.ToString());
             }
         }
@@ -591,9 +601,10 @@ namespace Ion.Services.Core
             }
             finally
             {
-                // The id is reset in finally so that every exit path, including the early returns
+                // The id and busy flag are reset in finally so that every exit path, including the early returns
                 // and exceptions, allows the next timer tick to start a new run.
                 m_NtpMonitorThreadId = -1;
+                System.Threading.Interlocked.Exchange(ref m_NtpMonitorBusy, 0);
             }
         }
     }

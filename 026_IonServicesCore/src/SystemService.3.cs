@@ -644,6 +644,7 @@ namespace Ion.Services.Core
             {
                 Ion.Framework.Helpers.ThreadManager.GetInstance().StopThread(m_NtpMonitorThreadId, 0);
                 m_NtpMonitorThreadId = -1;
+                System.Threading.Interlocked.Exchange(ref m_NtpMonitorBusy, 0);
             }
 
             if (m_NtpMonitor != null)
