@@ -3769,10 +3769,9 @@ namespace Ion.Services.Core
                 else
                 {
                     DictionaryMessageElement type;
-                    // A message whose type is missing or is not the management type does not
-                    // throw. Such a message skips this block and still reaches the file deletion
-                    // below. Only a null message, or a management message without its data value,
-                    // stops the deletion.
+                    // A message whose type is missing or is not the management type throws, as
+                    // does a management message without its data value. None of them reaches the
+                    // file deletion below.
                     if (dMsg.TryGetValue(ACommon.Watchdog.Data.Type, out type) && type.StringValue == managedWatchdogType)
                     {
                         DictionaryMessageElement data;
@@ -3788,10 +3787,13 @@ namespace Ion.Services.Core
                             throw new BadParameters("Invalid managed watchdog event, no data");
                         }
                     }
+                    else
+                    {
+                        throw new BadParameters("Invalid managed watchdog event, type is not management");
+                    }
                 }
-                  // The working file is removed whatever value was read. The value decides nothing
-                  // here.
-                  if(System.IO.File.Exists(SystemServiceConfiguration.Instance.WatchdogWorkingFile.Value))
+                  // The working file is removed only when the value read is the stopped state.
+                  if(managedWatchdogValue == ACommon.Port.Injector.Send.ManagementInfo.c_Stopped && System.IO.File.Exists(SystemServiceConfiguration.Instance.WatchdogWorkingFile.Value))
 					{
                        System.IO.File.Delete(SystemServiceConfiguration.Instance.WatchdogWorkingFile.Value);
                     }
@@ -3818,7 +3820,7 @@ namespace Ion.Services.Core
         [EventSubscriber("System/UnmanagedWatchdog")]
         public void UnmanagedWatchdogEvent(object sender, string topicName, EventArgs e)
         {
-            // Unlike the managed handler, this one rejects any message whose type is not
+            // Like the managed handler, this one rejects any message whose type is not
             // unmanaged. A wrong type therefore never touches the working file.
             DictionaryMessage dMsg = e as DictionaryMessage;
             string unmanagedWatchdogType = ACommon.Watchdog.WatchdogType.Unmanaged;
