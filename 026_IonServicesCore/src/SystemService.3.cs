@@ -327,7 +327,16 @@ namespace Ion.Services.Core
                     EnvironmentInfo.IsWindowsPlatform())
                 {
                     // Clear Windows temporary folder (when the service starts up)
-                    string[] files = Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("windir"), "Temp"), "*.*", SearchOption.AllDirectories);
+                    string[] files;
+                    try
+                    {
+                        files = Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("windir"), "Temp"), "*.*", SearchOption.AllDirectories);
+                    }
+                    catch (Exception)
+                    {
+                        m_Logger.Log(TraceModule.System, TraceLevel.Warning, "Unable to list the Windows temporary folder.");
+                        files = new string[0];
+                    }
                     // Files that are locked or cannot be deleted are skipped one at a time, so a
                     // single failure does not stop the cleanup.
                     foreach (var file in files)
@@ -564,7 +573,11 @@ namespace Ion.Services.Core
         {
             Ion.Framework.Helpers.IThreadManager threadMgr = Ion.Framework.Helpers.ThreadManager.GetInstance();
 
-            Ion.Common.CertManager.GetInstance().OnCertificateStateChanged -= SystemService_OnCertificateStateChanged;
+            ICertManager certMgr = Ion.Common.CertManager.GetInstance();
+            if (certMgr != null)
+            {
+                certMgr.OnCertificateStateChanged -= SystemService_OnCertificateStateChanged;
+            }
 
             Ion.Framework.Core.HealthCheckManager.GetInstance().HealthCheckStatusChanged -= SystemService_HealthCheckStatusChanged;
             Ion.Framework.Core.HealthCheckManager.GetInstance().HealthCheckConditionChanged -= UpdateThreatLevel;
