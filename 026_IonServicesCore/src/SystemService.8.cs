@@ -32,6 +32,8 @@ namespace Ion.Services.Core
 			// FileMode.Create overwrites any file already using this number.
 			FileStream f = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite, 256, useAsync: true);
 			StreamWriter fileWriter = new StreamWriter(f);
+			object fileWriterLock = new object();
+			bool fileWriterClosed = false;
 
 			var info = new ProcessStartInfo(
 				command,
@@ -52,6 +54,12 @@ namespace Ion.Services.Core
 			{
 				// Flushing after every line keeps the length check below accurate and lets readers
 				// sharing the file see output as it arrives.
+				lock (fileWriterLock)
+				{
+				if (fileWriterClosed)
+				{
+					return;
+				}
 				fileWriter.WriteLine(_e.Data);
 				fileWriter.Flush();
 
@@ -67,13 +75,19 @@ namespace Ion.Services.Core
 					f = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite, 256, useAsync: true);
 					fileWriter = new StreamWriter(f);
 				}
+				}
 			};
 			proc.Exited += (_sender, _e) =>
 			{
 				// The handler captures fileWriter by reference, so after a rotation this closes
 				// the newest file, while the writer handed back through the ref parameter is still
 				// the first one.
-				fileWriter.Close();
+				(_sender as Process)?.WaitForExit();
+				lock (fileWriterLock)
+				{
+					fileWriterClosed = true;
+					fileWriter.Close();
+				}
 			};
 
 			// Assigned before Start so the caller holds a writer even if starting the process
