@@ -399,10 +399,10 @@ namespace Ion.Framework.UnitDiscovery
                                             {
                                                 foreach (string scopes in probe.Scopes.Text)
                                                 {
-                                                    // Scope values are trimmed and lowercased before
-                                                    // lookup, so the registered scopes must be stored in
-                                                    // lower case to match.
-                                                    matchProbe = scopes.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Any(scope => DiscoveryHelper.GetInstance().IsScopeRegistered(scope.Trim().ToLower()));
+                                                    // Scope values are trimmed and looked up as given, then
+                                                    // lowercased, so a registered scope matches in its own
+                                                    // case, and one stored in lower case in any case.
+                                                    matchProbe = scopes.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Any(scope => DiscoveryHelper.GetInstance().IsScopeRegistered(scope.Trim()) || DiscoveryHelper.GetInstance().IsScopeRegistered(scope.Trim().ToLower()));
                                                 }
                                             }
 
@@ -551,6 +551,11 @@ namespace Ion.Framework.UnitDiscovery
                         // Any pass through the loop without an exception, including a poll that
                         // timed out, re-arms error-level logging for the next failure.
                         exceptionFloodGuard = false;
+                    }
+                    catch (SocketException) when (!m_ReceiveDataStopped)
+                    {
+                        // A failing receive socket leaves the loop, so the outer catch reopens it.
+                        throw;
                     }
                     catch (XmlException xmle)
                     {

@@ -154,7 +154,10 @@ namespace Ion.Services.Core.WSDiscovery
                         break;
                 }
 
-                InitializeMulticastSocket();
+                if (!InitializeMulticastSocket())
+                {
+                    return;
+                }
                 // Hello is sent before m_IsStarted is set. If sending throws, the service stays
                 // unstarted and a later Start tries again.
                 SayHello();
@@ -361,6 +364,7 @@ namespace Ion.Services.Core.WSDiscovery
                     {
                         // The socket is closed before the thread is stopped, so a pending Poll or
                         // ReceiveFrom fails and the loop can leave.
+                        m_ReceiveDataStopped = true;
                         m_UdpSocket.Close();
                         StopReceivingData();
                     }
@@ -520,10 +524,10 @@ namespace Ion.Services.Core.WSDiscovery
                                                     string[] scopes = obj.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                                                     foreach (string scope in scopes)
                                                     {
-                                                        // Probe scopes are lower-cased before an exact,
-                                                        // case-sensitive lookup, so only registered keys
-                                                        // that are already lower-case can match here.
-                                                        if (s_OnVifScopes.ContainsKey(scope.Trim().ToLower()))
+                                                        // Probe scopes are compared with the registered
+                                                        // keys without regard to case.
+                                                        string probeScope = scope.Trim();
+                                                        if (s_OnVifScopes.Keys.Any(k => String.Equals(k, probeScope, StringComparison.OrdinalIgnoreCase)))
                                                         {
                                                             foundMatch = true;
                                                             break;
@@ -636,6 +640,20 @@ namespace Ion.Services.Core.WSDiscovery
                                     }
                                 }
                             }
+                        }
+                    }
+                    catch (SocketException)
+                    {
+                        if (!m_ReceiveDataStopped)
+                        {
+                            throw;
+                        }
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        if (!m_ReceiveDataStopped)
+                        {
+                            throw;
                         }
                     }
                     catch
