@@ -18,7 +18,7 @@ namespace Ion.Services.Core
         public string ListSSIDs(string ifName)
         {
             string ssidList = string.Empty;
-            LinuxHelper.ExecuteLinuxCommand("wpa_cli scan");
+            LinuxHelper.ExecuteLinuxCommand("wpa_cli -i " + QuoteShellArgument(ifName) + " scan");
             // The scan runs asynchronously; the fixed 1.5 s wait gives it time before results are
             // read, and a shorter wait can return an empty or partial list.
             Thread.Sleep(1500);
