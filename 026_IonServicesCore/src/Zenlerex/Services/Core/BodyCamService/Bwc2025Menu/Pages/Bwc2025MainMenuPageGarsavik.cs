@@ -813,7 +813,8 @@ namespace Zenlerex.Services.Core.BodyCamService.Bwc2025Menu.Pages
                 m_MenuBridge.RefreshCurrentHolster();
 
                 // Remove Bluetooth id vendor/instance from displayed name.
-                m_HolsterPairedDeviceBody.Msg = m_MenuBridge.PairedHolsterCurrentIdGetter().Substring(3) ?? "";
+                string holsterId = m_MenuBridge.PairedHolsterCurrentIdGetter() ?? "";
+                m_HolsterPairedDeviceBody.Msg = holsterId.Length >= 3 ? holsterId.Substring(3) : holsterId;
 
                 // The thresholds are upper bounds checked in order. For example, 30 fails <= 25
                 // and then matches <= 50, giving BATTERY_50.
