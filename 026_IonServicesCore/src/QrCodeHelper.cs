@@ -504,6 +504,17 @@ namespace Ion.Services.Core {
         /// </summary>
         private void ParseNetworkQrCodeLine( string line, ref QrCodeConfiguration config ) {
             string [ ] netParam = line.Split( '/' );
+            // Base64 holds '/' too: with more than one '/', the separator is the only one that
+            // leaves both halves whole Base64 blocks (a length that is a multiple of 4, '=' only at
+            // the end).
+            int cut = -1, cuts = 0;
+            for ( int i = line.IndexOf( '/' ); i >= 0; i = line.IndexOf( '/', i + 1 ) ) {
+                if ( i % 4 == 0 && ( line.Length - 1 - i ) % 4 == 0 &&
+                     !line.Substring( 0, i ).TrimEnd( '=' ).Contains( "=" ) && !line.Substring( i + 1 ).TrimEnd( '=' ).Contains( "=" ) ) { cut = i; cuts++; }
+            }
+            if ( netParam.Length > 2 && cuts == 1 ) {
+                netParam = new string [ ] { line.Substring( 0, cut ), line.Substring( cut + 1 ) };
+            }
             if ( netParam.Length != 2 ) {
                 config.errorCode = QrCodeErrors.InvalidWifiSsidAndPasskey;
                 throw new Exception();
@@ -543,7 +554,7 @@ namespace Ion.Services.Core {
                 config.errorCode = QrCodeErrors.InvalidAddApn;
                 throw new Exception( "MCC value invalid" );
             }
-            if ( ( Convert.ToInt16( param [ 3 ] ) < 1 ) || ( Convert.ToInt16( param [ 3 ] ) > 999 ) ) {
+            if ( ( Convert.ToInt16( param [ 3 ] ) < 0 ) || ( Convert.ToInt16( param [ 3 ] ) > 999 ) ) {
                 config.errorCode = QrCodeErrors.InvalidAddApn;
                 throw new Exception( "MNC value invalid" );
             }

@@ -59,9 +59,9 @@ namespace Ion.Services.Core.BodyCamService.QrCodeHelper
                 return false;
             }
 
-            // Order matters: initial config is tried first, then network, then wearer id. A code
-            // holding only a wifi line fails the initial parse for lack of an admin password and
-            // is then accepted as a network code.
+            // Order matters: initial config is tried first, then wearer id, then network. A code
+            // holding only a wifi line fails the initial parse for lack of an admin password, is
+            // refused by the wearer parser and is then accepted as a network code.
             bool retval = ParseInitialConfigQrCode(content, out configuration);
             if (!retval)
             {
@@ -69,19 +69,19 @@ namespace Ion.Services.Core.BodyCamService.QrCodeHelper
                 // Each attempt starts from a new object so fields set by a failed parse (language,
                 // APN, wifi) do not leak into the next attempt.
                 configuration = new AltetixQrCodeConfiguration();
-                retval = ParseNetworkQrCode(content, out configuration);
-            }
-
-            if (!retval)
-            {
-                m_Logger.Log(TraceModule.BodyCameraSrv, TraceLevel.Debug, $"ParseQrCode Network config failed because: {configuration.ErrorCode}");
-                configuration = new AltetixQrCodeConfiguration();
                 retval = ParseWearerIdQrCode(content, out configuration);
             }
 
             if (!retval)
             {
                 m_Logger.Log(TraceModule.BodyCameraSrv, TraceLevel.Debug, $"ParseQrCode WearerId config failed because: {configuration.ErrorCode}");
+                configuration = new AltetixQrCodeConfiguration();
+                retval = ParseNetworkQrCode(content, out configuration);
+            }
+
+            if (!retval)
+            {
+                m_Logger.Log(TraceModule.BodyCameraSrv, TraceLevel.Debug, $"ParseQrCode Network config failed because: {configuration.ErrorCode}");
                 // After all three parsers fail, the type is forced to Unknown and the last error
                 // code is dropped, so callers see no specific error.
                 configuration= new AltetixQrCodeConfiguration()
@@ -138,10 +138,16 @@ namespace Ion.Services.Core.BodyCamService.QrCodeHelper
 
         private static void ParseNetworkQrCodeLine(string line, ref AltetixQrCodeConfiguration config)
         {
-            // The expected form is "ssid/passkey" with each half Base64 encoded. Base64 never
-            // contains '/' padding issues except its own '/' character, so an encoded value
-            // holding '/' makes the split produce more than two parts and the line is rejected.
+            // The expected form is "ssid/passkey" with each half Base64 encoded. Base64 holds '/'
+            // too, so with more than one '/' the separator is the only one that leaves both halves
+            // whole Base64 blocks (a length that is a multiple of 4, '=' only at the end).
             string[] values = line.Split('/');
+            int[] cuts = Enumerable.Range(0, line.Length).Where(i => line[i] == '/' && i % 4 == 0 && (line.Length - 1 - i) % 4 == 0
+                && !line.Substring(0, i).TrimEnd('=').Contains("=") && !line.Substring(i + 1).TrimEnd('=').Contains("=")).ToArray();
+            if (values.Length > 2 && cuts.Length == 1)
+            {
+                values = new[] { line.Substring(0, cuts[0]), line.Substring(cuts[0] + 1) };
+            }
 
             // If we have more or less that two value in this case, something is wrong, reject the config
             if (values.Count() != 2)
@@ -196,7 +202,7 @@ namespace Ion.Services.Core.BodyCamService.QrCodeHelper
                 throw new FormatException("MCC value invalid");
             }
 
-            if (short.Parse(values[3]) < 1 || short.Parse(values[3]) > 999)
+            if (short.Parse(values[3]) < 0 || short.Parse(values[3]) > 999)
             {
                 config.ErrorCode = QrCodeErrors.InvalidAddApn;
                 throw new FormatException("MNC value invalid");

@@ -55,8 +55,8 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
             var handlers = new[]
             {
                 new { Name = "Initial config", Parse = (ParseQrCodeHandler)ParseInitialConfigQrCode },
-                new { Name = "Network config", Parse = (ParseQrCodeHandler)ParseNetworkQrCode },
-                new { Name = "WearerId config", Parse = (ParseQrCodeHandler)ParseWearerIdQrCode }
+                new { Name = "WearerId config", Parse = (ParseQrCodeHandler)ParseWearerIdQrCode },
+                new { Name = "Network config", Parse = (ParseQrCodeHandler)ParseNetworkQrCode }
             };
 
             var bSucceeded = false;
@@ -168,9 +168,9 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
         /// <exception cref="FormatException">Raised when the QR Code is malformed</exception>
         private static void ParseNetworkQrCodeLine(string line, ref AltetixQrCodeConfiguration config)
         {
-            // Expects exactly "ssid/passkey", both Base64; the Base64 alphabet contains '/', so a
-            // value containing it gives more than two parts and is rejected.
-            string[] split = line.Split('/');
+            // Expects exactly "ssid/passkey", both Base64; since the Base64 alphabet contains '/',
+            // the separator is the only '/' that leaves both parts whole Base64 blocks.
+            string[] split = SplitBase64Pair(line);
             if (split.Length != 2)
             {
                 config.ErrorCode = QrCodeErrors.InvalidWifiSsidAndPasskey;
@@ -202,6 +202,35 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
                 config.ErrorCode = QrCodeErrors.InvalidWifiPassword;
                 throw new FormatException("Invalid WiFi password");
             }
+        }
+
+        /// <summary>
+        /// Splits "first/second" where both parts are Base64 and may contain '/'
+        /// </summary>
+        /// <param name="line">The content of the line to split</param>
+        /// <returns>The two parts, or the plain split when no single separator fits</returns>
+        private static string[] SplitBase64Pair(string line)
+        {
+            string[] plain = line.Split('/');
+            if (plain.Length == 2)
+                return plain;
+
+            string[] found = null;
+            for (int i = line.IndexOf('/'); i >= 0; i = line.IndexOf('/', i + 1))
+            {
+                string first = line.Substring(0, i);
+                string second = line.Substring(i + 1);
+                if (first.Length % 4 != 0 || second.Length % 4 != 0)
+                    continue;
+                // Padding closes a Base64 block, so a part with '=' before its end is not whole.
+                if (first.TrimEnd('=').Contains("=") || second.TrimEnd('=').Contains("="))
+                    continue;
+                if (found != null)
+                    return plain;
+                found = new[] { first, second };
+            }
+
+            return found ?? plain;
         }
 
         /// <summary>
@@ -242,7 +271,7 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
             }
 
             // MNC
-            if (short.Parse(apnConfig[3]) < 1 || short.Parse(apnConfig[3]) > 999)
+            if (short.Parse(apnConfig[3]) < 0 || short.Parse(apnConfig[3]) > 999)
             {
                 config.ErrorCode = QrCodeErrors.InvalidAddApn;
                 throw new FormatException("MNC value invalid");
@@ -626,8 +655,8 @@ namespace Ion.Services.Core.PerceptServices.QrCodeHelper
                 }
 
                 success = true;
-                // A code with no lines at all still reaches here; but ParseInitialConfigQrCode
-                // runs first and fails it, and the network parser accepts it before this one.
+                // A code with no lines at all still reaches here; ParseInitialConfigQrCode
+                // runs first and fails it, and this parser then accepts it.
                 config.QrCodeType = QrCodeType.AltetixWearerIdConfig;
             }
             catch (Exception xcpt)
