@@ -65,8 +65,12 @@ namespace Ion.Clearance.Common
         /// <param name="garsavikFieldsStr">Potential serialized string of GarsavikFieldsArray</param>
         public static GarsavikField[] DeserializeGarsavikFieldsArrayFromString(string garsavikFieldsStr)
         {
-            // An empty input still splits into one element, so "" yields one field with empty
-            // label and value, not an empty array.
+            // An empty input yields an empty array, so an empty array survives a round trip.
+            if (garsavikFieldsStr == string.Empty)
+            {
+                return new GarsavikField[0];
+            }
+
             return garsavikFieldsStr.Split(';').Select(
                     x =>
                     {

@@ -57,9 +57,14 @@ namespace Ion.Services.Core.Common.AssetGenerator
         /// <returns>Array of GARSAVIK fields</returns>
         public static GarsavikField[] DeserializeGarsavikFieldsArrayFromString(string garsavikFieldsStr)
         {
-            // An empty string yields one empty field, not an empty array, so serializing then
-            // deserializing an empty array gives a length of 1. A null input throws
+            // An empty string yields an empty array, so serializing then deserializing an empty
+            // array gives a length of 0. A null input throws
             // NullReferenceException.
+            if (garsavikFieldsStr == string.Empty)
+            {
+                return new GarsavikField[0];
+            }
+
             return garsavikFieldsStr.Split(';').Select(x =>
             {
                 // The count of 2 keeps any later ':' inside the value, e.g. "Time:12:30" gives
