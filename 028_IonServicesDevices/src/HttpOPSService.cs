@@ -239,23 +239,25 @@ namespace Ion.Services.Devices
                     // Activation info is fetched once per device, so a list of N devices makes N
                     // extra service calls.
                     var activationInfo = m_OPSService.GetDeviceActivationInfo(x.DeviceInformation.OrganizationId, x.DeviceInformation.Id);
+                    // A device without activation info is listed as inactive.
+                    bool isActive = activationInfo != null && activationInfo.IsActive;
                     // Convert.ToInt32 throws FormatException on a non-numeric id, which falls
                     // through to the generic catch, gets logged and is rethrown.
-                    int deviceId = Convert.ToInt32(activationInfo.DeviceId);
+                    int deviceId = activationInfo != null ? Convert.ToInt32(activationInfo.DeviceId) : 0;
 
                     var device = new System.Xml.Linq.XElement("device",
                         new System.Xml.Linq.XElement("organizationid", x.DeviceInformation.OrganizationId),
                         new System.Xml.Linq.XElement("clouddeviceid", x.DeviceInformation.Id),
-                        new System.Xml.Linq.XElement("deviceid", activationInfo.IsActive ? deviceId : 0),
+                        new System.Xml.Linq.XElement("deviceid", isActive ? deviceId : 0),
                         new System.Xml.Linq.XElement("name", x.DeviceInformation.DisplayName),
                         new System.Xml.Linq.XElement("description", x.DeviceInformation.Description),
                         new System.Xml.Linq.XElement("model", x.DeviceInformation.Model),
                         new System.Xml.Linq.XElement("mac", x.DeviceInformation.DeviceMacAddress),
                         new System.Xml.Linq.XElement("connected", x.DeviceInformation.IsConnected),
                         new System.Xml.Linq.XElement("disabled", x.DeviceInformation.IsDisabled),
-                        new System.Xml.Linq.XElement("isactive", activationInfo.IsActive),
-                        new System.Xml.Linq.XElement("httpport", activationInfo.IsActive ? activationInfo.HttpPort : 0),
-                        new System.Xml.Linq.XElement("httpsport", activationInfo.IsActive ? activationInfo.HttpsPort : 0),
+                        new System.Xml.Linq.XElement("isactive", isActive),
+                        new System.Xml.Linq.XElement("httpport", isActive ? activationInfo.HttpPort : 0),
+                        new System.Xml.Linq.XElement("httpsport", isActive ? activationInfo.HttpsPort : 0),
                         new System.Xml.Linq.XElement("activevideosources", x.DeviceInformation.ActiveVideoSources),
                         new System.Xml.Linq.XElement("lastupdated", x.DeviceInformation.LastUpdated?.ToString("yyyy-MM-ddTHH:mm:ss.fffZ")));
                     
@@ -277,9 +279,9 @@ namespace Ion.Services.Devices
                                 // give 1002, while an inactive device reports 2.
                                 var sid = vs.VideoSourceId.Split(new char[] { '_', ':' }, StringSplitOptions.RemoveEmptyEntries);
                                 if(sid.Length == 1)
-                                    id = activationInfo.IsActive ? deviceId + Convert.ToInt32(sid[0]) : Convert.ToInt32(sid[0]);
+                                    id = isActive ? deviceId + Convert.ToInt32(sid[0]) : Convert.ToInt32(sid[0]);
                                 else
-                                    id = activationInfo.IsActive ? deviceId + Convert.ToInt32(sid[sid.Length -1]) : Convert.ToInt32(sid[sid.Length - 1]);
+                                    id = isActive ? deviceId + Convert.ToInt32(sid[sid.Length -1]) : Convert.ToInt32(sid[sid.Length - 1]);
 
                                 var name = vs.DisplayName;
                                 var vsname = vs.VideoSourceId.Split(new char[] { '_', ':' }, StringSplitOptions.RemoveEmptyEntries);
