@@ -499,7 +499,8 @@ namespace Ion.Services.Devices
                                 if (device.DeviceInformation.IsActive)
                                 {
                                     var deviceInfo = deviceManager.GetDevice(Convert.ToInt32(activationInfo.BaseDeviceId)) as IBranoZoDevice;
-                                    device.DeviceInformation.ActiveVideoSources = deviceInfo.GetVideoInputs().Count(input => input.IsConnected);
+                                    var inputs = deviceInfo?.GetVideoInputs();
+                                    device.DeviceInformation.ActiveVideoSources = inputs != null ? inputs.Count(input => input.IsConnected) : 0;
                                 }
                             }
                             else
