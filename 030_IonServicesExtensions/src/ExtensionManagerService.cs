@@ -115,11 +115,11 @@ namespace Ion.Services.Extensions
         {
             foreach (ExtensionManifest extensionManifest in m_ExtensionRepository.GetExtensionManifests())
             {
-                m_Logger.Log(TraceModule.Generic, TraceLevel.Verbose, $"Found extension: {extensionManifest.Extension.Name} v{extensionManifest.Extension.Version} by {extensionManifest.Extension.Author} ({extensionManifest.Extension.Id})");
+                m_Logger.Log(TraceModule.Generic, TraceLevel.Verbose, $"Found extension: {extensionManifest.Extension?.Name} v{extensionManifest.Extension?.Version} by {extensionManifest.Extension?.Author} ({extensionManifest.Extension?.Id})");
 
                 if (string.IsNullOrEmpty(extensionManifest.Extension?.Controller))
                 {
-                    m_Logger.Log(TraceModule.Generic, TraceLevel.Warning, $"No controller defined for extension: {extensionManifest.Extension.Id}. Skipping controller loading.");
+                    m_Logger.Log(TraceModule.Generic, TraceLevel.Warning, $"No controller defined for extension: {extensionManifest.Extension?.Id}. Skipping controller loading.");
                     continue;
                 }
 
