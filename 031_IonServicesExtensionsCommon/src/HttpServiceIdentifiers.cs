@@ -8,6 +8,6 @@ namespace Ion.Services.Extensions.Common
         /// Assembly-qualified form, type name then assembly, for loading by reflection.
         /// </summary>
         public const string HttpExtensionServiceType =
-            "Ion.Services.Extensions, Ion.Services.Extensions.HttpExtensionService";
+            "Ion.Services.Extensions.HttpExtensionService, Ion.Services.Extensions";
     }
 }
