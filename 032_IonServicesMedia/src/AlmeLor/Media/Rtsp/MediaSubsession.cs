@@ -317,6 +317,8 @@ namespace Ion.Services.Media.Rtsp
             serverPort = Convert.ToUInt16(new Random().Next(4096, 65534));
 
             bool bIsFirstTime = true;
+            ushort startPort = serverPort;
+            bool bWrapped = false;
 
             IPEndPoint epDest = new IPEndPoint(destIpAddr, destRtpPort);
             IPEndPoint epDestRtcp = new IPEndPoint(destIpAddr, destRtcpPort);
@@ -338,11 +340,9 @@ namespace Ion.Services.Media.Rtsp
                     {
                         while (true)
                         {
-                            // The scan stops only when the port wraps around to InitialPortNumber
-                            // (6970). A random odd start steps through odd ports and never hits
-                            // 6970 before the wrap, so the scan always continues from 6970 after
-                            // the first wrap.
-                            if ((serverPort == InitialPortNumber) && !bIsFirstTime)
+                            // The scan stops once it has wrapped around to InitialPortNumber
+                            // (6970) and climbed back up to the random starting port.
+                            if (bWrapped && (serverPort >= startPort) && !bIsFirstTime)
                             {
                                 s_Logger.Log(TraceModule.Rtsp, TraceLevel.Notice, "No more ports available");
                                 break;
@@ -446,12 +446,14 @@ namespace Ion.Services.Media.Rtsp
                             if ((serverPort == 0) || (serverPort == 1))
                             {
                                 serverPort = InitialPortNumber;
+                                bWrapped = true;
                             }
                         }
 
                         // Initialize an RtpSink for the destination
                         var rtpPayloadType = 96u + TrackNumber - 1;
-                        destInfo = InitializeRtpSink(rtpSocket, rtcpSocket, rtpPayloadType, serverIpAddr, destIpAddr, epDest, isMulticast);
+                        if (null != Ep)
+                            destInfo = InitializeRtpSink(rtpSocket, rtcpSocket, rtpPayloadType, serverIpAddr, destIpAddr, epDest, isMulticast);
                         if (destInfo != null)
                         {
                             serverPort = (ushort)((IPEndPoint)destInfo.RtpSocket.LocalEndPoint).Port;
@@ -573,7 +575,8 @@ namespace Ion.Services.Media.Rtsp
                     if (m_SystemService == null)
                         m_SystemService = ServiceManager.GetInstance().GetService("SystemService") as ISystemService;
 
-                    if (m_SystemService != null && m_SystemService.StreamingJoinMulticastEnable)
+                    if (m_SystemService != null && m_SystemService.StreamingJoinMulticastEnable &&
+                        isMulticast && destIpAddr.AddressFamily == AddressFamily.InterNetwork)
                     {
                         UseWeirdMulticast(true, serverIpAddr, destIpAddr);
                     }
