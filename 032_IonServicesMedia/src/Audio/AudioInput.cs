@@ -169,7 +169,7 @@ namespace Ion.Services.Media.Audio
                 List<IAudioSource> list = new List<IAudioSource>();
 
                 // The copy is made under the lock so callers can iterate it while sources are
-                // added. AddAudioSource itself does not take this lock.
+                // added. AddAudioSource takes the same lock.
                 lock (this)
                 {
                     foreach (IAudioSource elem in m_AudioSources)
@@ -205,11 +205,14 @@ namespace Ion.Services.Media.Audio
         /// </summary>
         public virtual void AddP2PConnection(P2PAudioInputConnection conn)
         {
-            if (m_P2PAudioConnections == null)
+            lock (this)
             {
-                m_P2PAudioConnections = new Dictionary<String, P2PAudioInputConnection>(3);
+                if (m_P2PAudioConnections == null)
+                {
+                    m_P2PAudioConnections = new Dictionary<String, P2PAudioInputConnection>(3);
+                }
+                m_P2PAudioConnections[conn.InstanceName] = conn;
             }
-            m_P2PAudioConnections[conn.InstanceName] = conn;
         }
 
         public P2PAudioInputConnection GetP2PConnection(String instanceName)
@@ -1453,11 +1456,14 @@ namespace Ion.Services.Media.Audio
 
         public void AddAudioSource(AudioSource AudioSource)
         {
-            if (m_AudioSources == null)
+            lock (this)
             {
-                m_AudioSources = new List<AudioSource>(1);
+                if (m_AudioSources == null)
+                {
+                    m_AudioSources = new List<AudioSource>(1);
+                }
+                m_AudioSources.Add(AudioSource);
             }
-            m_AudioSources.Add(AudioSource);
         }
 
         /// <summary>
