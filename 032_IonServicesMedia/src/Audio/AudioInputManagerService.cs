@@ -325,7 +325,7 @@ namespace Ion.Services.Media.Audio
                                 // Setting a value equal to the current one is reported as
                                 // NoChange. It produces no change event and no push to the
                                 // destination.
-                                if (!prop.GetValue(instance, null).Equals(value))
+                                if (!Object.Equals(prop.GetValue(instance, null), value))
                                 {
                                     prop.SetValue(instance, value, null);
                                     propDesc.Status = AttributeStatus.ok;
@@ -366,7 +366,7 @@ namespace Ion.Services.Media.Audio
                                 propDesc.Status = AttributeStatus.invalid;
                                 // On a conversion or set failure, the reported value is reset to
                                 // the current one so the caller sees what is really in force.
-                                propDesc.Value = prop.GetValue(instance, null).ToString();
+                                propDesc.Value = prop.GetValue(instance, null)?.ToString();
                             }
                         }
                         else

@@ -325,7 +325,7 @@ namespace Ion.Services.Media.Audio
                             // Values are written only when they differ, so unchanged values get
                             // NoChange and trigger neither a device update nor a persistence
                             // event.
-                            if (!pInfo.GetValue(obj, null).Equals(val))
+                            if (!Object.Equals(pInfo.GetValue(obj, null), val))
                             {
                                 pInfo.SetValue(obj, val, null);
                                 propDesc.Status = AttributeStatus.ok;
@@ -368,7 +368,7 @@ namespace Ion.Services.Media.Audio
                             propDesc.Status = AttributeStatus.invalid;
                             // On failure the current value is written back so the caller sees what
                             // is still in effect.
-                            propDesc.Value = pInfo.GetValue(obj, null).ToString();
+                            propDesc.Value = pInfo.GetValue(obj, null)?.ToString();
                         }
                     }
                     else

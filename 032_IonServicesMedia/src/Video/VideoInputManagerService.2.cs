@@ -325,7 +325,7 @@ namespace Ion.Services.Media.Video
 
                                         // Equal values are not written, so an unchanged setting
                                         // fires no configuration event and is not applied again.
-                                        if (false == propertyInfo.GetValue(instance, null).Equals(propertyValue))
+                                        if (false == Object.Equals(propertyInfo.GetValue(instance, null), propertyValue))
                                         {
                                             propertyInfo.SetValue(instance, propertyValue, null);
 
@@ -373,7 +373,7 @@ namespace Ion.Services.Media.Video
                                         prop.Status = AttributeStatus.invalid;
                                         // Any other failure returns the current value to the
                                         // caller so it can see what is still in effect.
-                                        prop.Value = propertyInfo.GetValue(instance, null).ToString();
+                                        prop.Value = propertyInfo.GetValue(instance, null)?.ToString();
                                     }
                                 }
                                 else

@@ -278,7 +278,7 @@ namespace Ion.Services.Media.Video
 								// The value is written only when it differs. An unchanged value
 								// reports NOCHANGE and is left out of both the change event and
 								// the push to the device.
-								if (propInfo.GetValue(instance, null).Equals(val) != true)
+								if (Object.Equals(propInfo.GetValue(instance, null), val) != true)
 								{
 									propInfo.SetValue(instance, val, null);
 									prop.Status = AttributeStatus.ok;
@@ -320,7 +320,7 @@ namespace Ion.Services.Media.Video
 							catch
 							{// Failure during set
 								prop.Status = AttributeStatus.invalid;
-								prop.Value = propInfo.GetValue(instance, null).ToString();
+								prop.Value = propInfo.GetValue(instance, null)?.ToString();
 							}
 						}
 						else // if (propInfo.CanWrite == true)
