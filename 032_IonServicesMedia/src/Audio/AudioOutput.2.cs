@@ -78,7 +78,7 @@ namespace Ion.Services.Media.Audio
         public string PtlPossibleValues { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(string); } }
 
         //See base class
-        [Property(ComponentAttributeName = "#.ptlio", PossibleValues = "PtlIoPossibleValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = AccessLevel.Demo, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", IsCodeDefined = true, IsAttributeActiveProperty = "PtlAvailable")]
+        [Property(ComponentAttributeName = "#.ptlio", PossibleValues = "PttIoPossibleValues", IsPossibleValuesDynamic = true, IsPublic = true, ReadAccess = AccessLevel.Demo, HttpServiceName = "media", ServiceName = "AudioOutputManagerService", IsCodeDefined = true, IsAttributeActiveProperty = "PtlAvailable")]
         public string PtlIo { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(string); } [MethodImpl(MethodImplOptions.NoInlining)] set { } }
         //See base class
         public string PttIoPossibleValues { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(string); } }

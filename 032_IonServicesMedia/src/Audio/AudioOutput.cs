@@ -287,7 +287,7 @@ namespace Ion.Services.Media.Audio
         }
 
         [PropertyAttribute(ComponentAttributeName = "#.ptlio",
-            PossibleValues = "PtlIoPossibleValues", IsPossibleValuesDynamic = true,
+            PossibleValues = "PttIoPossibleValues", IsPossibleValuesDynamic = true,
             IsPublic = true,
             ReadAccess = IonRole.User,
             HttpServiceName = "media",
