@@ -542,6 +542,8 @@ namespace Ion.Services.Media.Audio
 
         public void AddAudioDecoder(IAudioDecoder audioDecoder)
         {
+            lock (this)
+            {
             if (m_AudioDecoders == null)
             {
                 m_AudioDecoders = new List<IAudioDecoder>(4);
@@ -564,6 +566,7 @@ namespace Ion.Services.Media.Audio
             }
 
             m_AudioDecoders.Add(audioDecoder);
+            }
         }
 
         /// <summary>
