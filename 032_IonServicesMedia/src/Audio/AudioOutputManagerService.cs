@@ -92,6 +92,7 @@ namespace Ion.Services.Media.Audio
                 m_AudioOutputs.Clear();
                 m_AudioOutputsUID.Clear();
                 m_AudioDecoders.Clear();
+                m_P2PAudioConnections.Clear();
 			}
 			catch
 			{
