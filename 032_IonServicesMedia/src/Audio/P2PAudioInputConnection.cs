@@ -91,8 +91,10 @@ namespace Ion.Services.Media.Audio
         {
             get
             {
-                // Dereferences AudioInput, so this throws for a connection built with the id-only
-                // constructor, where no audio input is assigned.
+                // A connection built with the id-only constructor has no audio input assigned,
+                // so only the instance name is available for it.
+                if (this.AudioInput == null)
+                    return InstanceName;
                 return String.Format("{0}.{1}", this.AudioInput.ToString(), InstanceName);
             }
         }

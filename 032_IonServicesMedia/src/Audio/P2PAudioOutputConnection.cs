@@ -151,7 +151,7 @@ namespace Ion.Services.Media.Audio
         /// </summary>
         public override string FullName
         {
-            get { return String.Format("{0}.{1}", this.AudioOutput.ToString(), InstanceName); }
+            get { return this.AudioOutput == null ? InstanceName : String.Format("{0}.{1}", this.AudioOutput.ToString(), InstanceName); }
         }
 
         [Property(ComponentAttributeName = "#.description",
