@@ -14,7 +14,7 @@ namespace Ion.Services.Media.Audio
     /// Output connection for one audio output. Every constructor sets m_isOutputConnection before
     /// CommonInit registers the properties.
     /// </summary>
-    public class P2PAudioOutputConnection : Point_to_Point.P2PMediaOutputConnection
+    public partial class P2PAudioOutputConnection : Point_to_Point.P2PMediaOutputConnection
     {
         private IAudioOutput m_AudioOutput;
         /// <summary>
