@@ -20,9 +20,11 @@ namespace Ion.Services.Media.Data
                 {
                     using (TransactionScope scope = new TransactionScope(TransactionScopeOption.Required))
                     {
+                        Enlist(true);
                         this["MulticastIPv6Address"] = string.Empty;
                         this["MulticastIPAddress"] = string.Empty;
                         this["MulticastPort"] = -1;
+                        scope.Complete();
                     }
                 }
                 // Applied after the address check, so it does not depend on the old values.
