@@ -144,14 +144,19 @@ namespace Ion.Services.Media.Data
             GenericConfigurationGuard<int>("MulticastPort", -1);
 
             // This exact address, IPv6 address and port triple is reset to empty addresses and
-            // port -1. Unlike the other writes, this scope neither enlists nor calls Complete.
+            // port -1. Like the other writes, this scope enlists and calls Complete.
             if (this["MulticastIPAddress"] != null && this["MulticastPort"] != null && this["MulticastIPv6Address"] != null && Convert.ToString(this["MulticastIPAddress"]) == "239.255.255.255" && Convert.ToString(this["MulticastIPv6Address"]) == "FF12::FFFF" && Convert.ToInt32(this["MulticastPort"]) == 1024)
             {
-                using (new TransactionScope(TransactionScopeOption.Required))
+                using (TransactionScope transactionScope = new TransactionScope(TransactionScopeOption.Required))
                 {
+                    if (!Enlist(true))
+                        throw new Exception("");
+
                     this["MulticastIPv6Address"] = string.Empty;
                     this["MulticastIPAddress"] = string.Empty;
                     this["MulticastPort"] = -1;
+
+                    transactionScope.Complete();
                 }
             }
 
