@@ -563,10 +563,10 @@ namespace Ion.Services.Media.Point_to_Point
             {
                 return;
             }
-            // Max throws InvalidOperationException when no output configuration is stored.
+            // With no output configuration stored, the highest id is taken as 0.
             m_NextConnectionId =
                 Configuration.RetrieveList<P2PMediaOutputConnectionConfiguration>("P2PMediaOutputConnection")
-                .Max(x => x.GetUniqueIdInt());
+                .Select(x => x.GetUniqueIdInt()).DefaultIfEmpty(0).Max();
             m_NextConnectionId++;
         }
 
