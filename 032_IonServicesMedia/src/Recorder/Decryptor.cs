@@ -42,7 +42,7 @@ public class Decryptor : IDisposable
 
         // The file is opened with shared read and write access so that files still being recorded
         // can be read.
-        m_Reader = new BinaryReader(new FileStream(filename, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite));
+        m_Reader = new BinaryReader(new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
         m_Parser = new AsfFileParser(filename);
         m_Password = password;
 
@@ -449,7 +449,7 @@ public class Decryptor : IDisposable
         //write data to pipeWriter
         var handleDecryptionTask = HandleFileDecryption(pipe.Writer, decryptor);
         //read data from pipeReader and write to destination file
-        using var outputStream = File.OpenWrite(destinationFilePath);
+        using var outputStream = File.Create(destinationFilePath);
         // Decryption and copying run concurrently. When the reader lags, the writer waits in
         // FlushAsync.
         var readAndSaveFile = pipe.Reader.CopyToAsync(outputStream);
