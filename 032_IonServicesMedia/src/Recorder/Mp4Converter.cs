@@ -274,9 +274,9 @@ namespace Ion.Services.Media.Recorder
             //Get the first data packet available
             int numberOfObjects = decryptor.GetNextDecryptedMediaObject(out dataBuffer, out dataPacket, out payload);
 
-            // In a do-while loop, continue jumps to the condition check. Each skip path must
+            // In this loop, continue jumps to the condition check. Each skip path must
             // therefore fetch the next object itself, or the same object would be examined again.
-            do
+            while (numberOfObjects != 0)
             {
                 byte streamNumber = payload.StreamNumber;
                 double presentationTime = payload.PresentationTime.TotalSeconds;
@@ -325,7 +325,7 @@ namespace Ion.Services.Media.Recorder
                 {
                     maxPresentTime = presentationTime;
                 }
-            } while (numberOfObjects != 0);
+            }
 
             // Pad the presentation time to offset the next file presentation times
             accumulatedPresentationTime += maxPresentTime - fileStartPresentTime;
