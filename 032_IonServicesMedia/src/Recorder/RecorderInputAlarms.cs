@@ -447,6 +447,7 @@ namespace Ion.Services.Media.Recorder
                 uint retentionTime = this.RetentionTime;
                 if (this.UseGlobalRetentionTime)
                 {
+                    retentionTime = uint.MaxValue;
                     lock (m_LockObject)
                     {
                         foreach (var alarm in m_RecorderInputAlarms)
