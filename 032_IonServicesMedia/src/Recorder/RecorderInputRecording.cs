@@ -117,7 +117,7 @@ namespace Ion.Services.Media.Recorder
                 }
 
                 // Filter report modes already active
-                if ((recordMode & CurrentlyRecorded) == recordMode)
+                if ((recordMode & CurrentlyRecorded & ~PendingStopped) == recordMode)
                 {
                     m_Logger.LogOnce(TraceModule.SERVICE_MEDIA, TraceLevel.INFORMATION, new TimeSpan(24, 0, 0),
                         "RecorderInput::StartRecording - Input: {0} already in {1}", m_Sources.FriendlyName,
