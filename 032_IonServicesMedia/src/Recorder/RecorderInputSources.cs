@@ -203,6 +203,10 @@ namespace Ion.Services.Media.Recorder
                             LibWrap.IonRecorderUpdateMetadata(m_Recorder.UnmanagedRecorder,
                                 m_PreRecorderInputId, AssociatedMetadata);
                         }
+                        LibWrap.IonRecorderUpdateWearerId(m_Recorder.UnmanagedRecorder, m_PreRecorderInputId,
+                            m_WearerIdPropertyDescription?.Value == null
+                                ? string.Empty
+                                : Convert.ToString(m_WearerIdPropertyDescription.Value));
 
                         if (m_AudioInput != null)
                         {
