@@ -4328,11 +4328,17 @@ namespace Ion.Services.Media.Recorder
         {
             lock (m_ArchiveSessionLock)
             {
-                m_PendingArchiveSessions[sessionId] = new PendingArchiveSession
+                if (!m_PendingArchiveSessions.TryGetValue(sessionId, out var session))
                 {
-                    RequiresPreRecordFlush = requiresPreRecordFlush
-                };
+                    session = new PendingArchiveSession();
+                    m_PendingArchiveSessions[sessionId] = session;
+                }
+
+                session.RequiresPreRecordFlush = requiresPreRecordFlush;
+                session.Registered = true;
             }
+
+            TryCompleteArchiveSession(sessionId);
         }
 
         private void MarkEndOfSessionReceived(Guid sessionId)
@@ -4340,7 +4346,7 @@ namespace Ion.Services.Media.Recorder
             lock (m_ArchiveSessionLock)
             {
                 // End-of-session may arrive before the session is registered, so a placeholder is
-                // created and RegisterArchiveSession's later assignment replaces it.
+                // created and RegisterArchiveSession later fills it in, keeping this flag.
                 if (!m_PendingArchiveSessions.TryGetValue(sessionId, out var session))
                 {
                     session = new PendingArchiveSession();
@@ -4371,8 +4377,8 @@ namespace Ion.Services.Media.Recorder
         }
 
         /// <summary>
-        /// A session completes only after end-of-session has arrived and, if it was registered as
-        /// needing one, the pre-record flush as well. CompletionStarted makes sure only one caller
+        /// A session completes only after it is registered, end-of-session has arrived and, if it was
+        /// registered as needing one, the pre-record flush as well. CompletionStarted makes sure only one caller
         /// goes on to the index update.
         /// </summary>
         private void TryCompleteArchiveSession(Guid sessionId)
@@ -4384,7 +4390,7 @@ namespace Ion.Services.Media.Recorder
                     return;
                 }
 
-                if (!session.EndOfSessionReceived)
+                if (!session.EndOfSessionReceived || !session.Registered)
                 {
                     return;
                 }
@@ -4427,6 +4433,7 @@ namespace Ion.Services.Media.Recorder
         private sealed class PendingArchiveSession
         {
             public bool RequiresPreRecordFlush;
+            public bool Registered;
             public bool EndOfSessionReceived;
             public bool PreRecordFlushed;
             public bool CompletionStarted;
