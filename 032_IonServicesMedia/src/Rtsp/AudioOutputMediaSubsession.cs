@@ -134,11 +134,13 @@ namespace Ion.Services.Media.Rtsp
         {
             try
             {
-                Socket socket = new Socket(endpoint.AddressFamily, SocketType.Dgram, ProtocolType.IP);
-                socket.Bind(endpoint);
-                socket.Blocking = false;
-                socket.Connect(endpoint);
-                socket.Disconnect(true);
+                using (Socket socket = new Socket(endpoint.AddressFamily, SocketType.Dgram, ProtocolType.IP))
+                {
+                    socket.Bind(endpoint);
+                    socket.Blocking = false;
+                    socket.Connect(endpoint);
+                    socket.Disconnect(true);
+                }
             }
             catch (SocketException)
             {
@@ -258,6 +260,8 @@ namespace Ion.Services.Media.Rtsp
                     if (!bOpenSucceded)
                     {
                         // close everything
+                        connection.Enabled = false;
+                        connection.BackChannelControl = false;
                         if (oDestInfo != null)
                         {
                             m_State.RemoveDestination(clientSessionId, rtpChannel);
@@ -402,6 +406,8 @@ namespace Ion.Services.Media.Rtsp
                                 // Failed
                                 logger.Log(TraceModule.ModuleRtsp, TraceLevel.Error, String.Format("AudioOutHTTP error {0}", errorCode));
                             }
+                            // the socket is closed
+                            break;
                         }
                         else
                         {
@@ -465,17 +471,18 @@ namespace Ion.Services.Media.Rtsp
             Boolean bFindLen = false;
             int seqLen = 0;
             int rtpSeqLen = 0;
+            bool bPending = false;
 
             ILogger logger = IonLogger.GetInstance();
 
             while (m_ProcessThreadRunning)
             {
-                if (clientSoc.Poll(250000, SelectMode.SelectRead))
+                if (bPending || clientSoc.Poll(250000, SelectMode.SelectRead))
                 {
-                    SocketError errorCode;
-                    int cb = clientSoc.Receive(buffer, seqLen, 4096 - seqLen, SocketFlags.None, out errorCode);
+                    SocketError errorCode = SocketError.Success;
+                    int cb = bPending ? 0 : clientSoc.Receive(buffer, seqLen, 4096 - seqLen, SocketFlags.None, out errorCode);
 
-                    if (cb <= 0)
+                    if ((cb <= 0) && !bPending)
                     {
                         if (cb < 0)
                         {
@@ -486,6 +493,7 @@ namespace Ion.Services.Media.Rtsp
                         break;
                     }
 
+                    bPending = false;
                     seqLen += cb;
 
                     // find begin of Sequence
@@ -551,6 +559,7 @@ namespace Ion.Services.Media.Rtsp
                                     buffer[x] = buffer[rtpSeqLen + x];
                                 }
                                 seqLen = seqLen - rtpSeqLen;
+                                bPending = true;
                             }
                             else
                             {
