@@ -27,13 +27,14 @@ namespace Ion.Services.Media.Rtsp
         }
 
         /// <summary>
-        /// The handle is not reset after deletion, so a second Stop passes the same handle again.
+        /// The handle is reset after deletion, so a second Stop does nothing.
         /// </summary>
         internal void Stop()
         {
             if (IntPtr.Zero != m_Handle)
             {
                 AudioRtpStreamMonitorDelete(m_Handle);
+                m_Handle = IntPtr.Zero;
             }
         }
 

@@ -39,12 +39,13 @@ namespace Ion.Services.Media.Rtsp {
         }
 
         /// <summary>
-        /// The handle is not reset to zero after deletion, so later property reads and SetDirty
-        /// still pass the deleted handle.
+        /// The handle is reset to zero after deletion, so later property reads and SetDirty
+        /// do nothing with the deleted handle.
         /// </summary>
         internal override void Stop() {
             if (IntPtr.Zero != m_Handle) {
                 H264RtpStreamMonitorDelete(m_Handle);
+                m_Handle = IntPtr.Zero;
             }
         }
 
