@@ -41,11 +41,12 @@ namespace Ion.Services.Media.Rtsp {
         }
 
         /// <summary>
-        /// m_Handle keeps its value after deletion, so this must not be called twice.
+        /// m_Handle is cleared after deletion, so calling this twice is harmless.
         /// </summary>
         internal override void Stop() {
             if (IntPtr.Zero != m_Handle) {
                 H265RtpStreamMonitorDelete(m_Handle);
+                m_Handle = IntPtr.Zero;
             }
         }
 
