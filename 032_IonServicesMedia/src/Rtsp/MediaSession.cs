@@ -236,14 +236,15 @@ namespace Ion.Services.Media.Rtsp {
                     // For back channel media subsessions only, they are dynamic and audio output is not null.
                     // Skip appending anything here as the SDP data gets appended after the transport is set up.
                     // For ONVIF, we need the other media subsessions, so only bypass audio output media subsessions. 
-                    if (!subsession.IsDynamic && (subsession.AudioOutput == null || backchannelNeeded))
+                    bool sdpGenerated = !subsession.IsDynamic && (subsession.AudioOutput == null || backchannelNeeded);
+                    if (sdpGenerated)
                     {
                         subsession.GenerateSdpLines(sdp, provider, serverIpAddr.AddressFamily);
                     }
 
-                    // The direction attribute is appended even for subsessions skipped above, so
-                    // it then attaches to the previous media section.
-                    if (backchannelNeeded)
+                    // The direction attribute is appended only for subsessions whose media section
+                    // was written above.
+                    if (backchannelNeeded && sdpGenerated)
                     {
                         // Everything here is from the Receiver perspective, so, if the media has an AudioOutput,
                         // this is the client. 
