@@ -228,5 +228,33 @@ namespace Ion.Services.Media.Tests
             Array.Copy(packet, 12, payload, 0, payload.Length);
             return payload;
         }
+
+        [Fact]
+        public void EachPlayerGetsTheMetadataOnItsOwnChannel()
+        {
+            // The live stream's second track, its metadata, set up on the given channels.
+            string SetUpMetadata(RtspConnection rtsp, string channels)
+            {
+                Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
+                rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
+                RtspAnswer setup = rtsp.Send("SETUP", Url + "/trackID=2", "Transport: RTP/AVP/TCP;unicast;interleaved=" + channels);
+                Assert.Equal(200, setup.Status);
+                return setup.Header("Session").Split(';')[0];
+            }
+
+            using (RtspConnection first = new RtspConnection(m_Services.RtspPort))
+            using (RtspConnection second = new RtspConnection(m_Services.RtspPort))
+            {
+                string session = SetUpMetadata(first, "0-1");
+                SetUpMetadata(second, "2-3");
+
+                Assert.Equal(200, first.Send("PLAY", Url, "Session: " + session, "Range: npt=0.000-").Status);
+                int channel;
+                byte[] packet = first.ReadInterleaved(out channel);
+                Assert.Equal(0, channel);
+                // An RTP packet of the ONVIF metadata payload type (107).
+                Assert.Equal(107, packet[1] & 0x7F);
+            }
+        }
     }
 }

@@ -21,8 +21,7 @@ namespace Ion.Services.Media.Rtsp
         Dictionary<string, IMetadataStreamingSource> m_StreamSources = new Dictionary<string, IMetadataStreamingSource>();
         private object m_LockObject = new object();
         /// <summary>
-        /// The last TCP RTP channel set up. Every interleaved frame sent by this subsession uses
-        /// it.
+        /// The last TCP RTP channel set up.
         /// </summary>
         private byte m_RtpChannel = 0;
         public MetaMediaSubsession(MediaSession parentSession, MetadataProvider provider, RequestStreamDelegate requestStream)
@@ -82,7 +81,10 @@ namespace Ion.Services.Media.Rtsp
                 string streamSourceId = GenerateKey(destInfo);
                 IMetadataStreamingSource streamSource = m_MetadataService.RegisterStreamSource(streamSourceId, this.m_Provider, this.m_VideoInput, destRtpEP);
                 streamSource.OnMetadataData += new MetadataData(StreamSource_OnMetadataData);
-                m_StreamSources[streamSourceId] = streamSource;
+                lock (m_LockObject)
+                {
+                    m_StreamSources[streamSourceId] = streamSource;
+                }
             }
 
             return destInfo;
@@ -110,9 +112,11 @@ namespace Ion.Services.Media.Rtsp
                 string streamSourceId = GenerateKey(destInfo);
                 IMetadataStreamingSource streamSource = m_MetadataService.RegisterStreamSource(streamSourceId, this.m_Provider, this.m_VideoInput, clientSessionId, rtpChannel);
                 streamSource.OnMetadataData += new MetadataData(StreamSource_OnMetadataData);
-                m_StreamSources[streamSourceId] = streamSource;
-                // Overwritten by each new TCP client, so earlier clients then receive frames
-                // tagged with this channel.
+                lock (m_LockObject)
+                {
+                    m_StreamSources[streamSourceId] = streamSource;
+                }
+                // Overwritten by each new TCP client.
                 m_RtpChannel = rtpChannel;
             }
 
@@ -203,7 +207,7 @@ namespace Ion.Services.Media.Rtsp
                                     // Interleaved frame: '$' (36), channel, then the 16-bit
                                     // big-endian packet length.
                                     tcpDataPayload[0] = (byte)36;
-                                    tcpDataPayload[1] = m_RtpChannel;
+                                    tcpDataPayload[1] = (byte)destinationInfo.RtpChannelId;
                                     tcpDataPayload[2] = (byte)((packet.Length & 0xFF00) >> 8);
                                     tcpDataPayload[3] = (byte)(packet.Length & 0xFF);
                                     Buffer.BlockCopy(packet, 0, tcpDataPayload, 4, packet.Length);
@@ -281,7 +285,10 @@ namespace Ion.Services.Media.Rtsp
                     source.OnMetadataData -= StreamSource_OnMetadataData;
                     m_MetadataService.UnregisterStreamSource(source.Id);
                     
-                    m_StreamSources.Remove(streamSourceId);
+                    lock (m_LockObject)
+                    {
+                        m_StreamSources.Remove(streamSourceId);
+                    }
                     source = null;
                 }
             }
