@@ -174,9 +174,9 @@ namespace Ion.Services.Media.Rtsp
                 // time that was last set.
                 if (m_Status == PlaybackStatus.STOP || m_Status == PlaybackStatus.PAUSE)
                 {
-                    if (m_PlaybackSvc != null)
+                    if (m_PlaybackSvc != null && m_PlaybackSource != null)
                     {
-                        // m_PlaybackSource is not checked here and may be null after release.
+                        // m_PlaybackSource may be null after release; parameters are then not applied.
                         ret = m_PlaybackSource.SetPlaybackParameters(rangeStart, rangeEnd, scale, speed, rateControl, keyframesOnly, keyframesInterval, ref startTime);
                         m_LastSetStartTime = startTime;
                     }
