@@ -256,5 +256,45 @@ namespace Ion.Services.Media.Tests
                 Assert.Equal(107, packet[1] & 0x7F);
             }
         }
+
+        [Fact]
+        public void TearingDownOneTrackKeepsTheSessionOfTheOther()
+        {
+            using (RtspConnection rtsp = new RtspConnection(m_Services.RtspPort))
+            {
+                Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
+                rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
+                string sprop;
+                RtspAnswer setup = rtsp.Send("SETUP", Describe(rtsp, Url, out sprop), "Transport: RTP/AVP/TCP;unicast;interleaved=0-1");
+                Assert.Equal(200, setup.Status);
+                string session = "Session: " + setup.Header("Session").Split(';')[0];
+                // The live stream's second track, its metadata.
+                Assert.Equal(200, rtsp.Send("SETUP", Url + "/trackID=2", session, "Transport: RTP/AVP/TCP;unicast;interleaved=2-3").Status);
+
+                Assert.Equal(200, rtsp.Send("TEARDOWN", Url + "/trackID=2", session).Status);
+                Assert.Equal(200, rtsp.Send("PLAY", Url, session, "Range: npt=0.000-").Status);
+                int channel;
+                rtsp.ReadInterleaved(out channel);
+                Assert.Equal(0, channel);
+            }
+        }
+
+        [Fact]
+        public void TrackSetUpWithoutChannelsGetsTheNextFreeOnes()
+        {
+            using (RtspConnection rtsp = new RtspConnection(m_Services.RtspPort))
+            {
+                Assert.Equal(401, rtsp.Send("DESCRIBE", Url, "Accept: application/sdp").Status);
+                rtsp.Login(MediaServices.Operator, MediaServices.OperatorPassword);
+                string sprop;
+                RtspAnswer setup = rtsp.Send("SETUP", Describe(rtsp, Url, out sprop), "Transport: RTP/AVP/TCP;unicast");
+                Assert.Equal(200, setup.Status);
+                Assert.Contains("interleaved=0-1", setup.Header("Transport"));
+
+                setup = rtsp.Send("SETUP", Url + "/trackID=2", "Session: " + setup.Header("Session").Split(';')[0], "Transport: RTP/AVP/TCP;unicast");
+                Assert.Equal(200, setup.Status);
+                Assert.Contains("interleaved=2-3", setup.Header("Transport"));
+            }
+        }
     }
 }

@@ -1219,7 +1219,8 @@ namespace Ion.Services.Media.Rtsp
                 else
                 {
                     // Create stream states
-                    for (int k = 0; k < session.SubsessionList.Count; ++k)
+                    var createStreamStates = sessionState.StreamStateList.Count == 0;
+                    for (int k = 0; createStreamStates && k < session.SubsessionList.Count; ++k)
                     {
                         MediaSubsession subsession = session.SubsessionList[k];
                         sessionState.StreamStateList.Add(new StreamState(subsession));
@@ -1522,7 +1523,10 @@ namespace Ion.Services.Media.Rtsp
                 }
 
                 ms_State.SessionStateDictionary[sessionId] = sessionState;
-                m_ClientSessionList.Add(sessionId);
+                if (!m_ClientSessionList.Contains(sessionId))
+                {
+                    m_ClientSessionList.Add(sessionId);
+                }
 
                 lock (ms_TimerLock)
                 {
@@ -2372,6 +2376,11 @@ namespace Ion.Services.Media.Rtsp
                 }
             }
 
+            if (subsession != null && sessionState.StreamStateList.Any(x => x.DestInfo != null))
+            {
+                return;
+            }
+
             lock (ms_TimerLock)
             {
                 ms_LivenessTimer[sessionState.SessionId].ExpirationCallback -= m_LivenessCB;
@@ -3136,8 +3145,8 @@ namespace Ion.Services.Media.Rtsp
 
                 try
                 {
-                    maxId = states.Select(x => x.StreamStateList.Select(y => Math.Max(y.DestInfo.RtpChannelId, y.DestInfo.RtcpChannelId)).Max()).Max();
-                    minId = states.Select(x => x.StreamStateList.Select(y => Math.Min(y.DestInfo.RtpChannelId, y.DestInfo.RtcpChannelId)).Min()).Min();
+                    maxId = states.SelectMany(x => x.StreamStateList).Where(y => y.DestInfo != null).Select(y => Math.Max(y.DestInfo.RtpChannelId, y.DestInfo.RtcpChannelId)).Max();
+                    minId = states.SelectMany(x => x.StreamStateList).Where(y => y.DestInfo != null).Select(y => Math.Min(y.DestInfo.RtpChannelId, y.DestInfo.RtcpChannelId)).Min();
                 }
                 catch (InvalidOperationException)
                 {
