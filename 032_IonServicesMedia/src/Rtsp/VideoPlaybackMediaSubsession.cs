@@ -123,12 +123,12 @@ namespace Ion.Services.Media.Rtsp
                 }
                 else
                 {
-                    sdp.AppendFormat("a=fmtp:{0} packetization-mode=1", rtpPayloadType);
+                    sdp.AppendFormat("a=fmtp:{0} packetization-mode=1\r\n", rtpPayloadType);
                 }
             }
             else
             {
-                sdp.AppendFormat("a=fmtp:{0} packetization-mode=1", rtpPayloadType);
+                sdp.AppendFormat("a=fmtp:{0} packetization-mode=1\r\n", rtpPayloadType);
             }
         }
 
