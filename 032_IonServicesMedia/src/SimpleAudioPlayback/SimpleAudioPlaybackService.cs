@@ -744,7 +744,11 @@ namespace Ion.Services.Media.SimpleAudioPlayback
          {
             // m_ElapseSecAlarm of -1 starts the track from the beginning; a saved value resumes
             // after an alarm.
-            LibWrap.PlaybackSourceSetParameters(m_Unmanaged, m_ElapseSecAlarm, -1, 100, 100, 0, 0, m_Repeat ? 1 : 0, null);
+            LibWrap.PlaybackSourceSetParameters(m_Unmanaged, m_Alarm ? -1 : m_ElapseSecAlarm, -1, 100, 100, 0, 0, (m_Repeat || m_Alarm) ? 1 : 0, null);
+            if (!m_Alarm)
+            {
+               m_ElapseSecAlarm = -1;
+            }
             
             // Set before waking the buffering thread so it does not go back to waiting on the
             // semaphore.
@@ -887,6 +891,7 @@ namespace Ion.Services.Media.SimpleAudioPlayback
 
                   /* Reset elapse */
                   LibWrap.PlaybackSourceSetParameters(m_Unmanaged, -1, -1, 100, 100, 0, 0, m_Repeat ? 1 : 0, null);
+                  m_ElapseSecAlarm = -1;
                   m_CurrentFileStart = 0;
 
                   if (m_UserPlay)
