@@ -292,14 +292,17 @@ namespace Ion.Services.Media.SimpleMediaIndex
             Dictionary<MediaType, IArchiveFileGroupInfo> retGroups = new Dictionary<MediaType, IArchiveFileGroupInfo>();
 
             ArchiveDriveInfo foundDrive = null;
-            if (m_IndexedStorage.TryGetValue(Storage, out foundDrive))
+            lock (m_IndexLock)
             {
-                List<MediaType> summaryFileTypes = new List<MediaType>(foundDrive.ArchiveFiles.Keys);
-                for (int ii = 0; ii < summaryFileTypes.Count; ii++)
+                if (m_IndexedStorage.TryGetValue(Storage, out foundDrive))
                 {
-                    // The group objects are handed out themselves, not copied, so their counts and
-                    // sizes follow later index updates.
-                    retGroups.Add(summaryFileTypes[ii], foundDrive.ArchiveFiles[summaryFileTypes[ii]]);
+                    List<MediaType> summaryFileTypes = new List<MediaType>(foundDrive.ArchiveFiles.Keys);
+                    for (int ii = 0; ii < summaryFileTypes.Count; ii++)
+                    {
+                        // Each group is handed out as a copy of its file list taken at call time.
+                        ArchiveFileGroupInfo group = foundDrive.ArchiveFiles[summaryFileTypes[ii]];
+                        retGroups.Add(summaryFileTypes[ii], new ArchiveFileGroupInfo() { m_FileType = group.m_FileType, m_Files = new Dictionary<string, ArchiveFileInfo>(group.m_Files) });
+                    }
                 }
             }
 
@@ -443,9 +446,12 @@ namespace Ion.Services.Media.SimpleMediaIndex
                     StorageUpdateInfo updateInfo = null;
                     // At most one drive update and one new clip are handled per pass. This
                     // interleaves the two queues, with drive changes taking priority.
-                    if (m_StorageUpdateQueue.Count > 0)
+                    lock (m_StorageUpdateQueueLock)
                     {
-                        updateInfo = m_StorageUpdateQueue.Dequeue();
+                        if (m_StorageUpdateQueue.Count > 0)
+                        {
+                            updateInfo = m_StorageUpdateQueue.Dequeue();
+                        }
                     }
 
                     // process the update info
@@ -498,9 +504,12 @@ namespace Ion.Services.Media.SimpleMediaIndex
 
                     // then new file info
                     string newFileInfo = null;
-                    if (m_NewFileQueue.Count > 0)
+                    lock (m_NewFileQueueLock)
                     {
-                        newFileInfo = m_NewFileQueue.Dequeue();
+                        if (m_NewFileQueue.Count > 0)
+                        {
+                            newFileInfo = m_NewFileQueue.Dequeue();
+                        }
                     }
 
                     // process the new file info
