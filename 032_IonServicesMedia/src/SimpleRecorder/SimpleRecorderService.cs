@@ -78,7 +78,7 @@ namespace Ion.Services.Media.SimpleRecorder
             {
                 Configuration oldConfig = null;
                 if (hasFlag)
-                    oldConfig = Configuration.Retrieve("RecorderService", this.GetType().Name, typeof(RecorderServiceConfiguration), true);
+                    oldConfig = Configuration.Retrieve("SimpleRecorderService", this.GetType().Name, typeof(SimpleRecorderConfiguration), true);
 
                 string[] files = { "SimpleRecorderConfiguration.xml" };
                 string[] strings = { "SimpleRecorderConfiguration" };
@@ -591,6 +591,7 @@ namespace Ion.Services.Media.SimpleRecorder
             m_RecordingRefCount--;
             if (m_RecordingRefCount == 0 || Force == true)
             {
+                m_RecordingRefCount = 0;
                 m_RecorderState = SimpleRecorderStatus.InitialisationComplete;
                 lock (m_MediaLock)
                 {
@@ -805,6 +806,7 @@ namespace Ion.Services.Media.SimpleRecorder
                         (int)videoSource.StreamManagerStreamId,
                         null,
                         0);
+                    m_RecordInputIds[videoInput.ToString()] = m_RecordInputId;
                 }
                 catch (Exception e)
                 {
@@ -833,7 +835,7 @@ namespace Ion.Services.Media.SimpleRecorder
                 {
                     LibWrap.IonRecorderUnregisterVideoSource(
                         this.UnmanagedRecorder,
-                        m_RecordInputId);
+                        GetRecordInputId(videoInput));
                     m_RecordInputId = -1;
                 }
                 catch (Exception e)
@@ -843,6 +845,7 @@ namespace Ion.Services.Media.SimpleRecorder
                 }
 
                 m_VideoInputs.Remove(videoInput.ToString());
+                m_RecordInputIds.Remove(videoInput.ToString());
             }
         }
 
@@ -922,7 +925,7 @@ namespace Ion.Services.Media.SimpleRecorder
 
                 try
                 {
-                    LibWrap.IonRecorderStart(this.UnmanagedRecorder, m_RecordInputId);
+                    LibWrap.IonRecorderStart(this.UnmanagedRecorder, GetRecordInputId(Input));
                 }
                 catch (Exception e)
                 {
@@ -963,7 +966,7 @@ namespace Ion.Services.Media.SimpleRecorder
             {
                 try
                 {
-                    LibWrap.IonRecorderStop(this.UnmanagedRecorder, m_RecordInputId);
+                    LibWrap.IonRecorderStop(this.UnmanagedRecorder, GetRecordInputId(Input));
                 }
                 catch (Exception e)
                 {
@@ -1015,8 +1018,16 @@ namespace Ion.Services.Media.SimpleRecorder
         private Dictionary<string, bool> m_WriterStallStateList = new Dictionary<string, bool>();
         /// <summary>
         /// This holds the id returned by the most recent native registration, and -1 after an
-        /// unregister. Start and stop pass this one id, whichever input they are called for.
+        /// unregister. Start and stop use the id stored for the input they are called for.
         /// </summary>
         private int m_RecordInputId = -1;
+
+        private Dictionary<string, int> m_RecordInputIds = new Dictionary<string, int>();
+
+        private int GetRecordInputId(IVideoInput input)
+        {
+            int id;
+            return m_RecordInputIds.TryGetValue(input.ToString(), out id) ? id : -1;
+        }
     }
 }
