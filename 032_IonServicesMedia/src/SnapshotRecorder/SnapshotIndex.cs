@@ -967,7 +967,7 @@ namespace Ion.Services.Media.SnapshotRecorder
                             if (string.Compare(indexedFile.File, file.Name, true) == 0)
                             {
                                 var path = Path.Combine(snapshotInputDate.StoragePath, file.Name);
-                                if (File.Exists(path))
+                                if (File.Exists(path) && !string.Equals(Path.GetFullPath(path), file.FullName, StringComparison.OrdinalIgnoreCase))
                                 {
                                     try
                                     {
@@ -1070,12 +1070,16 @@ namespace Ion.Services.Media.SnapshotRecorder
             FileInfo file;
 
             result = ParseArchiveFilePath(filePath, out basePath, out inputName, out day, out file);
-            // GetJpegFileDateTime dereferences file, so a path that fails to parse (file null)
-            // throws before the state check.
+            // A path that fails to parse leaves file null, so it is skipped before
+            // GetJpegFileDateTime reads it.
+            if (!result)
+            {
+                return false;
+            }
             SnapshotState state = GetJpegFileDateTime(file, out start);
 
-            // Anything that is not both a valid archive path and a well-formed snapshot name is
-            // deleted from disk, not just skipped.
+            // A valid archive path without a well-formed snapshot name is deleted from disk, not
+            // just skipped.
             if ((result) && (state == SnapshotState.Present))
             {
                 if (File.Exists(filePath + ".lock"))
@@ -1370,10 +1374,9 @@ namespace Ion.Services.Media.SnapshotRecorder
             {
                 foreach (string path in m_StorageList.Keys)
                 {
-                    // Only the first base path that is a string prefix of the file path is used;
-                    // the list is sorted by key, so a shorter path that prefixes a longer one
-                    // wins.
-                    if (filePath.StartsWith(path))
+                    // Only the first base path that is a string prefix of the file path and is
+                    // followed there by a separator is used.
+                    if (filePath.StartsWith(path) && filePath.Length > path.Length && (filePath[path.Length] == Path.DirectorySeparatorChar || filePath[path.Length] == Path.AltDirectorySeparatorChar))
                     {
                         basePath = path;
                         break;
