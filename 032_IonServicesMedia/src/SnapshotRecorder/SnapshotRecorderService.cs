@@ -631,6 +631,7 @@ namespace Ion.Services.Media.SnapshotRecorder
                     // request fails, firstStream stays untouched.
                     if (!firstStreamCopied)
                     {
+                        image.Position = 0;
                         image.CopyTo(firstStream);
                         // Rewinds the stream after the copy so the queued JpegInfo shares a stream
                         // positioned at its start.
