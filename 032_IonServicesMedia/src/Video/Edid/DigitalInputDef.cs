@@ -1,7 +1,7 @@
 namespace Ion.Services.Media.Video.Edid
 {
 	/// <summary>
-	/// Input definition byte of a digital display. Only bit 1 (DFP compatible) is decoded. On
+	/// Input definition byte of a digital display. Only bit 0 (DFP compatible) is decoded. On
 	/// write, bit 7 marks the input as digital.
 	/// </summary>
 	class DigitalInputDef : IInputDef
@@ -15,7 +15,7 @@ namespace Ion.Services.Media.Video.Edid
 		{
 			DigitalInputDef def = new DigitalInputDef();
 
-			def.DFPCompatible = (data[Offset] & 0x02) != 0;
+			def.DFPCompatible = (data[Offset] & 0x01) != 0;
 			Offset++;
 			return def;
 		}
@@ -24,7 +24,7 @@ namespace Ion.Services.Media.Video.Edid
 		{
 			// Bit 7 must be set or a reader decodes this byte as an analog input; all other bits
 			// are written as zero.
-			data[Offset] = (byte)(0x80 | (DFPCompatible ? (1 << 1) : 0));
+			data[Offset] = (byte)(0x80 | (DFPCompatible ? (1 << 0) : 0));
 			Offset++;
 		}
 	}
