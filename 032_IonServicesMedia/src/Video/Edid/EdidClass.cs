@@ -227,8 +227,8 @@ namespace Ion.Services.Media.Video.Edid
                 else
                 {
                     byte descBlockType = data[Offset + 3];
-                    // A tag not listed here leaves the slot null and Offset unmoved, so the
-                    // 128-byte check below throws.
+                    // A tag not listed here, such as the dummy tag 0x10, is read as an undefined
+                    // descriptor: its 13 data bytes are kept and Offset moves past the block.
                     switch (descBlockType)
                     {
                         case 0xFF:
@@ -285,6 +285,14 @@ namespace Ion.Services.Media.Video.Edid
                                 }
 
                                 temp.DescBlocks[i] = DescriptorBlockString.Parse(data, ref Offset, tempType);
+                            }
+                            break;
+                        default:
+                            {
+                                DescriptorBlockOhter other = new DescriptorBlockOhter(Constants.DescriptionBlockType.Undef);
+                                Array.Copy(data, Offset + 5, other.m_Data, 0, 13);
+                                Offset += 18;
+                                temp.DescBlocks[i] = other;
                             }
                             break;
                     }
