@@ -101,7 +101,7 @@ namespace Ion.Services.Media.Video.Edid {
             if (Offset != (StartOffset + DataBlockCollectionSize)) throw new Exception("Invalid EdidExtension tag");
 
             // now read the timming informatio
-            while ((data[Offset] != 0) && (data[Offset + 1] != 0)) {
+            while ((data[Offset] != 0) || (data[Offset + 1] != 0)) {
                 // jump out if its time to do so
                 if (Offset - StartOffset >= 127) break;
                 // parse
