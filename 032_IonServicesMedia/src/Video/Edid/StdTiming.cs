@@ -16,7 +16,7 @@ namespace Ion.Services.Media.Video.Edid
 			timing.HorizontalRez = data[Offset];
 			Offset++;
 			timing.AspectRation = (uint)((data[Offset] >> 6) & 0x3);
-			timing.VerticalFreq = (byte)(data[Offset] & 0x1F);
+			timing.VerticalFreq = (byte)(data[Offset] & 0x3F);
 			Offset++;
 			return timing;
 		}
@@ -34,9 +34,9 @@ namespace Ion.Services.Media.Video.Edid
 			{
 
 				data[Offset] = HorizontalRez;
-				// Aspect goes in bits 7..6 and frequency in bits 5..0. Masking with 0x1F drops bit
-				// 5, so values 32..63 lose it.
-				data[Offset + 1] = (byte)(((AspectRation & 0x3) << 6) | (VerticalFreq & 0x1F));
+				// Aspect goes in bits 7..6 and frequency in bits 5..0. Masking with 0x3F keeps all
+				// six frequency bits, so values 0..63 are stored whole.
+				data[Offset + 1] = (byte)(((AspectRation & 0x3) << 6) | (VerticalFreq & 0x3F));
 			}
 
 			Offset += 2;
