@@ -65,6 +65,7 @@ namespace Ion.Services.Media.Video.Edid {
             // The physical address is read low byte first, which matches Write.
             vdbd.PhyAddr = (UInt16)((data[Offset] & 0xFF) | ((data[Offset + 1]) << 8));
             Offset += 2;
+            if (ByteCount > 5) {
             // Bits 2 and 1 of the flags byte must be zero.
             if (0 != (data[Offset] & ((1 << 2) | (1 << 1)))) throw new Exception("Invalid Byte 6 for vendor");
             vdbd.SupportAI = 0 != (data[Offset] & (1 << 7));
@@ -76,6 +77,7 @@ namespace Ion.Services.Media.Video.Edid {
 
 
             Offset++;
+            }
             // Optional fields are present only as far as the length reaches. A length of 6 stops
             // after the flags byte.
             if (ByteCount > 6) {
