@@ -35,6 +35,7 @@ namespace Ion.Services.Media.Video {
         /// </summary>
         /// <param name="id">The intended Instance Identifier for this Video Input (should FOLLOW ORDINAL convention)</param>
         public EncoderProfile(int id) {
+            m_InstanceId = id;
             RegisterDataObject();
         }
         #endregion
@@ -61,9 +62,9 @@ namespace Ion.Services.Media.Video {
         /// NOTE: The Instance IS NOT 0
         /// </summary>
         public EncoderProfile(int instanceId, EncoderProfile defaultEP) {
+            InitializeConfiguration(defaultEP);
             m_InstanceId = instanceId;
             Id = instanceId;
-            InitializeConfiguration(defaultEP);
             RegisterDataObject();
         }
 
