@@ -403,7 +403,7 @@ namespace Ion.Services.Media.Video
 			BoardInfoProductId product = BoardInfoWrapper.GetProductId();
 			if (  (board == BoardInfoBoardType.SLS_ULTRA) && (product == BoardInfoProductId.IPSD)  )
 			{
-				// Both the stored configuration and the validated setters are assigned. The
+				// The stored configuration is assigned, and the validated setters when a parent input is set. The
 				// setters throw ConfigurationException unless "mjpeg_3" and index 3 are among the
 				// current video sources. The SrcEncoder and SrcVideoSourceIndex assignments both
 				// resolve to index 3.
@@ -411,10 +411,13 @@ namespace Ion.Services.Media.Video
 				m_Configuration["SrcVideoSourceIndex"] = 3;
 				m_Configuration["DstAddress"] = "192.168.2.130";
 				m_Configuration["DstPort"] = 53249;
-				SrcEncoder = "mjpeg_3";
-				SrcVideoSourceIndex = 3;
-				DstAddress = "192.168.2.130";
-				DstPort = 53249;
+				if (m_VideoInput != null)
+				{
+					SrcEncoder = "mjpeg_3";
+					SrcVideoSourceIndex = 3;
+					DstAddress = "192.168.2.130";
+					DstPort = 53249;
+				}
 			}
 		}
 
