@@ -165,6 +165,10 @@ namespace Ion.Services.Media.Video
     {
       get
       {
+        if (VideoOutput == null)
+        {
+          return InstanceName;
+        }
         return string.Format("{0}.{1}", VideoOutput.ToString(), InstanceName);
       }
     }
