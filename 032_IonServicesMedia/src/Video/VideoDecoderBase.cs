@@ -111,8 +111,8 @@ namespace Ion.Services.Media.Video
     {
       get
       {
-        // The type is parsed once and then cached. A Refresh that reloads the store does not clear
-        // this cache, so writes made straight to the store through the indexer are not seen.
+        // The type is parsed once and then cached. A Refresh that reloads the store clears this
+        // cache; until then, writes made straight to the store through the indexer are not seen.
         if (!m_vdTypeCached)
         {
           m_vdTypeCache = (VideoDecoderType)Enum.Parse(typeof(VideoDecoderType), Convert.ToString(m_VDConfiguration["VideoDecoderType"]));
@@ -215,6 +215,7 @@ namespace Ion.Services.Media.Video
     public List<PropertyDescription> Refresh(PropertyNameList propertyNames)
     {
       List<PropertyDescription> result = m_VDConfiguration.Refresh(propertyNames);
+      m_vdTypeCached = false;
       int i = 0;
       foreach (PropertyName name in propertyNames)
       {
