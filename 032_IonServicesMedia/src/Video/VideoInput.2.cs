@@ -2692,6 +2692,26 @@ namespace Ion.Services.Media.Video
         }
 
         /// <summary>
+        /// Returns whether the current digital input format matches one of the reduced mode formats.
+        /// </summary>
+        private bool IsRennedorReducedModeFormat()
+        {
+            var current = digitalInputFormatAttribute.Value;
+            var sensor = VideoSensorFactory.CreateSensor(detectedSensor, null, false);
+            foreach (string format in m_RennedorReducedModeInputFormats)
+            {
+                var allowed = VideoInput.ConvertDigitalInputFormat(format, sensor);
+                if (allowed.Size == current.Size && allowed.Standard == current.Standard &&
+                    allowed.Format == current.Format && allowed.Frequency == current.Frequency &&
+                    allowed.Colorimetry == current.Colorimetry)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Validates the input format of the video input and refreshes the dynamic possible values.
         /// </summary>
         /// <param name="videoInputObjects"></param>
@@ -2701,14 +2721,15 @@ namespace Ion.Services.Media.Video
             {                
                 // Reading DigitalInputFormat throws InvalidAttributeException when
                 // DigitalInputFormatAvailable is false. That jumps to the catch and skips both
-                // possible-value refreshes below. The value is written back through the setter in
-                // both branches, so it is reapplied even when it was not null.
-                DigitalInputFormat = (null == DigitalInputFormat)     ? "1280x720:30" : DigitalInputFormat;
+                // possible-value refreshes below. The setter runs only when the value read is
+                // null, so an existing format is kept as it is.
+                if (null == DigitalInputFormat)
+                    DigitalInputFormat = "1280x720:30";
                 if (rennedorReducedMode)
                 {
                     // In reduced mode any format outside the static list is replaced with its
                     // first entry, "1920x1080:29.97". Reordering that list changes the fallback.
-                    if (!m_RennedorReducedModeInputFormats.Contains(DigitalInputFormat))
+                    if (!IsRennedorReducedModeFormat())
                         DigitalInputFormat = m_RennedorReducedModeInputFormats[0];
                 }
                 SystemLog.Debug("VideoInputConfiguration: 0");
