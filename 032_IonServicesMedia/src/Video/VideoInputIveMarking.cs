@@ -67,14 +67,14 @@ namespace Ion.Services.Media.Video
             // replaced by the BWC default. A value that fails the pattern would be skipped later
             // by SetConfigToDestination and never reach the camera. The write goes through the
             // validating setter, and the default passes that check.
-            if (!ms_pattern_2.IsMatch(ACS))
+            if (ACS == null || !ms_pattern_2.IsMatch(ACS))
             {
                 ACS = DEFAULT_BWC_ACS_VALUE;
             }
 
             // ACS_1 is reset the same way on every board type, even on boards where ACS_1 is never
             // registered.
-            if (!ms_pattern_2.IsMatch(ACS_1))
+            if (ACS_1 == null || !ms_pattern_2.IsMatch(ACS_1))
             {
                 ACS_1 = DEFAULT_BWC_ACS_VALUE;
             }
@@ -656,7 +656,7 @@ namespace Ion.Services.Media.Video
             string[] multiple = values.Split(',');
             foreach (string val in multiple) 
             {
-                int internalValue = (int)(Convert.ToDouble(val) * 1000.0);
+                int internalValue = (int)(Convert.ToDouble(val, System.Globalization.CultureInfo.InvariantCulture) * 1000.0);
                 configList.Insert(internalValue, (uint)config);
             }
 
