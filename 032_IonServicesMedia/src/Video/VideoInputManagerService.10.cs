@@ -113,10 +113,11 @@ namespace Ion.Services.Media.Video
 
                             }
                             // Pass updated sensor info so the default config can be adjusted before updating db
+                            sensorInfo.SensorType = sensorType;
                             VideoSensorBase.UpdateDefaultConfiguration(sensorInfo, vsDefault);
 
-                            // SensorType is set explicitly because sensorType may now differ from
-                            // the type the template was adjusted for.
+                            // SensorType is set explicitly so the sensor carries the type chosen
+                            // above.
                             base_sensor = new VideoSensorBase(input, vsDefault, IsBootSensor) { SensorType = sensorType };
 
                             if (type == BoardInfoBoardType.MIP32m_Com && m_OemId == BoardInfoOemId.NorneDex)
