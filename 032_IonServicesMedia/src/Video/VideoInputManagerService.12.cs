@@ -478,10 +478,9 @@ namespace Ion.Services.Media.Video
                 {
                     try
                     {
-                        // Starts at index 1, so the first configuration returned never becomes a
-                        // profile. With zero or one record the dictionary stays empty and the
-                        // method still returns true.
-                        for (int i = 1; i < encoderProfileConfigs.Count; ++i)
+                        // Every configuration returned becomes a profile. With zero records the
+                        // dictionary stays empty and the method still returns true.
+                        for (int i = 0; i < encoderProfileConfigs.Count; ++i)
                         {
                             EncoderProfile encoderProfile = new EncoderProfile(encoderProfileConfigs[i]);
                             m_EncoderProfiles.Add(encoderProfile.ToString(), encoderProfile);
