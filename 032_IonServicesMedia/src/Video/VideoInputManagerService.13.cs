@@ -598,10 +598,10 @@ namespace Ion.Services.Media.Video
         {
           // StartsWith uses an ordinal-culture-sensitive prefix test on the component name. An
           // empty source matches every sensor, and a null source throws ArgumentNullException.
-          if (x.ComponentName.StartsWith(source))
+          if (sensor == null && x.ComponentName.StartsWith(source))
           {
-            // The walk continues through every remaining element after a match. When several names
-            // share the prefix, the sensor returned is the last match in list order.
+            // Once a match is found, later elements are skipped. When several names share the
+            // prefix, the sensor returned is the first match in list order.
             sensor = x;
             return;
           }
