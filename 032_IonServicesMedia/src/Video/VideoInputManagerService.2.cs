@@ -134,7 +134,7 @@ namespace Ion.Services.Media.Video
                 return false;
 
             // video source
-            if (Enum.IsDefined(typeof(VideoSourceType), propertyParts[2].Split(new char[] { '_' })[0]))
+            if (propertyParts.Length > 2 && Enum.IsDefined(typeof(VideoSourceType), propertyParts[2].Split(new char[] { '_' })[0]))
             {
                 // Video sources are matched on the third part, whose text before the first
                 // underscore must name a VideoSourceType value; every other component type is
