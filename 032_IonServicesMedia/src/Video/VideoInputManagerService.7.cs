@@ -256,6 +256,7 @@ namespace Ion.Services.Media.Video
                             }
                         }
                     }
+                    tempVideoInputHwCtrlList = new List<IVideoInputHwCtrl>();
                     foreach (IVideoInputHwCtrl ctrl in m_VideoInputHwCtrl.Where(x => x.BoardId == (int)boardId))
                     {
                         tempVideoInputHwCtrlList.Add(ctrl);
@@ -303,7 +304,7 @@ namespace Ion.Services.Media.Video
                         {
                             enabledVideoInputCount++;
                         }
-                        if (enabledVideoInputCount > 2)
+                        if (enabledVideoInputCount > 1)
                         {
                             tempVideoInputList[i].Enabled = false;
                             m_Logger.Log(TraceModule.TRACEMODULE_USERAPI, TraceLevel.TRACELEVEL_WARNING, "VideoInputManagerService::SetupVideo Rennedor IOT Dual: Too many video Inputs enabled. Input {0} status is forced to Disabled", new object[] { i });
@@ -888,6 +889,8 @@ namespace Ion.Services.Media.Video
                 {
                     foreach (IVideoInputHwCtrl ctrl in tempVideoInputHwCtrlList)
                     {
+                        if (m_VideoInputHwCtrl.Contains(ctrl))
+                            continue;
                         // The hardware controls are added to both the list and the dictionary. The
                         // dictionary key is the control's ToString value, so duplicate names make
                         // Add throw.
