@@ -246,7 +246,7 @@ namespace Ion.Services.Media.Video
                 {
                     input.VPtzPInstance = input.VIInstance.Base.GetVideoPtzPrivacy(result[1]);
                 }
-                else if (result[1].StartsWith("ptz"))
+                else if (result[1].StartsWith("ptz") && !result[1].StartsWith("ptzrawcommand"))
                 {
                     input.VPTZInstance = input.VIInstance.Base.GetVideoPtz(result[1]);
                 }
