@@ -533,10 +533,11 @@ namespace Ion.Services.Media.Video
                 // We need to ensure that the last even in a locked group didn't go away since our indexes are based on that
                 if (!m_UpdatedInputUniqueId)
                 {
-                    // Max throws on an empty configuration list; the outer catch then returns null
-                    // for the whole board. The flag is set only after success, so this runs once
-                    // per service lifetime.
-                    VideoInputBase.UpdateMaxUniqueId(videoInputConfigurations.Max(ds => ds.GetUniqueIdInt()));
+                    // With no configuration entries there is no stored id to track, so the update
+                    // is skipped. The flag is set only after success, so this runs once per
+                    // service lifetime.
+                    if (videoInputConfigurations.Count > 0)
+                        VideoInputBase.UpdateMaxUniqueId(videoInputConfigurations.Max(ds => ds.GetUniqueIdInt()));
                     m_UpdatedInputUniqueId = true;
                 }
 
