@@ -158,9 +158,9 @@ namespace Ion.Services.Media.Video
 			set
 			{
 				// Expected form is "left,top,right,bottom" as fractions of the frame, e.g.
-				// "0.1,0.2,0.6,0.8". Empty parts are dropped before counting, so
-				// "0.1,,0.2,0.6,0.8" counts as four parts.
-				string[] rectParts = ((string)value).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				// "0.1,0.2,0.6,0.8". Empty parts are kept when counting, so
+				// "0.1,,0.2,0.6,0.8" counts as five parts.
+				string[] rectParts = ((string)value).Split(new char[] { ',' }, StringSplitOptions.None);
                 if (rectParts.Length != 4)
                 {
                     throw new ArgumentException();
