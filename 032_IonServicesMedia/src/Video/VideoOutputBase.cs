@@ -213,7 +213,7 @@ namespace Ion.Services.Media.Video
 				// decoders.
 				List<IVideoDecoder> videoDecoders = new List<IVideoDecoder>();
 				
-				lock (this)
+				lock (m_VideoDecoders)
 				{
 					foreach (IVideoDecoder decoder in m_VideoDecoders)
 					{
@@ -234,8 +234,8 @@ namespace Ion.Services.Media.Video
 			}
 
 			// This method locks the list itself, while the list, lookup, add and remove members
-			// for connections and texts lock this instance. RemoveVideoDecoder and the list copy
-			// also differ: one locks the list, the other locks this instance.
+			// for connections and texts lock this instance. RemoveVideoDecoder, the list copy and
+			// the lookup by type lock the list as well.
 			lock (m_VideoDecoders)
 			{
 				IVideoDecoder cachedVideoDecoder = null;
@@ -283,11 +283,14 @@ namespace Ion.Services.Media.Video
 		/// </summary>
 		public IVideoDecoder GetVideoDecoder(VideoDecoderType type)
 		{
-			foreach (IVideoDecoder decoder in m_VideoDecoders)
+			lock (m_VideoDecoders)
 			{
-				if (decoder.VideoDecoderType == type)
+				foreach (IVideoDecoder decoder in m_VideoDecoders)
 				{
-					return decoder;
+					if (decoder.VideoDecoderType == type)
+					{
+						return decoder;
+					}
 				}
 			}
 
