@@ -737,6 +737,8 @@ namespace Ion.Services.Media.Video
             }
 
             ProcPropertyList.BeginUpdate();
+            try
+            {
 
             // Setup for the local board
             videoOutputBase = list[0];
@@ -928,14 +930,13 @@ namespace Ion.Services.Media.Video
                         Log.Debug("H264Decoder Frame Info at T2 Remote={0} TickCount={1} H0={2},H1={3},V0={4},V1={5},B0={6},B1={7},C0={8},C1={9},D0={10},D1={11},P0={12},P1={13}", ((VideoH264)dec).FrameInfoRemote, ((VideoH264)dec).FrameInfoTickCount, ((VideoH264)dec).AvailableH264HorizontalResolutions, ((VideoH264)dec).AvailableHDH264HorizontalResolutions, ((VideoH264)dec).AvailableH264VerticalResolutions, ((VideoH264)dec).AvailableHDH264VerticalResolutions, ((VideoH264)dec).AvailableH264Frames, ((VideoH264)dec).AvailableHDH264Frames, ((VideoH264)dec).MaximumH264Frames, ((VideoH264)dec).MaximumHDH264Frames, ((VideoH264)dec).AvailableH264Bitrates, ((VideoH264)dec).AvailableHDH264Bitrates, ((VideoH264)dec).MaximuH264Pixels, ((VideoH264)dec).MaximuHDH264Pixels);
                     }
 
-                    // Receives h264decind after the increment above, so for H264 decoders outside
-                    // destination mode it is one past this decoder's input. The log inside casts
-                    // to VideoH264 whatever the decoder type.
-                    if (dec.GetCodecInfoResponse(h264decind))
+                    // Receives this decoder's own input number, undoing the increment above for
+                    // H264 decoders. The log inside reads frame info only from H264 decoders.
+                    if (dec.GetCodecInfoResponse(h264decind - (((((global::Ion.Framework.IProperties)dec).Name == "H264Decoder") && (P2P_MODE != P2P_DESTINATION)) ? 1 : 0)))
                     {
                         Log.Debug("*** POST DYNAMIC CONFIG PROPERTIES ** Enable hardware TickCount-{0} RC {1} {2} {3} 0x{4:X} {5} {6} {7} 0x{8:X}",
-                            ((VideoH264)dec).FrameInfoTickCount,
-                            ((VideoH264)dec).FrameInfoRemote,
+                            (dec as VideoH264)?.FrameInfoTickCount,
+                            (dec as VideoH264)?.FrameInfoRemote,
                             H.RemoteCpu.IpAddress, H.RemoteCpu.Type, H.RemoteCpu.Type,
                             H.RemoteCpu.SubType, H.RemoteCpu.CPUVersion, H.RemoteCpu.CpuStatus, H.RemoteCpu.Codecs);
                     }
@@ -979,9 +980,12 @@ namespace Ion.Services.Media.Video
                     Log.Notice("VideoDecoder {0} at {1} updated", ((global::Ion.Framework.IProperties)V.m_VideoDecoderList[index]).Name, index);
                 }
             }
-            // EndUpdate is skipped on the early returns and on exceptions, which leaves the update
-            // open.
-            ProcPropertyList.EndUpdate();
+            }
+            finally
+            {
+                // EndUpdate runs on every exit, including early returns and exceptions.
+                ProcPropertyList.EndUpdate();
+            }
             return true;
         }
 
