@@ -637,14 +637,16 @@ namespace Ion.Services.Media.Video
 			String[] splitInstanceName = null;
 
 			// Unlike GetVideoOutputObjects, this requires an explicit "board:slot" output part and
-			// splits only on '.'. A name without ':' or without a sub-part throws.
+			// splits only on '.'. A name without ':' or without a sub-part returns false.
 			splitInstanceName = alternatePropertyName.Split('.');
 			String[] parsedName = splitInstanceName[0].Split('_');
-			if (parsedName == null || parsedName.Length <= 1)
+			if (parsedName == null || parsedName.Length <= 1 || splitInstanceName.Length <= 1)
 				return false;
 
 			String[] voNameBreakUp = null;
 			voNameBreakUp = parsedName[1].Split(':');
+			if (voNameBreakUp.Length <= 1)
+				return false;
 			String voName = voNameBreakUp[0] + ":" + voNameBreakUp[1];
 			if (m_VideoOutputs.ContainsKey(voName) == false)
 				return false;
@@ -1262,10 +1264,8 @@ namespace Ion.Services.Media.Video
 							decCnt = MediaProviderRpcVideoOutDecoderCount.DEC_COUNT_4;
 						}
 						uint codecList = 0;
-						// This loops over every decoder in m_VideoDecoders, on every board and
-						// every output, not only those of cur. Decoders that share an InternalId
-						// OR their codec bits into the same field.
-						foreach (IVideoDecoder decoder in m_VideoDecoders.Values)
+						// This loops over the active decoders of cur only.
+						foreach (IVideoDecoder decoder in cur.Base.VideoDecoderList)
 						{
 							MediaProviderRpcVideoCodec decCodec;
 							if (String.Compare(decoder.Codec, "H264", true) == 0)
