@@ -1,6 +1,7 @@
 using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Ion.Framework;
 using Ion.Framework.Service;
 using ServiceManager = Ion.Framework.Core.ServiceManager;
@@ -169,7 +170,7 @@ namespace Ion.Services.Media.Video
                 decimal[] p = new decimal[4];
                 for (int i = 0; i < 4; i++)
                 {
-                    if (!decimal.TryParse(rectParts[i], out p[i]))
+                    if (!decimal.TryParse(rectParts[i], NumberStyles.Number, CultureInfo.InvariantCulture, out p[i]))
                     {
                         throw new ArgumentException();
                     }
@@ -434,10 +435,10 @@ namespace Ion.Services.Media.Video
 						// Fractions are sent as whole percentages, truncated, e.g. 0.256 becomes
 						// 25. The four values go in left, top, right, bottom order under the same
 						// identifier, so the receiver depends on this order.
-						uint left = (uint)(decimal.Parse(split[0]) * 100);
-						uint top = (uint)(decimal.Parse(split[1]) * 100);
-						uint right = (uint)(decimal.Parse(split[2]) * 100);
-						uint bottom = (uint)(decimal.Parse(split[3]) * 100);
+						uint left = (uint)(decimal.Parse(split[0], CultureInfo.InvariantCulture) * 100);
+						uint top = (uint)(decimal.Parse(split[1], CultureInfo.InvariantCulture) * 100);
+						uint right = (uint)(decimal.Parse(split[2], CultureInfo.InvariantCulture) * 100);
+						uint bottom = (uint)(decimal.Parse(split[3], CultureInfo.InvariantCulture) * 100);
 						p.Insert(left, INPUT_MOTION_ROI);
 						p.Insert(top, INPUT_MOTION_ROI);
 						p.Insert(right, INPUT_MOTION_ROI);
@@ -597,10 +598,10 @@ namespace Ion.Services.Media.Video
                 if (propNameList["Position"] != null)
                 {
                     string[] split = Position.Split(',');
-                    uint left = (uint)(decimal.Parse(split[0]) * SENSOR_ROI_SCALE);
-                    uint top = (uint)(decimal.Parse(split[1]) * SENSOR_ROI_SCALE);
-                    uint right = (uint)(decimal.Parse(split[2]) * SENSOR_ROI_SCALE);
-                    uint bottom = (uint)(decimal.Parse(split[3]) * SENSOR_ROI_SCALE);
+                    uint left = (uint)(decimal.Parse(split[0], CultureInfo.InvariantCulture) * SENSOR_ROI_SCALE);
+                    uint top = (uint)(decimal.Parse(split[1], CultureInfo.InvariantCulture) * SENSOR_ROI_SCALE);
+                    uint right = (uint)(decimal.Parse(split[2], CultureInfo.InvariantCulture) * SENSOR_ROI_SCALE);
+                    uint bottom = (uint)(decimal.Parse(split[3], CultureInfo.InvariantCulture) * SENSOR_ROI_SCALE);
                         
                     // The sensor expects id, top, left, bottom, right. This differs from the input
                     // path's left, top, right, bottom, so keep the insert order.

@@ -6,6 +6,7 @@ using Ion.Framework.Logging;
 using Ion.Framework.Service;
 using Ion.Services.Media.Data;
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace Ion.Services.Media.Video
@@ -612,10 +613,10 @@ namespace Ion.Services.Media.Video
 
                         // Each coordinate is scaled by 1000 and truncated toward zero before it is
                         // sent, so "0.5,0.25" becomes 500 and 250, and 0.0015 becomes 1.
-                        // decimal.Parse reads with the current culture, so the decimal separator
-                        // in the stored text has to match that culture.
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        // decimal.Parse reads with the invariant culture, so the stored text uses
+                        // a dot as the decimal separator.
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         // X and Y go in as two entries under the same identifier, X first. The
                         // order of these two inserts is the only thing that tells them apart, so
@@ -630,8 +631,8 @@ namespace Ion.Services.Media.Video
 
                         // Same scaling as the offset: "0.1,0.9" becomes 100 and 900, with the
                         // fraction past three digits dropped.
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         // X then Y under one identifier; swapping these lines swaps the axes on
                         // the output.
@@ -664,8 +665,8 @@ namespace Ion.Services.Media.Video
                     {
                         string[] s = String2Offset.Split(new char[] { ',' });
 
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING2_OFFSET);
                         _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING2_OFFSET);
@@ -675,8 +676,8 @@ namespace Ion.Services.Media.Video
                     {
                         string[] s = String2Position.Split(new char[] { ',' });
 
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING2_POSITION);
                         _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING2_POSITION);
@@ -705,8 +706,8 @@ namespace Ion.Services.Media.Video
                     {
                         string[] s = String3Offset.Split(new char[] { ',' });
 
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING3_OFFSET);
                         _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING3_OFFSET);
@@ -716,8 +717,8 @@ namespace Ion.Services.Media.Video
                     {
                         string[] s = String3Position.Split(new char[] { ',' });
 
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING3_POSITION);
                         _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING3_POSITION);
@@ -746,8 +747,8 @@ namespace Ion.Services.Media.Video
                     {
                         string[] s = String4Offset.Split(new char[] { ',' });
 
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING4_OFFSET);
                         _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING4_OFFSET);
@@ -757,8 +758,8 @@ namespace Ion.Services.Media.Video
                     {
                         string[] s = String4Position.Split(new char[] { ',' });
 
-                        int valx = (int)(decimal.Parse(s[0]) * 1000);
-                        int valy = (int)(decimal.Parse(s[1]) * 1000);
+                        int valx = (int)(decimal.Parse(s[0], CultureInfo.InvariantCulture) * 1000);
+                        int valy = (int)(decimal.Parse(s[1], CultureInfo.InvariantCulture) * 1000);
 
                         _parameters.Insert((uint)valx, (uint)MediaProviderRpcVideoOutOsd.STRING4_POSITION);
                         _parameters.Insert((uint)valy, (uint)MediaProviderRpcVideoOutOsd.STRING4_POSITION);

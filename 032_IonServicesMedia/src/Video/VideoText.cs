@@ -1,6 +1,7 @@
 using Ion.Services.Core.Common;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using Ion.Framework;
 using Ion.Framework.Service;
@@ -344,8 +345,8 @@ namespace Ion.Services.Media.Video
                     string[] strPos = this.String1Position.Split(',');
                     // Positions are fractions scaled to thousandths; "0.25,0.5" becomes X 250 and
                     // Y 500, both sent under the same identifier in X then Y order.
-                    int ulPosX = (int)(decimal.Parse(strPos[0]) * 1000);
-                    int ulPosY = (int)(decimal.Parse(strPos[1]) * 1000);
+                    int ulPosX = (int)(decimal.Parse(strPos[0], CultureInfo.InvariantCulture) * 1000);
+                    int ulPosY = (int)(decimal.Parse(strPos[1], CultureInfo.InvariantCulture) * 1000);
                     inVlist.Insert((uint)ulPosX, (uint)MediaProviderRpcInputTextConfig.STRING_1_POSITION);
                     inVlist.Insert((uint)ulPosY, (uint)MediaProviderRpcInputTextConfig.STRING_1_POSITION);
                 }
@@ -353,8 +354,8 @@ namespace Ion.Services.Media.Video
                 if (propNameList["String2Position"] != null)
                 {
                     string[] strPos = this.String2Position.Split(',');
-                    int ulPosX = (int)(decimal.Parse(strPos[0]) * 1000);
-                    int ulPosY = (int)(decimal.Parse(strPos[1]) * 1000);
+                    int ulPosX = (int)(decimal.Parse(strPos[0], CultureInfo.InvariantCulture) * 1000);
+                    int ulPosY = (int)(decimal.Parse(strPos[1], CultureInfo.InvariantCulture) * 1000);
                     inVlist.Insert((uint)ulPosX, (uint)MediaProviderRpcInputTextConfig.STRING_2_POSITION);
                     inVlist.Insert((uint)ulPosY, (uint)MediaProviderRpcInputTextConfig.STRING_2_POSITION);
                 }
