@@ -552,7 +552,7 @@ namespace Ion.Services.Media.Video
         private void AddZoneToConfig(VariantList ConfigList, uint idx, string Zone)
         {
             //In order to avoid floating point implement in ION-CORE Med we convert % or CIF to 0-100
-            string[] subs = Zone.Split(new char[] { ',' });
+            string[] subs = Zone.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             // The cast truncates toward zero after scaling. For example, 0.255 becomes 25.5 and is
             // sent as 25; 0.999 is sent as 99, and only exactly 1 yields 100.
             int Left = (int)(Decimal.Parse(subs[0]) * 100);
