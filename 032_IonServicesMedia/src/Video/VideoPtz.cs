@@ -998,6 +998,11 @@ namespace Ion.Services.Media.Video
                     m_AttInfo = m_PtzManager.GetPtzAttributeInfo(proto);
                     m_RefreshPtzProtocol = this.ControlProtocol;
                 }
+                else
+                {
+                    m_AttInfo = null;
+                    m_RefreshPtzProtocol = proto;
+                }
             }            
         }
 
