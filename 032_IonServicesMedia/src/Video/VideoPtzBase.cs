@@ -99,9 +99,11 @@ namespace Ion.Services.Media.Video
 			m_VPConfiguration["Tour7"] = defaultVP.Tour7;
 			m_VPConfiguration["Tour8"] = defaultVP.Tour8;
 			m_VPConfiguration["OverrideDefaultSpeed"] = defaultVP.OverrideDefaultSpeed;
-			// The key written here is "BypassPresetCreation", while the property reads and writes
-			// "BypassPresetConfiguration"; the two keys hold separate values.
-			m_VPConfiguration["BypassPresetCreation"] = defaultVP.BypassPresetCreation;
+			// The key written here is "BypassPresetConfiguration", the key the property reads and
+			// writes.
+			m_VPConfiguration["BypassPresetConfiguration"] = defaultVP.BypassPresetCreation;
+			m_VPConfiguration["EnableProportionalSpeed"] = defaultVP.EnableProportionalSpeed;
+			m_VPConfiguration["ProportionalSpeedRatio"] = defaultVP.ProportionalSpeedRatio;
             m_VPConfiguration["MinPanSpeed"] = defaultVP.MinPanSpeed;
             m_VPConfiguration["MinTiltSpeed"] = defaultVP.MinTiltSpeed;
 		}
