@@ -1893,8 +1893,9 @@ namespace Ion.Services.Media.Video
         {
             // ReferencedVideoInput must be resolvable here. In constructors without a vi argument
             // that goes through VideoInputManagerService.
-            BoardInfoWrapper.GetBoardType(ReferencedVideoInput().BoardId);
-            BoardInfoWrapper.GetOemId();
+            m_BoardId = (BoardInfoBoard)ReferencedVideoInput().BoardId;
+            m_Board = BoardInfoWrapper.GetBoardType(m_BoardId);
+            m_OemId = (BoardInfoOemId)BoardInfoWrapper.GetOemId();
         }
 
         public object this[string name]
