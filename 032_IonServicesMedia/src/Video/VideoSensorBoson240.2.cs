@@ -349,7 +349,7 @@ namespace Ion.Services.Media.Video
                         m_ColorLut = value + ";" + ColorLutPossibleValues.Split(';')[1];
                         break;
                     case "/ptz/pantiltdegrees":
-                        string currentRaw = sensor.Element("current").Attribute("path").Value;
+                        string currentRaw = ParentService.GetSensorValue(sensor.Element("current").Attribute("path").Value);
                         // The value is read as tilt first and pan second, and each is rounded to a
                         // whole number, for example "12.6" gives 13.
                         string[] sensorValue = currentRaw.Split(',');
