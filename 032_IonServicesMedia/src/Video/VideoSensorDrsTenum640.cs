@@ -52,20 +52,24 @@ namespace Ion.Services.Media.Video
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Both a 50Hz and a 60Hz neutral match give 25 fps. Primary is checked before
-                // secondary.
-                if (Base.StandardFramerate_50Hz == MediaApp.Instance.PrimarySensor.StandardFramerateNeutral_50Hz
-                ||
-                    Base.StandardFramerate_60Hz == MediaApp.Instance.PrimarySensor.StandardFramerateNeutral_60Hz)
+                // A 50Hz neutral match gives 25 fps and a 60Hz neutral match gives 30 fps. Primary
+                // is checked before secondary.
+                if (Base.StandardFramerate_50Hz == MediaApp.Instance.PrimarySensor.StandardFramerateNeutral_50Hz)
                 {
                     return 25.0;
                 }
+                if (Base.StandardFramerate_60Hz == MediaApp.Instance.PrimarySensor.StandardFramerateNeutral_60Hz)
+                {
+                    return 30.0;
+                }
 
-                if (Base.StandardFramerate_50Hz == MediaApp.Instance.SecondarySensor.StandardFramerateNeutral_50Hz
-                ||
-                    Base.StandardFramerate_60Hz == MediaApp.Instance.SecondarySensor.StandardFramerateNeutral_60Hz)
+                if (Base.StandardFramerate_50Hz == MediaApp.Instance.SecondarySensor.StandardFramerateNeutral_50Hz)
                 {
                     return 25.0;
+                }
+                if (Base.StandardFramerate_60Hz == MediaApp.Instance.SecondarySensor.StandardFramerateNeutral_60Hz)
+                {
+                    return 30.0;
                 }
 
                 return 30.0;
@@ -214,7 +218,7 @@ namespace Ion.Services.Media.Video
                     Thread.Sleep((int)accessDelay);
 
                     Old_ReadWriteTsmcRegister(wrData.ToString() + " 0x0 0x0 0x0 0x0 0xFFFFFF" + PSRNG.ToString("X") + " no");
-                    (Base as IVideoSensorDrsTenum640).ColorSaturation = (int)PSRNG; //this is to set colour saturation to the default to create effect in colour bars
+                    (Base as IVideoSensorDrsTenum640).ColorSaturation = (int)PSRW; //this is to set colour saturation to the default to create effect in colour bars
 
                     Thread.Sleep((int)accessDelay);
                 }
