@@ -216,7 +216,7 @@ namespace Ion.Services.Media.Video
             {
                 // This default must appear in the Helios list returned by
                 // SensorFormatPossibleValues.
-                vsConfiguration["SensorFormat"] = "2048x2048";
+                vsConfiguration["SensorFormat"] = (BoardInfoWrapper.GetProductId() == BoardInfoProductId.PTZOmniFus) ? "2880x2880" : "2096x1936";
             }
 
             vsConfiguration["BoostGainLevel"] = 100;
