@@ -87,12 +87,13 @@ namespace Ion.Services.Media.Video
                 try
                 {
                     List<U> presets = Configuration.RetrieveList<U>(ServiceType);
-                    // m_UidChecked is never set here, so every new collection resets the counter
-                    // to max stored id + 1, e.g. ids 0..4 give 5.
+                    // Only the first collection of a family sets the counter to max stored id + 1,
+                    // e.g. ids 0..4 give 5.
                     if (!m_UidChecked && presets.Count > 0)
                     {
                         m_NextuniqueId = presets.Max(x => x.GetUniqueIdInt()) + 1;
                     }
+                    m_UidChecked = true;
                     
                     // A configuration with a negative unique id is taken as the template for new
                     // presets.
