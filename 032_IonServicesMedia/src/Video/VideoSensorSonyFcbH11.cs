@@ -92,7 +92,7 @@ namespace Ion.Services.Media.Video
             PtzCommandType.INC_IRIS_FIXED,
 
             PtzCommandType.DEC_IRIS_FIXED,
-            PtzCommandType.DEC_IRIS_FIXED
+            PtzCommandType.INC_ZOOM_FIXED
         };
 
         private DateTime m_VolatileValueTs = DateTime.MinValue;
@@ -941,11 +941,11 @@ namespace Ion.Services.Media.Video
 
             MediaProviderRpcSensorAutomaticExposureMode mode = VideoSensorBase.ConvertAutomaticExposure(this.AutomaticExposure);
 
-            // In IRIS or MANUAL mode the iris is already manual, so only turning auto iris off...
+            // In IRIS or MANUAL mode the iris is already manual, so only turning auto iris on...
             if (mode == MediaProviderRpcSensorAutomaticExposureMode.IRIS ||
                 mode == MediaProviderRpcSensorAutomaticExposureMode.MANUAL)
             {
-                if (!On)
+                if (On)
                 {
                     AutomaticExposure = "auto";
                     PropNameList.AddPropertyName("AutomaticExposure");
@@ -979,8 +979,10 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public void GotoPreset(int Preset)
         {
-            // This null check is outside the lock. The worker sets m_GotoPresetThread to null only
+            // This null check is under the lock. The worker sets m_GotoPresetThread to null only
             // under the lock, after seeing no pending preset.
+            lock (m_GotoPresetThreadLock)
+            {
             if (m_GotoPresetThread == null)
             {
                 lock (m_GotoPresetThreadLock)
@@ -1022,7 +1024,7 @@ namespace Ion.Services.Media.Video
                     }));
                 }
 
-                // Start is called outside the lock. The worker's first pass reads the preset
+                // Start is called while the lock is held. The worker's first pass reads the preset
                 // stored just above.
                 m_GotoPresetThread.Start();
             }
@@ -1034,6 +1036,7 @@ namespace Ion.Services.Media.Video
                     // worker picks it up after its current move.
                     m_PresetToApply = Preset;
                 }
+            }
             }
         }
 
