@@ -23,6 +23,7 @@ namespace Ion.Services.Media.Video
         private int m_TempTextTimeout = 0;
         private string m_TimeoutText = string.Empty;
 		private IonTimer m_TempTextTimer = null;
+        private bool m_Moving = false;
         /// <summary>
         /// Maps a timed position code to the code the sensor shows; the one or two digits after the
         /// three-character key give the seconds.
@@ -166,14 +167,14 @@ namespace Ion.Services.Media.Video
                 bool required = false;
                 if (Enabled)
                 {
-                    // Only exact matches count; a timed form with seconds such as "%pt5" does not
-                    // need position.
+                    // Plain codes match exactly; timed codes also match with seconds, such as
+                    // "%pt5".
                     if (String.Compare(String, "%p") == 0 || 
-                        String.Compare(String, "%pt") == 0 ||
+                        String.Compare(String, 0, "%pt", 0, 3) == 0 ||
                         String.Compare(String, "%h") == 0 ||
-                        String.Compare(String, "%ht") == 0 ||
+                        String.Compare(String, 0, "%ht", 0, 3) == 0 ||
                         String.Compare(String, "%H") == 0 ||
-                        String.Compare(String, "%Ht") == 0)
+                        String.Compare(String, 0, "%Ht", 0, 3) == 0)
                         required = true;
                 }
                 return required;
@@ -268,6 +269,8 @@ namespace Ion.Services.Media.Video
         /// </summary>
         private void TimerExpiredCb(object context, TimerEventArgs args)
         {
+			if (m_Moving)
+				return;
 			Dictionary<string, object> ConfigDict = new Dictionary<string, object>();
 			ConfigDict.Add("String", string.Empty);
 			m_Sensor.SetSensorText(LineId, ConfigDict);
@@ -277,6 +280,7 @@ namespace Ion.Services.Media.Video
         {
             // While the camera moves, the position code is shown again without a timer, so it
             // stays visible.
+            m_Moving = true;
             if (m_UseTempText)
             {
 				Dictionary<string, object> ConfigDict = new Dictionary<string, object>();
@@ -287,6 +291,7 @@ namespace Ion.Services.Media.Video
         
         public void MoveStop()
         {
+            m_Moving = false;
             if (m_UseTempText)
             {
 				Dictionary<string, object> ConfigDict = new Dictionary<string, object>();

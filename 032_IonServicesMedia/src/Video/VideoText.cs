@@ -206,9 +206,9 @@ namespace Ion.Services.Media.Video
         }
 
         /// <summary>
-        /// True only when the overlay is enabled and either string is exactly one of the six
-        /// position or heading codes; comparison is ordinal and case sensitive, so "%h" and "%H"
-        /// are distinct.
+        /// True only when the overlay is enabled and either string is one of the three plain
+        /// position or heading codes, or starts with one of the three timed codes (e.g. "%pt5");
+        /// comparison is case sensitive, so "%h" and "%H" are distinct.
         /// </summary>
         public bool PositionRequired
         {
@@ -217,13 +217,13 @@ namespace Ion.Services.Media.Video
                 bool positionRequired = false;
                 if (Enabled)
                 {
-                    if (String.Compare(String1, "%p") == 0 || String.Compare(String1, "%pt") == 0 ||
-                        String.Compare(String1, "%h") == 0 || String.Compare(String1, "%ht") == 0 ||
-                        String.Compare(String1, "%H") == 0 || String.Compare(String1, "%Ht") == 0 ||
+                    if (String.Compare(String1, "%p") == 0 || String.Compare(String1, 0, "%pt", 0, 3) == 0 ||
+                        String.Compare(String1, "%h") == 0 || String.Compare(String1, 0, "%ht", 0, 3) == 0 ||
+                        String.Compare(String1, "%H") == 0 || String.Compare(String1, 0, "%Ht", 0, 3) == 0 ||
 
-                        String.Compare(String2, "%p") == 0 || String.Compare(String2, "%pt") == 0 ||
-                        String.Compare(String2, "%h") == 0 || String.Compare(String2, "%ht") == 0 ||
-                        String.Compare(String2, "%H") == 0 || String.Compare(String2, "%Ht") == 0)
+                        String.Compare(String2, "%p") == 0 || String.Compare(String2, 0, "%pt", 0, 3) == 0 ||
+                        String.Compare(String2, "%h") == 0 || String.Compare(String2, 0, "%ht", 0, 3) == 0 ||
+                        String.Compare(String2, "%H") == 0 || String.Compare(String2, 0, "%Ht", 0, 3) == 0)
                     {
                         positionRequired = true;
                     }
@@ -459,6 +459,8 @@ namespace Ion.Services.Media.Video
         /// </summary>
         void TimerExpiredCb(object context, TimerEventArgs args)
         {
+            if (m_Moving)
+                return;
             VariantList list = new VariantList();
             foreach (KeyValuePair<int, IonTimer> timer in m_TempTextTimer)
             {
@@ -482,6 +484,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public void MoveStart()
         {
+            m_Moving = true;
             VariantList VL = new VariantList();
 
             for (int i=0;i < m_UseTempText.Count; i++)
@@ -506,6 +509,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public void MoveStop()
         {
+            m_Moving = false;
             VariantList VL = new VariantList();
             for (int i = 0; i < m_UseTempText.Count; i++)
             {
@@ -539,6 +543,7 @@ namespace Ion.Services.Media.Video
         private Dictionary<int, int>  m_TempTextTimeout = new Dictionary<int, int> { { 0, 0 }, { 1, 0 } };
         private Dictionary<int, string>  m_TimeoutText = new Dictionary<int, string> { { 0, String.Empty }, { 1, String.Empty } };
         private Dictionary<int, IonTimer> m_TempTextTimer = new Dictionary<int, IonTimer> { {0, null}, {1, null} };
+        private bool m_Moving = false;
         /// <summary>
         /// Keys are three characters long, which ProcessStringText relies on when it reads the
         /// timeout from Substring(3).
