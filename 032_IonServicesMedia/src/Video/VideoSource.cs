@@ -1773,10 +1773,10 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                // Converts frames to milliseconds using integer division. For example, 60 frames
-                // at 30 fps gives 2000, while 45 frames at 30 fps gives 1000, because the
-                // remainder is lost. A FrameRate below 1 causes a division by zero.
-                return ((this.IntraInterval) / (int)this.FrameRate) * 1000;
+                // Converts frames to milliseconds using the unrounded rate of source rate divided
+                // by skip rate. For example, 60 frames at 30 fps gives 2000, and 45 frames at 30
+                // fps gives 1500.
+                return Convert.ToInt32((this.IntraInterval * 1000.0 * this.SkipRate) / this.m_base.ReferencedVideoInput().SourceFrameRate);
             }
             set
             {
@@ -1862,9 +1862,10 @@ namespace Ion.Services.Media.Video
             {
                 List<string> availableGopStructure = System.Linq.Enumerable.ToList(this.GopStructurePossibleValues.Split(new[] { ',' }));
 
-                // Case-insensitive match, but the value is stored as given. SetConfigToDestination
-                // compares case-sensitively, so a lowercase value is sent as IP.
-                if (!availableGopStructure.Contains(value.ToUpper()))
+                // The value must match a listed structure as given or upper-cased, and is stored as
+                // given. SetConfigToDestination compares case-sensitively, so a lowercase value is
+                // sent as IP.
+                if (!availableGopStructure.Contains(value) && !availableGopStructure.Contains(value.ToUpper()))
                 {
                     throw new InvalidRangeException();
                 }
