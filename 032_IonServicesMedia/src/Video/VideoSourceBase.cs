@@ -570,6 +570,7 @@ namespace Ion.Services.Media.Video
         public virtual List<PropertyDescription> Refresh(PropertyNameList propertyNames)
         {
             List<PropertyDescription> descriptions = m_Configuration.Refresh(propertyNames);
+            m_vsTypeCachedNew = false;
 
             //refresh cache (i.e. properties defined and cached in this class)
             int ndx = 0;
