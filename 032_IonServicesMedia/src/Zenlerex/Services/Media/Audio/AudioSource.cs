@@ -82,8 +82,7 @@ namespace Ion.Services.Media.Audio
         public AudioSource(AudioSourceConfiguration asConfiguration)
         {
             // This constructor skips Initialize: no multicast defaults, no automatic port and no
-            // stream monitor are set up, so Shutdown and CfgSdpField need a monitor created some
-            // other way.
+            // stream monitor are set up, so Shutdown and CfgSdpField must cope with no monitor.
             m_ASConfiguration = asConfiguration;
             RegisterDataObject();
         }
@@ -286,8 +285,12 @@ namespace Ion.Services.Media.Audio
         /// </summary>
         private void DeleteStreamMonitor()
         {
-            // Must only be called once after a monitor was created; a second call finds the field
-            // null.
+            // Does nothing when no monitor exists, either because none was created or because it
+            // was already stopped.
+            if (null == m_StreamMonitor)
+            {
+                return;
+            }
             m_StreamMonitor.Stop();
             m_StreamMonitor = null;
         }
@@ -701,7 +704,7 @@ namespace Ion.Services.Media.Audio
         {
             get
             {
-                return m_StreamMonitor.Config;
+                return (null != m_StreamMonitor) ? m_StreamMonitor.Config : string.Empty;
             }
         }
 
