@@ -206,7 +206,7 @@ namespace Ion.Services.Media.Rtsp
                 {
                     return false;
                 }
-                if (fields[0].IndexOf(Constants.Rtsp.ServerPrefix) == -1)
+                if (fields[0].IndexOf(Constants.Rtsp.ServerPrefix.ToLower()) == -1)
                 {
                     return false;
                 }

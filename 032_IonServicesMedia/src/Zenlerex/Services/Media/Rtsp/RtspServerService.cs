@@ -1208,6 +1208,10 @@ namespace Ion.Services.Media.Rtsp
                 {
                     streamCount = streams.Length;
                 }
+                else
+                {
+                    streams = new string[streamCount];
+                }
 
                 lock (m_MediaSessionDictionary)
                 {
@@ -3193,6 +3197,8 @@ namespace Ion.Services.Media.Rtsp
                         m_WatchdogLoopCountdown = c_WatchdogLoopCountdown;
                         continue;
                     }
+
+                    m_WatchdogLoopCountdown--;
 
                     // Poll the service.
                     client.Host = "127.0.0.1";
