@@ -30,11 +30,10 @@ namespace Ion.Services.Media.SnapshotRecorder
                 m_InputName += ":0";
             }
             
-            // This value is replaced on the next line; the on-disk folder is built from the raw
-            // input name, not from InputName.
+            // This value is replaced on the next line; the on-disk folder is built from InputName.
             m_InputPath = Path.Combine(storagePath, m_InputName);
             // Replace ':' with '-', because it's not allowed in Windows paths (e.g. video1:0)
-            m_InputPath = Path.Combine(storagePath, input.Replace(':', '-'));
+            m_InputPath = Path.Combine(storagePath, m_InputName.Replace(':', '-'));
 
             m_SnapshotDateline = new SortedList<System.DateTime, SnapshotInputDate>();
         }
