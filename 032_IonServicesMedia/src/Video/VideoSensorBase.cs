@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -1527,7 +1528,7 @@ namespace Ion.Services.Media.Video
             if (propNameList[propString] != null)
             {
                 // Expects four comma-separated decimals. Any other count sends nothing.
-                // decimal.Parse uses the current culture.
+                // decimal.Parse uses the invariant culture, so '.' is the decimal point.
                 string[] SpotFocusAreaFloats = SpotFocusArea.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                 //must be 4 normalized floats in the string
@@ -1540,10 +1541,10 @@ namespace Ion.Services.Media.Video
                     // 2.56 and above wrap (2.56 gives 0). A negative value throws
                     // OverflowException on the decimal-to-uint conversion, and the whole area is
                     // dropped.
-                    spotZone |= (((uint)(decimal.Parse(SpotFocusAreaFloats[0]) * 100)) & 0xFF) << 24;
-                    spotZone |= (((uint)(decimal.Parse(SpotFocusAreaFloats[1]) * 100)) & 0xFF) << 16;
-                    spotZone |= (((uint)(decimal.Parse(SpotFocusAreaFloats[2]) * 100)) & 0xFF) << 8;
-                    spotZone |= ((uint)(decimal.Parse(SpotFocusAreaFloats[3]) * 100)) & 0xFF;
+                    spotZone |= (((uint)(decimal.Parse(SpotFocusAreaFloats[0], CultureInfo.InvariantCulture) * 100)) & 0xFF) << 24;
+                    spotZone |= (((uint)(decimal.Parse(SpotFocusAreaFloats[1], CultureInfo.InvariantCulture) * 100)) & 0xFF) << 16;
+                    spotZone |= (((uint)(decimal.Parse(SpotFocusAreaFloats[2], CultureInfo.InvariantCulture) * 100)) & 0xFF) << 8;
+                    spotZone |= ((uint)(decimal.Parse(SpotFocusAreaFloats[3], CultureInfo.InvariantCulture) * 100)) & 0xFF;
 
                     configList.Insert(spotZone, (uint)MediaProviderRpcSensorConfig.SPOT_FOCUS_AREA);
                 }

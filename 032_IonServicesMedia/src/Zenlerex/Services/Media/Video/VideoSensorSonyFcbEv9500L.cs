@@ -161,9 +161,9 @@ namespace Ion.Services.Media.Video
             decimal[] c = new decimal[4];
             for (int i = 0; i < 4; i++)
             {
-                // decimal.TryParse uses the current culture, so a decimal point other than '.'
-                // changes which strings parse.
-                if (!decimal.TryParse(p[i], out c[i]))
+                // decimal.TryParse uses the invariant culture, so '.' is always the decimal point
+                // whatever the current culture is.
+                if (!decimal.TryParse(p[i], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out c[i]))
                 {
                     throw new System.ArgumentException();
                 }
