@@ -57,6 +57,9 @@ namespace Ion.Services.Media.Video
             AddPropertyRegInfo("NoiseReductionMode");
             AddPropertyRegInfo("AntiBandingMode", IsAntiBandingModeAvailable);
 
+            AutoLowLightManager.GetInstance().AutoLowLightChanged += UpdateAutoLowLight;
+            AutoLowLightManager.GetInstance().UpdateStatus(true);
+
             // Set up temperature monitoring
             m_SensorThermalZone = LinuxThermalZone.FindZone("imx675");
 
