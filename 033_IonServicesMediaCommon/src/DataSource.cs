@@ -221,13 +221,18 @@ namespace Ion.Services.Media.Common
                     try
                     {
                         Uri uriObject = new Uri(value);
+                        if (uriObject.IsFile || uriObject.IsUnc)
+                        {
+                            // no local access allowed
+                            throw new Exception("Displaying local files in a web tile is allowed only in debug.");
+                        }
                         // The loopback check applies only to http and https URIs. Other schemes
                         // such as rtsp pass through even when they point at localhost.
                         if (uriObject.Scheme == "http" || uriObject.Scheme == "https")
                         {
-                            // Both the name localhost and any 127.x host are refused, so a web
-                            // tile cannot show pages served by the appliance itself.
-                            if (uriObject.Host.ToLower() == "localhost" || uriObject.Host.StartsWith("127."))
+                            // The name localhost, any 127.x host and any other loopback host are
+                            // refused, so a web tile cannot show pages served by the appliance itself.
+                            if (uriObject.Host.ToLower() == "localhost" || uriObject.Host.StartsWith("127.") || uriObject.IsLoopback)
                             {
                                 // no localhost allowed
                                 throw new Exception("Displaying localhost in a web tile is allowed only in debug.");
@@ -237,11 +242,12 @@ namespace Ion.Services.Media.Common
                     catch (UriFormatException)
                     {
                         // no scheme 
-                        if (value.ToLower().StartsWith("localhost") || value.ToLower().StartsWith("127."))
+                        if (value.ToLower().StartsWith("localhost") || value.ToLower().StartsWith("127.") ||
+                            (Uri.TryCreate("http://" + value, UriKind.Absolute, out Uri hostUri) && hostUri.IsLoopback))
                         {
                             // When the value cannot be parsed as a URI (for example
                             // "localhost:8080/x" with no scheme), the loopback check falls back to
-                            // a plain prefix test on the raw text.
+                            // a prefix test on the raw text and a loopback test with an http scheme.
                             throw new Exception("Displaying localhost in a web tile is allowed only in debug.");
                         }
                     }
@@ -2025,9 +2031,10 @@ namespace Ion.Services.Media.Common
                                 transportProtocol = TransportProtocol.Tcp;
                             }
 
-                            uri = client.StreamingUri(profile.token, streamType, transportProtocol);
-                            if (uri != null)
+                            string modeUri = client.StreamingUri(profile.token, streamType, transportProtocol);
+                            if (modeUri != null)
                             {
+                                uri = modeUri;
                                 uriObtained = true;
                             }
                         }
