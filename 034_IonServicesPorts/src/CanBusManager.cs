@@ -220,8 +220,8 @@ namespace Ion.Services.Ports
 
                                         // Buses are added to the dictionaries as they are built,
                                         // so if a later step fails and the transaction is rolled
-                                        // back, entries added before the failure remain in the
-                                        // dictionaries.
+                                        // back, entries added before the failure are removed from
+                                        // the dictionaries and disposed.
                                         m_InstanceDictionaryUID[canBus.Id] = canBus;
                                         m_InstanceDictionary[canBus.BusId] = canBus;
                                         created.Add(canBus);
@@ -231,6 +231,12 @@ namespace Ion.Services.Ports
                         }
                         catch
                         {
+                            foreach (CanBus bus in created)
+                            {
+                                m_InstanceDictionaryUID.Remove(bus.Id);
+                                m_InstanceDictionary.Remove(bus.BusId);
+                                bus.Dispose();
+                            }
                             return result;
                         }
                         scope.Complete();
