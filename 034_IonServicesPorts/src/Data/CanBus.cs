@@ -648,6 +648,10 @@ namespace Ion.Services.Ports.Data
                         }
                         );
                     }
+                    else
+                    {
+                        RxList.ForEach(x => ReleaseMessage(x));
+                    }
 
                     RxList.Clear();
 
