@@ -28,7 +28,7 @@ namespace Ion.Services.Ports.Data
         public PtzPresetPosition(int id, int presetId, string source, Ion.Services.Ports.Ptz.PtzPositionInfo position) {
             m_Configuration = Configuration.CreateNew(id.ToString(), "PtzPresetPosition", typeof(PtzPresetPositionConfiguration)) as PtzPresetPositionConfiguration;
             m_Configuration["PresetId"] = presetId;
-            m_Configuration["source"] = source;
+            m_Configuration["Source"] = source;
             m_Configuration["Pan"] = position.PanPosition;
             m_Configuration["Tilt"] = position.TiltPosition;
             m_Configuration["Zoom"] = position.ZoomPosition;
