@@ -146,9 +146,10 @@ namespace Ion.Services.Ports.Data
                 P2PEnable = (TcpPort > 0);
                 if (P2PEnable)
                 {
-                    // StartListeningOverIp only builds a NetServer when none exists, so a changed
-                    // port number goes to the existing server, whose port was fixed when it was
-                    // built.
+                    // StartListeningOverIp only builds a NetServer when none exists, so the old
+                    // server is stopped and dropped first to build one on the new port number.
+                    StopListeningOverIp();
+                    netServer = null;
                     StartListeningOverIp(TcpPort);
                 }
                 else
@@ -665,16 +666,15 @@ namespace Ion.Services.Ports.Data
 
         public bool StartListeningOverIp( ushort port )
         {
-            if (netServer == null)
-            {
-                // At this point netClientSessions may still be null on the first call; the session
-                // manager is made after the server is built.
-                netServer = new NetServer(this, netClientSessions, port);
-            }
-
             if (netClientSessions == null)
             {
                 netClientSessions = new SubscriberNetClientSessionManager();
+            }
+
+            if (netServer == null)
+            {
+                // The session manager is made before the server is built, so it is passed in.
+                netServer = new NetServer(this, netClientSessions, port);
             }
 
             if(netServer != null && netClientSessions != null)
