@@ -201,5 +201,30 @@ namespace Ion.Services.Ports.Tests
             }
             return buffer;
         }
+
+        [Fact]
+        public void SerialPortTakesTcpClientsAgainAfterBeingDisabledAndEnabled()
+        {
+            ServiceManager sm = ServiceManager.GetInstance();
+            PropertyDescription port = sm.GetPropertyDescription("serialport_1:0.tcpport");
+            PropertyDescription tcp = sm.GetPropertyDescription("serialport_1:0.tcpportenabled");
+            port.Value = FreePort();
+            tcp.Value = true;
+            sm.SetAndSaveProperties(new[] { port, tcp });
+
+            // The port switched off and on again, as the web service does it.
+            PropertyDescription enabled = sm.GetPropertyDescription("serialport_1:0.enabled");
+            enabled.Value = false;
+            sm.SetAndSaveProperties(new[] { enabled });
+            enabled.Value = true;
+            sm.SetAndSaveProperties(new[] { enabled });
+            Assert.Equal(AttributeStatus.ok, enabled.Status);
+
+            using (TcpClient client = Connect((int)port.Value))
+            {
+                client.GetStream().Write(Encoding.ASCII.GetBytes("PING"), 0, 4);
+                Assert.Equal("PING", Encoding.ASCII.GetString(Read(m_Services.Port1, 4)));
+            }
+        }
     }
 }

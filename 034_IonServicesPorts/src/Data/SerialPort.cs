@@ -155,6 +155,12 @@ namespace Ion.Services.Ports.Data
                 if (value == true)
                 {
                     ResetPhysicalPort();
+
+                    if (m_CreateNetListener && TcpPortEnabled)
+                    {
+                        StopListeningOverIp();
+                        StartListeningOverIp(TcpPort);
+                    }
                 }
                 else
                 {
