@@ -324,6 +324,8 @@ namespace Ion.Services.Ports.Data
                 if (m_TreadRunning)
                 {
                     m_Logger.Log(TraceModule.SERIAL, TraceLevel.WARNING, "Trying to recreate Serial Rx thread when it is running ({0}) {1}", m_SerialRxThreadId, Reflection.StackTrace(10));
+                    // The running reader is kept and serves the reopened port.
+                    m_ExitSerialThread = false;
                 }
                 else
                 {
@@ -350,6 +352,7 @@ namespace Ion.Services.Ports.Data
 		/// </summary>
 		public void Stop()
 		{
+			m_ExitSerialThread = true;
 			if (-1 != m_SerialRxThreadId)
 			{
 				// set flag to stop the thread and wait for some time
@@ -418,8 +421,12 @@ namespace Ion.Services.Ports.Data
                                 }
                             }
 
-                            m_SerialPortDriver.Write(data, 0, (int) dataLen);
-
+                            try
+                            {
+                                m_SerialPortDriver.Write(data, 0, (int) dataLen);
+                            }
+                            finally
+                            {
                             if (IntPtr.Zero != m_pSerialPortCtrl)
                             {
                                 //On CC evo box we have native driver supporting RS485.
@@ -446,6 +453,7 @@ namespace Ion.Services.Ports.Data
 								}
 
 							}
+                            }
                         }
                         else
                         {
