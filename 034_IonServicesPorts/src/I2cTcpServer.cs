@@ -45,6 +45,12 @@ namespace Ion.Services.Ports
             this.m_EndServerThread = true;
             ThreadManager.GetInstance().StopThread(this.m_ServerThreadId, 5000);
 
+            if (this.m_ServerListeningSocket != null)
+            {
+                this.m_ServerListeningSocket.Close();
+                this.m_ServerListeningSocket = null;
+            }
+
             this.m_Clients.Select(c => c.Value).ToList().ForEach(c => c.Dispose());
             this.m_Clients.Clear();
         }
