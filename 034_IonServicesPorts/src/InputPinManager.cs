@@ -77,15 +77,23 @@ namespace Ion.Services.Ports
         /// <param name="inputPin">The input pin.</param>
         public void UnregisterInputPin(IInputPin inputPin, bool deleted)
         {
-            // This removes every pin on the board of the given pin, not only that pin, and each
-            // removal fires its own unregister event. The event below is then one more for the
-            // same pin.
-            DeleteInputPin((BoardInfoBoard)inputPin.BoardId, deleted);
+            // Only the given pin is removed, and one unregister event is fired for it.
+            lock (m_InstanceDictionaryUID)
+            {
+                m_InstanceDictionaryUID.Remove(inputPin.Id);
+                m_InstanceDictionary.Remove(inputPin.InputPinId);
+            }
+            if (deleted)
+                inputPin.Remove();
 
             EventManagerArgs args = new EventManagerArgs(this.GetType().Name);
             args["inputpin"] = inputPin.ToString();
 
             EventManager.GetInstance().Fire(this, "InputPin/UnregisterInputPin", args);
+
+            IDisposable disposable = inputPin as IDisposable;
+            if (disposable != null)
+                disposable.Dispose();
         }
         /// <summary>
         /// <para>Deletes the input pin.</para>
@@ -95,6 +103,7 @@ namespace Ion.Services.Ports
         private void DeleteInputPin(BoardInfoBoard BoardId, bool deleted)
         {
             lock (m_LockService)
+            lock (m_InstanceDictionaryUID)
             {
                 IDisposable disposable = null;
 
@@ -257,6 +266,7 @@ namespace Ion.Services.Ports
         public override void Shutdown()
         {
             lock (m_LockService)
+            lock (m_InstanceDictionaryUID)
             {
                 IOManagerLibWrap ioManager = IOManagerLibWrap.GetInstance();
                 if (ioManager != null)
@@ -417,11 +427,14 @@ namespace Ion.Services.Ports
                     newArgs = new EventManagerArgs(args, (args.Source + ":0"));   //add the relay command id.                  
                 }
                 string[] temp = newArgs.Source.Split(new Char[] { '_' },StringSplitOptions.RemoveEmptyEntries);
-                if (m_InstanceDictionary.ContainsKey(temp[1]))
+                lock (m_InstanceDictionaryUID)
                 {
-                    inputPin = m_InstanceDictionary[temp[1]];
-                    flag = true;
-                }    
+                    if (m_InstanceDictionary.ContainsKey(temp[1]))
+                    {
+                        inputPin = m_InstanceDictionary[temp[1]];
+                        flag = true;
+                    }    
+                }
             }
 
             if (flag)
@@ -466,9 +479,12 @@ namespace Ion.Services.Ports
                     // up.
                     var eventArgs = new EventManagerArgs("functionkeys");
                     topicName = "BCFunctionKey/StateChange";
-                    foreach (IInputPin temp in m_InstanceDictionary.Values)
+                    lock (m_InstanceDictionaryUID)
                     {
-                        eventArgs[temp.ToString()] = temp.State;
+                        foreach (IInputPin temp in m_InstanceDictionary.Values)
+                        {
+                            eventArgs[temp.ToString()] = temp.State;
+                        }
                     }
                     eventArgs[state] = args["state"];
 
