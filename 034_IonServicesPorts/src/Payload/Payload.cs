@@ -59,7 +59,7 @@ namespace Ion.Services.Ports.Payload
 
         /// <summary>
         /// Builds a new payload by copying each setting from defaultPayload into a freshly created
-        /// configuration. StopBits is not among the copied keys. On a Cu650 main board with the Oem
+        /// configuration. StopBits is among the copied keys. On a Cu650 main board with the Oem
         /// product id, the protocol is forced to WVCU980 after the copy, overriding the copied
         /// value. Presets are loaded after the protocol is set, because LoadPresets passes
         /// PtzProtocol to each new preset.
@@ -82,6 +82,7 @@ namespace Ion.Services.Ports.Payload
             m_Configuration["Analog4MaxSpeed"] = defaultPayload.Analog4MaxSpeed;
             m_Configuration["BaudRate"] = defaultPayload.BaudRate;
             m_Configuration["DataBits"] = defaultPayload.DataBits;
+            m_Configuration["StopBits"] = defaultPayload.StopBits;
             m_Configuration["Parity"] = defaultPayload.Parity;
             m_Configuration["PayloadType"] = defaultPayload.PayloadType;
             m_Configuration["PortId"] = defaultPayload.PortId;
