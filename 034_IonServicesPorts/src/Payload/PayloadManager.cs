@@ -113,10 +113,11 @@ namespace Ion.Services.Ports.Payload
                     {
                         result.ForEach(delegate(PropertyDescription x) {
                             var tokens = x.AlternateName.Split(new char[] { '.', '_' }, StringSplitOptions.RemoveEmptyEntries);
-                            // Every returned property is cast to PayloadParameter, so a mixed
-                            // request that also sets non-parameter properties fails the cast once
-                            // any parameter is present.
-                            var parameter = ((PayloadParameter)x.Instance);
+                            // Only returned properties whose instance is a PayloadParameter are
+                            // handled here; other properties in a mixed request are skipped.
+                            var parameter = x.Instance as PayloadParameter;
+                            if (parameter == null)
+                                return;
                             // After splitting on '.' and '_', a name like
                             // "payload_1.parameter_2.name" gives tokens
                             // payload,1,parameter,2,name, so index 4 is the attribute; a shorter
