@@ -652,14 +652,14 @@ namespace Ion.Services.Ports.Ptz
             // 50% pan gives 127 and 50% zoom gives round(3.5) = 4.
             panSpeed = (int)Math.Round((decimal)panSpeed / 100 * MaxPanSpeed);
             tiltSpeed = (int)Math.Round((decimal)tiltSpeed / 100 * MaxTiltSpeed);
-            // Move scales the zoom speed here, and Zoom scales it again. The zoom speed Zoom
-            // receives is therefore already 0..7, not a percentage.
-            zoomSpeed = (int)Math.Round((decimal)zoomSpeed / 100 * MaxZoomSpeed);
+            // The scaled zoom speed is only logged here. Zoom receives the percentage and scales
+            // it itself.
+            int scaledZoomSpeed = (int)Math.Round((decimal)zoomSpeed / 100 * MaxZoomSpeed);
 
             DebugConsole("Move: " + moveCommands.ToString() + ", Zoom: " + zoomCommands.ToString());
             DebugConsole("Pan speed: " + panSpeed.ToString());
             DebugConsole("Tilt speed: " + tiltSpeed.ToString());
-            DebugConsole("Zoom speed: " + zoomSpeed.ToString());
+            DebugConsole("Zoom speed: " + scaledZoomSpeed.ToString());
             
             IPtzCommandBuffer buffer = m_BufferPool.Checkout();
             Buffer.BlockCopy(CmdDataPanTilt, 0, buffer.Buffer, 0, CmdDataPanTilt.Length);
