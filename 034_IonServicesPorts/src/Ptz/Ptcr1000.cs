@@ -146,6 +146,7 @@ namespace Ion.Services.Ports.Ptz
         protected const int INCOMMING_DATA_BUFFER_SIZE = 256;
         protected byte[] m_IncommingData = new byte[INCOMMING_DATA_BUFFER_SIZE];
         protected int m_UsedIncommingData = 0;
+        private int m_RawIncommingDataSize = 0;
         protected byte[] m_UnescapeData = new byte[INCOMMING_DATA_BUFFER_SIZE];
         protected DateTime m_MessageStartTimestamp;
 
@@ -2233,6 +2234,7 @@ namespace Ion.Services.Ports.Ptz
             }
             // From here on m_UsedIncommingData counts decoded bytes in m_UnescapeData, not raw
             // bytes. ParsePayloadPresetParameterLabel relies on this to size the label.
+            m_RawIncommingDataSize = m_UsedIncommingData;
             m_UsedIncommingData = decodeMessageSize;
 
             // A bad checksum drops the whole frame. It does not mark bootstrap as complete and
@@ -2521,13 +2523,13 @@ namespace Ion.Services.Ports.Ptz
                 irisPos = m_LastAnalog4Pos;
 
             // Each check compares the stored value, rescaled to a byte, with the fresh reading,
-            // and replaces it only on a mismatch. The rebuild adds 127 (MAX_ANALOG_SPEED) for
-            // rounding, half of 255.
-            if ((((m_LastPreciseZoom * MAX_PAN_TILT_SPEED) + 0x7FFF) / 0xFFFF) != zoomPos)
+            // and replaces it on a mismatch or when it is unset (negative). The rebuild adds 127
+            // (MAX_ANALOG_SPEED) for rounding, half of 255.
+            if ((m_LastPreciseZoom < 0) || ((((m_LastPreciseZoom * MAX_PAN_TILT_SPEED) + 0x7FFF) / 0xFFFF) != zoomPos))
                 m_LastPreciseZoom = (zoomPos * 0xFFFF + MAX_ANALOG_SPEED) / MAX_PAN_TILT_SPEED;
-            if ((((m_LastPreciseFocus * MAX_PAN_TILT_SPEED) + 0x7FFF) / 0xFFFF) != focusPos)
+            if ((m_LastPreciseFocus < 0) || ((((m_LastPreciseFocus * MAX_PAN_TILT_SPEED) + 0x7FFF) / 0xFFFF) != focusPos))
                 m_LastPreciseFocus = (focusPos * 0xFFFF + MAX_ANALOG_SPEED) / MAX_PAN_TILT_SPEED;
-            if ((((m_LastPreciseIris * MAX_PAN_TILT_SPEED) + 0x7FFF) / 0xFFFF) != irisPos)
+            if ((m_LastPreciseIris < 0) || ((((m_LastPreciseIris * MAX_PAN_TILT_SPEED) + 0x7FFF) / 0xFFFF) != irisPos))
                 m_LastPreciseIris = (irisPos * 0xFFFF + MAX_ANALOG_SPEED) / MAX_PAN_TILT_SPEED;
         }
 
@@ -2740,8 +2742,8 @@ namespace Ion.Services.Ports.Ptz
                     // The pooled buffer is handed to the queue and later to GetMessageData's
                     // caller. When the bounded queue is full, older entries are dropped.
                     CommandBuffer buffer = CommandBufferPool.GetInstance().BufferPool.Checkout();
-                    buffer.ValidSize = m_UsedIncommingData;
-                    Buffer.BlockCopy(m_IncommingData, 0, buffer.Buffer, 0, m_UsedIncommingData);
+                    buffer.ValidSize = m_RawIncommingDataSize;
+                    Buffer.BlockCopy(m_IncommingData, 0, buffer.Buffer, 0, m_RawIncommingDataSize);
                     m_FilterMessageToReturn.Enqueue(buffer);
                 }
             }
