@@ -2188,7 +2188,7 @@ namespace Ion.Services.Ports.Ptz
             // byte reported. Otherwise it is rebuilt from the byte. For example, byte 128 gives
             // (128*65535+127)/255 = 32896.
             int temp = (((m_LastPreciseFocus * 255) + 32767) / 65535);
-            if (temp != Focus)
+            if (m_LastPreciseFocus < 0 || temp != Focus)
             {
                 m_LastPreciseFocus = (((Focus * 65535) + 127) / 255);
             }
@@ -2304,12 +2304,12 @@ namespace Ion.Services.Ports.Ptz
             // precise move survives while it still matches the 8-bit status, so repeated polls do
             // not blur it.
             int temp = (((m_LastPreciseZoom * 255) + 32767) / 65535);
-            if (temp != Zoom)
+            if (m_LastPreciseZoom < 0 || temp != Zoom)
             {
                 m_LastPreciseZoom = (((Zoom * 65535) + 127) / 255);
             }
             temp = (((m_LastPreciseFocus * 255) + 32767) / 65535);
-            if (temp != Focus)
+            if (m_LastPreciseFocus < 0 || temp != Focus)
             {
                 m_LastPreciseFocus = (((Focus * 65535) + 127) / 255);
             }
