@@ -20,7 +20,7 @@ namespace Ion.Services.Ports.Ptz
     /// The last exact iris level the caller asked for, on the 0..65535 scale, or -1 when none is
     /// held and the camera's reading should be used.
     /// </summary>
-    private int m_IrisPreciseLevel = 0; // iris level of camera read exactly from the serial port
+    private int m_IrisPreciseLevel = -1; // iris level of camera read exactly from the serial port
     /// <summary>
     /// The constructor declares the focus and iris modes this camera supports and registers every
     /// camera-specific custom command with the base controller. The command names, argument names
