@@ -51,13 +51,14 @@ namespace Ion.Services.Ports.Ptz
 			if (m_OphirZoomThreadRunning == false)
 			{
 				m_OphirZoomThreadId = m_ThreadManager.GetPoolThread(m_ThreadManager.SystemThreadPoolId, "OphirZoomThread", OphirZoomThread, false, StopOphirZoomHandler);
+				m_OphirZoomThreadRunning = true;
 				if (m_ThreadManager.StartThread(m_OphirZoomThreadId))
 				{
 					IonLogger.GetInstance().Log(TraceModule.PTZ_SERVICE, TraceLevel.INFO, "OphirZoom::Initialize: OphirZoom Thread successfully launched");
-					m_OphirZoomThreadRunning = true;
 				}
 				else
 				{
+					m_OphirZoomThreadRunning = false;
 					IonLogger.GetInstance().Log(TraceModule.PTZ_SERVICE, TraceLevel.ERROR, "OphirZoom::Initialize: Failed to start the OphirZoom Thread");
 				}
 			}
