@@ -535,7 +535,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
             m_PresetPositionIndex[m_Source][presetId].Tilt = tilt;
             m_PresetPositionIndex[m_Source][presetId].Zoom = zoom;
 
-            ((IDatabase)m_PresetPositionIndex[m_Source][presetId]).Persist(null);
+            m_PresetPositionIndex[m_Source][presetId].Persist(null);
 
             return null;
         }
@@ -562,7 +562,7 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
             m_PresetPositionIndex[m_Source][presetId].Tilt = 0;
             m_PresetPositionIndex[m_Source][presetId].Zoom = -1;
 
-            ((IDatabase)m_PresetPositionIndex[m_Source][presetId]).Persist(null);
+            m_PresetPositionIndex[m_Source][presetId].Persist(null);
 
             return null;
         }
@@ -870,9 +870,8 @@ namespace Ion.Services.Ports.Ptz.PtzDrivers
 
                         ++newPresetId;
 
-                        // The preset positions are only built in memory here. Nothing in this loop
-                        // persists them, so the transaction scope does not cover any store writes
-                        // made by the constructor.
+                        // Each preset position is stored by its constructor as it is built, inside
+                        // the transaction scope.
                         for(int i = 0; i < MaximumNumberOfPresets; ++i)
                         {
                             var preset = new PtzPresetPosition(newPresetId, i, source, ptzPositionInfo);
