@@ -423,10 +423,10 @@ namespace Ion.Services.Ports.Ptz
                 emArgs["datatype"] = "ptzpreset";
                 RaiseOnEventFired("system", "Ptz/DataChanged", emArgs);
             }
-            else if (String.Compare(customCommand, "InitializePTZFeature", true) == 0 && args["featuretype"] == "payloadpresetlabels")
+            else if (String.Compare(customCommand, "InitializePTZFeature", true) == 0 && args.ContainsKey("featuretype") && args["featuretype"] == "payloadpresetlabels")
             {
-                // Indexing args throws KeyNotFoundException when "featuretype" is missing and the
-                // command name matches.
+                // When "featuretype" is missing, this branch is skipped even if the command name
+                // matches.
                 IPayloadManager serv = ServiceManager.GetInstance().GetService("PayloadManager") as IPayloadManager;
 
                 if (serv != null)
