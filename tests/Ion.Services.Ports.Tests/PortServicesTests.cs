@@ -226,5 +226,43 @@ namespace Ion.Services.Ports.Tests
                 Assert.Equal("PING", Encoding.ASCII.GetString(Read(m_Services.Port1, 4)));
             }
         }
+
+        [Fact]
+        public void SerialPortForwardsDeviceBytesOverTcpOnceItsPtcr1000CameraIsUnregistered()
+        {
+            ServiceManager sm = ServiceManager.GetInstance();
+            PtzManager ptz = new PtzManager();
+            sm.RegisterService(ptz, "PortServicesProviders");
+            ManualResetEvent registered = new ManualResetEvent(false);
+            EventManager.GetInstance().Register(this, new EventSubscriberAttribute("Ptz/StatusChanged", (sender, topic, e) =>
+            {
+                if (true.Equals(((EventManagerArgs)e)["register"]))
+                    registered.Set();
+            }));
+            // A PTCR-1000 head on the board's second UART, its protocol then changed by the user.
+            CameraPtz camera = new CameraPtz { FullName = "videoinput_1:0.ptz", ControlProtocol = PtzProtocol.ptcr1000, PtzId = 1, SerialPortId = "serialport_2:0" };
+            try
+            {
+                ptz.Register(camera);
+                Assert.True(registered.WaitOne(30000), "the camera's start-up exchange did not end");
+                ptz.Unregister(camera);
+            }
+            finally
+            {
+                sm.UnregisterService("PtzManager", true, true);
+            }
+
+            PropertyDescription port = sm.GetPropertyDescription("serialport_2:0.tcpport");
+            PropertyDescription enabled = sm.GetPropertyDescription("serialport_2:0.tcpportenabled");
+            port.Value = FreePort();
+            enabled.Value = true;
+            sm.SetAndSaveProperties(new[] { port, enabled });
+
+            using (TcpClient client = Connect((int)port.Value))
+            {
+                m_Services.Port2.Write(Encoding.ASCII.GetBytes("PONG"));
+                Assert.Equal("PONG", Encoding.ASCII.GetString(Read(client.GetStream(), 4)));
+            }
+        }
     }
 }

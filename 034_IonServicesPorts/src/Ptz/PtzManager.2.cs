@@ -276,8 +276,8 @@ namespace Ion.Services.Ports.Ptz
 
                 if (ppInfo.SerialPort != null)
                 {
-                    // Only data handlers are attached, not the network filter, so on teardown only
-                    // these handlers are detached again.
+                    // The data handlers and the network filter are attached here and detached
+                    // again on teardown.
                     ppInfo.SerialPort.NewSerialPortData += dataProcessor.SerialDataProcessing;
                     ppInfo.SerialPort.NewSerialPortFromNetData += dataProcessor.IncomingNetMessageProcessing;
                     var netFilter = dataProcessor.ControlDriver as ISerialNetFilter;
@@ -477,6 +477,7 @@ namespace Ion.Services.Ports.Ptz
                         if (ppInfo.SerialPort != null)
                         {
                             ppInfo.SerialPort.NewSerialPortData -= dataProcessor.SerialDataProcessing;
+                            ppInfo.SerialPort.NewSerialPortFromNetData -= dataProcessor.IncomingNetMessageProcessing;
                         }
 
                         if (ppInfo.CanBus != null)
@@ -494,6 +495,13 @@ namespace Ion.Services.Ports.Ptz
                         {
                             stopPtzPosThread = true;
                         }
+                    }
+
+                    // The network filter is set for every camera on a serial port, polled or not, so
+                    // it is cleared here while it is still this camera's driver.
+                    if (ppInfo.SerialPort != null && ppInfo.SerialPort.SerialNetFilter == ppInfo.PtzControlDriver as ISerialNetFilter)
+                    {
+                        ppInfo.SerialPort.SerialNetFilter = null;
                     }
 
                     m_ProcessorInfoIndex.Remove(source);
