@@ -33,7 +33,7 @@ namespace Ion.Services.Ports.Ptz
 
                 // find last unique id
 
-                var lastUsedPresetId = configurations.Max(x => x.GetUniqueIdInt());
+                var lastUsedPresetId = configurations.Select(x => x.GetUniqueIdInt()).DefaultIfEmpty(-1).Max();
 
 
                 // find default preset configuration
