@@ -38,10 +38,9 @@ namespace Ion.Services.Ports.Ptz
             try
             {
                 // The loop keeps running while the reset event stays unsignalled. Once it is
-                // signalled, the second operand blocks on PositionChangedEvent with no timeout, so
-                // shutdown only proceeds after a further position change, and the thread then
-                // keeps looping for as long as PositionChangedEvent stays set.
-                while (!m_KeepAliveResetEvent.WaitOne(waitSlice, true) || ppi.PositionChangedEvent.WaitOne())
+                // signalled, the second operand checks PositionChangedEvent without blocking, so
+                // the thread only keeps looping to finish tracking a position change in progress.
+                while (!m_KeepAliveResetEvent.WaitOne(waitSlice, true) || ppi.PositionChangedEvent.WaitOne(0))
                 {
                     try
                     {
