@@ -49,8 +49,8 @@ namespace Ion.Services.Ports.Pwm
         }
 
         /// <summary>
-        /// After disposal the singleton stays in place with a zero handle, and GetInstance does not
-        /// create a new one.
+        /// After disposal the singleton is cleared, and the next GetInstance call creates a new
+        /// native instance.
         /// </summary>
         public void Dispose()
         {
@@ -58,6 +58,7 @@ namespace Ion.Services.Ports.Pwm
             {
                 PwmManagerDeleteInstance(m_UnmanagedManager);
                 m_UnmanagedManager = IntPtr.Zero;
+                m_Singleton = null;
             }
         }
     
