@@ -50,7 +50,7 @@ namespace Ion.Services.Ports.Serial
         private bool m_ExposeLocalSerialPorts = true;
 
         // Indicates that the interpreter unique id has been updated from previous instance.
-        private bool m_UpdatedInterpreterUniqueId = true;
+        private bool m_UpdatedInterpreterUniqueId = false;
 
         #endregion
 
@@ -387,6 +387,19 @@ namespace Ion.Services.Ports.Serial
                 }
 
                 ports = retValue;
+            }
+            else
+            {
+                foreach (SerialPort so in retValue)
+                {
+                    try
+                    {
+                        so.Close();
+                    }
+                    catch
+                    {
+                    }
+                }
             }
 
             return ports;
