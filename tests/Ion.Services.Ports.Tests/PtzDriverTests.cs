@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using Ion.Framework;
 using Ion.Framework.Helpers;
 using Ion.Services.Ports.Common;
@@ -31,6 +35,38 @@ namespace Ion.Services.Ports.Tests
             // Address 1, camera command, zoom tele at variable rate 7 of 0..7.
             IPtzCommandBuffer zoom = frames.Last();
             Assert.Equal(new byte[] { 0x81, 0x01, 0x04, 0x07, 0x27, 0xFF }, zoom.Buffer.Take(zoom.ValidSize).ToArray());
+        }
+
+        [Fact]
+        public void CzM007AbsoluteZoomAndFocusAtFullScaleGoToTheLensMaximum()
+        {
+            PtzCommandBufferList commands = new CzM007("videoinput_1:0", Lists, m_Buffers).GotoPosition(new Dictionary<PtzPositionElement, int> { { PtzPositionElement.Zoom, 65535 }, { PtzPositionElement.Focus, 65535 } });
+
+            // The lens range: zoom 200 to 12800, focus 300 to 9800.
+            Assert.Equal(new[] { "#/MPAv 12800, e\r", "#/MPAf 9800, e\r" }, commands.Select(Text));
+        }
+
+        [Fact]
+        public void CzM007FocusSpeedIsSentWithADecimalPointOnACommaCultureHost()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // Speed 5 is 5 * 100 / 1000 = 0.5 of the focus motor's speed.
+                PtzCommandBufferList commands = new CzM007("videoinput_1:0", Lists, m_Buffers).Focus(PtzFocusCommand.FocusFarContinuous, 5);
+
+                Assert.Equal("#/MPAf 300, e, 0.5\r", Text(Assert.Single(commands)));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        private static string Text(IPtzCommandBuffer command)
+        {
+            return Encoding.ASCII.GetString(command.Buffer, 0, command.ValidSize);
         }
     }
 }

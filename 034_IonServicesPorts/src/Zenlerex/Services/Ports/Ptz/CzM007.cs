@@ -2,6 +2,7 @@ using Ion.Services.Media.Common;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Threading;
 using System.Text.RegularExpressions;
@@ -51,7 +52,7 @@ namespace Ion.Services.Ports.Ptz
 
             public override string ToString()
             {
-                var decorateInstruction = string.Format(Instruction, Param);
+                var decorateInstruction = string.Format(CultureInfo.InvariantCulture, Instruction, Param);
                 return START_OF_COMMAND_CHARACTER + decorateInstruction + END_OF_COMMAND_CHARACTER;
             }
         }
@@ -775,12 +776,12 @@ namespace Ion.Services.Ports.Ptz
         private IPtzCommandBuffer GotoZoom(int zoom)
         {
             // Maps a caller value in 0..65535 onto the lens zoom range by scaling with
-            // MaxZoomValue and then adding MinZoomValue. For example, 32768 gives
-            // 32768*12800/65535 = 6400 (integer division), plus 200, so 6600. At 65535 the result
-            // is 12800+200 = 13000, which is above MAX_ABSOLUTE_ZOOM_VALUE, and nothing here
+            // MaxZoomValue minus MinZoomValue and then adding MinZoomValue. For example, 32768 gives
+            // 32768*12600/65535 = 6300 (integer division), plus 200, so 6500. At 65535 the result
+            // is 12600+200 = 12800, which is MAX_ABSOLUTE_ZOOM_VALUE, and nothing here
             // clamps it. The multiplication is done in int, so callers must keep the input within
             // the 0..65535 range.
-            var absZoom = (zoom * MaxZoomValue) / 65535 + MinZoomValue;
+            var absZoom = (zoom * (MaxZoomValue - MinZoomValue)) / 65535 + MinZoomValue;
 
             var zoomInst = new CzM007Command(CommandInstruction.GotoZoom, absZoom);
             return ConvertCommandToPtzBuffer(zoomInst);
@@ -790,8 +791,8 @@ namespace Ion.Services.Ports.Ptz
         private IPtzCommandBuffer GotoFocus(int focus)
         {
             // Uses the same scaling as GotoZoom, applied to the focus range. For example, 65535
-            // gives 9800+300 = 10100, and 0 gives 300.
-            var absoluteFocus = (focus * MaxFocusValue) / 65535 + MinFocusValue;
+            // gives 9500+300 = 9800, and 0 gives 300.
+            var absoluteFocus = (focus * (MaxFocusValue - MinFocusValue)) / 65535 + MinFocusValue;
 
             var zoomInst = new CzM007Command(CommandInstruction.GotoFocus, absoluteFocus);
             return ConvertCommandToPtzBuffer(zoomInst);
