@@ -338,17 +338,29 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsArchiver
                     ? null
                     : Path.Combine(oldRootPath, ARCHIVE_DIRECTORY_NAME, IN_PROGRESS_DIRECTORY_NAME);
 
-                if(!String.IsNullOrEmpty(oldInProgressPath) && Directory.Exists(oldInProgressPath))
+                if(!String.IsNullOrEmpty(oldInProgressPath) && Directory.Exists(oldInProgressPath)
+                    && !String.Equals(Path.GetFullPath(oldInProgressPath).TrimEnd(Path.DirectorySeparatorChar), Path.GetFullPath(newInProgressPath).TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
                 {
-                    foreach(String directoryPath in Directory.GetDirectories(oldInProgressPath))
+                    List<KeyValuePair<String, String>> movedWorkspaces = new List<KeyValuePair<String, String>>();
+                    try
                     {
-                        String destinationPath = Path.Combine(newInProgressPath, Path.GetFileName(directoryPath));
-                        // An existing workspace of the same session at the destination is
-                        // replaced, because Directory.Move throws when the destination exists.
-                        DeleteDirectory(destinationPath);
-                        Directory.Move(directoryPath, destinationPath);
-                        m_Logger.Log(TraceModule.VIDEO_MANAGER, TraceLevel.NOTICE,
-                            "GarsavikAssetsArchiver::StorageRebase: moved workspace " + directoryPath + " to " + destinationPath);
+                        foreach(String directoryPath in Directory.GetDirectories(oldInProgressPath))
+                        {
+                            String destinationPath = Path.Combine(newInProgressPath, Path.GetFileName(directoryPath));
+                            // An existing workspace of the same session at the destination is
+                            // replaced, because Directory.Move throws when the destination exists.
+                            DeleteDirectory(destinationPath);
+                            MoveDirectory(directoryPath, destinationPath);
+                            movedWorkspaces.Add(new KeyValuePair<String, String>(directoryPath, destinationPath));
+                            m_Logger.Log(TraceModule.VIDEO_MANAGER, TraceLevel.NOTICE,
+                                "GarsavikAssetsArchiver::StorageRebase: moved workspace " + directoryPath + " to " + destinationPath);
+                        }
+                    }
+                    catch
+                    {
+                        foreach(KeyValuePair<String, String> movedWorkspace in movedWorkspaces)
+                            MoveDirectory(movedWorkspace.Value, movedWorkspace.Key);
+                        throw;
                     }
                 }
 
@@ -518,6 +530,41 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsArchiver
                     }
                 }
             }
+        }
+
+        static void MoveDirectory(String sourcePath, String destinationPath)
+        {
+            try
+            {
+                Directory.Move(sourcePath, destinationPath);
+                return;
+            }
+            catch(IOException) when(Directory.Exists(sourcePath) && !Directory.Exists(destinationPath))
+            {
+                // Directory.Move cannot move to another volume, and on Linux every path has the
+                // same root, so the workspace is copied and its source deleted instead.
+            }
+
+            try
+            {
+                CopyDirectory(sourcePath, destinationPath);
+            }
+            catch
+            {
+                DeleteDirectory(destinationPath);
+                throw;
+            }
+
+            Directory.Delete(sourcePath, true);
+        }
+
+        static void CopyDirectory(String sourcePath, String destinationPath)
+        {
+            Directory.CreateDirectory(destinationPath);
+            foreach(String filePath in Directory.GetFiles(sourcePath))
+                File.Copy(filePath, Path.Combine(destinationPath, Path.GetFileName(filePath)));
+            foreach(String subDirectoryPath in Directory.GetDirectories(sourcePath))
+                CopyDirectory(subDirectoryPath, Path.Combine(destinationPath, Path.GetFileName(subDirectoryPath)));
         }
 
         static void DeleteDirectory(String directoryPath)
