@@ -59,6 +59,10 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
         /// Sessions whose end event arrived, kept until their context is removed.
         /// </summary>
         private readonly HashSet<Guid> m_EndedSessionIds = new HashSet<Guid>();
+        /// <summary>
+        /// Sessions whose context was finalized or dropped, so later clip events for them are ignored.
+        /// </summary>
+        private readonly HashSet<Guid> m_RemovedSessionIds = new HashSet<Guid>();
         private readonly object m_EventLock = new object();
         private readonly object m_RepairLock = new object();
         private readonly CancellationTokenSource m_RepairCancellationTokenSource =
@@ -540,6 +544,11 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
         {
             lock (m_EventLock)
             {
+                if (m_RemovedSessionIds.Contains(sessionId))
+                {
+                    return null;
+                }
+
                 if (!m_Sessions.TryGetValue(sessionId, out GarsavikSpanSessionContext session))
                 {
                     // A session-end event can arrive before the first clip of that session. The
@@ -569,6 +578,7 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
             {
                 m_Sessions.Remove(sessionId);
                 m_EndedSessionIds.Remove(sessionId);
+                m_RemovedSessionIds.Add(sessionId);
             }
         }
 
