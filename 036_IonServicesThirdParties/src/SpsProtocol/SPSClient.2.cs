@@ -481,7 +481,13 @@ namespace Ion.Services.ThirdParties.SpsProtocol
                     }
                 }
             }
-            catch (SocketException) { }
+            catch (SocketException ex)
+            {
+                if (false == m_StopRequested.WaitOne(0))
+                {
+                    m_Logger.Log(TraceModule.IONIX, ex);
+                }
+            }
             catch (ObjectDisposedException) { }
             catch (Exception ex)
             {
