@@ -56,10 +56,11 @@ namespace Ion.Services.ThirdParties.SpsProtocol
         public SpsMessage Receive()
         {
             var buffer = new byte[128];
-            if (m_ClientSocket.Receive(buffer) > 0)
+            var received = m_ClientSocket.Receive(buffer);
+            if (received > 0)
             {
                 SpsMessage msg;
-                SpsMessage.TryParse(buffer, buffer.Length, out msg);
+                SpsMessage.TryParse(buffer, received, out msg);
                 return msg;
             }
 
