@@ -434,8 +434,8 @@ namespace Ion.Services.Devices
                     s_Id = devMgr.NextBoardId; // use the device manager too track the last known id
                     int id = devMgr.NextBoardId;
                     devMgr.NextBoardId = ++id;
+                    return s_Id;
                 }
-                return s_Id;
             }
         }
         #endregion
