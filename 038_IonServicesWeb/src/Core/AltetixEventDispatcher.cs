@@ -87,7 +87,7 @@ namespace Ion.Services.Web.Core
 				data.Append("</system.ion>\r\n");
 				if (AddPadding && (EventMessageLength > 0))
 				{
-					int paddingLength = EventMessageLength - data.Length - 45;
+					int paddingLength = Math.Max(0, EventMessageLength - data.Length - 45);
 					data.Append(@"<padding>");
 					data.Append('*', paddingLength);
 					data.Append("</padding>\r\n");
