@@ -202,6 +202,36 @@ namespace Ion.Services.Web.Tests
             args["value"] = value;
             EventManager.GetInstance().Fire("System", "System/OnLowMemory", args);
         }
+
+        /// <summary>
+        /// Registers the attributes of a sensor component, as a board does when a sensor appears.
+        /// </summary>
+        public void AddSensor(string name)
+        {
+            m_Sensor = new Sensor(name);
+            ServiceManager.GetInstance().RegisterComponentAttributes(m_Sensor);
+        }
+
+        /// <summary>
+        /// Unregisters the sensor's attributes, as a board does when the sensor goes away.
+        /// </summary>
+        public void RemoveSensor()
+        {
+            ServiceManager.GetInstance().UnregisterComponentAttributes(m_Sensor);
+        }
+
+        private Sensor m_Sensor;
+
+        private class Sensor : Ion.Framework.Service.ApiObject
+        {
+            public Sensor(string name) : base(0, name, false)
+            {
+                AddPropertyRegInfo("Reading");
+            }
+
+            [Property(ComponentAttributeName = "#.reading", ReadAccess = IonRole.User, HttpServiceName = "system", ServiceName = "SystemService")]
+            public int Reading { get { return 21; } }
+        }
     }
 
     /// <summary>
@@ -345,6 +375,32 @@ namespace Ion.Services.Web.Tests
                 }
 
                 Assert.Single(Regex.Matches(received, "<param>system.streamingmtu</param>"));
+            }
+        }
+
+        [Fact]
+        public void RemovedComponentIsReportedAsRemoved()
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = OpenEvents(client, "componentschange:*=on");
+                DateTime end = DateTime.UtcNow.AddSeconds(30);
+                string received = string.Empty;
+                while (DateTime.UtcNow < end && !Regex.IsMatch(received, "<components status='(removed|updated)'>websensor_1"))
+                {
+                    m_Agent.Run.AddSensor("websensor_1");
+                    m_Agent.Run.RemoveSensor();
+                    try
+                    {
+                        received += ReadTextFrame(stream);
+                    }
+                    catch (IOException)
+                    {
+                        // Nothing within the second: add and remove it again.
+                    }
+                }
+
+                Assert.Contains("<components status='removed'>websensor_1", received);
             }
         }
 

@@ -470,10 +470,13 @@ namespace Ion.Services.Web.Core
             HttpComponentInfoCollection oldCollection;
             m_ComponentInfoCollection.TryGetValue(component, out oldCollection);
 
-            // This replaces the dictionary entry only when the new collection is valid. An invalid
-            // result leaves the old entry in place, so the re-read below can still return the old
-            // collection.
-            CreateHttpComponentInfoCollection(component);
+            // This replaces the dictionary entry when the new collection is valid. An invalid
+            // result removes the old entry, so the re-read below returns no collection.
+            if (CreateHttpComponentInfoCollection(component) == null)
+            {
+                HttpComponentInfoCollection removed;
+                m_ComponentInfoCollection.TryRemove(component, out removed);
+            }
 
             HttpComponentInfoCollection collection ;
             m_ComponentInfoCollection.TryGetValue(component, out collection);
