@@ -702,7 +702,9 @@ namespace Ion.Services.Web.Core {
 
                 Dictionary<string, HttpComponent>.Enumerator enumerator = m_Subcomponents.GetEnumerator();
                 while (enumerator.MoveNext()) {
-                    enumerator.Current.Value.GetValues(service, includePropertyAttribute);
+                    if (!enumerator.Current.Value.GetValues(service, includePropertyAttribute)) {
+                        return false;
+                    }
                 }
 
                 // perform service call
