@@ -151,6 +151,7 @@ namespace Ion.Services.Web.Core
                 }
                 if (matchFilter)
                 {
+                    onVifEvent.Initialized = (propertyOperation != OnvifPropertyOperation.Initialized);
                     SendPushEvent(notifyClientEndpoint, onVifEvent);
                     if (!onVifEvent.Initialized)
                     {

@@ -57,14 +57,16 @@ namespace Ion.Services.Web.Core
                 return m_Initialized;
             }
             // True writes "Changed" and false writes "Initialized" straight into the built message
-            // element. This needs OnVifMessageElement to exist, which is not the case for an
-            // unmatched topic or a build that threw.
+            // element and the message text that ToString gives. This needs OnVifMessageElement to
+            // exist, which is not the case for an unmatched topic or a build that threw.
             set
             {
+                string operation = OnVifMessageElement.Attribute("PropertyOperation").Value;
                 m_Initialized = value;
                 OnVifMessageElement.Attribute("PropertyOperation").Value = m_Initialized
                     ? PropertyOperation.Changed.ToString()
                     : PropertyOperation.Initialized.ToString();
+                m_Message = m_Message.Replace("PropertyOperation=\"" + operation + "\"", "PropertyOperation=\"" + OnVifMessageElement.Attribute("PropertyOperation").Value + "\"");
             }
         }
 
