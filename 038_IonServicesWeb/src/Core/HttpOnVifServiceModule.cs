@@ -72,6 +72,8 @@ namespace Ion.Services.Web.Core
     {
       get
       {
+        lock (s_SoapEnvelope)
+        {
         if (s_SoapEnvelope.Length == 0)
         {
           s_SoapEnvelope.AppendFormat("<{0}:Envelope xmlns:{0}=\"{1}\" xmlns:{2}=\"{3}\"\r\n", CommonNamespaces.SoapEnvNamespacePrefix, CommonNamespaces.SoapEnvNamespace, CommonNamespaces.SoapEncodingNamespacePrefix, CommonNamespaces.SoapEncodingNamespace);
@@ -113,6 +115,7 @@ namespace Ion.Services.Web.Core
           s_SoapEnvelope.AppendFormat("</{0}:Envelope>\r\n", CommonNamespaces.SoapEnvNamespacePrefix);
         }
         return s_SoapEnvelope.ToString();
+        }
       }
     }
 
@@ -122,6 +125,8 @@ namespace Ion.Services.Web.Core
     {
       get
       {
+        lock (s_SoapHeaderAction)
+        {
         if (s_SoapHeaderAction.Length == 0)
         {
           s_SoapHeaderAction.AppendFormat("<{0}:Header>\r\n", CommonNamespaces.SoapEnvNamespacePrefix);
@@ -131,6 +136,7 @@ namespace Ion.Services.Web.Core
           s_SoapHeaderAction.AppendFormat("</{0}:Header>\r\n", CommonNamespaces.SoapEnvNamespacePrefix);
         }
         return s_SoapHeaderAction.ToString();
+        }
       }
     }
 
@@ -286,6 +292,9 @@ namespace Ion.Services.Web.Core
 
       try
       {
+        reqArgs = WebServerService.HttpRequestArgsPool.Checkout();
+        reqArgs.ResponseFormat = ResponseFormat.soapxml;
+
         try
         {
           if (m_InternalWebServerService == null)
@@ -295,10 +304,9 @@ namespace Ion.Services.Web.Core
 
           listenerinfo = m_InternalWebServerService.GetListenerBindingInfo(Convert.ToInt32(request.Headers["listener_port"]));
 
-          listenerinfo.ModuleProvider = ListenerModuleProvider.ONVIF;
-
           if (listenerinfo != null)
           {
+            listenerinfo.ModuleProvider = ListenerModuleProvider.ONVIF;
             // Setting the boardId
             AltetixCallContext.GetInstance()["tid"] = listenerinfo;
 
@@ -310,10 +318,7 @@ namespace Ion.Services.Web.Core
           
           context = new HttpContext(request, response, session, listenerinfo);
 
-          m_Logger.Log(TraceModule.WEBSERVICE, TraceLevel.PROCESS, "ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}", uri, request.Headers["remote_addr"], request.Headers["remote_port"], listenerinfo.BoardId, listenerinfo.ModuleProvider);
-
-          reqArgs = WebServerService.HttpRequestArgsPool.Checkout();
-          reqArgs.ResponseFormat = ResponseFormat.soapxml;
+          m_Logger.Log(TraceModule.WEBSERVICE, TraceLevel.PROCESS, "ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}", uri, request.Headers["remote_addr"], request.Headers["remote_port"], listenerinfo != null ? (object)listenerinfo.BoardId : null, listenerinfo != null ? (object)listenerinfo.ModuleProvider : null);
 
           // Let's do the connvertion and then fill the HttpArgs after
           onvifObj = TranslateUri(context, out cachedResponse);
