@@ -127,9 +127,10 @@ namespace Ion.Services.Web.Core
                     // Both maps throw on duplicates, and each new component is inserted into both
                     // under different keys.
                     Components.Add(newComponent.Name, newComponent);
-                    // If "xml.name" is absent XmlName stays null and Add throws, so every child
-                    // component needs it; two siblings sharing one xml.name also fail.
-                    PSIAComponents.Add(newComponent.XmlName, newComponent); // same as component list but hashed differently
+                    // If "xml.name" is absent XmlName stays null and the component is left out of
+                    // PSIAComponents; two siblings sharing one xml.name fail.
+                    if (newComponent.XmlName != null)
+                        PSIAComponents.Add(newComponent.XmlName, newComponent); // same as component list but hashed differently
 
                 }
             }
