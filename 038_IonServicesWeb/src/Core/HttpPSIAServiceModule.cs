@@ -121,11 +121,13 @@ namespace Ion.Services.Web.Core
 			HttpRequestCache httpRequestCache = null;
 			HttpContext context = null;
 			HttpRequestArgs args = null;
+			bool argsCached = false;
 			HttpService httpService = null;
 			HttpPSIAMappingParsingResult mappingResult = new HttpPSIAMappingParsingResult();
 
 			try
 			{
+				args = WebServerService.HttpRequestArgsPool.Checkout();
 				base.Process(request, response, session);
 				s_RequestSemaphore.WaitOne();
 
@@ -135,9 +137,9 @@ namespace Ion.Services.Web.Core
 				}
 
 				endPointListenerBindingInfo = m_InternalWebServerService.GetListenerBindingInfo(Convert.ToInt32(request.Headers["listener_port"]));
-				endPointListenerBindingInfo.ModuleProvider = ListenerModuleProvider.Psia;
 				if (endPointListenerBindingInfo != null)
 				{
+					endPointListenerBindingInfo.ModuleProvider = ListenerModuleProvider.Psia;
 					// Used by the helpers to retrieve useful information.
 					AltetixCallContext.GetInstance()["tid"] = endPointListenerBindingInfo;
 					AltetixCallContext.GetInstance()["lep"] = request.Headers["local_endpoint"];
@@ -150,10 +152,8 @@ namespace Ion.Services.Web.Core
 				{
 					// Translate request to ioP  data model request.
 					context = new HttpContext(request, response, session, endPointListenerBindingInfo);
-					m_Logger.Log(TraceModule.Communication, TraceLevel.Debug, "ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}", uri, request.Headers["remote_addr"], request.Headers["remote_port"], endPointListenerBindingInfo.BoardId, endPointListenerBindingInfo.ModuleProvider);
-					InternalLogRequest(string.Format("ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}" + "\r\n", uri, request.Headers["remote_addr"], request.Headers["remote_port"], endPointListenerBindingInfo.BoardId, endPointListenerBindingInfo.ModuleProvider));
-
-					args = WebServerService.HttpRequestArgsPool.Checkout();
+					m_Logger.Log(TraceModule.Communication, TraceLevel.Debug, "ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}", uri, request.Headers["remote_addr"], request.Headers["remote_port"], endPointListenerBindingInfo?.BoardId, endPointListenerBindingInfo?.ModuleProvider);
+					InternalLogRequest(string.Format("ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}" + "\r\n", uri, request.Headers["remote_addr"], request.Headers["remote_port"], endPointListenerBindingInfo?.BoardId, endPointListenerBindingInfo?.ModuleProvider));
 
 					if (request.Uri.AbsolutePath.EndsWith("index") || request.Uri.AbsolutePath.EndsWith("indexr"))
 					{
@@ -271,7 +271,8 @@ namespace Ion.Services.Web.Core
 						Console.WriteLine("Use cached request: " + uri);
 
 						payload = httpRequestCache.Payload;
-						args = httpRequestCache.RequestArgs;
+						args.ResponseFormat = httpRequestCache.RequestArgs.ResponseFormat;
+						args.ErrorCode = httpRequestCache.RequestArgs.ErrorCode;
 					}
 					else if (response.Status == System.Net.HttpStatusCode.OK && !request.Uri.AbsolutePath.EndsWith("index") && !request.Uri.AbsolutePath.EndsWith("indexr") && !request.Uri.AbsolutePath.EndsWith("description") && !request.Uri.Query.EndsWith("sel=configuration") && !request.Uri.Query.Contains("sysinfo") && !request.Uri.AbsolutePath.EndsWith("picture") && !request.Uri.AbsolutePath.EndsWith("requestkeyframe") && !request.Uri.AbsolutePath.EndsWith("http"))
 					{
@@ -292,6 +293,7 @@ namespace Ion.Services.Web.Core
 							httpRequestCache.RequestUri = uriRequest.PathAndQuery;
 							httpRequestCache.Timeout = DateTime.Now.AddSeconds(30);
 							httpRequestCache.RequestArgs = args;
+							argsCached = true;
 						}
 					}
 				}
@@ -367,7 +369,10 @@ namespace Ion.Services.Web.Core
 					m_Logger.Log(TraceModule.Communication, "Error when sending response for: " + request.Uri?.ToString(), ex);
 				}
 
-				WebServerService.HttpRequestArgsPool.Checkin(args);
+				if (!argsCached)
+				{
+					WebServerService.HttpRequestArgsPool.Checkin(args);
+				}
 
 				if(endPointListenerBindingInfo != null)
 				{
@@ -398,6 +403,8 @@ namespace Ion.Services.Web.Core
 
 			try
 			{
+				args = WebServerService.HttpRequestArgsPool.Checkout();
+
 				if (m_InternalWebServerService == null)
 				{
 					m_InternalWebServerService = (IInternalWebServerService)ServiceManager.GetInstance().GetService("WebServerService");
@@ -412,8 +419,6 @@ namespace Ion.Services.Web.Core
 
 				// Translate request to ioP  data model request.
 				context = new HttpContext(request, response, session, endPointListenerBindingInfo);
-
-				args = WebServerService.HttpRequestArgsPool.Checkout();
 
 				if (request.Method == "GET")
                 {
@@ -1818,15 +1823,15 @@ namespace Ion.Services.Web.Core
 					//find the proportions hue value
 					double hue = Convert.ToDouble(value);
 					if (hue < 0)
-						hue = hueMin + hue;
+						hue = hue - hueMin;
 					 else
-						hue = hue + hueMax;
+						hue = hue - hueMin;
 					
 
 					//so the values range should be from 0 to 100 according to the psia protocol
 					if (hue > 0)
 					{
-						hue = Math.Round(100 /((double)(hueMin + hueMax) / hue));
+						hue = Math.Round(100 /((double)(Math.Abs(hueMin) + Math.Abs(hueMax)) / hue));
 					}
 						
 
