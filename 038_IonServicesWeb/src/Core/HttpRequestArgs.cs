@@ -621,7 +621,7 @@ namespace Ion.Services.Web.Core
         public void Reset()
         {
             // Every field set by Parse or a setter is returned to its default here so a reused
-            // instance starts clean; m_ChangeSetId is not cleared.
+            // instance starts clean.
             m_Target = null;
             m_IonVersion = 0;
             m_ErrorCode = 0;
@@ -658,6 +658,7 @@ namespace Ion.Services.Web.Core
             m_IsGetAccess = false;
             m_InMemoryFile = null;
             m_HeaderAction = null;
+            m_ChangeSetId = null;
             if(m_MemoryStream != null)
             {
                 // The stream is disposed here, so whoever set InMemoryStream gives up ownership of
