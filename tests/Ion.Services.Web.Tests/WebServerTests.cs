@@ -270,6 +270,21 @@ namespace Ion.Services.Web.Tests
         }
 
         [Fact]
+        public void IonApiAsksForCredentialsOfAServiceRequestCarryingTheRtspTunnelTypes()
+        {
+            // Only the media service's RTSP tunnel goes without HTTP authentication.
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                client.ReceiveTimeout = 30000;
+                NetworkStream stream = client.GetStream();
+                Assert.StartsWith("HTTP/1.1 401", Exchange(stream, "GET /services/system.ion?sel=healthstatus HTTP/1.1\r\nHost: 127.0.0.1\r\n" +
+                    "Accept: application/x-rtsp-tunnelled\r\n\r\n"));
+                Assert.StartsWith("HTTP/1.1 401", Exchange(stream, "POST /services/system.ion?sel=healthstatus HTTP/1.1\r\nHost: 127.0.0.1\r\n" +
+                    "Content-Type: application/x-rtsp-tunnelled\r\nContent-Length: 0\r\n\r\n"));
+            }
+        }
+
+        [Fact]
         public void IonApiAppliesTheUsersRoleAndRefusesAnUnknownTarget()
         {
             Assert.Contains("<user name='" + AgentFixture.UserName + "' role='User'/>", GetAsUser("/services/security.ion?sel=currentuser"));

@@ -83,12 +83,16 @@ namespace Ion.Services.Web.Core
 
 		public override void PreProcessRequest(IHttpRequest request, IHttpClientContext context)
 		{
-			if ((request.AcceptTypes != null) && (request.AcceptTypes.Contains("application/x-rtsp-tunnelled")))
+			// Only the media service's RTSP tunnel (sel=media) goes without HTTP authentication: the RTSP
+			// server authenticates every request the tunnel carries.
+			bool rtspTunnel = request.Uri.AbsolutePath.EndsWith("/media.ion", StringComparison.OrdinalIgnoreCase)
+				&& (string.Compare(request.QueryString["sel"]?.Value, "media", true) == 0) && !request.QueryString.Contains("action");
+			if (rtspTunnel && (request.AcceptTypes != null) && (request.AcceptTypes.Contains("application/x-rtsp-tunnelled")))
 			{
 				request.AuthenticationRequired = false;
 				return;
 			}
-			if ((!string.IsNullOrEmpty(request.ContentType)) && (string.Compare(request.ContentType, "application/x-rtsp-tunnelled", true) == 0))
+			if (rtspTunnel && (!string.IsNullOrEmpty(request.ContentType)) && (string.Compare(request.ContentType, "application/x-rtsp-tunnelled", true) == 0))
 			{
 				request.AuthenticationRequired = false;
 				return;
