@@ -518,9 +518,11 @@ namespace Ion.Services.Web.Core
                 DtdProcessing = System.Xml.DtdProcessing.Prohibit
             };
             XmlReader reader = XmlReader.Create(strReader, readerSettings);
+            bool alreadyAdvanced = false;
 
-            while (reader.Read())
+            while (alreadyAdvanced || reader.Read())
             {
+                alreadyAdvanced = false;
                 if (reader.NodeType == XmlNodeType.Element)
                 {
                     if (string.Compare(reader.Name, "event", true) == 0)
@@ -531,9 +533,10 @@ namespace Ion.Services.Web.Core
                     {
                         roi = reader.GetAttribute("id");
                         level = reader.GetAttribute("level");
-                        // This moves the reader past the roi element, so the next Read continues
-                        // after it. Its content becomes the motion state.
+                        // This moves the reader past the roi element onto the following node, which
+                        // the loop then examines without another Read. Its content becomes the motion state.
                         string motionState = reader.ReadElementContentAsString();
+                        alreadyAdvanced = true;
                         // Only "on", in any case, gives "true". Any other text, including empty,
                         // gives "false". Both come out in lower case to match the form xs:boolean
                         // uses.
