@@ -78,10 +78,12 @@ namespace Ion.Services.Web.Helper
         }
 
         /// <summary>
-        /// Reads the dictionary without taking the lock that every other member uses.
+        /// Reads the dictionary under the same lock that every other member uses.
         /// </summary>
         public bool ContainsKey( string id ) {
-            return m_Sessions.ContainsKey( id );
+            lock ( m_Sessions ) {
+                return m_Sessions.ContainsKey( id );
+            }
         }
 
         public int Count {
@@ -99,12 +101,12 @@ namespace Ion.Services.Web.Helper
         }
         
         /// <summary>
-        /// Removes at most one expired session per call; the break is there because removing an
-        /// entry while the foreach is running would otherwise throw.
+        /// Removes every expired session per call; the foreach runs over a copy because removing an
+        /// entry while enumerating the dictionary itself would otherwise throw.
         /// </summary>
         public void Cleanup() {
             lock ( m_Sessions ) {
-               foreach ( KeyValuePair<string, T> entry in m_Sessions )
+               foreach ( KeyValuePair<string, T> entry in new List<KeyValuePair<string, T>>( m_Sessions ) )
                {
                    T session = entry.Value;
                    DateTime creationTime = (DateTime) session.GetType().GetProperty( "Accessed" ).GetGetMethod().Invoke( session, null );
@@ -115,7 +117,6 @@ namespace Ion.Services.Web.Helper
                    if ( ts.TotalMinutes > m_ExpireTime ) {
                         session.GetType().GetMethod( "Clear" ).Invoke( session, new object[] { true } );
                         m_Sessions.Remove( entry.Key );
-                        break;
                    }
                }
             }
