@@ -253,9 +253,11 @@ namespace Ion.Services.Web
             {
                 // Only components owned by DeviceManagerService whose name starts with the given
                 // prefix are enlisted. A name starting with "devicemanager" also starts with
-                // "device", so it matches both passes.
+                // "device", so it is left out of the "device" pass.
                 if (httpComponent.ComponentInfo.IonServiceName.Equals("DeviceManagerService")
-                    && httpComponent.ComponentInfo.Name.StartsWith(component, true, CultureInfo.InvariantCulture))
+                    && httpComponent.ComponentInfo.Name.StartsWith(component, true, CultureInfo.InvariantCulture)
+                    && !(String.Compare(component, "device", true) == 0
+                        && httpComponent.ComponentInfo.Name.StartsWith("devicemanager", true, CultureInfo.InvariantCulture)))
                 {
                     // The service is checked only once a component matches. A request with no
                     // device components therefore returns an empty string even when the device
