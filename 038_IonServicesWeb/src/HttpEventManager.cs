@@ -120,9 +120,12 @@ namespace Ion.Services.Web
                 // entry.
                 connectionId = Convert.ToInt32(id);
 
-                if (m_HttpConnectionCollection.ContainsKey(connectionId))
+                lock (s_Lock)
                 {
-                    entry = m_HttpConnectionCollection[connectionId];
+                    if (m_HttpConnectionCollection.ContainsKey(connectionId))
+                    {
+                        entry = m_HttpConnectionCollection[connectionId];
+                    }
                 }
             }
 
@@ -149,9 +152,12 @@ namespace Ion.Services.Web
             {
                 connectionId = Convert.ToInt32(id);
 
-                if (m_HttpConnectionCollection.ContainsKey(connectionId))
+                lock (s_Lock)
                 {
-                    entry = m_HttpConnectionCollection[connectionId];
+                    if (m_HttpConnectionCollection.ContainsKey(connectionId))
+                    {
+                        entry = m_HttpConnectionCollection[connectionId];
+                    }
                 }
             }
 
