@@ -359,12 +359,14 @@ namespace Ion.Services.Web
       }
     }
     /// <summary>
-    /// Reads the dictionary without m_LockObject, so it can race with concurrent
-    /// Add/RemoveTopicSource calls.
+    /// Reads the dictionary under m_LockObject, as Add/RemoveTopicSource write it.
     /// </summary>
     public bool IsTopicRegistered(string topic)
     {
-      return m_TopicEventSources.ContainsKey(topic);
+      lock (m_LockObject)
+      {
+        return m_TopicEventSources.ContainsKey(topic);
+      }
     }
 
     /// <summary>
@@ -375,6 +377,8 @@ namespace Ion.Services.Web
     /// </summary>
     public bool IsSourceRegistered(string topic, string source)
     {
+      lock (m_LockObject)
+      {
       HashSet<string> lSources = null;
 
       lSources = m_TopicEventSources[topic];
@@ -407,6 +411,7 @@ namespace Ion.Services.Web
         }
       }
       return lIsFound;
+      }
     }
     public bool IsSourcesRegistered(string topic)
     {
