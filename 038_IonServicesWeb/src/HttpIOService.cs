@@ -774,7 +774,7 @@ namespace Ion.Services.Web
                     List<IPtzPreset> presets = m_PtzManager.GetPresets(x);
                     // The protocol is taken from the first preset, and a source with no presets
                     // reports "none".
-                    returnValue.AppendFormat("<presets protocol=\"{0}\" source=\"{1}\">{2}", presets.Count > 0 ? presets[0].Protocol.ToString() : "none", x, Environment.NewLine);
+                    returnValue.AppendFormat("<presets protocol=\"{0}\" source=\"{1}\">{2}", presets.Count > 0 ? presets[0].Protocol.ToString() : "none", System.Security.SecurityElement.Escape(x), Environment.NewLine);
                     foreach (IPtzPreset preset in presets)
                     {
                         returnValue.AppendFormat("<preset id=\"{0}\" override.source=\"{4}\" override.id=\"{1}\" is.configured=\"{2}\">{3}</preset>{5}", preset.PresetId, preset.OverridePresetId, preset.IsConfigured, StringUtility.ToXml(preset.PresetName), preset.OverridePresetSource, Environment.NewLine);
