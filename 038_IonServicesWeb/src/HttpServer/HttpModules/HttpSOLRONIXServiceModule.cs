@@ -106,8 +106,8 @@ public class HttpSOLRONIXServiceModule : HttpModuleBase
 	/// <returns>true if it accepts the <paramref name="request"/>, otherwise false.</returns>
 	public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
 	{
-		// httpContext stays null if anything throws before it is built, and the catch block then
-		// dereferences it.
+		// httpContext stays null if anything throws before it is built, so the catch block answers
+		// through the response directly.
 		HttpContext httpContext = null;
 		ListenerBindingInfo listenerInfo = null;
 		StringBuilder query = new StringBuilder();
@@ -132,10 +132,9 @@ public class HttpSOLRONIXServiceModule : HttpModuleBase
 			// value makes Convert.ToInt32 return 0 or throw.
 			listenerInfo = m_InternalWebServerService.GetListenerBindingInfo(Convert.ToInt32(request.Headers["listener_port"]));
 
-			listenerInfo.ModuleProvider = ListenerModuleProvider.Http_SOLRONIXService;
-
 			if (listenerInfo != null)
 			{
+				listenerInfo.ModuleProvider = ListenerModuleProvider.Http_SOLRONIXService;
 				AltetixCallContext.GetInstance()["tid"] = listenerInfo;
 				AltetixCallContext.GetInstance()["lep"] = request.Headers["local_endpoint"];
 			}
@@ -338,23 +337,23 @@ public class HttpSOLRONIXServiceModule : HttpModuleBase
 		{
 			reply = string.Empty;
 
-			httpContext.Response.Encoding = System.Text.Encoding.ASCII;
-			httpContext.Response.ContentType = "text/plain";
+			response.Encoding = System.Text.Encoding.ASCII;
+			response.ContentType = "text/plain";
 
 			if (policyCalled)
 			{
-				httpContext.Response.Status = HttpStatusCode.NotFound;
+				response.Status = HttpStatusCode.NotFound;
 			}
 			else
 			{
-				httpContext.Response.Status = HttpStatusCode.InternalServerError;
+				response.Status = HttpStatusCode.InternalServerError;
 			}
 
 			reply = string.Format("{0} - {1}\r\n",
-				(int)httpContext.Response.Status,
-				httpContext.Response.Status);
+				(int)response.Status,
+				response.Status);
 
-			httpContext.Response.Send(reply);
+			response.Send(reply);
 		}
 		finally
 		{
