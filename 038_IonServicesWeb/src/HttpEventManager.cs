@@ -45,15 +45,21 @@ namespace Ion.Services.Web
         }
 
         /// <summary>
-        /// Lazy creation is not locked, so two threads calling this first at the same time can each
-        /// create a manager.
+        /// The null check is repeated inside the lock, so only one caller creates and initializes the manager.
         /// </summary>
         public static HttpEventManager GetInstance()
         {
             if (s_Manager == null)
             {
-                s_Manager = new HttpEventManager();
-                s_Manager.Initialize();
+                lock (s_Lock)
+                {
+                    if (s_Manager == null)
+                    {
+                        HttpEventManager manager = new HttpEventManager();
+                        manager.Initialize();
+                        s_Manager = manager;
+                    }
+                }
             }
 
             return s_Manager;

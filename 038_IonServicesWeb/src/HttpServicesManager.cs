@@ -15,8 +15,7 @@ namespace Ion.Services.Web
   {
     #region Construction & Destruction
     /// <summary>
-    /// The null check happens outside the lock and is not repeated inside it, so two first callers
-    /// can each create and initialize a manager.
+    /// The null check is repeated inside the lock, so only one caller creates and initializes the manager.
     /// </summary>
     public static HttpServicesManager GetInstance()
     {
@@ -24,8 +23,12 @@ namespace Ion.Services.Web
       {
         lock (ms_LockManager)
         {
-          ms_Manager = new HttpServicesManager();
-          ms_Manager.Initialize();
+          if (ms_Manager == null)
+          {
+            HttpServicesManager manager = new HttpServicesManager();
+            manager.Initialize();
+            ms_Manager = manager;
+          }
         }
       }
 

@@ -25,6 +25,7 @@ namespace Ion.Services.Web.Core
     public class HttpAttributeInfoManager
     {
         private static HttpAttributeInfoManager m_manager; //singlton
+        private static readonly object s_Lock = new object();
         private readonly ConcurrentDictionary<string, HttpComponentInfoCollection> m_ComponentInfoCollection = new ConcurrentDictionary<string, HttpComponentInfoCollection>();
         private readonly ConcurrentDictionary<string, HttpEventInfo> m_EventInfoCollection = new ConcurrentDictionary<string, HttpEventInfo>();
         private HttpAttributeInfoManager()
@@ -32,15 +33,21 @@ namespace Ion.Services.Web.Core
         }
 
         /// <summary>
-        /// Lazy creation is not locked, so two threads arriving first can each build and initialize
-        /// an instance; the last assignment wins.
+        /// The null check is repeated inside the lock, so only one caller builds and initializes the instance.
         /// </summary>
         public static HttpAttributeInfoManager GetInstance()
         {
             if (m_manager == null)
             {
-                m_manager = new HttpAttributeInfoManager();
-                m_manager.Initialize();
+                lock (s_Lock)
+                {
+                    if (m_manager == null)
+                    {
+                        HttpAttributeInfoManager manager = new HttpAttributeInfoManager();
+                        manager.Initialize();
+                        m_manager = manager;
+                    }
+                }
             }
             return m_manager;
         }
