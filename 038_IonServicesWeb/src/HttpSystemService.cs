@@ -1242,7 +1242,7 @@ namespace Ion.Services.Web
             {
                 ValidateSecurity(args, IonRole.Administrator);
                 var storageDrive = args["storage"] ?? string.Empty;
-                var doFix = args["repair"] ?? string.Empty;
+                var doFix = args["repair"] ?? bool.FalseString;
                 var isowner = StorageManager.GetInstance().CheckRecorderStorage(storageDrive, Convert.ToBoolean(doFix));
                 if(isowner)
                 {
@@ -1502,7 +1502,7 @@ namespace Ion.Services.Web
                 {
                     var answer = new StringBuilder();
 
-                    var supportRTSPProfile = device.Profiles.First(x => !string.IsNullOrEmpty(x.RtspHttpStreamingUri)) != null;
+                    var supportRTSPProfile = device.Profiles.Any(x => !string.IsNullOrEmpty(x.RtspHttpStreamingUri));
 
                     answer.AppendFormat($"<device protocols='{device.DeviceProtocols}' ip='{device.IpAddress}' port='{device.ApiPort}' model='{device.Model}' support.multicast='{device.SupportMulticast}' support.rtsp.tcp='{device.SupportRTSPOverTCP}' support.rtsp.http='{supportRTSPProfile}' name='{device.Name}'>");
                     answer.AppendLine();
@@ -1931,6 +1931,8 @@ namespace Ion.Services.Web
 
         public string QueryMetadataSession(Core.HttpContext context, HttpRequestArgs args)
         {
+            ValidateSecurity(args, IonRole.User);
+
             string sessionId = null;
 
             if (m_MetadataRecorderSessionManager == null)
@@ -2120,7 +2122,7 @@ namespace Ion.Services.Web
 
                 GpsManager.GetInstance().OnNewGpsPosition += HttpSystemService_OnNewGpsPosition;
 
-                while (true)
+                while (context.Response.IsConnected)
                 {
                     try
                     {
@@ -2150,6 +2152,10 @@ namespace Ion.Services.Web
             }
             catch
             {
+            }
+            finally
+            {
+                GpsManager.GetInstance().OnNewGpsPosition -= HttpSystemService_OnNewGpsPosition;
             }
 
             return string.Empty;
@@ -2222,6 +2228,11 @@ namespace Ion.Services.Web
                                     try
                                     {
                                         var path = entry.FileName.Split('/', '\\').Where(x => string.IsNullOrEmpty(x) == false).ToArray();
+
+                                        if (path.Any(x => x == ".."))
+                                        {
+                                            continue;
+                                        }
 
                                         if (path.Length > 1 || entry.IsDirectory)
                                         {
