@@ -393,6 +393,23 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// The media 2 audio output options of a device with two audio outputs, as the service
+        /// serializes them, give each available output token in an element of its own.
+        /// </summary>
+        [Fact]
+        public void AudioOutputOptionsGiveEachAvailableTokenInItsOwnElement()
+        {
+            var response = new Ion.Services.Web.OnVif.Media2.GetAudioOutputConfigurationOptionsResponse();
+            response.Options = new Ion.Services.Web.OnVif.Common.AudioOutputConfigurationOptions();
+            response.Options.OutputTokensAvailable = new[] { "AudioOutput_1", "AudioOutput_2" };
+            response.Options.SendPrimacyOptions = new[] { "www.onvif.org/ver20/HalfDuplex/Auto" };
+
+            XElement options = XElement.Parse(Ion.Services.Web.OnVifService.Serialize(response));
+
+            Assert.Equal(new[] { "AudioOutput_1", "AudioOutput_2" }, options.Descendants(s_Schema + "OutputTokensAvailable").Select(x => x.Value));
+        }
+
+        /// <summary>
         /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
         /// password when one is given) and its action, and returns the answer's Body element.
         /// </summary>

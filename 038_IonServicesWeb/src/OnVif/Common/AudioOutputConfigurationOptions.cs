@@ -92,8 +92,17 @@ namespace Ion.Services.Web.OnVif.Common
 
         public void WriteXml(XmlWriter writer)
         {
-            writer.WriteElementString("OutputTokensAvailable", Ion.Framework.CommonNamespaces.OnVifSchemaNamespace, string.Join(",", this.OutputTokensAvailable));
-            writer.WriteElementString("SendPrimacyOptions", Ion.Framework.CommonNamespaces.OnVifSchemaNamespace, string.Join(",", this.SendPrimacyOptions));
+            if (this.OutputTokensAvailable != null)
+            {
+                foreach (string token in this.OutputTokensAvailable)
+                {
+                    writer.WriteElementString("OutputTokensAvailable", Ion.Framework.CommonNamespaces.OnVifSchemaNamespace, token);
+                }
+            }
+            if (this.SendPrimacyOptions != null)
+            {
+                writer.WriteElementString("SendPrimacyOptions", Ion.Framework.CommonNamespaces.OnVifSchemaNamespace, string.Join(",", this.SendPrimacyOptions));
+            }
             if (this.outputLevelRangeField != null)
             {
                 writer.WriteStartElement("OutputLevelRange", Ion.Framework.CommonNamespaces.OnVifSchemaNamespace);
