@@ -179,6 +179,10 @@ namespace Ion.Services.Web.OnVif.Common
 
         public void ReadXml(System.Xml.XmlReader reader)
         {
+            string tokenAttribute = reader.GetAttribute("token");
+            if (tokenAttribute != null)
+                this.token = tokenAttribute;
+
             while (reader.Read())
             {
                 if (reader.NodeType == System.Xml.XmlNodeType.Element)
@@ -200,7 +204,10 @@ namespace Ion.Services.Web.OnVif.Common
                     }
 
                     else if (reader.LocalName == "Analytics")
+                    {
                         this.analyticsField = Convert.ToBoolean(reader.ReadString());
+                        this.analyticsFieldSpecified = true;
+                    }
                     else if (reader.LocalName == "AnalyticsSpecified")
                         this.analyticsFieldSpecified = Convert.ToBoolean(reader.ReadString());
 
@@ -435,7 +442,7 @@ namespace Ion.Services.Web.OnVif.Common
                     if (reader.LocalName == "Filter")
                     {
                         this.filterField = new FilterType();
-                        this.filterField.ReadXml(reader);
+                        this.filterField.ReadXml(reader.ReadSubtree());
                         
                     }
                     else if (reader.LocalName == "SubscriptionPolicy")
