@@ -12,6 +12,7 @@ namespace Ion.Services.Web.OnVif.Common
         private SceneOrientationMode[] sceneOrientationModeField;
         private XmlElement[] anyField;
 
+        [XmlElement("SceneOrientationMode")]
         public SceneOrientationMode[] SceneOrientationMode
         {
             get
