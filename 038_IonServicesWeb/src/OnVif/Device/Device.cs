@@ -293,7 +293,7 @@ namespace Ion.Services.Web.OnVif.Device {
             {
                 EnsureSingleLine(this.interfaceTokenField, "InterfaceToken");
 
-                if(this.networkInterfaceField.IPv4.DHCPSpecified)
+                if(this.networkInterfaceField.IPv4 != null && this.networkInterfaceField.IPv4.DHCPSpecified)
                 {
                     if(this.networkInterfaceField.IPv4.DHCP)
                     {
@@ -324,7 +324,7 @@ namespace Ion.Services.Web.OnVif.Device {
                 {
                     // If the DHCP attribute is not given but Manual configuration is given, we have to force iondvs to take manual settings
                     // Although, default is supposed to treat unspecified DHCP attribute as false (ONF Networking Test Specification section 4.2)
-                    if (this.networkInterfaceField.IPv4.Manual != null && this.networkInterfaceField.IPv4.Manual.Length > 0)
+                    if (this.networkInterfaceField.IPv4 != null && this.networkInterfaceField.IPv4.Manual != null && this.networkInterfaceField.IPv4.Manual.Length > 0)
                     {
                         System.Net.IPAddress ipAddress = null;
                         string[] splittedAddr = this.networkInterfaceField.IPv4.Manual[0].Address.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
