@@ -410,6 +410,24 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// A subscription asked to last until a date and time ten minutes ahead ends then.
+        /// </summary>
+        [Fact]
+        public void CreatePullPointSubscriptionUntilADateTimeLastsUntilThen()
+        {
+            string until = DateTime.UtcNow.AddMinutes(10).ToString("yyyy-MM-ddTHH:mm:ssZ");
+            XElement created = Post("/onvif/device_service", "<tev:CreatePullPointSubscription xmlns:tev=\"http://www.onvif.org/ver10/events/wsdl\">" +
+                "<tev:InitialTerminationTime>" + until + "</tev:InitialTerminationTime></tev:CreatePullPointSubscription>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement response = created.Element(s_Events + "CreatePullPointSubscriptionResponse");
+            DateTime current = (DateTime)response.Element(s_Notification + "CurrentTime");
+            DateTime termination = (DateTime)response.Element(s_Notification + "TerminationTime");
+            Assert.InRange((termination - current).TotalMinutes, 9, 11);
+        }
+
+        /// <summary>
         /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
         /// password when one is given) and its action, and returns the answer's Body element.
         /// </summary>

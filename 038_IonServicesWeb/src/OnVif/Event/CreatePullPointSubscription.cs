@@ -151,10 +151,10 @@ namespace Ion.Services.Web.OnVif.Event {
             Duration duration = 60000;
             if (!String.IsNullOrEmpty(initialTerminationTimeField)) {
                 duration = OnVifBase.GetNumberOfSeconds(initialTerminationTimeField.Trim(new char[] { '\r', '\n', ' ' })) * 1000;
-                if (duration == -1) {
+                if (duration == -1000) {
                     DateTime res = DateTime.UtcNow;
                     if (DateTime.TryParse(initialTerminationTimeField, out res)) {
-                        duration = res.Subtract(DateTime.UtcNow).Milliseconds;
+                        duration = (Duration)res.Subtract(DateTime.UtcNow).TotalMilliseconds;
                     }
                 }
             }
