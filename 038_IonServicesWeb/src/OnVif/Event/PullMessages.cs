@@ -108,7 +108,7 @@ namespace Ion.Services.Web.OnVif.Event {
             }
             OnVifHelper.GetInstance()?.RenewEventSubscriber(entryId, -1);
             resp.CurrentTime = DateTime.UtcNow;
-            resp.TerminationTime = resp.CurrentTime.AddMilliseconds(entry.Heartbeat);
+            resp.TerminationTime = entry != null ? resp.CurrentTime.AddMilliseconds(entry.Heartbeat) : resp.CurrentTime;
 
             args.SoapHeaderAction = "http://www.onvif.org/ver10/events/wsdl/PullPointSubscription/PullMessagesResponse";
             return OnVifService.Serialize(resp);
