@@ -428,6 +428,29 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// A subscription renewed until a date and time ten minutes ahead ends then.
+        /// </summary>
+        [Fact]
+        public void RenewUntilADateTimeLastsUntilThen()
+        {
+            XElement created = Post("/onvif/device_service", "<tev:CreatePullPointSubscription xmlns:tev=\"http://www.onvif.org/ver10/events/wsdl\">" +
+                "<tev:InitialTerminationTime>PT60S</tev:InitialTerminationTime></tev:CreatePullPointSubscription>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+            Assert.Equal(HttpStatusCode.OK, status);
+            string subscription = new Uri(created.Descendants().First(x => x.Name.LocalName == "Address").Value).AbsolutePath;
+
+            string until = DateTime.UtcNow.AddMinutes(10).ToString("yyyy-MM-ddTHH:mm:ssZ");
+            XElement renewed = Post(subscription, "<wsnt:Renew xmlns:wsnt=\"http://docs.oasis-open.org/wsn/b-2\"><wsnt:TerminationTime>" + until +
+                "</wsnt:TerminationTime></wsnt:Renew>", OnVifAgentFixture.Password, out status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement response = renewed.Element(s_Notification + "RenewResponse");
+            DateTime current = (DateTime)response.Element(s_Notification + "CurrentTime");
+            DateTime termination = (DateTime)response.Element(s_Notification + "TerminationTime");
+            Assert.InRange((termination - current).TotalMinutes, 9, 11);
+        }
+
+        /// <summary>
         /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
         /// password when one is given) and its action, and returns the answer's Body element.
         /// </summary>

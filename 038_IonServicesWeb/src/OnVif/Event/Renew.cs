@@ -62,7 +62,7 @@ namespace Ion.Services.Web.OnVif.Event
             {
                 miliseconds = GetNumberOfSeconds(this.terminationTimeField.Trim('\r', '\n', ' ')) * 1000;
                 //parse it
-                if (miliseconds == -1)
+                if (miliseconds == -1000)
                 {
                     miliseconds = (DateTime.ParseExact(this.terminationTimeField, new string[] { "yyyy-MM-ddTHH:mm:ss.fff", "yyyy-MM-ddTHH:mm:ss.fffZ", "yyyy-MM-ddTHH:mm:ss.fff'Z'", "yyyy-MM-ddTHH:mm:ssZ" }, null, DateTimeStyles.AssumeUniversal).ToUniversalTime().Subtract(currentTime.ToUniversalTime())).TotalMilliseconds + 1000;
                 }
