@@ -96,7 +96,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.CreatePullPointSubscription
             while (Reader.NodeType != System.Xml.XmlNodeType.EndElement && Reader.NodeType != System.Xml.XmlNodeType.None) {
                 if (Reader.NodeType == System.Xml.XmlNodeType.Element) {
                     if (!paramsRead[0] && ((object) Reader.LocalName == (object) id4_Filter) && ((object) Reader.NamespaceURI == (object) id2_Item)) {
-                        o.Filter = Read3_FilterType(false, false);
+                        o.Filter = Read3_FilterType(false, true);
                         paramsRead[0] = true;
                     }
                     else if (!paramsRead[1] && ((object) Reader.LocalName == (object) id5_InitialTerminationTime) && ((object) Reader.NamespaceURI == (object) id2_Item)) {

@@ -1208,9 +1208,8 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.SetMetadataConfiguration {
                     if (((!paramsRead[0] 
                                 && ((object)(this.Reader.LocalName) == (object)(this.id38_Filter)) 
                                 && ((object)(this.Reader.NamespaceURI) == (object)(this.id7_Item))))) {
-                        // Called with checkType false, so no xsi:type on the Filter element is
-                        // looked at. It is always read as the base filter type.
-                        o.Filter = this.Read69_FilterType(false, false);
+                        // An xsi:type naming EventFilter on the Filter element reads it as that type.
+                        o.Filter = this.Read69_FilterType(false, true);
                         paramsRead[0] = true;
                     }
                     else {
