@@ -579,9 +579,12 @@ namespace Ion.Services.Web.OnVif.FENRERO {
                 var response = new GetMobileCarrierDetailsResponse();
                 response.CarrierDetails = new MobileCarrierDetails();
                 response.CarrierDetails.CarrierToken = this.CarrierToken;
-                response.CarrierDetails.Name = Convert.ToString(sm.GetPropertyDescription($"{this.CarrierToken}.name").Value);
-                response.CarrierDetails.Mcc = Convert.ToString(sm.GetPropertyDescription($"{this.CarrierToken}.mcc").Value);
-                response.CarrierDetails.Mnc = string.Format("{0}",sm.GetPropertyDescription($"{this.CarrierToken}.mnc").Value);
+                var namePd = sm.GetPropertyDescription($"{this.CarrierToken}.name");
+                if (namePd == null)
+                    throw new global::Ion.Soap.Common.SoapException(global::Ion.Soap.Common.SoapErrorCode.Sender, global::Ion.Soap.Common.SoapErrorSubCode.InvalidArgVal, global::Ion.Soap.Common.SoapErrorSubSubCode.NoConfig, global::Ion.Soap.Common.SoapFaultDetail.NoConfig);
+                response.CarrierDetails.Name = Convert.ToString(namePd.Value);
+                response.CarrierDetails.Mcc = Convert.ToString(sm.GetPropertyDescription($"{this.CarrierToken}.mcc")?.Value);
+                response.CarrierDetails.Mnc = string.Format("{0}",sm.GetPropertyDescription($"{this.CarrierToken}.mnc")?.Value);
                 var apns = sm.GetPropertySubComponentNames(this.CarrierToken, "apn_", true);
                 response.CarrierDetails.ApnsSupported = apns.Select(x =>
                 {
