@@ -281,6 +281,11 @@ namespace Ion.Services.Web.OnVif.FENRERO
 				int sdCardNumber = 1;
 				StorageManager.GetInstance().StorageProfileList().ForEach( x =>
 				{
+					if ( !( ( x.RecorderType == RecorderType.RealTimeSecondary || x.RecorderType == RecorderType.RealTimePrimary ) && x.RecordingSupported ) )
+					{
+						return;
+					}
+
 					string storageName = string.Format( "SD Card {0}", sdCardNumber++ );
 
 					if ( storageProfile == null && string.Compare( storageName, this.configurationField.RecordingConfig.StorageName, true ) == 0 )

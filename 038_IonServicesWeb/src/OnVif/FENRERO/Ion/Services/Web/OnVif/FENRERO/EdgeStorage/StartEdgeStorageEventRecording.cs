@@ -45,6 +45,11 @@ namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
             StorageManager.GetInstance().StorageProfileList().ForEach(
                 delegate(StorageProfileInfo tempSp)
                 {
+                    if (!(tempSp.RecordingSupported && tempSp.RecorderType == RecorderType.FileBased && tempSp.RecorderTypeEnable))
+                    {
+                        return;
+                    }
+
                     string storageName = string.Format("SD Card {0}", index);
                     index++;
                     if (storageProfile == null &&
