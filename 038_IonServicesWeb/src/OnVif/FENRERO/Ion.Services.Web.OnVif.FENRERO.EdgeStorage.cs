@@ -223,7 +223,10 @@ namespace Ion.Services.Web.OnVif.FENRERO
                 {
                     writer.WriteAttributeString("RecordingDuration", recordingDurationField.ToString());
                 }
-                writer.WriteAttributeString("EventTypes", string.Join(",", eventTypesField));
+                if (eventTypesField != null)
+                {
+                    writer.WriteAttributeString("EventTypes", string.Join(",", eventTypesField));
+                }
 
                 writer.WriteEndElement();
                 writer.WriteEndElement();
