@@ -263,7 +263,7 @@ namespace Ion.Services.Web.OnVif.FENRERO.EdgeStorage {
             }
             if (this.EncryptedSpecified)
             {
-                writer.WriteAttributeString("Encrypted", this.encryptedField.ToString());
+                writer.WriteAttributeString("Encrypted", System.Xml.XmlConvert.ToString(this.encryptedField));
             }
             if (this.StorageHealthSpecified)
             {
