@@ -451,6 +451,25 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// Asked without tokens, the encoder options of the input's H.264 and JPEG encoders both stand in the
+        /// options' extension.
+        /// </summary>
+        [Fact]
+        public void GetVideoEncoderConfigurationOptionsExtendsTheH264AndTheJpegOptions()
+        {
+            XElement body = Post("/onvif/device_service", "<trt:GetVideoEncoderConfigurationOptions xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"/>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            XElement options = body.Element(s_Media + "GetVideoEncoderConfigurationOptionsResponse").Element(s_Media + "Options");
+            Assert.NotNull(options.Element(s_Schema + "H264"));
+            Assert.NotNull(options.Element(s_Schema + "JPEG"));
+            XElement extension = options.Element(s_Schema + "Extension");
+            Assert.NotNull(extension.Element(s_Schema + "H264"));
+            Assert.NotNull(extension.Element(s_Schema + "JPEG"));
+        }
+
+        /// <summary>
         /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
         /// password when one is given) and its action, and returns the answer's Body element.
         /// </summary>

@@ -74,7 +74,7 @@ namespace Ion.Services.Web.OnVif.Media
                         if (response.Options.H264 == null)
                         {
                             response.Options.H264 = new H264Options();
-                            response.Options.Extension = new VideoEncoderOptionsExtension();
+                            response.Options.Extension = response.Options.Extension ?? new VideoEncoderOptionsExtension();
                             response.Options.Extension.H264 = new H264Options2();
 
                             response.Options.QualityRange = this.GetQualityRange(sm, config);
@@ -106,10 +106,10 @@ namespace Ion.Services.Web.OnVif.Media
                     else if (config.Encoding == Ion.Services.Web.OnVif.Common.VideoEncoding.JPEG)
                     {
                         response.Options.JPEG = new JpegOptions();
-                        response.Options.Extension = new VideoEncoderOptionsExtension();
+                        response.Options.Extension = response.Options.Extension ?? new VideoEncoderOptionsExtension();
                         response.Options.Extension.JPEG = new JpegOptions2();
 
-                        response.Options.QualityRange = GetQualityRange(sm, config);
+                        response.Options.QualityRange = response.Options.QualityRange ?? GetQualityRange(sm, config);
                         response.Options.Extension.JPEG.BitrateRange = GetBitRate(sm, config.token);
                         response.Options.JPEG.FrameRateRange = GetFrameRateRange(sm, config.token);
                         response.Options.Extension.JPEG.FrameRateRange = response.Options.JPEG.FrameRateRange;
