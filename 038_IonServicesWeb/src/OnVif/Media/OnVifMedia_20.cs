@@ -444,7 +444,7 @@ namespace Ion.Services.Web.OnVif.Media
                 && attributes.Length > 0)
             {
                 Profile profile = OnVifHelper.GetMediaInstance().GetProfile(this.profileTokenField);
-                if (profile != null)
+                if (profile?.VideoEncoderConfiguration != null)
                 {
                     uriBuilder.Query = String.Format(attributes[0].Query, profile.VideoEncoderConfiguration.token);
                 }

@@ -29,7 +29,7 @@ namespace Ion.Services.Web.OnVif.Media2
             if (att != null && att.Length > 0)
             {
                 MediaProfile profile = OnVifHelper.GetMediaInstance().GetMediaProfile(this.profileTokenField);
-                if (profile != null)
+                if (profile != null && profile.Configurations.VideoEncoder != null)
                 {
                     uri.Query = String.Format(att[0].Query, profile.Configurations.VideoEncoder.token);
                 }
