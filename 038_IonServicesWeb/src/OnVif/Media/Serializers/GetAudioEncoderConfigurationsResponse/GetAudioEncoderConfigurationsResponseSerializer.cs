@@ -124,7 +124,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetAudioEncoderConfigurations
             // move the reader forward.
             int whileIterations_3 = 0;
             int readerCount_3 = ReaderCount;
-            while (((object)(Reader.NodeType) != (object)(System.Xml.XmlNodeType.EndElement)) 
+            while (((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.EndElement)) 
                         && ((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.None))) {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
                     if (((object)(Reader.LocalName) == (object)(id4_Configurations) 
@@ -207,7 +207,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetAudioEncoderConfigurations
             Reader.MoveToContent();
             int whileIterations_5 = 0;
             int readerCount_5 = ReaderCount;
-            while (((object)(Reader.NodeType) != (object)(System.Xml.XmlNodeType.EndElement)) 
+            while (((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.EndElement)) 
                         && ((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.None))) {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
                     if (!paramsRead[0] && ((object)(Reader.LocalName) == (object)(id8_Name) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
@@ -318,7 +318,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetAudioEncoderConfigurations
             Reader.MoveToContent();
             int whileIterations_6 = 0;
             int readerCount_6 = ReaderCount;
-            while (((object)(Reader.NodeType) != (object)(System.Xml.XmlNodeType.EndElement)) 
+            while (((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.EndElement)) 
                         && ((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.None))) {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
                     if (!paramsRead[0] && ((object)(Reader.LocalName) == (object)(id16_Address) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
@@ -394,7 +394,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetAudioEncoderConfigurations
             Reader.MoveToContent();
             int whileIterations_7 = 0;
             int readerCount_7 = ReaderCount;
-            while (((object)(Reader.NodeType) != (object)(System.Xml.XmlNodeType.EndElement)) 
+            while (((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.EndElement)) 
                         && ((int)(Reader.NodeType) != (int)(System.Xml.XmlNodeType.None))) {
                 if ((Reader.NodeType == System.Xml.XmlNodeType.Element)) {
                     if (!paramsRead[0] && ((object)(Reader.LocalName) == (object)(id21_Type) && (object)(Reader.NamespaceURI) == (object)(id6_Item))) {
