@@ -93,7 +93,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetOSDOptionsResponse {
                     // TypedSerializers, because the framework matches a type mapping to its reader
                     // method, writer method and serializer by this key. Changing it in one table
                     // alone breaks the lookup.
-                    _tmp["Ion.Services.Web.OnVif.Common.GetOSDOptionsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Read18_GetOSDOptionsResponse";
+                    _tmp["Ion.Services.Web.OnVif.Media.GetOSDOptionsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Read18_GetOSDOptionsResponse";
                     // The table is filled completely in a local before it is published, so a
                     // concurrent caller never sees a half-filled table. Two callers racing here
                     // may each build one, and either result is equivalent.
@@ -112,7 +112,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetOSDOptionsResponse {
             get {
                 if ((writeMethods == null)) {
                     System.Collections.Hashtable _tmp1 = new System.Collections.Hashtable();
-                    _tmp1["Ion.Services.Web.OnVif.Common.GetOSDOptionsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Write18_GetOSDOptionsResponse";
+                    _tmp1["Ion.Services.Web.OnVif.Media.GetOSDOptionsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Write18_GetOSDOptionsResponse";
                     if ((writeMethods == null)) {
                         writeMethods = _tmp1;
                     }
@@ -131,7 +131,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetOSDOptionsResponse {
                     // Unlike the other two tables, this one uses Add, which throws on a duplicate
                     // key. A second entry with the same key would fail here rather than silently
                     // overwrite.
-                    _tmp2.Add("Ion.Services.Web.OnVif.Common.GetOSDOptionsResponse:http://www.onvif.org/ver10/media/wsdl::False:", new GetOSDOptionsResponseSerializer());
+                    _tmp2.Add("Ion.Services.Web.OnVif.Media.GetOSDOptionsResponse:http://www.onvif.org/ver10/media/wsdl::False:", new GetOSDOptionsResponseSerializer());
                     if ((typedSerializers == null)) {
                         typedSerializers = _tmp2;
                     }

@@ -73,7 +73,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetOSDsResponse {
       get {
         if ((readMethods == null)) {
           Hashtable _tmpReadMethods = new Hashtable();
-          _tmpReadMethods["Ion.Services.Web.OnVif.Common.GetOSDsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Read106_GetOSDsResponse";
+          _tmpReadMethods["Ion.Services.Web.OnVif.Media.GetOSDsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Read106_GetOSDsResponse";
           if ((readMethods == null)) {
             readMethods = _tmpReadMethods;
           }
@@ -86,7 +86,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetOSDsResponse {
       get {
         if ((writeMethods == null)) {
           Hashtable _tmpWriteMethods = new Hashtable();
-          _tmpWriteMethods["Ion.Services.Web.OnVif.Common.GetOSDsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Write106_GetOSDsResponse";
+          _tmpWriteMethods["Ion.Services.Web.OnVif.Media.GetOSDsResponse:http://www.onvif.org/ver10/media/wsdl::False:"] = "Write106_GetOSDsResponse";
           if ((writeMethods == null)) {
             writeMethods = _tmpWriteMethods;
           }
@@ -99,7 +99,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetOSDsResponse {
       get {
         if ((typedSerializers == null)) {
           Hashtable _tmpTypedSerializers = new Hashtable();
-          _tmpTypedSerializers.Add("Ion.Services.Web.OnVif.Common.GetOSDsResponse:http://www.onvif.org/ver10/media/wsdl::False:", new GetOSDsResponseSerializer());
+          _tmpTypedSerializers.Add("Ion.Services.Web.OnVif.Media.GetOSDsResponse:http://www.onvif.org/ver10/media/wsdl::False:", new GetOSDsResponseSerializer());
           if ((typedSerializers == null)) {
             typedSerializers = _tmpTypedSerializers;
           }
