@@ -117,9 +117,12 @@ namespace Ion.Services.Web.OnVif.Media {
             // Session timeout
             config.SessionTimeout = configurationField.SessionTimeout;
             // Multicast
-            config.Multicast.Address.IPv4Address = configurationField.Multicast.Address.IPv4Address;
-            config.Multicast.Port = configurationField.Multicast.Port;
-            config.Multicast.TTL = configurationField.Multicast.TTL;
+            if (configurationField.Multicast != null && configurationField.Multicast.Address != null)
+            {
+                config.Multicast.Address.IPv4Address = configurationField.Multicast.Address.IPv4Address;
+                config.Multicast.Port = configurationField.Multicast.Port;
+                config.Multicast.TTL = configurationField.Multicast.TTL;
+            }
 
             return SerializeXmlResponse(new SetAudioEncoderConfigurationResponse(), 1024);
         }
