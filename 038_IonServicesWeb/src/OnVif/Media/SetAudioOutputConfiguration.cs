@@ -44,6 +44,10 @@ namespace Ion.Services.Web.OnVif.Media
             var payload = new StringBuilder();
             m_MustSave = forcePersistenceField;
             var dbaudioOutputConfiguration = OnVifHelper.GetMediaInstance().GetAudioOutputConfiguration(configurationField.token);
+            if (dbaudioOutputConfiguration == null)
+            {
+                throw new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+            }
 
             payload.AppendFormat("{0}.{1}={2}{3}", configurationField.token, "gain", configurationField.OutputLevel, Environment.NewLine);
 
