@@ -470,6 +470,28 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// A Media 1 encoder configuration sent without its optional rate control and H.264 parts and without
+        /// multicast is applied and answered, and the encoder keeps its rate settings.
+        /// </summary>
+        [Fact]
+        public void SetVideoEncoderConfigurationWithoutRateControlKeepsTheRateSettings()
+        {
+            XElement body = Post("/onvif/device_service", "<trt:SetVideoEncoderConfiguration xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\" xmlns:tt=\"http://www.onvif.org/ver10/schema\">" +
+                "<trt:Configuration token=\"videoinput_1:0.h264_2\"><tt:Name>H264 #2</tt:Name><tt:UseCount>1</tt:UseCount><tt:Encoding>H264</tt:Encoding>" +
+                "<tt:Resolution><tt:Width>704</tt:Width><tt:Height>480</tt:Height></tt:Resolution><tt:Quality>0</tt:Quality><tt:SessionTimeout>PT30S</tt:SessionTimeout>" +
+                "</trt:Configuration><trt:ForcePersistence>false</trt:ForcePersistence></trt:SetVideoEncoderConfiguration>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.OK, status);
+            Assert.NotNull(body.Element(s_Media + "SetVideoEncoderConfigurationResponse"));
+            XElement profiles = Post("/onvif/device_service", "<trt:GetProfiles xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"/>", OnVifAgentFixture.Password, out status);
+            XElement rateControl = profiles.Descendants(s_Schema + "VideoEncoderConfiguration")
+                .First(x => (string)x.Attribute("token") == "videoinput_1:0.h264_2").Element(s_Schema + "RateControl");
+            Assert.Equal(30, (int)rateControl.Element(s_Schema + "FrameRateLimit"));
+            Assert.Equal(2000, (int)rateControl.Element(s_Schema + "BitrateLimit"));
+        }
+
+        /// <summary>
         /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
         /// password when one is given) and its action, and returns the answer's Body element.
         /// </summary>

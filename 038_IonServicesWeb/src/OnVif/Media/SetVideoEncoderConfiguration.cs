@@ -47,7 +47,7 @@ namespace Ion.Services.Web.OnVif.Media {
             var tokens = vec.token.Split(new char[] { ':', '.' }, StringSplitOptions.RemoveEmptyEntries);
 
             // Encoding: Media1.0 -> GovLength, H264Profile -> profile
-            if ((vec.Encoding == VideoEncoding.H264) && (vec.H264 != null))
+            if ((vec.Encoding == VideoEncoding.H264) && (vec.H264 != null) && (this.configurationField.H264 != null))
             {
                 if (this.configurationField.H264.GovLength > 0)
                 {
@@ -89,27 +89,30 @@ namespace Ion.Services.Web.OnVif.Media {
                                     System.Environment.NewLine);
             // Rate control
             var vim = ServiceManager.GetInstance().GetService("VideoInputManagerService");
-            var frameRateListProp = vim.GetProperty(new PropertyName("FrameRateList", string.Concat(this.configurationField.token, ".frameratelist")), true);
-            var frameRateList = Convert.ToString(frameRateListProp.Value).Split(new char[] { ',' });
-            var maxFrameRate = Convert.ToInt32(frameRateList[frameRateList.Length - 1]);
-            if (this.configurationField.RateControl.FrameRateLimit > maxFrameRate)
+            if (this.configurationField.RateControl != null)
             {
-                this.configurationField.RateControl.FrameRateLimit = maxFrameRate;
-            }
-            sb.AppendFormat("{0}.{1}={2}{3}", this.configurationField.token, "framerate",
-                                this.configurationField.RateControl.FrameRateLimit,
-                                System.Environment.NewLine);
+                var frameRateListProp = vim.GetProperty(new PropertyName("FrameRateList", string.Concat(this.configurationField.token, ".frameratelist")), true);
+                var frameRateList = Convert.ToString(frameRateListProp.Value).Split(new char[] { ',' });
+                var maxFrameRate = Convert.ToInt32(frameRateList[frameRateList.Length - 1]);
+                if (this.configurationField.RateControl.FrameRateLimit > maxFrameRate)
+                {
+                    this.configurationField.RateControl.FrameRateLimit = maxFrameRate;
+                }
+                sb.AppendFormat("{0}.{1}={2}{3}", this.configurationField.token, "framerate",
+                                    this.configurationField.RateControl.FrameRateLimit,
+                                    System.Environment.NewLine);
 
 
-            var maxBitrateProp = vim.GetProperty(new PropertyName("MaxBitrate", string.Concat(this.configurationField.token, ".maxbitrate")),true);
-            var maxBitrate = Convert.ToInt32(maxBitrateProp.Value);
-            if (this.configurationField.RateControl.BitrateLimit > maxBitrate)
-            {
-                this.configurationField.RateControl.BitrateLimit = maxBitrate;
+                var maxBitrateProp = vim.GetProperty(new PropertyName("MaxBitrate", string.Concat(this.configurationField.token, ".maxbitrate")),true);
+                var maxBitrate = Convert.ToInt32(maxBitrateProp.Value);
+                if (this.configurationField.RateControl.BitrateLimit > maxBitrate)
+                {
+                    this.configurationField.RateControl.BitrateLimit = maxBitrate;
+                }
+                sb.AppendFormat("{0}.{1}={2}{3}", this.configurationField.token, "bitrate",
+                                    this.configurationField.RateControl.BitrateLimit * 1000,
+                                    System.Environment.NewLine);
             }
-            sb.AppendFormat("{0}.{1}={2}{3}", this.configurationField.token, "bitrate",
-                                this.configurationField.RateControl.BitrateLimit * 1000,
-                                System.Environment.NewLine);
 
             // Multicast
             var p2pOutput = Convert.ToInt32(tokens[tokens.Length - 1].Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1]);
@@ -175,7 +178,7 @@ namespace Ion.Services.Web.OnVif.Media {
             VideoEncoderConfiguration config = OnVifHelper.GetMediaInstance().GetVideoEncoderConfiguration(this.configurationField.token);
             
             // Encoding: Media1.0 -> GovLength, Encoding -> profile
-            if ((config.Encoding == VideoEncoding.H264) && (config.H264 != null))
+            if ((config.Encoding == VideoEncoding.H264) && (config.H264 != null) && (this.configurationField.H264 != null))
             {
                 if (this.configurationField.H264.GovLength > 0)
                 {
@@ -194,13 +197,19 @@ namespace Ion.Services.Web.OnVif.Media {
             // Session timeout
             config.SessionTimeout = configurationField.SessionTimeout;
             // Multicast
-            config.Multicast.Address.IPv4Address = configurationField.Multicast.Address.IPv4Address;
-            config.Multicast.Port = configurationField.Multicast.Port;
-            config.Multicast.TTL = configurationField.Multicast.TTL;
-            config.Multicast.AutoStart = configurationField.Multicast.AutoStart;
+            if (configurationField.Multicast != null && configurationField.Multicast.Address != null)
+            {
+                config.Multicast.Address.IPv4Address = configurationField.Multicast.Address.IPv4Address;
+                config.Multicast.Port = configurationField.Multicast.Port;
+                config.Multicast.TTL = configurationField.Multicast.TTL;
+                config.Multicast.AutoStart = configurationField.Multicast.AutoStart;
+            }
             // Rate control
-            config.RateControl.FrameRateLimit = configurationField.RateControl.FrameRateLimit;
-            config.RateControl.BitrateLimit = configurationField.RateControl.BitrateLimit;
+            if (configurationField.RateControl != null)
+            {
+                config.RateControl.FrameRateLimit = configurationField.RateControl.FrameRateLimit;
+                config.RateControl.BitrateLimit = configurationField.RateControl.BitrateLimit;
+            }
 
             return SerializeXmlResponse(new SetVideoEncoderConfigurationResponse(), 1024);
         }
