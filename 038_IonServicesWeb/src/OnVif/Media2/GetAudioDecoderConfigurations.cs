@@ -72,7 +72,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
                 if (null != profile && null != profile.Configurations && null != profile.Configurations.AudioDecoder) {
 
                     // Update the configuration token to allow on the fly change with standard ION API selector
-                    var configurationToken = profile.Configurations.AudioOutput.token + ".codec";
+                    var configurationToken = profile.Configurations.AudioDecoder.token;
                     OnVifHelper.GetMediaInstance().UpdateAudioDecoderConfiguration(configurationToken);
                     configurations.Add(OnVifHelper.GetMediaInstance().GetAudioDecoderConfiguration(configurationToken));
                 }
