@@ -492,6 +492,33 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// A Media 2 profile made without configurations, and so without a video source, gets its video source
+        /// options.
+        /// </summary>
+        [Fact]
+        public void GetVideoSourceConfigurationOptionsAnswersForAProfileWithoutVideoSource()
+        {
+            XNamespace media2 = "http://www.onvif.org/ver20/media/wsdl";
+            XElement created = Post("/onvif/device_service", "<tr2:CreateProfile xmlns:tr2=\"http://www.onvif.org/ver20/media/wsdl\"><tr2:Name>NoVideo</tr2:Name></tr2:CreateProfile>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+            Assert.Equal(HttpStatusCode.OK, status);
+            string token = (string)created.Element(media2 + "CreateProfileResponse").Element(media2 + "Token");
+            try
+            {
+                XElement body = Post("/onvif/device_service", "<tr2:GetVideoSourceConfigurationOptions xmlns:tr2=\"http://www.onvif.org/ver20/media/wsdl\"><tr2:ProfileToken>" + token +
+                    "</tr2:ProfileToken></tr2:GetVideoSourceConfigurationOptions>", OnVifAgentFixture.Password, out status);
+
+                Assert.Equal(HttpStatusCode.OK, status);
+                Assert.NotNull(body.Element(media2 + "GetVideoSourceConfigurationOptionsResponse").Element(media2 + "Options"));
+            }
+            finally
+            {
+                Post("/onvif/device_service", "<tr2:DeleteProfile xmlns:tr2=\"http://www.onvif.org/ver20/media/wsdl\"><tr2:Token>" + token + "</tr2:Token></tr2:DeleteProfile>",
+                    OnVifAgentFixture.Password, out status);
+            }
+        }
+
+        /// <summary>
         /// Posts a SOAP 1.2 envelope holding the body element (with a WS-Security UsernameToken made from the
         /// password when one is given) and its action, and returns the answer's Body element.
         /// </summary>

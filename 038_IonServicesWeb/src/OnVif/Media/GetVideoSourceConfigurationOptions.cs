@@ -41,7 +41,7 @@ namespace Ion.Services.Web.OnVif.Media
             {
                 var config = OnVifHelper.GetMediaInstance().GetProfile(this.profileTokenField);
                 
-                if (config != null)
+                if (config != null && config.VideoSourceConfiguration != null)
                 {
                     videoSources.Add(config.VideoSourceConfiguration.token);
                 }

@@ -66,7 +66,7 @@ namespace Ion.Services.Web.OnVif.Media2
                         SoapFaultDetail.NoConfig);
                 }
 
-                sourceToken = profile.Configurations.VideoSource.token;
+                sourceToken = profile.Configurations.VideoSource?.token;
                 this.m_CacheToken = string.Format("GetVideoSourceConfigurationOptions:{0}", sourceToken);
             }
             else if (!string.IsNullOrEmpty(this.configurationTokenField))
