@@ -34,7 +34,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetOSDOptionsResponse {
                     // The key format is type name, namespace, an empty part, a nullability flag
                     // and a trailing empty part. Changing any part breaks the lookup against
                     // WriteMethods and TypedSerializers.
-                    _tmp[@"Ion.Services.Web.OnVif.Common.GetOSDOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read18_GetOSDOptionsResponse";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetOSDOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read18_GetOSDOptionsResponse";
                     if (readMethods == null) readMethods = _tmp;
                 }
                 return readMethods;
@@ -45,7 +45,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetOSDOptionsResponse {
             get {
                 if (writeMethods == null) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp[@"Ion.Services.Web.OnVif.Common.GetOSDOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write18_GetOSDOptionsResponse";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetOSDOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write18_GetOSDOptionsResponse";
                     if (writeMethods == null) writeMethods = _tmp;
                 }
                 return writeMethods;
@@ -58,7 +58,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetOSDOptionsResponse {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // Add throws on a duplicate key. Only one entry is ever added, so that cannot
                     // happen here.
-                    _tmp.Add(@"Ion.Services.Web.OnVif.Common.GetOSDOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetOSDOptionsResponseSerializer());
+                    _tmp.Add(@"Ion.Services.Web.OnVif.Media2.GetOSDOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetOSDOptionsResponseSerializer());
                     if (typedSerializers == null) typedSerializers = _tmp;
                 }
                 return typedSerializers;

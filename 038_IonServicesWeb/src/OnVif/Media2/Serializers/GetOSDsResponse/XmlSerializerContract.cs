@@ -33,7 +33,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetOSDsResponse {
                 // Two callers at once may each build one, but neither sees a half-filled table.
                 if ((this._readMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp["Ion.Services.Web.OnVif.Common.GetOSDsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read106_GetOSDsResponse";
+                    _tmp["Ion.Services.Web.OnVif.Media2.GetOSDsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read106_GetOSDsResponse";
                     if ((this._readMethods == null)) {
                         this._readMethods = _tmp;
                     }
@@ -46,7 +46,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetOSDsResponse {
             get {
                 if ((this._writeMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp["Ion.Services.Web.OnVif.Common.GetOSDsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write106_GetOSDsResponse";
+                    _tmp["Ion.Services.Web.OnVif.Media2.GetOSDsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write106_GetOSDsResponse";
                     if ((this._writeMethods == null)) {
                         this._writeMethods = _tmp;
                     }
@@ -59,7 +59,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetOSDsResponse {
             get {
                 if ((this._typedSerializers == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp.Add("Ion.Services.Web.OnVif.Common.GetOSDsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetOSDsResponse.GetOSDsResponseSerializer());
+                    _tmp.Add("Ion.Services.Web.OnVif.Media2.GetOSDsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetOSDsResponse.GetOSDsResponseSerializer());
                     if ((this._typedSerializers == null)) {
                         this._typedSerializers = _tmp;
                     }
