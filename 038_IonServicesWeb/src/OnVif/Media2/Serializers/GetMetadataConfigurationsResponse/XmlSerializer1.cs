@@ -59,7 +59,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetMetadataConfigurationsRes
                     // The key joins type name, namespace and a nullable flag with colons; it must
                     // match the key used in WriteMethods and TypedSerializers or the lookup
                     // misses.
-                    _tmp[@"Ion.Services.Web.OnVif.Common.GetMetadataConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read84_Item";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetMetadataConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read84_Item";
                     if (readMethods == null) readMethods = _tmp;
                 }
                 return readMethods;
@@ -71,7 +71,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetMetadataConfigurationsRes
             get {
                 if (writeMethods == null) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp[@"Ion.Services.Web.OnVif.Common.GetMetadataConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write84_Item";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetMetadataConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write84_Item";
                     if (writeMethods == null) writeMethods = _tmp;
                 }
                 return writeMethods;
@@ -87,7 +87,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetMetadataConfigurationsRes
                     // The key here names the Common namespace type, while CanSerialize and
                     // GetSerializer test the Media2 type, so lookups by key and by Type go through
                     // different names.
-                    _tmp.Add(@"Ion.Services.Web.OnVif.Common.GetMetadataConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetMetadataConfigurationsResponse.GetMetadataConfigurationsResponseSerializer());
+                    _tmp.Add(@"Ion.Services.Web.OnVif.Media2.GetMetadataConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetMetadataConfigurationsResponse.GetMetadataConfigurationsResponseSerializer());
                     if (typedSerializers == null) typedSerializers = _tmp;
                 }
                 return typedSerializers;

@@ -61,7 +61,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfiguration
         if ((readMethods == null))
         {
           System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-          _tmp[@"Ion.Services.Web.OnVif.Common.GetVideoEncoderConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read7_Item";
+          _tmp[@"Ion.Services.Web.OnVif.Media2.GetVideoEncoderConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read7_Item";
           if ((readMethods == null))
           {
             readMethods = _tmp;
@@ -79,7 +79,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfiguration
         if ((writeMethods == null))
         {
           System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-          _tmp[@"Ion.Services.Web.OnVif.Common.GetVideoEncoderConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write7_Item";
+          _tmp[@"Ion.Services.Web.OnVif.Media2.GetVideoEncoderConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write7_Item";
           if ((writeMethods == null))
           {
             writeMethods = _tmp;
@@ -99,7 +99,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfiguration
           System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
           // Add, unlike the indexer used in the other tables, throws on a duplicate key; this
           // table holds one entry, so it cannot happen here.
-          _tmp.Add(@"Ion.Services.Web.OnVif.Common.GetVideoEncoderConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfigurationOptionsResponse.GetVideoEncoderConfigurationOptionsResponseSerializer());
+          _tmp.Add(@"Ion.Services.Web.OnVif.Media2.GetVideoEncoderConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfigurationOptionsResponse.GetVideoEncoderConfigurationOptionsResponseSerializer());
           if ((typedSerializers == null))
           {
             typedSerializers = _tmp;

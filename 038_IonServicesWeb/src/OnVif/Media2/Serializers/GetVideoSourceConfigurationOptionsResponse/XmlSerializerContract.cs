@@ -40,7 +40,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationO
             get {
                 if ((this.readMethods == null)) {
                     System.Collections.Hashtable methods = new System.Collections.Hashtable();
-                    methods["Ion.Services.Web.OnVif.Common.GetVideoSourceConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read12_Item";
+                    methods["Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read12_Item";
                     // Checked again before storing. If two threads race, one builds a throwaway
                     // table, but the field is only assigned while it is still null.
                     if ((this.readMethods == null)) {
@@ -59,7 +59,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationO
             get {
                 if ((this.writeMethods == null)) {
                     System.Collections.Hashtable methods = new System.Collections.Hashtable();
-                    methods["Ion.Services.Web.OnVif.Common.GetVideoSourceConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write12_Item";
+                    methods["Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write12_Item";
                     if ((this.writeMethods == null)) {
                         this.writeMethods = methods;
                     }
@@ -75,7 +75,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationO
             get {
                 if ((this.typedSerializers == null)) {
                     System.Collections.Hashtable serializers = new System.Collections.Hashtable();
-                    serializers.Add("Ion.Services.Web.OnVif.Common.GetVideoSourceConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetVideoSourceConfigurationOptionsResponseSerializer());
+                    serializers.Add("Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationOptionsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetVideoSourceConfigurationOptionsResponseSerializer());
                     if ((this.typedSerializers == null)) {
                         this.typedSerializers = serializers;
                     }

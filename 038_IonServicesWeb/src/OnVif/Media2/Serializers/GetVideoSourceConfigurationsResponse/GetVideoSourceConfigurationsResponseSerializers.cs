@@ -58,7 +58,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurations
             if (readMethods == null) {
                 System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                 // This key string is the same one used in WriteMethods and TypedSerializers.
-                _tmp["Ion.Services.Web.OnVif.Common.GetVideoSourceConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read84_Item";
+                _tmp["Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read84_Item";
                 if (readMethods == null) readMethods = _tmp;
             }
             return readMethods;
@@ -67,7 +67,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurations
         public override System.Collections.Hashtable WriteMethods { get { 
             if (writeMethods == null) {
                 System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                _tmp["Ion.Services.Web.OnVif.Common.GetVideoSourceConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write84_Item";
+                _tmp["Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write84_Item";
                 if (writeMethods == null) writeMethods = _tmp;
             }
             return writeMethods;
@@ -78,7 +78,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurations
                 System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                 // Add throws on a duplicate key, unlike the indexer used in the other two tables.
                 // There is only one entry, so it cannot collide here.
-                _tmp.Add("Ion.Services.Web.OnVif.Common.GetVideoSourceConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationsResponse.GetVideoSourceConfigurationsResponseSerializer());
+                _tmp.Add("Ion.Services.Web.OnVif.Media2.GetVideoSourceConfigurationsResponse:http://www.onvif.org/ver20/media/wsdl::False:", new Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceConfigurationsResponse.GetVideoSourceConfigurationsResponseSerializer());
                 if (typedSerializers == null) typedSerializers = _tmp;
             }
             return typedSerializers;

@@ -453,7 +453,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceModesResponse 
                 // first one assigned.
                 if ((this.readMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp[@"Ion.Services.Web.OnVif.Common.GetVideoSourceModesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read5_GetVideoSourceModesResponse";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetVideoSourceModesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read5_GetVideoSourceModesResponse";
                     if ((this.readMethods == null)) {
                         this.readMethods = _tmp;
                     }
@@ -466,7 +466,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceModesResponse 
             get {
                 if ((this.writeMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp[@"Ion.Services.Web.OnVif.Common.GetVideoSourceModesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write5_GetVideoSourceModesResponse";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.GetVideoSourceModesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write5_GetVideoSourceModesResponse";
                     if ((this.writeMethods == null)) {
                         this.writeMethods = _tmp;
                     }
@@ -481,7 +481,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoSourceModesResponse 
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // Each call builds a fresh Hashtable on first use. Add would throw on a
                     // duplicate key, but only one key is ever added.
-                    _tmp.Add(@"Ion.Services.Web.OnVif.Common.GetVideoSourceModesResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetVideoSourceModesResponseSerializer());
+                    _tmp.Add(@"Ion.Services.Web.OnVif.Media2.GetVideoSourceModesResponse:http://www.onvif.org/ver20/media/wsdl::False:", new GetVideoSourceModesResponseSerializer());
                     if ((this.typedSerializers == null)) {
                         this.typedSerializers = _tmp;
                     }

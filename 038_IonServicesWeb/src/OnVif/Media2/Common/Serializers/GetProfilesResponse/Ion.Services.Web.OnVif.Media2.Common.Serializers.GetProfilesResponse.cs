@@ -721,7 +721,7 @@ namespace Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // The value names the reader method that produces the response type. Renaming
                     // that method without changing this string breaks lookup by name.
-                    _tmp["Ion.Services.Web.OnVif.Common.GetProfilesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read86_GetProfilesResponse";
+                    _tmp["Ion.Services.Web.OnVif.Media2.GetProfilesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read86_GetProfilesResponse";
                     if ((this.readMethods == null)) {
                         this.readMethods = _tmp;
                     }
@@ -735,7 +735,7 @@ namespace Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse {
             get {
                 if ((this.writeMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp["Ion.Services.Web.OnVif.Common.GetProfilesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write86_GetProfilesResponse";
+                    _tmp["Ion.Services.Web.OnVif.Media2.GetProfilesResponse:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write86_GetProfilesResponse";
                     if ((this.writeMethods == null)) {
                         this.writeMethods = _tmp;
                     }
@@ -751,7 +751,7 @@ namespace Ion.Services.Web.OnVif.Media2.Common.Serializers.GetProfilesResponse {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // Add, unlike indexer assignment, would throw on a duplicate key, so this
                     // temporary table must hold only the one entry.
-                    _tmp.Add("Ion.Services.Web.OnVif.Common.GetProfilesResponse:http://www.onvif.org/ver20/media/wsdl::" +
+                    _tmp.Add("Ion.Services.Web.OnVif.Media2.GetProfilesResponse:http://www.onvif.org/ver20/media/wsdl::" +
                             "False:", new GetProfilesResponseSerializer());
                     if ((this.typedSerializers == null)) {
                         this.typedSerializers = _tmp;
