@@ -54,7 +54,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetOSD {
 					System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
 					// This key must match the one in WriteMethods and TypedSerializers. The value
 					// names the reader method that handles it.
-					_tmp[@"Ion.Services.Web.OnVif.Common.SetOSD:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read106_SetOSD";
+					_tmp[@"Ion.Services.Web.OnVif.Media2.SetOSD:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read106_SetOSD";
 					if (readMethods == null) readMethods = _tmp;
 				}
 				return readMethods;
@@ -65,7 +65,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetOSD {
 			get {
 				if (writeMethods == null) {
 					System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-					_tmp[@"Ion.Services.Web.OnVif.Common.SetOSD:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write106_SetOSD";
+					_tmp[@"Ion.Services.Web.OnVif.Media2.SetOSD:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write106_SetOSD";
 					if (writeMethods == null) writeMethods = _tmp;
 				}
 				return writeMethods;
@@ -78,7 +78,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetOSD {
 					System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
 					// Add throws on a duplicate key, unlike the indexer used in the other two
 					// maps.
-					_tmp.Add(@"Ion.Services.Web.OnVif.Common.SetOSD:http://www.onvif.org/ver20/media/wsdl::False:", new SetOSDSerializer());
+					_tmp.Add(@"Ion.Services.Web.OnVif.Media2.SetOSD:http://www.onvif.org/ver20/media/wsdl::False:", new SetOSDSerializer());
 					if (typedSerializers == null) typedSerializers = _tmp;
 				}
 				return typedSerializers;

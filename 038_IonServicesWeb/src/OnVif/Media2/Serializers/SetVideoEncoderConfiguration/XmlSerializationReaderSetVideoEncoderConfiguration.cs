@@ -828,7 +828,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetVideoEncoderConfiguration
             get {
                 if ((this.readMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp[@"Ion.Services.Web.OnVif.Common.SetVideoEncoderConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read84_SetVideoEncoderConfiguration";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.SetVideoEncoderConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Read84_SetVideoEncoderConfiguration";
                     if ((this.readMethods == null)) {
                         this.readMethods = _tmp;
                     }
@@ -841,7 +841,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetVideoEncoderConfiguration
             get {
                 if ((this.writeMethods == null)) {
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
-                    _tmp[@"Ion.Services.Web.OnVif.Common.SetVideoEncoderConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write84_SetVideoEncoderConfiguration";
+                    _tmp[@"Ion.Services.Web.OnVif.Media2.SetVideoEncoderConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = @"Write84_SetVideoEncoderConfiguration";
                     if ((this.writeMethods == null)) {
                         this.writeMethods = _tmp;
                     }
@@ -856,7 +856,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetVideoEncoderConfiguration
                     System.Collections.Hashtable _tmp = new System.Collections.Hashtable();
                     // Add is used here, unlike the indexer in the other tables. The key appears
                     // only once, so building the table cannot throw on a duplicate.
-                    _tmp.Add(@"Ion.Services.Web.OnVif.Common.SetVideoEncoderConfiguration:http://www.onvif.org/ver20/media/wsdl::False:", new SetVideoEncoderConfigurationSerializer());
+                    _tmp.Add(@"Ion.Services.Web.OnVif.Media2.SetVideoEncoderConfiguration:http://www.onvif.org/ver20/media/wsdl::False:", new SetVideoEncoderConfigurationSerializer());
                     if ((this.typedSerializers == null)) {
                         this.typedSerializers = _tmp;
                     }

@@ -39,7 +39,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetVideoSourceConfiguration
         {
           Hashtable hashtable = new Hashtable();
           // This key string must stay identical to the keys in WriteMethods and TypedSerializers.
-          hashtable["Ion.Services.Web.OnVif.Common.SetVideoSourceConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read84_SetVideoSourceConfiguration";
+          hashtable["Ion.Services.Web.OnVif.Media2.SetVideoSourceConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = "Read84_SetVideoSourceConfiguration";
           if (readMethods == null)
           {
             readMethods = hashtable;
@@ -56,7 +56,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetVideoSourceConfiguration
         if (writeMethods == null)
         {
           Hashtable hashtable = new Hashtable();
-          hashtable["Ion.Services.Web.OnVif.Common.SetVideoSourceConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write84_SetVideoSourceConfiguration";
+          hashtable["Ion.Services.Web.OnVif.Media2.SetVideoSourceConfiguration:http://www.onvif.org/ver20/media/wsdl::False:"] = "Write84_SetVideoSourceConfiguration";
           if (writeMethods == null)
           {
             writeMethods = hashtable;
@@ -73,7 +73,7 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.SetVideoSourceConfiguration
         if (typedSerializers == null)
         {
           Hashtable hashtable = new Hashtable();
-          hashtable.Add("Ion.Services.Web.OnVif.Common.SetVideoSourceConfiguration:http://www.onvif.org/ver20/media/wsdl::False:", new SetVideoSourceConfigurationSerializer());
+          hashtable.Add("Ion.Services.Web.OnVif.Media2.SetVideoSourceConfiguration:http://www.onvif.org/ver20/media/wsdl::False:", new SetVideoSourceConfigurationSerializer());
           if (typedSerializers == null)
           {
             typedSerializers = hashtable;
