@@ -35,8 +35,14 @@ namespace Ion.Services.Web.OnVif.Media2 {
             }
 
             // Translate ONVIF parameters to Ion API parameters
+            var encoderConfiguration = OnVifHelper.GetMediaInstance().GetAudioEncoder2Configuration(this.configurationField.token);
+            if (null == encoderConfiguration) {
+
+                throw new SoapException("SetAudioEncoderConfiguration", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+            }
+
             m_MustSave = true;
-            var encoderIdentifier = OnVifHelper.GetMediaInstance().GetAudioEncoder2Configuration(this.configurationField.token).token.Split(new char[] { ':', '.' }, StringSplitOptions.RemoveEmptyEntries);
+            var encoderIdentifier = encoderConfiguration.token.Split(new char[] { ':', '.' }, StringSplitOptions.RemoveEmptyEntries);
 
             resultBuilder.Append(this.configurationField.token + ".customname=" + this.configurationField.Name + Environment.NewLine);
             resultBuilder.Append(String.Format("{0}.bitrate={1}{2}", this.configurationField.token, this.configurationField.Bitrate * 1000, Environment.NewLine));

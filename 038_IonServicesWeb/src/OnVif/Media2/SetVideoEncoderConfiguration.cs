@@ -36,6 +36,11 @@ namespace Ion.Services.Web.OnVif.Media2 {
             // Translate ONVIF parameters to Ion API parameters
             m_MustSave = true;
             VideoEncoder2Configuration encoderConfig = OnVifHelper.GetMediaInstance().GetVideoEncoder2Configuration(this.configurationField.token);
+            if (null == encoderConfig) {
+
+                throw new SoapException("SetVideoEncoderConfiguration", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.NoConfig, SoapFaultDetail.NoConfig);
+            }
+
             var encoderIdentifier = encoderConfig.token.Split(new char[] { ':', '.' }, StringSplitOptions.RemoveEmptyEntries);
             
             // H26% specific parameters //
