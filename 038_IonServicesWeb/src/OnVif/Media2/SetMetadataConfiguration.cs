@@ -95,7 +95,7 @@ namespace Ion.Services.Web.OnVif.Media2
                 if (reader.NodeType == XmlNodeType.Element && reader.LocalName == "Configuration")
                 {
                     this.configurationField = new MetadataConfiguration();
-                    reader.MoveToFirstAttribute();
+                    reader.MoveToAttribute("token");
                     this.configurationField.token = reader.Value;
 
                     reader.MoveToElement();
