@@ -208,6 +208,14 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// Deletes a profile of the OnVif service.
+        /// </summary>
+        public void DeleteProfile(string token)
+        {
+            ((IOnVifServiceMedia)ServiceManager.GetInstance().GetService("OnVifService")).DeleteProfile(token);
+        }
+
+        /// <summary>
         /// Publishes the event the OnVif service raises when a media profile changes.
         /// </summary>
         public void PublishProfileChanged(string token)
@@ -515,6 +523,32 @@ namespace Ion.Services.Web.OnVif.Tests
             {
                 Post("/onvif/device_service", "<tr2:DeleteProfile xmlns:tr2=\"http://www.onvif.org/ver20/media/wsdl\"><tr2:Token>" + token + "</tr2:Token></tr2:DeleteProfile>",
                     OnVifAgentFixture.Password, out status);
+            }
+        }
+
+        /// <summary>
+        /// A profile a client made, which holds no video source yet, can't be moved: the move gets the
+        /// fault of a profile without source.
+        /// </summary>
+        [Fact]
+        public void AbsoluteMoveOnAProfileWithoutVideoSourceGetsASenderFault()
+        {
+            Post("/onvif/device_service", "<trt:CreateProfile xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"><trt:Name>NoSource</trt:Name><trt:Token>NoSource</trt:Token></trt:CreateProfile>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+            Assert.Equal(HttpStatusCode.OK, status);
+            try
+            {
+                XElement body = Post("/onvif/device_service", "<tptz:AbsoluteMove xmlns:tptz=\"http://www.onvif.org/ver20/ptz/wsdl\" xmlns:tt=\"http://www.onvif.org/ver10/schema\">" +
+                    "<tptz:ProfileToken>NoSource</tptz:ProfileToken><tptz:Position><tt:PanTilt x=\"0.5\" y=\"0.5\"/></tptz:Position></tptz:AbsoluteMove>",
+                    OnVifAgentFixture.Password, out status);
+
+                Assert.Equal(HttpStatusCode.BadRequest, status);
+                XElement code = body.Element(s_Envelope + "Fault").Element(s_Envelope + "Code");
+                Assert.Equal("soapenv:Sender", (string)code.Element(s_Envelope + "Value"));
+            }
+            finally
+            {
+                m_Agent.Run.DeleteProfile("NoSource");
             }
         }
 

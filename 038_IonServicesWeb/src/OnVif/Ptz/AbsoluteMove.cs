@@ -62,7 +62,10 @@ namespace Ion.Services.Web.OnVif.Ptz
             Profile profile = OnVifHelper.GetMediaInstance().GetProfile(this.profileTokenField);
             if (profile != null)
             {
-                videoSourceToken = profile.VideoSourceConfiguration.token;
+                if (profile.VideoSourceConfiguration != null)
+                {
+                    videoSourceToken = profile.VideoSourceConfiguration.token;
+                }
                 ptzConfiguration = profile.PTZConfiguration;
             }
             else

@@ -76,7 +76,7 @@ namespace Ion.Services.Web.OnVif.Ptz
             Profile oProfile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
             if (oProfile != null)
             {
-                videoSourceToken = oProfile.VideoSourceConfiguration.token;
+                videoSourceToken = oProfile.VideoSourceConfiguration?.token;
             }
             else
             {

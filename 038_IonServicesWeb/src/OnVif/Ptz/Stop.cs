@@ -63,7 +63,7 @@ namespace Ion.Services.Web.OnVif.Ptz
             Profile profile = OnVifHelper.GetMediaInstance().GetProfile(this.profileTokenField);
             if (profile != null)
             {
-                videoSourceToken = profile.VideoSourceConfiguration.token;
+                videoSourceToken = profile.VideoSourceConfiguration?.token;
                 ptzConfiguration = profile.PTZConfiguration;
             }
             else

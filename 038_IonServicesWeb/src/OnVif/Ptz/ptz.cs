@@ -31,8 +31,8 @@ namespace Ion.Services.Web.OnVif.Ptz {
             
             if (gen1Profile != null)
             {
-                string token = gen1Profile.VideoSourceConfiguration.token;
-                videoSourceToken = gen1Profile.VideoSourceConfiguration.SourceToken;                
+                string token = gen1Profile.VideoSourceConfiguration?.token;
+                videoSourceToken = gen1Profile.VideoSourceConfiguration?.SourceToken;                
             }
             else
             {
@@ -198,7 +198,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
 
             if (gen1Profile != null)
             {
-                videoSourceToken = gen1Profile.VideoSourceConfiguration.token;
+                videoSourceToken = gen1Profile.VideoSourceConfiguration?.token;
                 ptzConfiguration = gen1Profile.PTZConfiguration;
             }
             else
@@ -215,7 +215,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
                 }
             }
 
-            if (ptzConfiguration == null)
+            if (ptzConfiguration == null || string.IsNullOrEmpty(videoSourceToken))
             {
                 throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Receiver, Ion.Soap.Common.SoapErrorSubCode.ActionNotSupported, Ion.Soap.Common.SoapErrorSubSubCode.InvalidPresetName, Ion.Soap.Common.SoapFaultDetail.NoToken);
             }
@@ -410,7 +410,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
 
             if (gen1Profile != null)
             {
-                videoSourceToken = gen1Profile.VideoSourceConfiguration.token;                
+                videoSourceToken = gen1Profile.VideoSourceConfiguration?.token;                
                 ptzConfiguration = gen1Profile.PTZConfiguration;
             }
             else
@@ -568,7 +568,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
 
             if (gen1Profile != null)
             {
-                videoSourceToken = gen1Profile.VideoSourceConfiguration.token;
+                videoSourceToken = gen1Profile.VideoSourceConfiguration?.token;
                 ptzConfiguration = gen1Profile.PTZConfiguration;
             }
             else
