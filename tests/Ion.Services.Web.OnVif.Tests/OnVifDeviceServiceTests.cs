@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -8,6 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml;
 using System.Xml.Linq;
 using Ion.Agent;
 using Ion.Framework;
@@ -549,6 +551,34 @@ namespace Ion.Services.Web.OnVif.Tests
             finally
             {
                 m_Agent.Run.DeleteProfile("NoSource");
+            }
+        }
+
+        /// <summary>
+        /// The velocity of a continuous move is read in the XML number format, also on a device whose
+        /// culture writes numbers with a decimal comma.
+        /// </summary>
+        [Fact]
+        public void ContinuousMoveReadsItsVelocityWithADecimalPointInAnyCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Ion.Services.Web.OnVif.Ptz.ContinuousMove move = new Ion.Services.Web.OnVif.Ptz.ContinuousMove();
+                using (XmlReader reader = XmlReader.Create(new StringReader("<tptz:ContinuousMove xmlns:tptz=\"http://www.onvif.org/ver20/ptz/wsdl\" xmlns:tt=\"http://www.onvif.org/ver10/schema\">" +
+                    "<tptz:ProfileToken>Profile</tptz:ProfileToken><tptz:Velocity><tt:PanTilt x=\"0.5\" y=\"-0.25\"/><tt:Zoom x=\"0.75\"/></tptz:Velocity></tptz:ContinuousMove>")))
+                {
+                    move.ReadXml(reader);
+                }
+
+                Assert.Equal(0.5f, move.Velocity.PanTilt.x);
+                Assert.Equal(-0.25f, move.Velocity.PanTilt.y);
+                Assert.Equal(0.75f, move.Velocity.Zoom.x);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 

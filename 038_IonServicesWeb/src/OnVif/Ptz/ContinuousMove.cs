@@ -212,16 +212,16 @@ namespace Ion.Services.Web.OnVif.Ptz
                     {
                         velocity.PanTilt = new Vector2D();
                         reader.MoveToAttribute("x");
-                        velocity.PanTilt.x = Convert.ToSingle(reader.Value);
+                        velocity.PanTilt.x = System.Xml.XmlConvert.ToSingle(reader.Value);
                         reader.MoveToAttribute("y");
-                        velocity.PanTilt.y = Convert.ToSingle(reader.Value);
+                        velocity.PanTilt.y = System.Xml.XmlConvert.ToSingle(reader.Value);
                         Velocity = velocity;
                     }
                     else if (reader.LocalName == "Zoom")
                     {
                         velocity.Zoom = new Vector1D();
                         reader.MoveToAttribute("x");
-                        velocity.Zoom.x = Convert.ToSingle(reader.Value);
+                        velocity.Zoom.x = System.Xml.XmlConvert.ToSingle(reader.Value);
                         Velocity = velocity;
                     }
                     else if (reader.LocalName == "Timeout")

@@ -688,16 +688,16 @@ namespace Ion.Services.Web.OnVif.Ptz {
                     {
                         ptzSpeed.PanTilt = new Ion.Services.Web.OnVif.Common.Vector2D();
                         reader.MoveToAttribute("x");
-                        ptzSpeed.PanTilt.x = System.Convert.ToSingle(reader.Value);
+                        ptzSpeed.PanTilt.x = System.Xml.XmlConvert.ToSingle(reader.Value);
                         reader.MoveToAttribute("y");
-                        ptzSpeed.PanTilt.y = System.Convert.ToSingle(reader.Value);
+                        ptzSpeed.PanTilt.y = System.Xml.XmlConvert.ToSingle(reader.Value);
                         this.Speed = ptzSpeed;
                     }
                     else if (reader.LocalName == "Zoom")
                     {
                         ptzSpeed.Zoom = new Ion.Services.Web.OnVif.Common.Vector1D();
                         reader.MoveToAttribute("x");
-                        ptzSpeed.Zoom.x = System.Convert.ToSingle(reader.Value);
+                        ptzSpeed.Zoom.x = System.Xml.XmlConvert.ToSingle(reader.Value);
                         this.Speed = ptzSpeed;
                     }
                 }
