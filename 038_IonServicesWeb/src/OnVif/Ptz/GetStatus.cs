@@ -77,7 +77,7 @@ namespace Ion.Services.Web.OnVif.Ptz
 					}
 				}
 
-				IPtzPositionInformation mpInfo = ptzManager.QueryPtzPosition(sourceToken);
+				IPtzPositionInformation mpInfo = ptzManager != null ? ptzManager.QueryPtzPosition(sourceToken) : null;
 
 				if (mpInfo != null) {
 					if (mpInfo.Present.HasFlag(PtzPositionInformationElements.Pan) && mpInfo.Present.HasFlag(PtzPositionInformationElements.Tilt)) {
