@@ -47,7 +47,7 @@ namespace Ion.Services.Web.OnVif.Ptz
 				Profile deviceProfile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
 				if(deviceProfile != null)
 				{
-					sourceToken = deviceProfile.VideoSourceConfiguration.token;
+					sourceToken = deviceProfile.VideoSourceConfiguration?.token;
 					ptzConfiguration = deviceProfile.PTZConfiguration;
 				}
 				else

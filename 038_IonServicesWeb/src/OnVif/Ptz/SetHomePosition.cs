@@ -60,7 +60,8 @@ namespace Ion.Services.Web.OnVif.Ptz
 				Profile deviceProfile = OnVifHelper.GetMediaInstance().GetProfile(profileTokenField);
 				if (deviceProfile != null)
 				{
-					sourceToken = deviceProfile.VideoSourceConfiguration.token;
+					if (deviceProfile.VideoSourceConfiguration != null)
+						sourceToken = deviceProfile.VideoSourceConfiguration.token;
 					ptzConfiguration = deviceProfile.PTZConfiguration;
 				}
 				else
