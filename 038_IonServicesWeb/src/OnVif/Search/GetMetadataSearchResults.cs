@@ -175,11 +175,17 @@ namespace Ion.Services.Web.OnVif.Search {
                     if(reader.LocalName == "SearchToken")
                         this.searchTokenField = reader.ReadString();
                     else if(reader.LocalName == "MinResults")
+                    {
                         this.minResultsField = Convert.ToInt32(reader.ReadString());
+                        this.minResultsFieldSpecified = true;
+                    }
                     else if(reader.LocalName == "MinResultsSpecified")
                         this.minResultsFieldSpecified = Convert.ToBoolean(reader.ReadString());
                     else if(reader.LocalName == "MaxResults")
+                    {
                         this.maxResultsField = Convert.ToInt32(reader.ReadString());
+                        this.maxResultsFieldSpecified = true;
+                    }
                     else if(reader.LocalName == "MaxResultsSpecified")
                         this.maxResultsFieldSpecified = Convert.ToBoolean(reader.ReadString());
                     else if(reader.LocalName == "WaitTime")
