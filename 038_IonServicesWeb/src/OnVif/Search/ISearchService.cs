@@ -371,7 +371,7 @@ namespace Ion.Services.Web.OnVif.Search
                 {
                     if (reader.LocalName == "RecordingTokens")
                     {
-                        this.recordingTokensField = reader.ReadString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                        this.recordingTokensField = (this.recordingTokensField ?? new string[0]).Concat(reader.ReadString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
                     }
                     else if (reader.LocalName == "Time")
                     {
