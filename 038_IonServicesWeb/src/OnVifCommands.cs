@@ -86,8 +86,8 @@ namespace Ion.Services.Web
         // ONVIF 2.0 - Media2
         public static readonly String GetServiceCapabilitiesMedia2 = "GetServiceCapabilities,http://www.onvif.org/ver20/media/wsdl";        
         /// <summary>
-        /// GetGeoLocation is listed under the ver20 media namespace.
+        /// GetGeoLocation is listed under the ver10 device namespace.
         /// </summary>
-        public static readonly String GetGeoLocation = "GetGeoLocation,http://www.onvif.org/ver20/media/wsdl";
+        public static readonly String GetGeoLocation = "GetGeoLocation,http://www.onvif.org/ver10/device/wsdl";
     }
 }
