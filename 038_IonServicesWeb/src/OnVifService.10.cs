@@ -57,6 +57,18 @@ namespace Ion.Services.Web
                     prof.AudioEncoderConfiguration = null;
                 }
 
+                if (prof.Extension != null && prof.Extension.AudioOutputConfiguration != null)
+                {
+                    prof.Extension.AudioOutputConfiguration.UseCount--;
+                    prof.Extension.AudioOutputConfiguration = null;
+                }
+
+                if (prof.Extension != null && prof.Extension.AudioDecoderConfiguration != null)
+                {
+                    prof.Extension.AudioDecoderConfiguration.UseCount--;
+                    prof.Extension.AudioDecoderConfiguration = null;
+                }
+
             }
 
             // Same strip for the second-generation media profiles, which hold audio under
@@ -137,9 +149,8 @@ namespace Ion.Services.Web
 
                                         AudioSourceConfiguration ascAddTo;
                                         // Keys are "entry:index", e.g. "audioinput_0:2"; the key
-                                        // keeps the original ':' part, giving "audioinput_0:2:2"
-                                        // for that entry.
-                                        if (m_AudioSources.TryGetValue(string.Format("{0}:{1}", mediaAss,indexToUse), out ascAddTo))
+                                        // is built from the entry name without its ':' part.
+                                        if (m_AudioSources.TryGetValue(string.Format("{0}:{1}", indexIndexArray[0],indexToUse), out ascAddTo))
                                         {
                                             prof.AudioSourceConfiguration = ascAddTo;
                                             prof.AudioSourceConfiguration.UseCount++;
@@ -147,9 +158,9 @@ namespace Ion.Services.Web
 
                                         AudioEncoderConfiguration aecAddTo;
                                         // Encoders are keyed with a ".codec" suffix, e.g.
-                                        // "audioinput_0:0:0.codec"; a missing key leaves the
+                                        // "audioinput_0:0.codec"; a missing key leaves the
                                         // profile without an encoder.
-                                        if (m_AudioEncoders.TryGetValue(string.Format("{0}:{1}.codec", mediaAss,indexToUse), out aecAddTo))
+                                        if (m_AudioEncoders.TryGetValue(string.Format("{0}:{1}.codec", indexIndexArray[0],indexToUse), out aecAddTo))
                                         {
                                             prof.AudioEncoderConfiguration = aecAddTo;
                                             prof.AudioEncoderConfiguration.UseCount++;
@@ -177,14 +188,14 @@ namespace Ion.Services.Web
                                             prof.Extension = new ProfileExtension();
 
                                         AudioOutputConfiguration aocAddTo;
-                                        if (m_AudioOutputs.TryGetValue(string.Format("{0}:{1}", mediaAss,indexToUse), out aocAddTo))
+                                        if (m_AudioOutputs.TryGetValue(string.Format("{0}:{1}", indexIndexArray[0],indexToUse), out aocAddTo))
                                         {
                                             prof.Extension.AudioOutputConfiguration = aocAddTo;
                                             prof.Extension.AudioOutputConfiguration.UseCount++;
                                         }
 
                                         AudioDecoderConfiguration adcAddTo;
-                                        if (m_AudioDecoders.TryGetValue(string.Format("{0}:{1}.codec", mediaAss,indexToUse), out adcAddTo))
+                                        if (m_AudioDecoders.TryGetValue(string.Format("{0}:{1}.codec", indexIndexArray[0],indexToUse), out adcAddTo))
                                         {
                                             prof.Extension.AudioDecoderConfiguration = adcAddTo;
                                             prof.Extension.AudioDecoderConfiguration.UseCount++;
@@ -247,14 +258,14 @@ namespace Ion.Services.Web
                                         }
 
                                         AudioSourceConfiguration ascAddTo;
-                                        if (m_AudioSources.TryGetValue(string.Format("{0}:{1}", mediaAss,indexToUse), out ascAddTo))
+                                        if (m_AudioSources.TryGetValue(string.Format("{0}:{1}", indexIndexArray[0],indexToUse), out ascAddTo))
                                         {
                                             prof.Configurations.AudioSource = ascAddTo;
                                             prof.Configurations.AudioSource.UseCount++;
                                         }
 
                                         AudioEncoder2Configuration aecAddTo;
-                                        if (m_AudioEncoders2.TryGetValue(string.Format("{0}:{1}.codec", mediaAss,indexToUse), out aecAddTo))
+                                        if (m_AudioEncoders2.TryGetValue(string.Format("{0}:{1}.codec", indexIndexArray[0],indexToUse), out aecAddTo))
                                         {
                                             prof.Configurations.AudioEncoder = aecAddTo;
                                             prof.Configurations.AudioEncoder.UseCount++;
@@ -278,14 +289,14 @@ namespace Ion.Services.Web
                                         }
 
                                         AudioOutputConfiguration aocAddTo;
-                                        if (m_AudioOutputs.TryGetValue(string.Format("{0}:{1}", mediaAss,indexToUse), out aocAddTo))
+                                        if (m_AudioOutputs.TryGetValue(string.Format("{0}:{1}", indexIndexArray[0],indexToUse), out aocAddTo))
                                         {
                                             prof.Configurations.AudioOutput = aocAddTo;
                                             prof.Configurations.AudioOutput.UseCount++;
                                         }
 
                                         AudioDecoderConfiguration adcAddTo;
-                                        if (m_AudioDecoders.TryGetValue(string.Format("{0}:{1}.codec", mediaAss,indexToUse), out adcAddTo))
+                                        if (m_AudioDecoders.TryGetValue(string.Format("{0}:{1}.codec", indexIndexArray[0],indexToUse), out adcAddTo))
                                         {
                                             prof.Configurations.AudioDecoder = adcAddTo;
                                             prof.Configurations.AudioDecoder.UseCount++;
