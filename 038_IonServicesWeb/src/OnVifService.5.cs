@@ -349,7 +349,10 @@ namespace Ion.Services.Web
 
                 // The session timeout is formatted as an ISO 8601 duration in seconds. For
                 // example, a stored 60 becomes "PT60S".
-                rtspTimeout = string.Format(@"PT{0}S", prop.Value);
+                if (prop != null)
+                {
+                    rtspTimeout = string.Format(@"PT{0}S", prop.Value);
+                }
 
                 inputInsts.ForEach(input =>
                                    {
@@ -1070,7 +1073,10 @@ namespace Ion.Services.Web
                         var timeout = httpComponent.GetAttribute(@"sessiontimeout");
                         // The timeout is published as an ISO 8601 seconds duration. For example,
                         // 30 becomes "PT30S".
-                        oAudioEncoderConfiguration.SessionTimeout = @"PT" + Convert.ToString(httpComponent.GetAttribute(@"sessiontimeout").PropertyDescription.Value) + @"S";
+                        if (timeout != null)
+                        {
+                            oAudioEncoderConfiguration.SessionTimeout = @"PT" + Convert.ToString(timeout.PropertyDescription.Value) + @"S";
+                        }
                     }
                 }
             }

@@ -58,10 +58,12 @@ namespace Ion.Services.Web
                 }
 
                 // The session timeout is read once for all encoders and written as an ISO 8601
-                // duration, so 60 becomes "PT60S". pd is used here without a null check, so a
-                // missing property throws.
+                // duration, so 60 becomes "PT60S".
                 pd = sm.GetPropertyDescription("rtspserver.sessiontimeout");
-                rtspTimeout = string.Format("PT{0}S", pd.Value);
+                if (pd != null)
+                {
+                    rtspTimeout = string.Format("PT{0}S", pd.Value);
+                }
 
                 lst.ForEach(src =>
                 {
