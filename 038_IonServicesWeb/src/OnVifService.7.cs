@@ -402,7 +402,7 @@ namespace Ion.Services.Web
         VideoClipRangeBuilder.BuildEventVideoTimeRange(GetCurrentBoardIdFromCallContext(), m_EventVideoTimeRanges);
 
         List<VideoClipRangeBuilder.EventVideoTimeRange> list = null;
-        if (m_EventVideoTimeRanges.TryGetValue(recordingToken, out list))
+        if (m_EventVideoTimeRanges.TryGetValue(recordingToken, out list) && list.Count > 0)
         {
           latestVideoTimeRange = ConversionHelper.ConvertEventVideoTimeRange(list[list.Count - 1]);
         }
@@ -466,11 +466,15 @@ namespace Ion.Services.Web
           recordingSearchSession.LastSearchDateTime = result.Last().LatestRecording;
 
           recordingSearchSession.Timeout = DateTime.UtcNow.AddSeconds(recordingSearchSession.KeepAlive.TotalSeconds);
-          var latestRecording = result.Last().LatestRecording;
-          var start = new DateTime(latestRecording.Ticks - latestRecording.Ticks % TimeSpan.TicksPerSecond, latestRecording.Kind);
           foreach (var recordToken in recordingSearchSession.RecordingTokens)
           {
-            recordingSearchSession.LastSearchEntry[recordToken] = start.AddSeconds(1.0);
+            List<VideoClipRangeBuilder.EventVideoTimeRange> ranges;
+            var last = m_EventVideoTimeRanges.TryGetValue(recordToken, out ranges) ? result.LastOrDefault(ri => ranges.Any(r => r.RecordingToken == ri.RecordingToken)) : null;
+            if (last != null)
+            {
+              var tokenLatest = last.LatestRecording;
+              recordingSearchSession.LastSearchEntry[recordToken] = new DateTime(tokenLatest.Ticks - tokenLatest.Ticks % TimeSpan.TicksPerSecond, tokenLatest.Kind).AddSeconds(1.0);
+            }
           }
         }
 
@@ -518,7 +522,7 @@ namespace Ion.Services.Web
       result.RecordingToken = eventRange.RecordingToken;
 
       // Returns a MediaProfile if track is fixed
-      var profile = GetFixedMediaProfile(eventRange.VideoTrackAttribute.TrackInformation.TrackToken);
+      var profile = eventRange.VideoTrackAttribute == null ? null : GetFixedMediaProfile(eventRange.VideoTrackAttribute.TrackInformation.TrackToken);
       if (profile != null)
       {
         result.Source = new RecordingSourceInformation
@@ -606,7 +610,9 @@ namespace Ion.Services.Web
         var root = XDocument.Load(stream);
         var nsmgr = new XmlNamespaceManager(new NameTable());
         nsmgr.AddNamespace("tt", "http://www.onvif.org/ver10/schema");
-        var result = Convert.ToBoolean(root.XPathEvaluate(xpathExpression, nsmgr));
+        var evaluated = root.XPathEvaluate(xpathExpression, nsmgr);
+        var nodes = evaluated as IEnumerable<object>;
+        var result = nodes != null ? nodes.Any() : Convert.ToBoolean(evaluated);
         return result;
       }
     }
