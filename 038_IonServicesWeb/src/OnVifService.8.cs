@@ -376,7 +376,7 @@ namespace Ion.Services.Web
             if (!string.IsNullOrEmpty(eventArgs.Source))
             {
                 // The order is the reverse of registration: the profiles go first, because they
-                // find their encoders through m_VideoEncoders, which the instance removal clears.
+                // find their encoders through m_VideoEncoders2, which the instance removal clears.
                 this.RemoveVideoInputProfiles(eventArgs.Source);
                 this.RemoveVideoInputInstance(eventArgs.Source);
 
@@ -513,12 +513,12 @@ namespace Ion.Services.Web
             m_VideoSourcesConfigurations.Remove(name);
 
             // find all encoders of input and remove them
-            var to_erase1 = (from n in m_VideoEncoders.Keys where n.Contains(name) select n).ToList();
+            var to_erase1 = (from n in m_VideoEncoders.Keys where n.StartsWith(name + ".") select n).ToList();
             foreach (var item in to_erase1)
             {
                 m_VideoEncoders.Remove(item);
             }
-            var to_erase2 = (from n in m_VideoEncoders2.Keys where n.Contains(name) select n).ToList();
+            var to_erase2 = (from n in m_VideoEncoders2.Keys where n.StartsWith(name + ".") select n).ToList();
             foreach (var item in to_erase2)
             {
                 m_VideoEncoders2.Remove(item);
@@ -759,7 +759,7 @@ namespace Ion.Services.Web
         private void RemoveVideoInputProfiles(string name)
         {
             var subNames = new List<string>();
-            var allEncoders = this.m_VideoEncoders.Keys.GetEnumerator();
+            var allEncoders = this.m_VideoEncoders2.Keys.GetEnumerator();
 
             while (allEncoders.MoveNext())
             {
@@ -767,7 +767,10 @@ namespace Ion.Services.Web
                 // encoder keys begin with "vi_10".
                 if (allEncoders.Current.StartsWith(name))
                 {
-                    this.RemoveFixedProfile(name, allEncoders.Current.Split('.')[1]);
+                    if (!allEncoders.Current.Split('.')[1].StartsWith("h265"))
+                    {
+                        this.RemoveFixedProfile(name, allEncoders.Current.Split('.')[1]);
+                    }
                     this.RemoveFixedMediaProfile(name, allEncoders.Current.Split('.')[1]);
                 }
             }
