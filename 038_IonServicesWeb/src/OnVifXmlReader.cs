@@ -48,9 +48,9 @@ namespace Ion.Services.Web
 
             Console.WriteLine("######### LookupNamespace : " + prefix);
             Console.WriteLine();
-            // An unknown prefix is logged to the console and yields an empty namespace, not an
-            // error.
-            return "";
+            // Any other prefix is logged to the console and resolved from the document's own
+            // declarations.
+            return base.LookupNamespace(prefix);
         }
     }
 }
