@@ -1095,6 +1095,7 @@ namespace Ion.Services.Web
 		private void StartWatchdog()
 		{
 			//start thread
+            StopWatchdog();
             m_WatchdogJob = new WatchdogJob(this, GetType().FullName + ".PollServerIsAlive", PollServerIsAlive, m_LowThreads ? 300000 : 30000, 60000);
 			m_WatchdogJob.Start();
 			WheelLogService.Register(this, "Ion.Services.Web.WatchdogThread");
@@ -1343,8 +1344,9 @@ namespace Ion.Services.Web
 		{
 			try
 			{
-                // This subscribes on every call, so repeated creation adds duplicate OnCpuStart
-                // handlers.
+                // Any earlier subscription is removed first, so repeated creation keeps a single
+                // OnCpuStart handler.
+                BaseSystem.BoardManager.ListenForBoardEvents -= OnCpuStart;
                 BaseSystem.BoardManager.ListenForBoardEvents += OnCpuStart;
 
                 PortManagerService PortManager = BaseSystem.GetInstance<PortManagerService>();
@@ -1471,8 +1473,8 @@ namespace Ion.Services.Web
 			{
 				LogError("CreateWebServer", e.ToString());
 			}
-			// An exception during creation is logged but still reported as success.
-			return true;
+			// An exception during creation is logged and reported as failure.
+			return false;
 		}
 
 		/// <summary>
@@ -1602,7 +1604,8 @@ namespace Ion.Services.Web
                 // never restart the server.
                 if (diagnosticCode == HttpServerDiagnosticCode.ClientError)
                 {
-                    Shortcut psiaPaths = BaseSystem.GetInstance<PsiaService>().Shortcut;
+                    PsiaService psiaService = BaseSystem.GetInstance<PsiaService>();
+                    Shortcut psiaPaths = psiaService != null ? psiaService.Shortcut : null;
                     Shortcut myPsiaPaths = BaseSystem.GetInstance<WebServerService>().Shortcut;
 
                     if (psiaPaths == null)
