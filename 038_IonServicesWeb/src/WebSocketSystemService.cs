@@ -79,7 +79,7 @@ namespace Ion.Services.Web
             if (m_GotResetEvent)
             {
                 m_GotResetEvent = false;
-                m_InProgress.Reset();
+                m_InProgress.Set();
             }
         }
 
@@ -129,14 +129,18 @@ namespace Ion.Services.Web
                 }
                 
                 // We want to prevent update if already in progress.
-                if(!m_InProgress.WaitOne(0))
+                lock (m_InProgress)
                 {
-                    m_Logger.Log(TraceModule.IONM, TraceLevel.Warning, "WebSocket firmware update already in progress");
-                    context.WebSocket.Send("!E_ALREADY_IN_PROGRESS");
-                    throw new SecurityException(StringTable.Load("E_INVALID_ARGUMENT"));
+                    if(!m_InProgress.WaitOne(0))
+                    {
+                        m_Logger.Log(TraceModule.IONM, TraceLevel.Warning, "WebSocket firmware update already in progress");
+                        context.WebSocket.Send("!E_ALREADY_IN_PROGRESS");
+                        throw new SecurityException(StringTable.Load("E_INVALID_ARGUMENT"));
+                    }
+                    m_InProgress.Reset();
                 }
-                // This marks the connection that passed the check, so only it resets m_InProgress
-                // on close.
+                // This marks the connection that passed the check, so only it sets m_InProgress
+                // again on close.
                 m_GotResetEvent = true;
                 return;
             }
@@ -564,10 +568,10 @@ namespace Ion.Services.Web
         }
 
         /// <summary>
-        /// The event is created signaled and is reset only in OnClose of a connection that passed
-        /// the upload check.
+        /// The event is shared by all connections and created signaled. It is reset in OnOpen by
+        /// the connection that passes the upload check and set again in that connection's OnClose.
         /// </summary>
-        private ManualResetEvent m_InProgress = new ManualResetEvent(true);
+        private static ManualResetEvent m_InProgress = new ManualResetEvent(true);
 
         #region Gps
         private IGpsPosition m_LastGpsPosition;

@@ -458,6 +458,43 @@ namespace Ion.Services.Web.Tests
             }
         }
 
+        [Fact]
+        public void SecondFirmwareUpdateWebSocketIsRefusedWhileOneIsOpen()
+        {
+            Assert.True(m_Agent.Run.AddUser("websystem1", AgentFixture.Password, "System"), "the system user was not added");
+            using (TcpClient first = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                OpenFirmwareUpdate(first, "websystem1");
+                using (TcpClient second = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+                {
+                    NetworkStream stream = OpenFirmwareUpdate(second, "websystem1");
+                    second.ReceiveTimeout = 5000;
+                    Assert.Equal("!E_ALREADY_IN_PROGRESS", ReadTextFrame(stream));
+                }
+            }
+
+            // Once the first connection has closed, an update can be opened again.
+            bool opened = false;
+            for (int i = 0; i < 20 && !opened; i++)
+            {
+                using (TcpClient again = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+                {
+                    NetworkStream stream = OpenFirmwareUpdate(again, "websystem1");
+                    again.ReceiveTimeout = 1000;
+                    try
+                    {
+                        Assert.Equal("!E_ALREADY_IN_PROGRESS", ReadTextFrame(stream));
+                        Thread.Sleep(500);
+                    }
+                    catch (IOException)
+                    {
+                        opened = true;
+                    }
+                }
+            }
+            Assert.True(opened, "a firmware update could not be opened after the first one closed");
+        }
+
         /// <summary>
         /// Answers the challenge of the target with the user's digest and gives the response; a
         /// body is posted as XML.
@@ -504,6 +541,23 @@ namespace Ion.Services.Web.Tests
 
             WriteTextFrame(stream, "events");
             client.ReceiveTimeout = 1000;
+            return stream;
+        }
+
+        /// <summary>
+        /// Opens the system service's firmware update WebSocket as the user.
+        /// </summary>
+        private static NetworkStream OpenFirmwareUpdate(TcpClient client, string user)
+        {
+            const string target = "/services/system.ion?action=updatefirmware";
+            NetworkStream stream = client.GetStream();
+            string upgrade = "GET " + target + " HTTP/1.1\r\nHost: 127.0.0.1\r\nUpgrade: websocket\r\nConnection: Upgrade\r\n" +
+                "Sec-WebSocket-Key: dGhlIHNhbXBsZSBub25jZQ==\r\nSec-WebSocket-Version: 13\r\n";
+            string refused = Exchange(stream, upgrade + "\r\n");
+            byte[] request = Encoding.ASCII.GetBytes(upgrade + "Authorization: " +
+                Authorization(refused, "GET", target, user, AgentFixture.Password) + "\r\n\r\n");
+            stream.Write(request, 0, request.Length);
+            Assert.StartsWith("HTTP/1.1 101", ReadHead(stream));
             return stream;
         }
 
