@@ -440,7 +440,7 @@ namespace Ion.Services.Web
 
                     //PROC-281 -- end 
 
-                    toUpdateRecordingJobConfigurationKeys.AddRange(m_Recordings.Keys);
+                    toUpdateRecordingJobConfigurationKeys.AddRange(m_RecordingJobs.Keys);
                 }
                 else
                 {
