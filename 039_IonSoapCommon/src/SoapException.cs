@@ -288,8 +288,8 @@ namespace Ion.Soap.Common
         }
 
         /// <summary>
-        /// Builds the fault by string formatting with no escaping. Reason and detail containing
-        /// &lt; or &amp; give malformed XML. Example: code Sender with subcode InvalidArgVal gives
+        /// Builds the fault by string formatting. Reason and detail text are XML-escaped; the
+        /// discovery detail is written as raw XML. Example: code Sender with subcode InvalidArgVal gives
         /// soapenv:Sender and ter:InvalidArgVal.
         /// </summary>
         public override string ToString()
@@ -323,14 +323,14 @@ namespace Ion.Soap.Common
             }
             sb.AppendLine("</soapenv:Code>");
             sb.AppendLine("<soapenv:Reason>");
-            sb.AppendFormat("<soapenv:Text xml:lang=\"en\">{0}</soapenv:Text>{1}", m_Reason, Environment.NewLine);
+            sb.AppendFormat("<soapenv:Text xml:lang=\"en\">{0}</soapenv:Text>{1}", System.Security.SecurityElement.Escape(m_Reason), Environment.NewLine);
             sb.AppendLine("</soapenv:Reason>");
             sb.AppendLine("<soapenv:Detail>");
             // A regular detail wins over the discovery detail. The Detail element is always
             // emitted, even when it is empty.
             if (!string.IsNullOrEmpty(m_Detail))
             {
-                sb.AppendFormat("<soapenv:Text xml:lang=\"en\">{0}</soapenv:Text>{1}", m_Detail, Environment.NewLine);
+                sb.AppendFormat("<soapenv:Text xml:lang=\"en\">{0}</soapenv:Text>{1}", System.Security.SecurityElement.Escape(m_Detail), Environment.NewLine);
             }
             else if (!string.IsNullOrEmpty(m_DiscoveryDetail))
             {

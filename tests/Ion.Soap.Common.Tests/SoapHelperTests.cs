@@ -6,6 +6,21 @@ namespace Ion.Soap.Common.Tests
     public class SoapHelperTests
     {
         [Fact]
+        public void ToString_EscapesReasonAndDetailSoTheFaultParsesBack()
+        {
+            const string reason = "Use http://device/onvif?a=1&b=2";
+            const string detail = "Value <0 & >100";
+            string fault = new SoapException(SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, reason, detail).ToString()
+                .Replace("<soapenv:Fault>", "<soapenv:Fault xmlns:soapenv=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:ter=\"http://www.onvif.org/ver10/error\">");
+
+            var ex = SoapHelper.ParseException(fault);
+
+            Assert.NotNull(ex);
+            Assert.Equal(reason, ex.Reason);
+            Assert.Equal(detail, ex.Detail.Trim());
+        }
+
+        [Fact]
         public void ParseException_ReadsSoap12FaultWithSubcode()
         {
             const string fault =
