@@ -219,9 +219,10 @@ namespace Ion.Soap.Common
             const int maxDepth = 100;
 
             // Caps recursion at 100 nested Subcode levels so deeply nested replies cannot exhaust
-            // the stack. Deeper levels are left unread.
+            // the stack. Deeper levels are skipped.
             if (depth > maxDepth)
             {
+                reader.Skip();
                 return null;
             }
 
