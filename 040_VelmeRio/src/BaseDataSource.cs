@@ -108,7 +108,7 @@ namespace VelmeRio
         private string m_Host = String.Empty;
 
         /// <summary>
-        /// Default port used until configuration sets one; Clone does not copy it.
+        /// Default port used until configuration sets one; Clone copies it.
         /// </summary>
         private int m_HostPort = 7563;
 
@@ -1171,8 +1171,8 @@ namespace VelmeRio
             }
 
             // Runtime state is not copied: refcount, connection status, hint, statistics and the
-            // native handle all start fresh. HostPort and DefaultCodec are not copied either, so
-            // they keep their defaults.
+            // native handle all start fresh. DefaultCodec is not copied either, so it keeps its
+            // default.
             clone.Component = Component;
             clone.Name = Name;
             // This copies the Enabled getter, which returns false in safe mode, so a clone made in
@@ -1188,6 +1188,7 @@ namespace VelmeRio
             clone.StreamMulticastSource = StreamMulticastSource;
             clone.StreamPort = StreamPort;
             clone.Host = Host;
+            clone.HostPort = HostPort;
             clone.HttpPort = HttpPort;
             clone.ProfileToken = ProfileToken;
             // PtzCapabilities is shared by reference between the original and the clone.
