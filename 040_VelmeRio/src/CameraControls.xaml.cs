@@ -47,8 +47,8 @@ namespace VelmeRio
                 {
                     m_Pinned = value;
 
-                    x_btnPin.Visibility = Visibility.Collapsed;
-                    x_btnUnpin.Visibility = Visibility.Collapsed;
+                    x_btnPin.Visibility = m_Pinned ? Visibility.Collapsed : Visibility.Visible;
+                    x_btnUnpin.Visibility = m_Pinned ? Visibility.Visible : Visibility.Collapsed;
 
                     // The host receives the new pinned state and is expected to lay itself out to
                     // match.
@@ -937,19 +937,19 @@ namespace VelmeRio
                         m_Logger.Log(TraceModule.UI, TraceLevel.Debug,
                             $"PTZ.GetPresets() returned {presets.Count} presets");
 
-                        Presets.Clear();
-                        foreach (var preset in presets)
-                        {
-                            // Sort presets by token!?
-                            int jj = 0;
-                            for (; (jj < Presets.Count) && (String.Compare(preset.token, Presets[jj].token) > 0); ++jj) ;
-                            Presets.Insert(jj, preset);
-                        }
-
-                        // Combo box changes must run on the dispatcher because this method runs on
-                        // a pool thread.
+                        // Preset list and combo box changes must run on the dispatcher because
+                        // this method runs on a pool thread.
                         this.Dispatcher.BeginInvoke(new Action(() =>
                         {
+                            Presets.Clear();
+                            foreach (var preset in presets)
+                            {
+                                // Sort presets by token!?
+                                int jj = 0;
+                                for (; (jj < Presets.Count) && (String.Compare(preset.token, Presets[jj].token) > 0); ++jj) ;
+                                Presets.Insert(jj, preset);
+                            }
+
                             x_cbPresets.ItemsSource = Presets;
                             x_cbPresets.SelectedIndex = 0;
 
