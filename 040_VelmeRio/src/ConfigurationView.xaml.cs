@@ -79,10 +79,10 @@ namespace VelmeRio
 
         private void OnZoomChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            // Setting ZoomLevel needs the underlying browser to exist. A slider value of 150 gives
-            // ZoomLevel 1.5.
+            // Setting ZoomLevel needs the underlying browser to exist. The slider value is a percentage
+            // of normal size; ZoomLevel 0 is normal and each level scales by 1.2.
             if (x_WebBrowser != null && x_WebBrowser.IsBrowserInitialized)
-                x_WebBrowser.ZoomLevel = (e.NewValue / 100.0);
+                x_WebBrowser.ZoomLevel = Math.Log(e.NewValue / 100.0) / Math.Log(1.2);
         }
 
         public static bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
