@@ -263,6 +263,7 @@ namespace VelmeRio
             }
 
             // Back to MaxValue so the stall check stays idle while disconnected.
+            m_Liveness = false;
             m_LivenessChanged = DateTime.MaxValue;
             ConnectionStatus = DataSourceConnectionStatus.Disconnected;
             ConnectionHint = "";
