@@ -32,6 +32,8 @@ namespace VelmeRio
 
 
         private Thread m_ReadThread = null;
+        private readonly object m_ReadLock = new object();
+        private bool m_ReadStopRequested = false;
 
         /// <summary>
         /// MP4 Reader for IP cameras and IP video encoders.
@@ -212,6 +214,10 @@ namespace VelmeRio
                         }
 
                         // Start the thread
+                        lock (m_ReadLock)
+                        {
+                            m_ReadStopRequested = false;
+                        }
                         m_ReadThread = new Thread(FileReadThread);
                         // Playback runs on its own thread so the worker keeps serving disposal and
                         // error checks. It resolves the path again itself.
@@ -251,8 +257,13 @@ namespace VelmeRio
             if (m_ReadThread != null)
             {
                 // Stop ends the play loop so Join can return. If the reader has not been created
-                // yet or has already been cleared, Join waits for the thread to finish by itself.
-                m_Mp4Reader?.Stop();
+                // yet, the flag keeps the thread from playing; if it has already been cleared,
+                // Join waits for the thread to finish by itself.
+                lock (m_ReadLock)
+                {
+                    m_ReadStopRequested = true;
+                    m_Mp4Reader?.Stop();
+                }
                 m_ReadThread.Join();
                 m_ReadThread = null;
             }
@@ -313,7 +324,14 @@ namespace VelmeRio
                             if ((extension == ".mp4") || (extension == ".mpg"))
                             {
                                 
-                                m_Mp4Reader = new Mp4Reader(fs);
+                                lock (m_ReadLock)
+                                {
+                                    if (m_ReadStopRequested)
+                                    {
+                                        return;
+                                    }
+                                    m_Mp4Reader = new Mp4Reader(fs);
+                                }
                                 m_Mp4Reader.NewData += OnNewData;
                                 // Parse all headers
                                 m_Mp4Reader.ParseHeaders();
