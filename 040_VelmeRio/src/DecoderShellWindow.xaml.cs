@@ -841,6 +841,12 @@ namespace VelmeRio
             // configuration after the views below have been torn down.
             m_RetryEvent.Set();
 
+            // Stop listening to shell events.
+            m_Shell.ConfigurationChanged -= OnShellConfigurationChanged;
+            m_Shell.ConfigurationReset -= OnShellConfigurationReset;
+            m_Shell.EventsConnectionActiveChanged -= OnShellEventsConnectionActiveChanged;
+            m_Shell.SystemOverloadDetected -= OnSystemOverloadDetected;
+
             // Stop the status animation timer.
             m_StatusAnimationTimer.Stop();
 

@@ -150,6 +150,7 @@ namespace VelmeRio
             m_SelectedTileSnapshotTimer.Stop();
             m_SequenceTimer.Stop();
 
+            m_Shell.ConfigurationReset -= OnShellConfigurationReset;
             Overlay.OnShowStreamDetailsChanged -= OnOverlayShowStreamDetailsChanged;
             Overlay.OnDisplayViewSelectionChanged -= OnOverlayDisplayViewSelectionChanged;
             Overlay.OnViewSequencePlayPause -= OnOverlayViewSequencePlayPause;
