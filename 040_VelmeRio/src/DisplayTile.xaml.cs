@@ -1877,6 +1877,17 @@ namespace VelmeRio
                 m_WebDelayedReconnectTimer.Stop();
                 m_WebDelayedReconnectTimer.IsEnabled = false;
             }
+
+            m_TileIdTimer?.Stop();
+            m_OsdTimer?.Stop();
+
+            if (m_DataSource != null)
+            {
+                m_DataSource.NewData -= OnDataSourceNewData;
+                m_DataSource.NewSettings -= OnNewSettings;
+                m_DataSource.ConnectionStatusChanged -= OnDataSourceConnectionStatusChanged;
+                m_DataSource.ConnectionHintChanged -= OnDataSourceConnectionHintChanged;
+            }
         }
         #endregion
 
