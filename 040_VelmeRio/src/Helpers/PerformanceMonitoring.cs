@@ -83,6 +83,7 @@ namespace VelmeRio.Helpers
 
 		private readonly Timer m_NetworkConfigTimer;
 		private float dbg_Max = 0f;
+		private TimeSpan? m_GpuCountersRebuildTime;
 
 		private PerformanceMonitoring()
 		{
@@ -283,13 +284,23 @@ namespace VelmeRio.Helpers
 					m_GpuDedicatedMemoryCounters == null ||
 					m_GpuSharedMemoryCounters == null)
 				{
+					// Wait about one second before rebuilding, without blocking the dispatcher.
+					if( m_GpuCountersRebuildTime == null )
+					{
+						m_GpuCountersRebuildTime = m_MonitoringStopwatch.Elapsed + TimeSpan.FromSeconds(1);
+					}
+					if( m_MonitoringStopwatch.Elapsed < m_GpuCountersRebuildTime )
+					{
+						return;
+					}
+					m_GpuCountersRebuildTime = null;
+
 					m_Gpu3DCounters = new List<PerformanceCounter>();
 					m_GpuVideoDecodeCounters = new List<PerformanceCounter>();
 					m_GpuDedicatedMemoryCounters = new List<PerformanceCounter>();
 					m_GpuSharedMemoryCounters = new List<PerformanceCounter>();
 
 					// Counters will contain _0_3D counter for each 3D capable GFX processor
-					Thread.Sleep(1000);
 					try
 					{
 						var cat = new PerformanceCounterCategory("GPU Engine");
