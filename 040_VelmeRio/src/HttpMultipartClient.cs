@@ -47,6 +47,7 @@ namespace VelmeRio
         /// </summary>
         private int m_ConnectAttempt = 1;  // 1-10
         private HttpMultipartHelper m_MultipartReader;
+        private HttpWebRequest m_Request;
         private string m_LastError = "";
 
 
@@ -123,6 +124,8 @@ namespace VelmeRio
                 }
 
                 m_Started = false;
+                HttpWebRequest pendingRequest = m_Request;
+                if (pendingRequest != null) pendingRequest.Abort();
             }
         }
 
@@ -165,6 +168,7 @@ namespace VelmeRio
             context.MultipartReader = m_MultipartReader;
             context.MultipartCallback = OnHttpMultipartData;
 
+            m_Request = httpWebRequest;
             var asyncResult = httpWebRequest.BeginGetResponse(new AsyncCallback(OnGetResponseComplete), context);
             // Timeout for BeginGetResponse is not enforced by HttpWebRequest.Timeout, so this wait
             // aborts the request itself; executeOnlyOnce is true so it fires at most once.
@@ -190,8 +194,8 @@ namespace VelmeRio
 
 
         /// <summary>
-        /// Runs on a pool thread. Every path ends in CompleteCallback, which reports liveness and
-        /// may reconnect.
+        /// Runs on a pool thread. Every path of a current request ends in CompleteCallback, which
+        /// reports liveness and may reconnect.
         /// </summary>
         private void OnGetResponseComplete(IAsyncResult asyncResult)
         {
@@ -201,6 +205,11 @@ namespace VelmeRio
             try
             {
                 context.Response = (HttpWebResponse)context.Request.EndGetResponse(asyncResult);
+                if (context.MultipartReader != m_MultipartReader)
+                {
+                    context.Response.Close();
+                    return;
+                }
 
                 if (context.Response.StatusCode == HttpStatusCode.OK)
                 {
@@ -246,6 +255,7 @@ namespace VelmeRio
                 {
                     m_LastError = GetStatusCodeDescription(context.Response.StatusCode);
                     callStatus = HttpMultipartStatus.Error;
+                    context.Response.Close();
                 }
             }
             catch (WebException webEx)
@@ -265,12 +275,20 @@ namespace VelmeRio
                     m_LastError = (context.Response != null) ? GetStatusCodeDescription(context.Response.StatusCode) : "An exception occured.";
                     callStatus = HttpMultipartStatus.Error;
                 }
+                if (context.Response != null) context.Response.Close();
+            }
+            catch (Exception)
+            {
+                m_LastError = "An exception occured.";
+                callStatus = HttpMultipartStatus.Error;
+                if (context.Response != null) context.Response.Close();
             }
             
             // Swallows exceptions from the callback so they never escape on the pool thread.
             try
             {
-                if (context != null) context.CompleteCallback(callStatus, null);
+                // A request left over from before Stop neither reports nor reconnects.
+                if (context != null && context.MultipartReader == m_MultipartReader) context.CompleteCallback(callStatus, null);
             }
             catch (Exception)
             {
