@@ -254,7 +254,13 @@ namespace VelmeRio
                                     // can be decoded.
                                     while (packet.DataSize < 36)
                                     {
-                                        packet.DataSize += Read(buffer, packet.DataSize, 36);
+                                        int n = Read(buffer, packet.DataSize, 36);
+                                        if (n <= 0)
+                                        {
+                                            throw new IOException("Connection closed while reading image packet.");
+                                        }
+
+                                        packet.DataSize += n;
                                     }
 
                                     packet.ParseHeaders();
@@ -262,8 +268,14 @@ namespace VelmeRio
                                     // header error this skips the body.
                                     while (!packet.Error && packet.DataSize < packet.ExpectedDataSize)
                                     {
-                                        packet.DataSize += Read(buffer, packet.DataSize,
+                                        int n = Read(buffer, packet.DataSize,
                                             packet.ExpectedDataSize - packet.DataSize);
+                                        if (n <= 0)
+                                        {
+                                            throw new IOException("Connection closed while reading image packet.");
+                                        }
+
+                                        packet.DataSize += n;
                                     }
 
                                     packet.ParseData();
@@ -426,6 +438,7 @@ namespace VelmeRio
                     }
 
                     m_TokenExpiredEvent.Reset();
+                    s_ServerCommandConnection.OnServerLogout -= OnServerLogout;
                     s_ServerCommandConnection.OnServerLogout += OnServerLogout;
                     s_ServerCommandConnection.OnTokenExpire += OnTokenExpire;
                     m_RequestId = 1;
