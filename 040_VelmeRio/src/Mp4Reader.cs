@@ -220,15 +220,6 @@ namespace VelmeRio
                             if (Frame.Buffer[4] != 0x09) // do not transmit NALU AU delimeters
                             {  
                                 NewData(this, Frame);
-                                uint frameTime = GetFrameDuration(frameIndex);
-                                compTime += frameTime;
-                                nextTime += (double)frameTime / VideoMediaHeader.TimeScale;
-                                TimeSpan delay = startTime.AddSeconds(nextTime) - DateTime.UtcNow;
-                                if (delay.TotalMilliseconds > 1000)
-                                {
-                                    delay = TimeSpan.FromMilliseconds(1000);
-                                }
-                                Thread.Sleep(delay.TotalMilliseconds > 0 ? delay : TimeSpan.Zero);
                             }
                         }
                         Frame.Reset();
@@ -242,6 +233,15 @@ namespace VelmeRio
                     {
                         break;
                     }
+                    uint frameTime = GetFrameDuration(frameIndex);
+                    compTime += frameTime;
+                    nextTime += (double)frameTime / VideoMediaHeader.TimeScale;
+                    TimeSpan delay = startTime.AddSeconds(nextTime) - DateTime.UtcNow;
+                    if (delay.TotalMilliseconds > 1000)
+                    {
+                        delay = TimeSpan.FromMilliseconds(1000);
+                    }
+                    Thread.Sleep(delay.TotalMilliseconds > 0 ? delay : TimeSpan.Zero);
                 }
                 rc = m_StopRequested || PlayError ? false : true;
             }
@@ -363,6 +363,7 @@ namespace VelmeRio
                 catch (Exception ex)
                 {
                     m_Logger.Log(Ion.Framework.Logging.TraceModule.Source, ex);
+                    break;
                 }
             }
             return null;
@@ -395,6 +396,7 @@ namespace VelmeRio
                 catch (Exception ex)
                 {
                     m_Logger.Log(Ion.Framework.Logging.TraceModule.Source, ex);
+                    break;
                 }
             }
             return null;
@@ -429,6 +431,7 @@ namespace VelmeRio
                 catch (Exception ex)
                 {
                     m_Logger.Log(Ion.Framework.Logging.TraceModule.Source, ex);
+                    break;
                 }
             }
             return list;
@@ -505,10 +508,10 @@ namespace VelmeRio
             mdhd.Version = ReadByte();
             mdhd.Flags = 0;
             Skip(3);
-            mdhd.CreationTime = ReadUint();
-            mdhd.ModificationTime = ReadUint();
+            mdhd.CreationTime = mdhd.Version == 1 ? (uint)ReadUlong() : ReadUint();
+            mdhd.ModificationTime = mdhd.Version == 1 ? (uint)ReadUlong() : ReadUint();
             mdhd.TimeScale = ReadUint();
-            mdhd.Duration = ReadUint();
+            mdhd.Duration = mdhd.Version == 1 ? (uint)ReadUlong() : ReadUint();
             mdhd.Language = ReadUshort();
             mdhd.Quality = ReadUshort();
             return mdhd;
