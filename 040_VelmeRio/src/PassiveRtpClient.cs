@@ -471,6 +471,7 @@ namespace VelmeRio
                         {
                             //dump frame being assembled due to packet loss in network
                             packetLost = true;
+                            frame.Error = true;
 
                             //give client packets lost on this frame
                             PacketLost?.Invoke(this, (ushort)(packet.SequenceNumber - oldSeq));
@@ -618,7 +619,7 @@ namespace VelmeRio
                                     }
                                 } catch (ArgumentException) //not enough space so drop
                                 {
-                                    frame.Error |= packet.Error;
+                                    frame.Error = true;
                                     packetLost = true;
                                 }
                             }
