@@ -878,7 +878,10 @@ namespace VelmeRio
 					}
 
 					// We have received a whole response
-					ProcessInterleavedResponse(item.Data, item.Data.Length);
+					if (!ProcessInterleavedResponse(item.Data, item.Data.Length))
+					{
+						throw new InvalidOperationException("RTSP PLAY response was not successful.");
+					}
 				}
 			}
 			catch (SocketException sex)
@@ -1183,6 +1186,7 @@ namespace VelmeRio
 					else
 					{
 						// We have failed to setup an RTP session
+						session.CloseConnections();
 						session = null;
 					}
 				}
@@ -1329,6 +1333,7 @@ namespace VelmeRio
 				else
 				{
 					m_Logger.Log(TraceModule.MODULE_RTSPCLIENT, TraceLevel.TRACELEVEL_WARNING, " RtspClient(" + Name + "): RTP session cannot be started with " + m_Uri.Host + ".");
+					return false;
 				}
 
 				// Send the RTSP PLAY
@@ -1349,7 +1354,7 @@ namespace VelmeRio
 					// the socket must remain available for RTP data.
 					m_Logger.Log(TraceModule.MODULE_RTSPCLIENT, TraceLevel.TRACELEVEL_INFO, " RtspClient(" + Name + "): RTSP PLAY initiated with " + m_Uri.Host + ".");
 					// In interleaved modes success is returned before any reply; the PLAY answer
-					// is handled later by ProcessInterleavedResponse, and a send or start failure
+					// is handled later by ProcessInterleavedResponse, and a send failure
 					// is not reported here.
 					return true;
 				}
