@@ -245,11 +245,11 @@ namespace VelmeRio
                                 m_RtpSocket.SetSocketOption(
                                     SocketOptionLevel.IP,
                                     SocketOptionName.MulticastInterface,
-                                    (int)IPAddress.HostToNetworkOrder(ifindex));
+                                    IPAddress.HostToNetworkOrder((int)ifindex));
                                 m_RtcpSocket.SetSocketOption(
                                     SocketOptionLevel.IP,
                                     SocketOptionName.MulticastInterface,
-                                    (int)IPAddress.HostToNetworkOrder(ifindex));
+                                    IPAddress.HostToNetworkOrder((int)ifindex));
 
                                 foreach (NetworkInterface intface in NetworkInterface.GetAllNetworkInterfaces())
                                 {
@@ -330,11 +330,11 @@ namespace VelmeRio
                                     m_RtpSocket.SetSocketOption(
                                         SocketOptionLevel.IP,
                                         SocketOptionName.MulticastInterface,
-                                        (int)IPAddress.HostToNetworkOrder(ifindex));
+                                        IPAddress.HostToNetworkOrder((int)ifindex));
                                     m_RtcpSocket.SetSocketOption(
                                         SocketOptionLevel.IP,
                                         SocketOptionName.MulticastInterface,
-                                        (int)IPAddress.HostToNetworkOrder(ifindex));
+                                        IPAddress.HostToNetworkOrder((int)ifindex));
 
                                     foreach (NetworkInterface intface in NetworkInterface.GetAllNetworkInterfaces())
                                     {
@@ -970,14 +970,18 @@ namespace VelmeRio
                             }
                             lastSeqNumber = packet.SequenceNumber;
 
-                            // A timestamp change delivers the previous frame even when its marker
-                            // packet never arrived. Frame timestamp 0 means the frame is empty, so
+                            // A timestamp change ends the previous frame even when its marker
+                            // packet never arrived, and delivers it unless it is being dropped.
+                            // Frame timestamp 0 means the frame is empty, so
                             // nothing is delivered before the first packet.
                             if (packet.Timestamp != frame.Timestamp && frame.Timestamp != 0)
                             {
                                 // Deliver the completed frame buffer
                                 ApplyStreamClockDriftCorrection(frame);
-                                NewData?.Invoke(this, frame);
+                                if (!dropFrame)
+                                {
+                                    NewData?.Invoke(this, frame);
+                                }
                                 frame.Reset();
                                 dropFrame = false;
                                 //test socket error status
