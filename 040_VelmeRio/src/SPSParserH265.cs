@@ -70,8 +70,8 @@ namespace VelmeRio
     }
 
     /// <summary>
-    /// One short-term reference picture set. Predicted sets fill only the flag arrays, and explicit
-    /// sets fill only the counts and delta arrays.
+    /// One short-term reference picture set. Predicted sets fill the flag arrays and keep their
+    /// picture total in NumNegativePics, and explicit sets fill the counts and delta arrays.
     /// </summary>
     public class ShortTermRefPicSetParameters // Reference Picture Set Parameters
     {
@@ -398,7 +398,8 @@ namespace VelmeRio
                     refPicSet.AbsDeltaRpsMinus1 = reader.ReadUe();
 
                     // A predicted set reads one flag pair per picture of the set it is built from,
-                    // plus one. Its own counts stay 0.
+                    // plus one. Its NumNegativePics counts the pictures it keeps, and
+                    // NumPositivePics stays 0.
                     uint numDeltaRps = refPicSetInter.NumNegativePics + refPicSetInter.NumPositivePics;
                     refPicSet.UsedByCurrPicFlag = new bool[numDeltaRps + 1];
                     refPicSet.UseDeltaFlag = new bool[numDeltaRps + 1];
@@ -411,6 +412,10 @@ namespace VelmeRio
                         // When it is 1, the short-circuit skips the read and the flag counts as
                         // set.
                         refPicSet.UseDeltaFlag[j] = usedByCurrPicFlag || reader.ReadBit(); // use_delta_flag[j]
+                        if (refPicSet.UseDeltaFlag[j])
+                        {
+                            refPicSet.NumNegativePics++;
+                        }
                     }
                 }
                 else

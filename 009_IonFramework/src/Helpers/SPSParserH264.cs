@@ -220,11 +220,12 @@ namespace Ion.Framework.Helpers
                 status.FrameCropTopOffset = reader.ReadUe();
                 status.FrameCropBottomOffset = reader.ReadUe();
 
-                // Crop units are fixed at 1 horizontally and 2 vertically, whatever the chroma
-                // format or frame_mbs_only. With those units, a 1088 height with bottom offset 4
+                // Crop units follow the chroma subsampling and double vertically when
+                // frame_mbs_only is 0. For progressive 4:2:0, a 1088 height with bottom offset 4
                 // gives 1080.
-                int cropUnitX = 1;
-                int cropUnitY = 2;
+                uint chromaArrayType = status.SeparateColourPlaneFlag == 1 ? 0 : status.ChromaFormatIdc;
+                int cropUnitX = (chromaArrayType == 1 || chromaArrayType == 2) ? 2 : 1;
+                int cropUnitY = (chromaArrayType == 1 ? 2 : 1) * (2 - status.FrameMbsOnlyFlag);
                 pictureWidth -= (int)status.FrameCropLeftOffset * cropUnitX + (int)status.FrameCropRightOffset * cropUnitX;
                 pictureHeight -= (int)status.FrameCropTopOffset * cropUnitY + (int)status.FrameCropBottomOffset * cropUnitY;
             }
@@ -271,7 +272,8 @@ namespace Ion.Framework.Helpers
             {
                 if (nextScale != 0)
                 {
-                    uint deltaScale = reader.ReadUe();
+                    uint deltaCode = reader.ReadUe();
+                    int deltaScale = (deltaCode & 1) == 1 ? (int)((deltaCode + 1) / 2) : -(int)(deltaCode / 2);
                     // Adding 256 before the modulo keeps the result within 0 to 255.
                     nextScale = (int)((lastScale + deltaScale + 256) % 256);
                 }

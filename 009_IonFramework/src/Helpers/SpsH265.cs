@@ -93,7 +93,8 @@ namespace Ion.Framework.Helpers
         public uint AbsDeltaRpsMinus1 { get; set; } /* ue(v) */
         /// <summary>
         /// These two apply only when InterRefPicSetPredictionFlag is set. The count and delta
-        /// fields below apply only when it is clear.
+        /// fields below apply only when it is clear, except NumNegativePics, which then holds
+        /// the predicted set's picture total.
         /// </summary>
         public bool[] UsedByCurrPicFlag { get; set; } = new bool[0]; /* used_by_curr_pic_flag[j] u(1) */
         public bool[] UseDeltaFlag { get; set; } = new bool[0]; /* use_delta_flag[i] u(1) */

@@ -309,8 +309,8 @@ namespace Ion.Framework.Helpers
                     refPicSet.DeltaRpsSign = reader.ReadBit() ? -1 : 1;
                     refPicSet.AbsDeltaRpsMinus1 = reader.ReadUe();
                     // The loop runs over numRefPics + 1 entries, one more than the reference set
-                    // holds. The predicted set's own negative and positive counts are left at
-                    // zero.
+                    // holds. The predicted set keeps its picture total in NumNegativePics, so a
+                    // set predicted from it reads the right number of flags.
                     uint numRefPics = refRps.NumNegativePics + refRps.NumPositivePics;
                     refPicSet.UsedByCurrPicFlag = new bool[numRefPics + 1];
                     refPicSet.UseDeltaFlag = new bool[numRefPics + 1];
@@ -322,6 +322,10 @@ namespace Ion.Framework.Helpers
                         // use_delta_flag is present only when used_by_curr_pic_flag is 0. When it
                         // is absent, its inferred value is 1.
                         refPicSet.UseDeltaFlag[j] = usedByCurrPicFlag || reader.ReadBit();
+                        if (refPicSet.UseDeltaFlag[j])
+                        {
+                            refPicSet.NumNegativePics++;
+                        }
                     }
                 }
                 else
