@@ -121,7 +121,7 @@ namespace VelmeRio
             // targets.
             foreach (DriveInfo drive in DriveInfo.GetDrives())
             {
-                if (drive.DriveType == DriveType.Removable)
+                if (drive.DriveType == DriveType.Removable && drive.IsReady)
                 {
                     string label = string.IsNullOrEmpty(drive.VolumeLabel) ? "Removable Drive" : drive.VolumeLabel;
                     // The Tag holds the drive's root path, which OnSaveClick uses as the target
@@ -180,6 +180,8 @@ namespace VelmeRio
             {
                 ShellContext.GetInstance().Logger.Log(TraceModule.SHELL, TraceLevel.Error, "An exception occured while saving a SysInfo file locally.");
                 ShellContext.GetInstance().Logger.Log(TraceModule.SHELL, exc);
+                IonMessageBox.Show(exc.Message);
+                return;
             }
             
             this.CurrentStep = SysInfoStep.Done;
