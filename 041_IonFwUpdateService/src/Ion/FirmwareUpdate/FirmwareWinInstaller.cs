@@ -79,9 +79,9 @@ namespace Ion.FirmwareUpdate
             bool success = false;
 
             m_Logger.Log("Start installing the firmware");
+            FileStream fileStream = null;
             try
             {
-                FileStream fileStream;
                 // Read the needed info. about the installation state
                 fileStream = new FileStream(Path.Combine(FwUpdateTempPath, ProgressFileName), FileMode.Open);
                 this.m_InstallationStep = (FirmwareInstallStep)fileStream.ReadByte();
@@ -181,9 +181,24 @@ namespace Ion.FirmwareUpdate
                 this.m_Logger.Log("Exception during the firmware update installation");
                 this.m_Logger.Log(ex.ToString());
                 success = false;
+                if (fileStream != null)
+                {
+                    try
+                    {
+                        // Mark the update as failed and increase the retry count
+                        fileStream.Seek(0, SeekOrigin.Begin);
+                        fileStream.WriteByte((byte)FirmwareInstallStep.InstallFirmware);
+                        fileStream.WriteByte((byte)(m_RetryCount + 1));
+                    }
+                    catch { }
+                }
             }
             finally
             {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
                 m_Logger.Log("Finish to install the firmware");
             }
 
@@ -371,7 +386,7 @@ namespace Ion.FirmwareUpdate
             try
             {
                 // Create a backup file
-                File.Copy(filePath, filePath + ".1");
+                File.Copy(filePath, filePath + ".1", true);
 
                 using (TextReader reader = new StreamReader(new FileStream(filePath + ".1", FileMode.Open), sourceEncoding))
                 {
