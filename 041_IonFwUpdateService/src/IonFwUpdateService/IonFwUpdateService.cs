@@ -38,6 +38,8 @@ namespace IonFwUpdateService
 
         private readonly ManualResetEvent m_WatchStop = new ManualResetEvent(false);
 
+        private Thread m_WatchThread;
+
         private Logger m_Logger;
 
         private bool m_ServiceStartError;
@@ -84,6 +86,7 @@ namespace IonFwUpdateService
                 var thProc = new Thread(this.WatchProcess);
                 thProc.IsBackground = true;
                 thProc.Start();
+                this.m_WatchThread = thProc;
             }
             catch (Exception x)
             {
@@ -94,12 +97,16 @@ namespace IonFwUpdateService
         protected override void OnStop()
         {
             this.m_Logger.Log("Stopping the FwUpdateService");
+            this.m_WatchStop.Set();
+            if (this.m_WatchThread != null)
+            {
+                this.m_WatchThread.Join();
+            }
             // Blocks until any install in progress releases the mutex, so the service is not torn
             // down between stopping IonAppService and rebooting. It is never released here because
             // the process is ending.
             this.m_FwUpdMutex.WaitOne();
 
-            this.m_WatchStop.Set();
             this.m_Logger.Log("FwUpdateService stopped");
             if (this.m_Logger != null)
             {
