@@ -260,8 +260,15 @@ namespace Ion.Services.Ports.Tests
 
             using (TcpClient client = Connect((int)port.Value))
             {
-                m_Services.Port2.Write(Encoding.ASCII.GetBytes("PONG"));
-                Assert.Equal("PONG", Encoding.ASCII.GetString(Read(client.GetStream(), 4)));
+                // The port takes its clients in a poll loop and drops what the device sends before: send until it arrives.
+                client.ReceiveTimeout = 1000;
+                string answer = null;
+                for (int i = 0; i < 10 && answer == null; i++)
+                {
+                    m_Services.Port2.Write(Encoding.ASCII.GetBytes("PONG"));
+                    try { answer = Encoding.ASCII.GetString(Read(client.GetStream(), 4)); } catch (System.IO.IOException) { }
+                }
+                Assert.Equal("PONG", answer);
             }
         }
     }
