@@ -47,7 +47,7 @@ namespace Ion.OnVif.Client
         /// Instance cache filled only by GetInstance and keyed by "host:port" text as given.
         /// </summary>
         private static Dictionary<string, OnVifClientHelper> s_Instances = new Dictionary<string, OnVifClientHelper>();
-        private static object s_Object = new object();
+        private static object s_LockInstances = new object();
 
         #region Private
 
@@ -207,12 +207,12 @@ namespace Ion.OnVif.Client
         /// <summary>
         /// One shared instance per "host:port" key, e.g. "camera1:8080". The host text is compared
         /// exactly as given, so a host name and its address get separate instances. Credentials are
-        /// not part of the key, so all callers for one camera share one set of them. s_Object
+        /// not part of the key, so all callers for one camera share one set of them. s_LockInstances
         /// guards the dictionary, and entries are never removed.
         /// </summary>
         public static OnVifClientHelper GetInstance(string host, int httpPort)
         {
-            lock (s_Object)
+            lock (s_LockInstances)
             {
                 OnVifClientHelper instance = null;
 
