@@ -21,7 +21,7 @@ namespace Ion.OnVif.Discovery.Protocol
     #region Public embedded Properties...
     private static object s_LockObject = new Object();
     private static bool s_ForceProfileG = false;
-    private static bool m_IsRegistered = false;
+    private static bool s_IsRegistered = false;
 
     public static event DeviceDiscoveredHandler DeviceDiscovered;
     public static event DeviceDiscoveryStoppedHandler DeviceDiscoveryStopped;
@@ -856,11 +856,11 @@ namespace Ion.OnVif.Discovery.Protocol
 
       // Handlers are attached only once per probing run. The stopped handler detaches them and
       // clears the flag, so the next StartDiscovery attaches them again.
-      if (!m_IsRegistered)
+      if (!s_IsRegistered)
       {
         DiscoveryHelper.DeviceDiscovered += new DeviceDiscoveredHandler(DiscoveryHelper_DeviceDiscovered);
         DiscoveryHelper.DeviceDiscoveryStopped += new DeviceDiscoveryStoppedHandler(DiscoveryHelper_DeviceDiscoveryStopped);
-        m_IsRegistered = true;
+        s_IsRegistered = true;
       }
 
       // Start probing
@@ -871,7 +871,7 @@ namespace Ion.OnVif.Discovery.Protocol
     {
       DiscoveryHelper.DeviceDiscovered -= new DeviceDiscoveredHandler(DiscoveryHelper_DeviceDiscovered);
       DiscoveryHelper.DeviceDiscoveryStopped -= new DeviceDiscoveryStoppedHandler(DiscoveryHelper_DeviceDiscoveryStopped);
-      m_IsRegistered = false;
+      s_IsRegistered = false;
 
       if (DeviceDiscoveryStopped != null)
       {
