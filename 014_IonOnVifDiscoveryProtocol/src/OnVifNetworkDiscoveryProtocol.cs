@@ -410,19 +410,19 @@ namespace Ion.OnVif.Discovery.Protocol
     {
       List<string> sourceTokens = new List<string>();
 
-      var capabilities2 = np.GetMedia2ServiceCapabilities();
-      if (capabilities2 != null)
+      var media2Capabilities = np.GetMedia2ServiceCapabilities();
+      if (media2Capabilities != null)
       {
         // RTPMulticast is copied only when the device marks it as specified. RTP_RTSP_TCP is
         // copied only when it is true, so both flags keep their previous value otherwise.
-        if (capabilities2.StreamingCapabilities.RTPMulticastSpecified == true)
+        if (media2Capabilities.StreamingCapabilities.RTPMulticastSpecified == true)
         {
-          entry.SupportMulticast = capabilities2.StreamingCapabilities.RTPMulticast;
+          entry.SupportMulticast = media2Capabilities.StreamingCapabilities.RTPMulticast;
         }
 
-        if (capabilities2.StreamingCapabilities.RTP_RTSP_TCP == true)
+        if (media2Capabilities.StreamingCapabilities.RTP_RTSP_TCP == true)
         {
-          entry.SupportRTSPOverTCP = capabilities2.StreamingCapabilities.RTP_RTSP_TCP;
+          entry.SupportRTSPOverTCP = media2Capabilities.StreamingCapabilities.RTP_RTSP_TCP;
         }
       }
 
