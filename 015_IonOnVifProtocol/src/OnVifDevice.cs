@@ -459,13 +459,13 @@ namespace Ion.OnVif.Protocol
                             // If every listed width is above the profile's width, nothing is
                             // picked and the source keeps its current resolution.
                             var prevSize = 0;
-                            foreach (var item1 in elements)
+                            foreach (var listedResolution in elements)
                             {
-                                var itemSize = Convert.ToInt32(item1.Split(new[] { 'x' }, StringSplitOptions.RemoveEmptyEntries)[0]);
+                                var itemSize = Convert.ToInt32(listedResolution.Split(new[] { 'x' }, StringSplitOptions.RemoveEmptyEntries)[0]);
                                 if (itemSize <= profileSize && itemSize >= prevSize)
                                 {
                                     prevSize = itemSize;
-                                    resolution = item1;
+                                    resolution = listedResolution;
                                 }
                             }
                         }
