@@ -892,7 +892,7 @@ namespace Ion.OnVif.Protocol
                 stateList.Add(new PropertyDescription("Enabled",
                     $"{videoInput}.enabled",
                     AttributeStatus.ok)
-                { Value = (object)this.Enabled });
+                { Value = this.Enabled });
             }
 
             (VideoInputManager as IService)?.SetProperties(stateList);
