@@ -1197,20 +1197,20 @@ namespace Ion.OnVif.Protocol
             }
         }
 
-        private void ParseEventTopics(XmlElement[] xmlElement)
+        private void ParseEventTopics(XmlElement[] topicElements)
         {
-            foreach (XmlElement xmlElement1 in xmlElement)
+            foreach (XmlElement topLevelElement in topicElements)
             {
                 // Only topics present in the mapping file at the first and second levels are
                 // considered. Names are lowercased to match the file.
-                XElement xElement1 = s_OnVifEventMapping.Element("events.mapping").Element(xmlElement1.LocalName.ToLower());
-                if (xElement1 == null) continue;
-                foreach (XmlElement xmlElement2 in xmlElement1)
+                XElement topLevelMapping = s_OnVifEventMapping.Element("events.mapping").Element(topLevelElement.LocalName.ToLower());
+                if (topLevelMapping == null) continue;
+                foreach (XmlElement secondLevelElement in topLevelElement)
                 {
-                    XElement xElement2 = xElement1.Element(xmlElement2.LocalName.ToLower());
-                    if (xElement2 == null) continue;
+                    XElement secondLevelMapping = topLevelMapping.Element(secondLevelElement.LocalName.ToLower());
+                    if (secondLevelMapping == null) continue;
 
-                    XElement topic = ParseEventTopic(xmlElement2, xElement2);
+                    XElement topic = ParseEventTopic(secondLevelElement, secondLevelMapping);
                     if (topic != null)
                     {
                         m_EventTopics.Add(topic.Attribute("altetix.topic").Value);
