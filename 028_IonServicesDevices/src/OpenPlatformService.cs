@@ -1147,14 +1147,14 @@ namespace Ion.Services.Devices
 
             var deviceManager = GetDeviceManager();
             var devices = deviceManager.DeviceList;
-            foreach (var t in devices)
+            foreach (var listedDevice in devices)
             {
-                var d = t as IBranoZoDevice;
-                if (d != null)
+                var branoZoDevice = listedDevice as IBranoZoDevice;
+                if (branoZoDevice != null)
                 {
-                    if (d.BoardId == boardId)
+                    if (branoZoDevice.BoardId == boardId)
                     {
-                        device = d;
+                        device = branoZoDevice;
                         break;
                     }
                 }
@@ -1169,16 +1169,16 @@ namespace Ion.Services.Devices
 
             var deviceManager = GetDeviceManager();
             var devices = deviceManager.DeviceList;
-            foreach (var t in devices)
+            foreach (var listedDevice in devices)
             {
-                var d = t as IBranoZoDevice;
-                if (d != null)
+                var branoZoDevice = listedDevice as IBranoZoDevice;
+                if (branoZoDevice != null)
                 {
                     // Cloud device ids are compared ignoring case. The first local device that
                     // matches is returned.
-                    if (d.CloudDeviceId.Equals(cloudDeviceId, StringComparison.InvariantCultureIgnoreCase))
+                    if (branoZoDevice.CloudDeviceId.Equals(cloudDeviceId, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        device = d;
+                        device = branoZoDevice;
                         break;
                     }
                 }
