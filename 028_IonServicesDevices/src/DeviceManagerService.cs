@@ -1154,12 +1154,12 @@ namespace Ion.Services.Devices
         /// <summary>
         /// Verifies the configuration changed.
         /// </summary>
-        /// <param name="obj">The object.</param>
-        private void VerifyConfigurationChanged(object obj)
+        /// <param name="state">The EventManagerArgs of the change.</param>
+        private void VerifyConfigurationChanged(object state)
         {
             // Runs on a separate thread started by OnConfigurationChanged, so slow device updates
             // do not hold up the event.
-            EventManagerArgs args = obj as EventManagerArgs;
+            EventManagerArgs args = state as EventManagerArgs;
 
             if (args.Args.ContainsKey("ChangedList"))
             {
