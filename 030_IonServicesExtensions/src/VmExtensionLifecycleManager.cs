@@ -372,9 +372,7 @@ namespace Ion.Services.Extensions
             m_Vmms.StartVirtualMachine(m_VmName);
 
             // Attempt to retrieve IP address
-            IPAddress ipAddress = await GetIPFromMACAsync(macAddress, cancellationToken);
-
-            return ipAddress;
+            return await GetIPFromMACAsync(macAddress, cancellationToken);
         }
 
         //================================================================================
