@@ -207,8 +207,8 @@ namespace Ion.OnVif.Protocol
 				// attribute's constants, so SetPossibleValues or another registration can change
 				// the accepted range.
 				var pd = ServiceManager.GetInstance().GetPropertyDescription(m_ComponentName + ".brightness");
-				var tmpPa = pd.PropertyAttribute;
-				if (value < tmpPa.MinValue || value > tmpPa.MaxValue) throw new InvalidRangeException();
+				var registeredAttribute = pd.PropertyAttribute;
+				if (value < registeredAttribute.MinValue || value > registeredAttribute.MaxValue) throw new InvalidRangeException();
 				m_Base.Brightness = value;
 			}
 		}
@@ -226,8 +226,8 @@ namespace Ion.OnVif.Protocol
 			set
 			{
 				var pd = ServiceManager.GetInstance().GetPropertyDescription(m_ComponentName + ".contrast");
-				var tmpPa = pd.PropertyAttribute;
-				if (value < tmpPa.MinValue || value > tmpPa.MaxValue) throw new InvalidRangeException();
+				var registeredAttribute = pd.PropertyAttribute;
+				if (value < registeredAttribute.MinValue || value > registeredAttribute.MaxValue) throw new InvalidRangeException();
 				m_Base.Contrast = value;
 			}
 		}
@@ -271,8 +271,8 @@ namespace Ion.OnVif.Protocol
 			set
 			{
 				var pd = ServiceManager.GetInstance().GetPropertyDescription(m_ComponentName + ".saturation");
-				var tmpPa = pd.PropertyAttribute;
-				if (value < tmpPa.MinValue || value > tmpPa.MaxValue) throw new InvalidRangeException();
+				var registeredAttribute = pd.PropertyAttribute;
+				if (value < registeredAttribute.MinValue || value > registeredAttribute.MaxValue) throw new InvalidRangeException();
 				m_Base.Saturation = value;
 			}
 		}
