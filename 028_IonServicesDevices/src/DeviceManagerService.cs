@@ -1007,10 +1007,10 @@ namespace Ion.Services.Devices
                         {
                             foreach (Type type in listTypes)
                             {
-                                ProtocolAttribute[] tPA = (ProtocolAttribute[])type.GetCustomAttributes(typeof(ProtocolAttribute), true);
+                                ProtocolAttribute[] protocolAttributes = (ProtocolAttribute[])type.GetCustomAttributes(typeof(ProtocolAttribute), true);
                                 // Only the first ProtocolAttribute of a type is read; the first
                                 // matching type in the first matching DLL wins.
-                                if (tPA != null && tPA.Length > 0 && tPA[0].DeviceProtocol == protocol)
+                                if (protocolAttributes != null && protocolAttributes.Length > 0 && protocolAttributes[0].DeviceProtocol == protocol)
                                 {
                                     m_ProtocolAssemblies[protocol] = type;
                                     found = true;
