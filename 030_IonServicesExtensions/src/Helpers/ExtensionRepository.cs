@@ -88,21 +88,21 @@ namespace Ion.Services.Extensions.Helpers
             var directories = Directory.EnumerateDirectories(m_RepositoryPath, "*", SearchOption.AllDirectories);
             // Only subdirectories are enumerated, so a manifest lying directly in the repository
             // folder itself is not read; each subdirectory contributes at most one manifest.
-            var maniFests = directories
+            var manifestPaths = directories
                 .Select(dir => Path.Combine(dir, MANIFEST_FILE_NAME))
                 .Where(File.Exists);
-            foreach (var cManifest in maniFests)
+            foreach (var manifestPath in manifestPaths)
             {
                 // A manifest that cannot be read or parsed is logged and skipped, so one bad file
                 // never hides the others. The result is empty when no manifest loads.
                 try
                 {
-                    result.Add(ExtensionManifest.FromJson(File.ReadAllText(cManifest)));
+                    result.Add(ExtensionManifest.FromJson(File.ReadAllText(manifestPath)));
                 }
                 catch (Exception ex)
                 {
                     IonLogger.GetInstance().Log(TraceModule.Extensions,
-                        $"Error reading manifest file: {cManifest}", ex);
+                        $"Error reading manifest file: {manifestPath}", ex);
 
                     continue;
                 }
