@@ -46,10 +46,10 @@ namespace Ion.Services.Extensions
             m_Vmms = new VMMS("127.0.0.1");
             m_ExtensionId = manifest.Extension.Id;
             m_VmName = m_ExtensionId;
-            // Memory and core values are cast to int here and back to ulong when the VM is
+            // Memory and core values are kept as int here and cast to ulong when the VM is
             // defined.
-            m_VmMemory = (int)extensionVM.VirtualMachine.Memory;
-            m_VmCPUs = (int)extensionVM.VirtualMachine.Core;
+            m_VmMemory = extensionVM.VirtualMachine.Memory;
+            m_VmCPUs = extensionVM.VirtualMachine.Core;
             m_Version = manifest.Extension.Version;
             // Layout example: id "abc" gives E:\VMs\abc\current.vhdx and E:\VMs\abc\version.txt.
             m_VmDirectory = Path.Combine(BASE_VM_DIRECTORY, m_ExtensionId);
