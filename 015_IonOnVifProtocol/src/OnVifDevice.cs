@@ -60,11 +60,11 @@ namespace Ion.OnVif.Protocol
             : base(deviceId, defaultCfg)
         {
             m_Configuration["ProfileToken"] =
-                ((Configuration)defaultCfg)["ProfileToken"];
+                defaultCfg["ProfileToken"];
             m_Configuration["Transport"] =
-                ((Configuration)defaultCfg)["Transport"];
+                defaultCfg["Transport"];
             m_Configuration["Secured"] =
-                ((Configuration)defaultCfg)["Secured"];
+                defaultCfg["Secured"];
             Initialize();
         }
 
@@ -704,7 +704,7 @@ namespace Ion.OnVif.Protocol
                 // Dispose any remaining video source connections.
                 foreach (var vs in videoInput.Base.VideoSourceList)
                 {
-                    ((IDisposable)vs).Dispose();
+                    vs.Dispose();
                 }
             }
 
