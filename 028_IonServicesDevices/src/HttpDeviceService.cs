@@ -294,11 +294,11 @@ namespace Ion.Services.Devices
 			{
 				if (register == true)
 				{
-					((IService)m_DeviceManager).OnEventFired += m_GenericEventHandler;
+					m_DeviceManager.OnEventFired += m_GenericEventHandler;
 				}
 				else
 				{
-					((IService)m_DeviceManager).OnEventFired -= m_GenericEventHandler;
+					m_DeviceManager.OnEventFired -= m_GenericEventHandler;
 				}
 			}
 		}
