@@ -150,9 +150,9 @@ namespace Ion.Generic.Protocol
                 // reported.
                 if (status == ConnectionStatus.ConnectionError &&
                     !String.IsNullOrEmpty(m_Device.Username) &&
-                    Uri.TryCreate(fullUri, UriKind.Absolute, out var uriQ))
+                    Uri.TryCreate(fullUri, UriKind.Absolute, out var parsedUri))
                 {
-                    var builder = new UriBuilder(uriQ) { UserName = string.Empty, Password = string.Empty };
+                    var builder = new UriBuilder(parsedUri) { UserName = string.Empty, Password = string.Empty };
                     var retry = TestRtspConnectionInternal(builder.Uri.AbsoluteUri);
                     if (retry == ConnectionStatus.Unauthorized)
                     {
