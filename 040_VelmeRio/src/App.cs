@@ -150,8 +150,7 @@ namespace VelmeRio
             // arguments the last one wins.
             foreach (string arg in e.Args)
             {
-                string temp = arg.ToLower();
-                switch (temp)
+                switch (arg.ToLower())
                 {
                     case "-shell":
                         m_Shell.IsShellMode = true;

@@ -338,7 +338,7 @@ namespace VelmeRio
         /// </summary>
         private int ReadInt16(Stream stream)
         {
-            int value = (int)stream.ReadByte() << 8;
+            int value = stream.ReadByte() << 8;
             value += stream.ReadByte();
             return value;
         }
@@ -352,7 +352,7 @@ namespace VelmeRio
 
         private int ReadInt32(Stream stream)
         {
-            int value = (int)stream.ReadByte() << 24;
+            int value = stream.ReadByte() << 24;
             value += stream.ReadByte() << 16;
             value += stream.ReadByte() << 8;
             value += stream.ReadByte();

@@ -101,7 +101,7 @@ namespace VelmeRio.Gadgets
                 // Moves the tiled grid left by one sample width per tick so the background scrolls
                 // with the data; the modulo keeps X within one control width.
                 Rect viewport = x_GraphBackgroundBrush.Viewport;
-                viewport.X = ((viewport.X - (x_Graph.ActualWidth/((double)c_DataSampleCount)))%x_Graph.ActualWidth);
+                viewport.X = ((viewport.X - (x_Graph.ActualWidth/c_DataSampleCount))%x_Graph.ActualWidth);
                 x_GraphBackgroundBrush.Viewport = viewport;
 
                 Lock();
@@ -117,7 +117,7 @@ namespace VelmeRio.Gadgets
 
                     // Samples span the full width: with 64 samples and a 630-pixel-wide canvas,
                     // sample 63 lands at X = 630.
-                    double x1 = ((dataIndex)*x_Graph.ActualWidth    ) / ((double)(c_DataSampleCount-1));
+                    double x1 = ((dataIndex)*x_Graph.ActualWidth    ) / (c_DataSampleCount-1);
                     // Y is measured down from the top, so larger values plot higher; with the
                     // default range of 0 to 100 the divisor is 99.
                     double y1 = (1.0f - ((x - Minimum)/(Maximum - Minimum - 1))) * x_Graph.ActualHeight;

@@ -214,8 +214,7 @@ namespace VelmeRio
 
         public string BuildTeardownRequest(string uri, string sessionId)
         {
-            string request = BuildRequest(RtspMethod.Teardown, "TEARDOWN", uri, null, sessionId);
-            return request;
+            return BuildRequest(RtspMethod.Teardown, "TEARDOWN", uri, null, sessionId);
         }
 
         /// <summary>
