@@ -720,11 +720,11 @@ namespace VelmeRio
                     if (!String.IsNullOrEmpty(newPreset.token))
                     {
                         // Sort presets by token!?
-                        int jj = 0;
+                        int insertIndex = 0;
                         // The preset is inserted before the first token that is not smaller,
                         // keeping the list ordered the same way as a refresh.
-                        for (; (jj < Presets.Count) && (String.Compare(newPreset.token, Presets[jj].token) > 0); ++jj) ;
-                        Presets.Insert(jj, newPreset);
+                        for (; (insertIndex < Presets.Count) && (String.Compare(newPreset.token, Presets[insertIndex].token) > 0); ++insertIndex) ;
+                        Presets.Insert(insertIndex, newPreset);
                         x_cbPresets.SelectedItem = newPreset;
 
                         // After a successful insert the count is at least one, so this always
@@ -801,9 +801,9 @@ namespace VelmeRio
                     foreach (var preset in presets)
                     {
                         // Sort presets by token!?
-                        int jj = 0;
-                        for (; (jj < Presets.Count) && (String.Compare(preset.token, Presets[jj].token) > 0); ++jj) ;
-                        Presets.Insert(jj, preset);
+                        int insertIndex = 0;
+                        for (; (insertIndex < Presets.Count) && (String.Compare(preset.token, Presets[insertIndex].token) > 0); ++insertIndex) ;
+                        Presets.Insert(insertIndex, preset);
                     }
 
                     // The combo box update is queued to the dispatcher and runs after this handler
@@ -945,9 +945,9 @@ namespace VelmeRio
                             foreach (var preset in presets)
                             {
                                 // Sort presets by token!?
-                                int jj = 0;
-                                for (; (jj < Presets.Count) && (String.Compare(preset.token, Presets[jj].token) > 0); ++jj) ;
-                                Presets.Insert(jj, preset);
+                                int insertIndex = 0;
+                                for (; (insertIndex < Presets.Count) && (String.Compare(preset.token, Presets[insertIndex].token) > 0); ++insertIndex) ;
+                                Presets.Insert(insertIndex, preset);
                             }
 
                             x_cbPresets.ItemsSource = Presets;

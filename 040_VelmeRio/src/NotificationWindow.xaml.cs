@@ -41,23 +41,23 @@ namespace VelmeRio
                 // position stays correct on scaled displays.
                 System.Drawing.Rectangle workingArea = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea;
                 Matrix dpiScale = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice;
-                Point bottomlRight = dpiScale.Transform(new Point(workingArea.Right, workingArea.Bottom));
+                Point bottomRight = dpiScale.Transform(new Point(workingArea.Right, workingArea.Bottom));
 
                 // Anchors the window at the bottom right of the primary screen, 25 units in from
                 // the right edge. The ActualWidth and ActualHeight used here are known only after
                 // layout, hence the Loaded handler.
-                Left = bottomlRight.X - this.ActualWidth - 25;
-                Top = bottomlRight.Y - this.ActualHeight;
+                Left = bottomRight.X - this.ActualWidth - 25;
+                Top = bottomRight.Y - this.ActualHeight;
 
                 if (OEMHelper.GetInstance().IsOEMOverrided)
                 {
                     x_NotificationLogo.Visibility = Visibility.Hidden;
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
                 ShellContext.GetInstance().Logger.Log(TraceModule.TRACEMODULE_GENERAL, TraceLevel.TRACELEVEL_ERROR, "Error while positioning notification:");
-                ShellContext.GetInstance().Logger.Log(TraceModule.TRACEMODULE_GENERAL, e2);
+                ShellContext.GetInstance().Logger.Log(TraceModule.TRACEMODULE_GENERAL, ex);
             }
         }
 

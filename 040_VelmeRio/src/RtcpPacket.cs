@@ -183,9 +183,9 @@ namespace VelmeRio
                 reportBlock.Ssrc = ReadUInt32(stream);
                 // The high byte is the fraction lost, out of 256. The low 24 bits are the
                 // cumulative number of packets lost.
-                var x = ReadUInt32(stream);
-                reportBlock.FractionLost = x >> 24;
-                reportBlock.PacketsLost = x & 0xffffff;
+                var lossWord = ReadUInt32(stream);
+                reportBlock.FractionLost = lossWord >> 24;
+                reportBlock.PacketsLost = lossWord & 0xffffff;
                 reportBlock.Seq = ReadUInt32(stream);
                 reportBlock.Jitter = ReadUInt32(stream);
                 reportBlock.LastSR = ReadUInt32(stream);
