@@ -844,8 +844,8 @@ namespace VelmeRio
             DisplayOrientation orientation = DisplayOrientation.Degrees_0;
             DEVMODE devMode = new DEVMODE();
             // The two string fields are set to 32 characters to match their fixed marshalled size.
-            devMode.dmDeviceName = new string(new char[32]);
-            devMode.dmFormName = new string(new char[32]);
+            devMode.dmDeviceName = new string(new char[DEVMODE.CCHDEVICENAME]);
+            devMode.dmFormName = new string(new char[DEVMODE.CCHFORMNAME]);
             devMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
             // If the current settings cannot be read, Degrees_0 is returned.
             if (EnumDisplaySettings(displayDevice, ENUM_CURRENT_SETTINGS, ref devMode))
@@ -886,8 +886,8 @@ namespace VelmeRio
 
             // Get orientation for the primary screen.
             DEVMODE devMode = new DEVMODE();
-            devMode.dmDeviceName = new string(new char[32]);
-            devMode.dmFormName = new string(new char[32]);
+            devMode.dmDeviceName = new string(new char[DEVMODE.CCHDEVICENAME]);
+            devMode.dmFormName = new string(new char[DEVMODE.CCHFORMNAME]);
             devMode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
 
             // Fetch the current settings for the chosen screen.
