@@ -37,8 +37,7 @@ namespace Ion.Cloud.Client
             {
                 return null;
             }
-            var json = JsonSerializer.SerializeToNode(value, m_Options);
-            return json;
+            return JsonSerializer.SerializeToNode(value, m_Options);
         }
 
         public JsonNode SerializeObject(object value, Type type)
@@ -47,8 +46,7 @@ namespace Ion.Cloud.Client
             {
                 return null;
             }
-            var json = JsonSerializer.SerializeToNode(value, type, m_Options);
-            return json;
+            return JsonSerializer.SerializeToNode(value, type, m_Options);
         }
 
         public object DeserializeObject(JsonNode value, Type type)
@@ -57,8 +55,7 @@ namespace Ion.Cloud.Client
             {
                 return null;
             }
-            var obj = JsonSerializer.Deserialize(value, type, m_Options);
-            return obj;
+            return JsonSerializer.Deserialize(value, type, m_Options);
         }
         
         public T DeserializeObject<T>(JsonNode value)
@@ -67,8 +64,7 @@ namespace Ion.Cloud.Client
             {
                 return default(T);
             }
-            var obj = JsonSerializer.Deserialize<T>(value, m_Options);
-            return obj;
+            return JsonSerializer.Deserialize<T>(value, m_Options);
         }
     }
 

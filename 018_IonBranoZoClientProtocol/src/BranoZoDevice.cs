@@ -486,8 +486,7 @@ namespace Ion.BranoZo.Client.Protocol
                 // If the helper or its device information is missing, the device counts as not
                 // connected. This assumes ConnectionStatus is non-null whenever DeviceInformation
                 // exists.
-                bool isConnected = m_BranoZoDeviceClientHelper?.DeviceInformation?.ConnectionStatus.Equals("connected", StringComparison.InvariantCultureIgnoreCase) ?? false;
-                return isConnected;
+                return m_BranoZoDeviceClientHelper?.DeviceInformation?.ConnectionStatus.Equals("connected", StringComparison.InvariantCultureIgnoreCase) ?? false;
             }
         }
 

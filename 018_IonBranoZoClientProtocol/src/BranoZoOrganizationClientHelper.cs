@@ -336,8 +336,7 @@ namespace Ion.BranoZo.Client.Protocol
 				Directory.CreateDirectory(deviceIonPath);
 			}
 
-			var deviceActivationInfo = new BranoZoDeviceActivationInfo(deviceIonPath);
-			return deviceActivationInfo;
+			return new BranoZoDeviceActivationInfo(deviceIonPath);
 		}
 
 		public List<BranoZoDeviceActivationInfo> GetDevicesActivationInfo()

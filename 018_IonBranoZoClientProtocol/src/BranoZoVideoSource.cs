@@ -244,8 +244,7 @@ namespace Ion.BranoZo.Client.Protocol
             get
             {
                 // For example, input 2 with AVC_1 gives "/videoinput_2/AVC_1/media.stm".
-                string uri = "/videoinput_" + m_Base.ReferencedVideoInput().VideoInputId.ToString() + "/" + SubComponentName + "/" + "" + "media.stm".ToLower();
-                return uri;
+                return "/videoinput_" + m_Base.ReferencedVideoInput().VideoInputId.ToString() + "/" + SubComponentName + "/media.stm";
             }
         }
 

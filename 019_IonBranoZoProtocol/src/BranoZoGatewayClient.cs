@@ -259,8 +259,7 @@ namespace Ion.BranoZo.Protocol
             IBranoZoStreaming videoStreamingApi = m_BranoZoClient as IBranoZoStreaming;
             if (videoStreamingApi != null)
             {
-                string response = videoStreamingApi.StartLiveSession(deviceId, videoSourceId, profileId);
-                return response;
+                return videoStreamingApi.StartLiveSession(deviceId, videoSourceId, profileId);
             }
             return null;
         }
@@ -273,8 +272,7 @@ namespace Ion.BranoZo.Protocol
             IBranoZoStreaming videoStreamingApi = m_BranoZoClient as IBranoZoStreaming;
             if (videoStreamingApi != null)
             {
-                string response = videoStreamingApi.StartPlaybackSession(deviceId, videoSourceId, startDateTime);
-                return response;
+                return videoStreamingApi.StartPlaybackSession(deviceId, videoSourceId, startDateTime);
             }
             return null;
         }

@@ -159,16 +159,14 @@ namespace Ion.BranoZo.Protocol
 
         public bool QueryVideoInfo(out AsfStreamInfo videoInfo)
         {
-            var ret = true;
             videoInfo = null;
-            return ret;
+            return true;
         }
 
         public bool QueryAudioInfo(out AsfAudioSpecificData audioInfo)
         {
-            bool ret = true;
             audioInfo = null;
-                return ret;
+            return true;
         }
 
         public bool SetPlaybackParameters(TimeSpan rangeStart, TimeSpan rangeEnd, double scale, double speed, bool rateControl, bool keyframesOnly, double keyframesInterval, ref DateTime startTime)

@@ -571,8 +571,7 @@ namespace Ion.Services.Cloud.BranoZo
 					// m_RequestUploadTimeout, 15 s. Expiry of that timer becomes TimeoutException,
 					// which causes a retry after m_UploadRetryDelay, while caller cancellation
 					// propagates unchanged.
-					UploadRecordingSessionCommandResponseParam result = await tcs.Task.WaitAsync(linkedCts.Token);
-					return result;
+					return await tcs.Task.WaitAsync(linkedCts.Token);
 				}
 				catch (OperationCanceledException oce) when (timeoutCts.IsCancellationRequested)
 				{
