@@ -509,7 +509,7 @@ namespace Ion.BranoZo.Client
             if (statusCode == HttpStatusCode.OK)
             {
                 // The SAS URI for the event connection is read from data.sasUri in the response.
-                dynamic dynObject = (JObject)JObject.Parse(response);
+                dynamic dynObject = JObject.Parse(response);
                 return dynObject["data"].sasUri.ToString();
             }
             return null;

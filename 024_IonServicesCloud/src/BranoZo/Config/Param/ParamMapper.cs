@@ -56,7 +56,7 @@ namespace Ion.Services.Cloud.BranoZo.Config.Param
                     // ushort has no ConfigurationParam overload, so it is widened to int and then
                     // treated like the other numbers.
                     case ushort w:
-                        var configurationParamUShort = new ConfigurationParam((int)Convert.ToInt32(w));
+                        var configurationParamUShort = new ConfigurationParam(Convert.ToInt32(w));
                         SetPossibleValues(configurationParamUShort, pd);
                         SetAttributeBasedProperties(configurationParamUShort, pd);
                         return configurationParamUShort;
