@@ -222,11 +222,11 @@ namespace Ion.BranoZo.Protocol
                                 Time = t.EndTimeUtc.Value
                             };
 
-                            uint y = 0;
-                            uint x = 0;
+                            uint videoHeight = 0;
+                            uint videoWidth = 0;
 
                             // Turns the gateway resolution text into width and height.
-                            VideoHelper.GetNumericResolution(t.Details.VideoTrack.Resolution, "NTSC", ref x, ref y);
+                            VideoHelper.GetNumericResolution(t.Details.VideoTrack.Resolution, "NTSC", ref videoWidth, ref videoHeight);
 
                             evtr.VideoTrackAttribute = new VideoClipRangeBuilder.TrackAttributes()
                             {
@@ -243,8 +243,8 @@ namespace Ion.BranoZo.Protocol
                                     BitrateSpecified = true,
                                     Encoding = t.Details.VideoTrack.Encoding == "h265" ? VideoClipRangeBuilder.VideoEncoding.H265 : VideoClipRangeBuilder.VideoEncoding.H264,
                                     Framerate = (float)t.Details.VideoTrack.Framerate,
-                                    Height = (int)y,
-                                    Width = (int)x
+                                    Height = (int)videoHeight,
+                                    Width = (int)videoWidth
                                 }
                             };
 
