@@ -221,7 +221,7 @@ namespace Ion.Services.Cloud
                         // matching the 16 tiles per view. This filter must stay identical to the
                         // one in the tile loop below, so that spans and tiles line up.
                         if (pane.HasValues && pane["cameras"] != null && pane["cameras"].HasValues
-                            && viewCount <= 16)
+                            && viewCount <= MAX_TILES)
                         {
                             int colSpan = (pane["size"]?.Value<int>()) ?? 1;
                             customTileLayout.Append(((viewCount > 1) ? "," : "") + colSpan);
@@ -261,7 +261,7 @@ namespace Ion.Services.Cloud
                 foreach (JObject pane in layoutObj["configuration"]["panes"].Children<JObject>())
                 {
                     if (pane.HasValues && pane["cameras"] != null && pane["cameras"].HasValues
-                        && viewTile <= 16)
+                        && viewTile <= MAX_TILES)
                     {
                         string cameraId = "";
                         int datasource = -1;
@@ -293,7 +293,7 @@ namespace Ion.Services.Cloud
             }
             // Tiles not used by a pane are cleared to -1 up to tile 16, so every view always
             // writes all 16 tiles.
-            for (; viewTile <= 16; viewTile++)
+            for (; viewTile <= MAX_TILES; viewTile++)
             {
                 prop = m_SvcMgr.GeneratePropertyDescription($"view_{viewId}:0.tile_{viewTile}.datasource");
                 prop.Value = -1;

@@ -265,7 +265,7 @@ namespace Ion.Services.Cloud
                     {
                         // Empty panes are skipped without taking a slot, and at most 16 panes are
                         // recorded.
-                        if (tile.HasValues && tileNum <= 16)
+                        if (tile.HasValues && tileNum <= MAX_TILES)
                         {
                             int size = tile["size"]?.Value<int>() ?? 1;
                             customTileLayout.Append((tileNum > 1 ? "," : "") + size.ToString());
@@ -310,7 +310,7 @@ namespace Ion.Services.Cloud
             {
                 foreach (JObject tile in layoutRsp["panes"].Children<JObject>())
                 {
-                    if (tile.HasValues && tile_num <= 16)
+                    if (tile.HasValues && tile_num <= MAX_TILES)
                     {
                         string cameraId = tile["cameraId"]?.Value<string>() ?? "";
                         int datasourceId = -1;
@@ -341,7 +341,7 @@ namespace Ion.Services.Cloud
                 }
 
                 // Set the remaining tiles to undefined (-1)
-                while (tile_num <= 16)
+                while (tile_num <= MAX_TILES)
                 {
                     PropertyDescription prop = m_SvcMgr.GeneratePropertyDescription($"view_{viewId}:0.tile_{tile_num}.datasource");
                     prop.Value = -1;
@@ -356,7 +356,7 @@ namespace Ion.Services.Cloud
             }
             else // layout is not defined, so unset all tiles   
             {
-                while (tile_num <= 16)
+                while (tile_num <= MAX_TILES)
                 {
                     PropertyDescription prop = m_SvcMgr.GeneratePropertyDescription($"view_{viewId}:0.tile_{tile_num}.datasource");
                     prop.Value = -1;
