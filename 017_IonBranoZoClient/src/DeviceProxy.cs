@@ -328,7 +328,7 @@ namespace Ion.BranoZo.Client
             {
                 try
                 {
-                    HttpWebRequest webRequest = (HttpWebRequest)WebRequest.CreateHttp(string.Format("http://127.0.0.1:{0}/services/security.ion?action=securitykey&key={1}", m_DeviceProxyConnectionInfo.ConnectionPorts.HttpPort, m_HttpHandler.AppKey));
+                    HttpWebRequest webRequest = WebRequest.CreateHttp(string.Format("http://127.0.0.1:{0}/services/security.ion?action=securitykey&key={1}", m_DeviceProxyConnectionInfo.ConnectionPorts.HttpPort, m_HttpHandler.AppKey));
 
                     webRequest.Method = "GET";
                     webRequest.Credentials = new NetworkCredential(m_DeviceProxyConnectionInfo.Username, m_DeviceProxyConnectionInfo.Password);

@@ -429,7 +429,7 @@ namespace Ion.Services.Cloud
         {
              m_CookieContainer = new CookieContainer();
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp("https://login.alritranetworks.com/g/aaa/authenticate");
+            HttpWebRequest request = WebRequest.CreateHttp("https://login.alritranetworks.com/g/aaa/authenticate");
             request.Method = "POST";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -478,7 +478,7 @@ namespace Ion.Services.Cloud
 
         void Authorize()
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp("https://login.alritranetworks.com/g/aaa/authorize");
+            HttpWebRequest request = WebRequest.CreateHttp("https://login.alritranetworks.com/g/aaa/authorize");
             request.Method = "POST";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -526,7 +526,7 @@ namespace Ion.Services.Cloud
         {
             JArray cameraList = null;
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/device/list");
+            HttpWebRequest request = WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/device/list");
             request.Method = "GET";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -570,7 +570,7 @@ namespace Ion.Services.Cloud
         {
             JObject camera = null;
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/device?id={cameraId}");
+            HttpWebRequest request = WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/device?id={cameraId}");
             request.Method = "GET";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -603,7 +603,7 @@ namespace Ion.Services.Cloud
         {
             rtspUrlRecord = null;
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/device/rtsp?id={cameraId}");
+            HttpWebRequest request = WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/device/rtsp?id={cameraId}");
             request.Method = "GET";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -666,7 +666,7 @@ namespace Ion.Services.Cloud
         {
             JArray layouts = null;
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/layout/list");
+            HttpWebRequest request = WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/layout/list");
             request.Method = "GET";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -698,7 +698,7 @@ namespace Ion.Services.Cloud
         {
             JObject layout = null;
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/layout?id={layoutId}");
+            HttpWebRequest request = WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/layout?id={layoutId}");
             request.Method = "GET";
             request.Credentials = new NetworkCredential(Username, Password);
             request.Headers["Authentication"] = ApiKey;
@@ -736,7 +736,7 @@ namespace Ion.Services.Cloud
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/aaa/logout");
+                HttpWebRequest request = WebRequest.CreateHttp($"https://{GetBrandSubDomain()}.alritranetworks.com/g/aaa/logout");
                 request.Method = "POST";
                 request.Credentials = new NetworkCredential(Username, Password);
                 request.Headers["Authentication"] = ApiKey;
