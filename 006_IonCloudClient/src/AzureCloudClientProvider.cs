@@ -161,9 +161,9 @@ internal class AzureCloudClientProvider : CloudClientProvider
         }
         catch (MqttConnectingFailedException ex)
         {
-            // The numeric result code 0x87 is turned into an access error; every other connect
+            // The NotAuthorized result code (0x87) is turned into an access error; every other connect
             // refusal is rethrown unchanged.
-            if ((int)ex.ResultCode == 0x87)
+            if (ex.ResultCode == MQTTnet.Client.MqttClientConnectResultCode.NotAuthorized)
             {
                 throw new UnauthorizedAccessException("Iot hub Unauthorized access.", ex);
             }
