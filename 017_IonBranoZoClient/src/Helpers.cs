@@ -16,9 +16,9 @@ namespace Ion.BranoZo.Client
       public static UInt16 VerifyPortAvaibility(UInt16 suggestedPort)
       {
          UInt16 port = suggestedPort;
-         bool isAvalaible = false;
+         bool isAvailable = false;
 
-         bool available = true;
+         bool searching = true;
 
          // Evaluate current system tcp connections. This is the same information provided
          // by the netstat command line application, just in .Net strongly-typed object
@@ -29,29 +29,29 @@ namespace Ion.BranoZo.Client
          List<TcpConnectionInformation> connections
             = new List<TcpConnectionInformation>(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections());
 
-         while (available)
+         while (searching)
          {
-            isAvalaible = true;
+            isAvailable = true;
             listeners.ForEach(x =>
             {
                if (x.Port == port)
                {
-                  isAvalaible = false;
+                  isAvailable = false;
                   return;
                }
             });
 
-            if (isAvalaible == true)
+            if (isAvailable == true)
                connections.ForEach(x =>
                {
                   if (x.LocalEndPoint.Port == port)
                   {
-                     isAvalaible = false;
+                     isAvailable = false;
                      return;
                   }
                });
 
-            if (isAvalaible == false)
+            if (isAvailable == false)
             {
                // UInt16 wraps from 65535 to 0, which marks the search range as exhausted.
                port++;
@@ -60,7 +60,7 @@ namespace Ion.BranoZo.Client
                   throw new InvalidDataException();
             }
             else
-               available = false;
+               searching = false;
          }
 
          return port;
