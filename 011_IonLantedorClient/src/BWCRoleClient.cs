@@ -687,11 +687,11 @@ namespace Ion.Lantedor.Client
         /// <returns></returns>
         private static bool CheckInSameNetwork(string firstIP, string subnet, string secondIP)
         {
-            uint ipAddress = ConvertIPToUint(subnet);
+            uint subnetMask = ConvertIPToUint(subnet);
             uint hostIP1 = ConvertIPToUint(firstIP);
             uint hostIP2 = ConvertIPToUint(secondIP);
-            uint resultOne = hostIP1 & ipAddress;
-            uint resultTwo = hostIP2 & ipAddress;
+            uint resultOne = hostIP1 & subnetMask;
+            uint resultTwo = hostIP2 & subnetMask;
 
 
             if (resultOne == resultTwo)
