@@ -488,8 +488,7 @@ namespace Ion.Framework
         {
             // The name is "BoardInfo.", then the board name, a dot, the version's text and
             // ".config". A board named Name gives "BoardInfo.Name.<version text>.config".
-            string FileName = "BoardInfo." + BoardName + "." + BoardVersion.ToString() + ".config";
-            return FileName;
+            return "BoardInfo." + BoardName + "." + BoardVersion.ToString() + ".config";
         }
 
         /// <summary>

@@ -309,8 +309,7 @@ namespace Ion.Framework.Core
         {
             int pos1 = ress.IndexOf(@"<products version=""") + @"<products version=""".Length;
             int pos2 = ress.IndexOf('"', pos1);
-            int version = int.Parse(ress.Substring(pos1, pos2 - pos1));
-            return version;
+            return int.Parse(ress.Substring(pos1, pos2 - pos1));
         }
 
         /// <summary>

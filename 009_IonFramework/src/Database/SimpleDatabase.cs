@@ -218,8 +218,7 @@ namespace Ion.Framework.Database
                     // is closed by the next CommitAsync, which the timer queues every
                     // CommitInterval ms.
                     m_Database.BeginTrans();
-                    var result = operation(liteCollection);
-                    return result;
+                    return operation(liteCollection);
                 });
             }
 
@@ -236,8 +235,7 @@ namespace Ion.Framework.Database
                 }
 
                 // The query runs on the caller's thread, not the worker, after an optional commit.
-                var result = operation(liteCollection);
-                return result;
+                return operation(liteCollection);
             }
 
             return defaultValue;

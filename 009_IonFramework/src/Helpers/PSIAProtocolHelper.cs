@@ -288,8 +288,7 @@ namespace Ion.Framework.Helpers
             // The layout is type << 24 | id << 16 | board << 8 | specific. The example above gives
             // 0<<24 | 2<<16 | 1<<8 | 1 = 131329. When no prefix matches, the result is 0 and the
             // ref strings are untouched.
-            int returnid = restype << 24 | residint << 16 | boardint << 8 | specificint;
-            return returnid;
+            return restype << 24 | residint << 16 | boardint << 8 | specificint;
         }
 
         /// <summary>
