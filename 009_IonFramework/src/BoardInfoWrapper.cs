@@ -661,7 +661,7 @@ namespace Ion.Framework
                             // Versions are compared through their uint form. A listed version of 0
                             // would match any board version. A product with no entry in the list
                             // stays unsupported.
-                            if ((uint)VersionList[VersionIndex].Value != (uint)BoardVersion && (uint)VersionList[VersionIndex].Value != (uint)0)
+                            if ((uint)VersionList[VersionIndex].Value != (uint)BoardVersion && (uint)VersionList[VersionIndex].Value != 0)
                                 continue;
                             RecordSupport = true;
                         }

@@ -53,7 +53,7 @@ namespace Ion.Framework
 		{
 			object instance = Reflection.CreateInstance(m_TypeName);
 			// The target method receives the workflow context as its only argument.
-			Reflection.Invoke(instance, m_MethodName, (object)m_Workflow.Context);
+			Reflection.Invoke(instance, m_MethodName, m_Workflow.Context);
 		}
 	}
 }

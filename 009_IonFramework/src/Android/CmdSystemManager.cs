@@ -493,11 +493,11 @@ namespace Ion.Framework.Android
 						// Each field arrives as an unsigned 32-bit word that is reinterpreted as
 						// signed before scaling, so negative values survive. A raw 875 gives 87.5
 						// percent, and a raw temperature of 312 gives 31.2.
-						status.batteryPct = (double)(Int32)m_Socket.Receive32() * 0.1;
-						status.temperature = (double)(Int32)m_Socket.Receive32() * 0.1;
+						status.batteryPct = (Int32)m_Socket.Receive32() * 0.1;
+						status.temperature = (Int32)m_Socket.Receive32() * 0.1;
 						// Voltage and current come in thousandths, so a raw 3877 gives 3.877.
-						status.voltage = (double)(Int32)m_Socket.Receive32() * 0.001;
-						status.current = (double)(Int32)m_Socket.Receive32() * 0.001;
+						status.voltage = (Int32)m_Socket.Receive32() * 0.001;
+						status.current = (Int32)m_Socket.Receive32() * 0.001;
 						status.health = (BatteryHealth) (Int32) m_Socket.Receive32();
 
 						// Replaces the daemon's charging flag with a current-based rule: an
@@ -523,8 +523,8 @@ namespace Ion.Framework.Android
 							rawVoltage = (Int32.Parse(File.ReadAllText("/sys/class/power_supply/battery/voltage_now")) + 500) / 1000;
 							// Both sysfs overrides are assigned only after both reads succeed, so
 							// temperature and voltage always come from the same source.
-							status.temperature = (double) rawTemp * 0.1;
-							status.voltage = (double) rawVoltage * 0.001;
+							status.temperature = rawTemp * 0.1;
+							status.voltage = rawVoltage * 0.001;
 						} catch {
 							/// Ignore errors on Android GNU/Linux read
 						}
@@ -589,7 +589,7 @@ namespace Ion.Framework.Android
         {
             if(input.HasValue)
             {
-                return (int)input.Value;
+                return input.Value;
             }
 
             return -1;
@@ -616,7 +616,7 @@ namespace Ion.Framework.Android
                     {
                         // The count is read unsigned and cast to signed, so a value above
                         // Int32.MaxValue becomes negative and the loop then adds no entries.
-                        Int32 dbEntries = (Int32) (UInt32) m_Socket.Receive32();
+                        Int32 dbEntries = (Int32) m_Socket.Receive32();
                         for (Int32 i = 0; i < dbEntries; ++i)
                         {
                             // Defaults cover the fields a non-ready SIM never sends; SimIndex is
@@ -691,8 +691,8 @@ namespace Ion.Framework.Android
                         // The entry count is signed; zero or a negative value gives an empty list.
                         // Each entry reads seven fields in a fixed order that must match the
                         // daemon.
-                        Int32 dbEntries = (Int32) m_Socket.ReceiveS32();
-                        for (Int32 i = 0; i < (Int32) dbEntries; ++i)
+                        Int32 dbEntries = m_Socket.ReceiveS32();
+                        for (Int32 i = 0; i < dbEntries; ++i)
                         {
                             ApnInfo ApnInfo = new ApnInfo
                             {
@@ -745,7 +745,7 @@ namespace Ion.Framework.Android
 
                     if (CheckStatus())
                     {
-                        id = (Int32)m_Socket.ReceiveS32();
+                        id = m_Socket.ReceiveS32();
                     }
                 }
                 catch (Exception ex)
@@ -1380,7 +1380,7 @@ namespace Ion.Framework.Android
                         // Blank names are dropped, so the returned count can be lower than the
                         // count the daemon sent. A failure partway through returns the earlier
                         // empty list instead of a partial one.
-                        Int32 count = (Int32) m_Socket.ReceiveS32();
+                        Int32 count = m_Socket.ReceiveS32();
                         for (Int32 i = 0; i < count; ++i)
                         {
                             var tmpString = FormatString(Encoding.UTF8.GetString(m_Socket.ReceiveArray()));
@@ -1440,7 +1440,7 @@ namespace Ion.Framework.Android
 
                     if (CheckStatus())
                     {
-                        dstSavings = (int)m_Socket.ReceiveS32();
+                        dstSavings = m_Socket.ReceiveS32();
                     }
                 }
                 catch (Exception ex)
@@ -1496,7 +1496,7 @@ namespace Ion.Framework.Android
 
                     if (CheckStatus())
                     {
-                        systemGmtOffset = (int) m_Socket.ReceiveS32();
+                        systemGmtOffset = m_Socket.ReceiveS32();
                     }
                 }
                 catch (Exception ex)

@@ -727,7 +727,7 @@ namespace Ion.Framework.Core
                     // The system provider registered only its essential services in StartMinimal;
                     // it adds the others here. An exception from any provider stops the loop,
                     // skips the OnServicesRegistered event and returns false.
-                    System.Collections.IDictionaryEnumerator it = (System.Collections.IDictionaryEnumerator)m_AvailableServiceProvidersCache.GetEnumerator();
+                    System.Collections.IDictionaryEnumerator it = m_AvailableServiceProvidersCache.GetEnumerator();
                     while(it.MoveNext())
                     {
                         // Register all provider

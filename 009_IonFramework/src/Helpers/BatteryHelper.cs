@@ -30,7 +30,7 @@ namespace Ion.Framework.Helpers
             // slope is (1 - 0.0175) / 0.65, about 1.5115, and offset is about -51.15. The line
             // gives 1.75 at 35, matching 35 * 0.05, and 100 at 100. A reading of 50 becomes about
             // 24.4.
-            double slope = ((double)1 - 0.35 * itc) / 0.65;
+            double slope = (1 - 0.35 * itc) / 0.65;
             double offset = 100 * (1 - slope);
             // Exactly 35 takes the lower branch. Both branches give 1.75 there, so the curve has
             // no jump.

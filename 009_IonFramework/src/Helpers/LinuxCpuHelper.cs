@@ -69,7 +69,7 @@ namespace Ion.Framework.Helpers
                         // The ratio is formed from the value returned in idledurationDiff, so
                         // whether this reads as busy or idle depends on what GetUsage puts there.
                         // Example: 30 over 120 gives 0.25, which is recorded as 25.
-                        double cpu = ((double)idledurationDiff / (double)totalDiff);
+                        double cpu = ((double)idledurationDiff / totalDiff);
                         // Rounding to two decimals and then converting to UInt64 rounds again to a
                         // whole number; 25.5 becomes 26 under banker's rounding.
                         forSample = Convert.ToUInt64(Math.Round(cpu * 100, 2));

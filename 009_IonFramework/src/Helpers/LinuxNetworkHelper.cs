@@ -124,12 +124,12 @@ namespace Ion.Framework.Helpers
                         //------------
                         //transmit bytes
                         //------------
-                        UInt64 txBytes = (UInt64.Parse(System.IO.File.ReadAllText((string)m_NetworkFilePathTransmit[item]))) * 8;
+                        UInt64 txBytes = (UInt64.Parse(System.IO.File.ReadAllText(m_NetworkFilePathTransmit[item]))) * 8;
 
                         //--------------
                         //receive bytes
                         //--------------
-                        UInt64 rxBytes = (UInt64.Parse(System.IO.File.ReadAllText((string)m_NetworkFilePathReceived[item]))) * 8;
+                        UInt64 rxBytes = (UInt64.Parse(System.IO.File.ReadAllText(m_NetworkFilePathReceived[item]))) * 8;
 
                         if (m_IsFirstPass[item] == false)
                         {

@@ -86,8 +86,8 @@ namespace Ion.Framework.Helpers
 
             UInt64 total = m_Total - m_LastTotal;
             UInt64 idle = m_Idle - m_LastIdle;
-            totalDiff = (int)Math.Min(total, (UInt64)int.MaxValue);
-            usedDurationDiff = (int)Math.Min(total - Math.Min(idle, total), (UInt64)int.MaxValue);
+            totalDiff = (int)Math.Min(total, int.MaxValue);
+            usedDurationDiff = (int)Math.Min(total - Math.Min(idle, total), int.MaxValue);
         }
 
         /// <summary>

@@ -99,7 +99,7 @@ namespace Ion.Framework.Helpers
         /// </summary>
         /// <param name="tunnelStream">Stream that carries the encoded requests</param>
         /// <param name="initialTunnelData">Encoded bytes already read from the tunnel, or null</param>
-        public RtspBufferedNetReader(Stream tunnelStream, byte[] initialTunnelData) : this((Socket)null, DEFAULT_DATA_BUFFER_SIZE)
+        public RtspBufferedNetReader(Stream tunnelStream, byte[] initialTunnelData) : this(null, DEFAULT_DATA_BUFFER_SIZE)
         {
             m_TunnelStream = tunnelStream;
             if (initialTunnelData != null)

@@ -275,7 +275,7 @@ namespace Ion.Framework.Helpers
                     uint deltaCode = reader.ReadUe();
                     int deltaScale = (deltaCode & 1) == 1 ? (int)((deltaCode + 1) / 2) : -(int)(deltaCode / 2);
                     // Adding 256 before the modulo keeps the result within 0 to 255.
-                    nextScale = (int)((lastScale + deltaScale + 256) % 256);
+                    nextScale = (lastScale + deltaScale + 256) % 256;
                 }
 
                 lastScale = (nextScale == 0) ? lastScale : nextScale;

@@ -453,7 +453,7 @@ namespace Ion.Framework.Helpers
 		{
 			lock (m_StorageToMonitorLock)
 			{
-				return (List<DriveDescription>)m_StorageToMonitor.Values.ToList();
+				return m_StorageToMonitor.Values.ToList();
 			}
 		}
 

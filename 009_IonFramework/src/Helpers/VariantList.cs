@@ -444,35 +444,35 @@ namespace Ion.Framework.Helpers
                 {
                     case VariantEnum.VT_INT16:
                         {
-                            element.Int16 = (Int16) us.ReadInt16();
+                            element.Int16 = us.ReadInt16();
                             element.Size = 2;
                         }
                         break;
 
                     case VariantEnum.VT_UINT16:
                         {
-                            element.UInt16 = (UInt16)us.ReadUInt16();
+                            element.UInt16 = us.ReadUInt16();
                             element.Size = 2;
                         }
                         break;
 
                     case VariantEnum.VT_INT32:
                         {
-                            element.Int32 =  (Int32) us.ReadInt32();
+                            element.Int32 =  us.ReadInt32();
                             element.Size = 4;
                         }
                         break;
 
                     case VariantEnum.VT_UINT32:
                         {
-                            element.UInt32 = (UInt32)us.ReadUInt32();
+                            element.UInt32 = us.ReadUInt32();
                             element.Size = 4;
                         }
                         break;
 
                     case VariantEnum.VT_INT64:
                         {
-                            element.Int64 = (Int64)us.ReadInt64();
+                            element.Int64 = us.ReadInt64();
                             element.Size = 8;
                         }
                         break;
@@ -516,7 +516,7 @@ namespace Ion.Framework.Helpers
 
                     case VariantEnum.VT_RESULT:
                         {
-                            element.Result = (Int32)us.ReadInt32();
+                            element.Result = us.ReadInt32();
                             element.Size = 4;
                         }
                         break;
@@ -541,7 +541,7 @@ namespace Ion.Framework.Helpers
                         {
                             // A byte array carries its own 32-bit length prefix, and exactly that
                             // many bytes follow it.
-                            element.Size = (UInt32)us.ReadUInt32();
+                            element.Size = us.ReadUInt32();
 
                             // read bytes from stream
                             element.Data = us.ReadByte((int)element.Size);
@@ -555,7 +555,7 @@ namespace Ion.Framework.Helpers
                             VariantList set = new VariantList();
 
                             // read size
-                            element.Size = (uint) us.ReadUInt32();
+                            element.Size = us.ReadUInt32();
 
                             // create variant inside original stream
                             set.InternalDeserializeFromUnmanaged(us);

@@ -91,12 +91,12 @@ namespace Ion.Framework.Helpers
             GetNumericResolution(rez1, std, ref w, ref h);
 
             ///Calculate AR for resolution 1.
-            double ar1 = (double)((double)w / (double)h);
+            double ar1 = (double)w / h;
           
             GetNumericResolution(rez2, std, ref w, ref h);
                         
             ///Calculate AR for resolution 2.
-            double ar2 = (double)((double)w / (double)h) - ar1;
+            double ar2 = (double)w / h - ar1;
 
             if (ar2 < ASPECT_RATIO_TOLERANCE && ar2 > (ASPECT_RATIO_TOLERANCE * -1))
             {

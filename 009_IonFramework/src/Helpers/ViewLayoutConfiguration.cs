@@ -1344,10 +1344,10 @@ namespace Ion.Framework.Helpers
                     // "alritra,4:1,1,2", the 2-size tile sits at col 2, row 0, and maxRows is 2,
                     // so it gets Left 0.5, Right 1.0, Top 0, Bottom 1.0. The two 1-size tiles each
                     // get Top 0 and Bottom 0.5.
-                    config.Tiles[tileIndex].Left = (double)(col) / (double) maxColumns;
-                    config.Tiles[tileIndex].Right = (double)(col + tileSize) / (double)maxColumns;
-                    config.Tiles[tileIndex].Top = (double)(row) / (double) maxRows;
-                    config.Tiles[tileIndex].Bottom = (double)(row + tileSize) / (double) maxRows;
+                    config.Tiles[tileIndex].Left = (double)(col) / maxColumns;
+                    config.Tiles[tileIndex].Right = (double)(col + tileSize) / maxColumns;
+                    config.Tiles[tileIndex].Top = (double)(row) / maxRows;
+                    config.Tiles[tileIndex].Bottom = (double)(row + tileSize) / maxRows;
                 }
 
                 // Each entry in layoutTiles takes the next tile slot in list order, so tile i of

@@ -308,10 +308,10 @@ namespace Ion.Framework.Helpers
                     }
                     else
                     {
-                        UInt64 finalReadSpeedCounter = (UInt64)l_SamplesRx[l_SamplesRx.Count - 1];
+                        UInt64 finalReadSpeedCounter = l_SamplesRx[l_SamplesRx.Count - 1];
 
                         var l_SamplesTx = m_SamplesTxSpeed[item];
-                        UInt64 finalWriteSpeedCounter = (UInt64)l_SamplesTx[l_SamplesTx.Count - 1];
+                        UInt64 finalWriteSpeedCounter = l_SamplesTx[l_SamplesTx.Count - 1];
 
                         String averageInterface = GetAverageInterface(item);
 

@@ -2007,7 +2007,7 @@ namespace Ion.Framework.Logging
             args["level"] = level;
             args["message"] = message;
             // Subscribers receive the level and message under the "level" and "message" keys.
-            EventManager.GetInstance().Fire(this, (string)"System/OnCriticalLog", (EventArgs)args);
+            EventManager.GetInstance().Fire(this, "System/OnCriticalLog", args);
         }
         #endregion
 

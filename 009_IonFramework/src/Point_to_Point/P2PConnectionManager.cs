@@ -120,7 +120,7 @@ namespace Ion.Framework.Point_to_Point
                 if (conn.Connected)
                 {
                     P2PDeleteAudioVideoInputConnection(conn.ConnectionUnamangedId, conn.StreamId);
-                    conn.ConnectionUnamangedId = (int)0;
+                    conn.ConnectionUnamangedId = 0;
                     conn.Connected = false;
                     activeConn--;
                 }
@@ -192,7 +192,7 @@ namespace Ion.Framework.Point_to_Point
                     else
                     {
                         P2PDeleteAudioVideoOutputConnection(conn.ConnectionUnamangedId, conn.StreamId);
-                        conn.ConnectionUnamangedId = (int)0;
+                        conn.ConnectionUnamangedId = 0;
                     }
                     conn.Connected = false;
                     activeConn--;
@@ -275,7 +275,7 @@ namespace Ion.Framework.Point_to_Point
                     // Serial connections start and stop themselves; the manager only tracks the
                     // flag and clears the id.
                     conn.StopConnection();
-                    conn.ConnectionUnamangedId = (int)0;
+                    conn.ConnectionUnamangedId = 0;
                     conn.Connected = false;
                     activeConn--;
                 }

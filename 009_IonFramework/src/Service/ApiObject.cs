@@ -34,13 +34,13 @@ namespace Ion.Framework.Service
             m_Type = this.GetType();
             // m_ObjectToRegister is null when the subclass does not implement IApiComponent, and
             // Dispose then skips unregistering.
-            m_ObjectToRegister = this as IApiComponent;
+            m_ObjectToRegister = this;
             m_SvcMgr = ServiceManager.GetInstance();
         }
 
         public ApiObject()
         {
-            m_ObjectToRegister = this as IApiComponent;
+            m_ObjectToRegister = this;
             m_Type = this.GetType();
             // This constructor leaves board id 0, an empty component name and no board-id suffix.
             m_SvcMgr = ServiceManager.GetInstance();

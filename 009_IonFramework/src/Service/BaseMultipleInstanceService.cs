@@ -378,7 +378,7 @@ namespace Ion.Framework.Service
          string key = ids[0] + ":" + ids[1];
          // A missing key throws KeyNotFoundException. A null alternate name throws earlier, at
          // StartsWith.
-         instance = (T)m_InstanceDictionary[key];
+         instance = m_InstanceDictionary[key];
       }
 
       #endregion methods

@@ -698,7 +698,7 @@ namespace Ion.Framework.Service
          PropertyInfo propertyInfo = null;
 
          Type type = GetType();
-         instance = (object)this;
+         instance = this;
 
          // walk up the inherited classes until the property is found
          while (propertyInfo == null && type != null)

@@ -527,14 +527,14 @@ namespace Ion.Framework.Service
                 {
                     XmlAttribute attrClone = xmlDoc.CreateAttribute("uniqueId");
                     attrClone.Value = uniqueId;
-                    cloneNode.Attributes.Append(attrClone as XmlAttribute);
+                    cloneNode.Attributes.Append(attrClone);
                 }
 
                 if (cloneNode.Attributes["serviceType"] == null)
                 {
                     XmlAttribute attrClone = xmlDoc.CreateAttribute("serviceType");
                     attrClone.Value = serviceType;
-                    cloneNode.Attributes.Append(attrClone as XmlAttribute);
+                    cloneNode.Attributes.Append(attrClone);
                 }
 
                 //Change the children (createdNode) uniqueId to the new Id 

@@ -273,7 +273,7 @@ namespace Ion.Framework.Service
 		/// </summary>
 		public List<PropertyDescription> Persist()
 		{
-			return Persist((PropertyNameList)null);
+			return Persist(null);
 		}
 
 		/// @InitTag: IAPI.DATAOBJECT.REMOVE

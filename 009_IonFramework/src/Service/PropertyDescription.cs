@@ -68,7 +68,7 @@ namespace Ion.Framework.Service
         /// <param name="name">Name of a property</param>
         /// <param name="alternateName">Alternate name</param>
         public PropertyDescription(string name, string alternateName)
-            : this(name, alternateName, (object)null)
+            : this(name, alternateName, null)
         {
         }
 

@@ -325,7 +325,7 @@ namespace Ion.Framework.UnitDiscovery
             {
                 int count;
                 byte[] buffer = new byte[8192];
-                EndPoint emitter = (EndPoint)new IPEndPoint(IPAddress.Any, 0);
+                EndPoint emitter = new IPEndPoint(IPAddress.Any, 0);
                 bool exceptionFloodGuard = false;
                 bool innerExceptionFloodGuard = false;
 
@@ -649,7 +649,7 @@ namespace Ion.Framework.UnitDiscovery
         private void ReceiveProbingData()
         {
             byte[] buffer = new byte[8192];
-            EndPoint emitter = (EndPoint)new IPEndPoint(IPAddress.Any, 0);
+            EndPoint emitter = new IPEndPoint(IPAddress.Any, 0);
 
             Stopwatch sw = Stopwatch.StartNew();
             bool tryToReconnectSocket = true;

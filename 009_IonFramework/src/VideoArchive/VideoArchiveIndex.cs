@@ -144,7 +144,7 @@ namespace Ion.Framework.VideoArchive {
         /// </summary>
         public static List<IVideoArchiveIndexSearch> GetArchiveIndexSearchInstance() {
             List<IVideoArchiveIndexSearch> list = new List<IVideoArchiveIndexSearch>();
-            IVideoArchiveIndexSearch local = GetInstance() as IVideoArchiveIndexSearch;
+            IVideoArchiveIndexSearch local = GetInstance();
             if (local != null) {
                 list.Add(local);
             }
