@@ -885,21 +885,21 @@ namespace Ion.Framework.Core
                 {
                     if (!m_InitializedUnmanagedManager)
                     {
-                        bool b = false;
+                        bool succeeded = false;
                         s_Logger.Log (TraceModule.Framework, TraceLevel.Debug, "Creating the ServiceManager Unmanaged");
                         // Convert.ToUInt32 turns each bool into 1 or 0 for the native call.
                         LibWrap.ServiceManagerCreateInstance(Convert.ToUInt32(ConfigurationSettings.GetInstance().IsEmulator), Convert.ToUInt32(ms_ServerMode));
                         s_Logger.Log (TraceModule.Framework, TraceLevel.Debug, "Initializing the ServiceManager Unmanaged");
-                        b = LibWrap.ServiceManagerInitialize();
-                        s_Logger.Log (TraceModule.Framework, TraceLevel.Debug, "Initializing the ServiceManager Unmanaged returned: " + b.ToString ());
-                        if (!b)
+                        succeeded = LibWrap.ServiceManagerInitialize();
+                        s_Logger.Log (TraceModule.Framework, TraceLevel.Debug, "Initializing the ServiceManager Unmanaged returned: " + succeeded.ToString ());
+                        if (!succeeded)
                         {
                             s_Logger.Log(TraceModule.Framework, TraceLevel.Critical, "Failed while initializing the unmanaged service manager");
                             return false;
                         }
                         s_Logger.Log (TraceModule.Framework, TraceLevel.Debug, "Start the ServiceManager Unmanaged");
-                        b = LibWrap.ServiceManagerStart();
-                        if (!b)
+                        succeeded = LibWrap.ServiceManagerStart();
+                        if (!succeeded)
                         {
                             s_Logger.Log(TraceModule.Framework, TraceLevel.Critical, "Failed while starting the unmanaged service manager");
                             return false;

@@ -174,12 +174,12 @@ namespace Ion.Framework.Core
             }
             if (ta.IsBoolThreshold)
             {
-                bool flag;
+                bool boolValue;
                 if (value is bool)
-                    flag = (bool)value;
-                else if (!bool.TryParse(Convert.ToString(value), out flag))
+                    boolValue = (bool)value;
+                else if (!bool.TryParse(Convert.ToString(value), out boolValue))
                     return false;
-                return flag == ta.BoolValue;
+                return boolValue == ta.BoolValue;
             }
             return false;
         }

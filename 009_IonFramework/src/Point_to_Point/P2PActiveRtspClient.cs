@@ -1532,7 +1532,7 @@ namespace Ion.Framework.Point_to_Point
 
             if (m_ContentLength == 0)
             {
-                string tmp = lines[0];
+                string statusLine = lines[0];
 
                 if (svalue.StartsWith("RTSP"))
                 {
@@ -1543,12 +1543,12 @@ namespace Ion.Framework.Point_to_Point
                     }
                     else
                     {
-                        string[] statusFields = tmp.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                        int retval;
+                        string[] statusFields = statusLine.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        int statusCode;
 
-                        if (int.TryParse(statusFields[1], out retval))
+                        if (int.TryParse(statusFields[1], out statusCode))
                         {
-                            switch (retval)
+                            switch (statusCode)
                             {
                                 case 200:
                                     retVal = ProcessRtspOk(lines);
