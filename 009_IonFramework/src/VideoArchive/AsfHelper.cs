@@ -239,7 +239,7 @@ namespace Ion.Framework.VideoArchive
                             if (success == true)
                             {
                                 long PayloadPos = asfFile.Position;
-                                long TotalPaddingSize = 4096 - (PayloadPos - PacketStartPosition) - PaddingSize;
+                                long TotalPaddingSize = ASFConstants.PACKET_SIZE - (PayloadPos - PacketStartPosition) - PaddingSize;
 
                                 // Assume PT_SINGLE
                                 for (int i = 0; i < PayloadCount; i++)
@@ -488,7 +488,7 @@ namespace Ion.Framework.VideoArchive
                             bool doneParsing = false;
 
                             // only parse up to 6 packets
-                            while (!doneParsing && asfFile.Position <= (6 * 4096))
+                            while (!doneParsing && asfFile.Position <= (6 * ASFConstants.PACKET_SIZE))
                             {
                                 encryptionContext.payloadNum = 0;
 
@@ -535,7 +535,7 @@ namespace Ion.Framework.VideoArchive
                                 if (success == true)
                                 {
                                     long PayloadPos = asfFile.Position;
-                                    long TotalPaddingSize = 4096 - (PayloadPos - PacketStartPosition) - PaddingSize;
+                                    long TotalPaddingSize = ASFConstants.PACKET_SIZE - (PayloadPos - PacketStartPosition) - PaddingSize;
 
                                     // Assume PT_SINGLE
                                     for (int i = 0; ((!doneParsing) && (i < PayloadCount)); i++)
@@ -578,7 +578,7 @@ namespace Ion.Framework.VideoArchive
                                         encryptionContext.payloadNum++;
                                     }
                                 }
-                                PacketStartPosition += 4096;
+                                PacketStartPosition += ASFConstants.PACKET_SIZE;
                                 encryptionContext.packetNum++;
                             }
 
