@@ -1230,36 +1230,36 @@ namespace Ion.Framework.VideoArchive
 
             switch (guid.ToString().ToUpper())
             {
-                case "75B22630-668E-11CF-A6D9-00AA0062CE6C":
-                    retVal = (headerSize == 30U);
+                case ASFConstants.HeaderObject:
+                    retVal = (headerSize == ASFConstants.HeaderObjectSize);
                     break;
 
-                case "8CABDCA1-A947-11CF-8EE4-00C00C205365":
-                    retVal = ((headerSize >= 104U) && (headerSize <= 256U));
+                case ASFConstants.FilePropertiesObject:
+                    retVal = ((headerSize >= ASFConstants.FilePropertiesObjectSize) && (headerSize <= ASFConstants.MaxHeaderSize));
                     break;
 
-                case "B7DC0791-A9B7-11CF-8EE6-00C00C205365":
-                    retVal = ((headerSize >= 78U) && (headerSize <= 256U));
+                case ASFConstants.StreamPropertiesObject:
+                    retVal = ((headerSize >= ASFConstants.StreamPropertiesObjectSize) && (headerSize <= ASFConstants.MaxHeaderSize));
                     break;
 
-                case "5FBF03B5-A92E-11CF-8EE3-00C00C205365":
-                    retVal = (headerSize == 46U);
+                case ASFConstants.HeaderExtensionObject:
+                    retVal = (headerSize == ASFConstants.HeaderExtensionObjectSize);
                     break;
 
-                case "86D15240-311D-11D0-A3A4-00A0C90348F6":
-                    retVal = ((headerSize >= 44U) && (headerSize <= 256U));
+                case ASFConstants.CodecListObject:
+                    retVal = ((headerSize >= ASFConstants.CodecListObjectSize) && (headerSize <= ASFConstants.MaxHeaderSize));
                     break;
 
-                case "75B22633-668E-11CF-A6D9-00AA0062CE6C":
-                    retVal = ((headerSize >= 34U) && (headerSize <= 256U));
+                case ASFConstants.ContentDescriptionObject:
+                    retVal = ((headerSize >= ASFConstants.ContentDescriptionObjectSize) && (headerSize <= ASFConstants.MaxHeaderSize));
                     break;
 
-                case "7BF875CE-468D-11D1-8D82-006097C9A2B2":
-                    retVal = ((headerSize >= 26U) && (headerSize <= 256U));
+                case ASFConstants.StreamBitratePropertiesObject:
+                    retVal = ((headerSize >= ASFConstants.StreamBitratePropertiesObjectSize) && (headerSize <= ASFConstants.MaxHeaderSize));
                     break;
 
-                case "C5F8CBEA-5BAF-4877-8467-AA8C44FA4CCA":
-                    retVal = ((headerSize >= 26U) && (headerSize <= 256U));
+                case ASFConstants.MetadataObject:
+                    retVal = ((headerSize >= ASFConstants.MetadataObjectSize) && (headerSize <= ASFConstants.MaxHeaderSize));
                     break;
 
                 default:
