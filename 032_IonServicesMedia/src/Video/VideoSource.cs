@@ -2715,7 +2715,7 @@ namespace Ion.Services.Media.Video
                 }
 
                 BoardInfoBoard brd = (BoardInfoBoard)this.Base.ReferencedVideoInput().BoardId;
-                // CR#379119 height measured on video is actually 1088
+                // Height measured on video is actually 1088
                 if (this.VideoSourceType == Common.VideoSourceType.mjpeg &&
                     BoardInfoWrapper.GetBoardFamily(brd) == BoardInfoBoardFamily.Antares &&
                     height == 1088)
@@ -3464,7 +3464,7 @@ namespace Ion.Services.Media.Video
             // Special cases
             String type = Convert.ToString(cfg["VideoSourceType"]);
             uint videoSourceIndex = Convert.ToUInt32(cfg["VideoSourceIndex"]);
-            // Special on ETO3 for CR #320354 
+            // Special on ETO3
             if (boardType == BoardInfoBoardType.mg3402 && boardVer.Revision == 2)
             {
                 if (type == Common.VideoSourceType.h264.ToString() && videoSourceIndex == 2 &&
@@ -3492,7 +3492,7 @@ namespace Ion.Services.Media.Video
                     cfg["IntraInterval"] = 90;
                 }
 
-                // Special on ETO3 for CR #354362 
+                // Special on ETO3
                 string strResolution = Convert.ToString(cfg["Resolution"]);
                 Common.VideoSourceType videoSourceType;
                 Enum.TryParse<Common.VideoSourceType>(Convert.ToString(cfg["VideoSourceType"]), out videoSourceType);
