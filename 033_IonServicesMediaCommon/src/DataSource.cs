@@ -1782,7 +1782,7 @@ namespace Ion.Services.Media.Common
                                 if (rez != null)
                                 {
                                     m_VECSD = updatedVec;
-                                    VideoResolution newRez = rez as VideoResolution;
+                                    VideoResolution newRez = rez;
                                     m_VECSD.Resolution = newRez;
                                     int bitrateLimit = 200;
                                     int framerateLimit = 10;
@@ -1969,7 +1969,7 @@ namespace Ion.Services.Media.Common
                                     lock (m_LockObject)
                                     {
                                         m_VECHD = updatedVec;
-                                        VideoResolution newRez = rez as VideoResolution;
+                                        VideoResolution newRez = rez;
                                         m_VECHD.Resolution = newRez;
                                         int govLength = 45;
                                         int fineFrameRateLimit = CloudStreamingInfo.HDFramerateLimit;
