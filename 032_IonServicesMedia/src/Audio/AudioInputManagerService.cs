@@ -485,7 +485,7 @@ namespace Ion.Services.Media.Audio
             while (p2pConnectionEnum.MoveNext())
             {
                 PropertyNameList pnList = propertyNames.GetSubPropertyNameList(p2pConnectionEnum.Current.Value);
-                List<PropertyDescription> p2pConnectionDescs = ((DataObject)p2pConnectionEnum.Current.Value).Refresh(pnList);
+                List<PropertyDescription> p2pConnectionDescs = p2pConnectionEnum.Current.Value.Refresh(pnList);
                 propDescs.AddRange(p2pConnectionDescs);
             }
 
@@ -555,12 +555,12 @@ namespace Ion.Services.Media.Audio
                         if (propertyNames != null)
                         {
                             PropertyNameList pnList = propertyNames.GetSubPropertyNameList(p2pConnectionEnum.Current.Value);
-                            List<PropertyDescription> p2pConnectionDescs = ((DataObject)p2pConnectionEnum.Current.Value).Persist(pnList);
+                            List<PropertyDescription> p2pConnectionDescs = p2pConnectionEnum.Current.Value.Persist(pnList);
                             propDescs.AddRange(p2pConnectionDescs);
                         }
                         else
                         {
-                            ((DataObject)p2pConnectionEnum.Current.Value).Persist(null);
+                            p2pConnectionEnum.Current.Value.Persist(null);
                         }
                     }
 
@@ -684,7 +684,7 @@ namespace Ion.Services.Media.Audio
             Dictionary<int, P2PAudioInputConnection>.Enumerator p2pConnectionEnum = m_P2PAudioConnections.GetEnumerator();
             while (p2pConnectionEnum.MoveNext())
             {
-                ((DataObject)p2pConnectionEnum.Current.Value).Export(writer, memory);
+                p2pConnectionEnum.Current.Value.Export(writer, memory);
                 if (memory == false)
                 {
                     break;
@@ -1049,7 +1049,7 @@ namespace Ion.Services.Media.Audio
                 List<int> keys = new List<int>(m_AudioInputsUID.Keys);
                 foreach (int i in keys)
                 {
-                    AudioInput input = m_AudioInputsUID[i] as AudioInput;
+                    AudioInput input = m_AudioInputsUID[i];
                     // An input follows the pin whose name equals its PttIo. The comparison is
                     // case-sensitive.
                     if (string.Compare(input.PttIo, args.Source) == 0)
@@ -1262,8 +1262,8 @@ namespace Ion.Services.Media.Audio
             Dictionary<int, AudioInput>.Enumerator iter = m_AudioInputsUID.GetEnumerator();
             while (iter.MoveNext())
             {
-                AudioInput input = (AudioInput)iter.Current.Value;
-                if (((AudioInput)input).BoardId == (int)boardId)
+                AudioInput input = iter.Current.Value;
+                if (input.BoardId == (int)boardId)
                 {
                     MediaProviderRpcAudioInputCreationMode inputCreationMode = MediaProviderRpcAudioInputCreationMode.SPLIT;
 
@@ -1316,8 +1316,8 @@ namespace Ion.Services.Media.Audio
                 iter = m_AudioInputsUID.GetEnumerator();
                 while (iter.MoveNext())
                 {
-                    AudioInput input = (AudioInput)iter.Current.Value;
-                    if (((AudioInput)input).BoardId == (int)boardId)
+                    AudioInput input = iter.Current.Value;
+                    if (input.BoardId == (int)boardId)
                     {
                         LibWrap.AudioInputManagerStartInput(input.RemoteCpu.BoardId, input.RemoteCpu.CpuId, input.BoardInput);
                     }
@@ -1589,7 +1589,7 @@ namespace Ion.Services.Media.Audio
 
             foreach (AudioInput audio in AudioInputList)
             {
-                if (((AudioInput)audio).BoardId == boardId)
+                if (audio.BoardId == boardId)
                 {
                     audio.BusFrequency = Frequency;
 
@@ -1617,7 +1617,7 @@ namespace Ion.Services.Media.Audio
 
             foreach (AudioInput audio in AudioInputList)
             {
-                if (((AudioInput)audio).BoardId == boardId)
+                if (audio.BoardId == boardId)
                 {
                     audio.HdmiCodingOk = CodingOk;
                 }
@@ -1637,7 +1637,7 @@ namespace Ion.Services.Media.Audio
 
             foreach (AudioInput audio in AudioInputList)
             {
-                if (((AudioInput)audio).BoardId == boardId)
+                if (audio.BoardId == boardId)
                 {
                     audio.HdmiLock = Lock;
                 }
@@ -1862,7 +1862,7 @@ namespace Ion.Services.Media.Audio
                             while (audioInputEnum.MoveNext())
                             {
                                 AudioInput input = audioInputEnum.Current.Value;
-                                if (((AudioInput)input).BoardId == (int)BoardId)
+                                if (input.BoardId == (int)BoardId)
                                 {
                                     AudioSource source = null;
                                     // A source is restored when it is linked to this input's
@@ -1969,7 +1969,7 @@ namespace Ion.Services.Media.Audio
                         Dictionary<int, AudioInput>.Enumerator audioInputEnum = m_AudioInputsUID.GetEnumerator();
                         while (audioInputEnum.MoveNext())
                         {
-                            var input = (AudioInput)audioInputEnum.Current.Value;
+                            var input = audioInputEnum.Current.Value;
 
                             if (input.BoardId == (int)BoardId)
                             {

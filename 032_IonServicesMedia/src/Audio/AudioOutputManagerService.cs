@@ -733,7 +733,7 @@ namespace Ion.Services.Media.Audio
 						{
 							retVal = true;
 
-							(p2PAudioConnection as DataObject).Enabled = false;
+							p2PAudioConnection.Enabled = false;
 							p2PAudioConnection.GenerateNewSessionId();
 
 							// The update is sent for the board of the connection's output only,
@@ -778,7 +778,7 @@ namespace Ion.Services.Media.Audio
                 return;
             }
 
-            SetupAudio((object)args[EventArgsNames.BoardId], isNew);
+            SetupAudio(args[EventArgsNames.BoardId], isNew);
 
             // Instance listeners are only notified when the board is new, because only then were
             // outputs, decoders and connections created.
@@ -1034,16 +1034,16 @@ namespace Ion.Services.Media.Audio
                     throw new InvalidDataException();
 
                 // Check if connection is already enabled, then disable it
-                if ((conn as DataObject).Enabled == true)
+                if (conn.Enabled == true)
                 {
-                    (conn as DataObject).Enabled = false;
+                    conn.Enabled = false;
                     if (!UpdateP2PConnections((BoardInfoBoard)conn.AudioOutput.BoardId, P2PUpdateReason.DstUpdated))
                     {
                         IonLogger.GetInstance().Log(TraceModule.MEDIA, TraceLevel.Error, "Unable to close connection {0}", conn.InstanceName);
                     }
                 }
 
-                (conn as DataObject).Enabled = true;
+                conn.Enabled = true;
                 conn.DstAddress = ip;
                 conn.DstPort = (UInt16)port;
                 conn.ConnectionType = "passive";
@@ -1056,7 +1056,7 @@ namespace Ion.Services.Media.Audio
                 // without a half-open destination before the error is raised.
                 if (!UpdateP2PConnections((BoardInfoBoard)conn.AudioOutput.BoardId, P2PUpdateReason.DstUpdated))
                 {
-                    (conn as DataObject).Enabled = false;
+                    conn.Enabled = false;
                     UpdateP2PConnections((BoardInfoBoard)conn.AudioOutput.BoardId, P2PUpdateReason.DstUpdated);
 
                     throw new InvalidDataException("Conn setup failed");
@@ -1203,7 +1203,7 @@ namespace Ion.Services.Media.Audio
                 if (conn.AudioOutput.BoardId == (int)boardId || (int)boardId == 65534)
                 {
                     // Make sure we update matching board or everything
-                    count += manager.UpdateMediaOutputConnection((IP2PMediaOutputConnection)conn, reason);
+                    count += manager.UpdateMediaOutputConnection(conn, reason);
                 }
             }
 

@@ -1117,7 +1117,7 @@ namespace Ion.Services.Media.Audio
                         ret = LibWrap.AudioInputManagerConfigureEncoder(
                             ReferencedAudioInput().RemoteCpu.BoardId,
                             ReferencedAudioInput().RemoteCpu.CpuId,
-                            (int)ReferencedAudioInput().BoardInput,
+                            ReferencedAudioInput().BoardInput,
                             legalStream, ref illegalStream);
 
                         //
@@ -1250,7 +1250,7 @@ namespace Ion.Services.Media.Audio
             int ret = LibWrap.AudioInputManagerConfigureEncoder(
                 re.RemoteCpu.BoardId,
                 re.RemoteCpu.CpuId,
-                (int)re.BoardInput,
+                re.BoardInput,
                 legalStream, ref illegalStream);
 
             VariantList parmsReturnList = new VariantList();
