@@ -95,7 +95,7 @@ namespace Ion.Services.Media.Data
                             throw new IonException(ExceptionMessages.IveMarkingSetFailed, System.Array.Empty<object>());
                         }
 
-                        if (BoardInfoWrapper.IsBoardMatch(BoardInfoBoardType.KX2, (byte)3, (byte)3))
+                        if (BoardInfoWrapper.IsBoardMatch(BoardInfoBoardType.KX2, 3, 3))
                         {
                             base["CalibrationRotation_1"] = "0,180,0";
                         }

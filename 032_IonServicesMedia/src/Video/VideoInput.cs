@@ -163,7 +163,7 @@ namespace Ion.Services.Media.Video
             BoardInfoMediaIoLocation WhereIsVin = new BoardInfoMediaIoLocation();
             // Inputs are resolved zero-based here (Id - 1). The same offset becomes
             // m_IdInfo.LocalInst.
-            BoardInfoWrapper.ResolveVideoInput((BoardInfoBoard)videoInputBase.BoardId, (uint)((int)videoInputBase.Id - 1), ref WhereIsVin);
+            BoardInfoWrapper.ResolveVideoInput((BoardInfoBoard)videoInputBase.BoardId, (uint)(videoInputBase.Id - 1), ref WhereIsVin);
 
             m_CpuId = WhereIsVin.Cpu.CpuId;
 
@@ -177,7 +177,7 @@ namespace Ion.Services.Media.Video
             BoardInfoWrapper.GetBoardCarrierVersion(currentBoard, ref m_IdInfo.CarrierVersion);
             m_IdInfo.Oem = BoardInfoWrapper.GetOemId();
             m_IdInfo.ProductId = BoardInfoWrapper.GetProductId();
-            m_IdInfo.LocalInst = (int)videoInputBase.Id - 1;
+            m_IdInfo.LocalInst = videoInputBase.Id - 1;
             m_IdInfo.Location = WhereIsVin;
             // Image version of the local CPU, read even when this input sits on another board.
             m_IdInfo.ImageVersion = new IonVersion(BoardInfoWrapper.GetImageVersion(BoardInfoWrapper.GetLocalCpuId()));
@@ -420,7 +420,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                return (int)m_base.BoardInput;
+                return m_base.BoardInput;
             }
         }
 
@@ -889,7 +889,7 @@ namespace Ion.Services.Media.Video
             // The third RENNEDOR_IOT input with the HD component add-on exposes the standard even
             // though AnalogControlAvailable is false there.
             if ((m_IdInfo.BoardType == BoardInfoBoardType.RENNEDOR_IOT) &&
-                ((int)m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3) && (m_HasHDComponent))
+                (m_IdInfo.LocalInst == (int)Video.VideoInputId.VideoInput3) && (m_HasHDComponent))
                 return true;
 
             return AnalogControlAvailable();
@@ -2838,11 +2838,11 @@ namespace Ion.Services.Media.Video
                 bool positionRequired = false;
                 // The Presidio and RCE_PTZ protocols always need position. Otherwise any overlay
                 // text, sensor text or privacy mask that needs position turns this on.
-                if (((ICommonVideoPtz)m_base.GetVideoPtz(null)).ControlProtocol == PtzProtocol.presidio)
+                if (m_base.GetVideoPtz(null).ControlProtocol == PtzProtocol.presidio)
                 {
                     positionRequired = true;
                 }
-                else if (((ICommonVideoPtz)m_base.GetVideoPtz(null)).ControlProtocol == PtzProtocol.rceptz)
+                else if (m_base.GetVideoPtz(null).ControlProtocol == PtzProtocol.rceptz)
                 {
                     positionRequired = true;
                 }
@@ -3432,9 +3432,9 @@ namespace Ion.Services.Media.Video
             // When update configuration is SUBSCRIBER and lock_state is unlock, sensor type is cvbs and format_auto_detect is false,
             // We don't need to set the configuration in the destination, because lock_state by default will set to unlock.
             // put lock-state at front, this needs to be set first.
-            if ((propNameList["LockState"] != null) && (lockStat == (uint)0) && FormatAutoDetect)
+            if ((propNameList["LockState"] != null) && (lockStat == 0) && FormatAutoDetect)
             {
-                inputVariantList.Insert((uint)(lockStat), (uint)MediaProviderRpcInputConfig.LOCK_STATE);
+                inputVariantList.Insert(lockStat, (uint)MediaProviderRpcInputConfig.LOCK_STATE);
             }
 
             // A change to InputSelect also re-sends AnalogConnector, plus Standard for SD or
@@ -3680,17 +3680,17 @@ namespace Ion.Services.Media.Video
                 // two's-complement value. Example: -1 goes out as 0x00FFFFFF and -100 as
                 // 0x00FFFF9C. Zoom below is sent unmasked.
                 uint temp = (uint)(Convert.ToInt32(m_Pan) & 0x00ffffff);
-                inputVariantList.Insert((uint)temp, (uint)MediaProviderRpcInputConfig.PTZ_PAN);
+                inputVariantList.Insert(temp, (uint)MediaProviderRpcInputConfig.PTZ_PAN);
             }
             if (propNameList["Tilt"] != null)
             {
                 uint temp = (uint)(Convert.ToInt32(m_Tilt) & 0x00ffffff);
-                inputVariantList.Insert((uint)temp, (uint)MediaProviderRpcInputConfig.PTZ_TILT);
+                inputVariantList.Insert(temp, (uint)MediaProviderRpcInputConfig.PTZ_TILT);
             }
             if (propNameList["Zoom"] != null)
             {
                 uint temp = (uint)(Convert.ToInt32(m_Zoom));
-                inputVariantList.Insert((uint)temp, (uint)MediaProviderRpcInputConfig.PTZ_ZOOM);
+                inputVariantList.Insert(temp, (uint)MediaProviderRpcInputConfig.PTZ_ZOOM);
             }
             if (propNameList["North"] != null)
             {
@@ -3820,9 +3820,9 @@ namespace Ion.Services.Media.Video
             // will be set first. This is a requirement for HD Sensors.
             if (propNameList["LockState"] != null)
             {
-                if ((lockStat == (uint)1) && FormatAutoDetect)
+                if ((lockStat == 1) && FormatAutoDetect)
                 {
-                    inputVariantList.Insert((uint)(lockStat), (uint)MediaProviderRpcInputConfig.LOCK_STATE);
+                    inputVariantList.Insert(lockStat, (uint)MediaProviderRpcInputConfig.LOCK_STATE);
                 }
             }
 
@@ -4331,7 +4331,7 @@ namespace Ion.Services.Media.Video
             {
                 // 1. select a different sensor resolution if needed
                 string[] resolutionPossibleValues = m_base.GetVideoSensor().SensorFormatPossibleValues.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                string standard = (string)Standard;
+                string standard = Standard;
                 // After sorting with VideoResolutionComparer, the first sensor resolution is
                 // chosen that is at least as large as every enabled source and has the same aspect
                 // ratio as each of them. If none qualifies, the sensor format stays unchanged.

@@ -82,7 +82,7 @@ namespace Ion.Services.Media.Video {
 
                 if(videoInputSensor != null)
                 {
-                    string sensor = ((IApiComponent)videoInput).ComponentName;
+                    string sensor = videoInput.ComponentName;
                     // The state key is the component name after its first '_'. With no '_',
                     // IndexOf returns -1 and the whole name is used.
                     string statekey = sensor.Substring(sensor.IndexOf('_') + 1);
@@ -92,7 +92,7 @@ namespace Ion.Services.Media.Video {
                         var hdSensor = ((VideoInputObjects)mediaObject).GetPropDesc("HdSensor");
                         if (hdSensor != null) {
                             try {
-                                var resSensor = ((IApiComponent)videoInputSensor).ComponentName;
+                                var resSensor = videoInputSensor.ComponentName;
                                 var resKey = resSensor.Substring(resSensor.IndexOf('_') + 1);
                                 MediaObjects resolutionMediaObject;
                                 bool res = data.TryGetValue(resKey, out resolutionMediaObject);

@@ -597,7 +597,7 @@ namespace Ion.Services.Media.Video
                 List<PropertyDescription> props = viim.Base.Refresh(subListNames);
                 properties.AddRange(props);
 
-                ((ICommonVideoInputIveMarking)viim).SetConfigToDestination(null);
+                viim.SetConfigToDestination(null);
             }
 
             return properties;

@@ -162,15 +162,15 @@ namespace Ion.Services.Media.Video
             m_ThreadManager = ThreadManager.GetInstance();
             AddPropertyRegInfo("Count");
             AddPropertyRegInfo("ChangeAnalogFormatSupported");
-            AddPropertyRegInfo("UseOnlyOneInput", (Func<bool>)IsActiveUseOnlyOneInput);
-            AddPropertyRegInfo("HdmiSpecialMode", (Func<bool>)IsActiveHdmiSpecialMode);
-            AddPropertyRegInfo("ResolutionThrottling", (Func<bool>)ResolutionThrottlingAvailable);
-            AddPropertyRegInfo("DisableVideoWatchdog", (Func<bool>)IsActiveDisableVideoWatchdog);
-            AddPropertyRegInfo("VideoInputMode", (Func<bool>)IsVideoInputModeAvailable);
-            AddPropertyRegInfo("ImgTypeSelectionBySensor", (Func<bool>)EnableImgVariantSelection);
+            AddPropertyRegInfo("UseOnlyOneInput", IsActiveUseOnlyOneInput);
+            AddPropertyRegInfo("HdmiSpecialMode", IsActiveHdmiSpecialMode);
+            AddPropertyRegInfo("ResolutionThrottling", ResolutionThrottlingAvailable);
+            AddPropertyRegInfo("DisableVideoWatchdog", IsActiveDisableVideoWatchdog);
+            AddPropertyRegInfo("VideoInputMode", IsVideoInputModeAvailable);
+            AddPropertyRegInfo("ImgTypeSelectionBySensor", EnableImgVariantSelection);
 
             // Each Func passed to AddPropertyRegInfo decides whether that property is exposed.
-            AddPropertyRegInfo("DelayedLockProcessing", (Func<bool>)IsActiveDelayedLockProcessing);
+            AddPropertyRegInfo("DelayedLockProcessing", IsActiveDelayedLockProcessing);
 
             m_BoardFamily = BoardInfoWrapper.GetBoardFamily(BoardInfoBoard.boardDefault);
             m_BoardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.boardDefault);
@@ -391,7 +391,7 @@ namespace Ion.Services.Media.Video
                 var boardsToReboot = new List<BoardInfoBoard>();
                 foreach (var boardId in dict.Keys)
                 {
-                    var bDict = (Dictionary<string, MediaObjects>)dict[boardId];
+                    var bDict = dict[boardId];
                     // Only input objects that carry an Enabled property take part in the enable
                     // and disable pass. Each one goes to exactly one of the two lists, depending
                     // on its value.
@@ -450,7 +450,7 @@ namespace Ion.Services.Media.Video
                                 toSource.Base.Shutdown();
                                 toSource.UpdateComponentName();
                                 toSource.Base.Initialize(toSource.StreamManagerStreamId);
-                                m_SvcMgr.RegisterComponentAttributes((IApiComponent)toSource);
+                                m_SvcMgr.RegisterComponentAttributes(toSource);
 
                                 var eventArgs = new EventManagerArgs(GetType().Name);
                                 eventArgs.Args.Add("videoinput", inputSource);
@@ -507,7 +507,7 @@ namespace Ion.Services.Media.Video
                         {
                             var toConfig = toSet.VIInstance;
                             var pnl = toSet.GetPropertyNameList();
-                            var bid = (BoardInfoBoard)((IApiComponent)toConfig).BoardId;
+                            var bid = (BoardInfoBoard)toConfig.BoardId;
                             // A Standard change on its own is held back on boards that cannot
                             // change standard on the fly. It is applied later by
                             // ChangeVideoStandard. If other properties changed with it (Count >

@@ -161,7 +161,7 @@ namespace Ion.Services.Media.Video
 				// Expected form is "left,top,right,bottom" as fractions of the frame, e.g.
 				// "0.1,0.2,0.6,0.8". Empty parts are kept when counting, so
 				// "0.1,,0.2,0.6,0.8" counts as five parts.
-				string[] rectParts = ((string)value).Split(new char[] { ',' }, StringSplitOptions.None);
+				string[] rectParts = value.Split(new char[] { ',' }, StringSplitOptions.None);
                 if (rectParts.Length != 4)
                 {
                     throw new ArgumentException();
@@ -422,7 +422,7 @@ namespace Ion.Services.Media.Video
 
                     // The sensor roi is turned off only when a sensor exists and reports hardware
                     // motion detection. Otherwise the input path runs without touching the sensor.
-                    if (vs != null && ((ImagingFeatures)vs.SupportedImagingFeatures).HasFlag(ImagingFeatures.HARDWARE_MOTION_DETECTION))
+                    if (vs != null && vs.SupportedImagingFeatures.HasFlag(ImagingFeatures.HARDWARE_MOTION_DETECTION))
                     {
                         DisableVideoSensorRoi();
                     }

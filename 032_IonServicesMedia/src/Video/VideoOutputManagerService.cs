@@ -961,7 +961,7 @@ namespace Ion.Services.Media.Video
 																		    decoder.Base.ReferencedVideoOutput.RemoteCpu.CpuId, 
 																		    decoder.Base.ReferencedVideoOutput.BoardInput, 
 																		    decoder.InternalId, 
-																		    (uint)(alive ? 1u : 0u)
+																		    (alive ? 1u : 0u)
 											    					    );
     					OutputLibWrap.VideoOutputManagerSetStreamState(decoder.Base.ReferencedVideoOutput.RemoteCpu.BoardId,
 											    decoder.Base.ReferencedVideoOutput.RemoteCpu.CpuId,
@@ -1470,19 +1470,19 @@ namespace Ion.Services.Media.Video
 				// set the property owner object (so wr know where this is gonna come from)
 				if (decComponent != null)
 				{
-					attributeIter.Current.Owner = decComponent as object;
+					attributeIter.Current.Owner = decComponent;
 				}
 				else if (p2pComponent != null)
 				{
-					attributeIter.Current.Owner = p2pComponent as object;
+					attributeIter.Current.Owner = p2pComponent;
 				}
 				else if (osdComponent != null)
 				{
-					attributeIter.Current.Owner = osdComponent as object;
+					attributeIter.Current.Owner = osdComponent;
 				}
 				else
 				{
-					attributeIter.Current.Owner = outComponent as object;
+					attributeIter.Current.Owner = outComponent;
 				}
 			}
 		}
@@ -1571,8 +1571,8 @@ namespace Ion.Services.Media.Video
 
 								if (outputInstance != null)
 								{
-									m_VideoOutputs[outputInstance.VideoOutputId] = (IVideoOutput)outputInstance;
-									m_VideoOutputsUID[outputInstance.Id] = (IVideoOutput)outputInstance;
+									m_VideoOutputs[outputInstance.VideoOutputId] = outputInstance;
+									m_VideoOutputsUID[outputInstance.Id] = outputInstance;
 								}
 							}
 							ts.Complete();
@@ -1676,7 +1676,7 @@ namespace Ion.Services.Media.Video
 					if (conn.VideoOutput.BoardId == (int)BoardId)
 					{
 						m_UnusedVideoConnections.Remove(key);
-						IDisposable dispObj = conn as IDisposable;
+						IDisposable dispObj = conn;
 						if (dispObj != null)
 							dispObj.Dispose();
 					}
@@ -1892,7 +1892,7 @@ namespace Ion.Services.Media.Video
 											// when its saved config says otherwise.
 											if (EnableH264Dma)
 											{
-												(decInstance as VideoDecoder).Decoder = "H264";
+												decInstance.Decoder = "H264";
 											}
 
 											if (decIndex < decCount)
@@ -2188,7 +2188,7 @@ namespace Ion.Services.Media.Video
 		public override IEnumerator<EventSubscriberAttribute> GetEventSubscribers()
 		{
 			// Auto generated code from fw_eventbinding.vbs begins
-			return (IEnumerator<EventSubscriberAttribute>)new List<EventSubscriberAttribute>()
+			return new List<EventSubscriberAttribute>()
 			{
 				new EventSubscriberAttribute("System/BoardStarted", OnCpuStart),
 				new EventSubscriberAttribute("System/BoardStopped", OnCpuStop),

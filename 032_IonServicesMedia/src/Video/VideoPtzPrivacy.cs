@@ -77,7 +77,7 @@ namespace Ion.Services.Media.Video
 		public string Pan
 		{
 			// Stored in hundredths of a degree: 12345 reads as "123.45".
-			get { return ((Decimal)m_base.Pan / (Decimal)100.0).ToString("0.00"); }
+			get { return (m_base.Pan / (Decimal)100.0).ToString("0.00"); }
 			set { decimal outValue = 0; if (decimal.TryParse(value, out outValue) == false) throw new InvalidRangeException();
 					// 360 is excluded so a full turn is written as 0; the value is truncated, so
 					// 10.129 stores 1012.
@@ -97,7 +97,7 @@ namespace Ion.Services.Media.Video
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
         public string Tilt
 		{
-			get { return ((Decimal)m_base.Tilt / (Decimal)100.0).ToString("0.00"); }
+			get { return (m_base.Tilt / (Decimal)100.0).ToString("0.00"); }
 			set { decimal outValue = 0; if (decimal.TryParse(value, out outValue) == false) throw new InvalidRangeException();
 					// Both ends are allowed, so tilt is stored from -9000 to 9000.
 					if (outValue > (decimal)90.00 || outValue < (decimal)-90.00) throw new InvalidRangeException();
@@ -116,7 +116,7 @@ namespace Ion.Services.Media.Video
                             HttpServiceName = "media", ServiceName = "VideoInputManagerService")]
 		public string Zoom
 		{
-			get { return (((Single)m_base.Zoom / (Single)100.0).ToString("0.00")); }
+			get { return ((m_base.Zoom / (Single)100.0).ToString("0.00")); }
 			// Parsed as Single, so a value like 33.33 may store 3332 after float rounding and
 			// truncation.
 			set { Single outValue = 0; if (Single.TryParse(value, out outValue) == false) throw new InvalidRangeException();

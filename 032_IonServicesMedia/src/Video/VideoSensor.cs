@@ -63,7 +63,7 @@ namespace Ion.Services.Media.Video
         public abstract string SensorFormatPossibleValues { get; }
         public abstract void Reset();
         public VideoSensorCommon(VideoSensorBase videoSensorBase, IList<PtzCommandType> supportedPtzCommands) : 
-            base(string.Format("{0}.sensor", videoSensorBase.ReferencedVideoInput().ToString()), ((IApiComponent)videoSensorBase.ReferencedVideoInput()).BoardId, videoSensorBase.DataConfiguration, false) 
+            base(string.Format("{0}.sensor", videoSensorBase.ReferencedVideoInput().ToString()), videoSensorBase.ReferencedVideoInput().BoardId, videoSensorBase.DataConfiguration, false) 
         {
             m_base = videoSensorBase;
 
@@ -96,7 +96,7 @@ namespace Ion.Services.Media.Video
 
                 // The internal format is published only on modular boards, and only when sensor
                 // control is enabled.
-                if (BoardInfoWrapper.GetBoardType((BoardInfoBoard)((IApiComponent)videoSensorBase.ReferencedVideoInput()).BoardId) == BoardInfoBoardType.Modular)
+                if (BoardInfoWrapper.GetBoardType((BoardInfoBoard)videoSensorBase.ReferencedVideoInput().BoardId) == BoardInfoBoardType.Modular)
                 {
                     AddPropertyRegInfo("SensorFormatInternal");
                 }

@@ -1896,7 +1896,7 @@ namespace Ion.Services.Media.Video
             // that goes through VideoInputManagerService.
             m_BoardId = (BoardInfoBoard)ReferencedVideoInput().BoardId;
             m_Board = BoardInfoWrapper.GetBoardType(m_BoardId);
-            m_OemId = (BoardInfoOemId)BoardInfoWrapper.GetOemId();
+            m_OemId = BoardInfoWrapper.GetOemId();
         }
 
         public object this[string name]

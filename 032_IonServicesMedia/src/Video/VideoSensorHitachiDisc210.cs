@@ -34,7 +34,7 @@ namespace Ion.Services.Media.Video
             // Video Sensor
             vsConfiguration["Mirror"] = "none";
             vsConfiguration["SensorFormat"] = "1080p";
-            vsConfiguration["ZoomLevel"] = (int)0;
+            vsConfiguration["ZoomLevel"] = 0;
             vsConfiguration["ICR"] = false;
             vsConfiguration["AutoICRThresholdLevel"] = 0;
             vsConfiguration["AutoFocus"] = true;
@@ -42,11 +42,11 @@ namespace Ion.Services.Media.Video
             vsConfiguration["AutomaticExposure"] = "autoplusir2";
             vsConfiguration["FocusLevel"] = 0;
             // A raw table code, not a shutter label; in the Disc233 table code 12 is "1/500".
-            vsConfiguration["ShutterSpeed"] = (int)12;
+            vsConfiguration["ShutterSpeed"] = 12;
             vsConfiguration["DigitalZoomEnable"] = false;
             vsConfiguration["DigitalZoomLevel"] = 0;
             vsConfiguration["Defog_1"] = "off";
-            vsConfiguration["Exposure"] = (int)6;
+            vsConfiguration["Exposure"] = 6;
         }
     }
 }

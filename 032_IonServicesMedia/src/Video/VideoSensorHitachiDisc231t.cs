@@ -43,18 +43,18 @@ namespace Ion.Services.Media.Video
             // Video Sensor
             vsConfiguration["Mirror"] = "none";
             vsConfiguration["SensorFormat"] = "1080p30";
-            vsConfiguration["ZoomLevel"] = (int)0;
+            vsConfiguration["ZoomLevel"] = 0;
             vsConfiguration["ICR"] = false;
             vsConfiguration["AutoICRThresholdLevel"] = 0;
             vsConfiguration["AutoFocus"] = true;
             vsConfiguration["WhiteBalance"] = "auto";
             vsConfiguration["AutomaticExposure"] = "autoplusir2";
             vsConfiguration["FocusLevel"] = 0;
-            vsConfiguration["ShutterSpeed"] = (int)12;
+            vsConfiguration["ShutterSpeed"] = 12;
             vsConfiguration["DigitalZoomEnable"] = false;
             vsConfiguration["DigitalZoomLevel"] = 0;
             vsConfiguration["Defog_1"] = "off";
-            vsConfiguration["Exposure"] = (int)6;
+            vsConfiguration["Exposure"] = 6;
         }
     }
 }

@@ -143,7 +143,7 @@ namespace Ion.Services.Media.Video
             vsConfiguration["Mirror"] = "none";
             // The default must stay inside SensorFormatPossibleValues.
             vsConfiguration["SensorFormat"] = "1080p";
-            vsConfiguration["ZoomLevel"] = (int)0;
+            vsConfiguration["ZoomLevel"] = 0;
             vsConfiguration["ICR"] = false;
             vsConfiguration["AutoICRThresholdLevel"] = 0;
             vsConfiguration["AutoFocus"] = true;
@@ -151,11 +151,11 @@ namespace Ion.Services.Media.Video
             vsConfiguration["AutomaticExposure"] = "autoplusir2";
             vsConfiguration["FocusLevel"] = 0;
             // Raw table code 12, which maps to "1/500" in s_ShutterSpeedLut233.
-            vsConfiguration["ShutterSpeed"] = (int)12;
+            vsConfiguration["ShutterSpeed"] = 12;
             vsConfiguration["DigitalZoomEnable"] = false;
             vsConfiguration["DigitalZoomLevel"] = 0;
             vsConfiguration["Defog_1"] = "off";
-            vsConfiguration["Exposure"] = (int)6;
+            vsConfiguration["Exposure"] = 6;
             vsConfiguration["ImageStabilization"] = false;
         }
 

@@ -423,15 +423,15 @@ namespace Ion.Services.Media.Video
             vsConfiguration["SensorFormat"] = "1080p";
             vsConfiguration["AutomaticExposure"] = "auto";
             // Raw code 3, which reads as "1/120" with the 15 table or "1/100" with the 25 table.
-            vsConfiguration["ShutterSpeed"] = (int)3;
+            vsConfiguration["ShutterSpeed"] = 3;
             // 64 is about the midpoint of the 0 to 127 range.
-            vsConfiguration["Brightness"] = (int)64;
-            vsConfiguration["Sharpness"] = (int)64;
-            vsConfiguration["Contrast"] = (int)64;
+            vsConfiguration["Brightness"] = 64;
+            vsConfiguration["Sharpness"] = 64;
+            vsConfiguration["Contrast"] = 64;
             vsConfiguration["LensType"] = "manual";
             // Code 5, inside the 0 to 18 range.
-            vsConfiguration["AgcLimit"] = (int)5;
-            vsConfiguration["GainLevel"] = (int)5;
+            vsConfiguration["AgcLimit"] = 5;
+            vsConfiguration["GainLevel"] = 5;
         }
 
         /// <summary>
@@ -561,7 +561,7 @@ namespace Ion.Services.Media.Video
         public override void TriggerWhiteBalance()
         {
             Dictionary<string, object> cmdsList = new Dictionary<string, object>();
-            cmdsList.Add("TriggerWhiteBalance", (int)0);
+            cmdsList.Add("TriggerWhiteBalance", 0);
             m_base.SendCommandsToDestination(cmdsList);
         }
         #region Private Methods

@@ -99,7 +99,7 @@ namespace Ion.Services.Media.Video
 
                 // The board type is read from NO_BOARD here rather than from the referenced video
                 // input as in the constructor.
-                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoBoard.NO_BOARD);
+                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.NO_BOARD);
 
                 if (boardType == BoardInfoBoardType.RENNEDOR_BOARD)
                 {
@@ -138,7 +138,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoBoard.NO_BOARD);
+                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.NO_BOARD);
 
                 if (boardType == BoardInfoBoardType.RENNEDOR_BOARD)
                 {
@@ -161,7 +161,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoBoard.NO_BOARD);
+                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.NO_BOARD);
 
                 if (boardType == BoardInfoBoardType.RENNEDOR_BOARD)
                 {
@@ -186,7 +186,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoBoard.NO_BOARD);
+                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.NO_BOARD);
 
                 if(boardType == BoardInfoBoardType.RENNEDOR_BOARD)
                 {
@@ -209,7 +209,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoBoard.NO_BOARD);
+                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.NO_BOARD);
 
                 if (boardType == BoardInfoBoardType.RENNEDOR_BOARD)
                 {
@@ -243,7 +243,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)BoardInfoBoard.NO_BOARD);
+                BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.NO_BOARD);
 
                 if (boardType == BoardInfoBoardType.RENNEDOR_BOARD)
                 {

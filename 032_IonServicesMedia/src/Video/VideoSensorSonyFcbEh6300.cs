@@ -1153,7 +1153,7 @@ namespace Ion.Services.Media.Video
 						preset = m_PresetToApply;
 						m_PresetToApply = -1;
 					}
-					InternalGotoPreset((Int32)preset);
+					InternalGotoPreset(preset);
 					UpdateSensorValues();
 					lock (m_GotoPresetThreadLock)
 					{

@@ -52,7 +52,7 @@ namespace Ion.Services.Media.Video
 			{
 				string possibleValues = base.SensorFormatPossibleValues;
 				Ion.Framework.BoardInfoBoardType boardType = Ion.Framework.BoardInfoWrapper.GetBoardType(
-					(Ion.Framework.BoardInfoBoard)((IApiComponent)m_base.ReferencedVideoInput()).BoardId);
+					(Ion.Framework.BoardInfoBoard)m_base.ReferencedVideoInput().BoardId);
 				Ion.Framework.BoardInfoProductId productId = Ion.Framework.BoardInfoWrapper.GetProductId();
 				// The 1080p formats are offered on every Xf board, but on Xf2 boards only for the
 				// SHO_4000_100 product.

@@ -92,7 +92,7 @@ namespace Ion.Services.Media.Video
                 // Set directly to avoid setting MulticastAuto to false
                 do
                 {
-                    this.m_AutomaticMulticastPort = (Int32)systemService.GetMulticastPort();
+                    this.m_AutomaticMulticastPort = systemService.GetMulticastPort();
                 } while ((this.m_AutomaticMulticastPort != -1) && (this.m_AutomaticMulticastPort % 2 != 0));
             }
 
@@ -1227,10 +1227,10 @@ namespace Ion.Services.Media.Video
             {
                 if (this.m_base.ReferencedVideoInput().Base.GetVideoSensor() != null)
                 {
-                    double managedFramerate = (double)this.m_base.ReferencedVideoInput().Base.GetVideoSensor().Base.ManagedCaptureRate;
+                    double managedFramerate = this.m_base.ReferencedVideoInput().Base.GetVideoSensor().Base.ManagedCaptureRate;
                     // Managed fps is the managed capture rate divided by the managed skip rate,
                     // rounded half away from zero.
-                    return Math.Round((double)managedFramerate / ((double)(this.ManagedSkipRate)), MidpointRounding.AwayFromZero);
+                    return Math.Round((double)managedFramerate / this.ManagedSkipRate, MidpointRounding.AwayFromZero);
                 }
 
                 return this.FrameRate;
@@ -2274,7 +2274,7 @@ namespace Ion.Services.Media.Video
                 var systemService = ServiceManager.GetInstance().GetService("SystemService") as SystemService;
                 do
                 {
-                    this.m_AutomaticMulticastPort = (Int32)systemService.GetMulticastPort();
+                    this.m_AutomaticMulticastPort = systemService.GetMulticastPort();
                 } while ((this.m_AutomaticMulticastPort != -1) && (this.m_AutomaticMulticastPort % 2 != 0));
             }
         }
@@ -3156,7 +3156,7 @@ namespace Ion.Services.Media.Video
             int intraInterval = IntraInterval;
             // A FrameRate of 0 would make this division produce infinity or NaN, so this path
             // assumes a non-zero frame rate.
-            double numOfFrames = Math.Round((double)intraInterval / this.FrameRate);
+            double numOfFrames = Math.Round(intraInterval / this.FrameRate);
             if (type == HealthConditionType.Temperature || type == HealthConditionType.NetworkOverload)
             {
                 switch (condition)

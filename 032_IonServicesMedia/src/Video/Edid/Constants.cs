@@ -403,7 +403,7 @@ namespace Ion.Services.Media.Video.Edid
 			uint checksum = 0;
 			for (int i = 0; i < 128; i++)
 			{
-				checksum += (uint)data[offset + i];
+				checksum += data[offset + i];
 			}
 			// The uint sum cannot overflow: 128 * 255 = 32640.
 			if ((checksum & 0xFF) != 0)
@@ -422,7 +422,7 @@ namespace Ion.Services.Media.Video.Edid
 			for (int i = start; i < stop; i++)
 			{
 
-				checksum += (uint)data[i];
+				checksum += data[i];
 			}
 			// When the low byte is already 0, 256 - 0 = 256 is cast to byte and becomes 0, which
 			// is still correct.

@@ -65,7 +65,7 @@ namespace Ion.Services.Media.Video.Edid
 				def.C = data[Offset];
 				Offset++;
 				// M is little-endian over two bytes.
-				def.M = (ushort)(data[Offset] | (((ushort)data[Offset + 1] << 8)));
+				def.M = (ushort)(data[Offset] | (data[Offset + 1] << 8));
 				Offset += 2;
 				def.K = data[Offset];
 				Offset++;

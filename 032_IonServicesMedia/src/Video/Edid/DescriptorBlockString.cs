@@ -31,7 +31,7 @@ namespace Ion.Services.Media.Video.Edid
 			Offset += 5;
 			// The text is returned as stored, so the 0x0A terminator and space padding stay in
 			// m_String.
-			def.m_String = Encoding.ASCII.GetString(data, (int)Offset, 13);
+			def.m_String = Encoding.ASCII.GetString(data, Offset, 13);
 			Offset += 13;
 			return def;
 		}

@@ -165,7 +165,7 @@ namespace Ion.Services.Media.Video.Edid {
                 // The counts decide which blocks are emitted and feed the native count in the
                 // capability byte.
                 for (int i = 0; i < vdbd.VideoSdv.Length; i++) {
-                    if ((null != vdbd.VideoSdv[i]) && (0 != (int)vdbd.VideoSdv[i].ResolutionCode)) {
+                    if ((null != vdbd.VideoSdv[i]) && (0 != vdbd.VideoSdv[i].ResolutionCode)) {
                         SvdCount++;
                         if (vdbd.VideoSdv[i].IsNative) NativeSvdCount++;
                     }

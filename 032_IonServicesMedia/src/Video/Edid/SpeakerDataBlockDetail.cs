@@ -73,7 +73,7 @@ namespace Ion.Services.Media.Video.Edid {
         /// </param>
         public void Write(byte[] data, ref int Offset) {
             // Header 0x83: tag 4 with a length of 3.
-            data[Offset] = (byte)((4 << 5) | 3);
+            data[Offset] = (4 << 5) | 3;
             Offset++;
             data[Offset] = (byte)(this.RearSideCenter ? (1 << 6) : 0);
             data[Offset] |= (byte)(this.FrontSideCenter ? (1 << 5) : 0);

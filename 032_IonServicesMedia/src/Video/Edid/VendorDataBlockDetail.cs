@@ -60,7 +60,7 @@ namespace Ion.Services.Media.Video.Edid {
             if (ByteCount > 12) throw new Exception("Invalid size for vendor");
             Offset++;
             // The identifier is stored low byte first. Example: bytes 03 0C 00 give 0x000C03.
-            vdbd.Identifier = (UInt32)((data[Offset + 2]) << 16) | (UInt32)((data[Offset + 1]) << 8) | (UInt32)(data[Offset]);
+            vdbd.Identifier = (UInt32)((data[Offset + 2]) << 16) | (UInt32)((data[Offset + 1]) << 8) | data[Offset];
             Offset += 3;
             // The physical address is read low byte first, which matches Write.
             vdbd.PhyAddr = (UInt16)((data[Offset] & 0xFF) | ((data[Offset + 1]) << 8));

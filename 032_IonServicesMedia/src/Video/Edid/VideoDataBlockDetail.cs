@@ -61,7 +61,7 @@ namespace Ion.Services.Media.Video.Edid {
             // The header is written last, after the SVDs with a non-zero code are counted.
             int StartOffset = Offset++;
             for (i = 0; i < this.VideoSdv.Length; i++) {
-                if (0 != (int)this.VideoSdv[i].ResolutionCode) {
+                if (0 != this.VideoSdv[i].ResolutionCode) {
                     ValidItems++;
                     this.VideoSdv[i].Write(data, ref Offset);
                 }
