@@ -262,8 +262,8 @@ namespace Ion.Services.Media
                         // display 2, output 3 gives "view_2:0.tile_3.datasource".
                         var set = new Ion.Framework.Service.PropertyDescription("DataSource", String.Format("view_{0}:0.tile_{1}.datasource", displayIndex, outputIndex), AttributeStatus.ok);
                         set.Value = index;
-                        ((IService)(m_DisplayManager as IService)).SetProperty(set);
-                        ((IService)(m_DisplayManager as IService)).SaveProperties();
+                        (m_DisplayManager as IService).SetProperty(set);
+                        (m_DisplayManager as IService).SaveProperties();
                         retVal = true;
                     }
                 }

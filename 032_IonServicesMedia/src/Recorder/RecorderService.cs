@@ -171,7 +171,7 @@ namespace Ion.Services.Media.Recorder
         /// </summary>
         public RecorderService() : base("recorder", true)
         {
-            m_Groomer = Groomer.GetInstance() as IGroomer;
+            m_Groomer = Groomer.GetInstance();
             m_Logger = Ion.Framework.Logging.IonLogger.GetInstance();
 
             AddPropertyRegInfo("Enabled");
@@ -473,7 +473,7 @@ namespace Ion.Services.Media.Recorder
                 BoardInfoString boardSerial = new BoardInfoString();
                 BoardInfoWrapper.GetBoardSerialNumberString(BoardInfoBoard.USER_PARTITION, ref boardSerial);
 
-                m_ArchiveIndex = VideoArchiveIndex.GetInstance() as VideoArchiveIndex;
+                m_ArchiveIndex = VideoArchiveIndex.GetInstance();
                 m_ArchiveIndex.DefaultArchiveUnit = boardSerial.ToString().ToLower();
 
                 // The index, the storage manager (storage profiles, drive checks) and its drive
@@ -2271,7 +2271,7 @@ namespace Ion.Services.Media.Recorder
                 RecordingInfo recording = null;
 
                 // Get storage information
-                StorageManager sm = StorageManager.GetInstance() as StorageManager;
+                StorageManager sm = StorageManager.GetInstance();
 
                 if (element.Name.Contains("storage.1"))
                 {

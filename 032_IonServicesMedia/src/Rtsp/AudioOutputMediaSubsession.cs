@@ -198,7 +198,7 @@ namespace Ion.Services.Media.Rtsp
             connection.Enabled = true;
             connection.BackChannelControl = true;
             connection.DstAddress = destIpAddr.ToString();
-            connection.DstPort = (UInt16)port;
+            connection.DstPort = port;
 
             P2PConnectionManager.GetInstance().UpdateMediaOutputConnection(connection, P2PUpdateReason.UpdateConfig);
 

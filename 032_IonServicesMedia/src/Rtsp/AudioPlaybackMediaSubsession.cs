@@ -54,7 +54,7 @@ namespace Ion.Services.Media.Rtsp
             string mediaType = Constants.Sdp.MediaType.Audio;
             // Dynamic payload types start at 96 and go up one per track, so track 1 maps to 96 and
             // track 2 to 97.
-            UInt32 rtpPayloadType = (UInt32)(96 + TrackNumber - 1);
+            UInt32 rtpPayloadType = 96 + TrackNumber - 1;
 
             string configuration = string.Empty;
 

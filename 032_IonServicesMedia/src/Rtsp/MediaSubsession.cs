@@ -67,7 +67,7 @@ namespace Ion.Services.Media.Rtsp
         private uint m_WaitForIFrame = 1;
         protected DateTime m_Started = DateTime.MinValue;
 
-        private ushort m_InitialPortNumber = (ushort)6970;
+        private ushort m_InitialPortNumber = 6970;
         protected IVideoSource m_VideoSource;
         protected IAudioSource m_AudioSource;
         protected IVideoPlaybackSource m_PlaybackSource;

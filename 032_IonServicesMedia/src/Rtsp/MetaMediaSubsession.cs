@@ -179,7 +179,7 @@ namespace Ion.Services.Media.Rtsp
                                 RTPPacketUtil.WriteHeader(packet, version, paddingBit, extBit, cc, marker, payloadType);
                                 // Placeholder. The real sequence number is written once the
                                 // packets are sent.
-                                uint seqNo = (ushort)0;
+                                uint seqNo = 0;
                                 RTPPacketUtil.WriteSequenceNumber(packet, seqNo);
                                 RTPPacketUtil.WriteTS(packet, timestamp);
                                 uint ssrc = 0;
@@ -206,8 +206,8 @@ namespace Ion.Services.Media.Rtsp
                                     byte[] tcpDataPayload = new byte[4 + packet.Length];
                                     // Interleaved frame: '$' (36), channel, then the 16-bit
                                     // big-endian packet length.
-                                    tcpDataPayload[0] = (byte)36;
-                                    tcpDataPayload[1] = (byte)destinationInfo.RtpChannelId;
+                                    tcpDataPayload[0] = 36;
+                                    tcpDataPayload[1] = destinationInfo.RtpChannelId;
                                     tcpDataPayload[2] = (byte)((packet.Length & 0xFF00) >> 8);
                                     tcpDataPayload[3] = (byte)(packet.Length & 0xFF);
                                     Buffer.BlockCopy(packet, 0, tcpDataPayload, 4, packet.Length);
@@ -324,7 +324,7 @@ namespace Ion.Services.Media.Rtsp
             int rtpTimestampFrequency = 90000;
             if (rtpPayloadType >= 96)
             {
-                sdp.AppendFormat("a=rtpmap:{0} {1}/{2}", (object)rtpPayloadType, (object)rtpPayloadMime, rtpTimestampFrequency);
+                sdp.AppendFormat("a=rtpmap:{0} {1}/{2}", rtpPayloadType, rtpPayloadMime, rtpTimestampFrequency);
 
                 if (numChannels != 1)
                     sdp.AppendFormat("/{0}\r\n", numChannels);

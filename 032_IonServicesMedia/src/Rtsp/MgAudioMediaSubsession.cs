@@ -129,11 +129,11 @@ namespace Ion.Services.Media.Rtsp
                 // The config is left out when the encoder supplied none.
                 if (cfgSdpField != string.Empty)
                 {
-                    sdp.AppendFormat("a=fmtp:{0} streamtype=5; profile-level-id=15; mode=AAC-hbr; config={1}; SizeLength=13;IndexLength=3; IndexDeltaLength=3; Profile=1;\r\n", (object)payloadType, cfgSdpField);
+                    sdp.AppendFormat("a=fmtp:{0} streamtype=5; profile-level-id=15; mode=AAC-hbr; config={1}; SizeLength=13;IndexLength=3; IndexDeltaLength=3; Profile=1;\r\n", payloadType, cfgSdpField);
                 }
                 else
                 {
-                    sdp.AppendFormat("a=fmtp:{0} streamtype=5; profile-level-id=15; mode=AAC-hbr; SizeLength=13;IndexLength=3; IndexDeltaLength=3; Profile=1;\r\n", (object)payloadType);
+                    sdp.AppendFormat("a=fmtp:{0} streamtype=5; profile-level-id=15; mode=AAC-hbr; SizeLength=13;IndexLength=3; IndexDeltaLength=3; Profile=1;\r\n", payloadType);
                 }
             }
         }

@@ -123,7 +123,7 @@ namespace Ion.Services.Media.Rtsp
             // TrackNumber is 0, in which case the uint wraps.
             if (rtpPayloadType >= 96)
             {
-                sdp.AppendFormat("a=rtpmap:{0} {1}/{2}", (object)rtpPayloadType, (object)rtpPayloadMime, rtpTimestampFrequency);
+                sdp.AppendFormat("a=rtpmap:{0} {1}/{2}", rtpPayloadType, rtpPayloadMime, rtpTimestampFrequency);
 
                 if (numChannels != 1)
                     sdp.AppendFormat("/{0}\r\n", numChannels);

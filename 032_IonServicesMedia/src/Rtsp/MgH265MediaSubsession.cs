@@ -84,7 +84,7 @@ namespace Ion.Services.Media.Rtsp
             int rtpTimestampFrequency = 90000;
             if (rtpPayloadType >= 96)
             {
-                sdp.AppendFormat("a=rtpmap:{0} {1}/{2}", (object)rtpPayloadType, (object)rtpPayloadMime, rtpTimestampFrequency);
+                sdp.AppendFormat("a=rtpmap:{0} {1}/{2}", rtpPayloadType, rtpPayloadMime, rtpTimestampFrequency);
 
                 if (numChannels != 1)
                     sdp.AppendFormat("/{0}\r\n", numChannels);

@@ -22,7 +22,7 @@ namespace Ion.Services.Media.Rtsp
             m_VideoSource = videoSource;
 
             // create stream id.
-            m_streamId = StreamIdGenerator.GetVideoInputStreamId((BoardInfoBoard)((IApiComponent)videoSource.Base.ReferencedVideoInput()).BoardId,
+            m_streamId = StreamIdGenerator.GetVideoInputStreamId((BoardInfoBoard)videoSource.Base.ReferencedVideoInput().BoardId,
                 (uint)videoSource.Base.ReferencedVideoInput().BoardInput,
                 (uint)videoSource.EncoderNo,
                 StreamIdGeneratorVideoCompression.MJpeg);

@@ -1228,7 +1228,7 @@ namespace Ion.Services.Media.SimpleAudioPlayback
                   dataSize = binReader.ReadUInt32();
                   // A data size larger than the bytes left after the header rejects the file
                   // instead of reporting a longer duration.
-                  if ((long)dataSize > fileInfoObj.Length - fileStream.Position)
+                  if (dataSize > fileInfoObj.Length - fileStream.Position)
                   {
                      valid = false;
                   }
@@ -1367,10 +1367,10 @@ namespace Ion.Services.Media.SimpleAudioPlayback
             if (part[0] == 'A' && part[1] == 'P' && part[2] == 'E' && part[3] == 'T' && part[4] == 'A' && part[5] == 'G' && part[6] == 'E' && part[7] == 'X')
             {
                // APE tag found
-               uint len = ((uint)part[12] | ((uint)part[13] << 8) | ((uint)part[14] << 16) | ((uint)part[15] << 24));
+               uint len = (part[12] | ((uint)part[13] << 8) | ((uint)part[14] << 16) | ((uint)part[15] << 24));
                // The footer's own 32 bytes are added to the reported length so the whole block is
                // excluded from the audio size.
-               pcoTagSize = (int)32 + (int)len;
+               pcoTagSize = 32 + (int)len;
             }
 
             if (valid)
@@ -1418,7 +1418,7 @@ namespace Ion.Services.Media.SimpleAudioPlayback
          Bitrate = 0;
 
          // Invalid 11 bits
-         if ((Header & (uint)0xffe00000) != (uint)0xffe00000)
+         if ((Header & 0xffe00000) != 0xffe00000)
          {
             valid = false;
          }

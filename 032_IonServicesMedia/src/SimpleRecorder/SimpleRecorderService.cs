@@ -741,9 +741,9 @@ namespace Ion.Services.Media.SimpleRecorder
                 LibWrap.IonRecorderSetStorageParams(
                     m_pIonRecorder,
                     this.BaseRecordingPath,
-                    (uint)5,
-                    (uint)1200,
-                    (uint)300,
+                    5,
+                    1200,
+                    300,
                     false,
                     RecorderEventId,
                     true

@@ -369,7 +369,7 @@ namespace Ion.Services.Media.SnapshotRecorder
             StorageManager.GetInstance().UnregisterStorageObserver(this);
             StorageManager.GetInstance().UnregisterRecordingStorage(this);
             ((IRecordingStorageHandler)m_SnapshotIndex).UnregisterRecordingStorage(this);
-            ((IDisposable)m_SnapshotIndex).Dispose();
+            m_SnapshotIndex.Dispose();
 
             base.Shutdown();
         }
@@ -2078,7 +2078,7 @@ namespace Ion.Services.Media.SnapshotRecorder
         {
             // Ignores its argument, so every input gets the service-wide Retention in force when
             // the groomer asks.
-            return (uint)Retention;
+            return Retention;
         }
 
         #region IEventSubscribers Members

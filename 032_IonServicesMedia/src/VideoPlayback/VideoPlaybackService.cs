@@ -222,7 +222,7 @@ namespace Ion.Services.Media.VideoPlayback
             {
                 // The attribute limits the value to the range 1 to 200. It is read from
                 // configuration on each access, but Initialize samples it only once.
-                return (uint)Convert.ToUInt32(m_Configuration["MaxConcurrentConnections"]);
+                return Convert.ToUInt32(m_Configuration["MaxConcurrentConnections"]);
             }
             set
             {

@@ -38,7 +38,7 @@ namespace Ion.Services.Media.VideoPlayback
         /// <summary>
         /// Shared archive index, used for entry lookups and full paths.
         /// </summary>
-        private VideoArchiveIndex m_videoIndex = VideoArchiveIndex.GetInstance() as VideoArchiveIndex;
+        private VideoArchiveIndex m_videoIndex = VideoArchiveIndex.GetInstance();
         private IntPtr m_UnmanagedSource = IntPtr.Zero;
         /// <summary>
         /// Stays -1 while no buffering thread runs. The thread resets it to -1 on exit, so the next

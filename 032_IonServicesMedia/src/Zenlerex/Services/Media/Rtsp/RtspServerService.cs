@@ -2912,7 +2912,7 @@ namespace Ion.Services.Media.Rtsp
             if (arg.Args.ContainsKey("ChangedList"))
             {
                 List<Ion.Framework.Helpers.ConfigurationChangedInfo> cil =
-                    ((Dictionary<string, object>)arg.Args)["ChangedList"] as List<Ion.Framework.Helpers.ConfigurationChangedInfo>;
+                    arg.Args["ChangedList"] as List<Ion.Framework.Helpers.ConfigurationChangedInfo>;
                 if (cil != null)
                 {
                     IVideoInputManager vim = m_SvcMgr.GetService("VideoInputManagerService") as IVideoInputManager;
@@ -3025,13 +3025,13 @@ namespace Ion.Services.Media.Rtsp
             string userName;
             Dictionary<string, RtspClientInfo> CloseClientList = new Dictionary<string, RtspClientInfo>();
 
-            userName = ((Dictionary<string, object>)arg.Args)["username"] as string;
+            userName = arg.Args["username"] as string;
 
             lock (m_ClientDictionary)
             {
                 foreach (KeyValuePair<string, RtspClientInfo> ci in m_ClientDictionary)
                 {
-                    IonPrincipal principal = ci.Value.ClientSession.CurrentPrincipal as IonPrincipal;
+                    IonPrincipal principal = ci.Value.ClientSession.CurrentPrincipal;
                     if (principal != null && principal.Identity.Name.Equals(userName))
                     {
                         CloseClientList[ci.Key] = ci.Value;
