@@ -376,8 +376,7 @@ namespace Ion.Services.Media.Video
         {
             get 
             {
-                string videoInputMode = Convert.ToString(m_Configuration["VideoInputMode"]);
-                return videoInputMode;
+                return Convert.ToString(m_Configuration["VideoInputMode"]);
             }
             set 
             {
@@ -565,8 +564,7 @@ namespace Ion.Services.Media.Video
         {
             get 
             {
-                string videoStandard = Convert.ToString(m_Configuration["VideoStandard"]);
-                return videoStandard;
+                return Convert.ToString(m_Configuration["VideoStandard"]);
             }
             set 
             {
@@ -585,8 +583,7 @@ namespace Ion.Services.Media.Video
         {
             get 
             {
-                bool active = Convert.ToBoolean(m_Configuration["UseOnlyOneInput"]);
-                return active;
+                return Convert.ToBoolean(m_Configuration["UseOnlyOneInput"]);
             }
             set 
             {
@@ -608,8 +605,7 @@ namespace Ion.Services.Media.Video
         {
             get 
             {
-                bool active = Convert.ToBoolean(m_Configuration["HdmiSpecialMode"]);
-                return active;
+                return Convert.ToBoolean(m_Configuration["HdmiSpecialMode"]);
             }
             set 
             {
@@ -631,8 +627,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                bool active = Convert.ToBoolean(m_Configuration["ResolutionThrottling"]);
-                return active;
+                return Convert.ToBoolean(m_Configuration["ResolutionThrottling"]);
             }
             set
             {
@@ -655,8 +650,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                bool active = Convert.ToBoolean(m_Configuration["DisableVideoWatchdog"]);
-                return active;
+                return Convert.ToBoolean(m_Configuration["DisableVideoWatchdog"]);
             }
             set
             {
@@ -686,8 +680,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                bool active = Convert.ToBoolean(m_Configuration["DelayedLockProcessing"]);
-                return active;
+                return Convert.ToBoolean(m_Configuration["DelayedLockProcessing"]);
             }
             set
             {

@@ -301,8 +301,7 @@ namespace Ion.Services.Media.Video
 
         public virtual List<PropertyDescription> Persist(PropertyNameList propertyNames)
         {
-            List<PropertyDescription> result =  m_VMConfiguration.Persist(propertyNames);
-            return result;
+            return m_VMConfiguration.Persist(propertyNames);
         }
 
         public IVideoInput ReferencedVideoInput()

@@ -35,8 +35,7 @@ namespace Ion.Services.Media.Video
         {
             get
             {
-                string retVal = "5 - 17";
-                return retVal;
+                return "5 - 17";
             }
         }
 
