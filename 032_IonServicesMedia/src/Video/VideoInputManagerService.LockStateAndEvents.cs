@@ -289,9 +289,9 @@ namespace Ion.Services.Media.Video
 				// value of 0 give "videoinput_1:3". Malformed sources throw out of this handler.
 				if (!args.Source.StartsWith("videoinput"))
 				{
-					string[] temp1 = args.Source.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-					int channel = Convert.ToInt32(temp1[0].Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1]);
-					int board = Convert.ToInt32(temp1[1].Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1]);
+					string[] sourceParts = args.Source.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+					int channel = Convert.ToInt32(sourceParts[0].Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1]);
+					int board = Convert.ToInt32(sourceParts[1].Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1]);
 
 					string sourceStr = Convert.ToString(board + 1) + ":" + channel.ToString();
 					changedArgs = new EventManagerArgs(args, "videoinput_" + sourceStr);
@@ -303,13 +303,13 @@ namespace Ion.Services.Media.Video
 					changedArgs = new EventManagerArgs(args, args.Source + ":0");
 				}
 
-				string temp2 = changedArgs.Source.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1];
+				string inputKey = changedArgs.Source.Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1];
 				// The latest state is recorded even for inputs that are not registered yet, keyed
 				// by "board:channel".
-				m_VideoInputLockStates[temp2] = newLockState;
+				m_VideoInputLockStates[inputKey] = newLockState;
 
 				IVideoInput vi;
-				if (m_VideoInputs.TryGetValue(temp2, out vi))
+				if (m_VideoInputs.TryGetValue(inputKey, out vi))
 				{
 					updated = true;
                     //check for delayed update

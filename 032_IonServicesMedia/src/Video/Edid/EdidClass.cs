@@ -83,7 +83,7 @@ namespace Ion.Services.Media.Video.Edid
 
             int i;
 
-            int temp2, headerStart;
+            int pixelClock, headerStart;
             headerStart = Offset;
             for (i = 0; i < headerValue.Length; i++)
             {
@@ -217,10 +217,10 @@ namespace Ion.Services.Media.Video.Edid
             {
                 // Nonzero first two bytes mean a detailed timing; zero means a tagged descriptor
                 // whose tag is at byte 3.
-                temp2 = data[Offset] + (data[Offset + 1] << 8);
+                pixelClock = data[Offset] + (data[Offset + 1] << 8);
 
 
-                if (temp2 != 0)
+                if (pixelClock != 0)
                 {
                     temp.DescBlocks[i] = DescriptorBlockTimmingInfo.Parse(data, ref Offset);
                 }
