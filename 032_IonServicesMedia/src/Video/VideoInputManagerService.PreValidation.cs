@@ -220,16 +220,16 @@ namespace Ion.Services.Media.Video {
                             videoStandardPd = null;
                         }
                         if (videoStandardPd != null) {
-                            string temp = Convert.ToString(videoStandardPd.Value).ToUpper();
+                            string requestedStandard = Convert.ToString(videoStandardPd.Value).ToUpper();
                             // Only NTSC and PAL take part in the shared standard. Any other value
                             // is left for the input's own ValidateProperties.
-                            if (string.Compare(temp, "NTSC", true) == 0 || string.Compare(temp, "PAL", true) == 0) {
+                            if (string.Compare(requestedStandard, "NTSC", true) == 0 || string.Compare(requestedStandard, "PAL", true) == 0) {
                                 // The first valid standard in the batch wins. It becomes
                                 // VideoStandard and is written to every other built-in input.
                                 // Later entries with a different standard are rejected and set to
                                 // the winning value.
                                 if (currentVideoStandard == null) {
-                                    currentVideoStandard = temp;
+                                    currentVideoStandard = requestedStandard;
                                     VideoStandard = currentVideoStandard;
                                     foreach (var key in m_VideoInputs.Values) {
                                         if (key.IsInternal && (key.Id != mediaObject.VIInstance.Id)) {
@@ -240,7 +240,7 @@ namespace Ion.Services.Media.Video {
                                     }
                                 }
                                 else {
-                                    if (currentVideoStandard != temp) {
+                                    if (currentVideoStandard != requestedStandard) {
                                         videoStandardPd.Status = Ion.Framework.AttributeStatus.invalid;
                                         videoStandardPd.Value = currentVideoStandard;
                                     }
@@ -254,22 +254,22 @@ namespace Ion.Services.Media.Video {
                     if (m_BoardType == BoardInfoBoardType.Thei && mediaObject.IsVideoInput) {
                         var videoHdSensorPd = mediaObject.GetPropDesc("HdSensor");
                         if (videoHdSensorPd != null) {
-                            string temp = Convert.ToString(videoHdSensorPd.Value).ToUpper();
-                            if (string.Compare(temp, "OV12A10", true) == 0 ||
-                                string.Compare(temp, "IMX415", true) == 0 ||
-                                string.Compare(temp, "OV12A10_DUAL", true) == 0) {
+                            string requestedHdSensor = Convert.ToString(videoHdSensorPd.Value).ToUpper();
+                            if (string.Compare(requestedHdSensor, "OV12A10", true) == 0 ||
+                                string.Compare(requestedHdSensor, "IMX415", true) == 0 ||
+                                string.Compare(requestedHdSensor, "OV12A10_DUAL", true) == 0) {
                                 if (currentHdSensor == null) {
-                                    currentHdSensor = temp;
+                                    currentHdSensor = requestedHdSensor;
                                     foreach (var key in m_VideoInputs.Values) {
                                         if (key.IsInternal && (key.Id != mediaObject.VIInstance.Id)) {
-                                            if ((string.Compare(temp, key.HdSensor, true) != 0) && !propagateHdSensor)
+                                            if ((string.Compare(requestedHdSensor, key.HdSensor, true) != 0) && !propagateHdSensor)
                                                 propagateHdSensor = true;
                                             key.HdSensor = currentHdSensor;
                                         }
                                     }
                                 }
                                 else {
-                                    if (currentHdSensor != temp) {
+                                    if (currentHdSensor != requestedHdSensor) {
                                         videoHdSensorPd.Status = Ion.Framework.AttributeStatus.invalid;
                                         videoHdSensorPd.Value = currentHdSensor;
                                     }

@@ -3484,8 +3484,8 @@ namespace Ion.Services.Media.Video
 
             if (boardFamily == BoardInfoBoardFamily.Antares)
             {
-                int res = Convert.ToInt32(cfg["IntraInterval"]);
-                if (res == 0)
+                int intraInterval = Convert.ToInt32(cfg["IntraInterval"]);
+                if (intraInterval == 0)
                 {
                     // Antares rejects an intra interval of 0 (its minimum is 1), so a stored 0 is
                     // replaced by 90.
