@@ -25,8 +25,8 @@ namespace Ion.Services.Media.Audio
         private static Int32 s_Id = 1;
 
         // Board families whose decoders do not support 44.1 kHz
-        private const BoardInfoBoardFamily LimitedSamplingFamilyA = (BoardInfoBoardFamily)4;
-        private const BoardInfoBoardFamily LimitedSamplingFamilyB = (BoardInfoBoardFamily)9;
+        private const BoardInfoBoardFamily LimitedSamplingFamilyA = BoardInfoBoardFamily.BOARDINFO_BOARD_FAMILY_RENNEDOR;
+        private const BoardInfoBoardFamily LimitedSamplingFamilyB = BoardInfoBoardFamily.BOARDINFO_BOARD_FAMILY_RENNEDOR_IM;
 
         protected AudioDecoderConfiguration m_ADConfiguration;
         protected IAudioOutput m_AudioOutput;

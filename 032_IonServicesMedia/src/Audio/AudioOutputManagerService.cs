@@ -1200,7 +1200,7 @@ namespace Ion.Services.Media.Audio
                 // The value 65534 acts as "every board": Shutdown passes the motherboard id, which
                 // is cast here, and only a board id equal to 65534 matches all connections
                 // regardless of owner.
-                if (conn.AudioOutput.BoardId == (int)boardId || (int)boardId == 65534)
+                if (conn.AudioOutput.BoardId == (int)boardId || boardId == BoardInfoBoard.BOARDINFO_BOARD_ALL)
                 {
                     // Make sure we update matching board or everything
                     count += manager.UpdateMediaOutputConnection(conn, reason);
@@ -1243,7 +1243,7 @@ namespace Ion.Services.Media.Audio
             BoardInfoBoardCpuInfo bii = new BoardInfoBoardCpuInfo
             {
                 BoardId = boardId,
-                CpuId = (BoardInfoCpu)65534
+                CpuId = BoardInfoCpu.BOARDINFO_CPU_ALL
             };
 
             uint audio_output_count = BoardInfoWrapper.GetAudioOutputCount(bii);
@@ -1359,7 +1359,7 @@ namespace Ion.Services.Media.Audio
             {
                 BoardInfoBoardCpuInfo bii;
                 bii.BoardId = BoardId;
-                bii.CpuId = (BoardInfoCpu)65534;
+                bii.CpuId = BoardInfoCpu.BOARDINFO_CPU_ALL;
 
                 int nbOfOutputs = (int)BoardInfoWrapper.GetAudioOutputCount(bii);
                 BoardInfoBoardType type = BoardInfoWrapper.GetBoardType(BoardId);
@@ -1451,7 +1451,7 @@ namespace Ion.Services.Media.Audio
             {
                 BoardInfoBoardCpuInfo bii;
                 bii.BoardId = BoardId;
-                bii.CpuId = (BoardInfoCpu)65534;
+                bii.CpuId = BoardInfoCpu.BOARDINFO_CPU_ALL;
 
                 // Exactly one decoder per output; its internal id is therefore always 0.
                 int nbOfOutputs = 1; //only supporting one per audio output
@@ -1603,7 +1603,7 @@ namespace Ion.Services.Media.Audio
                     IAudioOutput audioInstanceId = m_AudioOutputsUID[k];
                     // Same wildcard rule as UpdateP2PConnections: a board id of 65534 removes
                     // every output, decoder and connection held by the service.
-                    if (audioInstanceId.BoardId == (int)boardId || (int)boardId == 65534)
+                    if (audioInstanceId.BoardId == (int)boardId || boardId == BoardInfoBoard.BOARDINFO_BOARD_ALL)
                     {
                         m_AudioOutputsUID.Remove(k);
                         m_AudioOutputs.Remove(audioInstanceId.AudioOutputId);

@@ -9,8 +9,8 @@ namespace Ion.Services.Media.Data
 		public AudioInputConfiguration(ConfigurationCreateInfo info) : base(info)
 		{
             // Board type and major version choose the Postprocessing default below.
-            BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType((BoardInfoBoard)65533);
-            int majorVersion = BoardInfoWrapper.GetBoardVersion((BoardInfoBoard)65533).Major;
+            BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.BOARDINFO_BOARD_LOCAL);
+            int majorVersion = BoardInfoWrapper.GetBoardVersion(BoardInfoBoard.BOARDINFO_BOARD_LOCAL).Major;
 
 		    if (info.RootNode.HasElements)
 		    {

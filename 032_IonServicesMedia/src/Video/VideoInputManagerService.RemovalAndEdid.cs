@@ -33,7 +33,7 @@ namespace Ion.Services.Media.Video
             {
                 IVideoInput input = inputsIt.Current.Value;
                 // The 0xFFFE board value matches inputs on every board.
-                if (input.BoardId == (int)board || (int)board == 0xFFFE)
+                if (input.BoardId == (int)board || board == BoardInfoBoard.BOARDINFO_BOARD_ALL)
                 {
                     // Sources are removed before their input. When the board is only going away
                     // and not deleted, the objects are kept and only the unregister event is
@@ -65,7 +65,7 @@ namespace Ion.Services.Media.Video
             var p2pVideoConnections = m_P2PVideoConnections.Cast<P2PVideoInputConnection>();
             foreach (P2PVideoInputConnection connection in p2pVideoConnections)
             {
-                if (connection.VideoInput.BoardId == (int)boardId || (int)boardId == 0xFFFE)
+                if (connection.VideoInput.BoardId == (int)boardId || boardId == BoardInfoBoard.BOARDINFO_BOARD_ALL)
                 {
                     uint srcStreamIndex;
                     StreamIdGeneratorVideoCompression svgStreamCompression;
@@ -371,7 +371,7 @@ namespace Ion.Services.Media.Video
                 BoardInfoSerialNumber strSerNum = new BoardInfoSerialNumber();
                 BoardInfoString strModel = new BoardInfoString();
 
-                BoardInfoWrapper.GetBoardSerialNumber((BoardInfoBoard)0xFFFD, ref strSerNum);
+                BoardInfoWrapper.GetBoardSerialNumber(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref strSerNum);
                 BoardInfoWrapper.GetProductName(ref strModel);
 
                 var edid = GetEdidStruct(strSerNum);
@@ -512,7 +512,7 @@ namespace Ion.Services.Media.Video
                 BoardInfoSerialNumber strSerNum = new BoardInfoSerialNumber();
                 BoardInfoString strModel = new BoardInfoString();
 
-                BoardInfoWrapper.GetBoardSerialNumber((BoardInfoBoard)0xFFFD, ref strSerNum);
+                BoardInfoWrapper.GetBoardSerialNumber(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref strSerNum);
                 BoardInfoWrapper.GetProductName(ref strModel);
 
                 var edid = GetEdidStruct(strSerNum);
@@ -673,7 +673,7 @@ namespace Ion.Services.Media.Video
         private Edid.EdidClass GetEdidStruct(BoardInfoSerialNumber serialNum)
         {
             BoardInfoString prodDate = default(BoardInfoString);
-            BoardInfoWrapper.GetBoardProductionDate((BoardInfoBoard)0xFFFD, ref prodDate);
+            BoardInfoWrapper.GetBoardProductionDate(BoardInfoBoard.BOARDINFO_BOARD_LOCAL, ref prodDate);
             DateTime mfgDate;
             // If the production date does not parse, mfgDate stays DateTime.MinValue, and the year
             // byte below is computed from year 1.

@@ -47,7 +47,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         private static int s_Id = 0;
 
-        private const BoardInfoBoard VIDEO_INPUT_MANAGER_BOARD_ID = (BoardInfoBoard)65533;
+        private const BoardInfoBoard VIDEO_INPUT_MANAGER_BOARD_ID = BoardInfoBoard.BOARDINFO_BOARD_LOCAL;
 
         protected VideoSensorConfiguration m_VSConfiguration;
         protected IVideoInput m_VideoInput;
