@@ -2672,11 +2672,11 @@ namespace Ion.Services.Media.Video
                     value = 0;
                 }
 
-                configList.Insert(value, 0);
+                configList.Insert(value, (uint)MediaProviderRpcEncoderConfig.ENABLE);
             }
             if (propNameList["VideoSourceType"] != null)
             {
-                configList.Insert((uint)this.VideoSourceType, 18);
+                configList.Insert((uint)this.VideoSourceType, (uint)MediaProviderRpcEncoderConfig.TYPE);
             }
 
             if (propNameList["Resolution"] != null)
@@ -2734,8 +2734,8 @@ namespace Ion.Services.Media.Video
                     m_LatestWidth = width;
                     // Width and height share identifier 1 and must be inserted in this order,
                     // width first.
-                    configList.Insert(width, 1);
-                    configList.Insert(height, 1);
+                    configList.Insert(width, (uint)MediaProviderRpcEncoderConfig.RESOLUTION);
+                    configList.Insert(height, (uint)MediaProviderRpcEncoderConfig.RESOLUTION);
                 }
             }
 
@@ -2754,7 +2754,7 @@ namespace Ion.Services.Media.Video
                 {
                     skipRate = GetComputedSkipRate(new List<HealthConditionType>() { HealthConditionType.NetworkOverload });
                 }
-                configList.Insert((uint)skipRate, 2);
+                configList.Insert((uint)skipRate, (uint)MediaProviderRpcEncoderConfig.SKIPRATE);
             }
 
             if (propNameList["BitRate"] != null)
@@ -2774,7 +2774,7 @@ namespace Ion.Services.Media.Video
 
                 // The value actually sent is cached so that ManagedBitRate can report it.
                 m_LatestBitRate = value;
-                configList.Insert((uint)value, 3);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.BITRATE);
             }
 
             if (propNameList["RateControl"] != null)
@@ -2795,7 +2795,7 @@ namespace Ion.Services.Media.Video
                     value = MediaProviderRpcRateControl.FIXED_QUALITY;
                 }
 
-                configList.Insert((uint)value, 7);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.RATECONTROL);
             }
 
             if (propNameList["MinQp"] != null || propNameList["MaxQp"] != null)
@@ -2805,8 +2805,8 @@ namespace Ion.Services.Media.Video
                     // MinQp and MaxQp share identifier 5, with min inserted before max. Reading
                     // them through the getters can also lift stored values that are below the
                     // board minimum.
-                    configList.Insert((uint)this.MinQp, 5);
-                    configList.Insert((uint)this.MaxQp, 5);
+                    configList.Insert((uint)this.MinQp, (uint)MediaProviderRpcEncoderConfig.QP);
+                    configList.Insert((uint)this.MaxQp, (uint)MediaProviderRpcEncoderConfig.QP);
                 }
             }
 
@@ -2824,7 +2824,7 @@ namespace Ion.Services.Media.Video
                 }
 
                 m_LatestIntraInterval = value;
-                configList.Insert((uint)value, 6);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.INTRAINTERVAL);
             }
 
             if (propNameList["GopStructure"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
@@ -2851,7 +2851,7 @@ namespace Ion.Services.Media.Video
                     value = MediaProviderRpcGopStructure.IBBrBP;
                 }
 
-                configList.Insert((uint)value, 8);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.GOP_STRUCTURE);
             }
 
             if (propNameList["FrameFormat"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
@@ -2863,7 +2863,7 @@ namespace Ion.Services.Media.Video
                     value = MediaProviderRpcEncoderPictureMode.FRAME;
                 }
 
-                configList.Insert((uint)value, 9);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.FRAME_FORMAT);
             }
 
             if (propNameList["Quality"] != null && this.VideoSourceType == Common.VideoSourceType.mjpeg)
@@ -2882,7 +2882,7 @@ namespace Ion.Services.Media.Video
                 }
 
                 m_LatestQuality = value;
-                configList.Insert((uint)value, 4);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.QUALITY);
             }
 
             if (propNameList["VbrAggressiveness"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
@@ -2905,7 +2905,7 @@ namespace Ion.Services.Media.Video
                     value = MediaProviderRpcVbrAggressiveness.VBR_AGGRESSIVE;
                 }
 
-                configList.Insert((uint)value, 11);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.VBR_AGGRESSIVENESS);
             }
 
             if (propNameList["Profile"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
@@ -2924,7 +2924,7 @@ namespace Ion.Services.Media.Video
                     value = MediaProviderRpcProfile.PROFILE_HIGH;
                 }
 
-                configList.Insert((uint)value, 12);
+                configList.Insert((uint)value, (uint)MediaProviderRpcEncoderConfig.PROFILE);
             }
 
             if (propNameList["AlwaysOn"] != null)
@@ -2939,7 +2939,7 @@ namespace Ion.Services.Media.Video
                     value = 0;
                 }
 
-                configList.Insert(value, 14);
+                configList.Insert(value, (uint)MediaProviderRpcEncoderConfig.ALWAYS_ON);
             }
 
             if (propNameList["MotionBitMapEnable"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
@@ -2954,7 +2954,7 @@ namespace Ion.Services.Media.Video
                     value = 0;
                 }
 
-                configList.Insert(value, 15);
+                configList.Insert(value, (uint)MediaProviderRpcEncoderConfig.MOTION_MAP_ENABLE);
             }
 
             if (propNameList["LowLatency"] != null && this.VideoSourceType != Common.VideoSourceType.mjpeg)
@@ -2969,12 +2969,12 @@ namespace Ion.Services.Media.Video
                     value = 0;
                 }
 
-                configList.Insert(value, 16);
+                configList.Insert(value, (uint)MediaProviderRpcEncoderConfig.LOW_LATENCY);
             }
 
             if (propNameList["BrightnessFilterEnable"] != null)
             {
-                configList.Insert(Convert.ToUInt32(BrightnessFilterEnable), 20);
+                configList.Insert(Convert.ToUInt32(BrightnessFilterEnable), (uint)MediaProviderRpcEncoderConfig.BRIGHTNESS_FILTER_ENABLE);
             }
             if (propNameList["BrightnessFilterRoi"] != null)
             {
@@ -2989,24 +2989,24 @@ namespace Ion.Services.Media.Video
                     // ROI fractions in the range 0 to 1 are sent as integers scaled by 10000, e.g.
                     // 0.25 becomes 2500. Any digits beyond four decimals are truncated.
                     var valueToSend = (long)(v * 10000.0);
-                    configList.Insert(valueToSend, 21);
+                    configList.Insert(valueToSend, (uint)MediaProviderRpcEncoderConfig.BRIGHTNESS_FILTER_ROI);
                 }
             }
             if (propNameList["BrightnessFilterThreshold"] != null)
             {
-                configList.Insert(BrightnessFilterThreshold, 22);
+                configList.Insert(BrightnessFilterThreshold, (uint)MediaProviderRpcEncoderConfig.BRIGHTNESS_FILTER_BRIGHTNESS_THRESHOLD);
             }
             if (propNameList["BrightnessFilterFrameSkip"] != null)
             {
-                configList.Insert(BrightnessFilterFrameSkip, 23);
+                configList.Insert(BrightnessFilterFrameSkip, (uint)MediaProviderRpcEncoderConfig.BRIGHTNESS_FILTER_FRAME_SKIP);
             }
             if (propNameList["BrightnessFilterFrameKeep"] != null)
             {
-                configList.Insert(BrightnessFilterFrameKeep, 24);
+                configList.Insert(BrightnessFilterFrameKeep, (uint)MediaProviderRpcEncoderConfig.BRIGHTNESS_FILTER_FRAME_KEEP);
             }
             if (propNameList["BrightnessFilterTrigger"] != null)
             {
-                configList.Insert(Convert.ToUInt32(BrightnessFilterTriggerInternal), 25);
+                configList.Insert(Convert.ToUInt32(BrightnessFilterTriggerInternal), (uint)MediaProviderRpcEncoderConfig.BRIGHTNESS_FILTER_TRIGGER);
             }
             //--send change to MG3500
 
@@ -3322,7 +3322,7 @@ namespace Ion.Services.Media.Video
 
             VariantList lConfigList = new VariantList();
 
-            lConfigList.Insert((uint)(Enable ? 1 : 0), 13);
+            lConfigList.Insert((uint)(Enable ? 1 : 0), (uint)MediaProviderRpcEncoderConfig.STREAM_REQUEST);
             // Check if there is a least one prop to configure
             if (lConfigList.Count == 0)
             {
