@@ -775,7 +775,7 @@ namespace Ion.Services.Media.Video
                 VariantList vararg = new VariantList();
                 VariantList retVal = new VariantList();
                 // The flag is passed as a single uint, 1 for disabled and 0 for enabled.
-                vararg.Insert(disabled == true ? (uint)1 : (uint)0, 0);
+                vararg.Insert(disabled == true ? (uint)1 : (uint)0, (uint)MediaProviderRpcVimConfig_t.MEDIA_RPC_VIM_CONFIG_DISABLE_WATCHDOG);
                 vararg.SerializeToUnmanaged(out streamIn);
                 LibWrap.VideoInputManagerServiceConfigure(BoardInfoBoard.BoardLocal, BoardInfoCpu.Cpu0, streamIn, ref streamOut);
             }
