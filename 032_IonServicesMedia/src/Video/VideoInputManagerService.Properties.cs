@@ -258,7 +258,7 @@ namespace Ion.Services.Media.Video
                 }
                 object instance = null;
                 List<ConfigurationChangedInfo> changes = new List<ConfigurationChangedInfo>();
-                List<VideoInput> s_vs = new List<VideoInput>();
+                List<VideoInput> inputsSensorChanges = new List<VideoInput>();
 
                 foreach (int board in sorted.Keys)
                 {
@@ -343,7 +343,7 @@ namespace Ion.Services.Media.Video
                                                 VideoInput vi = instance as VideoInput;
                                                 if (null != vi)
                                                 {
-                                                    s_vs.Add(vi);
+                                                    inputsSensorChanges.Add(vi);
                                                 }
                                             }
 
@@ -389,9 +389,9 @@ namespace Ion.Services.Media.Video
                     }
                 }
 
-                if (s_vs.Count > 0)
+                if (inputsSensorChanges.Count > 0)
                 {
-                    UpdateSensor(s_vs);
+                    UpdateSensor(inputsSensorChanges);
                 }
 
                 bool isSync = false;

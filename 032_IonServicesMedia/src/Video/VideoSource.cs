@@ -1984,8 +1984,8 @@ namespace Ion.Services.Media.Video
 
                 if (this.IsMjpeg())
                 {
-                    IWebServer p1 = (IWebServer)ServiceManager.GetInstance().GetService("WebServerService");
-                    if ((p1 != null) && (p1.GetMjpegClientCount(string.Format("videoinput_{0}", this.VideoInputId)) > 0))
+                    IWebServer webServer = (IWebServer)ServiceManager.GetInstance().GetService("WebServerService");
+                    if ((webServer != null) && (webServer.GetMjpegClientCount(string.Format("videoinput_{0}", this.VideoInputId)) > 0))
                     {
                         return true;
                     }
