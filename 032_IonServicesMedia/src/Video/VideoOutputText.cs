@@ -876,14 +876,14 @@ namespace Ion.Services.Media.Video
         /// </summary>
         public static IVideoOutput sReferencedVideoOutput(int OutputUId)
         {
-            IVideoOutput tmp = null;
+            IVideoOutput videoOutput = null;
             VideoOutputManagerService videoOutService = (VideoOutputManagerService)ServiceManager.GetInstance().GetService("VideoOutputManagerService");
             if (videoOutService != null)
             {
-                tmp = videoOutService.GetVideoOutput(OutputUId);
+                videoOutput = videoOutService.GetVideoOutput(OutputUId);
             }
 
-            return tmp;
+            return videoOutput;
         }
 
         public override string ToString()

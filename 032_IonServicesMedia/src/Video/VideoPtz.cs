@@ -805,9 +805,9 @@ namespace Ion.Services.Media.Video
                 // or below falls back to the protocol's value.
                 if (ControlProtocol != PtzProtocol.none)
                 {
-                    int tmp = Convert.ToInt32(this.m_Configuration["OverridedMaximumNumberOfProgrammablePresets"]);
-                    if (tmp > 0)
-                        return tmp;
+                    int overriddenMaximum = Convert.ToInt32(this.m_Configuration["OverridedMaximumNumberOfProgrammablePresets"]);
+                    if (overriddenMaximum > 0)
+                        return overriddenMaximum;
                     RefreshPtzAttributeInfo();
                     if (m_AttInfo != null)
                     {
