@@ -990,7 +990,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
                     {
                         this.LedManagerInst.Refresh();
 
-                        // Issue #1502026: Restore the display as per previous status
+                        // Restore the display as per previous status
                         m_DisplayScreens.DisplayTimeout = 10000;
                         RefreshMainDisplayToDefault();
                         m_DisplayScreens.CurrentScreen = PerceptScreens.Main;
