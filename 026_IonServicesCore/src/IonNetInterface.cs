@@ -1078,8 +1078,8 @@ namespace Ion.Services.Core
                 // profile-type key.
                 if (m_Configuration[c_VpnProfileType] != null)
                 {
-                    var val2 = Convert.ToString(m_Configuration[c_VpnProfileType]);
-                    if (string.IsNullOrEmpty(val2) || (VpnTypes)Enum.Parse(typeof(VpnTypes),val2) != VpnProfileType)
+                    var storedProfileType = Convert.ToString(m_Configuration[c_VpnProfileType]);
+                    if (string.IsNullOrEmpty(storedProfileType) || (VpnTypes)Enum.Parse(typeof(VpnTypes),storedProfileType) != VpnProfileType)
                     {
                         m_Configuration[c_VpnProfileType] = VpnProfileType;
                         persist = true;
