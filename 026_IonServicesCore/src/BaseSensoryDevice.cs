@@ -329,7 +329,7 @@ namespace Ion.Services.Core
                 valist.Insert(calibrationList[i], (uint)i);
             }
 
-                retVal = SensoryDeviceManager.SetSensorCalibration((Ion.Framework.Core.SensoryDeviceManager.SensorType)m_SensorType, valist);
+                retVal = SensoryDeviceManager.SetSensorCalibration(m_SensorType, valist);
            
             return retVal;
         }
@@ -400,7 +400,7 @@ namespace Ion.Services.Core
             lock (m_LockObject)
             {
                 // calculate the rate
-                double retVal = 10000000 / ((((double)(m_Timestamp - m_LastTimestamp)) / ((double)m_Count)));
+                double retVal = 10000000 / ((((double)(m_Timestamp - m_LastTimestamp)) / m_Count));
 
                 // register the timestamp that was used
                 m_LastTimestamp = m_Timestamp;

@@ -7,12 +7,12 @@ namespace Ion.Services.Core
     /// </summary>
     enum CameraFeatures: byte
     {
-        CameraActivation        = (byte)(1 << 7),
-        CameraPower             = (byte)(1 << 7),
-        HeaterPower             = (byte)(1 << 6),
-        Wiper                   = (byte)(1 << 5),
-        Washer                  = (byte)(1 << 4),
-        Blower                  = (byte)(1 << 3)
+        CameraActivation        = 1 << 7,
+        CameraPower             = 1 << 7,
+        HeaterPower             = 1 << 6,
+        Wiper                   = 1 << 5,
+        Washer                  = 1 << 4,
+        Blower                  = 1 << 3
     }
 
     /// <summary>
@@ -20,8 +20,8 @@ namespace Ion.Services.Core
     /// </summary>
     enum LenFeatures: byte
     {
-        LenActivation   = (byte)(1 << 7),
-        AutoIris        = (byte)(1 << 7),
-        AutoFocus       = (byte)(1 << 6)
+        LenActivation   = 1 << 7,
+        AutoIris        = 1 << 7,
+        AutoFocus       = 1 << 6
     }
 }

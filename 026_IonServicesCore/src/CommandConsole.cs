@@ -1587,7 +1587,7 @@ namespace Ion.Services.Core
                 for (int i = 0; i < idList.Count; i++)
                 {
                     EventManagerArgs e = new ("CommandConsole");
-                    var decoderStreamId = (uint)StreamIdGenerator.GetVideoOutputStreamId(BoardInfoBoard.First, 0, (uint)(idList[i] - 1));
+                    var decoderStreamId = StreamIdGenerator.GetVideoOutputStreamId(BoardInfoBoard.First, 0, (uint)(idList[i] - 1));
                     e.Args.Add(EventArgsNames.DecId, decoderStreamId);
                     eventManager.Fire("CommandConsole", EventTopicNames.VideoOutputDecoderStalled, e);
                 }

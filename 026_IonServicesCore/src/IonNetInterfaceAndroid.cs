@@ -93,7 +93,7 @@ namespace Ion.Services.Core
 
             // The nine statistics properties must be registered before the component attributes
             // are registered.
-            ServiceManager.GetInstance().RegisterComponentAttributes((IApiComponent)this);
+            ServiceManager.GetInstance().RegisterComponentAttributes(this);
         }
 
         public void

@@ -199,7 +199,7 @@ namespace Ion.Services.Core
         {
             // The fixed current speed is given in Mbit/s, independent of the string returned by
             // GetNicSpeed.
-            return (uint)1000; // 1000 mbit
+            return 1000; // 1000 mbit
         }
 
         protected override string GetAvailableSSIDs()

@@ -139,7 +139,7 @@ namespace Ion.Services.Core
             uint ambient = AutoLowLightManager.GetInstance().AmbientLightPercentage; // out of 100
 
             // convert ambient light percent to LED intensity value between 5 and 100
-            double intensity = (((double)ambient / 100.0) * (double)(MAX_LED_INTENSITY - MIN_AUTOLOWLIGHT_INTENSITY)) + (double)MIN_AUTOLOWLIGHT_INTENSITY;
+            double intensity = ((ambient / 100.0) * (MAX_LED_INTENSITY - MIN_AUTOLOWLIGHT_INTENSITY)) + MIN_AUTOLOWLIGHT_INTENSITY;
 
             m_Logger.Log(TraceModule.ION_SERVICES_CORE, TraceLevel.TraceInfo, $"LedManager: AutoLowLight ambient={ambient}, intensity={intensity}");
 

@@ -903,7 +903,7 @@ namespace Ion.Services.Core
         {
             get
             {
-                return ((IArchiveIndex)MetadataRecorderIndex.GetInstance()).GetTotalArchiveSize();
+                return MetadataRecorderIndex.GetInstance().GetTotalArchiveSize();
             }
         }
 
@@ -912,13 +912,13 @@ namespace Ion.Services.Core
             get
             {
                 // Throws when no archive profile is active.
-                return ((IArchiveIndex)MetadataRecorderIndex.GetInstance()).GetArchiveSizeFromPath(m_ArchiveConfiguration.ActiveArchiveProfile.ArchiveBasePath);
+                return MetadataRecorderIndex.GetInstance().GetArchiveSizeFromPath(m_ArchiveConfiguration.ActiveArchiveProfile.ArchiveBasePath);
             }
         }
 
         public long GetArchiveSizeFromPath(String path)
         {
-            return ((IArchiveIndex)MetadataRecorderIndex.GetInstance()).GetArchiveSizeFromPath(path);
+            return MetadataRecorderIndex.GetInstance().GetArchiveSizeFromPath(path);
         }
 
         public IEnumerable<String> StoragePaths

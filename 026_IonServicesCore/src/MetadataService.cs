@@ -1032,7 +1032,7 @@ namespace Ion.Services.Core
 
 							msgBuilder.SetPropertyOperation(operation.ToString());
 							msgBuilder.AddSourceItem("DeviceToken", m_MacAddress);
-							msgBuilder.AddDataItem("State", Convert.ToString(((Dictionary<string, object>)managerEvent.Args)["stationState"]));
+							msgBuilder.AddDataItem("State", Convert.ToString(managerEvent.Args["stationState"]));
 
 							msgBuilder.SetTopic("tns1:Monitoring/DockingState");
 							msgBuilder.SetTimestamp(DateTime.UtcNow);

@@ -117,7 +117,7 @@ namespace Ion.Services.Core
                                         linkProp.Bands = AccessPointBands.GHZ_5;
                                     }
 
-                                    Enum.TryParse<AccessPointSecurityProtocol>((string)UTF8Encoding.UTF8.GetString(socket.ReceiveArray()), true, out linkProp.Security);
+                                    Enum.TryParse<AccessPointSecurityProtocol>(UTF8Encoding.UTF8.GetString(socket.ReceiveArray()), true, out linkProp.Security);
                                 }
 
                                 linkProp.IsConnected = (socket.Receive8() == (byte)'T');

@@ -47,7 +47,7 @@ namespace Ion.Services.Core
                 if ((this.m_CpuManager != null) && (!ConfigurationSettings.GetInstance().IsEmulator)
                     && (BoardInfoWrapper.GetBoardType(BoardInfoBoard.ErrorLocation) != BoardInfoBoardType.MTB))
                 {
-                    return (uint)this.m_CpuManager.GetDelayedBootTime();
+                    return this.m_CpuManager.GetDelayedBootTime();
                 }
                 else
                 {

@@ -164,11 +164,11 @@ namespace Ion.Services.Core
                     m_Logger.Log(TraceModule.Discovery, TraceLevel.Info, "Create the mDns with the address: {0}", IPv4Address);
 
                     MyDns = (mDNSImpl)mDNS.Create(System.Net.IPAddress.Parse(IPv4Address), resolvedHostname, defaultIf);
-                    if (((mDNS)MyDns).State == DNSState.CANCELED)
+                    if (MyDns.State == DNSState.CANCELED)
                     {
                         m_Logger.Log(TraceModule.Discovery, TraceLevel.Info, "Cannot create the mDns with the address: {0}", IPv4Address);
 
-                        ((mDNS)MyDns).Close();
+                        MyDns.Close();
                         MyDns = null;
 
                         // To have an exit security
@@ -189,12 +189,12 @@ namespace Ion.Services.Core
                 if (ProductManager.GetInstance().IsFeatureSupported("bonjour.altetix.discovery") == true)
                 {
                     var MyServiceInfo = new ServiceInfoImpl("_altetix-media._tcp.local.", resolvedHostname, servicePort, 0, 0, MyProperties);
-                    ((mDNS)MyDns).RegisterService(MyServiceInfo);
+                    MyDns.RegisterService(MyServiceInfo);
 
                     if (string.IsNullOrEmpty(m_DiscoveryWebServerDiscoveryDomain) == false)
                     {
                         var MyServiceInfoAdditional = new ServiceInfoImpl("_altetix-media._tcp." + m_DiscoveryWebServerDiscoveryDomain + ".local.", resolvedHostname, servicePort, 0, 0, MyProperties);
-                        ((mDNS)MyDns).RegisterService(MyServiceInfoAdditional);
+                        MyDns.RegisterService(MyServiceInfoAdditional);
                     }
                 }
 
@@ -202,19 +202,19 @@ namespace Ion.Services.Core
                 {
                     // To be backward compatible if the client wants it
                     var MyServiceInfo = new ServiceInfoImpl("_psia._tcp.local.", resolvedHostname, servicePort, 0, 0, MyProperties);
-                    ((mDNS)MyDns).RegisterService(MyServiceInfo);
+                    MyDns.RegisterService(MyServiceInfo);
                 }
 
                 if (ProductManager.GetInstance().IsFeatureSupported("bonjour.pelreria.discovery") == true)
                 {
                     // To be backward compatible if the client wants it
                     var MyServiceInfo = new ServiceInfoImpl("_pelreria._tcp.local.", resolvedHostname, servicePort, 0, 0, MyProperties);
-                    ((mDNS)MyDns).RegisterService(MyServiceInfo);
+                    MyDns.RegisterService(MyServiceInfo);
 
                     if (string.IsNullOrEmpty(m_DiscoveryWebServerDiscoveryDomain) == false)
                     {
                         var MyServiceInfoAdditional = new ServiceInfoImpl("_pelreria._tcp." + m_DiscoveryWebServerDiscoveryDomain + ".local.", resolvedHostname, servicePort, 0, 0, MyProperties);
-                        ((mDNS)MyDns).RegisterService(MyServiceInfoAdditional);
+                        MyDns.RegisterService(MyServiceInfoAdditional);
                     }
                 }
 
@@ -225,7 +225,7 @@ namespace Ion.Services.Core
                 m_Logger.Log(TraceModule.Discovery, TraceLevel.Error, "Exception trying to register bonjour");
                 m_Logger.Log(TraceModule.Discovery, TraceLevel.Error, e.Message);
 
-                if (MyDns != null) ((mDNS)MyDns).Close();
+                if (MyDns != null) MyDns.Close();
 
                 return false;
             }
@@ -234,7 +234,7 @@ namespace Ion.Services.Core
                 m_Logger.Log(TraceModule.Discovery, TraceLevel.Error, "Exception trying to register bonjour");
                 m_Logger.Log(TraceModule.Discovery, e);
 
-                if (MyDns != null) ((mDNS)MyDns).Close();
+                if (MyDns != null) MyDns.Close();
 
                 return false;
             }
@@ -374,7 +374,7 @@ namespace Ion.Services.Core
                     {
                         foreach (mDNSImpl dns in m_DnsList)
                         {
-                            ((mDNS)dns).Close();
+                            dns.Close();
                         }
                         m_DnsList.Clear();
 
@@ -494,7 +494,7 @@ namespace Ion.Services.Core
                 {
                     foreach (mDNSImpl dns in m_DnsList)
                     {
-                        ((mDNS)dns).Close();
+                        dns.Close();
                     }
                     m_DnsList.Clear();
 

@@ -584,7 +584,7 @@ namespace Ion.Services.Core
                     FileSorter sorter = new FileSorter();
                     try
                     {
-                        Array.Sort(files, (IComparer)sorter);
+                        Array.Sort(files, sorter);
                     }
                     catch (Exception ex)
                     {

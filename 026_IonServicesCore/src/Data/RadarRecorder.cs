@@ -49,7 +49,7 @@ namespace Ion.Services.Core.Data
 						RadarRecord record = new RadarRecord
 						{
 							Timestamp = radarData.TimestampUtc,
-							Distance = (int)radarData.ZAxisNeg
+							Distance = radarData.ZAxisNeg
 						};
 						// The insert is not awaited; the last timestamp advances even if the
 						// insert later fails.

@@ -253,7 +253,7 @@ namespace Ion.Services.Core.IlluminationDevices
                             {
                                 for (int i = 1; i < serializeOut.Count; i++)
                                 {
-                                    m_Logger.Log(TraceModule.IonCoreServices, TraceLevel.Critical, "CpuManagerConfigureAddon Failed for {0} with error {1}", (uint)serializeOut[i].Identifier, serializeOut[i].Value.ToString());
+                                    m_Logger.Log(TraceModule.IonCoreServices, TraceLevel.Critical, "CpuManagerConfigureAddon Failed for {0} with error {1}", serializeOut[i].Identifier, serializeOut[i].Value.ToString());
                                 }
                             }
                         }
@@ -335,13 +335,13 @@ namespace Ion.Services.Core.IlluminationDevices
                                 for (int i = 1; i < serializeOut.Count; i++)
                                 {
                                     Variant v = serializeOut[i];
-                                    if (valuesToGet.ContainsKey((uint)v.Identifier))
+                                    if (valuesToGet.ContainsKey(v.Identifier))
                                     {
-                                        valuesToGet[(uint)v.Identifier] = v.Value;
+                                        valuesToGet[v.Identifier] = v.Value;
                                     }
                                     else
                                     {
-                                        m_Logger.Log(TraceModule.IonCoreServices, TraceLevel.Error, "CpuManagerGetAddonStatus Element {0} not present in reques", (uint)v.Identifier);
+                                        m_Logger.Log(TraceModule.IonCoreServices, TraceLevel.Error, "CpuManagerGetAddonStatus Element {0} not present in reques", v.Identifier);
                                     }
                                 }
                             }

@@ -1444,7 +1444,7 @@ namespace Ion.FirmwareUpdate
                 {
                     EventTopic = eventTopic,
                     Timestamp = args.Timestamp,
-                    Args = (Dictionary<string, object>)args.Args
+                    Args = args.Args
                 };
 
                 lock (m_FirmwareUpgradeEventLock)

@@ -1122,7 +1122,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     if (!m_TransportModeBatLevelPhaseDone)
                     {
 
-                        batteryLevel = (uint)(batteryStatus?.batteryPct ?? 0);
+                        batteryLevel = batteryStatus?.batteryPct ?? 0;
                         // The 28–30 % window is inclusive at both ends. For example, discharging
                         // from 31 % stops at 30 %, and charging from 25 % stops at 28 %.
                         if (batteryLevel >= 28 && batteryLevel <= 30)
@@ -1945,8 +1945,8 @@ namespace Ion.Services.Core.PerceptServices.BodyCam
                     var accessPointDescription = new PropertyDescription(
                         new PropertyName(accessPointProperty.Name, accessPointProperty.AlternateName),
                         accessPointShouldBeUp);
-                    ((IService)SystemService).SetProperties(new List<PropertyDescription> { accessPointDescription });
-                    ((IService)SystemService).SaveProperties(null);
+                    SystemService.SetProperties(new List<PropertyDescription> { accessPointDescription });
+                    SystemService.SaveProperties(null);
                 }
             }
         }

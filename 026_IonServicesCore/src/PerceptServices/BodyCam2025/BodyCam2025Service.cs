@@ -1628,7 +1628,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
             // the flag is cleared so that later calls such as covert toggles stay silent.
             if (m_PlayToneFeedbackOnSpeakerSetting)
             {
-                m_CmdSystemManager?.GenerateTone(CmdSystemManager.ToneType.CONFIRM, (byte)FEEDBACK_TONE_VOLUME, FEEDBACK_TONE_DURATION_MS);
+                m_CmdSystemManager?.GenerateTone(CmdSystemManager.ToneType.CONFIRM, FEEDBACK_TONE_VOLUME, FEEDBACK_TONE_DURATION_MS);
                 m_PlayToneFeedbackOnSpeakerSetting = false;
             }
             m_Menu.SetContrastPercent(oledContrastPercent);
@@ -2216,7 +2216,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
 
         public uint OledContrastMaxIndex()
         {
-            return (uint)(OLED_CONTRAST_LEVEL_COUNT - 1);
+            return OLED_CONTRAST_LEVEL_COUNT - 1;
         }
 
         public uint CurrentBatteryLevel()

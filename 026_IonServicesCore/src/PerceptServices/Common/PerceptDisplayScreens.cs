@@ -15,13 +15,13 @@ namespace Ion.Services.Core.PerceptServices.Common
         [Flags]
         public enum UpdateMsgLanguageEnum
         {
-            Battery         = (int)0x1,
-            LTE             = (int)0x2,
-            Storage         = (int)0x4,
-            GPS             = (int)0x8,
-            EthConnected    = (int)0x10,
-            WiFiSignal      = (int)0x20,
-            SdCard          = (int)0x40,
+            Battery         = 0x1,
+            LTE             = 0x2,
+            Storage         = 0x4,
+            GPS             = 0x8,
+            EthConnected    = 0x10,
+            WiFiSignal      = 0x20,
+            SdCard          = 0x40,
         }       
         /// <summary>
         /// This is a lazily created singleton. Creation and Initialize both run under s_LockObject,

@@ -168,7 +168,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         m_QrCodeHelper = QrCodeHelper.QrCodeHelper.CreateInstance(new List<QrCodeHelper.Interfaces.IQrCodeParser>()
         {
             new AltetixQrCodeParser(m_Logger, m_ServiceManager)
-        }) as QrCodeHelper.QrCodeHelper;
+        });
         m_DockingStation = new BodyCamDockingStation(FireDockingStationStateBroadcast, true);
     }
 
@@ -695,7 +695,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         {
             var battInfo = m_BatFacade.GetBatteryStatus();
             // A missing battery status reads as 0%, which sends READY_TO_TEST to NEED_CHARGE.
-            m_BatLevel = (uint)(battInfo?.batteryPct ?? 0);
+            m_BatLevel = battInfo?.batteryPct ?? 0;
             // Keeps only the integer part for display. For example, 1763.4 becomes "1763".
             strCurrent = $"{battInfo?.current_mA ?? 0}".Split('.')[0];
 
@@ -1417,7 +1417,7 @@ public class DockingStationTestingService : BaseService, IEventSubscribers
         propertiesToSet.Add(new Service.PropertyDescription (new PropertyName(prepost.Name, prepost.AlternateName), false));
         prepost = m_ServiceManager.GetPropertyDescription("videoinput_1:0.recording.eventrecordingpostdurationenabled");
         propertiesToSet.Add(new Service.PropertyDescription (new PropertyName(prepost.Name, prepost.AlternateName), false));
-        ((IService)m_MediaRecorder).SetProperties(propertiesToSet);
+        m_MediaRecorder.SetProperties(propertiesToSet);
     }
 
     /// <summary>

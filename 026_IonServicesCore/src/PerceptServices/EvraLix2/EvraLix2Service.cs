@@ -192,7 +192,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             {
                 // A configuration load failure marks the service red with a database error, and
                 // Initialize isn't expected to proceed.
-                m_Logger.Log(TraceModule.BODYCAM, (Exception)e);
+                m_Logger.Log(TraceModule.BODYCAM, e);
                 HealthCheckManager.GetInstance()[this.Description.Identifier] = HealthCheckState.critical;
                 HealthCheckManager.GetInstance().AddErrorCode(this.Description.Identifier, HealthCheckErrorCode.database_creation_failure);
                 return false;
