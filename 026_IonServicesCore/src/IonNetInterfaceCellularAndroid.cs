@@ -213,8 +213,7 @@ namespace Ion.Services.Core
             {
                 // Copies the list so callers get a fixed snapshot. This read does not take
                 // m_InternalLock.
-                ISimCard[] result = m_SimCards.ToArray();
-                return result;
+                return m_SimCards.ToArray();
             }
         }
 

@@ -168,8 +168,7 @@ namespace Ion.Services.Core
             get
             {
                 // Returns a copy, so callers cannot add to or remove from the internal list.
-                ISimCard[] list = m_SimCards.ToArray();
-                return list;
+                return m_SimCards.ToArray();
             }
         }
 

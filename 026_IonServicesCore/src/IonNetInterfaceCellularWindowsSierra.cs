@@ -179,8 +179,7 @@ namespace Ion.Services.Core
             get
             {
                 // Returns a snapshot copy of the list.
-                ISimCard[] list = m_SimCards.ToArray();
-                return list;
+                return m_SimCards.ToArray();
             }
         }
 

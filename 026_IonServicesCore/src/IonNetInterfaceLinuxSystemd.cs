@@ -730,15 +730,12 @@ namespace Ion.Services.Core
 
         protected bool SetWirelessProfile()
         {
-            bool ok = true;
-
-            return ok;
+            return true;
         }
 
         protected bool SetLanProfile()
         {
-            bool ok = true;
-            return ok;
+            return true;
         }
 
         // state retrieval

@@ -431,8 +431,7 @@ namespace Ion.Services.Core
                 BoardInfoString boardString = new BoardInfoString();
 
                 BoardInfoWrapper.GetOemName(ref boardString);
-                string ret = boardString.ToString();
-                return ret;
+                return boardString.ToString();
             }
         }
 
@@ -735,9 +734,7 @@ namespace Ion.Services.Core
             {
                 TimeSpan upTime = UptimeSpan;
                 // Days are not padded. Example: 90061 s gives "1d 01h 01m 01s".
-                string uptimeStr = string.Format("{0}d {1:00}h {2:00}m {3:00}s", upTime.Days, upTime.Hours, upTime.Minutes, upTime.Seconds);
-
-                return uptimeStr;
+                return string.Format("{0}d {1:00}h {2:00}m {3:00}s", upTime.Days, upTime.Hours, upTime.Minutes, upTime.Seconds);
             }
         }
 
@@ -746,9 +743,8 @@ namespace Ion.Services.Core
             get
             {
                 // GetTickCount64 returns uptime in milliseconds
-                UInt64 ms = LibWrap.GetTickCount64() / 1000; //convert to seconds
-                TimeSpan upTime = new TimeSpan(TimeSpan.TicksPerSecond * (long)ms);
-                return upTime;
+                UInt64 seconds = LibWrap.GetTickCount64() / 1000; //convert to seconds
+                return new TimeSpan(TimeSpan.TicksPerSecond * (long)seconds);
             }
         }
 

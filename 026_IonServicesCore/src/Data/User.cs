@@ -483,9 +483,7 @@ namespace Ion.Services.Core.Data
                 stringChars[i] = chars[randomBytes[i] % chars.Length];
             }
 
-            var finalString = new String(stringChars);
-
-            return finalString;
+            return new String(stringChars);
         }
 
         [NonSerialized]

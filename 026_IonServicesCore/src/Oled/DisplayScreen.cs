@@ -389,8 +389,7 @@ namespace Ion.Services.Core.Oled
             {
                 return string.Empty;
             }
-            string value = DecodeRow(row);
-            return value;
+            return DecodeRow(row);
         }
 
         private static string DecodeRow(List<byte> row)

@@ -590,8 +590,7 @@ namespace Ion.Services.Core.PerceptServices.Bwc2025Menu.Pages
 			uint contrastMaxIndex = m_MenuBridge.OledContrastMaxIndex() + 1;
 			// Integer percentage of a zero-based index: with max index 9, level 0 gives (1*100)/10
 			// = 10% and level 9 gives 100%.
-			string formatedLevel = string.Format("{0}%", (((rawLevel + 1) * 100) / contrastMaxIndex));
-			return formatedLevel;
+			return string.Format("{0}%", (((rawLevel + 1) * 100) / contrastMaxIndex));
 		}
 	}
 }
