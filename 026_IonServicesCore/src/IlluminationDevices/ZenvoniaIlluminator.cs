@@ -188,7 +188,7 @@ namespace Ion.Services.Core.IlluminationDevices
 
         private const int MAX_BEAMWIDTH = 105;
 
-        [Property(ComponentAttributeName = "#.beamwidth", MinValue = 0, MaxValue = 105, IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
+        [Property(ComponentAttributeName = "#.beamwidth", MinValue = 0, MaxValue = MAX_BEAMWIDTH, IsPublic = true, IsExportable = true, ReadAccess = IonRole.Poweruser, HttpServiceName = "system", ServiceName = "SystemService")]
         public int BeamWidth
         {
             get
