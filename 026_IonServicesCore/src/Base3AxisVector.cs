@@ -65,17 +65,17 @@ namespace Ion.Services.Core
             lock (m_LockObject)
             {
                 base.UpdateSensoryData(data);
-                SensorData3AxisVector data1 = data as SensorData3AxisVector;
-                if (data1 != null)
+                SensorData3AxisVector vectorData = data as SensorData3AxisVector;
+                if (vectorData != null)
                 {
-                    m_XData = data1.XAxis;
-                    m_YData = data1.YAxis;
-                    m_ZData = data1.ZAxis;
+                    m_XData = vectorData.XAxis;
+                    m_YData = vectorData.YAxis;
+                    m_ZData = vectorData.ZAxis;
                     // An event fires only when the calibration flag changes, not on every sample,
                     // so listeners see transitions and are not flooded.
-                    if (data1.IsCalibrated != m_IsCalibrated)
+                    if (vectorData.IsCalibrated != m_IsCalibrated)
                     {
-                        m_IsCalibrated = data1.IsCalibrated;
+                        m_IsCalibrated = vectorData.IsCalibrated;
 
                         // if the sensor instance is calibrated, tell anybody who wanna know
                         PropertyDescription prop = ServiceManager.GetInstance().GetPropertyDescription(string.Format("{0}.iscalibrated", ComponentName));

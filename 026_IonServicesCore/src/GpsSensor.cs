@@ -50,17 +50,17 @@ namespace Ion.Services.Core
             lock (m_LockObject)
             {
                 base.UpdateSensoryData(data);
-                SensorDataGps data1 = data as SensorDataGps;
-                if (data1 != null)
+                SensorDataGps gpsData = data as SensorDataGps;
+                if (gpsData != null)
                 {
-                    m_latitude = data1.Latitude;
-                    m_longitude = data1.Longitude;
-                    m_speed = data1.Speed;
-                    m_acceleration = data1.Acceleration;
-                    m_heading = data1.Heading;
+                    m_latitude = gpsData.Latitude;
+                    m_longitude = gpsData.Longitude;
+                    m_speed = gpsData.Speed;
+                    m_acceleration = gpsData.Acceleration;
+                    m_heading = gpsData.Heading;
                     // Says whether Timestamp holds GPS time rather than the device counter, so
                     // readers know how to interpret it.
-                    m_timestampIsGpsTime = data1.TimestampIsGpsTime;
+                    m_timestampIsGpsTime = gpsData.TimestampIsGpsTime;
                 }
             }
         }

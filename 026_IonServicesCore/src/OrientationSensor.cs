@@ -66,20 +66,20 @@ namespace Ion.Services.Core
             lock (m_LockObject)
             {
                 base.UpdateSensoryData(data);
-                SensorDataOrientation data1 = data as SensorDataOrientation;
-                if (data1 != null)
+                SensorDataOrientation orientationData = data as SensorDataOrientation;
+                if (orientationData != null)
                 {
                     // The raw device value is cast straight to AngleType; the default
                     // ORIENTATION_ANGLES_TYPE_INVALID is shown until the first sample.
-                    m_angleType = (AngleType)data1.AngleType;
-                    m_pan = data1.Pan;
-                    m_tilt = data1.Tilt;
-                    m_roll = data1.Roll;
+                    m_angleType = (AngleType)orientationData.AngleType;
+                    m_pan = orientationData.Pan;
+                    m_tilt = orientationData.Tilt;
+                    m_roll = orientationData.Roll;
                     // A change event is sent only on a transition of the flag, matching
                     // Base3AxisVector.
-                    if (data1.IsCalibrated != m_IsCalibrated)
+                    if (orientationData.IsCalibrated != m_IsCalibrated)
                     {
-                        m_IsCalibrated = data1.IsCalibrated;
+                        m_IsCalibrated = orientationData.IsCalibrated;
                         // if the sensor instance is calibrated, tell anybody who wanna know
                         PropertyDescription prop = ServiceManager.GetInstance().GetPropertyDescription(string.Format("{0}.iscalibrated", ComponentName));
                         if (prop != null)

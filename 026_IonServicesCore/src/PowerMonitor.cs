@@ -37,12 +37,12 @@ namespace Ion.Services.Core
             lock (m_LockObject)
             {
                 base.UpdateSensoryData(data);
-                SensorDataPowerMonitor data1 = data as SensorDataPowerMonitor;
-                if (data1 != null)
+                SensorDataPowerMonitor powerData = data as SensorDataPowerMonitor;
+                if (powerData != null)
                 {
-                    m_Voltage = data1.Voltage;
-                    m_Power = data1.Power;
-                    m_Current = data1.Current;
+                    m_Voltage = powerData.Voltage;
+                    m_Power = powerData.Power;
+                    m_Current = powerData.Current;
                 }
             }
         }

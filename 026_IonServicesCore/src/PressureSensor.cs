@@ -42,10 +42,10 @@ namespace Ion.Services.Core
             lock (m_LockObject)
             {
                 base.UpdateSensoryData(data);
-                SensorDataPressure data1 = data as SensorDataPressure;
-                if (data1 != null)
+                SensorDataPressure pressureData = data as SensorDataPressure;
+                if (pressureData != null)
                 {
-                    m_Pressure = data1.Pressure;
+                    m_Pressure = pressureData.Pressure;
                 }
             }
         }
