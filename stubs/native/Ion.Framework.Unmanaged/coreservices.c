@@ -1,7 +1,7 @@
 /*
  * Stand-in for the board calls of 026 Ion.Services.Core into Ion.Framework.Unmanaged (DllImport
  * "Ion.Framework.Unmanaged.dll"): LEDs (LedManager.cs), temperature and thermal shutdown
- * (SystemService.19.cs), the encoder statistics of the command console (CommandConsole.cs), the
+ * (SystemService.TemperatureAndConditions.cs), the encoder statistics of the command console (CommandConsole.cs), the
  * local time (IonSystemUtilsLibWrap.cs) and the slave-board firmware updater
  * (Ion/FirmwareUpdate/SlaveFwUpdateLibWrap.cs). This machine has no LED, one temperature (the
  * first thermal zone of /sys, else 40 degrees) and no slave board; its clock is not set.
