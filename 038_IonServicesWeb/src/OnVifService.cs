@@ -544,7 +544,7 @@ namespace Ion.Services.Web
                 Name = pc["Name"] as string,
                 @fixed = false,
                 fixedSpecified = true,
-                BoardId = Convert.ToInt32((object)pc["BoardId"] ?? "0")
+                BoardId = Convert.ToInt32(pc["BoardId"] ?? "0")
             };
 
             var profilesIndex = GetProfilesIndexForBoard(profile.BoardId);

@@ -42,7 +42,7 @@ namespace Ion.Services.Web.Core
             BoardInfoBoardType.Unknown;
 
         private readonly BoardInfoOemId m_Oem =
-            (BoardInfoOemId) BoardInfoOemId.Unknown;
+            BoardInfoOemId.Unknown;
 
         public AltetixFileModule(string baseUri, string basePath, bool useLastModifiedHeader)
             : base(baseUri, basePath, useLastModifiedHeader)

@@ -48,7 +48,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
 			{
 				imagingControl = ServiceManager.GetInstance().GetService("VideoInputManagerService") as IImagingControl;
 			}
-            if ((object)imagingControl != null)
+            if (imagingControl != null)
             {
                 Ion.Framework.ImagingMoveOptions supportedOptions = imagingControl.SupportedImagingMoveOptions(videoSourceTokenField);
                 if ((supportedOptions & ImagingMoveOptions.Continuous) == ImagingMoveOptions.Continuous)

@@ -104,7 +104,7 @@ namespace Ion.Services.Web.OnVif.Media.Serializers.GetMetadataConfigurationRespo
                 // InitIDs put both names into Reader.NameTable. The root must be
                 // GetMetadataConfigurationResponse in the media WSDL namespace. Any other element
                 // aborts the read with an exception.
-                if (((object)(object)Reader.LocalName == (object)(id1_Item) 
+                if (((object)Reader.LocalName == (object)(id1_Item) 
                             && (object)(Reader.NamespaceURI) == (object)(id2_Item))) {
                     o = Read74_Item(false, false);
                 }
