@@ -291,8 +291,7 @@ namespace Ion.Services.Web
 
     public string ExtractBaseRecordingToken(string input)
     {
-      var result = input.Split(':').Take(3).Aggregate((a, b) => a + ":" + b);
-      return result;
+      return input.Split(':').Take(3).Aggregate((a, b) => a + ":" + b);
     }
 
     public SearchSession CreateSearchSession(SearchScope scope, int maxMatches, string keepAlive, SearchSessionType searchType)
@@ -612,8 +611,7 @@ namespace Ion.Services.Web
         nsmgr.AddNamespace("tt", "http://www.onvif.org/ver10/schema");
         var evaluated = root.XPathEvaluate(xpathExpression, nsmgr);
         var nodes = evaluated as IEnumerable<object>;
-        var result = nodes != null ? nodes.Any() : Convert.ToBoolean(evaluated);
-        return result;
+        return nodes != null ? nodes.Any() : Convert.ToBoolean(evaluated);
       }
     }
 

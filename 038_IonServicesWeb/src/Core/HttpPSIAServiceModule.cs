@@ -1970,8 +1970,7 @@ namespace Ion.Services.Web.Core
                 else if (string.Compare(attName, "localtime", true) == 0)
                 {
 					DateTime now = DateTime.Now;
-					var dateTime = now.ToString("yyyy-MM-ddTHH:mm:ss");
-					return dateTime;
+					return now.ToString("yyyy-MM-ddTHH:mm:ss");
 				}
 				else if (string.Compare(attName, "timezone", true) == 0)
 				{

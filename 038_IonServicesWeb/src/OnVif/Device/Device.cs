@@ -101,8 +101,7 @@ namespace Ion.Services.Web.OnVif.Device {
             string xmlResponse = Ion.Services.Web.OnVifService.Serialize(response);
             
             OnVifHelper.GetInstance().SetCachedOnVifResponse(OnVifCommands.GetNetworkInterfaces, xmlResponse);
-            string cachedResponse = OnVifHelper.GetInstance().GetCachedOnVifResponse(OnVifCommands.GetNetworkInterfaces);
-            return cachedResponse;
+            return OnVifHelper.GetInstance().GetCachedOnVifResponse(OnVifCommands.GetNetworkInterfaces);
           }
           catch (System.Exception ex)
           {

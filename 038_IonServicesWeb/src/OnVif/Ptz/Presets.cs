@@ -93,8 +93,7 @@ namespace Ion.Services.Web.OnVif.Ptz {
                 getPresetsResponse.Preset = ptzPresetCollection.ToArray();
             }
             
-            string serialized = Ion.Services.Web.OnVifService.Serialize(getPresetsResponse);
-            return serialized;
+            return Ion.Services.Web.OnVifService.Serialize(getPresetsResponse);
         }        
         
         /// <remarks/>
