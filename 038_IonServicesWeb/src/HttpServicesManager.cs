@@ -55,10 +55,10 @@ namespace Ion.Services.Web
     }
     public string[] GetHttpServiceNames()
     {
-      string[] array = new string[m_ServicesCollection.Count];
-      m_ServicesCollection.Keys.CopyTo(array, 0);
+      string[] names = new string[m_ServicesCollection.Count];
+      m_ServicesCollection.Keys.CopyTo(names, 0);
 
-      return array;
+      return names;
     }
 
     /// <summary>

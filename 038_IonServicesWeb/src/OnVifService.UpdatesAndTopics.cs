@@ -822,13 +822,13 @@ namespace Ion.Services.Web
                 #region Enabling or disabling flag
 
                 PropertyDescription pd = Ion.Framework.Core.ServiceManager.GetInstance().GetPropertyDescription("metadata.enabled");
-                bool flag = false;
+                bool metadataEnabled = false;
                 if (pd != null && Convert.ToBoolean(pd.Value))
                 {
-                    flag = true;
+                    metadataEnabled = true;
                 }
 
-                if (flag == false || BoardInfoWrapper.GetBoardType(BoardInfoBoard.Unknown) == BoardInfoBoardType.ThirdParty) //not supporting for third party yet
+                if (metadataEnabled == false || BoardInfoWrapper.GetBoardType(BoardInfoBoard.Unknown) == BoardInfoBoardType.ThirdParty) //not supporting for third party yet
                 {
                     m_Metadata = null;
                     return;

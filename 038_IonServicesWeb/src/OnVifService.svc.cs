@@ -106,7 +106,7 @@ namespace Ion.Services.Web
                 {
                     string videoInputSource = sources[i];
                     /// flag to see if we should remove it
-                    bool flag = false;
+                    bool isIncluded = false;
                     foreach (string includedRecordingToken in ss.Scope.IncludedRecordings)
                     {
                         /// check if included recording token is 
@@ -116,12 +116,12 @@ namespace Ion.Services.Web
                         // base token starts with the source token.
                         if (baseRecordingToken.StartsWith(videoInputSource))
                         {
-                            flag = true;
+                            isIncluded = true;
                             break;
                         }
                     }
 
-                    if (!flag)
+                    if (!isIncluded)
                     {
                         /// remove all sources that are not used (filtered)
                         sources.RemoveAt(i);

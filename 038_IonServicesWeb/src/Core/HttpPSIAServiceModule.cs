@@ -1735,9 +1735,9 @@ namespace Ion.Services.Web.Core
 					string eid = string.Empty;
 
 					// The likes of Video.VideoInput0e001000 should be formatted as 1.
-					int num = PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific);
+					int id = PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific);
 
-					return num.ToString();
+					return id.ToString();
 				}
 				else if (string.Compare(attName, "videocodectype", true) == 0)
 				{
@@ -1792,9 +1792,9 @@ namespace Ion.Services.Web.Core
 					string eid = string.Empty;
 
 					// The likes of Video.VideoInput0e001000 should be formatted as 1.
-					int num = PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific);
+					int id = PSIAProtocolHelper.GenerateId(tokens[0], ref currentNum, ref boardid, ref eid, ref specific);
 
-					return num.ToString();
+					return id.ToString();
 				}
 				else if (string.Compare(attName, "huelevel", true) == 0)
 				{

@@ -32,11 +32,11 @@ namespace Ion.Services.Web.OnVif.Device
           InterfaceToken = "networkinterface_1"
         }
       };
-      if ( instance.GetPropertyDescription( "system.ipaddressv4" )?.Value is string str )
-        data.ZeroConfiguration.Addresses = new string[1] { str };
-      object obj = instance.GetPropertyDescription( "system.discoveryenabled" )?.Value;
-      if ( obj is bool flag )
-        data.ZeroConfiguration.Enabled = flag;
+      if ( instance.GetPropertyDescription( "system.ipaddressv4" )?.Value is string ipAddress )
+        data.ZeroConfiguration.Addresses = new string[1] { ipAddress };
+      object discoveryEnabled = instance.GetPropertyDescription( "system.discoveryenabled" )?.Value;
+      if ( discoveryEnabled is bool enabled )
+        data.ZeroConfiguration.Enabled = enabled;
       OnVifHelper.GetInstance().SetCachedOnVifResponse( OnVifCommands.GetZeroConfiguration, OnVifService.Serialize( data ) );
       return OnVifHelper.GetInstance().GetCachedOnVifResponse( OnVifCommands.GetZeroConfiguration );
     }
