@@ -1186,8 +1186,8 @@ namespace Ion.Services.Web
         }
 
         [Ion.Framework.Property(ComponentAttributeName = "#.httpdigestnoncetimeout",
-            MinValue = (Int32)0,
-            MaxValue = (Int32)1800,
+            MinValue = 0,
+            MaxValue = 1800,
             ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
@@ -1278,8 +1278,8 @@ namespace Ion.Services.Web
         /// The amount of time to delay in seconds.
         /// </value>
         [Ion.Framework.Property(ComponentAttributeName = "#.authenticationdelayonfailure",
-            MinValue = (Int32)10,
-            MaxValue = (Int32)600,
+            MinValue = 10,
+            MaxValue = 600,
             ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
@@ -1311,8 +1311,8 @@ namespace Ion.Services.Web
         /// The amount of attemps.
         /// </value>
         [Ion.Framework.Property(ComponentAttributeName = "#.authenticationfailureattempts",
-           MinValue = (Int32)1,
-           MaxValue = (Int32)10,
+           MinValue = 1,
+           MaxValue = 10,
            ReadAccess = IonRole.User,
            HttpServiceName = "system",
            ServiceName = "WebServerService"
