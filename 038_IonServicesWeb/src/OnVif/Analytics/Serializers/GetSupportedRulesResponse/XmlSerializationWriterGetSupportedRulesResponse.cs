@@ -179,7 +179,7 @@ namespace Ion.Services.Web.OnVif.Analytics.Serializers.GetSupportedRulesResponse
             // IsProperty is written only when IsPropertySpecified is true, so a false IsProperty
             // with the flag unset is left out rather than written as false.
             if (((bool)o.@IsPropertySpecified)) {
-                WriteAttribute(@"IsProperty", @"", System.Xml.XmlConvert.ToString((bool)((bool)o.@IsProperty)));
+                WriteAttribute(@"IsProperty", @"", System.Xml.XmlConvert.ToString((bool)o.@IsProperty));
             }
             {
                 System.Xml.XmlAttribute[] a = (System.Xml.XmlAttribute[])o.@AnyAttr;

@@ -214,7 +214,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetCapabilitiesResponse
             // RuleSupport is optional in the schema. The Specified companion flag decides whether
             // it appears, so a false value with Specified false is omitted rather than written as
             // false.
-            if (o.RuleSupportSpecified) this.WriteElementStringRaw(@"RuleSupport", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((bool)((bool)o.RuleSupport)));
+            if (o.RuleSupportSpecified) this.WriteElementStringRaw(@"RuleSupport", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((bool)o.RuleSupport));
             this.Write32_AnalyticsDeviceExtension(@"Extension", @"http://www.onvif.org/ver10/schema", ((Ion.Services.Web.OnVif.Common.AnalyticsDeviceExtension)o.Extension), false, false);
             this.WriteEndElement(o);
         }

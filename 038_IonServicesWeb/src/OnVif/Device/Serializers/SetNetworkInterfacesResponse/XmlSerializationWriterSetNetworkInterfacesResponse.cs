@@ -33,7 +33,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.SetNetworkInterfacesResponse
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType(null, @"http://www.onvif.org/ver10/device/wsdl");
             // RebootNeeded is always written, as lowercase "true" or "false" from XmlConvert.
-            WriteElementStringRaw(@"RebootNeeded", @"http://www.onvif.org/ver10/device/wsdl", System.Xml.XmlConvert.ToString((bool)((bool)o.@RebootNeeded)));
+            WriteElementStringRaw(@"RebootNeeded", @"http://www.onvif.org/ver10/device/wsdl", System.Xml.XmlConvert.ToString((bool)o.@RebootNeeded));
             WriteEndElement(o);
         }
 

@@ -57,7 +57,7 @@ namespace Ion.Services.Web.OnVif.DeviceIO.Serializers.SerialPortConfigurationOpt
                 WriteStartElement(@"BaudRateList", @"http://www.onvif.org/ver10/deviceIO/wsdl", null, false);
                 for (int ia_1 = 0; ia_1 < ((System.Array)a_1).Length; ia_1++)
                 {
-                    WriteElementStringRaw(@"Items", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)a_1[ia_1])));
+                    WriteElementStringRaw(@"Items", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)a_1[ia_1]));
                 }
                 WriteEndElement();
             }
@@ -77,7 +77,7 @@ namespace Ion.Services.Web.OnVif.DeviceIO.Serializers.SerialPortConfigurationOpt
                 WriteStartElement(@"CharacterLengthList", @"http://www.onvif.org/ver10/deviceIO/wsdl", null, false);
                 for (int ia_3 = 0; ia_3 < ((System.Array)a_3).Length; ia_3++)
                 {
-                    WriteElementStringRaw(@"Items", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)a_3[ia_3])));
+                    WriteElementStringRaw(@"Items", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)a_3[ia_3]));
                 }
                 WriteEndElement();
             }
@@ -89,7 +89,7 @@ namespace Ion.Services.Web.OnVif.DeviceIO.Serializers.SerialPortConfigurationOpt
                 {
                     // XmlConvert writes the floats in invariant form, so 1.5 stop bits becomes
                     // "1.5" under any culture.
-                    WriteElementStringRaw(@"Items", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)a_4[ia_4])));
+                    WriteElementStringRaw(@"Items", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)a_4[ia_4]));
                 }
                 WriteEndElement();
             }

@@ -46,7 +46,7 @@ namespace Ion.Services.Web.OnVif.DeviceIO.Serializers.SetSerialPortConfiguration
             Write5_SerialPortConfiguration(@"SerialPortConfiguration", @"http://www.onvif.org/ver10/deviceIO/wsdl", ((Ion.Services.Web.OnVif.DeviceIO.SerialPortConfiguration)o.@SerialPortConfiguration), false, false);
             // ForcePersistance is always written, because a bool has no absent state. A false
             // value reaches the device as an explicit "false".
-            WriteElementStringRaw(@"ForcePersistance", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((bool)((bool)o.@ForcePersistance)));
+            WriteElementStringRaw(@"ForcePersistance", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((bool)o.@ForcePersistance));
             WriteEndElement(o);
         }
 
@@ -84,11 +84,11 @@ namespace Ion.Services.Web.OnVif.DeviceIO.Serializers.SetSerialPortConfiguration
             }
             // XmlConvert formats with the invariant culture, so the device never sees
             // culture-specific decimal separators.
-            WriteElementStringRaw(@"BaudRate", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((int)((int)o.@BaudRate)));
+            WriteElementStringRaw(@"BaudRate", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((int)o.@BaudRate));
             WriteElementString(@"ParityBit", @"http://www.onvif.org/ver10/deviceIO/wsdl", Write3_ParityBit(((Ion.Services.Web.OnVif.DeviceIO.ParityBit)o.@ParityBit)));
-            WriteElementStringRaw(@"CharacterLength", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((int)((int)o.@CharacterLength)));
+            WriteElementStringRaw(@"CharacterLength", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((int)o.@CharacterLength));
             // A float stop bit allows values such as 1.5. XmlConvert writes 1.5 as "1.5".
-            WriteElementStringRaw(@"StopBit", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((float)((float)o.@StopBit)));
+            WriteElementStringRaw(@"StopBit", @"http://www.onvif.org/ver10/deviceIO/wsdl", System.Xml.XmlConvert.ToString((float)o.@StopBit));
             System.Xml.XmlElement[] a8 = ((System.Xml.XmlElement[])o.@Any);
             if (a8 != null)
             {

@@ -287,8 +287,8 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.GetOptionsResponse
             // never "0,5" under a comma-decimal locale. NaN becomes "NaN" and positive infinity
             // becomes "INF". The raw write skips escaping, because these strings never contain
             // markup characters.
-            WriteElementStringRaw(@"Min", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.Min)));
-            WriteElementStringRaw(@"Max", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.Max)));
+            WriteElementStringRaw(@"Min", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.Min));
+            WriteElementStringRaw(@"Max", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.Max));
             WriteEndElement(o);
         }
 

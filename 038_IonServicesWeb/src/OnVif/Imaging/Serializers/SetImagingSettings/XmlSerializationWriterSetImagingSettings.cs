@@ -75,7 +75,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             {
                 // XmlConvert writes booleans as lowercase "true"/"false", as xs:boolean requires,
                 // whatever the thread culture.
-                base.WriteElementStringRaw(@"ForcePersistence", @"http://www.onvif.org/ver20/imaging/wsdl", System.Xml.XmlConvert.ToString((bool)((bool)o.@ForcePersistence)));
+                base.WriteElementStringRaw(@"ForcePersistence", @"http://www.onvif.org/ver20/imaging/wsdl", System.Xml.XmlConvert.ToString((bool)o.@ForcePersistence));
             }
             base.WriteEndElement(o);
         }
@@ -124,15 +124,15 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
                 // separator and no grouping. For example, 0.5 is written "0.5" even under a
                 // culture that would print "0,5". Raw writing is used because such a number holds
                 // no characters that need escaping.
-                base.WriteElementStringRaw(@"Brightness", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Brightness)));
+                base.WriteElementStringRaw(@"Brightness", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Brightness));
             }
             if (o.@ColorSaturationSpecified)
             {
-                base.WriteElementStringRaw(@"ColorSaturation", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@ColorSaturation)));
+                base.WriteElementStringRaw(@"ColorSaturation", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@ColorSaturation));
             }
             if (o.@ContrastSpecified)
             {
-                base.WriteElementStringRaw(@"Contrast", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Contrast)));
+                base.WriteElementStringRaw(@"Contrast", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Contrast));
             }
             this.Write8_Exposure20(@"Exposure", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.Exposure20)o.@Exposure), false, false);
             this.Write11_FocusConfiguration20(@"Focus", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.FocusConfiguration20)o.@Focus), false, false);
@@ -144,7 +144,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             }
             if (o.@SharpnessSpecified)
             {
-                base.WriteElementStringRaw(@"Sharpness", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Sharpness)));
+                base.WriteElementStringRaw(@"Sharpness", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Sharpness));
             }
             this.Write14_WideDynamicRange20(@"WideDynamicRange", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.WideDynamicRange20)o.@WideDynamicRange), false, false);
             this.Write17_WhiteBalance20(@"WhiteBalance", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.WhiteBalance20)o.@WhiteBalance), false, false);
@@ -295,7 +295,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             base.WriteElementString(@"Mode", @"http://www.onvif.org/ver10/schema", this.Write18_ImageStabilizationMode(((global::Ion.Services.Web.OnVif.Common.ImageStabilizationMode)o.@Mode)));
             if (o.@LevelSpecified)
             {
-                base.WriteElementStringRaw(@"Level", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Level)));
+                base.WriteElementStringRaw(@"Level", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Level));
             }
             this.Write19_ImageStabilizationExtension(@"Extension", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.ImageStabilizationExtension)o.@Extension), false, false);
             base.WriteEndElement(o);
@@ -410,11 +410,11 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             base.WriteElementString(@"Mode", @"http://www.onvif.org/ver10/schema", this.Write15_WhiteBalanceMode(((global::Ion.Services.Web.OnVif.Common.WhiteBalanceMode)o.@Mode)));
             if (o.@CrGainSpecified)
             {
-                base.WriteElementStringRaw(@"CrGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@CrGain)));
+                base.WriteElementStringRaw(@"CrGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@CrGain));
             }
             if (o.@CbGainSpecified)
             {
-                base.WriteElementStringRaw(@"CbGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@CbGain)));
+                base.WriteElementStringRaw(@"CbGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@CbGain));
             }
             // An extension object is written even when empty. A non-null WhiteBalance20Extension
             // with no Any entries still produces an empty Extension element.
@@ -509,7 +509,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             base.WriteElementString(@"Mode", @"http://www.onvif.org/ver10/schema", this.Write13_WideDynamicMode(((global::Ion.Services.Web.OnVif.Common.WideDynamicMode)o.@Mode)));
             if (o.@LevelSpecified)
             {
-                base.WriteElementStringRaw(@"Level", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Level)));
+                base.WriteElementStringRaw(@"Level", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Level));
             }
             base.WriteEndElement(o);
         }
@@ -593,15 +593,15 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             base.WriteElementString(@"AutoFocusMode", @"http://www.onvif.org/ver10/schema", this.Write9_AutoFocusMode(((global::Ion.Services.Web.OnVif.Common.AutoFocusMode)o.@AutoFocusMode)));
             if (o.@DefaultSpeedSpecified)
             {
-                base.WriteElementStringRaw(@"DefaultSpeed", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@DefaultSpeed)));
+                base.WriteElementStringRaw(@"DefaultSpeed", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@DefaultSpeed));
             }
             if (o.@NearLimitSpecified)
             {
-                base.WriteElementStringRaw(@"NearLimit", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@NearLimit)));
+                base.WriteElementStringRaw(@"NearLimit", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@NearLimit));
             }
             if (o.@FarLimitSpecified)
             {
-                base.WriteElementStringRaw(@"FarLimit", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@FarLimit)));
+                base.WriteElementStringRaw(@"FarLimit", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@FarLimit));
             }
             this.Write10_FocusConfiguration20Extension(@"Extension", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.FocusConfiguration20Extension)o.@Extension), false, false);
             base.WriteEndElement(o);
@@ -701,39 +701,39 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             this.Write7_Rectangle(@"Window", @"http://www.onvif.org/ver10/schema", ((global::Ion.Services.Web.OnVif.Common.Rectangle)o.@Window), false, false);
             if (o.@MinExposureTimeSpecified)
             {
-                base.WriteElementStringRaw(@"MinExposureTime", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@MinExposureTime)));
+                base.WriteElementStringRaw(@"MinExposureTime", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@MinExposureTime));
             }
             if (o.@MaxExposureTimeSpecified)
             {
-                base.WriteElementStringRaw(@"MaxExposureTime", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@MaxExposureTime)));
+                base.WriteElementStringRaw(@"MaxExposureTime", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@MaxExposureTime));
             }
             if (o.@MinGainSpecified)
             {
-                base.WriteElementStringRaw(@"MinGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@MinGain)));
+                base.WriteElementStringRaw(@"MinGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@MinGain));
             }
             if (o.@MaxGainSpecified)
             {
-                base.WriteElementStringRaw(@"MaxGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@MaxGain)));
+                base.WriteElementStringRaw(@"MaxGain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@MaxGain));
             }
             if (o.@MinIrisSpecified)
             {
-                base.WriteElementStringRaw(@"MinIris", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@MinIris)));
+                base.WriteElementStringRaw(@"MinIris", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@MinIris));
             }
             if (o.@MaxIrisSpecified)
             {
-                base.WriteElementStringRaw(@"MaxIris", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@MaxIris)));
+                base.WriteElementStringRaw(@"MaxIris", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@MaxIris));
             }
             if (o.@ExposureTimeSpecified)
             {
-                base.WriteElementStringRaw(@"ExposureTime", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@ExposureTime)));
+                base.WriteElementStringRaw(@"ExposureTime", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@ExposureTime));
             }
             if (o.@GainSpecified)
             {
-                base.WriteElementStringRaw(@"Gain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Gain)));
+                base.WriteElementStringRaw(@"Gain", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Gain));
             }
             if (o.@IrisSpecified)
             {
-                base.WriteElementStringRaw(@"Iris", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Iris)));
+                base.WriteElementStringRaw(@"Iris", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Iris));
             }
             base.WriteEndElement(o);
         }
@@ -762,19 +762,19 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             {
                 // Edges are written in bottom, top, right, left order. Attribute order carries no
                 // meaning in XML, so this order is not a contract.
-                base.WriteAttribute(@"bottom", @"", System.Xml.XmlConvert.ToString((float)((float)o.@bottom)));
+                base.WriteAttribute(@"bottom", @"", System.Xml.XmlConvert.ToString((float)o.@bottom));
             }
             if (o.@topSpecified)
             {
-                base.WriteAttribute(@"top", @"", System.Xml.XmlConvert.ToString((float)((float)o.@top)));
+                base.WriteAttribute(@"top", @"", System.Xml.XmlConvert.ToString((float)o.@top));
             }
             if (o.@rightSpecified)
             {
-                base.WriteAttribute(@"right", @"", System.Xml.XmlConvert.ToString((float)((float)o.@right)));
+                base.WriteAttribute(@"right", @"", System.Xml.XmlConvert.ToString((float)o.@right));
             }
             if (o.@leftSpecified)
             {
-                base.WriteAttribute(@"left", @"", System.Xml.XmlConvert.ToString((float)((float)o.@left)));
+                base.WriteAttribute(@"left", @"", System.Xml.XmlConvert.ToString((float)o.@left));
             }
             base.WriteEndElement(o);
         }
@@ -840,7 +840,7 @@ namespace Ion.Services.Web.OnVif.Imaging.Serializers.SetImagingSettings
             base.WriteElementString(@"Mode", @"http://www.onvif.org/ver10/schema", this.Write3_BacklightCompensationMode(((global::Ion.Services.Web.OnVif.Common.BacklightCompensationMode)o.@Mode)));
             if (o.@LevelSpecified)
             {
-                base.WriteElementStringRaw(@"Level", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Level)));
+                base.WriteElementStringRaw(@"Level", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Level));
             }
             base.WriteEndElement(o);
         }

@@ -56,25 +56,25 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesRespon
       if (o.@SnapshotUriSpecified) {
         // XmlConvert writes the lowercase schema forms "true" and "false", not the "True" and
         // "False" that Boolean.ToString gives.
-        WriteAttribute("SnapshotUri", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@SnapshotUri)));
+        WriteAttribute("SnapshotUri", @"", System.Xml.XmlConvert.ToString((Boolean)o.@SnapshotUri));
       }
       if (o.@RotationSpecified) {
-        WriteAttribute("Rotation", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@Rotation)));
+        WriteAttribute("Rotation", @"", System.Xml.XmlConvert.ToString((Boolean)o.@Rotation));
       }
       if (o.@VideoSourceModeSpecified) {
-        WriteAttribute("VideoSourceMode", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@VideoSourceMode)));
+        WriteAttribute("VideoSourceMode", @"", System.Xml.XmlConvert.ToString((Boolean)o.@VideoSourceMode));
       }
       if (o.@OSDSpecified) {
-        WriteAttribute("OSD", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@OSD)));
+        WriteAttribute("OSD", @"", System.Xml.XmlConvert.ToString((Boolean)o.@OSD));
       }
       if (o.@TemporaryOSDTextSpecified) {
-        WriteAttribute("TemporaryOSDText", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@TemporaryOSDText)));
+        WriteAttribute("TemporaryOSDText", @"", System.Xml.XmlConvert.ToString((Boolean)o.@TemporaryOSDText));
       }
       if (o.@MaskSpecified) {
-        WriteAttribute("Mask", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@Mask)));
+        WriteAttribute("Mask", @"", System.Xml.XmlConvert.ToString((Boolean)o.@Mask));
       }
       if (o.@SourceMaskSpecified) {
-        WriteAttribute("SourceMask", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@SourceMask)));
+        WriteAttribute("SourceMask", @"", System.Xml.XmlConvert.ToString((Boolean)o.@SourceMask));
       }
       // Unknown attributes kept from an earlier read are written back unchanged after the known
       // ones.
@@ -107,21 +107,21 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetServiceCapabilitiesRespon
       this.WriteStartElement(n, ns, o, false, null);
       if (needType) WriteXsiType(@"StreamingCapabilities", @"http://www.onvif.org/ver20/media/wsdl");
       if (o.@RTSPStreamingSpecified) {
-        WriteAttribute("RTSPStreaming", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@RTSPStreaming)));
+        WriteAttribute("RTSPStreaming", @"", System.Xml.XmlConvert.ToString((Boolean)o.@RTSPStreaming));
       }
       if (o.@RTPMulticastSpecified) {
-        WriteAttribute("RTPMulticast", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@RTPMulticast)));
+        WriteAttribute("RTPMulticast", @"", System.Xml.XmlConvert.ToString((Boolean)o.@RTPMulticast));
       }
       if (o.@RTP_RTSP_TCPSpecified) {
-        WriteAttribute("RTP_RTSP_TCP", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@RTP_RTSP_TCP)));
+        WriteAttribute("RTP_RTSP_TCP", @"", System.Xml.XmlConvert.ToString((Boolean)o.@RTP_RTSP_TCP));
       }
       if (o.@NonAggregateControlSpecified) {
-        WriteAttribute("NonAggregateControl", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@NonAggregateControl)));
+        WriteAttribute("NonAggregateControl", @"", System.Xml.XmlConvert.ToString((Boolean)o.@NonAggregateControl));
       }
       // Has no Specified check; when RTSPWebSocketUri is null, WriteAttribute writes no attribute.
       WriteAttribute("RTSPWebSocketUri", @"", ((global::System.String)o.@RTSPWebSocketUri));
       if (o.@AutoStartMulticastSpecified) {
-        WriteAttribute("AutoStartMulticast", @"", System.Xml.XmlConvert.ToString((Boolean)((Boolean)o.@AutoStartMulticast)));
+        WriteAttribute("AutoStartMulticast", @"", System.Xml.XmlConvert.ToString((Boolean)o.@AutoStartMulticast));
       }
       global::System.Xml.XmlAttribute[] anyAttr = ((global::System.Xml.XmlAttribute[])o.@AnyAttr);
       if (anyAttr != null) {

@@ -148,8 +148,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfiguration
             if (!needType && o.GetType() != typeof(global::Ion.Services.Web.OnVif.Common.IntRange)) throw CreateUnknownTypeException(o);
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType("IntRange", "http://www.onvif.org/ver10/schema");
-            WriteElementStringRaw("Min", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)o.@Min)));
-            WriteElementStringRaw("Max", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)o.@Max)));
+            WriteElementStringRaw("Min", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)o.@Min));
+            WriteElementStringRaw("Max", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)o.@Max));
             WriteEndElement(o);
         }
 
@@ -175,8 +175,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfiguration
                     WriteXmlAttribute(attribute, o);
                 }
             }
-            WriteElementStringRaw("Width", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)o.@Width)));
-            WriteElementStringRaw("Height", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)o.@Height)));
+            WriteElementStringRaw("Width", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)o.@Width));
+            WriteElementStringRaw("Height", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)o.@Height));
             System.Xml.XmlElement[] anyElements = ((System.Xml.XmlElement[])o.@Any);
             if (anyElements != null)
             {
@@ -201,8 +201,8 @@ namespace Ion.Services.Web.OnVif.Media2.Serializers.GetVideoEncoderConfiguration
             if (!needType && o.GetType() != typeof(global::Ion.Services.Web.OnVif.Common.FloatRange)) throw CreateUnknownTypeException(o);
             WriteStartElement(n, ns, o, false, null);
             if (needType) WriteXsiType("FloatRange", "http://www.onvif.org/ver10/schema");
-            WriteElementStringRaw("Min", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Min)));
-            WriteElementStringRaw("Max", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.@Max)));
+            WriteElementStringRaw("Min", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Min));
+            WriteElementStringRaw("Max", "http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.@Max));
             WriteEndElement(o);
         }
 

@@ -93,7 +93,7 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
             // UseCount is written with XmlConvert so the number is culture-invariant, for example
             // 3 becomes "3" on every locale; the raw writer skips escaping because digits need
             // none.
-            WriteElementStringRaw(@"UseCount", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)o.UseCount)));
+            WriteElementStringRaw(@"UseCount", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)o.UseCount));
             WriteElementString(@"SourceToken", @"http://www.onvif.org/ver10/schema", ((string)o.SourceToken));
         }
         // Bounds is written before the extra elements and Extension; the schema fixes this element
@@ -240,7 +240,7 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
         // be null; an unset flag drops the attribute even if the value is nonzero.
         if (((bool)o.FocalLengthSpecified)) {
             // XmlConvert formats floats invariantly, for example 2.8f becomes "2.8", never "2,8".
-            WriteAttribute(@"FocalLength", @"", System.Xml.XmlConvert.ToString((float)((float)o.FocalLength)));
+            WriteAttribute(@"FocalLength", @"", System.Xml.XmlConvert.ToString((float)o.FocalLength));
         }
         {
             System.Xml.XmlAttribute[] a = (System.Xml.XmlAttribute[])o.AnyAttr;
@@ -263,7 +263,7 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
             }
         }
         // XFactor has no Specified flag, so it is always written, even when it is 0.
-        WriteElementStringRaw(@"XFactor", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.XFactor)));
+        WriteElementStringRaw(@"XFactor", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.XFactor));
         {
             System.Xml.XmlElement[] a = (System.Xml.XmlElement[])o.Any;
             if (a != null) {
@@ -304,11 +304,11 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
             }
         }
         {
-            WriteElementStringRaw(@"Angle", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.Angle)));
-            WriteElementStringRaw(@"Radius", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.Radius)));
+            WriteElementStringRaw(@"Angle", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.Angle));
+            WriteElementStringRaw(@"Radius", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.Radius));
             // Transmittance is optional and only written when its Specified flag is true.
             if (((bool)o.TransmittanceSpecified)) {
-                WriteElementStringRaw(@"Transmittance", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)((float)o.Transmittance)));
+                WriteElementStringRaw(@"Transmittance", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((float)o.Transmittance));
             }
             {
                 System.Xml.XmlElement[] a = (System.Xml.XmlElement[])o.Any;
@@ -344,10 +344,10 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
         // Each offset coordinate is written only when its own flag is set, so x may appear without
         // y.
         if (((bool)o.xSpecified)) {
-            WriteAttribute(@"x", @"", System.Xml.XmlConvert.ToString((float)((float)o.x)));
+            WriteAttribute(@"x", @"", System.Xml.XmlConvert.ToString((float)o.x));
         }
         if (((bool)o.ySpecified)) {
-            WriteAttribute(@"y", @"", System.Xml.XmlConvert.ToString((float)((float)o.y)));
+            WriteAttribute(@"y", @"", System.Xml.XmlConvert.ToString((float)o.y));
         }
         {
             System.Xml.XmlAttribute[] a = (System.Xml.XmlAttribute[])o.AnyAttr;
@@ -390,7 +390,7 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
             WriteElementString(@"Mode", @"http://www.onvif.org/ver10/schema", Write72_RotateMode(o.Mode));
             // Degree is optional; Mode is always written even when Degree is absent.
             if (((bool)o.DegreeSpecified)) {
-                WriteElementStringRaw(@"Degree", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)((int)o.Degree)));
+                WriteElementStringRaw(@"Degree", @"http://www.onvif.org/ver10/schema", System.Xml.XmlConvert.ToString((int)o.Degree));
             }
         }
         Write73_RotateExtension(@"Extension", @"http://www.onvif.org/ver10/schema", ((OnVif.Common.RotateExtension)o.Extension), false, false);
@@ -458,10 +458,10 @@ public class XmlSerializationWriterGetVideoSourceConfigurationsResponse : System
         if (needType) WriteXsiType(@"IntRectangle", @"http://www.onvif.org/ver10/schema");
         // All four rectangle attributes are always written, so a default rectangle comes out as
         // x="0" y="0" width="0" height="0".
-        WriteAttribute(@"x", @"", System.Xml.XmlConvert.ToString((int)((int)o.x)));
-        WriteAttribute(@"y", @"", System.Xml.XmlConvert.ToString((int)((int)o.y)));
-        WriteAttribute(@"width", @"", System.Xml.XmlConvert.ToString((int)((int)o.width)));
-        WriteAttribute(@"height", @"", System.Xml.XmlConvert.ToString((int)((int)o.height)));
+        WriteAttribute(@"x", @"", System.Xml.XmlConvert.ToString((int)o.x));
+        WriteAttribute(@"y", @"", System.Xml.XmlConvert.ToString((int)o.y));
+        WriteAttribute(@"width", @"", System.Xml.XmlConvert.ToString((int)o.width));
+        WriteAttribute(@"height", @"", System.Xml.XmlConvert.ToString((int)o.height));
         WriteEndElement(o);
     }
 
