@@ -121,10 +121,10 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetSystemLog
         private Device.GetSystemLog Read3_GetSystemLog(bool isNullable, bool checkType)
         {
             XmlQualifiedName xmlQualifiedName = checkType ? GetXsiType() : null;
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = ReadNull();
+                isNull = ReadNull();
             }
             // When checkType is set, an xsi:type is accepted only if it is absent or equal to the
             // empty type name in the device namespace.
@@ -132,14 +132,14 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetSystemLog
             {
                 throw CreateUnknownTypeException(xmlQualifiedName);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
             Device.GetSystemLog getSystemLog = new Device.GetSystemLog();
             // This flags array records which members have already been read. A second LogType
             // element falls through to UnknownNode instead of overwriting the first one.
-            bool[] array = new bool[1];
+            bool[] readFlags = new bool[1];
             // Attributes other than xmlns declarations are passed to UnknownNode. None of them are
             // mapped.
             while (Reader.MoveToNextAttribute())
@@ -165,10 +165,10 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetSystemLog
             {
                 if (Reader.NodeType == XmlNodeType.Element)
                 {
-                    if (!array[0] && (object)Reader.LocalName == id4_LogType && (object)Reader.NamespaceURI == id2_Item)
+                    if (!readFlags[0] && (object)Reader.LocalName == id4_LogType && (object)Reader.NamespaceURI == id2_Item)
                     {
                         getSystemLog.LogType = Read1_SystemLogType(Reader.ReadElementString());
-                        array[0] = true;
+                        readFlags[0] = true;
                     }
                     else
                     {

@@ -50,13 +50,13 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
         /// </summary>
         public object Read6_GetZeroConfigurationResponse()
         {
-            object obj = null;
+            object response = null;
             base.Reader.MoveToContent();
             if (base.Reader.NodeType == XmlNodeType.Element)
             {
                 if ((object)base.Reader.LocalName == (object)this.id1_GetZeroConfigurationResponse && (object)base.Reader.NamespaceURI == (object)this.id2_Item)
                 {
-                    obj = this.Read5_GetZeroConfigurationResponse(false, false);
+                    response = this.Read5_GetZeroConfigurationResponse(false, false);
                 }
                 else
                 {
@@ -67,7 +67,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
             {
                 base.UnknownNode(null, "http://www.onvif.org/ver10/device/wsdl:GetZeroConfigurationResponse");
             }
-            return obj;
+            return response;
         }
 
         /// <summary>
@@ -77,10 +77,10 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
         private Ion.Services.Web.OnVif.Device.GetZeroConfigurationResponse Read5_GetZeroConfigurationResponse(bool isNullable, bool checkType)
         {
             XmlQualifiedName xmlQualifiedName = (checkType ? base.GetXsiType() : null);
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             // When checkType is true, a mismatched xsi:type throws before anything is built. Every
             // caller here passes false, so the check is skipped.
@@ -88,7 +88,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
             {
                 throw base.CreateUnknownTypeException(xmlQualifiedName);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
@@ -154,24 +154,24 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
         private NetworkZeroConfiguration Read4_NetworkZeroConfiguration(bool isNullable, bool checkType)
         {
             XmlQualifiedName xmlQualifiedName = (checkType ? base.GetXsiType() : null);
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if (checkType && xmlQualifiedName != null && ((object)xmlQualifiedName.Name != (object)this.id5_NetworkZeroConfiguration || (object)xmlQualifiedName.Namespace != (object)this.id6_Item))
             {
                 throw base.CreateUnknownTypeException(xmlQualifiedName);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
             NetworkZeroConfiguration networkZeroConfiguration = new NetworkZeroConfiguration();
-            string[] array = null;
-            int num = 0;
-            XmlAttribute[] array2 = null;
-            int num2 = 0;
+            string[] addresses = null;
+            int addressCount = 0;
+            XmlAttribute[] anyAttributes = null;
+            int anyAttributeCount = 0;
             bool[] readFlags = new bool[5];
             while (base.Reader.MoveToNextAttribute())
             {
@@ -185,20 +185,20 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
                     // nodes rather than passing them to UnknownNode.
                     XmlAttribute xmlAttribute = (XmlAttribute)base.Document.ReadNode(base.Reader);
                     base.ParseWsdlArrayType(xmlAttribute);
-                    array2 = (XmlAttribute[])base.EnsureArrayIndex(array2, num2, typeof(XmlAttribute));
-                    array2[num2++] = xmlAttribute;
+                    anyAttributes = (XmlAttribute[])base.EnsureArrayIndex(anyAttributes, anyAttributeCount, typeof(XmlAttribute));
+                    anyAttributes[anyAttributeCount++] = xmlAttribute;
                 }
             }
             // At this point no Addresses have been read yet, so Addresses is assigned from an
             // empty buffer. It is assigned again after the element content has been read.
-            networkZeroConfiguration.Addresses = (string[])base.ShrinkArray(array, num, typeof(string), true);
-            networkZeroConfiguration.AnyAttr = (XmlAttribute[])base.ShrinkArray(array2, num2, typeof(XmlAttribute), true);
+            networkZeroConfiguration.Addresses = (string[])base.ShrinkArray(addresses, addressCount, typeof(string), true);
+            networkZeroConfiguration.AnyAttr = (XmlAttribute[])base.ShrinkArray(anyAttributes, anyAttributeCount, typeof(XmlAttribute), true);
             base.Reader.MoveToElement();
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                networkZeroConfiguration.Addresses = (string[])base.ShrinkArray(array, num, typeof(string), true);
-                networkZeroConfiguration.AnyAttr = (XmlAttribute[])base.ShrinkArray(array2, num2, typeof(XmlAttribute), true);
+                networkZeroConfiguration.Addresses = (string[])base.ShrinkArray(addresses, addressCount, typeof(string), true);
+                networkZeroConfiguration.AnyAttr = (XmlAttribute[])base.ShrinkArray(anyAttributes, anyAttributeCount, typeof(XmlAttribute), true);
                 return networkZeroConfiguration;
             }
             base.Reader.ReadStartElement();
@@ -230,10 +230,10 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
                             // length 3 once ShrinkArray trims the buffer.
                             if ((object)base.Reader.LocalName == (object)this.id9_Addresses && (object)base.Reader.NamespaceURI == (object)this.id6_Item)
                             {
-                                array = (string[])base.EnsureArrayIndex(array, num, typeof(string));
+                                addresses = (string[])base.EnsureArrayIndex(addresses, addressCount, typeof(string));
                                 // CollapseWhitespace trims each address and collapses runs of
                                 // whitespace inside it.
-                                array[num++] = base.CollapseWhitespace(base.Reader.ReadElementString());
+                                addresses[addressCount++] = base.CollapseWhitespace(base.Reader.ReadElementString());
                             }
                             else
                             {
@@ -259,8 +259,8 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
             }
             // ShrinkArray trims the growth buffer to the count actually read. With nothing read,
             // the arrays may end up null rather than empty.
-            networkZeroConfiguration.Addresses = (string[])base.ShrinkArray(array, num, typeof(string), true);
-            networkZeroConfiguration.AnyAttr = (XmlAttribute[])base.ShrinkArray(array2, num2, typeof(XmlAttribute), true);
+            networkZeroConfiguration.Addresses = (string[])base.ShrinkArray(addresses, addressCount, typeof(string), true);
+            networkZeroConfiguration.AnyAttr = (XmlAttribute[])base.ShrinkArray(anyAttributes, anyAttributeCount, typeof(XmlAttribute), true);
             base.ReadEndElement();
             return networkZeroConfiguration;
         }
@@ -272,24 +272,24 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
         private NetworkZeroConfigurationExtension Read3_Item(bool isNullable, bool checkType)
         {
             XmlQualifiedName xmlQualifiedName = (checkType ? base.GetXsiType() : null);
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if (checkType && xmlQualifiedName != null && ((object)xmlQualifiedName.Name != (object)this.id11_Item || (object)xmlQualifiedName.Namespace != (object)this.id6_Item))
             {
                 throw base.CreateUnknownTypeException(xmlQualifiedName);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
             NetworkZeroConfigurationExtension networkZeroConfigurationExtension = new NetworkZeroConfigurationExtension();
-            XmlElement[] array = null;
-            int num = 0;
-            NetworkZeroConfiguration[] array2 = null;
-            int num2 = 0;
+            XmlElement[] anyElements = null;
+            int anyElementCount = 0;
+            NetworkZeroConfiguration[] additional = null;
+            int additionalCount = 0;
             bool[] readFlags = new bool[3];
             while (base.Reader.MoveToNextAttribute())
             {
@@ -306,8 +306,8 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                networkZeroConfigurationExtension.Additional = (NetworkZeroConfiguration[])base.ShrinkArray(array2, num2, typeof(NetworkZeroConfiguration), true);
-                networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(array, num, typeof(XmlElement), true);
+                networkZeroConfigurationExtension.Additional = (NetworkZeroConfiguration[])base.ShrinkArray(additional, additionalCount, typeof(NetworkZeroConfiguration), true);
+                networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(anyElements, anyElementCount, typeof(XmlElement), true);
                 return networkZeroConfigurationExtension;
             }
             base.Reader.ReadStartElement();
@@ -322,8 +322,8 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
                     // typed object.
                     if ((object)base.Reader.LocalName == (object)this.id12_Additional && (object)base.Reader.NamespaceURI == (object)this.id6_Item)
                     {
-                        array2 = (NetworkZeroConfiguration[])base.EnsureArrayIndex(array2, num2, typeof(NetworkZeroConfiguration));
-                        array2[num2++] = this.Read4_NetworkZeroConfiguration(false, false);
+                        additional = (NetworkZeroConfiguration[])base.EnsureArrayIndex(additional, additionalCount, typeof(NetworkZeroConfiguration));
+                        additional[additionalCount++] = this.Read4_NetworkZeroConfiguration(false, false);
                     }
                     else
                     {
@@ -336,8 +336,8 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
                         {
                             // Every other element, including a second Extension, is kept raw in
                             // Any instead of being rejected.
-                            array = (XmlElement[])base.EnsureArrayIndex(array, num, typeof(XmlElement));
-                            array[num++] = (XmlElement)base.ReadXmlNode(false);
+                            anyElements = (XmlElement[])base.EnsureArrayIndex(anyElements, anyElementCount, typeof(XmlElement));
+                            anyElements[anyElementCount++] = (XmlElement)base.ReadXmlNode(false);
                         }
                     }
                 }
@@ -348,8 +348,8 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
                 base.Reader.MoveToContent();
                 base.CheckReaderCount(ref whileIterations, ref readerCount);
             }
-            networkZeroConfigurationExtension.Additional = (NetworkZeroConfiguration[])base.ShrinkArray(array2, num2, typeof(NetworkZeroConfiguration), true);
-            networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(array, num, typeof(XmlElement), true);
+            networkZeroConfigurationExtension.Additional = (NetworkZeroConfiguration[])base.ShrinkArray(additional, additionalCount, typeof(NetworkZeroConfiguration), true);
+            networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(anyElements, anyElementCount, typeof(XmlElement), true);
             base.ReadEndElement();
             return networkZeroConfigurationExtension;
         }
@@ -361,22 +361,22 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
         private NetworkZeroConfigurationExtension2 Read2_Item(bool isNullable, bool checkType)
         {
             XmlQualifiedName xmlQualifiedName = (checkType ? base.GetXsiType() : null);
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if (checkType && xmlQualifiedName != null && ((object)xmlQualifiedName.Name != (object)this.id13_Item || (object)xmlQualifiedName.Namespace != (object)this.id6_Item))
             {
                 throw base.CreateUnknownTypeException(xmlQualifiedName);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
             NetworkZeroConfigurationExtension2 networkZeroConfigurationExtension = new NetworkZeroConfigurationExtension2();
-            XmlElement[] array = null;
-            int num = 0;
+            XmlElement[] anyElements = null;
+            int anyElementCount = 0;
             while (base.Reader.MoveToNextAttribute())
             {
                 if (base.IsXmlnsAttribute(base.Reader.Name))
@@ -392,7 +392,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(array, num, typeof(XmlElement), true);
+                networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(anyElements, anyElementCount, typeof(XmlElement), true);
                 return networkZeroConfigurationExtension;
             }
             base.Reader.ReadStartElement();
@@ -403,8 +403,8 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
             {
                 if (base.Reader.NodeType == XmlNodeType.Element)
                 {
-                    array = (XmlElement[])base.EnsureArrayIndex(array, num, typeof(XmlElement));
-                    array[num++] = (XmlElement)base.ReadXmlNode(false);
+                    anyElements = (XmlElement[])base.EnsureArrayIndex(anyElements, anyElementCount, typeof(XmlElement));
+                    anyElements[anyElementCount++] = (XmlElement)base.ReadXmlNode(false);
                 }
                 else
                 {
@@ -413,7 +413,7 @@ namespace Ion.Services.Web.OnVif.Device.Serializers.GetZeroConfigurationResponse
                 base.Reader.MoveToContent();
                 base.CheckReaderCount(ref whileIterations, ref readerCount);
             }
-            networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(array, num, typeof(XmlElement), true);
+            networkZeroConfigurationExtension.Any = (XmlElement[])base.ShrinkArray(anyElements, anyElementCount, typeof(XmlElement), true);
             base.ReadEndElement();
             return networkZeroConfigurationExtension;
         }

@@ -41,7 +41,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         /// </summary>
         public object Read9_PullMessagesResponse()
         {
-            object obj2 = null;
+            object result = null;
             base.Reader.MoveToContent();
             if (base.Reader.NodeType == XmlNodeType.Element)
             {
@@ -50,7 +50,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 // same text would not match.
                 if ((((object) base.Reader.LocalName) == ((object) this.id1_PullMessagesResponse)) && (((object) base.Reader.NamespaceURI) == ((object) this.id2_Item)))
                 {
-                    obj2 = this.Read8_PullMessagesResponse(false, false);
+                    result = this.Read8_PullMessagesResponse(false, false);
                 }
                 else
                 {
@@ -63,7 +63,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 // gets null back instead of an exception.
                 base.UnknownNode(null, "http://www.onvif.org/ver10/events/wsdl:PullMessagesResponse");
             }
-            return obj2;
+            return result;
         }
 
         /// <summary>
@@ -73,10 +73,10 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private Ion.Services.Web.OnVif.Event.PullMessagesResponse Read8_PullMessagesResponse(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag2 = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag2 = base.ReadNull();
+                isNull = base.ReadNull();
             }
             // An xsi:type is accepted only when its name is the empty string in the events
             // namespace. Any other declared type throws.
@@ -84,7 +84,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag2)
+            if (isNull)
             {
                 return null;
             }
@@ -174,10 +174,10 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private NotificationMessageHolderType Read7_NotificationMessageHolderType(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag2 = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag2 = base.ReadNull();
+                isNull = base.ReadNull();
             }
             // An xsi:type is accepted only when it is NotificationMessageHolderType in the b-2
             // namespace.
@@ -185,7 +185,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag2)
+            if (isNull)
             {
                 return null;
             }
@@ -260,10 +260,10 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private EndpointReferenceType Read5_EndpointReferenceType(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag2 = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag2 = base.ReadNull();
+                isNull = base.ReadNull();
             }
             // An xsi:type is accepted only when it is EndpointReferenceType in the addressing
             // namespace.
@@ -271,7 +271,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag2)
+            if (isNull)
             {
                 return null;
             }
@@ -279,7 +279,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             XmlElement[] destinationArray = null;
             int length = 0;
             XmlAttribute[] attributeArray = null;
-            int num3 = 0;
+            int attributeCount = 0;
             bool[] flagArray = new bool[5];
             while (base.Reader.MoveToNextAttribute())
             {
@@ -289,19 +289,19 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                     // nodes do not depend on the reader's position.
                     XmlAttribute attribute = (XmlAttribute) base.Document.ReadNode(base.Reader);
                     base.ParseWsdlArrayType(attribute);
-                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, num3, typeof(XmlAttribute));
-                    attributeArray[num3++] = attribute;
+                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, attributeCount, typeof(XmlAttribute));
+                    attributeArray[attributeCount++] = attribute;
                 }
             }
             // Any is assigned from the still-null element buffer here. It is reassigned after the
             // children are read, and only those later assignments carry the content.
             type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             base.Reader.MoveToElement();
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
                 type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
                 return type;
             }
@@ -346,7 +346,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 base.Reader.MoveToContent();
                 base.CheckReaderCount(ref whileIterations, ref readerCount);
             }
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
             base.ReadEndElement();
             return type;
@@ -359,16 +359,16 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private MetadataType Read4_MetadataType(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if ((checkType && (xsiType != null)) && ((((object) xsiType.Name) != ((object) this.id18_MetadataType)) || (((object) xsiType.Namespace) != ((object) this.id14_Item))))
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
@@ -376,24 +376,24 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             XmlElement[] destinationArray = null;
             int length = 0;
             XmlAttribute[] attributeArray = null;
-            int num3 = 0;
+            int attributeCount = 0;
             while (base.Reader.MoveToNextAttribute())
             {
                 if (!this.IsXmlnsAttribute(base.Reader.Name))
                 {
                     XmlAttribute attribute = (XmlAttribute) base.Document.ReadNode(base.Reader);
                     base.ParseWsdlArrayType(attribute);
-                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, num3, typeof(XmlAttribute));
-                    attributeArray[num3++] = attribute;
+                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, attributeCount, typeof(XmlAttribute));
+                    attributeArray[attributeCount++] = attribute;
                 }
             }
             type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             base.Reader.MoveToElement();
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
                 type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
                 return type;
             }
@@ -415,7 +415,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 base.Reader.MoveToContent();
                 base.CheckReaderCount(ref whileIterations, ref readerCount);
             }
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
             base.ReadEndElement();
             return type;
@@ -428,16 +428,16 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private ReferenceParametersType Read3_ReferenceParametersType(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if ((checkType && (xsiType != null)) && ((((object) xsiType.Name) != ((object) this.id19_ReferenceParametersType)) || (((object) xsiType.Namespace) != ((object) this.id14_Item))))
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
@@ -445,24 +445,24 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             XmlElement[] destinationArray = null;
             int length = 0;
             XmlAttribute[] attributeArray = null;
-            int num3 = 0;
+            int attributeCount = 0;
             while (base.Reader.MoveToNextAttribute())
             {
                 if (!this.IsXmlnsAttribute(base.Reader.Name))
                 {
                     XmlAttribute attribute = (XmlAttribute) base.Document.ReadNode(base.Reader);
                     base.ParseWsdlArrayType(attribute);
-                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, num3, typeof(XmlAttribute));
-                    attributeArray[num3++] = attribute;
+                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, attributeCount, typeof(XmlAttribute));
+                    attributeArray[attributeCount++] = attribute;
                 }
             }
             type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             base.Reader.MoveToElement();
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
                 type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
                 return type;
             }
@@ -484,7 +484,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 base.Reader.MoveToContent();
                 base.CheckReaderCount(ref whileIterations, ref readerCount);
             }
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             type.Any = (XmlElement[]) base.ShrinkArray(destinationArray, length, typeof(XmlElement), true);
             base.ReadEndElement();
             return type;
@@ -497,16 +497,16 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private AttributedURIType Read2_AttributedURIType(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if ((checkType && (xsiType != null)) && ((((object) xsiType.Name) != ((object) this.id20_AttributedURIType)) || (((object) xsiType.Namespace) != ((object) this.id14_Item))))
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag)
+            if (isNull)
             {
                 return null;
             }
@@ -537,17 +537,17 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             int readerCount = base.ReaderCount;
             while ((base.Reader.NodeType != XmlNodeType.EndElement) && (base.Reader.NodeType != XmlNodeType.None))
             {
-                // str is reset on every pass, so Value holds the last trimmed text run. For
+                // trimmedText is reset on every pass, so Value holds the last trimmed text run. For
                 // example, text split by a comment keeps only the part after the comment.
-                string str = null;
+                string trimmedText = null;
                 if (base.Reader.NodeType == XmlNodeType.Element)
                 {
                     base.UnknownNode(type, "");
                 }
                 else if ((base.Reader.NodeType == XmlNodeType.Text) || (base.Reader.NodeType == XmlNodeType.CDATA) || (base.Reader.NodeType == XmlNodeType.Whitespace) || (base.Reader.NodeType == XmlNodeType.SignificantWhitespace))
                 {
-                    str = this.ReadString(str).Trim();
-                    type.Value = str;
+                    trimmedText = this.ReadString(trimmedText).Trim();
+                    type.Value = trimmedText;
                 }
                 else
                 {
@@ -568,16 +568,16 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
         private TopicExpressionType Read6_TopicExpressionType(bool isNullable, bool checkType)
         {
             XmlQualifiedName xsiType = checkType ? base.GetXsiType() : null;
-            bool flag2 = false;
+            bool isNull = false;
             if (isNullable)
             {
-                flag2 = base.ReadNull();
+                isNull = base.ReadNull();
             }
             if ((checkType && (xsiType != null)) && ((((object) xsiType.Name) != ((object) this.id21_TopicExpressionType)) || (((object) xsiType.Namespace) != ((object) this.id7_Item))))
             {
                 throw base.CreateUnknownTypeException(xsiType);
             }
-            if (flag2)
+            if (isNull)
             {
                 return null;
             }
@@ -585,7 +585,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             XmlNode[] destinationArray = null;
             int length = 0;
             XmlAttribute[] attributeArray = null;
-            int num3 = 0;
+            int attributeCount = 0;
             bool[] flagArray = new bool[3];
             while (base.Reader.MoveToNextAttribute())
             {
@@ -602,17 +602,17 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 {
                     XmlAttribute attribute = (XmlAttribute) base.Document.ReadNode(base.Reader);
                     base.ParseWsdlArrayType(attribute);
-                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, num3, typeof(XmlAttribute));
-                    attributeArray[num3++] = attribute;
+                    attributeArray = (XmlAttribute[]) base.EnsureArrayIndex(attributeArray, attributeCount, typeof(XmlAttribute));
+                    attributeArray[attributeCount++] = attribute;
                 }
             }
             type.Any = (XmlNode[]) base.ShrinkArray(destinationArray, length, typeof(XmlNode), true);
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             base.Reader.MoveToElement();
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+                type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
                 type.Any = (XmlNode[]) base.ShrinkArray(destinationArray, length, typeof(XmlNode), true);
                 return type;
             }
@@ -641,7 +641,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                 base.Reader.MoveToContent();
                 base.CheckReaderCount(ref whileIterations, ref readerCount);
             }
-            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, num3, typeof(XmlAttribute), true);
+            type.AnyAttr = (XmlAttribute[]) base.ShrinkArray(attributeArray, attributeCount, typeof(XmlAttribute), true);
             type.Any = (XmlNode[]) base.ShrinkArray(destinationArray, length, typeof(XmlNode), true);
             base.ReadEndElement();
             return type;
