@@ -91,7 +91,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             Ion.Services.Web.OnVif.Event.PullMessagesResponse response = new Ion.Services.Web.OnVif.Event.PullMessagesResponse();
             // Messages collect in a buffer that EnsureArrayIndex grows, while length counts the
             // filled slots. ShrinkArray trims the buffer to length at the end.
-            NotificationMessageHolderType[] sourceArray = null;
+            NotificationMessageHolderType[] messages = null;
             int length = 0;
             // Each flag marks a single-valued child already read, so a repeated CurrentTime or
             // TerminationTime falls through to UnknownNode instead of overwriting the first value.
@@ -112,7 +112,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             if (base.Reader.IsEmptyElement)
             {
                 base.Reader.Skip();
-                response.NotificationMessage = (NotificationMessageHolderType[]) base.ShrinkArray(sourceArray, length, typeof(NotificationMessageHolderType), true);
+                response.NotificationMessage = (NotificationMessageHolderType[]) base.ShrinkArray(messages, length, typeof(NotificationMessageHolderType), true);
                 return response;
             }
             base.Reader.ReadStartElement();
@@ -145,8 +145,8 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
                         // Each call grows the buffer only when length reaches its capacity, so
                         // this is amortised growth. The buffer may end up larger than the message
                         // count until it is shrunk.
-                        sourceArray = (NotificationMessageHolderType[]) base.EnsureArrayIndex(sourceArray, length, typeof(NotificationMessageHolderType));
-                        sourceArray[length++] = this.Read7_NotificationMessageHolderType(false, false);
+                        messages = (NotificationMessageHolderType[]) base.EnsureArrayIndex(messages, length, typeof(NotificationMessageHolderType));
+                        messages[length++] = this.Read7_NotificationMessageHolderType(false, false);
                     }
                     else
                     {
@@ -162,7 +162,7 @@ namespace Ion.Services.Web.OnVif.Event.Serializers.PullMessagesResponse
             }
             // The message array is set before ReadEndElement, so a failure at the closing tag
             // leaves it already assigned on the response object.
-            response.NotificationMessage = (NotificationMessageHolderType[]) base.ShrinkArray(sourceArray, length, typeof(NotificationMessageHolderType), true);
+            response.NotificationMessage = (NotificationMessageHolderType[]) base.ShrinkArray(messages, length, typeof(NotificationMessageHolderType), true);
             base.ReadEndElement();
             return response;
         }
