@@ -95,8 +95,7 @@ namespace Ion.Services.Web.OnVif.Serializers.MessageDescription {
             int attrsCount = 0;
             // Only slot 4 (IsProperty) and slots 0 to 3 (the four child elements) are used,
             // leaving slot 5 spare.
-            const int n22 = 6;
-            bool[] paramsRead = new bool[n22];
+            bool[] paramsRead = new bool[6];
             while (Reader.MoveToNextAttribute()) {
                 // IsProperty is matched in the empty namespace, the usual form for unqualified
                 // attributes, not in the schema namespace the child elements use.
@@ -196,8 +195,7 @@ namespace Ion.Services.Web.OnVif.Serializers.MessageDescription {
             Ion.Services.Web.OnVif.Common.MessageDescriptionExtension ret = new Ion.Services.Web.OnVif.Common.MessageDescriptionExtension();
             System.Xml.XmlElement[] anys = null;
             int anysCount = 0;
-            const int n13 = 1;
-            bool[] paramsRead = new bool[n13];
+            bool[] paramsRead = new bool[1];
             // This type has no known attributes, so every non-namespace attribute is reported as
             // unknown and dropped.
             while (Reader.MoveToNextAttribute()) {
@@ -262,8 +260,7 @@ namespace Ion.Services.Web.OnVif.Serializers.MessageDescription {
             System.Xml.XmlAttribute[] attrs = null;
             int attrsCount = 0;
             // Only slot 2 (Extension) is used. The repeating children need no once-only flag.
-            const int n1 = 4;
-            bool[] paramsRead = new bool[n1];
+            bool[] paramsRead = new bool[4];
             while (Reader.MoveToNextAttribute()) {
                 if (!IsXmlnsAttribute(Reader.Name)) {
                     System.Xml.XmlAttribute attr = ((System.Xml.XmlAttribute)(Document.ReadNode(Reader)));
@@ -351,8 +348,7 @@ namespace Ion.Services.Web.OnVif.Serializers.MessageDescription {
             Ion.Services.Web.OnVif.Common.ItemListDescriptionExtension ret = new Ion.Services.Web.OnVif.Common.ItemListDescriptionExtension();
             System.Xml.XmlElement[] anys = null;
             int anysCount = 0;
-            const int n3 = 1;
-            bool[] paramsRead = new bool[n3];
+            bool[] paramsRead = new bool[1];
             while (Reader.MoveToNextAttribute()) {
                 if (!IsXmlnsAttribute(Reader.Name)) {
                     UnknownNode((object)ret);
@@ -407,8 +403,7 @@ namespace Ion.Services.Web.OnVif.Serializers.MessageDescription {
             }
             if (isNull) return null;
             Ion.Services.Web.OnVif.Common.ItemListDescriptionElementItemDescription ret = new Ion.Services.Web.OnVif.Common.ItemListDescriptionElementItemDescription();
-            const int n2 = 2;
-            bool[] paramsRead = new bool[n2];
+            bool[] paramsRead = new bool[2];
             while (Reader.MoveToNextAttribute()) {
                 // Name and Type are unqualified attributes. A repeated one is reported as unknown,
                 // not overwritten.
@@ -474,8 +469,7 @@ namespace Ion.Services.Web.OnVif.Serializers.MessageDescription {
             }
             if (isNull) return null;
             Ion.Services.Web.OnVif.Common.ItemListDescriptionSimpleItemDescription ret = new Ion.Services.Web.OnVif.Common.ItemListDescriptionSimpleItemDescription();
-            const int n1 = 2;
-            bool[] paramsRead = new bool[n1];
+            bool[] paramsRead = new bool[2];
             while (Reader.MoveToNextAttribute()) {
                 if (!paramsRead[0] && ((object)(Reader.LocalName) == (object)(this.id14_Name) && (object)(Reader.NamespaceURI) == (object)(this.id2_Item))) {
                     ret.@Name = Reader.Value;
