@@ -349,7 +349,7 @@ namespace Ion.Services.Web
             {
                 // This relies on Args being a Dictionary<string, object> holding a ConnectionState
                 // entry. Otherwise the cast or the indexer throws.
-                HttpEventManager.GetInstance().SendEvent(topic, "cloudconnectionstatechanged", Convert.ToString(((Dictionary<string, object>)eventArgs.Args)[EventArgsNames.ConnectionState]), e);
+                HttpEventManager.GetInstance().SendEvent(topic, "cloudconnectionstatechanged", Convert.ToString(eventArgs.Args[EventArgsNames.ConnectionState]), e);
             }
         }
         #endregion

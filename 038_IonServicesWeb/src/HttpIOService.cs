@@ -1320,11 +1320,11 @@ namespace Ion.Services.Web
 
             if (string.Compare(topic, "InputPin/StateChange", true) == 0)
             {
-                HttpEventManager.GetInstance().SendEvent(topic, "statechange", Convert.ToString(((Dictionary<string, object>)args.Args)["state"]), e);
+                HttpEventManager.GetInstance().SendEvent(topic, "statechange", Convert.ToString(args.Args["state"]), e);
             }
             else if (string.Compare(topic, "OutputRelay/StateChange", true) == 0)
             {
-                HttpEventManager.GetInstance().SendEvent(topic, "outputrelaystatechange", Convert.ToString(((Dictionary<string, object>)args.Args)["state"]), e);
+                HttpEventManager.GetInstance().SendEvent(topic, "outputrelaystatechange", Convert.ToString(args.Args["state"]), e);
 
                 OnVifHelper.GetIoInstance().SendOutputRelayTriggerEvent(args.Source);
             }
@@ -1333,23 +1333,23 @@ namespace Ion.Services.Web
                 // PTZ data changes are sent with the source set to "System" rather than the
                 // sending component.
                 args.Source = "System";
-                HttpEventManager.GetInstance().SendEvent(topic, "ptzdatachanged", Convert.ToString(((Dictionary<string, object>)args.Args)["datatype"]), e);
+                HttpEventManager.GetInstance().SendEvent(topic, "ptzdatachanged", Convert.ToString(args.Args["datatype"]), e);
             }
             else if (string.Compare(topic, "Ptz/CommandProgress", true) == 0)
             {
                 var progressElement = new XElement("progress",
-                    new XAttribute("command", ((Dictionary<string, object>)args.Args)["command"]), ((Dictionary<string, object>)args.Args)["progress"]);
+                    new XAttribute("command", args.Args["command"]), args.Args["progress"]);
                 HttpEventManager.GetInstance().SendEvent(topic, "ptzcommandprogress", progressElement.ToString(), e);
             }
             else if (string.Compare(topic, "Ptz/StatusChanged", true) == 0)
             {
                 XElement ptzRegistrationElement = new XElement("ptzregistration",
-                    new XAttribute("source", ((Dictionary<string, object>)args.Args)["videoinput"]), ((Dictionary<string, object>)args.Args)["register"]);
+                    new XAttribute("source", args.Args["videoinput"]), args.Args["register"]);
                 HttpEventManager.GetInstance().SendEvent(topic, "ptzregistrationchanged", ptzRegistrationElement.ToString(), e);
             }
             else if (string.Compare(topic, "Ptz/KeyboardConnectionStateChanged", true) == 0)
             {
-                HttpEventManager.GetInstance().SendEvent(topic, "ptzkeyboardconnectionstatechanged", Convert.ToString(((Dictionary<string, object>)args.Args)["Connected"]).ToLower(), e);
+                HttpEventManager.GetInstance().SendEvent(topic, "ptzkeyboardconnectionstatechanged", Convert.ToString(args.Args["Connected"]).ToLower(), e);
             }
         }
 

@@ -145,7 +145,7 @@ namespace Ion.Services.Web
                                         // top-level nodes in the fragment are dropped.
                                         var topicElement = m_TopicSet.CreateElement(@"Temp");
                                         topicElement.InnerXml = topic;
-                                        ((XmlElement)m_TopicSet[@"TopicExpression"]).AppendChild(topicElement.FirstChild);
+                                        m_TopicSet[@"TopicExpression"].AppendChild(topicElement.FirstChild);
                                         m_TranslateEventTopics.Add(translatedName, originalName);
                                     }
                                 }
@@ -199,7 +199,7 @@ namespace Ion.Services.Web
                                         // its first child into TopicExpression.
                                         var topicElement = m_TopicSet.CreateElement(@"Temp");
                                         topicElement.InnerXml = topic;
-                                        ((XmlElement)m_TopicSet[@"TopicExpression"]).AppendChild(topicElement.FirstChild);
+                                        m_TopicSet[@"TopicExpression"].AppendChild(topicElement.FirstChild);
                                         m_TranslateEventTopics.Add(translatedName, originalName);
                                     }
                                 }

@@ -534,7 +534,7 @@ namespace Ion.Services.Web
                     PropertyDescription pd = sm.GetPropertyDescription(token + ".gain");
                     if (pd != null)
                     {
-                        output.OutputLevel = (int)(System.Convert.ToInt32(pd.Value));
+                        output.OutputLevel = System.Convert.ToInt32(pd.Value);
                     }
 
                     pd = sm.GetPropertyDescription(token + ".customname");

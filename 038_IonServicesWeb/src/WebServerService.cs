@@ -956,8 +956,8 @@ namespace Ion.Services.Web
         /// </summary>
         /// <value>The webserver port.</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.port",
-            MinValue = (UInt16)1,
-            MaxValue = (UInt16)65535,
+            MinValue = 1,
+            MaxValue = 65535,
             ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
@@ -1016,8 +1016,8 @@ namespace Ion.Services.Web
         /// </summary>
         /// <value>The webserver port.</value>
         [Ion.Framework.Property(ComponentAttributeName = "#.sslport",
-            MinValue = (UInt16)1,
-            MaxValue = (UInt16)65535,
+            MinValue = 1,
+            MaxValue = 65535,
             ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService",
@@ -1367,8 +1367,8 @@ namespace Ion.Services.Web
         /// Gets and sets the port to use for FTP server
         /// </summary>
         [Ion.Framework.Property(ComponentAttributeName = "#.ftpport",
-            MinValue = (UInt16)1,
-            MaxValue = (UInt16)65535,
+            MinValue = 1,
+            MaxValue = 65535,
             ReadAccess = IonRole.User,
             HttpServiceName = "system",
             ServiceName = "WebServerService"
@@ -2712,7 +2712,7 @@ namespace Ion.Services.Web
 
             if (ProductManager.GetInstance().IsFeatureSupported("snapshot.recorder") == true)
             {
-                IList<string> mediaSnapShotBasePathList = ((IArchiveIndex)SnapshotIndex.GetInstance()).ArchiveBasePathList;
+                IList<string> mediaSnapShotBasePathList = SnapshotIndex.GetInstance().ArchiveBasePathList;
                 foreach (string basePath in mediaSnapShotBasePathList)
                 {
                     AltetixFileModule snapshotStoreModule = new AltetixFileModule("/snapshotstore/", basePath + "/");

@@ -279,7 +279,7 @@ namespace Ion.Services.Web.Core {
                         foreach (string fullName in listOfFullname) {
                             HttpComponent component = null;
                             if (componentInfo == null) {
-                                component = CreateErrorComponent(componentNode, (string)null);
+                                component = CreateErrorComponent(componentNode, null);
                                 list.Add(component);
                                 dictionary.Add(componentNode.Attribute("name").Value, component);
                             }
@@ -365,7 +365,7 @@ namespace Ion.Services.Web.Core {
 
                     HttpComponentInfo componentInfo = HttpAttributeInfoManager.GetInstance().GetComponentInfo(leftPath[0]);
                     if (componentInfo == null) {
-                        HttpComponent httpComponent = CreateErrorComponent(paramValueLine, (string)null);
+                        HttpComponent httpComponent = CreateErrorComponent(paramValueLine, null);
                         list.Add(httpComponent);
                         dictionary.Add(leftPath[0], httpComponent);
                     }

@@ -1943,7 +1943,7 @@ namespace Ion.Services.Web.Core
 
             List<HttpAttribute> sortedByMappingName = new List<HttpAttribute>(result.MappingAttributes.Count);
             for (int i = 0; i < result.MappingAttributes.Count; i++)
-                sortedByMappingName.Add((HttpAttribute)null);
+                sortedByMappingName.Add(null);
 
             // Create a table as map of T_HttpAttribute* contains the same elements as _outAttributes which will be used to translate ionode to lantedor
             SortAttributesName(sortedByMappingName, result, args.HttpComponentList.GetEnumerator());
@@ -2049,7 +2049,7 @@ namespace Ion.Services.Web.Core
 
             List<HttpAttribute> sortedByMappingName = new List<HttpAttribute>(result.MappingAttributes.Count);
             for (int i = 0; i < result.MappingAttributes.Count; i++)
-                sortedByMappingName.Add((HttpAttribute)null);
+                sortedByMappingName.Add(null);
 
             // Create a table as map of T_HttpAttribute* contains the same elements as _outAttributes
             SortAttributesName(sortedByMappingName, result, args.HttpComponentList.GetEnumerator());
@@ -2465,7 +2465,7 @@ namespace Ion.Services.Web.Core
                         hue = hue + maxValue;
 
                     if (hue > 0)
-                        hue = Math.Round((double)(100 / ((double)(minValue + maxValue) / hue)));
+                        hue = Math.Round((double)(100 / ((minValue + maxValue) / hue)));
 
                     httpAttribute.PropertyDescription.TranslatedValue = hue.ToString();
                 }

@@ -318,13 +318,13 @@ namespace Ion.Services.Web.Core
           
           context = new HttpContext(request, response, session, listenerinfo);
 
-          m_Logger.Log(TraceModule.WEBSERVICE, TraceLevel.PROCESS, "ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}", uri, request.Headers["remote_addr"], request.Headers["remote_port"], listenerinfo != null ? (object)listenerinfo.BoardId : null, listenerinfo != null ? (object)listenerinfo.ModuleProvider : null);
+          m_Logger.Log(TraceModule.WEBSERVICE, TraceLevel.PROCESS, "ProcessRequest: {0} for board: {3} from module: {4} from client: {1} : {2}", uri, request.Headers["remote_addr"], request.Headers["remote_port"], listenerinfo != null ? listenerinfo.BoardId : null, listenerinfo != null ? listenerinfo.ModuleProvider : null);
 
           // Let's do the connvertion and then fill the HttpArgs after
           onvifObj = TranslateUri(context, out cachedResponse);
 
           var isSecurityInitialized = AccessControlService.IsSecurityInitialized;
-          var isLocalHost = IPAddress.IsLoopback((IPAddress)IPAddressEx.Parse(request.Headers["remote_addr"]));
+          var isLocalHost = IPAddress.IsLoopback(IPAddressEx.Parse(request.Headers["remote_addr"]));
           if(onvifObj != null && !isSecurityInitialized && !isLocalHost && !(onvifObj is Ion.Services.Web.OnVif.Device.SetUser))
           {
             throw new SoapException(

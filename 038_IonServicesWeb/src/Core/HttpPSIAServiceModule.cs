@@ -967,7 +967,7 @@ namespace Ion.Services.Web.Core
 						}
 						else if (httpMappingComponent.Components.ContainsKey(currentToken))
 						{
-							httpMappingComponent = (HttpPSIAMappingComponent)httpMappingComponent.Components[currentToken];
+							httpMappingComponent = httpMappingComponent.Components[currentToken];
 
 							if (primaryId > 0)
 							{
@@ -1072,7 +1072,7 @@ namespace Ion.Services.Web.Core
 			}
 			for (int index = 0, indexTo = result.MappingAttributes.Count; index < indexTo; ++index)
 			{
-				HttpPSIAMappingAttribute httpMappingAttribute = (HttpPSIAMappingAttribute)result.MappingAttributes[index];
+				HttpPSIAMappingAttribute httpMappingAttribute = result.MappingAttributes[index];
 				if (httpMappingAttribute.Name == "id")
 					continue;
 
@@ -1123,7 +1123,7 @@ namespace Ion.Services.Web.Core
 			int qualityControlTypeIndex = -1;
 			for (int index = 0, indexTo = result.MappingAttributes.Count; index < indexTo; ++index)
 			{
-				HttpPSIAMappingAttribute httpMappingAttribute = (HttpPSIAMappingAttribute)result.MappingAttributes[index];
+				HttpPSIAMappingAttribute httpMappingAttribute = result.MappingAttributes[index];
 
 				if (httpMappingAttribute.Name == "id")
 					continue;
@@ -1200,7 +1200,7 @@ namespace Ion.Services.Web.Core
 
 				if (targetIndex > 0)
 				{
-					HttpPSIAMappingAttribute httpMappingAttribute = (HttpPSIAMappingAttribute)result.MappingAttributes[targetIndex];
+					HttpPSIAMappingAttribute httpMappingAttribute = result.MappingAttributes[targetIndex];
 					if (!result.MappingIonNames.ContainsKey(httpMappingAttribute.IonName))
 					{
 						string ionName = PSIAProtocolHelper.GenerateName(httpMappingAttribute.IonName, currentNum, eid, boardid, specific);
@@ -1831,7 +1831,7 @@ namespace Ion.Services.Web.Core
 					//so the values range should be from 0 to 100 according to the psia protocol
 					if (hue > 0)
 					{
-						hue = Math.Round(100 /((double)(Math.Abs(hueMin) + Math.Abs(hueMax)) / hue));
+						hue = Math.Round(100 /((Math.Abs(hueMin) + Math.Abs(hueMax)) / hue));
 					}
 						
 
@@ -2197,7 +2197,7 @@ namespace Ion.Services.Web.Core
 			{
 				try
 				{
-					XmlNode node = (XmlNode)nodeList[componentIndex];
+					XmlNode node = nodeList[componentIndex];
 					HttpPSIAMappingComponent httpComponent = new HttpPSIAMappingComponent(node, node.Attributes["name"].Value);
 
 					httpComponent.Name = node.Attributes["name"].Value;
@@ -2218,12 +2218,12 @@ namespace Ion.Services.Web.Core
 			string[] tokens = result.Request.Split('.');
 			if (m_Components.ContainsKey(tokens[0]))
 			{
-				HttpPSIAMappingComponent mapping = (HttpPSIAMappingComponent)m_Components[tokens[0]];
+				HttpPSIAMappingComponent mapping = m_Components[tokens[0]];
 				for (int i = 1; i < tokens.Length; i++)
 				{
 					if (mapping.Components.ContainsKey(tokens[i]))
 					{
-						mapping = (HttpPSIAMappingComponent)mapping.Components[tokens[i]];
+						mapping = mapping.Components[tokens[i]];
 					}
 					else
 					{
@@ -2264,12 +2264,12 @@ namespace Ion.Services.Web.Core
 			string[] tokens = name.Split('.');
 			if (m_Components.ContainsKey(tokens[0]))
 			{
-				HttpPSIAMappingComponent mapping = (HttpPSIAMappingComponent)m_Components[tokens[0]];
+				HttpPSIAMappingComponent mapping = m_Components[tokens[0]];
 				for (int i = 1; i < tokens.Length; i++)
 				{
 					if (mapping.Components.ContainsKey(tokens[i]))
 					{
-						mapping = (HttpPSIAMappingComponent)mapping.Components[tokens[i]];
+						mapping = mapping.Components[tokens[i]];
 					}
 					else
 					{
@@ -2286,7 +2286,7 @@ namespace Ion.Services.Web.Core
 
 				if (mapping.Attributes.ContainsKey(tokens[tokens.Length - 1]))
 				{
-					return (HttpPSIAMappingAttribute)mapping.Attributes[tokens[tokens.Length - 1]];
+					return mapping.Attributes[tokens[tokens.Length - 1]];
 				}
 			}
 
