@@ -405,9 +405,7 @@ namespace Ion.Services.Web
 			listOfSubscribers.Add(new EventSubscriberAttribute("Configuration/ConfigurationChanged"
 							, new Action<object, string, EventArgs>(OnConfigurationChanged)));
 
-			IEnumerator<EventSubscriberAttribute> subscribers = listOfSubscribers.GetEnumerator();
-
-			return subscribers;
+			return listOfSubscribers.GetEnumerator();
 		}
 
 		/// <summary>

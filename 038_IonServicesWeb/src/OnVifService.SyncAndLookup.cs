@@ -737,9 +737,7 @@ namespace Ion.Services.Web
                 {
                     // The list always has exactly one element, which is null when no metadata
                     // configuration is set.
-                    List<MetadataConfiguration> metadataConfigurations = new List<MetadataConfiguration>() { this.m_Metadata };
-
-                    return metadataConfigurations;
+                    return new List<MetadataConfiguration>() { this.m_Metadata };
                 }
             }
         }
