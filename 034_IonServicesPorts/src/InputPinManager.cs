@@ -385,7 +385,7 @@ namespace Ion.Services.Ports
             // newArgs starts as the same object as args, so when no new args are built below,
             // adding "initial" also changes the incoming args.
             EventManagerArgs newArgs = (EventManagerArgs)e;
-            bool flag = false;
+            bool pinFound = false;
             IInputPin inputPin = null;
 
             // Older sources have the form "x_board/x_cpu/x_input", with the number after '_' in
@@ -411,7 +411,7 @@ namespace Ion.Services.Ports
                         {
                             newArgs = new EventManagerArgs(args, e2.Value.ToString());
                             inputPin = e2.Value;
-                            flag = true;
+                            pinFound = true;
                             break;
                         }
                     }
@@ -432,12 +432,12 @@ namespace Ion.Services.Ports
                     if (m_InstanceDictionary.ContainsKey(temp[1]))
                     {
                         inputPin = m_InstanceDictionary[temp[1]];
-                        flag = true;
+                        pinFound = true;
                     }    
                 }
             }
 
-            if (flag)
+            if (pinFound)
             {
                 string state = inputPin.ToString();
 

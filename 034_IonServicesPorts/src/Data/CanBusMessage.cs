@@ -37,7 +37,7 @@ namespace Ion.Services.Ports.Data
         /// </summary>
         public virtual bool Parse(VariantList SerializeData, ref int Offset)
         {
-            bool flag = true;
+            bool parsed = true;
             try
             {
                 Variant variant = SerializeData[Offset];
@@ -55,9 +55,9 @@ namespace Ion.Services.Ports.Data
             catch (Exception exception)
             {
                 Console.WriteLine(exception.ToString());
-                flag = false;
+                parsed = false;
             }
-            return flag;
+            return parsed;
         }
 
         /// <summary>

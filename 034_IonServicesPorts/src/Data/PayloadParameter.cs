@@ -51,12 +51,12 @@ namespace Ion.Services.Ports.Data
             : base(string.Format("payload_{0}.parameter_{1}", ((IPayloadCommon)payload).Id, id + 1), false) {
             // The record number is taken under the lock so that concurrent creations never get the
             // same number.
-            int num;
+            int recordNumber;
             lock (s_UniqueIdLockObject)
-                num = s_Id++;
+                recordNumber = s_Id++;
 
             m_Payload = payload;
-            m_Configuration = Configuration.CreateNew(num.ToString(), "PayloadParameter", typeof(PayloadParameterConfiguration)) as PayloadParameterConfiguration;
+            m_Configuration = Configuration.CreateNew(recordNumber.ToString(), "PayloadParameter", typeof(PayloadParameterConfiguration)) as PayloadParameterConfiguration;
             m_Configuration["PayloadId"] = (object)((IPayloadCommon)payload).Id;
             m_Configuration["InternalId"] = (object)id;
             m_Configuration["Name"] = (object)defaultParameter.Name;

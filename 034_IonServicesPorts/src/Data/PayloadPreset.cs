@@ -99,8 +99,8 @@ namespace Ion.Services.Ports.Data
         /// 3005 gives "preset.payload_3.3005" and Id -2001 gives "preset.payload_2.-2001".
         /// </summary>
         public override string ToString() {
-            int num = Math.Abs(Id / 1000);
-            return string.Format("preset.payload_{0}.", num) + Id.ToString();
+            int payloadNumber = Math.Abs(Id / 1000);
+            return string.Format("preset.payload_{0}.", payloadNumber) + Id.ToString();
         }
     }
 }

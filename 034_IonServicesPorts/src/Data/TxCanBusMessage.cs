@@ -19,20 +19,20 @@ namespace Ion.Services.Ports.Data
         /// </summary>
         public override bool Parse(VariantList SerializeData, ref int Offset)
         {
-            bool flag = true;
+            bool parsed = true;
             try
             {
                 Variant variant = SerializeData[Offset];
                 this.QueueId = variant.Int32;
                 Offset++;
-                flag = base.Parse(SerializeData, ref Offset);
+                parsed = base.Parse(SerializeData, ref Offset);
             }
             catch
             {
                 // Any exception becomes false; Offset may already have moved past the queue id.
-                flag = false;
+                parsed = false;
             }
-            return flag;
+            return parsed;
         }
 
         public override void Serialize(ref VariantList DataOut)
