@@ -381,11 +381,11 @@ namespace Ion.Services.Ports
                 foreach (var id in keys)
                 {
                     var bus = m_InstanceDictionaryUID[id] as I2cBus;
-                    if (((ApiObject)bus).BoardId == (int)BoardId)
+                    if (bus.BoardId == (int)BoardId)
                     {
                         m_InstanceDictionaryUID.Remove(id);
                         m_InstanceDictionary.Remove(bus.BusId);
-                        ((ApiObject)bus).Dispose();
+                        bus.Dispose();
                     }
                 }
             }

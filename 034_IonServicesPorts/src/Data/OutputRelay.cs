@@ -306,7 +306,7 @@ namespace Ion.Services.Ports.Data
         {
             // m_ORConfiguration must be assigned before this call, because ToString reads
             // InternalId from it for the component name.
-            this.DataConfiguration = (IConfiguration)m_ORConfiguration;
+            this.DataConfiguration = m_ORConfiguration;
             this.ComponentName = ToString();
             this.IncludeBoardId = true; 
             this.AddPropertyRegInfo("State");

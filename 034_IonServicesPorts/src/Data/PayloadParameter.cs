@@ -34,7 +34,7 @@ namespace Ion.Services.Ports.Data
         /// payload 2 gives "payload_2.parameter_1".
         /// </summary>
         public PayloadParameter(IPayload payload, PayloadParameterConfiguration configuration)
-            : base(string.Format("payload_{0}.parameter_{1}", ((IPayloadCommon)payload).Id, Convert.ToInt32(configuration["InternalId"]) + 1), false)
+            : base(string.Format("payload_{0}.parameter_{1}", payload.Id, Convert.ToInt32(configuration["InternalId"]) + 1), false)
         {
             // The configuration must be assigned before RegisterDataObject, which reads it for
             // DataConfiguration and the component name.
@@ -48,7 +48,7 @@ namespace Ion.Services.Ports.Data
         /// defaultParameter.
         /// </summary>
         public PayloadParameter(int id, IPayload payload, PayloadParameter defaultParameter)
-            : base(string.Format("payload_{0}.parameter_{1}", ((IPayloadCommon)payload).Id, id + 1), false) {
+            : base(string.Format("payload_{0}.parameter_{1}", payload.Id, id + 1), false) {
             // The record number is taken under the lock so that concurrent creations never get the
             // same number.
             int recordNumber;
@@ -57,11 +57,11 @@ namespace Ion.Services.Ports.Data
 
             m_Payload = payload;
             m_Configuration = Configuration.CreateNew(recordNumber.ToString(), "PayloadParameter", typeof(PayloadParameterConfiguration)) as PayloadParameterConfiguration;
-            m_Configuration["PayloadId"] = (object)((IPayloadCommon)payload).Id;
-            m_Configuration["InternalId"] = (object)id;
-            m_Configuration["Name"] = (object)defaultParameter.Name;
-            m_Configuration["Value"] = (object)defaultParameter.Value;
-            m_Configuration["MaxValue"] = (object)defaultParameter.MaxValue;
+            m_Configuration["PayloadId"] = payload.Id;
+            m_Configuration["InternalId"] = id;
+            m_Configuration["Name"] = defaultParameter.Name;
+            m_Configuration["Value"] = defaultParameter.Value;
+            m_Configuration["MaxValue"] = defaultParameter.MaxValue;
             RegisterDataObject();
         }
 
@@ -115,13 +115,13 @@ namespace Ion.Services.Ports.Data
 
         public int PayloadId {
             get {
-                return ((IPayloadCommon)m_Payload).Id;
+                return m_Payload.Id;
             }
         }
 
         public string FullName {
             get {
-                return string.Format(string.Format("payload_{0}:{1}.parameter_{2}", ((IPayloadCommon)m_Payload).Id, BoardId, InternalId + 1));
+                return string.Format(string.Format("payload_{0}:{1}.parameter_{2}", m_Payload.Id, BoardId, InternalId + 1));
             }
         }
 

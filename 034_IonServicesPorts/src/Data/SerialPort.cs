@@ -114,7 +114,7 @@ namespace Ion.Services.Ports.Data
 
             // Several possible-value lists below depend on this flag, so it is fixed once per
             // instance.
-            m_isCpuMsm8953 = (BoardInfoCpuType)BoardInfoWrapper.GetCpuType(new BoardInfoBoardCpuInfo(BoardInfoBoard.Invalid, BoardInfoCpu.Invalid)) == BoardInfoCpuType.MSM8953;
+            m_isCpuMsm8953 = BoardInfoWrapper.GetCpuType(new BoardInfoBoardCpuInfo(BoardInfoBoard.Invalid, BoardInfoCpu.Invalid)) == BoardInfoCpuType.MSM8953;
 
         }
 

@@ -250,7 +250,7 @@ namespace Ion.Services.Ports.Interpreter
                                 // cast to IInterpreterPublicMsg; a response that does not
                                 // implement it throws here and the rest of this message's
                                 // responses are not sent.
-                                this.NewInterpreterMessage((IInterpreterPublicMsg)responseMessages[0]);
+                                this.NewInterpreterMessage(responseMessages[0]);
                             }
                         }
 

@@ -471,7 +471,7 @@ namespace Ion.Services.Ports.Payload
                 if (m_PresetIndex.Count > 0) return;
 
                 //presets of a payload use the id range (payload id * 1000) to (payload id * 1000 + 999)
-                int firstId = (int)(this.Id * 1000);
+                int firstId = this.Id * 1000;
                 int lastId = firstId + 999;
 
                 //load from db, else load from default configuration
@@ -511,7 +511,7 @@ namespace Ion.Services.Ports.Payload
                     foreach (var preset in Configuration.RetrieveList<PayloadPresetConfiguration>("PayloadPreset")
                                                     .Where(x => x.GetUniqueIdInt() >= firstId && x.GetUniqueIdInt() <= lastId))
                     {
-                        m_PresetIndex[Convert.ToInt32(preset.UniqueId)] = new PayloadPreset((PayloadPresetConfiguration)preset);   
+                        m_PresetIndex[Convert.ToInt32(preset.UniqueId)] = new PayloadPreset(preset);   
                     }  
                 }
             }

@@ -1162,7 +1162,7 @@ namespace Ion.Services.Ports.Ptz
             GetPresetValues(preset, action, ref CommandByte1, ref CommandByte2, ref DataByte1, ref DataByte2);
 
             IPtzCommandBuffer bufferThatCanBeUsed = m_BufferPool.Checkout();
-            DranetiaD.Message.GetMessage(m_PtzId, CommandByte1, CommandByte2, DataByte1, (byte)DataByte2, ref bufferThatCanBeUsed);
+            DranetiaD.Message.GetMessage(m_PtzId, CommandByte1, CommandByte2, DataByte1, DataByte2, ref bufferThatCanBeUsed);
 
             return bufferThatCanBeUsed;
         }

@@ -291,7 +291,7 @@ namespace Ion.Services.Ports.Ptz
                 // result. Clear runs first so the pooled list holds no references to those
                 // buffers.
                 m_CmdListPool.Checkin(panTiltStops);
-                panTiltStops = (PtzCommandBufferList)null;
+                panTiltStops = null;
             }
             // Zoom is always appended, even when zoomCommands has no flags. In that case an empty
             // pooled list is checked out and then returned.
@@ -468,7 +468,7 @@ namespace Ion.Services.Ports.Ptz
                 commandBufferList.AddRange(irisOpenStop);
                 irisOpenStop.Clear();
                 // Unlike Move, this list is cleared but not checked back into m_CmdListPool.
-                irisOpenStop = (PtzCommandBufferList)null;
+                irisOpenStop = null;
             }
             if ((irisCommand & PtzIrisCommand.CloseStart) > 0)
             {
@@ -479,7 +479,7 @@ namespace Ion.Services.Ports.Ptz
                 PtzCommandBufferList irisCloseStop = CameraStop(Command.IrisClose);
                 commandBufferList.AddRange(irisCloseStop);
                 irisCloseStop.Clear();
-                irisCloseStop = (PtzCommandBufferList)null;
+                irisCloseStop = null;
             }
             return commandBufferList;
         }
@@ -497,7 +497,7 @@ namespace Ion.Services.Ports.Ptz
                 commandBufferList.AddRange(zoomInStop);
                 zoomInStop.Clear();
                 // The stop list is cleared and dropped without Checkin, as in Iris and Focus.
-                zoomInStop = (PtzCommandBufferList)null;
+                zoomInStop = null;
             }
             if ((zoomCommand & PtzZoomCommand.OutStart) > 0)
             {
@@ -508,7 +508,7 @@ namespace Ion.Services.Ports.Ptz
                 PtzCommandBufferList zoomOutStop = CameraStop(Command.ZoomOut);
                 commandBufferList.AddRange(zoomOutStop);
                 zoomOutStop.Clear();
-                zoomOutStop = (PtzCommandBufferList)null;
+                zoomOutStop = null;
             }
             return commandBufferList;
         }
@@ -530,7 +530,7 @@ namespace Ion.Services.Ports.Ptz
                 PtzCommandBufferList focusFarStop = CameraStop(Command.FocusFar);
                 commandBufferList.AddRange(focusFarStop);
                 focusFarStop.Clear();
-                focusFarStop = (PtzCommandBufferList)null;
+                focusFarStop = null;
             }
             if ((focusCommand & PtzFocusCommand.NearStart) > 0)
             {
@@ -541,7 +541,7 @@ namespace Ion.Services.Ports.Ptz
                 PtzCommandBufferList focusNearStop = CameraStop(Command.FocusNear);
                 commandBufferList.AddRange(focusNearStop);
                 focusNearStop.Clear();
-                focusNearStop = (PtzCommandBufferList)null;
+                focusNearStop = null;
             }
             return commandBufferList;
         }

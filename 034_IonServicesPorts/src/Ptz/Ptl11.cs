@@ -2181,8 +2181,8 @@ namespace Ion.Services.Ports.Ptz
                 Idx += 2;
             }
 
-            Zoom = (byte)m_UnescapeData[Idx++];
-            Focus = (byte)m_UnescapeData[Idx++];
+            Zoom = m_UnescapeData[Idx++];
+            Focus = m_UnescapeData[Idx++];
 
             // The 16-bit focus from the last absolute move is kept while it still rounds to the
             // byte reported. Otherwise it is rebuilt from the byte. For example, byte 128 gives
@@ -2279,8 +2279,8 @@ namespace Ion.Services.Ports.Ptz
             // index lands on the same end position either way.
             if (m_PtzSubId == 0)
             {
-                Zoom = (byte)m_UnescapeData[Idx++];
-                Focus = (byte)m_UnescapeData[Idx++];
+                Zoom = m_UnescapeData[Idx++];
+                Focus = m_UnescapeData[Idx++];
                 Idx += 5;
             }
             else
@@ -2291,8 +2291,8 @@ namespace Ion.Services.Ports.Ptz
 
             if (m_PtzSubId == 1)
             {
-                Zoom = (byte)m_UnescapeData[Idx++];
-                Focus = (byte)m_UnescapeData[Idx++];
+                Zoom = m_UnescapeData[Idx++];
+                Focus = m_UnescapeData[Idx++];
                 Idx += 5;
             }
             else
@@ -2398,11 +2398,11 @@ namespace Ion.Services.Ports.Ptz
             int Month=0;
             int Day=0;
 
-            Major =(byte)m_UnescapeData[Idx++];
-            Minor =(byte)m_UnescapeData[Idx++];
-            Year =(byte)m_UnescapeData[Idx++];
-            Month =(byte)m_UnescapeData[Idx++];
-            Day =(byte)m_UnescapeData[Idx++];
+            Major =m_UnescapeData[Idx++];
+            Minor =m_UnescapeData[Idx++];
+            Year =m_UnescapeData[Idx++];
+            Month =m_UnescapeData[Idx++];
+            Day =m_UnescapeData[Idx++];
 
             // Minor is padded to two digits. For example, 1 and 5 give "1.05".
             string versionvalue = string.Format("{0}.{1:D2}", Major, Minor);

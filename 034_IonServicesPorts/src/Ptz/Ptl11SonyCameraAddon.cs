@@ -435,7 +435,7 @@ namespace Ion.Services.Ports.Ptz
       {
         m_MessageType = IPtzControlDriverMessageType.IrisPosition,
         m_Timestamp = Timestamp,
-        m_Value = (object)iris_precise_level
+        m_Value = iris_precise_level
       });
       if (m_LogLevel >= 5)
         IonLogger.GetInstance().Log(TraceModule.eTmPtz, TraceLevel.eTraceDebug, "ParseStatus for Ptl11SonyCameraAddon - m_IrisLevel: {2}, m_CurrentAutoFocusMode: {0}, m_CurrentAutoIrisMode: {1}", m_CurrentAutoFocusMode, m_CurrentAutoIrisMode, m_IrisLevel);

@@ -86,16 +86,16 @@ namespace Ion.Services.Ports.Ptz
 			}
 		}
 
-		public override PtzFeatures SupportedPtzFeatures { get { return (PtzFeatures) (PtzFeatures.Zoom | PtzFeatures.Focus); } }
-		public override PtzMoveOptions SupportedPtzMoveOptions { get { return (PtzMoveOptions)(PtzMoveOptions.ZOOM | PtzMoveOptions.ZOOM_SPEED | PtzMoveOptions.FOCUS | PtzMoveOptions.FOCUS_SPEED); } }
+		public override PtzFeatures SupportedPtzFeatures { get { return PtzFeatures.Zoom | PtzFeatures.Focus; } }
+		public override PtzMoveOptions SupportedPtzMoveOptions { get { return PtzMoveOptions.ZOOM | PtzMoveOptions.ZOOM_SPEED | PtzMoveOptions.FOCUS | PtzMoveOptions.FOCUS_SPEED; } }
 		public override ImagingFeatures SupportedImagingFeatures
 		{
-			get { return (ImagingFeatures) (ImagingFeatures.FOCUS | ImagingFeatures.PRECISEFOCUS);}
+			get { return ImagingFeatures.FOCUS | ImagingFeatures.PRECISEFOCUS;}
 		}
 
 		public override ImagingMoveOptions SupportedImagingMoveOptions
 		{
-			get { return (ImagingMoveOptions)(ImagingMoveOptions.FOCUS | ImagingMoveOptions.FOCUS_SPEED | ImagingMoveOptions.PRECISEFOCUS); }
+			get { return ImagingMoveOptions.FOCUS | ImagingMoveOptions.FOCUS_SPEED | ImagingMoveOptions.PRECISEFOCUS; }
 		}
 
 		public ICommonVideoSensor VideoSensor { get; set; }

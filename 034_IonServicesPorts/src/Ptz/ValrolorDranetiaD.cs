@@ -320,7 +320,7 @@ namespace Ion.Services.Ports.Ptz
             {
                 // Centre is 5000, at -160 counts per 300. Example: 3000 gives 5000 - 1600 = 3400.
                 // -9000 gives 9800, which is clamped to 5301.
-                UInt32 tempPan = (UInt32)(((Int32)(localPan) * -160 / 300) + 5000);
+                UInt32 tempPan = (UInt32)((localPan * -160 / 300) + 5000);
                 tempPan = Math.Min(5301u, System.Math.Max(300u, tempPan));
                 mHi = (byte)((tempPan >> 8) & 0x00FF);
                 mLo = (byte)((tempPan) & 0x00FF);

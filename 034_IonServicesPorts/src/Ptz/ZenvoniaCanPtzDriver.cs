@@ -2679,7 +2679,7 @@ namespace Ion.Services.Ports.Ptz
 
             var msgId = new CanMessageId();
             msgId.IsExtended = true;
-            msgId.Id = (uint)ID_FWU_MASK;
+            msgId.Id = ID_FWU_MASK;
             result = m_CanBus.SetRxMask(0, msgId);  // for now only handle queue 0
             if (result != IonResult.Success)
             {
@@ -3013,7 +3013,7 @@ namespace Ion.Services.Ports.Ptz
                 //set the mask
                 var msgId = new CanMessageId();
                 msgId.IsExtended = false;
-                msgId.Id = (uint)ID_MASK;
+                msgId.Id = ID_MASK;
                 for (int i = 0; i < queueCount; i++)
                 {
                     result = m_CanBus.SetRxMask(i, msgId);

@@ -979,7 +979,7 @@ namespace Ion.Services.Ports.PtzKeyboard
 
             if (length == 7)
             {
-                byte joystickMove = (byte)buffer[startIndex + 1];
+                byte joystickMove = buffer[startIndex + 1];
 
                 // Decode pan/tilt/zoom speeds
                 double panSpeed = WVCU980Joystick.PanTiltStepToSpeed(buffer[startIndex + 2], buffer[startIndex + 3]);

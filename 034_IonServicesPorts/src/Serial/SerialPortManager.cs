@@ -382,8 +382,8 @@ namespace Ion.Services.Ports.Serial
             {
                 foreach (SerialPort so in retValue)
                 {
-                    m_InstanceDictionaryUID[so.Id] = (ISerialPort)so;
-                    m_InstanceDictionary[so.SerialId] = (ISerialPort)so;
+                    m_InstanceDictionaryUID[so.Id] = so;
+                    m_InstanceDictionary[so.SerialId] = so;
                 }
 
                 ports = retValue;
@@ -878,8 +878,8 @@ namespace Ion.Services.Ports.Serial
 
                                 // The port is published before Open. If Open or P2P creation fails
                                 // it stays in both dictionaries while false is returned.
-                                m_InstanceDictionaryUID[so.Id] = (ISerialPort)so;
-                                m_InstanceDictionary[so.SerialId] = (ISerialPort)so;
+                                m_InstanceDictionaryUID[so.Id] = so;
+                                m_InstanceDictionary[so.SerialId] = so;
 
                                 m_Logger.Log(TraceModule.SerialPortService, TraceLevel.Verbose, "Initialize External Serial Port: {0}.", so.Id.ToString());
                                 so.LogActive = m_LogsActive;
