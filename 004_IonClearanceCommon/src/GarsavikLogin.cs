@@ -103,8 +103,7 @@ namespace Ion.Clearance.Common
             var loginTimestampStr = garsavikLoginFields[4];
             var loginTimestamp = DateTime.Parse(loginTimestampStr,CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
 
-            var garsavikLogin = new GarsavikLogin(firstName, middleName, lastName, loginID, loginTimestamp);
-            return garsavikLogin;
+            return new GarsavikLogin(firstName, middleName, lastName, loginID, loginTimestamp);
         }
     }
 }

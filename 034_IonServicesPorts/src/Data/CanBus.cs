@@ -250,8 +250,7 @@ namespace Ion.Services.Ports.Data
         }
         public override string ToString()
         {
-            string ret = "canbus_" + BusId;
-            return ret;
+            return "canbus_" + BusId;
         }
 
         /// <summary>

@@ -176,8 +176,7 @@ namespace Ion.Services.Ports.Data
             {
                 // Only RelayMode is parsed ignoring case; the other enum settings must match the
                 // names exactly, or Enum.Parse throws.
-                OutputRelayMode relayMode = (OutputRelayMode)Enum.Parse(typeof(OutputRelayMode), Convert.ToString(m_ORConfiguration["RelayMode"]), true);
-                return relayMode;
+                return (OutputRelayMode)Enum.Parse(typeof(OutputRelayMode), Convert.ToString(m_ORConfiguration["RelayMode"]), true);
             }
 
             set
@@ -242,8 +241,7 @@ namespace Ion.Services.Ports.Data
         public override string ToString()
         {
             // Also used as the component name and the timer name.
-            string str = "outputrelay_" + OutputRelayId;
-            return str;
+            return "outputrelay_" + OutputRelayId;
         }
 
         private void TriggerMonostableTimer()

@@ -280,8 +280,7 @@ namespace Ion.Services.Ports.Ptz
         {
             // The list is taken from the shared pool and nothing is added to it. Callers get a
             // pooled list, never null, unlike the single-command methods that return null.
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
         /// <summary>
         /// Combo command that bundles all common functions
@@ -308,8 +307,7 @@ namespace Ion.Services.Ports.Ptz
         {
             // Iris requests produce no commands. A pooled list is still checked out so callers see
             // the same non-null shape as Move and Zoom.
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
         /// <summary>
         /// Returns the PtZ Command list that will zoom in/out or
