@@ -399,18 +399,18 @@ namespace Ion.Services.Ports
                 int cpuInputNo = Convert.ToInt32(temp[2].Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries)[1]);
                 lock (m_InstanceDictionaryUID)
                 {
-                    foreach (KeyValuePair<int, IInputPin> e2 in m_InstanceDictionaryUID)
+                    foreach (KeyValuePair<int, IInputPin> pinEntry in m_InstanceDictionaryUID)
                     {
                         BoardInfoCpu cpu;
                         uint cpuPinId;
                         if (
-                            e2.Value.BoardId == boardId &&
-                            InputPin.GetCpuAndCpuInputNo((BoardInfoBoard)boardId, (uint)e2.Value.InternalId, out cpu, out cpuPinId) == true &&
+                            pinEntry.Value.BoardId == boardId &&
+                            InputPin.GetCpuAndCpuInputNo((BoardInfoBoard)boardId, (uint)pinEntry.Value.InternalId, out cpu, out cpuPinId) == true &&
                             (int)cpu == cpuId &&
                             cpuPinId == cpuInputNo)
                         {
-                            newArgs = new EventManagerArgs(args, e2.Value.ToString());
-                            inputPin = e2.Value;
+                            newArgs = new EventManagerArgs(args, pinEntry.Value.ToString());
+                            inputPin = pinEntry.Value;
                             pinFound = true;
                             break;
                         }
