@@ -490,7 +490,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
                 return false;
             }
 
-            var metadata = (Ion.Services.AssetArchiver.Common.Assets.IAssetFile)asset.Metadata;
+            var metadata = asset.Metadata;
             var normalizedSourcePath = AltetixAssetDirectory.NormalizePath(sourcePath);
             // Source and metadata must both carry the same input and the exact same UTC range; any
             // difference forces an update.

@@ -680,7 +680,7 @@ namespace Ion.Services.Ports.Interpreter
 
             if (msg == null)
             {
-                msg = new PrivaRenLookMessage_Error(PrivaRenLookMessageType.Invalid, m_UnescapeData[1], (byte)(bOpcodeKnown ? CMD_STATUS_BAD_SYNTAX : CMD_STATUS_INVALID_CMD));
+                msg = new PrivaRenLookMessage_Error(PrivaRenLookMessageType.Invalid, m_UnescapeData[1], bOpcodeKnown ? CMD_STATUS_BAD_SYNTAX : CMD_STATUS_INVALID_CMD);
             }
 
             if (msg != null)
