@@ -21,7 +21,7 @@ namespace Ion.Services.Ports.Ptz
         /// <summary>
         /// Only the first 7 bytes are used, as the sliding window in ProcessIncomingData.
         /// </summary>
-        protected byte[] m_IncommingData = new byte[32];
+        protected byte[] m_IncommingData = new byte[INCOMMING_DATA_BUFFER_SIZE];
         protected int m_UsedIncommingData;
 
         protected uint m_PtzId = 1;

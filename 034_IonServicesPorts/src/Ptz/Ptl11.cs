@@ -467,7 +467,7 @@ namespace Ion.Services.Ports.Ptz
         [PropertyAttribute(ComponentAttributeName = "#.maxpanspeed", IsPublic=true, ReadAccess = 1, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxPanSpeed 
         {
-            get { return 255; }
+            get { return MAX_PAN_TILT_SPEED; }
 
             set
             { 
@@ -477,7 +477,7 @@ namespace Ion.Services.Ports.Ptz
         [PropertyAttribute(ComponentAttributeName = "#.maxtiltspeed", IsPublic = true, ReadAccess = 1, HttpServiceName = "io", ServiceName = "PtzManager", IsExportable = false, ReadOnly = true)]
         public int MaxTiltSpeed
         {
-            get { return 255; }
+            get { return MAX_PAN_TILT_SPEED; }
             set { }
         }
 
@@ -486,7 +486,7 @@ namespace Ion.Services.Ports.Ptz
         {
             get
             {
-                return 127;
+                return MAX_ZOOM_FOCUS_SPEED;
             }
         }
 
@@ -495,7 +495,7 @@ namespace Ion.Services.Ports.Ptz
         {
             get
             {
-                return 127;
+                return MAX_ZOOM_FOCUS_SPEED;
             }
         }
 
@@ -656,43 +656,43 @@ namespace Ion.Services.Ports.Ptz
 
             if ((moveCommands & PtzMoveCommand.TiltDown) != 0)
             {
-                TiltSpeed = ((tilt * 255) + 50) / 100;
+                TiltSpeed = ((tilt * MAX_PAN_TILT_SPEED) + 50) / 100;
                 TiltDir = 0;
             }
             if ((moveCommands & PtzMoveCommand.PanLeft) != 0)
             {
-                PanSpeed = ((pan * 255) + 50) / 100;
+                PanSpeed = ((pan * MAX_PAN_TILT_SPEED) + 50) / 100;
                 PanDir = 0;
             }
             if ((moveCommands & PtzMoveCommand.PanRight) != 0)
             {
-                PanSpeed = ((pan * 255) + 50) / 100;
+                PanSpeed = ((pan * MAX_PAN_TILT_SPEED) + 50) / 100;
                 PanDir = 1;
             }
             if ((moveCommands & PtzMoveCommand.TiltUp) != 0)
             {
-                TiltSpeed = ((tilt * 255) + 50) / 100;
+                TiltSpeed = ((tilt * MAX_PAN_TILT_SPEED) + 50) / 100;
                 TiltDir = 1;
             }
             if ((zoomCommands & Ion.Framework.PtzZoomCommand.ZoomFar) != 0)
             {
                 ZoomDir = 0;
-                ZoomSpeed = ((zoom * 127) + 50) / 100;
+                ZoomSpeed = ((zoom * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             if ((zoomCommands & Ion.Framework.PtzZoomCommand.ZoomNear) != 0)
             {
                 ZoomDir = 1;
-                ZoomSpeed = ((zoom * 127) + 50) / 100;
+                ZoomSpeed = ((zoom * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             if ((focusCommands & Ion.Framework.PtzFocusCommand.FocusFar) != 0)
             {
                 FocusDir = 0;
-                FocusSpeed = ((focus * 127) + 50) / 100;
+                FocusSpeed = ((focus * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             if ((focusCommands & Ion.Framework.PtzFocusCommand.FocusNear) != 0)
             {
                 FocusDir = 1;
-                FocusSpeed = ((focus * 127) + 50) / 100;
+                FocusSpeed = ((focus * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             // An iris command has to go through the camera addon. Without one, the iris arguments
             // are ignored and only the jog is sent.
@@ -731,12 +731,12 @@ namespace Ion.Services.Ports.Ptz
             if ((zoomCommand & PtzZoomCommand.ZoomFar) != 0)
             {                
                 ZoomDir = 0;
-                ZoomSpeed = ((zoom * 127) + 50) / 100;
+                ZoomSpeed = ((zoom * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             if ((zoomCommand & PtzZoomCommand.ZoomNear) != 0)
             {
                 ZoomDir = 1;
-                ZoomSpeed = ((zoom * 127) + 50) / 100;
+                ZoomSpeed = ((zoom * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             // Pan, tilt and focus speeds are zero here, so a zoom call also stops any pan, tilt or
             // focus jog in progress.
@@ -962,7 +962,7 @@ namespace Ion.Services.Ports.Ptz
                 }
             }
 
-            if (m_UsedIncommingData >= 256)
+            if (m_UsedIncommingData >= INCOMMING_DATA_BUFFER_SIZE)
             {
                 // We have a leak of data
                 m_UsedIncommingData = 0;
@@ -1064,12 +1064,12 @@ namespace Ion.Services.Ports.Ptz
             if ((focusCommand & PtzFocusCommand.FocusFar) != 0)
             {
                 FocusDir = 0;
-                FocusSpeed = ((speed * 127) + 50) / 100;
+                FocusSpeed = ((speed * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             if ((focusCommand & PtzFocusCommand.FocusNear) != 0)
             {
                 FocusDir = 1;
-                FocusSpeed = ((speed * 127) + 50) / 100;
+                FocusSpeed = ((speed * MAX_ZOOM_FOCUS_SPEED) + 50) / 100;
             }
             // Pan, tilt and zoom speeds are zero here, so a focus call also stops any other jog in
             // progress.
