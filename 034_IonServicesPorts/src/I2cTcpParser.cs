@@ -109,7 +109,7 @@ namespace Ion.Services.Ports
         {
             // Payload is optional
             int payloadLen = msg.Payload != null ? msg.Payload.Length : 0;
-            byte[] buff = new byte[8 + payloadLen + 2];
+            byte[] buff = new byte[IDX_PAYLOAD + payloadLen + FOOTER_LEN];
 
             buff[IDX_SOH] = HEADER_SOH;
             buff[IDX_SEQ] = msg.Sequence;
