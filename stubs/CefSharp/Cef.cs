@@ -1,5 +1,5 @@
 // Compile stand-in for CefSharp's Cef, CefSettings and BrowserSettings (CefSharp.Core / CefSharp.Wpf):
-// the members 040_VelmeRio calls. Initialize only records the settings; no browser process is started.
+// the members VelmeRio calls. Initialize only records the settings; no browser process is started.
 namespace CefSharp
 {
     /// <summary>

@@ -1,4 +1,4 @@
-// Compile stand-in for CefSharp.Wpf's ChromiumWebBrowser control: the members 040_VelmeRio's XAML and
+// Compile stand-in for CefSharp.Wpf's ChromiumWebBrowser control: the members VelmeRio's XAML and
 // code use. It embeds no browser (a renderer is not rebuilt): it keeps the address or HTML it is
 // given and shows the address as text, so the views that host it run.
 using System;

@@ -1,5 +1,5 @@
 // Compile stand-in for CefSharp's handler interfaces and load-error arguments (CefSharp.Common):
-// one member each, which the handlers 040_VelmeRio writes implement.
+// one member each, which the handlers VelmeRio writes implement.
 using System;
 
 namespace CefSharp

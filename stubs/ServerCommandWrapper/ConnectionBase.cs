@@ -1,5 +1,5 @@
 // Plain stand-in for the Milestone "ServerCommandWrapper" login library (ConnectionBase, BasicConnection,
-// NtlmConnection, LoginInfo, AuthenticationType): the members 040_VelmeRio calls. There is no Milestone
+// NtlmConnection, LoginInfo, AuthenticationType): the members VelmeRio calls. There is no Milestone
 // management server to log in to, so Login always throws and no token is ever valid.
 using System;
 using System.Threading;
