@@ -115,8 +115,7 @@ namespace Ion.Framework
                             }
                             case "Altetix.Condition":
                             {
-                                ICondition condition = new Condition(propXml.InnerText);
-                                value = condition;
+                                value = new Condition(propXml.InnerText);
                                 break;                                            
                             }
                             default:

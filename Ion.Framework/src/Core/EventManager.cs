@@ -581,12 +581,10 @@ namespace Ion.Framework.Core
                     {
                         // process on another thread - fire and forget
                         AsyncFire asyncFire = new AsyncFire(InvokeDelegate);
-
-                        AsyncFire iftAR = asyncFire;
                         // BeginInvoke runs InvokeDelegate on a thread-pool thread, so the
                         // publisher does not wait. Exceptions raised there do not reach the catch
                         // below.
-                        iftAR.BeginInvoke(m_delegateForAsync, new object[] { sender, topicName, args }, new AsyncCallback(Cleanup), null);
+                        asyncFire.BeginInvoke(m_delegateForAsync, new object[] { sender, topicName, args }, new AsyncCallback(Cleanup), null);
                     }
                     else
                     {
@@ -662,8 +660,7 @@ namespace Ion.Framework.Core
                 // Otherwise the client has none.
                 if (m_SmtpPassword != null && m_SmtpPassword != string.Empty && m_SmtpUsername != null && m_SmtpUsername != string.Empty)
                 {
-                    NetworkCredential auth = new NetworkCredential(m_SmtpUsername, m_SmtpPassword);
-                    m_SmtpClient.Credentials = auth;
+                    m_SmtpClient.Credentials = new NetworkCredential(m_SmtpUsername, m_SmtpPassword);
                 }
             }
             else

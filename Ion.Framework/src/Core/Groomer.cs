@@ -130,11 +130,10 @@ namespace Ion.Framework.Core
             {
                 if (!m_GroomerSources.ContainsKey(recorderType))
                 {
-                    var recorderSource = new GroomerSource()
+                    m_GroomerSources[recorderType] = new GroomerSource()
                     {
                         RecorderType = recorderType
                     };
-                    m_GroomerSources[recorderType] = recorderSource;
                     m_GroomerActive[recorderType] = false;
                 }
                 return m_GroomerSources[recorderType];

@@ -1210,8 +1210,7 @@ namespace Ion.Framework.Core
                     UInt32 bootLoaderVersion = 0;
                     BoardInfoCpuType localCpuType = BoardInfoCpuType.BOARDINFO_CPU_TYPE_INVALID;
                     BoardInfoMacAddress emptyMac = new BoardInfoMacAddress();
-                    byte[] bMac = new byte[6];
-                    emptyMac.data = bMac;
+                    emptyMac.data = new byte[BoardInfoMacAddress.BOARDINFO_MACADDRESS_LEN];
 
                     BoardInfoWrapper.GetProductName(ref productName);
                     UInt32 fwBuild = BoardInfoWrapper.GetFirmwareBuild();

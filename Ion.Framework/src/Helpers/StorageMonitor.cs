@@ -1115,13 +1115,11 @@ namespace Ion.Framework.Helpers
 
 				MountPointEqualityComparer equalityComparer = new MountPointEqualityComparer();
 				MountPointInverseDepthComparer inverseDepthComparer = new MountPointInverseDepthComparer();
-				var deviceDescriptions = driveInfos
+				driveDescriptions = driveInfos
 					.Distinct(equalityComparer)
 					.Where(x => !knownMountPoints.Contains(x.Path))
 					.OrderBy(x => x.Path, inverseDepthComparer)
 					.ToList();
-
-				driveDescriptions = deviceDescriptions;
 			}
 			else
 			{

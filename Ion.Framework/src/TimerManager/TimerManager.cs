@@ -109,8 +109,7 @@ namespace Ion.Framework.TimerManager
                             // cancels it removes this next expiration.
                             if (info.Period > 0)
                             {
-                                TimerInfo next = new TimerInfo(info.Timer, info.Period, info.Period);
-                                m_Timers[info.Timer.Id] = next;
+                                m_Timers[info.Timer.Id] = new TimerInfo(info.Timer, info.Period, info.Period);
                                 if (wait == Timeout.Infinite || info.Period < wait)
                                     wait = info.Period;
                             }

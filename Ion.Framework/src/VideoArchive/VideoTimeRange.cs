@@ -102,7 +102,7 @@ namespace Ion.Framework.VideoArchive
             // Copies every field one by one, so a field added to this class must be added here
             // too. Strings are shared by reference but cannot be changed, and the rest are value
             // types.
-            VideoTimeRange clone = new VideoTimeRange()
+            return new VideoTimeRange()
             {                    
                 End = this.End,
                 File = this.File,
@@ -121,8 +121,6 @@ namespace Ion.Framework.VideoArchive
                 IsDecryptable = this.IsDecryptable,
                 Alarms = this.Alarms
             };
-
-			return clone;
 		}
 
 	}
