@@ -71,7 +71,7 @@ namespace Ion.Framework.Core
         /// </summary>
         public override string ToString()
         {
-            string str = string.Empty;
+            string profile = string.Empty;
             if (this.RecordingSupported)
             {
                 string[] field = new string[PROFILE_FIELD_COUNT];
@@ -91,7 +91,7 @@ namespace Ion.Framework.Core
                 field[10] = IsFull.ToString();
                 // FromString trims the trailing pipe before it splits on both separators. Eleven
                 // fields therefore come back as eleven pieces.
-                str = string.Join(";", field) + "|";
+                profile = string.Join(";", field) + "|";
             }
             else if (this.DriveType != DriveType.Unknown && this.DriveType != DriveType.Ram)
             {
@@ -109,9 +109,9 @@ namespace Ion.Framework.Core
                 field[8] = RecorderType.ToString() + ":false";
                 field[9] = false.ToString();
                 field[10] = false.ToString();
-                str = string.Join(";", field) + "|";
+                profile = string.Join(";", field) + "|";
             }
-            return str;
+            return profile;
         }
 
         /// <summary>

@@ -65,11 +65,11 @@ namespace Ion.Framework.Helpers
 
                         // we need to walk our way through the linked list to find the adapter info using the original mac because it may
                         // not be the first one
-                        byte[] array = new byte[pAdapter.addressLength];
+                        byte[] addressBytes = new byte[pAdapter.addressLength];
                         // Only the first addressLength bytes form the hardware address that is
                         // compared.
-                        Array.Copy(pAdapter.address, array, pAdapter.addressLength);
-                        if(mac.Equals(new PhysicalAddress(array)))
+                        Array.Copy(pAdapter.address, addressBytes, pAdapter.addressLength);
+                        if(mac.Equals(new PhysicalAddress(addressBytes)))
                         {
                             return new NetworkAdapterInfo()
                             {
@@ -80,7 +80,7 @@ namespace Ion.Framework.Helpers
                                 Name = pAdapter.friendlyName,
                                 InterfaceType = pAdapter.type,
                                 OperStatus = pAdapter.operStatus,
-                                Mac = new PhysicalAddress(array)
+                                Mac = new PhysicalAddress(addressBytes)
                             };
                         }
                         else
@@ -90,10 +90,10 @@ namespace Ion.Framework.Helpers
                             while (pAdapter.next != IntPtr.Zero)
                             {
                                 pAdapter = (IpAdapterAddresses)Marshal.PtrToStructure(pAdapter.next, typeof(IpAdapterAddresses));
-                                array = new byte[pAdapter.addressLength];
-                                Array.Copy(pAdapter.address, array, pAdapter.addressLength);
+                                addressBytes = new byte[pAdapter.addressLength];
+                                Array.Copy(pAdapter.address, addressBytes, pAdapter.addressLength);
 
-                                if (mac.Equals(new PhysicalAddress(array)))
+                                if (mac.Equals(new PhysicalAddress(addressBytes)))
                                 {
                                     return new NetworkAdapterInfo()
                                     {
@@ -104,7 +104,7 @@ namespace Ion.Framework.Helpers
                                         Name = pAdapter.friendlyName,
                                         InterfaceType = pAdapter.type,
                                         OperStatus = pAdapter.operStatus,
-                                        Mac = new PhysicalAddress(array)
+                                        Mac = new PhysicalAddress(addressBytes)
                                     };
                                 }
                             }

@@ -1629,12 +1629,12 @@ namespace Ion.Framework.Logging
                     // unnamed thread gives 10 spaces.
                     thd = thd.PadRight(10, ' ');
 
-                    string str = string.Empty;
+                    string line = string.Empty;
 
                     // Line layout is "seconds.millis module thread L message", e.g. a delta of
                     // 2345 ms gives " 2.345" followed by the padded module and thread and the
                     // first letter of the level.
-                    str = string.Format("{0}.{1} {2} {3} {4} {5}",
+                    line = string.Format("{0}.{1} {2} {3} {4} {5}",
                                         (deltaTime / 1000).ToString().PadLeft(2, ' ') ,
                                         (deltaTime % 1000).ToString().PadLeft(3, '0'),
                                         mod,
@@ -1649,18 +1649,18 @@ namespace Ion.Framework.Logging
 
                         // On Unix each bare '\n' becomes "\r\n"; nextCR skips past the inserted
                         // pair so the same newline is not found again.
-                        while (str.IndexOf('\n', nextCR) != -1)
+                        while (line.IndexOf('\n', nextCR) != -1)
                         {
-                            int found = str.IndexOf('\n', nextCR);
-                            str = str.Substring(0, found) + "\r\n" + str.Substring(found + 1);
+                            int found = line.IndexOf('\n', nextCR);
+                            line = line.Substring(0, found) + "\r\n" + line.Substring(found + 1);
                             nextCR = found + 2;
                         }
                     }
 
                     // Every queued line ends in CR LF, and SendNetLogs sends at most 549 bytes of
                     // it, so a long line loses its terminator.
-                    str += "\r\n";
-                    m_NetLogsQueue.Enqueue(str);
+                    line += "\r\n";
+                    m_NetLogsQueue.Enqueue(line);
 
 
                     // Updated only after a successful enqueue, so the next delta is measured from

@@ -537,11 +537,11 @@ namespace Ion.Framework.Point_to_Point
                 // The response is split on CR and LF with empty entries removed. Index 0 is the
                 // status line, for example "HTTP/1.1 401 Unauthorized", and summary[1] holds the
                 // code.
-                string event1 = data[0];
+                string statusLine = data[0];
                 if (lStringData.StartsWith("HTTP"))
                 {
                     // Received Get response
-                    string[] summary = event1.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                    string[] summary = statusLine.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                     int httpReturnCode;
                     if (int.TryParse(summary[1], out httpReturnCode))
                     {

@@ -158,11 +158,11 @@ namespace Ion.Framework.VideoArchive
 			{
 				// A stored null range reports false just like a missing key, so callers cannot
 				// tell the two apart.
-				if (!m_Timeline.TryGetValue(timestamp, out var tmp))
+				if (!m_Timeline.TryGetValue(timestamp, out var stored))
 				{
 					return false;
 				}
-				range = tmp?.Clone();
+				range = stored?.Clone();
 				return range != null;
 			}
 		}
