@@ -88,12 +88,12 @@ namespace Ion.Framework.Core
                     {
                         // read the content of the file to check if we should reset default the network
                         System.IO.FileStream f = System.IO.File.OpenRead(resetFile);
-                        int b = f.ReadByte();
-                        if (b > 0 && (b & (int)ResetSettingsFlags.Data) != 0)
+                        int resetRequest = f.ReadByte();
+                        if (resetRequest > 0 && (resetRequest & (int)ResetSettingsFlags.Data) != 0)
                         {
                             m_Manager.m_ResetSettingsFlags |= ResetSettingsFlags.Data;
                         }
-                        if (b >= 0 && (b & 1) == 0)
+                        if (resetRequest >= 0 && (resetRequest & 1) == 0)
                         {
                             m_Manager.m_ResetConfigurationToDefault = false;
                             IonLogger.GetInstance().Log(TraceModule.System, TraceLevel.Warn, "ServiceManager won't reset the networking configuration");
