@@ -937,7 +937,7 @@ namespace Ion.Framework.Core
         private TraceLevel m_TraceBootupLevel = TraceLevel.Verbose;
         private TraceLevel m_TraceInternalLevel;
         private TraceModule m_TraceModuleMask = TraceModule.All;
-        private int m_VolatileMaximumLogItems = 500;
+        private int m_VolatileMaximumLogItems = Constants.MaxVolatileLogQueueLength;
         private int m_SystemMaximumLogItems = 5000;
         private int m_MaxThreadsPooled = 100;
 
