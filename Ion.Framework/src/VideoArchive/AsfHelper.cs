@@ -56,9 +56,9 @@ namespace Ion.Framework.VideoArchive
 
         public class EncryptionContext
         {
-            public byte[] encryptionKey = new byte[64];
+            public byte[] encryptionKey = new byte[AesKeySize];
             public uint keySize;
-            public byte[] Iv = new byte[8];
+            public byte[] Iv = new byte[AesIvSize];
             public ulong Iv0Value;
             public UInt32 encryptionMode;
             public ulong packetNum;
@@ -668,10 +668,10 @@ namespace Ion.Framework.VideoArchive
 
                                 if (oldEncryptionContext.encryptionMode == 2)
                                 {
-                                    Reader.Read(oldEncryptionContext.Iv, 0, 8);
+                                    Reader.Read(oldEncryptionContext.Iv, 0, AesIvSize);
                                     oldEncryptionContext.Iv0Value = BitConverter.ToUInt64(oldEncryptionContext.Iv, 0);
 
-                                    newEncryptionContext.Iv = new byte[8];
+                                    newEncryptionContext.Iv = new byte[AesIvSize];
                                     randomInitVector.GetBytes(newEncryptionContext.Iv);
                                     newEncryptionContext.Iv0Value = BitConverter.ToUInt64(newEncryptionContext.Iv, 0);
 
@@ -1283,7 +1283,7 @@ namespace Ion.Framework.VideoArchive
             mySHA256.Hash.CopyTo(key, 32);
 
             aesXtsContext.encryptionKey = key;
-            aesXtsContext.keySize = 64;
+            aesXtsContext.keySize = AesKeySize;
         }
 
         public static void EncryptData(int size, EncryptionContext encryptionContext, Byte[] decryptedData, Byte[] encryptedData, int outputOffset = 0)
