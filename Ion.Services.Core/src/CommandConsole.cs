@@ -393,8 +393,7 @@ namespace Ion.Services.Core
                     m_ClientSocket.Close();
                     m_ClientSocket = null;
                 }
-                Socket avail = ListenSocket.Accept();
-                m_ClientSocket = avail;
+                m_ClientSocket = ListenSocket.Accept();
                 m_ClientSocket.ReceiveTimeout = 2000;
                 m_ClientSocket.Blocking = true;
             }
@@ -568,7 +567,7 @@ namespace Ion.Services.Core
         {
             if (name != null && (method != null || methodExt != null))
             {
-                CommandInfo cmdInfo = new CommandInfo()
+                m_CommandProcessors[name] = new CommandInfo()
                 {
                     Usage = usage,
                     Description = description,
@@ -577,8 +576,6 @@ namespace Ion.Services.Core
                     CommandProcExt = methodExt,
                     Public = publicCommand
                 };
-
-                m_CommandProcessors[name] = cmdInfo;
             }
         }
 

@@ -252,8 +252,7 @@ namespace Ion.Services.Core
             {
                 if(m_Board == BoardInfoBoardType.Sign42 || m_Board == BoardInfoBoardType.Sign52)
                 {
-                    IConfiguration config = MemoryConfiguration.CreateNewFromTemplate(name, "-1", "NetworkInterface", typeof(NetworkConfiguration));
-                    m_Configuration = config;
+                    m_Configuration = MemoryConfiguration.CreateNewFromTemplate(name, "-1", "NetworkInterface", typeof(NetworkConfiguration));
                 }
                 else 
                 {

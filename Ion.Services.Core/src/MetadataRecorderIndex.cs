@@ -759,8 +759,7 @@ namespace Ion.Services.Core
                     }
                 }
 
-                var index = XDocument.Load(path);
-                m_Indexes[path] = index;
+                m_Indexes[path] = XDocument.Load(path);
             }
             catch (Exception ex)
             {

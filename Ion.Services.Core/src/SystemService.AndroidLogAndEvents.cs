@@ -162,8 +162,7 @@ namespace Ion.Services.Core
 		{
 			// A missing "Starting" key or non-EventManagerArgs input throws here; null converts to
 			// false.
-			bool slaveUpdateState = Convert.ToBoolean((e as EventManagerArgs)["Starting"]);
-			m_CpuManager.IsSlaveUpdateInProgress = slaveUpdateState;
+			m_CpuManager.IsSlaveUpdateInProgress = Convert.ToBoolean((e as EventManagerArgs)["Starting"]);
 		}
 
 

@@ -145,8 +145,7 @@ namespace Ion.Services.Core
                             args["ChangedList"] = changeList;
                             EventManager.GetInstance().Fire(this, "Configuration/ConfigurationChanged", args);
 
-                            var state = new Tuple<DataState, SimState>(dataState, simState);
-                            connStates[simcard] = state;
+                            connStates[simcard] = new Tuple<DataState, SimState>(dataState, simState);
 
                             m_Logger.Log(TraceModule.System, TraceLevel.Info, "SIM " + simcard.SimIndex.ToString() + " Connection State changed to DataState=" + dataState.ToString() + ", SIM State=" + simState.ToString());
                         }

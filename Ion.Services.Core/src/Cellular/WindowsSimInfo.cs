@@ -240,7 +240,7 @@ namespace Ion.Services.Core.Cellular
         public Framework.Android.SimStatus GetStatus()
         {
             // Reading these properties calls the MBN helper several times, and Mcc can throw here.
-            var status = new Framework.Android.SimStatus
+            return new Framework.Android.SimStatus
             {
                 SimIndex = SimIndex,
                 Imei = Imei,
@@ -253,7 +253,6 @@ namespace Ion.Services.Core.Cellular
                 DataState = DataState,
                 IsDataRoamingEnabled = DataRoamingEnabled
             };
-            return status;
         }
 
         public void ResetApn(List<Framework.Helpers.ConfigurationChangedInfo> modifiedList)

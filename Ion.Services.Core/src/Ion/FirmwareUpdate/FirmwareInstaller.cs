@@ -1493,12 +1493,10 @@ namespace Ion.FirmwareUpdate
                         return new List<FirmwareUpgradeEvent>();
 
                     string json = File.ReadAllText(destFilePath);
-                    var result = JsonConvert.DeserializeObject<List<FirmwareUpgradeEvent>>(
+                    return JsonConvert.DeserializeObject<List<FirmwareUpgradeEvent>>(
                         json,
                         new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto }
                     );
-
-                    return result;
                 }
                 catch (Exception ex)
                 {

@@ -1312,8 +1312,7 @@ namespace Ion.Services.Core.PerceptServices.BodyCam2025
                     {
                         bool isValid = Convert.ToBoolean(notification["isValid"]);
                         IQrCodeConfiguration config = (IQrCodeConfiguration)notification["config"];
-                        QrCodeFailureReason failureReason = (QrCodeFailureReason)Convert.ToInt32(notification["failureReason"]);
-                        m_LastQrCodeFailureReason = failureReason;
+                        m_LastQrCodeFailureReason = (QrCodeFailureReason)Convert.ToInt32(notification["failureReason"]);
 
                         m_Logger.Log(TraceModule.TRACEUSER, TraceLevel.Debug,
                             $"Event: {"BodyCam/QrCodeConfigScanned"} ( isValid:{isValid} - type:{config?.QrCodeType} )");

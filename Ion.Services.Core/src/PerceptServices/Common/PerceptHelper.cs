@@ -373,20 +373,16 @@ namespace Ion.Services.Core.PerceptServices.Common
                         pd = updateInfo.Properties[$"system.{interfaceName}.enabled"];
                         // pd?.Value lets Convert.ToBoolean and Convert.ToString turn a missing
                         // property into false or null instead of throwing.
-                        bool wifiEnabled = Convert.ToBoolean(pd?.Value);
-                        updateInfo.WifiEnabled = wifiEnabled;
+                        updateInfo.WifiEnabled = Convert.ToBoolean(pd?.Value);
                         pd = updateInfo.Properties[$"system.{interfaceName}.macaddress"];
                         macAddress = Convert.ToString(pd.Value);
                         updateInfo.WifiMacAddr = macAddress;
                         pd = updateInfo.Properties[$"system.{interfaceName}.accesspoint"];
-                        bool wifiAp = Convert.ToBoolean(pd?.Value);
-                        updateInfo.AccessPoint = wifiAp;
+                        updateInfo.AccessPoint = Convert.ToBoolean(pd?.Value);
                         pd = updateInfo.Properties[$"system.{interfaceName}.accesspointssid"];
-                        string wifiSoftAp = Convert.ToString(pd?.Value);
-                        updateInfo.AccessPointSsid = wifiSoftAp;
+                        updateInfo.AccessPointSsid = Convert.ToString(pd?.Value);
                         pd = updateInfo.Properties[$"system.{interfaceName}.ssid"];
-                        string ssid = Convert.ToString(pd?.Value);
-                        updateInfo.WifiSsid = ssid;
+                        updateInfo.WifiSsid = Convert.ToString(pd?.Value);
                         updateInfo.WifiSq = sigQuality;
                         updateInfo.WifiLevel = sigLevel;
                         if (!testConfig)
