@@ -1880,16 +1880,16 @@ namespace Ion.Services.Core
             {
                 if (arg != null)
                 {
-                    string temp = arg.Replace("-", string.Empty).Replace(":", string.Empty);
-                    if (temp.Length == 12)
+                    string hexDigits = arg.Replace("-", string.Empty).Replace(":", string.Empty);
+                    if (hexDigits.Length == 12)
                     {
                         byte[] mac = new byte[6];
-                        mac[0] = byte.Parse(temp.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        mac[1] = byte.Parse(temp.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-                        mac[2] = byte.Parse(temp.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-                        mac[3] = byte.Parse(temp.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
-                        mac[4] = byte.Parse(temp.Substring(8, 2), System.Globalization.NumberStyles.HexNumber);
-                        mac[5] = byte.Parse(temp.Substring(10, 2), System.Globalization.NumberStyles.HexNumber);
+                        mac[0] = byte.Parse(hexDigits.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+                        mac[1] = byte.Parse(hexDigits.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+                        mac[2] = byte.Parse(hexDigits.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+                        mac[3] = byte.Parse(hexDigits.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
+                        mac[4] = byte.Parse(hexDigits.Substring(8, 2), System.Globalization.NumberStyles.HexNumber);
+                        mac[5] = byte.Parse(hexDigits.Substring(10, 2), System.Globalization.NumberStyles.HexNumber);
 
                         string str = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", mac[0], mac[1], mac[2], mac[3], mac[4], mac[5]);
                         LinuxHelper.ExecuteLinuxCommand("mount /ionprod -o remount,rw");

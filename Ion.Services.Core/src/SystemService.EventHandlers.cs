@@ -219,25 +219,25 @@ namespace Ion.Services.Core
         [EventSubscriberAttribute("System/OnTemperatureError")]
         public void OnTemperatureError(Object sender, string topicName, EventArgs e)
         {
-            int tmp = Convert.ToInt32((e as EventManagerArgs)["value"]);
+            int temperature = Convert.ToInt32((e as EventManagerArgs)["value"]);
             // Readings equal to -1024 are ignored entirely: no alert, no hysteresis update and no
             // reboot check.
-            if (-1024 != tmp)
+            if (-1024 != temperature)
             {
                 //if temperature differs from the previously raised temperature by at least 5°C
-                if (Math.Abs(this.m_LastTemperatureThreshold - tmp) >= 5)
+                if (Math.Abs(this.m_LastTemperatureThreshold - temperature) >= 5)
                 {
                     // Readings at or above 70 are logged as Critical and lower ones as Warning,
                     // with the same message text.
-                    if (tmp >= 70)
+                    if (temperature >= 70)
                     {
-                        m_Logger.Log(TraceModule.System, TraceLevel.Critical, "Temperature reaches a critical level : {0}", tmp);
+                        m_Logger.Log(TraceModule.System, TraceLevel.Critical, "Temperature reaches a critical level : {0}", temperature);
                     }
                     else
                     {
-                        m_Logger.Log(TraceModule.System, TraceLevel.Warning, "Temperature reaches a critical level : {0}", tmp);
+                        m_Logger.Log(TraceModule.System, TraceLevel.Warning, "Temperature reaches a critical level : {0}", temperature);
                     }
-                    this.m_LastTemperatureThreshold = tmp;
+                    this.m_LastTemperatureThreshold = temperature;
                     //If temperature value is changed by at least 5°C compared to the previous raised temperature, add alert
                     base.RaiseOnEventFired(sender.ToString(), topicName, e);
                 }
@@ -250,7 +250,7 @@ namespace Ion.Services.Core
                     // Both bounds are inclusive. With the defaults of -2 and 80, readings of
                     // exactly -2 or 80 reboot. This check runs on every event, not only on alerted
                     // ones.
-                    if ((tmp <= minTemp) || (tmp >= maxTemp))
+                    if ((temperature <= minTemp) || (temperature >= maxTemp))
                     {
                         this.DelayedReboot(500, RebootInfo.HighTemp);
                     }
@@ -320,30 +320,30 @@ namespace Ion.Services.Core
 
         private void LogTemperature()
         {
-            var tmp = Temperature;
+            var temperature = Temperature;
             // Readings at or below -273 mean the hardware gives no value. Nothing is logged, and
             // the min/max range is left unchanged.
-            if (tmp > -273)  // Value error in cpu temperature - Not supported by hardware
+            if (temperature > -273)  // Value error in cpu temperature - Not supported by hardware
             {
                 // Logging happens at most once per 60 s, unless a new minimum or maximum forces a
                 // line sooner.
                 bool log = (DateTime.UtcNow - m_LastTemperatureLog).TotalSeconds >= 60;
 
-                if (!m_MinTemperatureDetected.HasValue || tmp < m_MinTemperatureDetected)
+                if (!m_MinTemperatureDetected.HasValue || temperature < m_MinTemperatureDetected)
                 {
-                    m_MinTemperatureDetected = tmp;
+                    m_MinTemperatureDetected = temperature;
                     log = true;
                 }
 
-                if (!m_MaxTemperatureDetected.HasValue || tmp > m_MaxTemperatureDetected)
+                if (!m_MaxTemperatureDetected.HasValue || temperature > m_MaxTemperatureDetected)
                 {
-                    m_MaxTemperatureDetected = tmp;
+                    m_MaxTemperatureDetected = temperature;
                     log = true;
                 }
 
                 if (log)
                 {
-                    m_Logger.Log(TraceModule.System, TraceLevel.Debug, "System Temperature: {0} °C, Detected Range = [{1} - {2}] °C", tmp, m_MinTemperatureDetected, m_MaxTemperatureDetected);
+                    m_Logger.Log(TraceModule.System, TraceLevel.Debug, "System Temperature: {0} °C, Detected Range = [{1} - {2}] °C", temperature, m_MinTemperatureDetected, m_MaxTemperatureDetected);
                     m_LastTemperatureLog = DateTime.UtcNow;
                 }
             }

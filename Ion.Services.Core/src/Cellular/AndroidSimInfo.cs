@@ -629,9 +629,9 @@ namespace Ion.Services.Core.Cellular
                         });
                         m_LastApnCheck = now;
                         int preferredId = m_CmdManager.GetPreferredApn(m_Status.SimIndex);
-                        var tmp = m_ApnList.Where(x => x.Id == preferredId).Select(x => x.Name).FirstOrDefault();
+                        var preferredName = m_ApnList.Where(x => x.Id == preferredId).Select(x => x.Name).FirstOrDefault();
                         // Empty when the device's preferred Id is not in the current list.
-                        m_PreferredApn = String.IsNullOrWhiteSpace(tmp) ? String.Empty : tmp;
+                        m_PreferredApn = String.IsNullOrWhiteSpace(preferredName) ? String.Empty : preferredName;
                     }
                 }
             }

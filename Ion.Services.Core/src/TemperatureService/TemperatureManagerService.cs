@@ -106,9 +106,9 @@ namespace Ion.Services.Core.TemperatureService
 
         public ITemperatureSensor GetTemperatureSensor(string temperatureSensorId)
         {
-            ITemperatureSensor temp;
-            m_InstanceDictionary.TryGetValue(temperatureSensorId, out temp);
-            return temp;
+            ITemperatureSensor sensor;
+            m_InstanceDictionary.TryGetValue(temperatureSensorId, out sensor);
+            return sensor;
         }
 
         public IList<ITemperatureSensor> GetTemperatureSensors()

@@ -106,14 +106,14 @@ namespace Ion.Services.Core.PerceptServices.Common
                 // Follows the Next links from the current screen and skips any screen whose
                 // Enabled flag is false. The Main screen is never disabled in the shown code, so
                 // the walk reaches it at the latest.
-                PerceptScreens temp = m_DisplayScreens[m_CurrentScreen].Next;
+                PerceptScreens nextScreen = m_DisplayScreens[m_CurrentScreen].Next;
                 
-                while (!m_DisplayScreens[temp].Enabled)
+                while (!m_DisplayScreens[nextScreen].Enabled)
                 {
-                    temp = m_DisplayScreens[temp].Next;
+                    nextScreen = m_DisplayScreens[nextScreen].Next;
                 } 
 
-                return temp;
+                return nextScreen;
             }
         }
 
