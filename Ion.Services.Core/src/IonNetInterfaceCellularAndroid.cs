@@ -368,7 +368,7 @@ namespace Ion.Services.Core
                     bool new_isConnectedToInternet = false;
 
                     bool fireGlobalNotification = false;
-                    System_NetworkConnectionStatusChangedFlags flags = (System_NetworkConnectionStatusChangedFlags)0;
+                    System_NetworkConnectionStatusChangedFlags flags = System_NetworkConnectionStatusChangedFlags.None;
 
                     // query          
                     lock (m_InternalLock)
@@ -473,7 +473,7 @@ namespace Ion.Services.Core
                         EventManager.GetInstance().FireAsync(this, "System/IpChange", ipChangeArgs);
                     }
 
-                    if (flags != (System_NetworkConnectionStatusChangedFlags)0)
+                    if (flags != System_NetworkConnectionStatusChangedFlags.None)
                     {
                         EventManagerArgs eventArgs = new EventManagerArgs(GetType().ToString());
                         eventArgs["id"] = m_ConfigUniqueId;

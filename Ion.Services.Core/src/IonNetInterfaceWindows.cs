@@ -1413,7 +1413,7 @@ namespace Ion.Services.Core
                         // Get data
                         bool firechangestatus = false;
                         System_NetworkConnectionStatusChangedFlags connectionStatus =
-                            (System_NetworkConnectionStatusChangedFlags) 0;
+                            System_NetworkConnectionStatusChangedFlags.None;
 
                         // Each tick starts from "absent" with the no-value marker, so a vanished
                         // adapter reads as removed with no address.

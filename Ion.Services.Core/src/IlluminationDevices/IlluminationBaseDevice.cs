@@ -234,7 +234,7 @@ namespace Ion.Services.Core.IlluminationDevices
 
             // A false return or an empty reply is logged and the settings are treated as not
             // applied.
-            if (CpuManager.CpuManagerConfigureAddon((BoardInfoBoard)BoardId, (BoardInfoCpu)0, serializeIn_ptr, ref serializeOut_ptr))
+            if (CpuManager.CpuManagerConfigureAddon((BoardInfoBoard)BoardId, BoardInfoCpu.BOARDINFO_CPU0, serializeIn_ptr, ref serializeOut_ptr))
             {
                 if (IntPtr.Zero != serializeOut_ptr)
                 {
@@ -310,7 +310,7 @@ namespace Ion.Services.Core.IlluminationDevices
 
             serializeIn.SerializeToUnmanaged(out serializeIn_ptr);
 
-            if (CpuManager.CpuManagerGetAddonStatus((BoardInfoBoard)BoardId, (BoardInfoCpu)0, serializeIn_ptr, ref serializeOut_ptr))
+            if (CpuManager.CpuManagerGetAddonStatus((BoardInfoBoard)BoardId, BoardInfoCpu.BOARDINFO_CPU0, serializeIn_ptr, ref serializeOut_ptr))
             {
                 if (IntPtr.Zero != serializeOut_ptr)
                 {
