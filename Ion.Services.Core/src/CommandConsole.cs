@@ -1328,10 +1328,10 @@ namespace Ion.Services.Core
         private void CmdResetButtonHold(string arg, Socket s)
         {
             EventManagerArgs e = new ("Console");
-            string str = "off";
+            string networkState = "off";
             if (arg != null && "network" == arg)
-                str = "on";
-            e["network"] = str;
+                networkState = "on";
+            e["network"] = networkState;
             EventManager.GetInstance().Fire("Console", EventTopicNames.ConfigurationReloadConfiguration, e);
         }
 
@@ -1891,9 +1891,9 @@ namespace Ion.Services.Core
                         mac[4] = byte.Parse(hexDigits.Substring(8, 2), System.Globalization.NumberStyles.HexNumber);
                         mac[5] = byte.Parse(hexDigits.Substring(10, 2), System.Globalization.NumberStyles.HexNumber);
 
-                        string str = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", mac[0], mac[1], mac[2], mac[3], mac[4], mac[5]);
+                        string macAddress = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", mac[0], mac[1], mac[2], mac[3], mac[4], mac[5]);
                         LinuxHelper.ExecuteLinuxCommand("mount /ionprod -o remount,rw");
-                        LinuxHelper.ExecuteLinuxCommand(string.Format("sed -i \"s/Eth0Mac = [0-9A-Za-z:]*/Eth0Mac = {0}/g\" /ionprod/BoardInfoData.dat", str));
+                        LinuxHelper.ExecuteLinuxCommand(string.Format("sed -i \"s/Eth0Mac = [0-9A-Za-z:]*/Eth0Mac = {0}/g\" /ionprod/BoardInfoData.dat", macAddress));
                         LinuxHelper.ExecuteLinuxCommand("mount /ionprod -o remount,ro");
                     }
                     else
