@@ -122,8 +122,7 @@ namespace Ion.Services.Media.Video
       }
       set
       {
-        String str = value.ToString();
-        m_VDConfiguration["VideoDecoderType"] = str;
+        m_VDConfiguration["VideoDecoderType"] = value.ToString();
         m_vdTypeCache = value;
         m_vdTypeCached = true;
       }

@@ -267,9 +267,7 @@ namespace Ion.Services.Media.Video
                 // This reads the first entry of the status reply. If the native query fails, this
                 // is the false placeholder from the request.
                 VariantList vlRet = GetStatus(vlParams);
-                bool ret = vlRet[0].Boolean;
-
-                return ret;
+                return vlRet[0].Boolean;
             }
         }
 

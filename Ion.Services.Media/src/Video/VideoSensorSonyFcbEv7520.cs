@@ -36,8 +36,7 @@ namespace Ion.Services.Media.Video
 		public virtual bool NRIndependent2d3dAvailable()
 		{
 			// ROM 1536 (0x600) and later support independent 2D/3D noise reduction.
-			bool retVale = (m_RomVersion >= 1536); //in hexa: 0x600
-			return retVale;
+			return m_RomVersion >= 1536; //in hexa: 0x600
 		}	
 
 		#endregion

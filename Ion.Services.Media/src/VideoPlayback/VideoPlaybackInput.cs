@@ -42,8 +42,7 @@ namespace Ion.Services.Media.VideoPlayback
 
         private void RegisterDataObject()
         {
-            MemoryConfiguration config = new MemoryConfiguration(0);
-            base.DataConfiguration = config;
+            base.DataConfiguration = new MemoryConfiguration(0);
             base.ComponentName = m_Input;
             base.IncludeBoardId = true;
             base.AddPropertyRegInfo("Uri", IsAttributeActive);

@@ -213,8 +213,7 @@ namespace Ion.Services.Media.Video.Edid {
                 Offset++;
             }
             // The checksum is computed after padding, so it covers the final bytes.
-            byte sum = Constants.CalculateChecksum(data, StartOffset, Offset);
-            data[Offset] = sum;
+            data[Offset] = Constants.CalculateChecksum(data, StartOffset, Offset);
             Offset++;
 
             if (!Constants.ValidateChecksum(data, StartOffset)) throw new Exception($"Invalid Checksum ({data[Offset - 1]})");
