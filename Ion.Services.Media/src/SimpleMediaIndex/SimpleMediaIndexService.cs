@@ -602,7 +602,7 @@ namespace Ion.Services.Media.SimpleMediaIndex
             // change is reported.
             if (totalSpace != 0)
             {
-                if (((float)freeSpace / (float)totalSpace) < EMPTYNESS_TRESHOLD)
+                if (((float)freeSpace / totalSpace) < EMPTYNESS_TRESHOLD)
                 {
                     DriveInfo.IsFull = true;
                 }

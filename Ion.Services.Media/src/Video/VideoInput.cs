@@ -953,12 +953,12 @@ namespace Ion.Services.Media.Video
 
                 if (value == "none")
                 {
-                    temp = (uint)((int)MediaProviderRpcDeinterlacing.DEINTERLACING_NONE);
+                    temp = (uint)MediaProviderRpcDeinterlacing.DEINTERLACING_NONE;
                     // nothing more to do. proceed further.
                 }
                 else if (value == "deinterlaced")  // this would be either FIELD or FRAME
                 {
-                    temp = (uint)((int)MediaProviderRpcDeinterlacing.DEINTERLACING);
+                    temp = (uint)MediaProviderRpcDeinterlacing.DEINTERLACING;
                 }
                 else
                 {
