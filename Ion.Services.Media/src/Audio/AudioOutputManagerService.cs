@@ -275,7 +275,7 @@ namespace Ion.Services.Media.Audio
             try
             {
                 IEnumerator<PropertyDescription> props = properties.GetEnumerator();
-                object obj = null;
+                object instance = null;
 
                 Dictionary<string, AudioOutputDecoderInfo> ao = new Dictionary<string, AudioOutputDecoderInfo>();
                 List<ConfigurationChangedInfo> persistChange = new List<ConfigurationChangedInfo>();
@@ -294,12 +294,12 @@ namespace Ion.Services.Media.Audio
                     if (pd != null)
                     {
                         pInfo = pd.PropertyInfo;
-                        obj = pd.Instance;
+                        instance = pd.Instance;
                     }
                     if (pInfo == null)
                     {
-                        obj = this;
-                        pInfo = this.GetPropertyInfo(props.Current.Name, props.Current.AlternateName, out (obj));
+                        instance = this;
+                        pInfo = this.GetPropertyInfo(props.Current.Name, props.Current.AlternateName, out (instance));
                     }
                     if (pInfo == null)
                     {
@@ -326,29 +326,29 @@ namespace Ion.Services.Media.Audio
                             // Values are written only when they differ, so unchanged values get
                             // NoChange and trigger neither a device update nor a persistence
                             // event.
-                            if (!Object.Equals(pInfo.GetValue(obj, null), val))
+                            if (!Object.Equals(pInfo.GetValue(instance, null), val))
                             {
-                                pInfo.SetValue(obj, val, null);
+                                pInfo.SetValue(instance, val, null);
                                 propDesc.Status = AttributeStatus.ok;
 
                                 // Changed names are grouped per instance, keyed by its ToString,
                                 // so each output or decoder is reconfigured once with all its
                                 // changed names.
-                                if (!ao.ContainsKey(obj.ToString()))
+                                if (!ao.ContainsKey(instance.ToString()))
                                 {
                                     AudioOutputDecoderInfo aoInfo = new AudioOutputDecoderInfo();
-                                    aoInfo.Instance = obj;
+                                    aoInfo.Instance = instance;
                                     aoInfo.PNList.AddPropertyName(propDesc.Name);
-                                    ao.Add(obj.ToString(), aoInfo);
+                                    ao.Add(instance.ToString(), aoInfo);
                                 }
                                 else
                                 {
-                                    ao[obj.ToString()].PNList.AddPropertyName(propDesc.Name);
+                                    ao[instance.ToString()].PNList.AddPropertyName(propDesc.Name);
                                 }
 
                                 ConfigurationChangedInfo ci = new ConfigurationChangedInfo()
                                 {
-                                    Instance = obj,
+                                    Instance = instance,
                                     PropInfo = pInfo,
                                     AttributeName = props.Current.AlternateName,
                                     PropertyName = pInfo.Name
@@ -369,7 +369,7 @@ namespace Ion.Services.Media.Audio
                             propDesc.Status = AttributeStatus.invalid;
                             // On failure the current value is written back so the caller sees what
                             // is still in effect.
-                            propDesc.Value = pInfo.GetValue(obj, null)?.ToString();
+                            propDesc.Value = pInfo.GetValue(instance, null)?.ToString();
                         }
                     }
                     else

@@ -3988,11 +3988,11 @@ namespace Ion.Services.Media.Video
             {
                 GetStatusFromDestination(ref ValuesList);
 
-                object obj;
-                if (ValuesList.TryGetValue(MediaProviderRpcInputStatus.LOCK_STATE, out obj))
-                    seList.Add(StatisticElement.CreateValue(pathBase + "/inputlockstate", obj, false, true));
-                if (ValuesList.TryGetValue(MediaProviderRpcInputStatus.FRAME_CAPTURED, out obj))
-                    seList.Add(StatisticElement.CreateValue(pathBase + "/framescaptured", obj, false, true));
+                object value;
+                if (ValuesList.TryGetValue(MediaProviderRpcInputStatus.LOCK_STATE, out value))
+                    seList.Add(StatisticElement.CreateValue(pathBase + "/inputlockstate", value, false, true));
+                if (ValuesList.TryGetValue(MediaProviderRpcInputStatus.FRAME_CAPTURED, out value))
+                    seList.Add(StatisticElement.CreateValue(pathBase + "/framescaptured", value, false, true));
             }
         }
 
@@ -4246,10 +4246,10 @@ namespace Ion.Services.Media.Video
                 try
                 {
                     GetStatusFromDestination(ref ValuesList);
-                    object obj = ValuesList[MediaProviderRpcInputStatus.QR_CODE_STREAM_ID];
-                    if (obj != null)
+                    object streamId = ValuesList[MediaProviderRpcInputStatus.QR_CODE_STREAM_ID];
+                    if (streamId != null)
                     {
-                        id = Convert.ToString(obj);
+                        id = Convert.ToString(streamId);
                         haveId = true;
                     }
                 }
