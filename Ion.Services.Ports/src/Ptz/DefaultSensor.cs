@@ -318,9 +318,7 @@ namespace Ion.Services.Ports.Ptz
         /// <returns></returns>
         public PtzCommandBufferList Zoom(PtzZoomCommand zoomCommand, int zoom)
         {
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
         /// <summary>
         /// Calculates response to query zoom position
@@ -340,9 +338,7 @@ namespace Ion.Services.Ports.Ptz
         /// <returns></returns>
         public PtzCommandBufferList Focus(PtzFocusCommand focusCommand, int speed)
         {
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
         /// <summary>
         /// Reports the range of the presets supported by the driver
@@ -474,9 +470,7 @@ namespace Ion.Services.Ports.Ptz
         {
             // No query commands are added, which is consistent with SupportsPositionQuerying
             // reporting false.
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
         /// <summary>
         /// Sends a command to query the current PTZ Position
@@ -507,17 +501,13 @@ namespace Ion.Services.Ports.Ptz
         public virtual PtzCommandBufferList GotoPosition(Dictionary<PtzPositionElement, int> Values)
         {
             // The requested position values are ignored, and no movement commands are added.
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
 
         public virtual PtzCommandBufferList QueryVersion()
         {
             // Version queries add no commands to the pooled list.
-            PtzCommandBufferList cTmpCmdList = this.m_CmdListPool.Checkout();
-
-            return cTmpCmdList;
+            return this.m_CmdListPool.Checkout();
         }
 
         public IPtzCommandBuffer SetNorth()

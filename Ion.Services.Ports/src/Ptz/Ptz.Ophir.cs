@@ -280,9 +280,7 @@ namespace Ion.Services.Ports.Ptz
 		{
 			DebugConsole("Zoom: " + zoomCommand.ToString());
 
-			var result = Zoom(zoomCommand, zoomSpeed);
-
-			return result;
+			return Zoom(zoomCommand, zoomSpeed);
 		}
 
 		public PtzCommandBufferList Move(PtzMoveCommand moveCommands, int panSpeed, int tiltSpeed, PtzZoomCommand zoomCommand, int zoomSpeed,
