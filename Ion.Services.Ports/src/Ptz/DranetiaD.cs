@@ -1684,7 +1684,7 @@ namespace Ion.Services.Ports.Ptz
         {
             if (0x59 == m_IncommingData[3])
             {
-                uint position = (uint)((uint)(m_IncommingData[4] << 8) | m_IncommingData[5]);
+                uint position = (uint)(m_IncommingData[4] << 8) | m_IncommingData[5];
 
                 Message.Add(new DranetiaControlerMessage()
                 {
@@ -1701,7 +1701,7 @@ namespace Ion.Services.Ports.Ptz
             }
             else if (0x5B == m_IncommingData[3])
             {
-                uint position = (uint)((uint)(m_IncommingData[4] << 8) | m_IncommingData[5]);
+                uint position = (uint)(m_IncommingData[4] << 8) | m_IncommingData[5];
 
                 Message.Add(new DranetiaControlerMessage()
                 {
@@ -1716,7 +1716,7 @@ namespace Ion.Services.Ports.Ptz
             }
             else if (0x5D == m_IncommingData[3])
             {
-                uint position = (uint)((uint)(m_IncommingData[4] << 8) | m_IncommingData[5]);
+                uint position = (uint)(m_IncommingData[4] << 8) | m_IncommingData[5];
 
                 Message.Add(new DranetiaControlerMessage()
                 {
