@@ -1782,8 +1782,7 @@ namespace Ion.Services.Media.Common
                                 if (rez != null)
                                 {
                                     m_VECSD = updatedVec;
-                                    VideoResolution newRez = rez;
-                                    m_VECSD.Resolution = newRez;
+                                    m_VECSD.Resolution = rez;
                                     int bitrateLimit = 200;
                                     int framerateLimit = 10;
                                     // The GOP length is three times the frame rate, which is one
@@ -1969,8 +1968,7 @@ namespace Ion.Services.Media.Common
                                     lock (m_LockObject)
                                     {
                                         m_VECHD = updatedVec;
-                                        VideoResolution newRez = rez;
-                                        m_VECHD.Resolution = newRez;
+                                        m_VECHD.Resolution = rez;
                                         int govLength = 45;
                                         int fineFrameRateLimit = CloudStreamingInfo.HDFramerateLimit;
                                         int bitrateLimit = 1024;
