@@ -119,7 +119,7 @@ namespace Ion.Services.Media
                 services.Add(new RtspClientService());
             }
 
-            // The look encoder's removable media, recorder, playlist and display, which 034's
+            // The look encoder's removable media, recorder, playlist and display, which Ports'
             // PrivaRenLook interpreter drives.
             if (productManager.IsFeatureSupported("oem.look.encoder") == true)
             {
