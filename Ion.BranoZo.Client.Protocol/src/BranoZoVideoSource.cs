@@ -181,7 +181,7 @@ namespace Ion.BranoZo.Client.Protocol
 
         public IVideoSourceBase Base
         {
-            get { return m_Base as IVideoSourceBase; }
+            get { return m_Base; }
         }
 
         /// <summary>

@@ -242,7 +242,7 @@ namespace Ion.BranoZo.Protocol
                                     Bitrate = t.Details.VideoTrack.Bitrate / 1000,
                                     BitrateSpecified = true,
                                     Encoding = t.Details.VideoTrack.Encoding == "h265" ? VideoClipRangeBuilder.VideoEncoding.H265 : VideoClipRangeBuilder.VideoEncoding.H264,
-                                    Framerate = (float)t.Details.VideoTrack.Framerate,
+                                    Framerate = t.Details.VideoTrack.Framerate,
                                     Height = (int)videoHeight,
                                     Width = (int)videoWidth
                                 }
