@@ -237,7 +237,7 @@ namespace Ion.Cloud.Client.Device
 
         public void RemoveCapability<TProperty>(ICapability<TProperty> capability) where TProperty : IProperty
         {
-            IProperty property = capability == null ? null : (IProperty)capability.Property;
+            IProperty property = capability == null ? null : capability.Property;
             lock (m_Lock)
             {
                 if (property != null && m_Properties.Remove(property))

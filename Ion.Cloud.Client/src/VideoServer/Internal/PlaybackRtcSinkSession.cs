@@ -47,13 +47,11 @@ namespace Ion.Cloud.Client.VideoServer.Internal
         }
 
         /// <summary>
-        /// Casting RtcSession to IPlaybackStreamSession throws InvalidCastException if the session
-        /// does not implement it. Playback restarts at zero on every activation rather than
-        /// resuming.
+        /// Playback restarts at zero on every activation rather than resuming.
         /// </summary>
         protected override void OnActive()
         {
-            ((IPlaybackStreamSession)RtcSession).Play(0);
+            RtcSession.Play(0);
         }
 
         protected override void OnInactive()
