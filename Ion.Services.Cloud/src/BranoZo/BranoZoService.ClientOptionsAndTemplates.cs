@@ -430,12 +430,10 @@ namespace Ion.Services.Cloud.BranoZo
 
             INetworkInterface activeInternetInterface = GetActiveInternetInterface(RegistrationEndpoint);
 
-            // The cast assumes every interface from the system service also implements
-            // INetworkInterfaceVpn; otherwise the cast throws.
-            if ((activeInternetInterface != null) && ((INetworkInterfaceVpn)activeInternetInterface).IsVpn())
+            if ((activeInternetInterface != null) && activeInternetInterface.IsVpn())
             {
                 // skip this particular interface and try first connected to Internet if any
-                activeInternetInterface = m_SystemService.GetNetworkInterfaces().FirstOrDefault(ni => !((INetworkInterfaceVpn)ni).IsVpn() && ni.IsConnectedToInternet);
+                activeInternetInterface = m_SystemService.GetNetworkInterfaces().FirstOrDefault(ni => !ni.IsVpn() && ni.IsConnectedToInternet);
             }
 
             return activeInternetInterface;

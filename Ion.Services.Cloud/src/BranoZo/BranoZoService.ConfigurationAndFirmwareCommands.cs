@@ -331,7 +331,7 @@ namespace Ion.Services.Cloud.BranoZo
                 {
                     // ContentLength is -1 when the server sends no length, so it is passed on as
                     // null.
-                    long? contentLength = response.ContentLength >= 0 ? response.ContentLength : (long?)null;
+                    long? contentLength = response.ContentLength >= 0 ? response.ContentLength : null;
                     using (var stream = response.GetResponseStream())
                     {
                         await m_SystemService.FirmwareUpgradeAsync(stream, fileName, contentLength, default(CancellationToken));

@@ -244,7 +244,7 @@ namespace Ion.Services.Cloud.BranoZo
                         propDescription = ServiceManager.GetInstance().GetPropertyDescription("videoinput_1:0.sensor.temperature");
                         // -1024 marks "no reading". It fails IsValidTemperature, so the video
                         // sensor is then left out.
-                        videoTemperature = Convert.ToDouble(propDescription != null ? propDescription.Value : (object)(-1024));
+                        videoTemperature = Convert.ToDouble(propDescription != null ? propDescription.Value : -1024);
                     }
                     catch
                     {

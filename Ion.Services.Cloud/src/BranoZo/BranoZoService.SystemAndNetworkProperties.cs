@@ -110,9 +110,7 @@ namespace Ion.Services.Cloud.BranoZo
 
 				foreach (var fwEvent in events)
 				{
-					// Args is cast rather than converted, so an event whose Args is not this exact
-					// dictionary type throws here and ends the replay.
-					this.UpdateFirmwareUpdateStatus(fwEvent.EventTopic, fwEvent.Timestamp, (Dictionary<string, object>)fwEvent.Args);
+					this.UpdateFirmwareUpdateStatus(fwEvent.EventTopic, fwEvent.Timestamp, fwEvent.Args);
 				}
 			}
 		}

@@ -232,7 +232,7 @@ namespace Ion.Services.Cloud.BranoZo
             AddPropertyRegInfo("CurrentConnectionStatus");
             AddPropertyRegInfo("Pin");
             // The last delegate decides at run time whether this property is publicly visible.
-            AddPropertyRegInfo("RegistrationEndpointOverride", (Func<bool>)null, (Func<string>)null, new Func<bool>(RegistrationEndpointOverrideIsPublic));
+            AddPropertyRegInfo("RegistrationEndpointOverride", null, null, new Func<bool>(RegistrationEndpointOverrideIsPublic));
             AddPropertyRegInfo("DeviceId");
             AddPropertyRegInfo("TenantId");
             AddPropertyRegInfo("OrganizationId");

@@ -138,7 +138,7 @@ namespace Ion.Services.Cloud.BranoZo.Config.Param
                 cfg.DataType = "enum";
 
                 // With a single possible value the parameter is flagged read-only
-                cfg.Readonly = cfg.PossibleValues.Count() > 1 ? null : (bool?)true;
+                cfg.Readonly = cfg.PossibleValues.Count() > 1 ? null : true;
             }
             else if (!pd.PropertyAttribute.IsPossibleValuesDynamic && pd.PropertyAttribute.MinValue != int.MinValue && pd.PropertyAttribute.MaxValue != int.MaxValue)
             {
