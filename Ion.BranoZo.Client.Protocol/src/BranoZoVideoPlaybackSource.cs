@@ -340,9 +340,7 @@ namespace Ion.BranoZo.Client.Protocol
             // does not change it back.
             StreamingState = StreamingState.Started;
 
-            bool retVal = m_StreamManager.StartStream();
-
-            return retVal;
+            return m_StreamManager.StartStream();
         }
 
         public void UpdatePassword(string password)

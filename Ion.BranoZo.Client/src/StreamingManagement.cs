@@ -802,7 +802,7 @@ namespace Ion.BranoZo.Client.StreamingManagement
         /// <param name="inputId">Input id</param>
         private XElement GetInputElement(XDocument xDoc, string organizationId, string deviceId, string inputId)
         {
-            var inputElement = xDoc.Root.Element("stream").Element("organizations")
+            return xDoc.Root.Element("stream").Element("organizations")
                 .Elements("organization")
                 .Elements("device")
                 .Elements("input")
@@ -812,8 +812,6 @@ namespace Ion.BranoZo.Client.StreamingManagement
                             e.device.Attribute("id").Value.Equals(deviceId) &&
                             e.inputInfo.input.Attribute("id").Value.Equals(inputId.Substring(inputId.LastIndexOf(":") + 1)))
                 .Select(e => e.inputInfo.input).FirstOrDefault();
-
-            return inputElement;
         }
 
         /// <summary>
@@ -824,15 +822,13 @@ namespace Ion.BranoZo.Client.StreamingManagement
         /// <param name="deviceId">Device id</param>
         private XElement GetDeviceElement(XDocument xDoc, string organizationId, string deviceId)
         {
-            var deviceElement = xDoc.Root.Element("stream").Element("organizations")
+            return xDoc.Root.Element("stream").Element("organizations")
                 .Elements("organization")
                 .Elements("device")
                 .Select(device => new { device = device, org = device.Parent})
                 .Where(e => e.org.Attribute("id").Value.Equals(organizationId) && 
                             e.device.Attribute("id").Value.Equals(deviceId))
                 .Select(e => e.device).FirstOrDefault();
-
-            return deviceElement;
          }
 
         /// <summary>
@@ -842,12 +838,10 @@ namespace Ion.BranoZo.Client.StreamingManagement
         /// <param name="organizationId">Organization id</param>
         private XElement GetOrganizationElement(XDocument xDoc, string organizationId)
         {
-            var orgElement = xDoc.Root.Element("stream").Element("organizations")
+            return xDoc.Root.Element("stream").Element("organizations")
                 .Elements("organization")
                 .Where(x => x.Attribute("id").Value.Equals(organizationId))
                 .FirstOrDefault();
-
-            return orgElement;
          }
     }
 }

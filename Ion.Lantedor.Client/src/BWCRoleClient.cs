@@ -708,8 +708,7 @@ namespace Ion.Lantedor.Client
             // compare only a prefix, and an invalid string throws FormatException.
             byte[] bytes = IPAddress.Parse(ipAddress).GetAddressBytes();
             // flip big-endian(network order) to little-endian
-            uint intAddress = (uint)bytes[3] << 24 | (uint)bytes[2] << 16 | (uint)bytes[1] << 8 | (uint)bytes[0];
-            return intAddress;
+            return (uint)bytes[3] << 24 | (uint)bytes[2] << 16 | (uint)bytes[1] << 8 | (uint)bytes[0];
         }
 
     }

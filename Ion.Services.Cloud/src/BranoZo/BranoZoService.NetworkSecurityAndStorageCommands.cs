@@ -133,7 +133,7 @@ namespace Ion.Services.Cloud.BranoZo
                 };
                 m_AccessControlService.ChangePassword(changeInfos);
 
-                var outputPayload = new Ion.Cloud.Client.Capabilities.Commands.System.Security.SetAdminPasswordV1Response()
+                return new Ion.Cloud.Client.Capabilities.Commands.System.Security.SetAdminPasswordV1Response()
                 {
                     IsSuccess = true,
                     Messages = new Ion.Cloud.Client.Interfaces.IContextMessage[]
@@ -141,8 +141,6 @@ namespace Ion.Services.Cloud.BranoZo
                         new Ion.Cloud.Client.Capabilities.Commands.System.Security.SetAdminPasswordV1SuccessMessage()
                     }
                 };
-
-                return outputPayload;
             }
             catch (IonException ex)
             {
