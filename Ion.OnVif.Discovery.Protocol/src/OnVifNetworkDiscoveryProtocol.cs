@@ -699,12 +699,10 @@ namespace Ion.OnVif.Discovery.Protocol
       string uri = np.StreamingUri(token, streamType, transportProtocol);
       if (!string.IsNullOrEmpty(uri))
       {
-        MediaUri mediaUri = new MediaUri
+        return new MediaUri
         {
           Uri = uri
         };
-
-        return mediaUri;
       }
 
       // A null return means there is no address for this profile and transport. Only the
@@ -718,12 +716,10 @@ namespace Ion.OnVif.Discovery.Protocol
       string uri = np.SnapshotUri(token);
       if (!string.IsNullOrEmpty(uri))
       {
-        MediaUri mediaUri = new MediaUri
+        return new MediaUri
         {
           Uri = uri
         };
-
-        return mediaUri;
       }
 
       ClearInvalidStreamSetupException(np);

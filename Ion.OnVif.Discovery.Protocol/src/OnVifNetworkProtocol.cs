@@ -1139,7 +1139,7 @@ namespace Ion.OnVif.Discovery.Protocol
 			{
 				if (ConfigurationSettings.GetInstance().UseWcf == false)
 				{
-					CreatePullPointSubscriptionResponse response = OnVifClient.OnVifHttpRequest(new SoapCallHelper()
+					return OnVifClient.OnVifHttpRequest(new SoapCallHelper()
 					{
 						Action = string.Format("{0}/{1}", "http://www.onvif.org/ver10/events/wsdl", "CreatePullPointSubscription"),
 						ReplyAction = string.Format("{0}/{1}", "http://www.onvif.org/ver10/events/wsdl", "CreatePullPointSubscriptionResponse"),
@@ -1157,8 +1157,6 @@ namespace Ion.OnVif.Discovery.Protocol
 						Timeout = Timeout,
 						UseDigestAuthentication = m_DigestAuthSupported
 					}) as CreatePullPointSubscriptionResponse;
-
-					return response;
 				}
 			}
 
