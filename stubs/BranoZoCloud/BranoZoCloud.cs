@@ -1,8 +1,8 @@
-// Plain stand-in of the BranoZo organization cloud that 017's BranoZoClient and HttpHandler reach (a
-// server of another maker that commands devices; it cannot be had here). It holds one organization and
-// its devices, read at start from a JSON data file (BranoZoCloud.json beside the program), and answers
-// from them and from what is sent to it, over HTTPS on one port for each host name 017 builds from an
-// app key's BaseUrl:
+// Plain stand-in of the BranoZo organization cloud that Ion.BranoZo.Client's BranoZoClient and
+// HttpHandler reach (a server of another maker that commands devices; it cannot be had here). It
+// holds one organization and its devices, read at start from a JSON data file (BranoZoCloud.json
+// beside the program), and answers from them and from what is sent to it, over HTTPS on one port
+// for each host name Ion.BranoZo.Client builds from an app key's BaseUrl:
 //   keycloak.<BaseUrl>          POST /realms/<tenant>/protocol/openid-connect/token (client credentials)
 //   organization.api.<BaseUrl>  GET  /api/v1/organizations/mine
 //   device.api.<BaseUrl>        GET  /api/v1/devices[/<id>][?withproperties=true], GET and PUT
@@ -153,7 +153,8 @@ namespace BranoZoCloud
                 }
             }
             byte[] bytes = Encoding.UTF8.GetBytes(answer.reply.ToString(Formatting.None));
-            // 017 leaves each of its clients' connections open; each is closed here once answered.
+            // Ion.BranoZo.Client leaves each of its clients' connections open; each is closed here
+            // once answered.
             e.Response.KeepAlive = false;
             e.Response.StatusCode = answer.status;
             e.Response.ContentType = "application/json";
@@ -260,7 +261,8 @@ namespace BranoZoCloud
         }
 
         /// <summary>
-        /// The commands 017 sends to a device, each of which the device must list as supported.
+        /// The commands Ion.BranoZo.Client sends to a device, each of which the device must list as
+        /// supported.
         /// </summary>
         private (int, JToken) Command(JObject device, JObject command)
         {
@@ -379,7 +381,8 @@ namespace BranoZoCloud
         }
 
         /// <summary>
-        /// A source id as 017 names it ("1", or "videoinput_1:0" for the first input of a single source).
+        /// A source id as Ion.BranoZo.Client names it ("1", or "videoinput_1:0" for the first input
+        /// of a single source).
         /// </summary>
         private static string SourceId(string source)
         {

@@ -1,9 +1,9 @@
 #!/usr/bin/env bash
 # Prepares this machine for the BranoZo cloud stand-in (BranoZoCloud.exe) at the host of an app key's
-# BaseUrl (default branozo.test): a throw-away CA, trusted in Mono's store with cert-sync (017 checks the
-# server's certificate with Mono's defaults), the stand-in's certificate for keycloak.<host>,
-# organization.api.<host>, device.api.<host> and media.api.<host> as <dir>/server.pfx (no password), and
-# those names on 127.0.0.1 in /etc/hosts (which needs root).
+# BaseUrl (default branozo.test): a throw-away CA, trusted in Mono's store with cert-sync
+# (Ion.BranoZo.Client checks the server's certificate with Mono's defaults), the stand-in's
+# certificate for keycloak.<host>, organization.api.<host>, device.api.<host> and media.api.<host>
+# as <dir>/server.pfx (no password), and those names on 127.0.0.1 in /etc/hosts (which needs root).
 # Usage: bash setup.sh [host] [dir]    (dir defaults to /tmp/branozo-cloud)
 set -e
 host="${1:-branozo.test}"

@@ -1,10 +1,10 @@
 // Plain stand-in for the HyperV wrapper (namespace HyperV) that drives the Hyper-V virtual machine
 // management service (VMMS) of a Windows host. No registry serves it, and a Hyper-V host is a
-// whole host program that is not rebuilt here: this file holds only the members 030
-// VmExtensionLifecycleManager calls. VMMS keeps the machines it is asked to create in memory and
-// moves them between the states the calls name; no virtual machine runs. The host's virtual
-// switches, which the cmdlets of the powershell.exe stand-in (PowerShell/) make and list in their
-// own process, are kept in a file both read (VirtualSwitches).
+// whole host program that is not rebuilt here: this file holds only the members
+// Ion.Services.Extensions' VmExtensionLifecycleManager calls. VMMS keeps the machines it is asked
+// to create in memory and moves them between the states the calls name; no virtual machine runs.
+// The host's virtual switches, which the cmdlets of the powershell.exe stand-in (PowerShell/) make
+// and list in their own process, are kept in a file both read (VirtualSwitches).
 using System;
 using System.Collections.Generic;
 using System.IO;

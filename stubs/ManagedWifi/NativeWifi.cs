@@ -1,7 +1,8 @@
 // Stand-in for the Managed Wifi API (namespace NativeWifi), a wrapper of the Windows WLAN service
-// (wlanapi.dll) that no registry serves. It holds only the members 026 IonNetInterfaceWindows
-// calls. The WLAN service is a Windows device service that this agent does not rebuild: the
-// client finds no wireless interface, so the calls on an interface are never reached.
+// (wlanapi.dll) that no registry serves. It holds only the members Ion.Services.Core's
+// IonNetInterfaceWindows calls. The WLAN service is a Windows device service that this agent does
+// not rebuild: the client finds no wireless interface, so the calls on an interface are never
+// reached.
 using System;
 
 namespace NativeWifi

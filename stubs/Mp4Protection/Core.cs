@@ -1,6 +1,6 @@
 // Stand-in for the Mp4Protection signing library (Mp4Protection.Core*), which no registry serves:
-// the models, the signer and the MP4 signature box that 036 GarsavikBwcService uses, written from
-// its callers on System.Security.Cryptography.
+// the models, the signer and the MP4 signature box that Ion.Services.ThirdParties'
+// GarsavikBwcService uses, written from its callers on System.Security.Cryptography.
 //
 // A signed MP4 ends with one top-level 'uuid' box (ISO/IEC 14496-12 lets readers skip boxes they do
 // not know) whose payload is: version (1 byte), hash algorithm name (1 length byte + ASCII), RSA

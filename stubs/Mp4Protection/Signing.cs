@@ -1,6 +1,6 @@
 // Stand-in for the Mp4Protection signing library (Mp4Protection.Signing*), which no registry
-// serves: in-place signing of an MP4 file and of the META and GENERAL XML sidecars, as 036
-// GarsavikBwcService calls it.
+// serves: in-place signing of an MP4 file and of the META and GENERAL XML sidecars, as
+// Ion.Services.ThirdParties' GarsavikBwcService calls it.
 //
 // A sidecar is signed over its UTF-8 bytes (written indented, without byte-order mark) with its
 // signature slot empty, followed by one "file name\nhash value\n" line pair for each signed file

@@ -1,6 +1,7 @@
 // Stand-in for the Mp4Protection signing library (Mp4Protection.Validation*), which no registry
-// serves: the checks of a signed MP4 file and of its signed XML sidecars that 036
-// GarsavikBwcService runs when it rebuilds its archive, the counterpart of Signing.cs.
+// serves: the checks of a signed MP4 file and of its signed XML sidecars that
+// Ion.Services.ThirdParties' GarsavikBwcService runs when it rebuilds its archive, the counterpart
+// of Signing.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,7 @@
 // Stand-in for Ninja.WebSockets (no registry serves it): WebSocketClientFactory with the members
-// that 006 RtcBaseDolbySession calls and overrides. The opening handshake (RFC 6455) runs over the
-// stream that GetStream returns; the framework's client WebSocket then works over that stream.
+// that Ion.Cloud.Client's RtcBaseDolbySession calls and overrides. The opening handshake (RFC 6455)
+// runs over the stream that GetStream returns; the framework's client WebSocket then works over
+// that stream.
 using System;
 using System.IO;
 using System.Net.Security;

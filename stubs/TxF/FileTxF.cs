@@ -1,7 +1,7 @@
 // Stand-in for the TxF library's FileTxF (namespace TxF), which wraps the transactional NTFS file
-// calls of Windows and which no registry serves. It holds only the members 026 EventRecorderData
-// calls and does the same file work with System.IO. Linux has no transactional file system, so
-// the calls take effect at once instead of with the ambient transaction.
+// calls of Windows and which no registry serves. It holds only the members Ion.Services.Core's
+// EventRecorderData calls and does the same file work with System.IO. Linux has no transactional
+// file system, so the calls take effect at once instead of with the ambient transaction.
 using System.IO;
 
 namespace TxF

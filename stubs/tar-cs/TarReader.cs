@@ -1,6 +1,7 @@
 // Stand-in for the tar-cs library's TarReader (namespace tar_cs), which no registry serves.
-// It holds only the members the project calls (041 FirmwareWinInstaller, 026 GarsavikQrCodeParser)
-// and hands the reading of the archive on to SharpZipLib's TarInputStream.
+// It holds only the members the project calls (IonFwUpdateService's FirmwareWinInstaller,
+// Ion.Services.Core's GarsavikQrCodeParser) and hands the reading of the archive on to
+// SharpZipLib's TarInputStream.
 using System.IO;
 using ICSharpCode.SharpZipLib.Tar;
 

@@ -1,12 +1,12 @@
 // Plain stand-in for powershell.exe with the Hyper-V and network cmdlets of a Windows host, which
-// these machines lack: 030 HyperVHelper starts "powershell.exe" with a script (-EncodedCommand,
-// Base64 of UTF-16LE), and Mono finds this program by that name in the agent's working folder,
-// the folder of the assemblies. It does the work of the cmdlets the script names, on this machine
-// and on the host's switches it shares with the HyperV stand-in (HyperV.VirtualSwitches):
-// Convert-VHD copies the source disk to the destination (the disk format is not converted),
-// New-VMSwitch makes an external switch on each wired hardware adapter that no switch holds
-// (Get-NetAdapter), Get-VMSwitch writes the external switches' names, one a line. A failure is
-// written to the error stream with exit code 1, as the scripts do.
+// these machines lack: Ion.Services.Extensions' HyperVHelper starts "powershell.exe" with a script
+// (-EncodedCommand, Base64 of UTF-16LE), and Mono finds this program by that name in the agent's
+// working folder, the folder of the assemblies. It does the work of the cmdlets the script names,
+// on this machine and on the host's switches it shares with the HyperV stand-in
+// (HyperV.VirtualSwitches): Convert-VHD copies the source disk to the destination (the disk format
+// is not converted), New-VMSwitch makes an external switch on each wired hardware adapter that no
+// switch holds (Get-NetAdapter), Get-VMSwitch writes the external switches' names, one a line. A
+// failure is written to the error stream with exit code 1, as the scripts do.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,9 +1,9 @@
 /*
  * Stand-in for the audio calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 032 Audio/LibWrap.cs and Audio/OutputLibWrap.cs): the device's
- * audio capture inputs with their G.711/AAC encoders, and its speaker outputs with their
- * decoders. No audio codec is wired to this machine: the native managers keep their life-cycle
- * state, and every create/configure/start/stop call succeeds (0, no error list).
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Media's Audio/LibWrap.cs and Audio/OutputLibWrap.cs):
+ * the device's audio capture inputs with their G.711/AAC encoders, and its speaker outputs with
+ * their decoders. No audio codec is wired to this machine: the native managers keep their
+ * life-cycle state, and every create/configure/start/stop call succeeds (0, no error list).
  */
 #include <pthread.h>
 #include <stdlib.h>

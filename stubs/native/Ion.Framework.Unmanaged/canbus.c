@@ -1,13 +1,13 @@
 /*
  * Stand-in for the CAN bus calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 034 CanBusWrapper/LibWrap.cs). No CAN controller is wired to
- * this machine: every board and cpu counts 0 buses, and a call naming a bus fails with
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Ports' CanBusWrapper/LibWrap.cs). No CAN controller
+ * is wired to this machine: every board and cpu counts 0 buses, and a call naming a bus fails with
  * IonResult ERROR (a wait first lets its timeout pass, as an idle bus would).
  */
 #include <time.h>
 #include "ionstub.h"
 
-/* 007 IonError.cs */
+/* Ion.Common's IonError.cs */
 #define IONRESULT_OK 0
 #define IONRESULT_ERROR 1
 

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the board calls of 026 Ion.Services.Core into Ion.Framework.Unmanaged (DllImport
+ * Stand-in for the board calls of Ion.Services.Core into Ion.Framework.Unmanaged (DllImport
  * "Ion.Framework.Unmanaged.dll"): LEDs (LedManager.cs), temperature and thermal shutdown
  * (SystemService.TemperatureAndConditions.cs), the encoder statistics of the command console (CommandConsole.cs), the
  * local time (IonSystemUtilsLibWrap.cs) and the slave-board firmware updater

@@ -1,10 +1,10 @@
 /*
  * Stand-in for the CPU manager calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 026 CpuManager.cs): the board's micro-controller (automatic
- * boot, boot and shutdown delays, watchdog, docking, add-on boards) and the diagnostics of its
- * CPUs. This machine has a single CPU and no micro-controller: the settings are kept in memory,
- * the diagnostics have no list, reboots are noted on stderr and this machine is left running.
- * Plain bool is a 4-byte Win32 BOOL here.
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Core's CpuManager.cs): the board's micro-controller
+ * (automatic boot, boot and shutdown delays, watchdog, docking, add-on boards) and the diagnostics
+ * of its CPUs. This machine has a single CPU and no micro-controller: the settings are kept in
+ * memory, the diagnostics have no list, reboots are noted on stderr and this machine is left
+ * running. Plain bool is a 4-byte Win32 BOOL here.
  */
 #include <pthread.h>
 #include "ionstub.h"

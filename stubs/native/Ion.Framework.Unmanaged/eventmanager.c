@@ -1,10 +1,10 @@
 /*
  * Stand-in for the native event queue of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 009 Core/LibWrap.cs EventManagerGetEvent): the device's native
- * core publishes its events (board, recorder, ...) through it. The events its own stand-ins post
- * (ionstub_event_post: the start of the local board, the recorder's clip reports) come out. A
- * reader waits up to 200 ms for one and is told "no event" otherwise, so the managed reader
- * thread does not spin.
+ * "Ion.Framework.Unmanaged.dll", Ion.Framework's Core/LibWrap.cs EventManagerGetEvent): the
+ * device's native core publishes its events (board, recorder, ...) through it. The events its own
+ * stand-ins post (ionstub_event_post: the start of the local board, the recorder's clip reports)
+ * come out. A reader waits up to 200 ms for one and is told "no event" otherwise, so the managed
+ * reader thread does not spin.
  */
 #include <errno.h>
 #include <pthread.h>

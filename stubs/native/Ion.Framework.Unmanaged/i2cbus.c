@@ -1,12 +1,12 @@
 /*
  * Stand-in for the I2C bus calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 034 I2cBusWrapper/LibWrap.cs). No I2C bus is wired to this
- * machine: the capabilities are an empty VariantList (no bus), and a register read or write
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Ports' I2cBusWrapper/LibWrap.cs). No I2C bus is wired
+ * to this machine: the capabilities are an empty VariantList (no bus), and a register read or write
  * fails with IonResult ERROR.
  */
 #include "ionstub.h"
 
-/* 007 IonError.cs */
+/* Ion.Common's IonError.cs */
 #define IONRESULT_OK 0
 #define IONRESULT_ERROR 1
 

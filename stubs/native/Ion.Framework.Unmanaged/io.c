@@ -1,7 +1,7 @@
 /*
  * Stand-in for the digital I/O calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 034 IO/IOManager.cs IOManagerLibWrap): the board's input pins
- * and relay outputs. No pin or relay is wired to this machine: every input reads
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Ports' IO/IOManager.cs IOManagerLibWrap): the board's
+ * input pins and relay outputs. No pin or relay is wired to this machine: every input reads
  * INPUT_PIN_UNSET (the managed side shows "off"; its changes come as InputPin/StateChangeInternal
  * events), and a relay keeps the state last set (OUTPUT_RELAY_OPEN until then).
  */
@@ -13,7 +13,7 @@
 #define IO_PINS 64
 #define IO_LOCAL 0xfffd
 
-/* 034 IO/InputPinState.cs and IO/OutputRelayState.cs */
+/* Ion.Services.Ports' IO/InputPinState.cs and IO/OutputRelayState.cs */
 #define INPUT_PIN_UNKNOWN (-1)
 #define INPUT_PIN_UNSET 1
 #define OUTPUT_RELAY_OPEN 0

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the media buffer sinks of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 032 Video/MediaBufferCallbackSink.cs and
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Media's Video/MediaBufferCallbackSink.cs and
  * MediaBufferCallbackBuffer.cs): a sink registered on an encoder's stream hands the managed side
  * each frame as a list of buffers. No camera runs here: every frame of a registered sink is one
  * buffer holding a plain mid-gray baseline JPEG of the size the stream's encoder is configured

@@ -1,11 +1,11 @@
 /*
  * Stand-in for the RTSP client transport of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 009 Point_to_Point/P2PActiveRtspClient.cs): the managed client
- * writes the RTSP requests and reads the replies; the native side owns the TCP connection to the
- * camera and the client's RTP/RTCP ports. Here the connection is a plain TCP socket: a request is
- * sent as given, a reply is handed back one RTSP message (status line and headers) at a time, and
- * a body by the length the managed side asks for. The RTP ports are two UDP sockets; no media is
- * decoded or fed to a stream (there is no encoder or stream manager here).
+ * "Ion.Framework.Unmanaged.dll", Ion.Framework's Point_to_Point/P2PActiveRtspClient.cs): the
+ * managed client writes the RTSP requests and reads the replies; the native side owns the TCP
+ * connection to the camera and the client's RTP/RTCP ports. Here the connection is a plain TCP
+ * socket: a request is sent as given, a reply is handed back one RTSP message (status line and
+ * headers) at a time, and a body by the length the managed side asks for. The RTP ports are two UDP
+ * sockets; no media is decoded or fed to a stream (there is no encoder or stream manager here).
  */
 #include <errno.h>
 #include <fcntl.h>

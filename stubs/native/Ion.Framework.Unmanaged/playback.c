@@ -1,10 +1,10 @@
 /*
  * Stand-in for the playback sources of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 032 Playback/LibWrap.cs): the player that streams recorded clips
- * (and MP3/WAV files) into the media pipeline, where the RTSP playback sessions and the audio
- * outputs pick them up. No decoder runs here. A video source plays the ASF clips it is given one
- * after the other while it plays: the RTP sink started on its video stream (rtp.c) takes the
- * clip's H.264 frames from it (ionstub_playback_frame), the first clip from the key frame its
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Media's Playback/LibWrap.cs): the player that streams
+ * recorded clips (and MP3/WAV files) into the media pipeline, where the RTSP playback sessions and
+ * the audio outputs pick them up. No decoder runs here. A video source plays the ASF clips it is
+ * given one after the other while it plays: the RTP sink started on its video stream (rtp.c) takes
+ * the clip's H.264 frames from it (ionstub_playback_frame), the first clip from the key frame its
  * simple index gives for the start of the requested range, up to the range's end; a clip played
  * through is done and the next one is asked for (NextVideoFile). Scale, speed and key frames only
  * are not applied, and the clips are read as the recorder stand-in writes them (not encrypted).
@@ -17,7 +17,7 @@
 #include <string.h>
 #include "ionstub.h"
 
-/* PlaybackBuffering (032 Playback/LibWrap.cs) */
+/* PlaybackBuffering (Ion.Services.Media's Playback/LibWrap.cs) */
 enum { PB_PREVIOUS_FILE = -1, PB_SEEK_CURRENT_FILE = 0, PB_NEXT_FILE = 1, PB_NOT_PLAYING = 99 };
 
 typedef enum { PS_PAUSED, PS_PLAYING, PS_STOPPED } PlayState;

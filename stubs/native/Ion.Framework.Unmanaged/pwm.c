@@ -1,8 +1,8 @@
 /*
  * Stand-in for the PWM output calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 034 Pwm/PwmManagerLibWrap.cs). No PWM output is wired to this
- * machine: the stand-in notes each enable (frequency in Hz, duty in 1/10000) and disable on
- * stderr and reports success.
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Ports' Pwm/PwmManagerLibWrap.cs). No PWM output is
+ * wired to this machine: the stand-in notes each enable (frequency in Hz, duty in 1/10000) and
+ * disable on stderr and reports success.
  */
 #include "ionstub.h"
 

@@ -1,8 +1,8 @@
 /*
  * Stand-in for the recorder calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 032 Recorder/LibWrap.cs): the native recorder that writes the
- * encoders' streams as ASF clips into the archive, and the FFmpeg converter of the MP4 export.
- * When a recording of a registered input stops (IonRecorderStop) or its file is closed
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Media's Recorder/LibWrap.cs): the native recorder
+ * that writes the encoders' streams as ASF clips into the archive, and the FFmpeg converter of the
+ * MP4 export. When a recording of a registered input stops (IonRecorderStop) or its file is closed
  * (IonRecorderTriggerFileClose), the recorder writes the clip of the time it ran: the frames its
  * encoder gave meanwhile (30 per second, a key frame each second, see ionstub_h264_access_unit in
  * videoinput.c), as an ASF file (header with file properties, one H.264 video stream of the

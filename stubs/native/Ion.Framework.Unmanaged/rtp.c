@@ -1,9 +1,9 @@
 /*
  * Stand-in for the RTP calls of Ion.Framework.Unmanaged (DllImport "Ion.Framework.Unmanaged.dll",
- * 032 Rtsp/LibWrap.cs and the H264, H265 and Audio RtpStreamMonitor classes): the RTP sinks that
- * packetize an encoder's stream to a UDP or interleaved TCP destination, the named locks the RTSP
- * sessions share with them, and the monitors that read the parameter sets of a running stream for
- * the SDP.
+ * Ion.Services.Media's Rtsp/LibWrap.cs and the H264, H265 and Audio RtpStreamMonitor classes): the
+ * RTP sinks that packetize an encoder's stream to a UDP or interleaved TCP destination, the named
+ * locks the RTSP sessions share with them, and the monitors that read the parameter sets of a
+ * running stream for the SDP.
  * A started sink sends what the encoder of its stream is, with the payload type the SDP announces:
  * the H.264 frames of the encoder stand-in (videoinput.c) as RTP (RFC 6184), 30 a second from a
  * key frame; for an MJPEG encoder, 30 JPEG frames a second of the encoder's size, the plain gray
@@ -23,7 +23,7 @@
 #include <time.h>
 #include "ionstub.h"
 
-/* The RtpTcpSinkPullNextPacketBatch results (032 Rtsp/LibWrap.cs). */
+/* The RtpTcpSinkPullNextPacketBatch results (Ion.Services.Media's Rtsp/LibWrap.cs). */
 enum { PULL_SUCCESS, PULL_WOULD_WAIT, PULL_STOPPED, PULL_END_OF_STREAM, PULL_ERROR };
 
 #define INFINITE_WAIT 0xFFFFFFFFu

@@ -1,9 +1,9 @@
 /*
  * Stand-in for the sensor calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 009 Core/SensoryDeviceManager.cs): accelerometer, gyroscope,
- * GPS and the other sensors of a body camera. This machine has none: every query fails with no
- * list, and the wait for the next sensor event times out after a second, as the device's call
- * blocks until an event comes.
+ * "Ion.Framework.Unmanaged.dll", Ion.Framework's Core/SensoryDeviceManager.cs): accelerometer,
+ * gyroscope, GPS and the other sensors of a body camera. This machine has none: every query fails
+ * with no list, and the wait for the next sensor event times out after a second, as the device's
+ * call blocks until an event comes.
  */
 #include <unistd.h>
 #include "ionstub.h"
@@ -29,7 +29,8 @@ ION_EXPORT int32_t GetSensorEventData(void **ppDataList)
     return IONRESULT_FAILED;
 }
 
-/* Write filter (009 Helpers/IonIO.cs): the file system here is written directly, no overlay.
+/* Write filter (Ion.Framework's Helpers/IonIO.cs): the file system here is written directly,
+ * no overlay.
  * [I1] bool WFIsEnabled(), WFIsUWF(); int WFGetCriticalThreshold(), WFGetOverlaySize(),
  * WFGetCacheSize() */
 ION_EXPORT uint8_t WFIsEnabled(void) { return 0; }

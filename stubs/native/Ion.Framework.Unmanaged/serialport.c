@@ -1,10 +1,11 @@
 /*
  * Stand-in for the serial line calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 034 Serial/LibWrap.cs): the board's UART transceiver (RS-232,
- * RS-422 or RS-485 line mode and the RS-485 Tx/Rx direction) and the TCP keep-alive of the
- * serial-over-IP sockets. The bytes themselves go through System.IO.Ports on the port path the
- * board describes. A plain tty or pty has no transceiver: the line mode is noted on stderr and
- * reported as set, the direction is accepted. The keep-alive is set on the socket for real.
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Ports' Serial/LibWrap.cs): the board's UART
+ * transceiver (RS-232, RS-422 or RS-485 line mode and the RS-485 Tx/Rx direction) and the TCP
+ * keep-alive of the serial-over-IP sockets. The bytes themselves go through System.IO.Ports on the
+ * port path the board describes. A plain tty or pty has no transceiver: the line mode is noted on
+ * stderr and reported as set, the direction is accepted. The keep-alive is set on the socket for
+ * real.
  */
 #include <sys/socket.h>
 #include "ionstub.h"

@@ -1,13 +1,13 @@
 /*
  * Stand-in for the native service manager of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 009 Core/LibWrap.cs and 007 CertificateNativeMethods): the
- * device's native core (codec, I/O and board services). Here it keeps its life-cycle state;
- * every step succeeds. Like the device's core, once started it boots the local board and then
- * announces it through the native event queue: System/BoardStarted for board 0, new. On the
- * first start the board boots once the host reports its managed services started
- * (ServiceManagerServicesStarted, called by IonAgent after the service manager has started),
- * so they have subscribed however long they took; a later start (a configuration reset, its
- * services still subscribed) announces it BOOT_MS after the start. A core stopped before that
+ * "Ion.Framework.Unmanaged.dll", Ion.Framework's Core/LibWrap.cs and Ion.Common's
+ * CertificateNativeMethods): the device's native core (codec, I/O and board services). Here it
+ * keeps its life-cycle state; every step succeeds. Like the device's core, once started it boots
+ * the local board and then announces it through the native event queue: System/BoardStarted for
+ * board 0, new. On the first start the board boots once the host reports its managed services
+ * started (ServiceManagerServicesStarted, called by IonAgent after the service manager has
+ * started), so they have subscribed however long they took; a later start (a configuration reset,
+ * its services still subscribed) announces it BOOT_MS after the start. A core stopped before that
  * announces nothing.
  */
 #include <pthread.h>

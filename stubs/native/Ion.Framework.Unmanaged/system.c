@@ -1,9 +1,9 @@
 /*
  * Stand-in for the system calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 009 Core/SystemReboot.cs and IonFrameworkUnmanagedInternal.cs):
- * board reboot and hardware watchdog, and the task (thread) list. The stand-in does not reboot
- * this machine: it notes the request on stderr. Tasks are the threads of this process
- * (/proc/self/task).
+ * "Ion.Framework.Unmanaged.dll", Ion.Framework's Core/SystemReboot.cs and
+ * IonFrameworkUnmanagedInternal.cs): board reboot and hardware watchdog, and the task (thread)
+ * list. The stand-in does not reboot this machine: it notes the request on stderr. Tasks are the
+ * threads of this process (/proc/self/task).
  */
 #define _GNU_SOURCE
 #include <dirent.h>

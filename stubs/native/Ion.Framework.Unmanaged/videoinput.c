@@ -1,16 +1,16 @@
 /*
  * Stand-in for the video input calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 032 Video/LibWrap.cs and VideoInputManagerService.cs): the
- * device's capture inputs, sensors and H.264/H.265/MJPEG encoders. No camera is wired to this
- * machine: the native manager keeps its life-cycle state, every create/configure/start call
- * succeeds (0, no error list), and a status query answers each requested identifier with the
- * value 0 (no frame counted, input unlocked, PTZ at 0). Each encoder keeps the picture size it
- * is configured with (RESOLUTION, width then height), which its streams follow. The stream an
- * encoder produces is what the RTP sinks (rtp.c) send and the media buffer sink (mediabuffer.c)
- * hands out; its H.264 frames (ionstub_h264_access_unit, what the RTP sinks and the recorder
- * send) show a plain mid-gray picture of the encoder's size: a key frame is the SPS, the PPS and
- * an IDR slice of 16x16 DC-predicted macroblocks without residual, every other frame a P slice
- * whose macroblocks are all skipped.
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Media's Video/LibWrap.cs and
+ * VideoInputManagerService.cs): the device's capture inputs, sensors and H.264/H.265/MJPEG
+ * encoders. No camera is wired to this machine: the native manager keeps its life-cycle state,
+ * every create/configure/start call succeeds (0, no error list), and a status query answers each
+ * requested identifier with the value 0 (no frame counted, input unlocked, PTZ at 0). Each encoder
+ * keeps the picture size it is configured with (RESOLUTION, width then height), which its streams
+ * follow. The stream an encoder produces is what the RTP sinks (rtp.c) send and the media buffer
+ * sink (mediabuffer.c) hands out; its H.264 frames (ionstub_h264_access_unit, what the RTP sinks
+ * and the recorder send) show a plain mid-gray picture of the encoder's size: a key frame is the
+ * SPS, the PPS and an IDR slice of 16x16 DC-predicted macroblocks without residual, every other
+ * frame a P slice whose macroblocks are all skipped.
  */
 #include <pthread.h>
 #include <stdlib.h>

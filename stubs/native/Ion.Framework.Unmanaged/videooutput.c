@@ -1,9 +1,9 @@
 /*
  * Stand-in for the video output calls of Ion.Framework.Unmanaged (DllImport
- * "Ion.Framework.Unmanaged.dll", 032 Video/OutputLibWrap.cs): the decoder's HDMI/analog outputs,
- * their H.264/MJPEG decoders and output OSD. No display is wired to this machine: the manager
- * is a handle of its own, every create/configure/start/stop call succeeds (0, no error list),
- * and a status query answers each requested identifier with the value 0.
+ * "Ion.Framework.Unmanaged.dll", Ion.Services.Media's Video/OutputLibWrap.cs): the decoder's
+ * HDMI/analog outputs, their H.264/MJPEG decoders and output OSD. No display is wired to this
+ * machine: the manager is a handle of its own, every create/configure/start/stop call succeeds (0,
+ * no error list), and a status query answers each requested identifier with the value 0.
  */
 #include <stdlib.h>
 #include "ionstub.h"

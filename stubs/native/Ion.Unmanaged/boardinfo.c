@@ -1,11 +1,11 @@
 /*
- * Stand-in for the BoardInfo calls of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll", 009
- * BoardInfoWrapper.cs): the identity and the hardware layout of the device's boards. The
- * stand-in describes one plain board: board 0, type ION_SERVER (a server, family SERVER), one
- * x86 cpu, product 0 (IonServer, of the line Ion) of category VIDEO_SERVER, OEM 0, versions
- * 1.0.0.0, no options, no boot loader. Its factory data (serial number, production date, MAC addresses) is read by
- * BoardInfoInit from <root>/ionprod/BoardInfoData.dat ("Key = Value" lines, as
- * BoardInfoWrapper.SetHwFields completes it); its media, serial and storage layout is the
+ * Stand-in for the BoardInfo calls of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll",
+ * Ion.Framework's BoardInfoWrapper.cs): the identity and the hardware layout of the device's
+ * boards. The stand-in describes one plain board: board 0, type ION_SERVER (a server, family
+ * SERVER), one x86 cpu, product 0 (IonServer, of the line Ion) of category VIDEO_SERVER, OEM 0,
+ * versions 1.0.0.0, no options, no boot loader. Its factory data (serial number, production date,
+ * MAC addresses) is read by BoardInfoInit from <root>/ionprod/BoardInfoData.dat ("Key = Value"
+ * lines, as BoardInfoWrapper.SetHwFields completes it); its media, serial and storage layout is the
  * BoardDescription that AddBoard receives (BoardInfoWrapper.Init parses it from the board
  * config), empty until then.
  * The two calls nothing makes (CreateSerializedCpuDescriton, ParseSerializedCpuDescriton) are
@@ -49,7 +49,7 @@
 #define NETIF_VIR_BOARD_1 201
 #define NETIF_VIR_BOARD_4 204
 
-/* The C# structs (009 BoardInfo*.cs, *Description.cs), field for field. */
+/* The C# structs (Ion.Framework's BoardInfo*.cs, *Description.cs), field for field. */
 typedef struct { char value[NAMELEN_MAX]; } BoardInfoString;
 typedef struct { char value[256]; } BoardInfoLongString;
 typedef struct { char value[SHORTSTRING_MAX]; } BoardInfoShortString;
@@ -311,8 +311,8 @@ ION_EXPORT uint8_t RemoveBoard(int32_t BoardId)
 /* BoardInfoBoard GetLocalBoardId() */
 ION_EXPORT int32_t GetLocalBoardId(void) { return 0; }
 /* BoardInfoBoardFamily GetBoardFamily(BoardInfoBoard), BoardInfoBoardType GetBoardType(BoardInfoBoard):
- * the running board is asked for with BOARDINFO_BOARD_INVALID too (026 SystemService, 034 serial
- * ports), which is answered as for the local board. */
+ * the running board is asked for with BOARDINFO_BOARD_INVALID too (Ion.Services.Core's
+ * SystemService, Ion.Services.Ports' serial ports), which is answered as for the local board. */
 ION_EXPORT int32_t GetBoardFamily(int32_t BoardId) { return BoardId != INVALID && board_index(BoardId) == INVALID ? INVALID : BOARD_FAMILY_SERVER; }
 ION_EXPORT int32_t GetBoardType(int32_t BoardId) { return BoardId != INVALID && board_index(BoardId) == INVALID ? INVALID : BOARDID_ION_SERVER; }
 /* uint GetBoardVersionInternal(BoardInfoBoard) */
@@ -460,7 +460,8 @@ static uint32_t count_media(BoardInfoBoardCpuInfo CpuId, int32_t media, int32_t 
     int c, e, i;
     if (CpuId.CpuId == CPU_ALL || CpuId.CpuId == INVALID)
     {
-        /* every cpu of the board (032 asks for the video outputs with the invalid cpu) */
+        /* every cpu of the board (Ion.Services.Media asks for the video outputs with the
+         * invalid cpu) */
         for (CpuId.CpuId = 0; CpuId.CpuId < MAX_CPUS; CpuId.CpuId++)
             count += count_media(CpuId, media, dir);
         return count;
@@ -744,7 +745,7 @@ ION_EXPORT int32_t GetEncDecProfile(const BoardInfoEncDecId *rDecoderInfo, uint3
     return encdec != NULL ? encdec->Profile : 0;
 }
 
-/* ---- product and carrier checks (009 BoardInfoWrapper.Services.cs) ---- */
+/* ---- product and carrier checks (Ion.Framework's BoardInfoWrapper.Services.cs) ---- */
 
 /* [I1] bool IsMobile(), IsBodycam2025(), IsP360V2025(), IsEvraLix1(), IsEvraLix2(): the plain
  * board is a server, none of these products */

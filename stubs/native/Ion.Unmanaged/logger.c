@@ -1,8 +1,8 @@
 /*
- * Stand-in for the native logger of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll", 009
- * Logging/IonLogger.cs InternalUnmanagedLogger): on the device it buffers the log lines of the
- * native code and filters them by the managed trace settings. The stand-ins log nothing there,
- * so it keeps the settings and the buffer size and its buffer stays empty.
+ * Stand-in for the native logger of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll",
+ * Ion.Framework's Logging/IonLogger.cs InternalUnmanagedLogger): on the device it buffers the log
+ * lines of the native code and filters them by the managed trace settings. The stand-ins log
+ * nothing there, so it keeps the settings and the buffer size and its buffer stays empty.
  */
 #include <pthread.h>
 #include "ionstub.h"

@@ -1,9 +1,10 @@
 /*
  * Stand-in for the network interface queries of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll",
- * 009 Helpers/LinuxHelper.cs, used by 026 IonNetInterfaceLinux and IonNetInterfaceLinuxSystemd):
- * the state and the counters of a network interface of this machine, read from getifaddrs and
- * /sys/class/net/<dev>. The setting ION_STUB_NIC_<dev> (for example ION_STUB_NIC_eth0=lo) names the
- * interface of this machine that stands for the device's <dev>; without it, the one of that name.
+ * Ion.Framework's Helpers/LinuxHelper.cs, used by Ion.Services.Core's IonNetInterfaceLinux and
+ * IonNetInterfaceLinuxSystemd): the state and the counters of a network interface of this machine,
+ * read from getifaddrs and /sys/class/net/<dev>. The setting ION_STUB_NIC_<dev> (for example
+ * ION_STUB_NIC_eth0=lo) names the interface of this machine that stands for the device's <dev>;
+ * without it, the one of that name.
  */
 #define _GNU_SOURCE
 #include <arpa/inet.h>

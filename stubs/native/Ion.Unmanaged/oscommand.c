@@ -1,7 +1,7 @@
 /*
- * Stand-in for the shell command call of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll", 009
- * Helpers/LinuxHelper.cs IonExecuteOsCommand): runs the command with /bin/sh and hands back its
- * standard output as a VariantList with one string.
+ * Stand-in for the shell command call of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll",
+ * Ion.Framework's Helpers/LinuxHelper.cs IonExecuteOsCommand): runs the command with /bin/sh and
+ * hands back its standard output as a VariantList with one string.
  */
 #include <stdio.h>
 #include <stdlib.h>

@@ -1,10 +1,10 @@
 /*
  * Stand-in for the point-to-point connection calls of Ion.Unmanaged (DllImport "Ion.Unmanaged.dll",
- * 009 Point_to_Point/P2PConnectionManager.cs): the native connections that send an input's stream
- * to a destination, play a received stream on an output (a decoder or an audio output) and carry
- * a serial port. The stand-in board has no media or serial hardware behind them: a create hands
- * out a new connection id (never 0, which tells a failure) and a delete forgets it; no media or
- * serial data moves.
+ * Ion.Framework's Point_to_Point/P2PConnectionManager.cs): the native connections that send an
+ * input's stream to a destination, play a received stream on an output (a decoder or an audio
+ * output) and carry a serial port. The stand-in board has no media or serial hardware behind them:
+ * a create hands out a new connection id (never 0, which tells a failure) and a delete forgets it;
+ * no media or serial data moves.
  */
 #include <pthread.h>
 #include "ionstub.h"

@@ -1,7 +1,7 @@
 /*
- * Stand-in for the stream id generator of Ion.Unmanaged (DllImport "libIon.Unmanaged", 009
- * Core/StreamIdGenerator.cs): packs the source of a media or serial stream into a 32-bit id
- * and unpacks it. Layout (the fields the managed side decodes itself are fixed by it):
+ * Stand-in for the stream id generator of Ion.Unmanaged (DllImport "libIon.Unmanaged",
+ * Ion.Framework's Core/StreamIdGenerator.cs): packs the source of a media or serial stream into a
+ * 32-bit id and unpacks it. Layout (the fields the managed side decodes itself are fixed by it):
  *   bits 24-31  stream type (StreamIdGeneratorStreamType; 7 = external serial port)
  *   local streams: bits 16-23 board id + 1 (so no valid id is 0, the invalid id),
  *                  bits 12-15 cpu id

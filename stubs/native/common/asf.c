@@ -1,10 +1,10 @@
 /*
  * Stand-in for the ASF clip repair of the device's native libraries (built into both libraries:
- * DllImport "Ion.Framework.Unmanaged.dll" in 009 VideoArchive/AsfHelper.cs with a FixSignatures
- * argument, "Ion.Unmanaged.dll" in VideoArchiveIndex.cs without it). The device rewrites a clip
- * cut short by a power loss; the stand-in rewrites nothing: it opens the clip and checks that it
- * starts with the ASF header object, answering SUCCESS (0), UNABLE_TO_OPEN_FILE (1) or
- * INVALID_HEADER (2).
+ * DllImport "Ion.Framework.Unmanaged.dll" in Ion.Framework's VideoArchive/AsfHelper.cs with a
+ * FixSignatures argument, "Ion.Unmanaged.dll" in VideoArchiveIndex.cs without it). The device
+ * rewrites a clip cut short by a power loss; the stand-in rewrites nothing: it opens the clip and
+ * checks that it starts with the ASF header object, answering SUCCESS (0), UNABLE_TO_OPEN_FILE (1)
+ * or INVALID_HEADER (2).
  */
 #include <stdio.h>
 #include <stdlib.h>

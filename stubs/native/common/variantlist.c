@@ -1,8 +1,8 @@
 /*
  * Stand-in for the VariantList stream calls of the device's native libraries (built into both
  * libIon.Unmanaged.so and libIon.Framework.Unmanaged.so, which both export them): the managed
- * VariantList (009 Helpers/VariantList.cs) writes and reads the stream; the native side only
- * allocates, frees and (for the self-test) copies it.
+ * VariantList (Ion.Framework's Helpers/VariantList.cs) writes and reads the stream; the native side
+ * only allocates, frees and (for the self-test) copies it.
  */
 #include <stdlib.h>
 #include <string.h>

@@ -15,7 +15,7 @@
 #define ION_EXPORT __attribute__((visibility("default")))
 #define ION_INTERNAL __attribute__((visibility("hidden")))
 
-/* VariantEnum (009 Helpers/VariantEnum.cs). */
+/* VariantEnum (Ion.Framework's Helpers/VariantEnum.cs). */
 enum
 {
     VT_NULL0 = 0, VT_INT16, VT_UINT16, VT_INT32, VT_UINT32, VT_INT64, VT_UINT64, VT_BOOLEAN,
