@@ -7,7 +7,8 @@ using System.Runtime.InteropServices;
 namespace Ion.BranoZo.Client
 {
     /// <summary>
-    /// Native entry points used by the client and by the organization protocol (018).
+    /// Native entry points used by the client and by the organization protocol
+    /// (Ion.BranoZo.Client.Protocol).
     /// </summary>
     public static class LibWrap
     {

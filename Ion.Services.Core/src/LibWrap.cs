@@ -7,7 +7,7 @@ using Ion.Framework;
 namespace Ion.Services.Core
 {
     /// <summary>
-    /// System calls of SystemService (Ion.Framework.Core.LibWrap is internal to 009).
+    /// System calls of SystemService (Ion.Framework.Core.LibWrap is internal to Ion.Framework).
     /// </summary>
     internal static class LibWrap
     {

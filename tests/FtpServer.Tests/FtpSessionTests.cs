@@ -14,7 +14,7 @@ using Xunit;
 namespace FtpServer.Tests
 {
     /// <summary>
-    /// Runs the FTP server of 001 as the agent's FTP service would: an FtpServer over a session
+    /// Runs FtpServer's FTP server as the agent's FTP service would: an FtpServer over a session
     /// type whose constructor sets the authenticator, started on a port, and a plain client on
     /// 127.0.0.1 speaking to it line by line.
     /// </summary>

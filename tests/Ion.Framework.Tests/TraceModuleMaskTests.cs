@@ -26,7 +26,8 @@ namespace Ion.Framework.Tests
         [Fact]
         public void EntryUnderAServiceModuleNamePassesTheMaskOfTheModuleItMeans()
         {
-            // RTSPSERVICE (032) logs for Rtsp, BUSSTANDARD (034) for SerialPort, Services for System.
+            // RTSPSERVICE (Ion.Services.Media) logs for Rtsp, BUSSTANDARD (Ion.Services.Ports) for
+            // SerialPort, Services for System.
             Assert.True(Allowed(TraceModule.Rtsp, TraceModule.RTSPSERVICE, TraceLevel.INFO));
             Assert.False(Allowed(TraceModule.All & ~TraceModule.Rtsp, TraceModule.RTSPSERVICE, TraceLevel.INFO));
             Assert.True(Allowed(TraceModule.SerialPort | TraceModule.System, TraceModule.BUSSTANDARD, TraceLevel.Warning));

@@ -9,7 +9,7 @@ namespace Ion.Services.Media.Tests
 {
     /// <summary>
     /// JpegUploadService of the running agent uploading the JPEG of each video input to the
-    /// project's own FTP server (001) on this machine.
+    /// project's own FTP server (FtpServer) on this machine.
     /// </summary>
     [Collection("MediaServices")]
     public class JpegUploadTests : IDisposable

@@ -261,8 +261,9 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
-        /// 015's ONVIF device, with 014's calls through 013's client, connects to the agent's ONVIF
-        /// services (which check each call's action) and reports the camera's model and serial number.
+        /// Ion.OnVif.Protocol's ONVIF device, with Ion.OnVif.Discovery.Protocol's calls through
+        /// Ion.OnVif.Client's client, connects to the agent's ONVIF services (which check each
+        /// call's action) and reports the camera's model and serial number.
         /// </summary>
         [Fact]
         public void OnVifDeviceConnectsToTheAgentAndReportsItsModelAndSerialNumber()

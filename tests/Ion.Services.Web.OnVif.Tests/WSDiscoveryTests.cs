@@ -159,9 +159,10 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
-        /// The system service's discoverdevices (the ONVIF discovery plugin of 014, loaded from the
-        /// agent's folder) probes the group, and the camera answering is reported to the client
-        /// subscribed to devicediscovered with the address, port, model and name of its ProbeMatch.
+        /// The system service's discoverdevices (the ONVIF discovery plugin of
+        /// Ion.OnVif.Discovery.Protocol, loaded from the agent's folder) probes the group, and the
+        /// camera answering is reported to the client subscribed to devicediscovered with the
+        /// address, port, model and name of its ProbeMatch.
         /// </summary>
         [Fact]
         public void DiscoverDevicesReportsACameraAnsweringTheProbe()
