@@ -465,8 +465,7 @@ namespace Ion.Services.Web.Core
                                 return true;
                             }
 
-                            string oemWebBasePath = EnvironmentInfo.GetAppOemOverrideDirectory().FullName;
-                            string oemWebPath = oemWebBasePath;
+                            string oemWebPath = EnvironmentInfo.GetAppOemOverrideDirectory().FullName;
 
                             for (int j = i + 1; j < pathItems.Length; j++)
                                 oemWebPath = Path.Combine(oemWebPath, pathItems[j]);
@@ -797,8 +796,7 @@ namespace Ion.Services.Web.Core
                         }
                         else
                         {
-                            string oemWebBasePath = EnvironmentInfo.GetAppOemOverrideDirectory().FullName;
-                            string oemWebPath = oemWebBasePath;
+                            string oemWebPath = EnvironmentInfo.GetAppOemOverrideDirectory().FullName;
 
                             for (int j = 1; j < pathItems.Length; j++)
                                 oemWebPath = Path.Combine(oemWebPath, pathItems[j]);

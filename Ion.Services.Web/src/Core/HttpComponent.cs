@@ -138,8 +138,7 @@ namespace Ion.Services.Web.Core {
                     if (payload == "*") {
                         payload = HttpAttributeInfoManager.GetInstance().GetParamList();
                     }
-                    string[] paramList = payload.Split(",".ToCharArray());
-                    foreach (string s in paramList) {
+                    foreach (string s in payload.Split(",".ToCharArray())) {
                         string[] attributePath = s.Trim().Split(".".ToCharArray());
                         HttpComponent component = null;
 

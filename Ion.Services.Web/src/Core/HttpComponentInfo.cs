@@ -81,8 +81,7 @@ namespace Ion.Services.Web.Core
                 {
                     IonServiceName = pa.HttpServiceName;
                 }
-                HttpAttributeInfo addtionalAtt = new HttpAttributeInfo(pa);
-                m_AttributeInfos[pa.AttributeName] = addtionalAtt;     
+                m_AttributeInfos[pa.AttributeName] = new HttpAttributeInfo(pa);     
             }
 
             if (alternatePropertyAttribute.SubAlternateAttributes != null && alternatePropertyAttribute.SubAlternateAttributes.Count > 0)
@@ -92,8 +91,7 @@ namespace Ion.Services.Web.Core
                 {
                     // Subcomponents are built recursively and keyed by their own names, with later
                     // duplicates replacing earlier ones.
-                    HttpComponentInfo subcomponent = new HttpComponentInfo(subalt);
-                    m_SubcomponentInfos[subalt.Name] = subcomponent;
+                    m_SubcomponentInfos[subalt.Name] = new HttpComponentInfo(subalt);
                 }
             }
         }

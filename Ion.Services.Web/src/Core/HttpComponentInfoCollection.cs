@@ -75,10 +75,9 @@ namespace Ion.Services.Web.Core
                         m_HttpComponentInfoByBoard[boardId] = dictionary;      
                     }
 
-                    HttpComponentInfo value = new HttpComponentInfo(apa);
                     // A repeated name on the same board replaces the earlier info, but it is still
                     // added again to the instance name list.
-                    dictionary[apa.Name] = value;
+                    dictionary[apa.Name] = new HttpComponentInfo(apa);
 
                     if (apa.IsInstance)
                     {

@@ -435,8 +435,7 @@ namespace Ion.Services.Web.Core
                     // On obtient une chaine ayant la forme suivante : videoinput.h264_1.mode
                     if (subParts.Length == 2 && subParts[0] == "req")
                     {
-                        List<string> mappingParseTokens = new List<string>(subParts[1].Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries));
-                        result.ComponentAttributeTokens = mappingParseTokens;
+                        result.ComponentAttributeTokens = new List<string>(subParts[1].Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries));
                         GetHttpMappingAttribute(result, subParts[1]);
                     }
                 }
@@ -490,8 +489,7 @@ namespace Ion.Services.Web.Core
                     var tokens = line.Split(new char[] { '=' }, StringSplitOptions.None);
                     if (tokens.Length == 2)
                     {
-                        List<string> mappingParseTokens = new List<string>(tokens[0].Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries));
-                        result.ComponentAttributeTokens = mappingParseTokens;
+                        result.ComponentAttributeTokens = new List<string>(tokens[0].Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries));
 
                         GetHttpMappingAttribute(result, tokens[0]);
 
@@ -1073,9 +1071,8 @@ namespace Ion.Services.Web.Core
                 tokens = context.Request.Uri.Query.ToLower().Split(new char[] { '?', '=', ' ', '&' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < tokens.Length; i += 2)
                 {
-                    string token = tokens[i];
 
-                    switch (token)
+                    switch (tokens[i])
                     {
                         case "ptznumber":
                             ptzNumber = Convert.ToInt32(tokens[i + 1]);

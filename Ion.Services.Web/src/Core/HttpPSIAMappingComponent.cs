@@ -33,8 +33,7 @@ namespace Ion.Services.Web.Core
             
             // Child nodes other than "attribute" and "component" (text, comments, other elements)
             // are skipped without error.
-            XmlNodeList xmlNodeList = xmlComponent.ChildNodes;
-            foreach (XmlNode xmlNode in xmlNodeList)
+            foreach (XmlNode xmlNode in xmlComponent.ChildNodes)
             {
                 if (xmlNode.Name == "attribute")
                 {

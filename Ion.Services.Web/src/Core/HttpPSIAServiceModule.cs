@@ -508,8 +508,7 @@ namespace Ion.Services.Web.Core
 		{
 			result.Method = "GET";
 			result.Request = context.Request.Uri.AbsolutePath.Remove(0, 1).ToLower().Replace('/', '.');
-			List<String> tokens = new List<String>(context.Request.Uri.AbsolutePath.Split(new Char[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
-			result.ComponentAttributeTokens = tokens;
+			result.ComponentAttributeTokens = new List<String>(context.Request.Uri.AbsolutePath.Split(new Char[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
 
 			MemoryStream memoryStream = new MemoryStream();
 			XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
@@ -575,8 +574,7 @@ namespace Ion.Services.Web.Core
 		{
 			result.Method = "GET";
 			result.Request = context.Request.Uri.AbsolutePath.Remove(0, 1).ToLower().Replace('/', '.');
-			List<String> tokens = new List<String>(context.Request.Uri.AbsolutePath.Split(new Char[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
-			result.ComponentAttributeTokens = tokens;
+			result.ComponentAttributeTokens = new List<String>(context.Request.Uri.AbsolutePath.Split(new Char[] { '/' }, StringSplitOptions.RemoveEmptyEntries));
 
 			MemoryStream memoryStream = new MemoryStream();
 			XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
@@ -681,8 +679,7 @@ namespace Ion.Services.Web.Core
 				result.Method = "GET";
 				result.Request = context.Request.Uri.AbsolutePath.Remove(0, 1).ToLower().Replace('/', '.');
 				HttpPSIAMappingComponent httpMappingComponent = GetResourceMappingComponent(result);
-				List<String> ctokens = new List<String>(tokens);
-				result.ComponentAttributeTokens = ctokens;
+				result.ComponentAttributeTokens = new List<String>(tokens);
 
 				if (httpMappingComponent.MappingComponentType == PSIAMappingComponentType.action)
 				{
@@ -734,8 +731,7 @@ namespace Ion.Services.Web.Core
 				result.Method = "PUT";
 				result.Request = context.Request.Uri.AbsolutePath.Remove(0, 1).ToLower().Replace('/', '.');
 				HttpPSIAMappingComponent httpMappingComponent = GetResourceMappingComponent(result);
-				List<String> ctokens = new List<String>(tokens);
-				result.ComponentAttributeTokens = ctokens;
+				result.ComponentAttributeTokens = new List<String>(tokens);
 
 				if (httpMappingComponent.MappingComponentType == PSIAMappingComponentType.action)
 				{
@@ -769,8 +765,7 @@ namespace Ion.Services.Web.Core
 					{
 						context.Request.Body.Close();
 					}
-					MemoryStream memoryStream = new MemoryStream();
-					context.Request.Body = memoryStream;
+					context.Request.Body = new MemoryStream();
 					context.Request.ContentType = "text/xml";
 					context.Request.ContentLength = 0;
 				}
