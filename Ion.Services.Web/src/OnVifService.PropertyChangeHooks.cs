@@ -636,14 +636,11 @@ namespace Ion.Services.Web
 
             // Source and encoders begin with a use count of 0. The codec token is "<name>.codec",
             // and the remove method below must build the same token.
-            var asc = new AudioSourceConfiguration {Name = Name, token = Name, SourceToken = Name, UseCount = uc};
-            m_AudioSources[Name] = asc;
+            m_AudioSources[Name] = new AudioSourceConfiguration {Name = Name, token = Name, SourceToken = Name, UseCount = uc};
 
-            var aec = new AudioEncoderConfiguration {Name = codec, token = codec, UseCount = uc};
-            m_AudioEncoders[codec] = aec;
+            m_AudioEncoders[codec] = new AudioEncoderConfiguration {Name = codec, token = codec, UseCount = uc};
 
-            var aec2 = new AudioEncoder2Configuration {Name = codec, token = codec, UseCount = uc};
-            m_AudioEncoders2[codec] = aec2;
+            m_AudioEncoders2[codec] = new AudioEncoder2Configuration {Name = codec, token = codec, UseCount = uc};
         }
 
         private void RemoveAudioInputInstance(string Name)
@@ -660,11 +657,9 @@ namespace Ion.Services.Web
             var uc = 0;  // can be used to track client counts
             string codec = string.Format("{0}.codec", name);
 
-            var aop = new AudioOutputConfiguration{ Name = name, token = name, OutputToken = name, UseCount = uc};
-            m_AudioOutputs[name] = aop;
+            m_AudioOutputs[name] = new AudioOutputConfiguration{ Name = name, token = name, OutputToken = name, UseCount = uc};
 
-            var adc = new AudioDecoderConfiguration { Name = codec, token = codec, UseCount = uc };
-            m_AudioDecoders[codec] = adc;
+            m_AudioDecoders[codec] = new AudioDecoderConfiguration { Name = codec, token = codec, UseCount = uc };
         }
 
         private void RemoveAudioOutputInstance(string name)
