@@ -619,8 +619,7 @@ namespace Ion.Services.Web
                     }
                     else
                     {
-                        Ion.Framework.BoardInfoBoardType boardType = BoardInfoWrapper.GetBoardType(BoardInfoBoard.This);
-                        switch (boardType)
+                        switch (BoardInfoWrapper.GetBoardType(BoardInfoBoard.This))
                         {
                             case BoardInfoBoardType.Emulator:
                             case BoardInfoBoardType.MP25:
@@ -1632,9 +1631,8 @@ namespace Ion.Services.Web
 
         public object StatisticDataCollector(Ion.Framework.Core.StatisticElement element)
         {
-            string path = element.Name;
             // HTTPSERVER
-            switch (path)
+            switch (element.Name)
             {
                 case "wsserver/services/media/mjpeg/active.connection":
                     return WebSocketMediaService.GetMjpegActiveConnection();
@@ -1680,8 +1678,7 @@ namespace Ion.Services.Web
                         SystemService service = ServiceManager.GetInstance().GetService("SystemService") as SystemService;
                         StringBuilder answer = new StringBuilder();
 
-                        List<mDNSImpl> clientList = service.GetDiscoveryClientList();
-                        foreach (mDNSImpl client in clientList)
+                        foreach (mDNSImpl client in service.GetDiscoveryClientList())
                         {
                             object result = client.StatusReport(element.Name);
                             if (result != null)
@@ -1864,14 +1861,12 @@ namespace Ion.Services.Web
             // This binding info object is used later on to start each http listener
             if (!m_ListenerBindingInfo.ContainsKey(port))
             {
-                ListenerBindingInfo bindingInfo = new ListenerBindingInfo(ipBind, port, bid);
-                m_ListenerBindingInfo[port] = bindingInfo;
+                m_ListenerBindingInfo[port] = new ListenerBindingInfo(ipBind, port, bid);
 
                 // Also create the binding information for the SSL
                 if (ipBindSSL != null)
                 {
-                    ListenerBindingInfo bindingInfoSsl = new ListenerBindingInfo(ipBindSSL, sslPort, bid);
-                    m_ListenerBindingInfo[sslPort] = bindingInfoSsl;
+                    m_ListenerBindingInfo[sslPort] = new ListenerBindingInfo(ipBindSSL, sslPort, bid);
                 }
             }
             else // Update the ip binding from the http listener
