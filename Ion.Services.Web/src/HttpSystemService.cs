@@ -720,13 +720,13 @@ namespace Ion.Services.Web
                 }
 
                 HttpForm form = context.Request.Form;
-                String[] list = form.GetFiles();
+                String[] fileFields = form.GetFiles();
 
-                if (list != null)
+                if (fileFields != null)
                 {
-                    foreach (var objId in list)
+                    foreach (var fileField in fileFields)
                     {
-                        using (var file = form.GetFile(objId))
+                        using (var file = form.GetFile(fileField))
                         {
                             string fileFullPath = file.CopyTo(m_privateUploadStore);
 
@@ -760,13 +760,13 @@ namespace Ion.Services.Web
                 ValidateSecurity(args, IonRole.Administrator);
 
                 HttpForm form = context.Request.Form;
-                String[] list = form.GetFiles();
+                String[] fileFields = form.GetFiles();
 
-                if (list != null)
+                if (fileFields != null)
                 {
-                    foreach (var objId in list)
+                    foreach (var fileField in fileFields)
                     {
-                        using (var file = form.GetFile(objId))
+                        using (var file = form.GetFile(fileField))
                         {
                             m_SystemService.UpdatePlugIn(file);
                         }
@@ -2215,11 +2215,11 @@ namespace Ion.Services.Web
                     tempDir.Create();
 
                     HttpForm form = context.Request.Form;
-                    String[] list = form.GetFiles();
+                    String[] fileFields = form.GetFiles();
 
-                    if (list != null && list.Length == 1)
+                    if (fileFields != null && fileFields.Length == 1)
                     {
-                        using (var file = form.GetFile(list[0]))
+                        using (var file = form.GetFile(fileFields[0]))
                         {
                             using (var zip = Ionic.Zip.ZipFile.Read(file.Filename))
                             {
@@ -2536,21 +2536,21 @@ namespace Ion.Services.Web
             try
             {
                 var form = context.Request.Form;
-                var list = form.GetFiles();
+                var fileFields = form.GetFiles();
 
-                if (list != null && list.Length == 1)
+                if (fileFields != null && fileFields.Length == 1)
                 {
                     string ovpnProfile = string.Empty;
-                    using (var ovpnFile = form.GetFile(list[0]))
+                    using (var ovpnFile = form.GetFile(fileFields[0]))
                     {
-                        ovpnProfile = GetUserOvpnProfile(form.GetFile(list[0]));
+                        ovpnProfile = GetUserOvpnProfile(form.GetFile(fileFields[0]));
                     }
 
                     result = m_SystemService.LoadOpenVpnProfile(interfaceName, ovpnProfile);
                 }
                 else
                 {
-                    throw new IonException(string.Format("E_INVALID_NUMBER_OF_FILES %d", list.Length));
+                    throw new IonException(string.Format("E_INVALID_NUMBER_OF_FILES %d", fileFields.Length));
                 }
             }
             catch (System.Exception)
