@@ -189,7 +189,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
                 throw new Ion.Soap.Common.SoapException("RemoveConfiguration", SoapErrorCode.Sender, SoapErrorSubCode.InvalidArgVal, SoapErrorSubSubCode.ConfigModify, SoapFaultDetail.ConfigModify);
             }
             else {
-                RemoveConfigurationResponse obj = new RemoveConfigurationResponse();
+                RemoveConfigurationResponse response = new RemoveConfigurationResponse();
 
                 // 상태 변경 이벤트 전송
                 OnVifHelper.GetMediaInstance().SendMediaProfileChangedEvent(this.mediaProfile.token);
@@ -197,7 +197,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
                 OnVifHelper.GetMediaInstance().UpdateMediaProfilesFromMediaAssociation();
                 OnVifHelper.GetMediaInstance().SyncProfiles();
 
-                return SerializeXmlResponse(obj, 8192);
+                return SerializeXmlResponse(response, 8192);
             }
         }
 
@@ -264,7 +264,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
         }
 
         public override string SerializeFromGetRequest(HttpRequestArgs args) {
-            DeleteProfileResponse obj = new DeleteProfileResponse();
+            DeleteProfileResponse response = new DeleteProfileResponse();
 
             OnVifHelper.GetMediaInstance().DeleteMediaProfile(this.tokenField);
 
@@ -273,7 +273,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
             // 상태 변경 이벤트 전송
             OnVifHelper.GetMediaInstance().SendMediaProfileChangedEvent(this.tokenField);
 
-            return SerializeXmlResponse(obj, 1024);
+            return SerializeXmlResponse(response, 1024);
         }
 
         public string Token {
@@ -336,7 +336,7 @@ namespace Ion.Services.Web.OnVif.Media2 {
         }
 
         public override string SerializeFromGetRequest(HttpRequestArgs args) {
-            GetVideoEncoderConfigurationsResponse obj = new GetVideoEncoderConfigurationsResponse();
+            GetVideoEncoderConfigurationsResponse response = new GetVideoEncoderConfigurationsResponse();
             List<VideoEncoder2Configuration> configs = new List<VideoEncoder2Configuration>();
 
             // 비디오 인코더 속성값/해상도가 변경될 시 최신 정보의 업데이트를 위해.. 에러 발생시에도 예외로 처리 가능하도록.. 무조건 수행...
@@ -372,9 +372,9 @@ namespace Ion.Services.Web.OnVif.Media2 {
                 configs.AddRange(OnVifHelper.GetMediaInstance().GetVideoEncoder2Configurations(this.Context.ListenerBindingInfo.BoardId));
             }
 
-            obj.Configurations = configs.ToArray();
+            response.Configurations = configs.ToArray();
 
-            return OnVifService.Serialize(obj);
+            return OnVifService.Serialize(response);
         }
 
         public string ConfigurationToken {
