@@ -375,10 +375,10 @@ namespace Ion.Services.Web
 
         private string ExecuteForCloud(HttpContext context, HttpRequestArgs args, string action)
         {
-            List<HttpComponent> purchaseEventComponents = args.HttpComponentList;
+            List<HttpComponent> components = args.HttpComponentList;
 
             HttpTransaction t = null;
-            foreach (HttpComponent component in purchaseEventComponents)
+            foreach (HttpComponent component in components)
             {
                 // Both comparisons ignore case, so "Cloud" and "CLOUD" route to the cloud manager
                 // as well.
@@ -411,10 +411,10 @@ namespace Ion.Services.Web
 
         private string ExecuteForCloudAlriTra(HttpContext context, HttpRequestArgs args, string action)
         {
-            List<HttpComponent> purchaseEventComponents = args.HttpComponentList;
+            List<HttpComponent> components = args.HttpComponentList;
 
             HttpTransaction t = null;
-            foreach (HttpComponent component in purchaseEventComponents)
+            foreach (HttpComponent component in components)
             {
                 if (0 == String.Compare("CloudAlriTra", component.Name, true,
                     System.Globalization.CultureInfo.InvariantCulture))
@@ -446,10 +446,10 @@ namespace Ion.Services.Web
         /// </summary>
         private string ExecuteForCloudMediaGateway(HttpContext context, HttpRequestArgs args, string action)
         {
-            List<HttpComponent> purchaseEventComponents = args.HttpComponentList;
+            List<HttpComponent> components = args.HttpComponentList;
 
             HttpTransaction t = null;
-            foreach (HttpComponent component in purchaseEventComponents)
+            foreach (HttpComponent component in components)
             {
                 // Only these two names pass straight through to enlistment. Any other name that
                 // doesn't start with "DataSource_" is skipped.
@@ -496,10 +496,10 @@ namespace Ion.Services.Web
 
         private string ExecuteForCloudTalraNex(HttpContext context, HttpRequestArgs args, string action)
         {
-            List<HttpComponent> purchaseEventComponents = args.HttpComponentList;
+            List<HttpComponent> components = args.HttpComponentList;
 
             HttpTransaction t = null;
-            foreach (HttpComponent component in purchaseEventComponents)
+            foreach (HttpComponent component in components)
             {
                 if (0 == String.Compare("TalraNex", component.Name, true))
                 {
@@ -525,10 +525,10 @@ namespace Ion.Services.Web
 
         private string ExecuteForCloudOmniCloud(HttpContext context, HttpRequestArgs args, string action)
         {
-            List<HttpComponent> purchaseEventComponents = args.HttpComponentList;
+            List<HttpComponent> components = args.HttpComponentList;
 
             HttpTransaction t = null;
-            foreach (HttpComponent component in purchaseEventComponents)
+            foreach (HttpComponent component in components)
             {
                 if (0 == String.Compare("OmniCloud", component.Name, true))
                 {
@@ -554,10 +554,10 @@ namespace Ion.Services.Web
 
         private string ExecuteForBranoZo(HttpContext context, HttpRequestArgs args, string action)
         {
-            List<HttpComponent> purchaseEventComponents = args.HttpComponentList;
+            List<HttpComponent> components = args.HttpComponentList;
 
             HttpTransaction t = null;
-            foreach (HttpComponent component in purchaseEventComponents)
+            foreach (HttpComponent component in components)
             {
                 if (0 == String.Compare("BranoZo", component.Name, true))
                 {
