@@ -152,9 +152,9 @@ namespace Ion.Services.Web.OnVif.Event {
             if (!String.IsNullOrEmpty(initialTerminationTimeField)) {
                 duration = OnVifBase.GetNumberOfSeconds(initialTerminationTimeField.Trim(new char[] { '\r', '\n', ' ' })) * 1000;
                 if (duration == -1000) {
-                    DateTime res = DateTime.UtcNow;
-                    if (DateTime.TryParse(initialTerminationTimeField, out res)) {
-                        duration = (Duration)res.Subtract(DateTime.UtcNow).TotalMilliseconds;
+                    DateTime terminationTime = DateTime.UtcNow;
+                    if (DateTime.TryParse(initialTerminationTimeField, out terminationTime)) {
+                        duration = (Duration)terminationTime.Subtract(DateTime.UtcNow).TotalMilliseconds;
                     }
                 }
             }

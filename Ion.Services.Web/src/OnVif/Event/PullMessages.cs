@@ -67,8 +67,8 @@ namespace Ion.Services.Web.OnVif.Event {
             HttpEventManagerEntry entry = OnVifHelper.GetInstance().GetEventManagerEntry(entryId);
             if (entry != null) {
                 List<NotificationMessageHolderType> notifications = new List<NotificationMessageHolderType>();
-                DateTime mp = DateTime.UtcNow;
-                Int32 tmpTimeout = timeout;
+                DateTime pullStart = DateTime.UtcNow;
+                Int32 pullTimeout = timeout;
 
                 for (Int32 i = 0; i < this.messageLimitField; i++) {
                     if (entry.IsDisposed) {
@@ -77,14 +77,14 @@ namespace Ion.Services.Web.OnVif.Event {
                         args.SoapHeaderAction = "http://www.onvif.org/ver10/events/wsdl/PullPointSubscription/PullMessagesResponse";
                         return OnVifService.Serialize(resp);
                     }
-                    if (DateTime.UtcNow.Subtract(mp).TotalMilliseconds > tmpTimeout) {
+                    if (DateTime.UtcNow.Subtract(pullStart).TotalMilliseconds > pullTimeout) {
                         break;
                     }
                     String topic = null, dialect = null;
-                    XElement tmp = ((IOnVifHttpEventDispatcher)entry.Context.EventDispatcher).GetPendingEvents(timeout, out topic, out dialect);
-                    if (tmp != null) {
+                    XElement message = ((IOnVifHttpEventDispatcher)entry.Context.EventDispatcher).GetPendingEvents(timeout, out topic, out dialect);
+                    if (message != null) {
                         NotificationMessageHolderType nmht = new NotificationMessageHolderType();
-                        nmht.Message = tmp.ToXmlElement();
+                        nmht.Message = message.ToXmlElement();
                         nmht.Topic = new TopicExpressionType();
                         nmht.Topic.Dialect = dialect;
                         XmlNode node = new XmlDocument() { XmlResolver = null }.CreateNode(XmlNodeType.Text, "Topic", "");
