@@ -671,25 +671,25 @@ namespace Ion.Services.Web.Core
     private OnVifBase TranslateUri(HttpContext context, out string cachedResponse)
     {
       //http://www.onvif.org/ver10/device/wsdl/GetDeviceInformation
-      OnVifBase obj = null;
+      OnVifBase onVifRequest = null;
       cachedResponse = null;
 
       Stream body = context.Request.Body;
       body.Seek(0, SeekOrigin.Begin);
       if (context.Request.ContentType != null)
       {
-        obj = GetObjectFromBody(context, body, out cachedResponse);
-        if (obj == null)
+        onVifRequest = GetObjectFromBody(context, body, out cachedResponse);
+        if (onVifRequest == null)
         {
           return null;
         }
         
-        if (obj != null)
+        if (onVifRequest != null)
         {
-          obj.Context = context;
+          onVifRequest.Context = context;
         }
         
-        Uri ionUri = obj.GetIonApiRequest(context);
+        Uri ionUri = onVifRequest.GetIonApiRequest(context);
                 
         if (ionUri != null)
         {
@@ -698,9 +698,9 @@ namespace Ion.Services.Web.Core
 
           //Get the OnVif translated payload (if needed)
           //The Hashtable will containes additionnal information not mapped on the HttpRequestArgs on IonApi Payload
-          string translatedPayload = obj.TranslateRequest();
+          string translatedPayload = onVifRequest.TranslateRequest();
           
-          if (obj.NeedToReplacePayload)
+          if (onVifRequest.NeedToReplacePayload)
           {
             MemoryStream ionPayload = new MemoryStream();
             StreamWriter writer = new StreamWriter(ionPayload);
@@ -713,10 +713,10 @@ namespace Ion.Services.Web.Core
         }
         else
         {
-          Console.WriteLine("XXXXXXX - No IonApi request : " + obj.GetType().ToString());
+          Console.WriteLine("XXXXXXX - No IonApi request : " + onVifRequest.GetType().ToString());
         }
       }
-      return obj;
+      return onVifRequest;
     }
 
     private bool ReadToElement(Stream stream, string token)
@@ -889,7 +889,7 @@ namespace Ion.Services.Web.Core
 
         // This part manage control case where action is missing in HEADER section
         Type objectType = null;
-        OnVifBase obj = null;
+        OnVifBase onVifRequest = null;
         bool found = false;
         string subscriptionReference = null;
         reader = new OnVifXmlReader(envelope);
@@ -967,11 +967,11 @@ namespace Ion.Services.Web.Core
               {
                 if (objectType.GetInterface("IXmlSerializable") != null)
                 {
-                  obj = OnVifService.Deserialize(reader, objectType);
+                  onVifRequest = OnVifService.Deserialize(reader, objectType);
                 }
                 else
                 {
-                  obj = OnVifService.Deserialize("<?xml version='1.0'?>" + reader.ReadOuterXml(), objectType);
+                  onVifRequest = OnVifService.Deserialize("<?xml version='1.0'?>" + reader.ReadOuterXml(), objectType);
                 }
                 found = true;
               }
@@ -979,13 +979,13 @@ namespace Ion.Services.Web.Core
           }
         }
 
-        if (objectType != null && obj != null)
+        if (objectType != null && onVifRequest != null)
         {
           try
           {
             if (subscriptionReference != null)
             {
-              obj.Data = subscriptionReference;
+              onVifRequest.Data = subscriptionReference;
             }
             else
             {
@@ -993,11 +993,11 @@ namespace Ion.Services.Web.Core
               var urlSegments = context.Request.Uri.Segments;
               if (urlSegments[urlSegments.Length - 2].StartsWith("subs_mgr"))
               {
-                obj.Data = urlSegments.Last();
+                onVifRequest.Data = urlSegments.Last();
               }
             }
             
-            return obj;
+            return onVifRequest;
           }
           catch(Exception e)
           {
