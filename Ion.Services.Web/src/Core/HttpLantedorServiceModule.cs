@@ -2143,22 +2143,22 @@ namespace Ion.Services.Web.Core
                             int total = 0;
                             do
                             {
-                                IArchiveEntry tmp = session.Peek;
+                                IArchiveEntry nextEntry = session.Peek;
                                 if (current == null)
                                 {
-                                    current = tmp;
+                                    current = nextEntry;
                                     previous = current;
-                                    tmp = session.Dequeue;
+                                    nextEntry = session.Dequeue;
                                     continue;
                                 }
 
-                                if (tmp != null &&
-                                    tmp.Start.Subtract(previous.End).TotalMilliseconds <= 1000)
+                                if (nextEntry != null &&
+                                    nextEntry.Start.Subtract(previous.End).TotalMilliseconds <= 1000)
                                 {
-                                    previous = tmp;
+                                    previous = nextEntry;
                                     if (total < session.MaxResults)
                                     {
-                                        tmp = session.Dequeue;
+                                        nextEntry = session.Dequeue;
                                         continue;
                                     }
                                 }
@@ -2210,12 +2210,12 @@ namespace Ion.Services.Web.Core
 
                                 writerSequences.WriteEndElement();
 
-                                if (tmp == null)
+                                if (nextEntry == null)
                                     break;
 
-                                tmp = session.Dequeue;
-                                current = tmp;
-                                previous = tmp;
+                                nextEntry = session.Dequeue;
+                                current = nextEntry;
+                                previous = nextEntry;
 
                                 if (total >= session.MaxResults) break;
                             }
