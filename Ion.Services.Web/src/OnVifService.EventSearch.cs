@@ -338,12 +338,12 @@ namespace Ion.Services.Web
                     if (startpoint > trimmedEndEventTime || endpoint < trimmedStartEventTime)
                         continue;
 
-                    IEnumerable<FindEventResult> tmp = GetRecordingEvent(ss, Ion.Services.Web.OnVif.Helper.ConversionHelper.ConvertEventVideoTimeRange(etr), trackList, startpoint, endpoint);
+                    IEnumerable<FindEventResult> rangeResults = GetRecordingEvent(ss, Ion.Services.Web.OnVif.Helper.ConversionHelper.ConvertEventVideoTimeRange(etr), trackList, startpoint, endpoint);
 
-                    if (tmp.Any())
+                    if (rangeResults.Any())
                     {
-                        resultCount += tmp.Count();
-                        resultList.Add(tmp);
+                        resultCount += rangeResults.Count();
+                        resultList.Add(rangeResults);
                     }
                 }
 

@@ -70,17 +70,17 @@ namespace Ion.Services.Web.OnVif.Imaging {
 						throw new SoapException(SoapErrorCode.Receiver, SoapErrorSubCode.ActionNotSupported, SoapErrorSubSubCode.ActionNotSupported, SoapFaultDetail.NoImagingForSource);
 					}
 					float speed = this.focusField.Continuous.Speed;
-					PtzFocusCommand test = PtzFocusCommand.Stop;
+					PtzFocusCommand focusCommand = PtzFocusCommand.Stop;
 					if (focusField.Continuous.Speed > 0)
 					{
-						test = PtzFocusCommand.FocusInDir2;
+						focusCommand = PtzFocusCommand.FocusInDir2;
 					}
 					else if (focusField.Continuous.Speed < 0)
 					{
 						speed = speed * -1;
-						test = PtzFocusCommand.FocusInDir1;
+						focusCommand = PtzFocusCommand.FocusInDir1;
 					}					
-					imagingControl.Focus(videoSourceTokenField, test, Convert.ToInt32(speed * 100));
+					imagingControl.Focus(videoSourceTokenField, focusCommand, Convert.ToInt32(speed * 100));
 				}
 				else if (this.focusField.Absolute != null)
 				{

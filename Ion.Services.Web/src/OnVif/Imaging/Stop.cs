@@ -54,8 +54,7 @@ namespace Ion.Services.Web.OnVif.Imaging {
 			}
 			if (imagingControl != null)
 			{
-				PtzFocusCommand test = PtzFocusCommand.Stop;
-				imagingControl.Focus(videoSourceTokenField, test, 100);
+				imagingControl.Focus(videoSourceTokenField, PtzFocusCommand.Stop, 100);
 			}
 			else
 			{
