@@ -412,7 +412,7 @@ namespace VelmeRio
                         // The flag and timestamp bracket the native enqueue call, so the status
                         // report can show how long a stuck enqueue has been blocked.
                         m_InternalEnqueueTime = System.DateTime.UtcNow;
-                        var error = DataSourceEnqueueBuffer(m_UnmanagedDataSource, frame.Buffer, 0, (int)frame.DataSize, frame.Timestamp);
+                        var error = DataSourceEnqueueBuffer(m_UnmanagedDataSource, frame.Buffer, 0, frame.DataSize, frame.Timestamp);
                         ManageError(error);
                         m_InternalEnqueue = 0;
 

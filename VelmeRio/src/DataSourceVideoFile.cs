@@ -401,7 +401,7 @@ namespace VelmeRio
                     // Send the REALTIME data to managed decoder.
                     unsafe
                     {
-                        var error = DataSourceEnqueueBuffer(m_UnmanagedDataSource, frame.Buffer, 0, (int)frame.DataSize, frame.Timestamp);
+                        var error = DataSourceEnqueueBuffer(m_UnmanagedDataSource, frame.Buffer, 0, frame.DataSize, frame.Timestamp);
                         ManageError(error);
 
                         ByteReceived += (uint)frame.DataSize;

@@ -646,7 +646,7 @@ namespace VelmeRio
                     using (var bmp = new System.Drawing.Bitmap((int)(width * dpiX), (int)(height * dpiY)))
                     {
                         // Copy "screen" to bitmap
-                        using (var g = System.Drawing.Graphics.FromImage((System.Drawing.Image)bmp))
+                        using (var g = System.Drawing.Graphics.FromImage(bmp))
                         {
                             g.CopyFromScreen((int)screenPos.X, (int)screenPos.Y, 0, 0, bmp.Size);
                         }

@@ -205,7 +205,7 @@ namespace VelmeRio
             var result = false;
             // Used only to test whether the group is IPv4 multicast or SSM. Joins still use
             // m_MulticastGroup.
-            var ipv4Address = new IPAddressEx((IPAddress)m_MulticastGroup);
+            var ipv4Address = new IPAddressEx(m_MulticastGroup);
             switch (TransportMode)
             {
                 case "multicast":
@@ -238,7 +238,7 @@ namespace VelmeRio
                                 // those bytes as they are, which is the byte order
                                 // GetBestInterface expects for the destination.
                                 GetBestInterface(BitConverter.ToUInt32(
-                                    ((IPAddress)m_ServerAddress).GetAddressBytes(), 0), out ifindex);
+                                    m_ServerAddress.GetAddressBytes(), 0), out ifindex);
                                 // For IPv4 MulticastInterface, Windows accepts an interface index
                                 // when it is passed in network byte order. That is why the index
                                 // is converted rather than given as an address.
@@ -326,7 +326,7 @@ namespace VelmeRio
                                 {
                                     uint ifindex = 0;
                                     GetBestInterface(BitConverter.ToUInt32(
-                                        ((IPAddress)m_ServerAddress).GetAddressBytes(), 0), out ifindex);
+                                        m_ServerAddress.GetAddressBytes(), 0), out ifindex);
                                     m_RtpSocket.SetSocketOption(
                                         SocketOptionLevel.IP,
                                         SocketOptionName.MulticastInterface,
@@ -467,7 +467,7 @@ namespace VelmeRio
                         {
                             if (!string.IsNullOrEmpty(ipAddress1) && ipAddress1 != "0.0.0.0")
                             {
-                                var multicastOption1 = new MulticastOption((IPAddress)m_MulticastGroup, IPAddress.Parse(ipAddress1));
+                                var multicastOption1 = new MulticastOption(m_MulticastGroup, IPAddress.Parse(ipAddress1));
                                 m_RtpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, multicastOption1);
                                 m_RtcpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, multicastOption1);
                             }
@@ -485,7 +485,7 @@ namespace VelmeRio
                         {
                             if (!string.IsNullOrEmpty(ipAddress2) && ipAddress2 != "0.0.0.0")
                             {
-                                var multicastOption2 = new MulticastOption((IPAddress)m_MulticastGroup, IPAddress.Parse(ipAddress2));
+                                var multicastOption2 = new MulticastOption(m_MulticastGroup, IPAddress.Parse(ipAddress2));
                                 m_RtpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, multicastOption2);
                                 m_RtcpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, multicastOption2);
                             }
@@ -524,10 +524,10 @@ namespace VelmeRio
                             if (!string.IsNullOrEmpty(ipAddress1) && ipAddress1 != "0.0.0.0")
                             {
                                 var lowerIpAddress1 = IPAddress.Parse(ipAddress1);
-                                Buffer.BlockCopy(((IPAddress)m_MulticastGroup).GetAddressBytes(), 0, mreq, 0, 4);
+                                Buffer.BlockCopy(m_MulticastGroup.GetAddressBytes(), 0, mreq, 0, 4);
                                 // The source is ServerAddress, so in SSM mode only that sender's
                                 // traffic for the group is delivered.
-                                Buffer.BlockCopy(((IPAddress)ServerAddress).GetAddressBytes(), 0, mreq, 4, 4);
+                                Buffer.BlockCopy(ServerAddress.GetAddressBytes(), 0, mreq, 4, 4);
                                 Buffer.BlockCopy(lowerIpAddress1.GetAddressBytes(), 0, mreq, 8, 4);
                                 m_RtpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddSourceMembership, mreq);
                                 m_RtcpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddSourceMembership, mreq);
@@ -547,8 +547,8 @@ namespace VelmeRio
                             if (!string.IsNullOrEmpty(ipAddress2) && ipAddress2 != "0.0.0.0")
                             {
                                 var lowerIpAddress2 = IPAddress.Parse(ipAddress2);
-                                Buffer.BlockCopy(((IPAddress)m_MulticastGroup).GetAddressBytes(), 0, mreq, 0, 4);
-                                Buffer.BlockCopy(((IPAddress)ServerAddress).GetAddressBytes(), 0, mreq, 4, 4);
+                                Buffer.BlockCopy(m_MulticastGroup.GetAddressBytes(), 0, mreq, 0, 4);
+                                Buffer.BlockCopy(ServerAddress.GetAddressBytes(), 0, mreq, 4, 4);
                                 Buffer.BlockCopy(lowerIpAddress2.GetAddressBytes(), 0, mreq, 8, 4);
                                 m_RtpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddSourceMembership, mreq);
                                 m_RtcpSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddSourceMembership, mreq);
@@ -1229,9 +1229,9 @@ namespace VelmeRio
 
             if (TransportMode == "multicast")
             {
-                remoteEp = new IPEndPoint((IPAddress)MulticastGroup, RtcpPort);
+                remoteEp = new IPEndPoint(MulticastGroup, RtcpPort);
             }
-            else remoteEp = new IPEndPoint((IPAddress)ServerAddress, ServerRtcpPort);
+            else remoteEp = new IPEndPoint(ServerAddress, ServerRtcpPort);
 
             // Receive RTCP packets and send them to the reporter.
             while (!m_RtcpStopRequested.WaitOne(0))
