@@ -420,7 +420,7 @@ namespace Ion.Services.AssetArchiver.AltetixAssetsGenerator
         private void DeleteMedia(Ion.Services.AssetArchiver.Common.Assets.IAssetFile source)
         {
             // Anything that is not video is looked up in the snapshot index.
-            var archiveIndex = (Ion.Framework.IArchiveIndex)(source.Type != Ion.Services.AssetArchiver.Common.Assets.AssetType.Video ? m_SnapshotIndex : m_VideoArchiveIndex);
+            var archiveIndex = source.Type != Ion.Services.AssetArchiver.Common.Assets.AssetType.Video ? m_SnapshotIndex : m_VideoArchiveIndex;
             // A null or unready index throws before anything is removed.
             if (archiveIndex?.IndexReady != true)
             {
