@@ -461,9 +461,7 @@ namespace VelmeRio
             }
 
             long dataStart = m_Stream.Position;
-            AtomInfo atom = new AtomInfo(atomType, flags, size, start, dataSize, dataStart);
-
-            return atom;
+            return new AtomInfo(atomType, flags, size, start, dataSize, dataStart);
         }
         private MovieHeader ReadMovieHeader(AtomInfo atom)
         {

@@ -242,7 +242,7 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
             var storageInformations = storageManager.GetStorageInformations().FirstOrDefault(x => x.StorageType == StorageType.Archive);
             var firmwareVersion = BoardInfoWrapper.GetFirmwareVersion();
 
-            var vInfo = new XElement("V-Info",
+            return new XElement("V-Info",
                 new XElement("FirmwareVersion", firmwareVersion.ToString()),
                 new XElement("Recorder",
                     new XAttribute("model", systemService.Model),
@@ -256,8 +256,6 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
                 // The address is named after the active interface, on the boards that have one.
                 new XElement("MACAddress", systemService.ActiveInterfaceAvailable() ? new XAttribute(systemService.ActiveInterface, systemService.MacAddress) : null)
             );
-
-            return vInfo;
         }
 
         private XElement GenerateXMLmPInfo(IMetadataRecorderService metadataRecorderService, ILogger logger, VideoTimeRange videoTimeRange)
@@ -348,7 +346,7 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
             // into F-Info.
             GarsavikAssetsHelper.GenerateUserdata(userMetadata, ref systemSettings, ref loginInfo);
 
-            var fInfo = new XElement("F-Info",
+            return new XElement("F-Info",
                 new XElement("CameraID", systemService.DeviceName),
                 new XElement("EventID", EventID),
                 new XElement("FileList",
@@ -395,14 +393,12 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
                     new XAttribute("ch", "1"),
                     new XElement("ImageStabilization", "OFF"),
                     new XElement("FOV", fov))));
-
-            return fInfo;
         }
 
         private XElement GenerateXMLmAVHashTemplate()
         {
             var splitNumber = GarsavikAssetsHelper.FormatSplitAttribute(SegmentNumber);
-            var avHash = new XElement("AVHash",
+            return new XElement("AVHash",
                 new XElement("HashMethod", "3"),
                 new XElement("FileList",
                     new XElement("File",
@@ -410,8 +406,6 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
                     new XAttribute("split", splitNumber),
                     new XAttribute("dtype", "w"),
                     new XElement("Hash-Key", ""))));
-
-            return avHash;
         }
 
         private static XElement GenerateXMLmPrevMETAHash(string previousMetaFileName, string previousMetaHashKey)
@@ -423,9 +417,7 @@ namespace Ion.Services.ThirdParties.Garsavik.GarsavikAssetsGenerator
 
         private static XElement GenerateXMLmMETAHashTemplate()
         {
-            var metaHash = new XElement("METAHash", new XElement("Hash-Key", ""));
-
-            return metaHash;
+            return new XElement("METAHash", new XElement("Hash-Key", ""));
         }
 
         /// <summary>
