@@ -861,11 +861,11 @@ namespace VelmeRio
         }
         private byte[] ReadByteArray(int size)
         {
-            byte[] array = new byte[size];
+            byte[] buffer = new byte[size];
             int offset = 0;
             do
             {
-                int readLen = m_Stream.Read(array, offset, size - offset);
+                int readLen = m_Stream.Read(buffer, offset, size - offset);
                 if (readLen == 0)
                 {
                     throw new EndOfStreamException();
@@ -873,7 +873,7 @@ namespace VelmeRio
                 offset += readLen;
             }
             while (offset < size);
-            return array;
+            return buffer;
         }
         private byte[] ReadByteArray(byte[] buffer, int offset, int size)
         {

@@ -186,7 +186,7 @@ namespace Ion.Services.ThirdParties.SpsProtocol
             }
 
             SpsMessage msg = new SpsMessage();
-            string[] temp;
+            string[] fields;
 
             string str_cmd = Encoding.ASCII.GetString(buffer, 1, 2);
             string str_data = Encoding.ASCII.GetString(buffer, 3, (buffer.Length - 4));
@@ -209,8 +209,8 @@ namespace Ion.Services.ThirdParties.SpsProtocol
                     throw new FormatException("Invalid SPS command.");
             }
 
-            temp = str_data.Split(STR_DELIMITER_VALUE.ToCharArray());
-            switch (temp[0])
+            fields = str_data.Split(STR_DELIMITER_VALUE.ToCharArray());
+            switch (fields[0])
             {
                 case "APPLICATION_VERSION":
                     msg.Variable = SpsVariable.ApplicationVersion;
@@ -249,9 +249,9 @@ namespace Ion.Services.ThirdParties.SpsProtocol
                     throw new FormatException("Invalid SPS variable.");
             }
 
-            if (2 <= temp.Length)
+            if (2 <= fields.Length)
             {
-                msg.Value = temp[1];
+                msg.Value = fields[1];
             }
             else
             {
