@@ -108,6 +108,19 @@ namespace FtpServer.Tests
         }
 
         [Fact]
+        public void AccountAfterPasswordLogsIn()
+        {
+            using (var control = new FtpControl(m_Port))
+            {
+                control.ReadCode();
+                Assert.Equal(331, control.Send("USER clerk"));
+                Assert.Equal(332, control.Send("PASS secret"));
+                Assert.Equal(230, control.Send("ACCT sales"));
+                Assert.Equal(257, control.Send("PWD"));
+            }
+        }
+
+        [Fact]
         public void WrongPasswordIsRefusedAndFilesStayClosed()
         {
             using (var control = new FtpControl(m_Port))
@@ -142,12 +155,12 @@ namespace FtpServer.Tests
         }
 
         /// <summary>
-        /// Accepts one user name and password pair.
+        /// Accepts one user name and password pair, and a second user who also needs an account.
         /// </summary>
         private class PasswordAuthenticator : IFtpAuthenticator
         {
             public bool NeedPassword { get { return string.IsNullOrEmpty(Password); } }
-            public bool NeedAccount { get { return false; } }
+            public bool NeedAccount { get { return Username == "clerk"; } }
             public string Username { get; set; }
             public string Password { get; set; }
             public string Account { get; set; }
@@ -159,7 +172,7 @@ namespace FtpServer.Tests
 
             public IIdentity Authenticate(string username, string password, string account)
             {
-                return username == "agent" && password == "secret" ? new GenericIdentity(username) : null;
+                return (username == "agent" || username == "clerk" && account == "sales") && password == "secret" ? new GenericIdentity(username) : null;
             }
         }
     }

@@ -26,7 +26,7 @@ namespace FtpServer.Net.Ftp
 		private VirtualFileStore fileStore;
 		/// <summary>
 		/// Read by PASS and ACCT to check sequence and to take the username from the preceding USER
-		/// arguments.
+		/// arguments, or in ACCT the password from the preceding PASS arguments.
 		/// </summary>
 		private FtpCommand lastCommand;
 		/// <summary>

@@ -38,8 +38,11 @@ namespace FtpServer.Net.Ftp.Commands
 				return;
 			}
 
-			// validate the user
-            var identity = Session.Authenticator.Authenticate(Session.LastCommand.Arguments, null, Arguments);
+			// validate the user; after PASS the user name is the one USER stored and the password is the PASS argument
+            var passCommand = Session.LastCommand as FtpPassCommand;
+            var identity = passCommand == null
+                ? Session.Authenticator.Authenticate(Session.LastCommand.Arguments, null, Arguments)
+                : Session.Authenticator.Authenticate(Session.Authenticator.Username, passCommand.Arguments, Arguments);
 			if (identity == null)
 			{
 				Session.SendReply(FtpReplyFactory.NeedAuthentication());
