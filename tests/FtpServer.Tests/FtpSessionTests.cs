@@ -53,8 +53,10 @@ namespace FtpServer.Tests
             using (var control = new FtpControl(m_Port))
             {
                 Assert.Equal(220, control.ReadCode());
+                Assert.Equal("220 Service ready for new user", control.LastLine);
                 Assert.Equal(331, control.Send("USER agent"));
                 Assert.Equal(230, control.Send("PASS secret"));
+                Assert.Equal("230 User logged in", control.LastLine);
                 Assert.Equal(200, control.Send("TYPE I"));
 
                 var listing = Encoding.ASCII.GetString(control.Receive("LIST"));

@@ -347,9 +347,9 @@ namespace FtpServer.Net.Ftp
 				throw new ArgumentNullException("reply");
 			}
 
-			// The code is right-aligned in a three-character field, then a space and the message,
-			// e.g. "226 Transfer complete".
-			WriteLine("{0,3} {1}", reply.ReplyCode, reply.Message);
+			// The message already begins with the code and a space, e.g. "226 Transfer complete",
+			// so it is written as it is.
+			WriteLine(reply.Message);
 		}
 
 		/// <summary>
