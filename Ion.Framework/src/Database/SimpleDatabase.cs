@@ -21,7 +21,7 @@ namespace Ion.Framework.Database
         private const string RECORD_ID_FIELD = "_id";
         private readonly object m_LockObject = new object();
 		private LiteDatabase m_Database = null;
-        private readonly Dictionary<string, object> m_Collections = null;
+        private readonly Dictionary<string, object> m_Collections = new Dictionary<string, object>();
 		private int m_DedicatedThreadId = -1;
         private BlockingCollection<Action> m_ActionQueue = null;
         private CancellationTokenSource m_CancellationTokenSource = null;
