@@ -161,8 +161,9 @@ namespace Ion.Framework.Database
         public Task<int> DeleteManyAsync<T>(DateTime startTime, DateTime endTime)
         {
             // Time range matches against "_id" ticks, so this only works for records whose id was
-            // set from a DateTime tick count.
-            return ExecuteWriteAsync<T, int>(c => c.DeleteMany(Query.Between(RECORD_ID_FIELD, startTime.Ticks, endTime.Ticks)), 0);
+            // set from a DateTime tick count. Between is inclusive, so the last tick before
+            // endTime keeps the end exclusive.
+            return ExecuteWriteAsync<T, int>(c => c.DeleteMany(Query.Between(RECORD_ID_FIELD, startTime.Ticks, endTime.Ticks - 1)), 0);
         }
 
         public Task<int> DeleteAllAsync<T>()
@@ -175,7 +176,7 @@ namespace Ion.Framework.Database
             // Records are keyed by ticks in "_id", so a range ending after the last commit may
             // include uncommitted writes; only then is a commit queued before the query.
             bool commitFirst = endTime.Ticks > Interlocked.Read(ref m_LastCommitTicks);
-            return ExecuteReadAsync<T, IEnumerable<T>>(c => c.Find(Query.Between(RECORD_ID_FIELD, startTime.Ticks, endTime.Ticks), skip, limit), Enumerable.Empty<T>(), commitFirst);
+            return ExecuteReadAsync<T, IEnumerable<T>>(c => c.Find(Query.Between(RECORD_ID_FIELD, startTime.Ticks, endTime.Ticks - 1), skip, limit), Enumerable.Empty<T>(), commitFirst);
         }
 
         public Task<T> FindByIdAsync<T>(BsonValue id)
