@@ -376,7 +376,7 @@ namespace Ion.Framework.Helpers
                 }
                 else
                 {
-                    // it is not, so concatenate with the next line
+                    // it is not, so concatenate the name with the next line, which holds the figures
                     name = line;
 
                     if ((line = buffer.ReadLine()) == null)
@@ -384,7 +384,7 @@ namespace Ion.Framework.Helpers
                         break;
                     }
 
-                    name += line;
+                    line = name + " " + line;
                 }
 
                 // Only the first df line per name is kept; every /proc/mounts entry with that name
