@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using Org.BouncyCastle.Security;
 
 namespace Ion.Framework.Http.Authentication
 {
@@ -219,8 +220,8 @@ namespace Ion.Framework.Http.Authentication
                     hash = SHA512.Create();
                     break;
                 case DigestAlgorithm.SHA512_256:
-                    // SHA-512/256 is computed here as SHA-512 cut to its first 32 bytes, which
-                    // still yields 64 hex characters.
+                    // SHA-512/256 has its own initial values, so it is not SHA-512 cut to 32
+                    // bytes; the framework has none, and BouncyCastle computes it below.
                     hash = SHA512.Create();
                     break;
                 default:
@@ -233,9 +234,7 @@ namespace Ion.Framework.Http.Authentication
                 var bytes = hash.ComputeHash(Encoding.UTF8.GetBytes(toBeHashed));
                 if (algorithm == DigestAlgorithm.SHA512_256)
                 {
-                    var shortBytes = new byte[32];
-                    Array.Copy(bytes, shortBytes, 32);
-                    bytes = shortBytes;
+                    bytes = DigestUtilities.CalculateDigest("SHA-512/256", Encoding.UTF8.GetBytes(toBeHashed));
                 }
                 var sb = new StringBuilder();
                 foreach (var hashUnit in bytes)
