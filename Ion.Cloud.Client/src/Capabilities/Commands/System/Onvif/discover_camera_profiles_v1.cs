@@ -100,8 +100,8 @@ namespace Ion.Cloud.Client.Capabilities.Commands.System.Onvif
 
 
     /// <summary>
-    /// This reports a failure with no known cause, yet its code below starts with "Info", unlike
-    /// the authentication failure further down.
+    /// This reports a failure with no known cause; like the other failures below, its code starts
+    /// with "Error".
     /// </summary>
     public class DiscoverCameraProfilesV1UnknownErrorMessage : IContextMessage
     {
@@ -112,11 +112,7 @@ namespace Ion.Cloud.Client.Capabilities.Commands.System.Onvif
         // Standard message fields
 
         public DateTime Timestamp { get; set; } = DateTime.UtcNow;
-        /// <summary>
-        /// The prefix here is "Info" although the message reports an error, so anything that sorts
-        /// on this prefix files it as informational.
-        /// </summary>
-        public string MessageCode { get; private set; } = "Info.system.onvif.discoverCameraProfiles.v1.messages.unknownError";
+        public string MessageCode { get; private set; } = "Error.system.onvif.discoverCameraProfiles.v1.messages.unknownError";
         public IContextMessageParameters MessageParameters { get; set; } = new DiscoverCameraProfilesV1UnknownErrorMessageParams();
     }
 
@@ -126,7 +122,7 @@ namespace Ion.Cloud.Client.Capabilities.Commands.System.Onvif
     }
 
     /// <summary>
-    /// This is the one error in this group whose code starts with "Error".
+    /// Like every error in this group, its code starts with "Error".
     /// </summary>
     public class DiscoverCameraProfilesV1UnsupportedAuthenticationProtocolMessage : IContextMessage
     {
