@@ -203,16 +203,26 @@ namespace Ion.Clearance.GARSAVIK
                 {
                     if (connectedToDevice)
                     {
-                        var stopUploadTask = m_MqttClient.PublishAsync(
-                            new MqttApplicationMessageBuilder()
-                                .WithTopic(m_PublishStatusTopic)
-                                .WithPayload(CLEARANCE_UPLOAD_OFF)
-                                .WithQualityOfServiceLevel(MQTTnet.Protocol.MqttQualityOfServiceLevel.AtMostOnce)
-                                .Build());
-                        if (!stopUploadTask.Wait(MQTT_TIMEOUT_MS))
+                        // A failed publish (the broker connection may be gone) is only logged, so
+                        // the disconnect and the clearing below still run.
+                        try
+                        {
+                            var stopUploadTask = m_MqttClient.PublishAsync(
+                                new MqttApplicationMessageBuilder()
+                                    .WithTopic(m_PublishStatusTopic)
+                                    .WithPayload(CLEARANCE_UPLOAD_OFF)
+                                    .WithQualityOfServiceLevel(MQTTnet.Protocol.MqttQualityOfServiceLevel.AtMostOnce)
+                                    .Build());
+                            if (!stopUploadTask.Wait(MQTT_TIMEOUT_MS))
+                            {
+                                m_Logger.Log(TraceModule.TRACE_MODULE_USER_APPLICATION, TraceLevel.TRACE_LEVEL_ERROR,
+                                    "GarsaVikClearanceMqtt::Connect: Publishing to the status topic during error handling timeout!");
+                            }
+                        }
+                        catch (Exception e)
                         {
                             m_Logger.Log(TraceModule.TRACE_MODULE_USER_APPLICATION, TraceLevel.TRACE_LEVEL_ERROR,
-                                "GarsaVikClearanceMqtt::Connect: Publishing to the status topic during error handling timeout!");
+                                $"GarsaVikClearanceMqtt::Connect: Publishing to the status topic during error handling failed: {e}");
                         }
                     }
 

@@ -200,16 +200,25 @@ namespace Ion.Clearance.GARSAVIK
                 {
                     if (publish)
                     {
-                        // publish the OFF message
-                        var clearanceOffMessage = new MqttApplicationMessageBuilder()
-                            .WithTopic(m_PublishStatusTopic)
-                            .WithPayload(CLEARANCE_UPLOAD_OFF)
-                            .WithQualityOfServiceLevel(MqttQualityOfServiceLevel.AtMostOnce)
-                            .Build();
-                        if (!m_MqttClient.PublishAsync(clearanceOffMessage).Wait(MQTT_TIMEOUT_MS))
+                        // publish the OFF message; a failure (the broker connection may be gone) is
+                        // only logged, so the disconnect and reset below still run
+                        try
+                        {
+                            var clearanceOffMessage = new MqttApplicationMessageBuilder()
+                                .WithTopic(m_PublishStatusTopic)
+                                .WithPayload(CLEARANCE_UPLOAD_OFF)
+                                .WithQualityOfServiceLevel(MqttQualityOfServiceLevel.AtMostOnce)
+                                .Build();
+                            if (!m_MqttClient.PublishAsync(clearanceOffMessage).Wait(MQTT_TIMEOUT_MS))
+                            {
+                                m_Logger.Log(TraceModule.TRACE_CLEARANCE, TraceLevel.WARNING,
+                                    "GarsaVikClearanceMqtt::Connect: Publishing to the status topic during error handling timeout!");
+                            }
+                        }
+                        catch (Exception ex)
                         {
                             m_Logger.Log(TraceModule.TRACE_CLEARANCE, TraceLevel.WARNING,
-                                "GarsaVikClearanceMqtt::Connect: Publishing to the status topic during error handling timeout!");
+                                $"GarsaVikClearanceMqtt::Connect: Publishing to the status topic during error handling failed: {ex}");
                         }
                     }
                     if (connected)
