@@ -298,16 +298,20 @@ namespace Ion.Clearance.GARSAVIK
         /// </summary>
         private Task ApplicationMessageReceived(MqttApplicationMessageReceivedEventArgs args)
         {
+            // Only the segment's own bytes are the payload; its array may be longer.
+            var payloadSegment = args.ApplicationMessage.PayloadSegment;
+            string payload = Encoding.UTF8.GetString(payloadSegment.Array, payloadSegment.Offset, payloadSegment.Count);
             m_Logger.Log(TraceModule.TRACE_MODULE_USER_APPLICATION, TraceLevel.TRACE_LEVEL_DEBUG, 
                 "Received `" + 
-                Encoding.UTF8.GetString(args.ApplicationMessage.PayloadSegment.Array) + "` from `" 
+                payload + "` from `" 
                 + args.ApplicationMessage.Topic + "` topic");
 
             if (args.ApplicationMessage.Topic == m_SubscribeUploadSignatureTopic)
             {
                 // The first 4 characters of the payload are dropped, and the remainder is used as
-                // the address. A payload shorter than 4 characters makes Substring throw here.
-                m_Url = Encoding.UTF8.GetString(args.ApplicationMessage.PayloadSegment.Array).Substring(4);
+                // the address. A payload shorter than 4 characters carries no address and leaves
+                // it empty.
+                m_Url = payload.Substring(Math.Min(4, payload.Length));
                 m_Logger.Log(TraceModule.TRACE_MODULE_USER_APPLICATION, TraceLevel.TRACE_LEVEL_DEBUG, 
                     "receive url: " + m_Url);
                 // Releases the WaitOne in Connect. The address is stored before the signal so the

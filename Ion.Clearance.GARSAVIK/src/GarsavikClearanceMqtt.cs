@@ -287,13 +287,17 @@ namespace Ion.Clearance.GARSAVIK
         /// </summary>
         private Task ApplicationMessageReceived(MqttApplicationMessageReceivedEventArgs args)
         {
+            // Only the segment's own bytes are the payload; its array may be longer.
+            var payloadSegment = args.ApplicationMessage.PayloadSegment;
+            string payload = Encoding.UTF8.GetString(payloadSegment.Array, payloadSegment.Offset, payloadSegment.Count);
             m_Logger.Log(TraceModule.TRACE_CLEARANCE, TraceLevel.DEBUG, "Received `" + 
-                    Encoding.UTF8.GetString(args.ApplicationMessage.PayloadSegment.Array) + "` from `" + 
+                    payload + "` from `" + 
                                         args.ApplicationMessage.Topic + "` topic");
             if(args.ApplicationMessage.Topic == m_SubscribeUploadSignatureTopic)
             {
-                // We need to remove the first 4 characters that represents the url length
-                m_Url = Encoding.UTF8.GetString(args.ApplicationMessage.PayloadSegment.Array).Substring(4);
+                // We need to remove the first 4 characters that represents the url length; a reply
+                // shorter than that carries no url, which leaves Url empty
+                m_Url = payload.Substring(Math.Min(4, payload.Length));
                 m_Logger.Log(TraceModule.TRACE_CLEARANCE, TraceLevel.DEBUG, "receive url: " + m_Url);
                 m_EventWaitUrl.Set(); // Let's inform the connect the mqtt reply has been received
             }

@@ -35,6 +35,19 @@ namespace Ion.Services.ThirdParties.Tests
             Assert.True(broker.Wait(10000));
         }
 
+        [Fact]
+        public void EmptyAddressReplyEndsTheWaitWithAnEmptyUrl()
+        {
+            var fetcher = new GarsavikClearanceMqtt(new BaseLogger());
+            Task broker;
+
+            Assert.True(Connect(fetcher, "", out broker));
+
+            Assert.Equal("", fetcher.Url);
+            fetcher.Disconnect();
+            Assert.True(broker.Wait(10000));
+        }
+
         private static bool Connect(GarsavikClearanceMqtt fetcher, string reply, out Task broker)
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
