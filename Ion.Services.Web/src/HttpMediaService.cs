@@ -1336,6 +1336,8 @@ namespace Ion.Services.Web
             this.ValidateService(m_Recorder);
             this.ValidateService((IService)m_VideoInputManager);
 
+            this.ValidateSecurity(args, IonRole.User);
+
             // Test for device=
             if (args["device"] != null)
             {
@@ -1344,8 +1346,6 @@ namespace Ion.Services.Web
             }
 
             // Otherwise this is the master and we handle normally...
-            this.ValidateSecurity(args, IonRole.User);
-
             this.ValidateToken("sources", args);
 
             // Get the parameter
