@@ -337,6 +337,18 @@ namespace Ion.Services.Web.Tests
         }
 
         [Fact]
+        public void FileInAFolderNamedLikeTheJoystickAsksForCredentials()
+        {
+            // Only the joystick files themselves go without authentication.
+            using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))
+            {
+                NetworkStream stream = client.GetStream();
+                Assert.StartsWith("HTTP/1.1 404", Exchange(stream, "GET /html5/joystick.js HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n"));
+                Assert.StartsWith("HTTP/1.1 401", Exchange(stream, "GET /html5/joystick.js.d/settings.html HTTP/1.1\r\nHost: 127.0.0.1\r\n\r\n"));
+            }
+        }
+
+        [Fact]
         public void WebSocketOnTheSystemServiceReceivesAnEventTheAgentPublishes()
         {
             using (TcpClient client = new TcpClient("127.0.0.1", m_Agent.HttpPort))

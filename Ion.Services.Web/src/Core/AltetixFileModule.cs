@@ -219,7 +219,7 @@ namespace Ion.Services.Web.Core
 
             }
 
-            if (request.Uri.LocalPath.ToLower().Contains("joystick.cab") || request.Uri.LocalPath.ToLower().Contains("joystick.js") || request.Uri.LocalPath.ToLower().Contains("ionjoystick.cab"))
+            if (pathItems.Length != 0 && (pathItems[pathItems.Length - 1].EndsWith("joystick.cab") || pathItems[pathItems.Length - 1].EndsWith("joystick.js") || pathItems[pathItems.Length - 1].EndsWith("ionjoystick.cab")))
             {
                 request.AuthenticationRequired = false;
                 return;
