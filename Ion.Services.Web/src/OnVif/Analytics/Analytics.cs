@@ -379,7 +379,7 @@ namespace Ion.Services.Web.OnVif.Analytics
         {
             get
             {
-                return OnVifAccess.readmedia;
+                return OnVifAccess.actuate;
             }
         }
 
