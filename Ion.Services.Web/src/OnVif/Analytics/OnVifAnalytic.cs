@@ -301,7 +301,7 @@ namespace Ion.Services.Web.OnVif.Analytics
         {
             get
             {
-                return OnVifAccess.readmedia;
+                return OnVifAccess.actuate;
             }
         }
 
