@@ -634,9 +634,9 @@ namespace Ion.Services.Core
 
                     if (string.IsNullOrEmpty(MAC) == false &&
                         string.IsNullOrEmpty(HOST) == false &&
-                        string.IsNullOrEmpty(NEWIP) == false &&
-                        string.IsNullOrEmpty(NETMASK) == false &&
-                        string.IsNullOrEmpty(GATEWAY) == false)
+                        IsIPv4Address(NEWIP) &&
+                        IsIPv4Address(NETMASK) &&
+                        IsIPv4Address(GATEWAY))
                     {
                         m_Logger.Log(TraceModule.Discovery, TraceLevel.Info, "IonArpPing request received.");
                         foreach (var netIf in m_NetIfList.Values)
@@ -669,6 +669,12 @@ namespace Ion.Services.Core
                     m_IonArpPingSock = null;
                 }
             }
+        }
+
+        private static bool IsIPv4Address(string value)
+        {
+            // Four dotted numbers: IPAddress.TryParse also takes short forms such as "10.1".
+            return IPAddress.TryParse(value, out var address) && address.AddressFamily == AddressFamily.InterNetwork && value.Split('.').Length == 4;
         }
 
         private void SystemService_OnCertificateStateChanged()

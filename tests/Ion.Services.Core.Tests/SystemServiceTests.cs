@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
 using System.Threading;
 using Ion.Framework;
 using Ion.Framework.Core;
@@ -133,6 +137,52 @@ namespace Ion.Services.Core.Tests
         public void SystemInformationIsGatheredAndAnUnknownSourceIsRefused()
         {
             Assert.Equal("True E_REQUEST_INVALID_QUERYSTRING", Check(SystemInformation));
+        }
+
+        private static string ArpPingAddresses()
+        {
+            // The listener of the address-assignment datagram, on a free port, for an interface of
+            // this machine: a new address that does not parse is refused, a good one is taken.
+            IonNetInterface netIf = Service.GetNetworkInterfaces().OfType<IonNetInterface>()
+                .First(i => i.IPv4Address != "0.0.0.0" && IPAddress.TryParse(i.IPv4Address, out _) && !string.IsNullOrEmpty(i.MacAddress));
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            FieldInfo pending = typeof(IonNetInterface).GetField("m_IPv4Address", flags);
+            int port = AgentTests.FreePort();
+            Thread listener = new Thread(() => typeof(SystemService).GetMethod("IonArpPingThread", flags).Invoke(Service, new object[] { port }));
+            listener.Start();
+            string prefix = "altetix=A0EA7554-B1A4-410f-93B1-9654DAE3D813;mac=" + netIf.MacAddress + ";host=" + netIf.IPv4Address;
+            try
+            {
+                using (UdpClient client = new UdpClient())
+                {
+                    Func<string, string> send = newIp =>
+                    {
+                        byte[] datagram = Encoding.ASCII.GetBytes(prefix + ";newip=" + newIp + ";netmask=255.255.255.0;gateway=10.9.9.1");
+                        client.Send(datagram, datagram.Length, new IPEndPoint(IPAddress.Loopback, port));
+                        for (int i = 0; i < 30 && (string)pending.GetValue(netIf) != newIp; i++)
+                        {
+                            Thread.Sleep(100);
+                        }
+                        return (string)pending.GetValue(netIf);
+                    };
+                    Thread.Sleep(500);
+                    return send("10.9.9.300") + " " + send("10.9.9.3");
+                }
+            }
+            finally
+            {
+                ((ManualResetEvent)typeof(SystemService).GetField("m_IonArpPingResetEvent", flags).GetValue(Service)).Set();
+                listener.Join(5000);
+                ((Socket)typeof(SystemService).GetField("m_IonArpPingSock", flags).GetValue(Service))?.Close();
+            }
+        }
+
+        [Fact]
+        public void ArpPingRefusesAnAddressThatDoesNotParse()
+        {
+            string[] taken = Check(ArpPingAddresses).Split(' ');
+            Assert.NotEqual("10.9.9.300", taken[0]);
+            Assert.Equal("10.9.9.3", taken[1]);
         }
     }
 }
