@@ -172,6 +172,14 @@ namespace Ion.Lantedor.Client.Tests
             File.Delete(connectionFile);
         }
 
+        [Fact]
+        public void ResourceCarriesADecryptedLengthPastTwoGigabytes()
+        {
+            // A 3 GB recording, as the read models carry it.
+            var resource = JsonConvert.DeserializeObject<Resource>("{\"decryptedLengthInBytes\":3000000000}");
+            Assert.Contains("\"decryptedLengthInBytes\":3000000000", JsonConvert.SerializeObject(resource));
+        }
+
         private static string WriteConnectionFile(RSAParameters key, params string[] addresses)
         {
             var connectionFile = Path.GetTempFileName();

@@ -81,7 +81,7 @@ namespace Ion.Lantedor.Client.Data
         /// This must specified so that system can account for used storage space.
         /// </summary>
         [JsonProperty("decryptedLengthInBytes")]
-        public int DecryptedLengthInBytes { get; set; }
+        public long DecryptedLengthInBytes { get; set; }
 
         /// <summary>
         /// Specifies an optional sequence name. When uploading multiple resources under similar conditions (same device, same accessPolicies and same timestamp), 
