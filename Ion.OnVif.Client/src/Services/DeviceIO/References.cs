@@ -18,9 +18,9 @@ namespace Ion.OnVif.Client.Services.DeviceIO {
         
         private VideoOutputs videoOutputsField;
         
-        private bool audioSourcesField;
+        private int audioSourcesField;
         
-        private bool audioOutputsField;
+        private int audioOutputsField;
         
         private int relayOutputsField;
         
@@ -48,7 +48,7 @@ namespace Ion.OnVif.Client.Services.DeviceIO {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public bool AudioSources {
+        public int AudioSources {
             get {
                 return this.audioSourcesField;
             }
@@ -59,7 +59,7 @@ namespace Ion.OnVif.Client.Services.DeviceIO {
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public bool AudioOutputs {
+        public int AudioOutputs {
             get {
                 return this.audioOutputsField;
             }
