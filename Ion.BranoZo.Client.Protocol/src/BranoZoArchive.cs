@@ -326,11 +326,11 @@ namespace Ion.BranoZo.Client.Protocol
         #region Private Methods
         private void SyncCache(string inputId, bool full = true)
         {
-            // This throws before the try if the id isn't registered, which can happen for
-            // board-listed sources passed in from BuildEventVideoTimeRange.
-            var input = m_VideoInputs[inputId] as IBranoZoVideoInput;
             try
             {
+                // An id that isn't registered, such as a board-listed source passed in from
+                // BuildEventVideoTimeRange, is caught and logged below like any failed fetch.
+                var input = m_VideoInputs[inputId] as IBranoZoVideoInput;
                 DateTime startPoint = DateTime.MinValue; //For initialization start from the beginning of time.
                 var endPoint = DateTime.UtcNow;
 
