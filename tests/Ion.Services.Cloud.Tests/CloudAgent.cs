@@ -109,7 +109,7 @@ namespace Ion.Services.Cloud.Tests
         public override object InitializeLifetimeService() => null;
 
         /// <summary>
-        /// Starts the agent on a product with the cloud provider and BranoZo features switched on.
+        /// Starts the agent on a product with the cloud provider, BranoZo and asset upload features switched on.
         /// </summary>
         public bool Start()
         {
@@ -118,6 +118,7 @@ namespace Ion.Services.Cloud.Tests
             IProductManager products = ProductManager.GetInstance();
             products.GetFeature(FeatureNameIds.ProviderCloudServices).Enable = true;
             products.GetFeature(FeatureNameIds.BranoZo).Enable = true;
+            products.GetFeature(FeatureNameIds.AltetixAssetsAutomaticUpload).Enable = true;
             EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/OnAgentStarted", (sender, topic, e) => m_Started.Set()));
             EventManager.GetInstance().Register(this, new EventSubscriberAttribute("System/RebootTriggered", (sender, topic, e) => m_RebootTriggered.Set()));
             m_Launch = new Thread(() => IonAgent.Launch(new string[0], this, false));

@@ -101,6 +101,17 @@ namespace Ion.Services.Cloud.Tests
         }
 
         [Fact]
+        public void DesiredUploadRulesWithoutVideoAndImageAreAppliedAndReported()
+        {
+            CloudServers servers = Connected();
+
+            servers.PublishAsync("$iothub/twin/PATCH/properties/desired/?$version=3",
+                "{\"AssetUploadRules\":{\"metadata\":{\"allowedNetworks\":[\"ethernet\"]},\"video\":null,\"image\":null},\"$version\":3}").GetAwaiter().GetResult();
+
+            servers.WaitFor("$iothub/twin/PATCH/properties/reported/", "\"allowedNetworks\":[\"ethernet\"]", s_Timeout);
+        }
+
+        [Fact]
         public void OmniCloudSendsItsStatusLineToTheConfiguredHost()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

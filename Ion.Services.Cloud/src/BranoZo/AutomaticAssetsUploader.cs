@@ -682,47 +682,47 @@ namespace Ion.Services.Cloud.BranoZo
             lock (m_AssetUploadRulesLock)
             {
                 // ImageMetadata and Unknown use the Metadata network list. Only the Video and
-                // Image lists are read from their own sections.
+                // Image lists are read from their own sections. A section left null allows no network.
                 m_AssetUploadRules[AssetType.ImageMetadata] = new Dictionary<string, bool>
                 {
-                    { "cellular", desiredProperty.Metadata.AllowedNetworks.Contains("cellular") },
-                    { "ethernet", desiredProperty.Metadata.AllowedNetworks.Contains("ethernet") },
-                    { "wifi", desiredProperty.Metadata.AllowedNetworks.Contains("wifi") }
+                    { "cellular", desiredProperty.Metadata?.AllowedNetworks?.Contains("cellular") == true },
+                    { "ethernet", desiredProperty.Metadata?.AllowedNetworks?.Contains("ethernet") == true },
+                    { "wifi", desiredProperty.Metadata?.AllowedNetworks?.Contains("wifi") == true }
                 };
 
                 m_AssetUploadRules[AssetType.Metadata] = new Dictionary<string, bool>
                 {
-                    { "cellular", desiredProperty.Metadata.AllowedNetworks.Contains("cellular") },
-                    { "ethernet", desiredProperty.Metadata.AllowedNetworks.Contains("ethernet") },
-                    { "wifi", desiredProperty.Metadata.AllowedNetworks.Contains("wifi") }
+                    { "cellular", desiredProperty.Metadata?.AllowedNetworks?.Contains("cellular") == true },
+                    { "ethernet", desiredProperty.Metadata?.AllowedNetworks?.Contains("ethernet") == true },
+                    { "wifi", desiredProperty.Metadata?.AllowedNetworks?.Contains("wifi") == true }
                 };
 
                 m_AssetUploadRules[AssetType.Unknown] = new Dictionary<string, bool>
                 {
-                    { "cellular", desiredProperty.Metadata.AllowedNetworks.Contains("cellular") },
-                    { "ethernet", desiredProperty.Metadata.AllowedNetworks.Contains("ethernet") },
-                    { "wifi", desiredProperty.Metadata.AllowedNetworks.Contains("wifi") }
+                    { "cellular", desiredProperty.Metadata?.AllowedNetworks?.Contains("cellular") == true },
+                    { "ethernet", desiredProperty.Metadata?.AllowedNetworks?.Contains("ethernet") == true },
+                    { "wifi", desiredProperty.Metadata?.AllowedNetworks?.Contains("wifi") == true }
                 };
 
                 m_AssetUploadRules[AssetType.Video] = new Dictionary<string, bool>
                 {
-                    { "cellular", desiredProperty.Video.AllowedNetworks.Contains("cellular") },
-                    { "ethernet", desiredProperty.Video.AllowedNetworks.Contains("ethernet") },
-                    { "wifi", desiredProperty.Video.AllowedNetworks.Contains("wifi") }
+                    { "cellular", desiredProperty.Video?.AllowedNetworks?.Contains("cellular") == true },
+                    { "ethernet", desiredProperty.Video?.AllowedNetworks?.Contains("ethernet") == true },
+                    { "wifi", desiredProperty.Video?.AllowedNetworks?.Contains("wifi") == true }
                 };
 
                 m_AssetUploadRules[AssetType.Image] = new Dictionary<string, bool>
                 {
-                    { "cellular", desiredProperty.Image.AllowedNetworks.Contains("cellular") },
-                    { "ethernet", desiredProperty.Image.AllowedNetworks.Contains("ethernet") },
-                    { "wifi", desiredProperty.Image.AllowedNetworks.Contains("wifi") }
+                    { "cellular", desiredProperty.Image?.AllowedNetworks?.Contains("cellular") == true },
+                    { "ethernet", desiredProperty.Image?.AllowedNetworks?.Contains("ethernet") == true },
+                    { "wifi", desiredProperty.Image?.AllowedNetworks?.Contains("wifi") == true }
                 };
 
                 // The desired lists are reported back so the cloud sees the rules that were
-                // applied.
-                m_AssetUploadRulesCapability.Property.Reported.Metadata.AllowedNetworks =  desiredProperty.Metadata.AllowedNetworks;
-                m_AssetUploadRulesCapability.Property.Reported.Video.AllowedNetworks = desiredProperty.Video.AllowedNetworks;
-                m_AssetUploadRulesCapability.Property.Reported.Image.AllowedNetworks = desiredProperty.Image.AllowedNetworks;
+                // applied; a null section is reported as an empty list.
+                m_AssetUploadRulesCapability.Property.Reported.Metadata.AllowedNetworks =  desiredProperty.Metadata?.AllowedNetworks ?? new List<string>();
+                m_AssetUploadRulesCapability.Property.Reported.Video.AllowedNetworks = desiredProperty.Video?.AllowedNetworks ?? new List<string>();
+                m_AssetUploadRulesCapability.Property.Reported.Image.AllowedNetworks = desiredProperty.Image?.AllowedNetworks ?? new List<string>();
 
                 m_AssetUploadRulesCapability.Property.RequestUpdateReported();
             }
