@@ -1760,9 +1760,10 @@ namespace Ion.Services.Core
                     RedirectStandardOutput = true
                 }))
                 {
+                    // Read before waiting: netsh blocks once the output pipe is full.
+                    output = process.StandardOutput.ReadToEnd();
                     process.WaitForExit();
                     result = (process.ExitCode == 0);
-                    output = process.StandardOutput.ReadToEnd();
                 }
             }
             catch (Exception exception)
