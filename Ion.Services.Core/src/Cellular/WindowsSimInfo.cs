@@ -18,9 +18,9 @@ namespace Ion.Services.Core.Cellular
         {
             get
             {
-                // Throws if m_Configuration is null or UniqueId does not convert to an int.
-                // Nothing in this class assigns m_Configuration.
-                return Convert.ToInt32(m_Configuration.UniqueId);
+                // A Windows SIM has no stored configuration, so the id is instance + 1, as in the
+                // component name and the UniqueId of an Android SIM's configuration.
+                return m_Instance + 1;
             }
         }
         public string DeviceGuid
