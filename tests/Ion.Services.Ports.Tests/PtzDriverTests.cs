@@ -1,6 +1,8 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Ion.Framework;
@@ -62,6 +64,18 @@ namespace Ion.Services.Ports.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void ZenvoniaFirmwareRecordsRunningOnFromANonzeroAddressMakeOneSection()
+        {
+            ZenvoniaCanPtzDriver driver = new ZenvoniaCanPtzDriver("videoinput_1:0", Lists, m_Buffers, null);
+            // Two 16-byte data records at 0x0100 and 0x0110, then the end record.
+            string hex = ":10010000" + new string('0', 32) + "EF\n:10011000" + new string('0', 32) + "DF\n:00000001FF\n";
+
+            IList sections = (IList)typeof(ZenvoniaCanPtzDriver).GetMethod("ProcessUpdateData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(driver, new object[] { Encoding.ASCII.GetBytes(hex) });
+
+            Assert.Single(sections);
         }
 
         private static string Text(IPtzCommandBuffer command)

@@ -2521,6 +2521,7 @@ namespace Ion.Services.Ports.Ptz
                                     }
 
                                     // see if we need to backup a bit
+                                    currAddr = nextAddr;
                                     currSection = new BootloaderUpdateDataSection() { StartAddress = (nextAddr & ~0xff), Size = 0 };
                                     dataSections.Add(currSection);
                                     if ((nextAddr & 0xff) != 0)
