@@ -67,7 +67,7 @@ namespace Ion.Services.Ports.Tests
         }
 
         [Fact]
-        public void ZenvoniaFirmwareRecordsRunningOnFromANonzeroAddressMakeOneSection()
+        public void ZenvoniaFirmwareRecordsRunningOnFromANonzeroAddressMakeOneWholeBlockSection()
         {
             ZenvoniaCanPtzDriver driver = new ZenvoniaCanPtzDriver("videoinput_1:0", Lists, m_Buffers, null);
             // Two 16-byte data records at 0x0100 and 0x0110, then the end record.
@@ -75,7 +75,10 @@ namespace Ion.Services.Ports.Tests
 
             IList sections = (IList)typeof(ZenvoniaCanPtzDriver).GetMethod("ProcessUpdateData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(driver, new object[] { Encoding.ASCII.GetBytes(hex) });
 
-            Assert.Single(sections);
+            // The upload sends whole 256-byte blocks, so the 32 data bytes are padded with 0xff.
+            byte[] data = (byte[])Assert.Single(sections).GetType().GetField("Data").GetValue(sections[0]);
+            Assert.Equal(256, data.Length);
+            Assert.Equal(0xff, data[255]);
         }
 
         private static string Text(IPtzCommandBuffer command)

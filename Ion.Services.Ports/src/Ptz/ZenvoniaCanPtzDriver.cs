@@ -2599,7 +2599,12 @@ namespace Ion.Services.Ports.Ptz
         /// <param name="chunks">The chunks.</param>
         private void CompleteSection(BootloaderUpdateDataSection currSection, List<byte[]> chunks)
         {
-            currSection.Data = new byte[currSection.Size];
+            // the last section comes here unpadded, so fill with 0xff up to the whole 256 byte block UpdateSection sends
+            currSection.Data = new byte[(currSection.Size + 0xff) & ~0xff];
+            for (int i = currSection.Size; i < currSection.Data.Length; i++)
+            {
+                currSection.Data[i] = 0xff;
+            }
             int dataOffset = 0;
             foreach (var chunk in chunks)
             {
