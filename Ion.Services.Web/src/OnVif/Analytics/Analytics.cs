@@ -400,13 +400,13 @@ namespace Ion.Services.Web.OnVif.Analytics
 
             if (ruleField != null && ruleField.Length > 0)
             {
-                var rulesParams = new List<Dictionary<string, string>>();
-
                 foreach (var rule in ruleField)
                 {
                     var correspondingRuleEngineRule = engine.AnalyticRules.FirstOrDefault(x => x.Type == rule.Type.Name);
                     if (correspondingRuleEngineRule != null)
                     {
+                        var rulesParams = new List<Dictionary<string, string>>();
+
                         if (rule.Parameters != null && rule.Parameters.SimpleItem != null && rule.Parameters.SimpleItem.Count() > 0)
                         {
                             var ruleParams = new Dictionary<string, string>();

@@ -324,14 +324,14 @@ namespace Ion.Services.Web.OnVif.Analytics
 
             if (analyticsModuleField != null && analyticsModuleField.Length > 0)
             {
-                List<Dictionary<string, string>> updatedList = new List<Dictionary<string, string>>();
-
                 foreach (var config in analyticsModuleField)
                 {
                     IAnalyticModule module = engine.AnalyticModules.FirstOrDefault(x => x.Type == config.Type.Name);
 
                     if (module != null)
                     {
+                        List<Dictionary<string, string>> updatedList = new List<Dictionary<string, string>>();
+
                         if (config.Parameters != null && config.Parameters.SimpleItem != null && config.Parameters.SimpleItem.Count() > 0)
                         {
                             Dictionary<string, string> pairs = new Dictionary<string, string>();
