@@ -31,7 +31,9 @@ namespace Ion.Services.Web.Core
 
         readonly ILogger m_Logger;
         readonly RecorderService m_Recorder;
-        private bool m_Mp4FileRequested = false;
+        // Per request: set by the thread that serves it, as the modules serve requests on many threads.
+        [ThreadStatic]
+        private static bool m_Mp4FileRequested;
 
         // Files are sent in chunks of this many bytes, paced to m_FileSendBandwidth (kbit/s).
         private int m_FileSendChunkSize = 64 * 1024;
@@ -294,6 +296,7 @@ namespace Ion.Services.Web.Core
 
         public override bool Process(IHttpRequest request, IHttpResponse response, IHttpSession session)
         {
+            m_Mp4FileRequested = false;
             string path = request.Uri.AbsolutePath.ToLower();
             string[] pathItems = request.Uri.AbsolutePath.Split(new char[] { '/' },
                                                        StringSplitOptions.RemoveEmptyEntries);
