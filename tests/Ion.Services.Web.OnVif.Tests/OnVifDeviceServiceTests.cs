@@ -14,7 +14,9 @@ using System.Xml.Linq;
 using Ion.Agent;
 using Ion.Framework;
 using Ion.Framework.Core;
+using Ion.Framework.Service;
 using Ion.OnVif.Protocol;
+using Ion.Services.Analytics.Common;
 using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Devices;
@@ -224,6 +226,60 @@ namespace Ion.Services.Web.OnVif.Tests
         {
             ((OnVifService)ServiceManager.GetInstance().GetService("OnVifService")).SendMediaProfileChangedEvent(token);
         }
+
+        /// <summary>
+        /// Registers (or, with false, removes) an analytic manager whose engine "Engine" has a rule and a
+        /// module of each type A and B; gives the values each was last updated with.
+        /// </summary>
+        public string SetAnalytics(bool add)
+        {
+            if (add)
+                ServiceManager.GetInstance().RegisterService(new TestAnalyticManager(), string.Empty);
+            else
+                ServiceManager.GetInstance().UnregisterService("AnalyticManagerService", true, true);
+            return string.Join(" ", TestAnalyticManager.Items.Select(item => item.Updated));
+        }
+    }
+
+    [ServiceIdentifier("AnalyticManagerService")]
+    public class TestAnalyticManager : BaseService, IAnalyticManager, IAnalyticEngine
+    {
+        public static readonly TestAnalyticItem[] Items = { new TestAnalyticItem("A"), new TestAnalyticItem("B"), new TestAnalyticItem("A"), new TestAnalyticItem("B") };
+
+        public TestAnalyticManager() : base("testanalyticmanager", false) { }
+
+        public override bool Validate() => true;
+        public IEnumerable<IAnalyticEngine> AnalyticEngines => new IAnalyticEngine[] { this };
+        public IAnalyticEngine GetAnalyticEngine(string uniqueId) => uniqueId == UniqueId ? this : null;
+        public bool AddPackage(string uniqueId) => false;
+        public bool RemovePackage(string path, string packgeId) => false;
+        public bool IsAnalyticRulesSupported => true;
+        public bool IsAnalyticModulesSupported => true;
+        public AnalyticEngineType AnalyticEngineType => AnalyticEngineType.Video;
+        string IAnalyticEngine.Name => UniqueId;
+        public string UniqueId => "Engine";
+        public string SourceId { get; set; }
+        bool IAnalyticEngine.Enabled { get; set; }
+        public IEnumerable<IAnalyticModule> AnalyticModules => Items.Skip(2);
+        public IEnumerable<IAnalyticRule> AnalyticRules => Items.Take(2);
+        bool IAnalyticEngine.Start() => true;
+        bool IAnalyticEngine.Stop() => true;
+    }
+
+    public class TestAnalyticItem : IAnalyticRule, IAnalyticModule
+    {
+        public TestAnalyticItem(string type) { Type = type; }
+
+        public string Updated { get; private set; }
+        public string Name => Type;
+        public string Type { get; }
+        public bool IsActive { get; set; }
+        public string UniqueId => Type;
+        public void UpdateRule(List<Dictionary<string, string>> configs) => Updated = string.Join(",", configs.Select(config => config["p"]));
+        public void UpdateModule(List<Dictionary<string, string>> configs) => UpdateRule(configs);
+        public string ConfigurationToXml() => string.Empty;
+        public string DescriptionToXml() => string.Empty;
+        public string EventTopicDescriptionToXml(out string topic, out string httpEvent) => topic = httpEvent = string.Empty;
     }
 
     /// <summary>
@@ -581,6 +637,32 @@ namespace Ion.Services.Web.OnVif.Tests
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        /// <summary>
+        /// Each rule and each analytics module of a modify request is updated with its own parameters only.
+        /// </summary>
+        [Fact]
+        public void ModifyRulesAndModulesGiveEachItsOwnParameters()
+        {
+            string items = "<{0} Name=\"a\" Type=\"tt:A\"><tt:Parameters><tt:SimpleItem Name=\"p\" Value=\"a\"/></tt:Parameters></{0}>" +
+                "<{0} Name=\"b\" Type=\"tt:B\"><tt:Parameters><tt:SimpleItem Name=\"p\" Value=\"b\"/></tt:Parameters></{0}>";
+            string updated;
+            m_Agent.Run.SetAnalytics(true);
+            try
+            {
+                foreach (string[] operation in new[] { new[] { "ModifyRules", "tan:Rule" }, new[] { "ModifyAnalyticsModules", "tan:AnalyticsModule" } })
+                {
+                    Post("/onvif/device_service", string.Format("<tan:{0} xmlns:tan=\"http://www.onvif.org/ver20/analytics/wsdl\" xmlns:tt=\"http://www.onvif.org/ver10/schema\">" +
+                        "<tan:ConfigurationToken>Engine</tan:ConfigurationToken>{1}</tan:{0}>", operation[0], string.Format(items, operation[1])), OnVifAgentFixture.Password, out HttpStatusCode status);
+                    Assert.Equal(HttpStatusCode.OK, status);
+                }
+            }
+            finally
+            {
+                updated = m_Agent.Run.SetAnalytics(false);
+            }
+            Assert.Equal("a b a b", updated);
         }
 
         /// <summary>
