@@ -958,13 +958,13 @@ namespace Ion.Services.Core
                 case NotificationTriggerSources.DriveInserted:
                     conditionType = ConditionTypes.TypedCondition;
                     conditionValue = TypedConditions.DriveRemovedDetectionCondition;
-                    expectedResult = true;
+                    expectedResult = false;
                     return "System/DriveListChanged";
 
                 case NotificationTriggerSources.DriveRemoved:
                     conditionType = ConditionTypes.TypedCondition;
                     conditionValue = TypedConditions.DriveRemovedDetectionCondition;
-                    expectedResult = false;
+                    expectedResult = true;
                     return "System/DriveListChanged";
 
                 // Camera has been dis/connected
