@@ -457,9 +457,9 @@ namespace Ion.Services.Core
         }
     }
     #region SerializableClasses
-    public class MemoryLowDetectionCondition : Ion.Framework.ICondition
+    public class CameraSignalLossDetectionCondition : Ion.Framework.ICondition
     {
-        public MemoryLowDetectionCondition() { }
+        public CameraSignalLossDetectionCondition() { }
 
         public bool Evaluate(Ion.Framework.IWorkflowContext context, Dictionary<string, object> args)
         {

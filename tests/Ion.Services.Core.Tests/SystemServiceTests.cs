@@ -58,6 +58,15 @@ namespace Ion.Services.Core.Tests
         }
 
         [Fact]
+        public void CameraConnectionConditionIsFoundByItsTypeName()
+        {
+            // The camera plug and unplug notifications name their condition by this type name.
+            ICondition lost = new ConditionData("camera", ConditionTypes.TypedCondition, TypedConditions.CameraSignalLossDetectionCondition, true).Condition;
+            Assert.True(lost.Evaluate(null, new Dictionary<string, object> { { "connectionState", "off" } }));
+            Assert.False(lost.Evaluate(null, new Dictionary<string, object> { { "connectionState", "on" } }));
+        }
+
+        [Fact]
         public void NetworkInterfacesOnLinuxAreTheLinuxClasses()
         {
             // The factory builds the systemd-networkd class where networkd runs, else the plain Linux class.
