@@ -636,7 +636,7 @@ namespace Ion.Services.Media.JpegUpload
 			{
 				// Optimized mode is switched off before each image stream request is released.
 				m_VideoInputManager.SetFtpJpegMode(keys[i], false);
-				m_VideoInputManager.RequestStream(keys[i], VideoSourceType.mjpeg, 0);
+				m_VideoInputManager.ReleaseStream(keys[i], VideoSourceType.mjpeg, 0);
 				m_Buffers.Remove(keys[i]);
 			}
 		}
