@@ -188,7 +188,7 @@ namespace Ion.Services.Media.Recorder
         {
             get
             {
-                return m_Alarm?.Topic ?? string.Empty;
+                return Alarm?.Topic ?? string.Empty;
             }
         }
 
@@ -199,7 +199,7 @@ namespace Ion.Services.Media.Recorder
         {
             get
             {
-                return m_Alarm?.Type ?? AlarmType.unknown;
+                return Alarm?.Type ?? AlarmType.unknown;
             }
         }
 
