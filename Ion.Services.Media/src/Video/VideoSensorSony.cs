@@ -228,6 +228,8 @@ namespace Ion.Services.Media.Video
         }
 
 
+        protected static readonly List<PtzCommandType> m_SupportedPtzCommands;
+
         static VideoSensorSonyFcbMa132()
         {            
             // Reset is the only PTZ command listed for this sensor. A derived type that sets no
@@ -281,6 +283,8 @@ namespace Ion.Services.Media.Video
            
         }
         #endregion
+
+        protected static readonly List<PtzCommandType> m_SupportedPtzCommands;
 
         static VideoSensorSonyImx274()
         {
@@ -357,6 +361,8 @@ namespace Ion.Services.Media.Video
            
         }
         #endregion
+
+        protected static readonly List<PtzCommandType> m_SupportedPtzCommands;
 
         static VideoSensorSonyImx298()
         {
@@ -557,6 +563,8 @@ namespace Ion.Services.Media.Video
            
         }
 
+
+        protected static readonly List<PtzCommandType> m_SupportedPtzCommands;
 
         static VideoSensorSonyImx386()
         {            
