@@ -117,8 +117,7 @@ namespace Ion.Services.Media.Video
         /// </summary>
         private Int32 m_SensorUniqueId;
         /// <summary>
-        /// Never assigned here, so CreatePreset passes null as the default unless a derived class
-        /// sets it.
+        /// Built by the factory in the constructor; CreatePreset passes it as the default.
         /// </summary>
         private T m_DefaultCfg;
         private Dictionary<int, T> m_Presets;
@@ -147,10 +146,12 @@ namespace Ion.Services.Media.Video
         protected VideoSensorPresets(int SensorUniqueId, string ServiceType, Type CfgType,
             PresetFactory Factory, CreatePresetDel Create)
         {
-            // Factory and CfgType are accepted but not stored.
+            // CfgType is accepted but not stored; the factory builds the default preset, which
+            // has no default of its own, under the template id -1.
             m_SensorUniqueId = SensorUniqueId;
             m_Presets = new Dictionary<int, T>();
             m_CreatePreset = Create;
+            m_DefaultCfg = Factory(ServiceType, null, -1);
         }
 
         /// <param name="PresetId">The id for preset</param>
