@@ -261,6 +261,20 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
+            /// Whether the recorder's first alarm input of videoinput_1, built from a copy of its
+            /// stored configuration as the recorder builds its alarms at a start, is enabled once
+            /// configured for the record mode.
+            /// </summary>
+            public bool StoredAlarmEnabled(RecordMode mode)
+            {
+                Recorder.RecorderInputAlarm alarm = new Recorder.RecorderInputAlarm(1, 0, 1, 1,
+                    Ion.Framework.Service.MemoryConfiguration.CreateNewFromTemplate("1", "1", "RecorderInputAlarm", typeof(Data.RecorderInputAlarmConfiguration)));
+                alarm.ConfigureForRecordMode("videoinput_1:0", mode);
+                ServiceManager.GetInstance().UnregisterComponentAttributes(alarm);
+                return alarm.Enabled;
+            }
+
+            /// <summary>
             /// Sets a component attribute through the service manager, which saves it.
             /// </summary>
             public void SetAttribute(string name, string value)

@@ -83,6 +83,13 @@ namespace Ion.Services.Media.Tests
         }
 
         [Fact]
+        public void AnAlarmInputBuiltFromItsStoredConfigurationRecordsOnItsAlarm()
+        {
+            // The first alarm input names the input pin alarm (alarm_1), which records on I/O events.
+            Assert.True(m_Services.Agent.StoredAlarmEnabled(Common.RecordMode.RecordOnIOEvent));
+        }
+
+        [Fact]
         public void AnOnDemandRecordingRecordsUntilItIsStopped()
         {
             MediaServices.AgentRun agent = m_Services.Agent;
