@@ -50,6 +50,12 @@ namespace Ion.Services.Media.Tests
             Assert.Empty(Directory.GetFiles(Path.Combine(m_FtpRoot, "snaps")));
         }
 
+        [Fact]
+        public void DisablingTheUploadReleasesTheImageStreamsItRequested()
+        {
+            Assert.Equal(0, m_Services.Agent.StreamsHeldAfterUpload(m_FtpPort));
+        }
+
         public class CameraSession : FtpSession
         {
             public CameraSession()

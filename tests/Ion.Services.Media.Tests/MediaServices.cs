@@ -4,6 +4,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using Ion.Agent;
 using Ion.Framework;
@@ -235,6 +238,33 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
+            /// Uploads as UploadJpeg does, then disables JpegUploadService, which frees its
+            /// resources (after freeing those of earlier uploads); the image streams it requested
+            /// from the video input manager and did not release.
+            /// </summary>
+            public int StreamsHeldAfterUpload(int port)
+            {
+                JpegUpload.JpegUploadService upload = (JpegUpload.JpegUploadService)ServiceManager.GetInstance().GetService("JpegUploadService");
+                FieldInfo manager = typeof(JpegUpload.JpegUploadService).GetField("m_VideoInputManager", BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo holders = typeof(JpegUpload.JpegUploadService).GetField("m_RessouceCnt", BindingFlags.NonPublic | BindingFlags.Instance);
+                upload.Enabled = false;
+                WaitFor(() => (int)holders.GetValue(upload) == 0);
+                StreamCount streams = new StreamCount(ServiceManager.GetInstance().GetService("VideoInputManagerService"));
+                manager.SetValue(upload, streams.GetTransparentProxy());
+                try
+                {
+                    Assert.Null(UploadJpeg(port, "snaps", "camera", "Upload-42", 2));
+                    upload.Enabled = false;
+                    WaitFor(() => (int)holders.GetValue(upload) == 0);
+                    return streams.Held;
+                }
+                finally
+                {
+                    manager.SetValue(upload, null);
+                }
+            }
+
+            /// <summary>
             /// The files of the type that SimpleMediaIndexService has indexed on the drives.
             /// </summary>
             public string[] IndexedFiles(MediaType type)
@@ -261,13 +291,13 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
-            /// Whether the recorder's first alarm input of videoinput_1, built from a copy of its
-            /// stored configuration as the recorder builds its alarms at a start, is enabled once
-            /// configured for the record mode.
+            /// Whether the recorder's first alarm input of videoinput_1, built (as a spare one, so
+            /// as not to take its attributes) from a copy of its stored configuration as the
+            /// recorder builds its alarms at a start, is enabled once configured for the record mode.
             /// </summary>
             public bool StoredAlarmEnabled(RecordMode mode)
             {
-                Recorder.RecorderInputAlarm alarm = new Recorder.RecorderInputAlarm(1, 0, 1, 1,
+                Recorder.RecorderInputAlarm alarm = new Recorder.RecorderInputAlarm(99, 0, 1, 1,
                     Ion.Framework.Service.MemoryConfiguration.CreateNewFromTemplate("1", "1", "RecorderInputAlarm", typeof(Data.RecorderInputAlarmConfiguration)));
                 alarm.ConfigureForRecordMode("videoinput_1:0", mode);
                 ServiceManager.GetInstance().UnregisterComponentAttributes(alarm);
@@ -406,6 +436,29 @@ namespace Ion.Services.Media.Tests
 
             public void Shutdown()
             {
+            }
+        }
+
+        /// <summary>
+        /// The video input manager, counting the image streams requested and not released.
+        /// </summary>
+        private class StreamCount : RealProxy
+        {
+            private readonly object m_Target;
+
+            public StreamCount(object target) : base(typeof(IVideoInputManager))
+            {
+                m_Target = target;
+            }
+
+            public int Held;
+
+            public override IMessage Invoke(IMessage message)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)message;
+                Interlocked.Add(ref Held, call.MethodName == "RequestStream" ? 1 : call.MethodName == "ReleaseStream" ? -1 : 0);
+                object[] args = call.Args;
+                return new ReturnMessage(call.MethodBase.Invoke(m_Target, args), args, args.Length, call.LogicalCallContext, call);
             }
         }
 
