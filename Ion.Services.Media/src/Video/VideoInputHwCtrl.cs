@@ -329,8 +329,6 @@ namespace Ion.Services.Media.Video
                         {
                             protocol = MediaProviderRpcHwCtrlProtocol.SERIAL;
                         }
-                        // The protocol goes under the SERIAL_ENABLE key, while the read path asks
-                        // for SERIAL_PROTOCOL.
                         ConfigList.Insert((uint)protocol, (uint)MediaProviderRpcInputCtrlConfig.SERIAL_PROTOCOL);
                     }
                     if (propNameList.Contains("SerialLevel") || propNameList.Contains("SerialCtrl"))
