@@ -1144,7 +1144,7 @@ namespace VelmeRio
                             if (m_Shell.IsSequenceView(displayOutput.SelectedView))
                             {
                                 var window = m_Shell.ShellWindows[$@"displayoutput_{i}"];
-                                view = m_Shell.Views[DisplayView.SequenceCurrentViewId];
+                                view = m_Shell.Views[window.x_DisplayView.SequenceCurrentViewId];
                             }
                             else
                             {                               
