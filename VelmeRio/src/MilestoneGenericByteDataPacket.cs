@@ -203,11 +203,11 @@ namespace VelmeRio
                     break;
                 case 0x000D:
                     DataType = GenericByteDataType.VideoBlocks;
-                    MediaType = RtpMediaType.H265;
+                    MediaType = RtpMediaType.Unknown;
                     break;
                 case 0x000E:
                     DataType = GenericByteDataType.VideoBlocks;
-                    MediaType = RtpMediaType.Unknown;
+                    MediaType = RtpMediaType.H265;
                     break;
                 case 0x000F:
                     DataType = GenericByteDataType.VideoBlocks;
