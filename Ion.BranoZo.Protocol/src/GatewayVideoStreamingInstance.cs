@@ -62,8 +62,8 @@ namespace Ion.BranoZo.Protocol
                 m_MediaType = MediaBufferMediaType.Unknown;
             }
 
-            // The session starts in the constructor, so a new instance is already streaming or has
-            // failed quietly.
+            // The session starts in the constructor, so a new instance is already streaming; a
+            // failed start throws to the caller.
             StartLiveRtcSession();
         }
         #endregion
@@ -76,13 +76,14 @@ namespace Ion.BranoZo.Protocol
                 // The internal stream id is built from the source id under the fixed
                 // "videoinput_1:" prefix.
                 var videoStreamManagerStreamId = StreamIdGenerator.GetExternalVideoInputStreamId(StreamIdGenerator.GetExternalDeviceId("videoinput_1:" + m_VideoSourceId), 0);
-                // Blocks until the session manager's start finishes; a failure is only written to
-                // the console, so the instance still exists.
+                // Blocks until the session manager's start finishes; a failure is written to the
+                // console and rethrown.
                 m_LiveSessionManager.Start(m_VideoSourceId, m_ProfileId, m_SubscribeStream, m_SubscribeStream.StreamId, videoStreamManagerStreamId, (int)m_MediaType).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
                 Console.WriteLine(string.Format("Exception : {0}", ex));
+                throw;
             }
         }
         #endregion
