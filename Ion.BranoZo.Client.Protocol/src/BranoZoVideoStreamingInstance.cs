@@ -64,8 +64,8 @@ namespace Ion.BranoZo.Client.Protocol
             {
                 m_MediaType = MediaBufferMediaType.Raw;
             }
-            // The constructor blocks until the session start finishes. Failures are only written
-            // to the console, so the instance exists even if the session never started.
+            // The constructor blocks until the session start finishes. Failures are written to the
+            // console and rethrown, so no instance exists for a session that never started.
             StartLiveRtcSession();
         }
 
@@ -93,6 +93,7 @@ namespace Ion.BranoZo.Client.Protocol
             catch (Exception ex)
             {
                 Console.WriteLine(string.Format("Exception : {0}", ex));
+                throw;
             }
         }
 
