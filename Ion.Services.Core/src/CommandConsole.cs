@@ -2398,7 +2398,7 @@ namespace Ion.Services.Core
             int maxPress = Math.Max(trig.MinDelay, trig.MaxDelay - 100);
             int timePressedMaxDisplayed = Math.Min(minPress, maxPress);
 
-            IReadOnlyList<int> keys = trig.MatchType != FKKeyMatchType.ExactPress
+            IReadOnlyList<int> keys = trig.MatchType == FKKeyMatchType.ExactPress
                 ? trig.Keys
                 : new[] { trig.Keys[0] };
 
