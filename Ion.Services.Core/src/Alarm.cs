@@ -13,8 +13,8 @@ namespace Ion.Services.Core
     public class Alarm : DataObject, IAlarm
     {
         /// <summary>
-        /// Shared by every Alarm: one above the id of the last alarm built from an id or a
-        /// configuration (UpdateMaxUniqueId only raises it).
+        /// Shared by every Alarm: one above the highest id of the alarms built from an id or a
+        /// configuration (it is only ever raised).
         /// </summary>
         private static int s_Id = 1;
         public int InstanceId { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] private set; }
@@ -26,9 +26,8 @@ namespace Ion.Services.Core
             m_Configuration = Configuration.CreateNew(Convert.ToString(id), "Alarm", typeof(AlarmConfiguration));
             RegisterDataObject();
 
-            // This sets the counter outright rather than only raising it, so a smaller id moves it
-            // back down.
-            s_Id = id + 1;
+            // The counter is only raised, so a smaller id does not move it back down.
+            UpdateMaxUniqueId(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -38,8 +37,8 @@ namespace Ion.Services.Core
             RegisterDataObject();
 
             // The counter follows the configured ID in the same way as the int constructor: ID 9
-            // leaves s_Id = 10.
-            s_Id = ac.ID + 1;
+            // raises s_Id to 10.
+            UpdateMaxUniqueId(ac.ID);
         }
 
         /// <summary>
