@@ -36,5 +36,37 @@ namespace Ion.Framework.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        /// <summary>
+        /// A local disk formatted with xfs or btrfs, made on a loop device with mkfs.xfs (xfsprogs)
+        /// or mkfs.btrfs (btrfs-progs) and mounted (which needs root), is a fixed drive.
+        /// </summary>
+        [Theory]
+        [InlineData("xfs")]
+        [InlineData("btrfs")]
+        public void XfsAndBtrfsDisksAreFixedDrives(string format)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), format + "-" + Guid.NewGuid().ToString("N"));
+            var image = folder + ".img";
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (var file = File.Create(image))
+                {
+                    file.SetLength(320L << 20);
+                }
+                LinuxHelper.ExecuteLinuxCommand("mkfs." + format + " -q " + image);
+                LinuxHelper.ExecuteLinuxCommand("mount -o loop " + image + " " + folder);
+                var drive = IonDriveInfo.GetDrives().Single(d => d.Name == folder);
+                Assert.Equal(format, drive.DriveFormat);
+                Assert.Equal(DriveType.Fixed, IonDriveInfo.GetDriveType(folder));
+            }
+            finally
+            {
+                LinuxHelper.ExecuteLinuxCommand("umount " + folder);
+                Directory.Delete(folder, true);
+                File.Delete(image);
+            }
+        }
     }
 }

@@ -295,6 +295,8 @@ namespace Ion.Framework.Helpers
                     case "ext2":
                     case "ext3":
                     case "ext4":
+                    case "xfs":
+                    case "btrfs":
                     case "sysv":
                     case "reiserfs":
                     case "ufs":
