@@ -144,5 +144,21 @@ namespace Ion.Framework.Tests
             Configuration.ClearCache();
             Assert.Equal("secret", Configuration.Retrieve("camera-3", ServiceType, typeof(TestConfiguration))["Password"]);
         }
+
+        [Fact]
+        public void ResetAndRefreshOfAConfigurationNotOnDiskYetReportNoAccess()
+        {
+            using (new TransactionScope())
+            {
+                Configuration config = Configuration.CreateNew("camera-4", ServiceType, typeof(TestConfiguration));
+                config["Brightness"] = 7;
+                PropertyNameList names = new PropertyNameList();
+                names.AddPropertyName("Brightness");
+
+                Assert.Equal(AttributeStatus.noaccess, Assert.Single(config.Reset(names)).Status);
+                Assert.Equal(AttributeStatus.noaccess, Assert.Single(config.Refresh(names)).Status);
+                Assert.Equal(7, config["Brightness"]);
+            }
+        }
     }
 }

@@ -329,10 +329,11 @@ namespace Ion.Framework.Service
                     }
                     propertyDescriptions.Add(propertyDescription);
                 }
-                // Not reached if Retrieve returned null, because the indexer access inside the try
-                // has already thrown and been caught, and the next line then throws
-                // NullReferenceException. It is also skipped when an exception escapes the loop.
-                newConfiguration.Dispose();
+                // Retrieve returns null while the configuration is not on disk yet, and every
+                // property has then reported noaccess. The copy is not disposed when an exception
+                // escapes the loop.
+                if (newConfiguration != null)
+                    newConfiguration.Dispose();
             }
             return propertyDescriptions;
         }
@@ -374,7 +375,8 @@ namespace Ion.Framework.Service
                     }
                     propertyDescriptions.Add(propertyDescription);
                 }
-                newConfiguration.Dispose();
+                if (newConfiguration != null)
+                    newConfiguration.Dispose();
             }
             return propertyDescriptions;
         }
