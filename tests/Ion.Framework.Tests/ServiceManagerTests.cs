@@ -144,5 +144,21 @@ namespace Ion.Framework.Tests
             saved.Load(m_File);
             Assert.Equal("bonjour", saved.SelectSingleNode("/data/configuration/configurationentry[@name='Greeting']").InnerText);
         }
+
+        /// <summary>
+        /// A name the service does not know is described without an attribute: no possible
+        /// values, the default separator and no unit.
+        /// </summary>
+        [Fact]
+        public void UnknownPropertyIsDescribedWithoutPossibleValuesOrUnit()
+        {
+            PropertyNameList names = new PropertyNameList();
+            names.AddPropertyName("Unknown", "frameworktest.unknown");
+            PropertyDescription description = Assert.Single(new FrameworkTestService().GetProperties(names, true));
+            Assert.Equal(AttributeStatus.unknown, description.Status);
+            Assert.Equal(string.Empty, description.PossibleValues);
+            Assert.Equal(',', description.PossibleValueSeparator);
+            Assert.Equal(string.Empty, description.MeasuringUnit);
+        }
     }
 }

@@ -147,8 +147,8 @@ namespace Ion.Framework.Service
             bool includePropertyAttribute)
         {
             // Only this path records the owning instance and guarantees a non-null
-            // PropertyAttribute; PossibleValues, PossibleValueSeparator and MeasuringUnit depend
-            // on both.
+            // PropertyAttribute; PossibleValues, PossibleValueSeparator and MeasuringUnit read
+            // them, and give empty values (',' for the separator) without an attribute.
             Initialize(propertyInfo, propName, instance, includePropertyAttribute);
         }
 
@@ -342,9 +342,10 @@ namespace Ion.Framework.Service
             }
             get
             {
-                // m_PropertyAttribute is only assigned by Initialize or CopyFrom; after the
-                // name-only or status constructors it is null and this access throws.
-                if (!string.IsNullOrEmpty(m_PropertyAttribute.PossibleValues))
+                // m_PropertyAttribute is only assigned by Initialize, CopyFrom or
+                // SetPropertyAttribute; after the other constructors it is null and there are no
+                // possible values.
+                if (m_PropertyAttribute != null && !string.IsNullOrEmpty(m_PropertyAttribute.PossibleValues))
                 {                    
                     // When dynamic, PossibleValues holds the name of another property on the
                     // owning instance whose string value lists the choices.
@@ -422,7 +423,7 @@ namespace Ion.Framework.Service
         /// </summary>
         public char PossibleValueSeparator
         {
-            get { return m_PropertyAttribute.PossibleValueSeparator; }
+            get { return m_PropertyAttribute != null ? m_PropertyAttribute.PossibleValueSeparator : ','; }
         }
 
         /// <summary>
@@ -434,7 +435,7 @@ namespace Ion.Framework.Service
             get
             {
                 // A null unit is normalized to an empty string so callers need no null check.
-                if (!string.IsNullOrEmpty(m_PropertyAttribute.MeasuringUnit))
+                if (m_PropertyAttribute != null && !string.IsNullOrEmpty(m_PropertyAttribute.MeasuringUnit))
                 {
                     return m_PropertyAttribute.MeasuringUnit;
                 }
