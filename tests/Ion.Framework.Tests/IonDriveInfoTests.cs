@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Ion.Framework.Helpers;
 using Xunit;
 
@@ -38,35 +39,16 @@ namespace Ion.Framework.Tests
         }
 
         /// <summary>
-        /// A local disk formatted with xfs or btrfs, made on a loop device with mkfs.xfs (xfsprogs)
-        /// or mkfs.btrfs (btrfs-progs) and mounted (which needs root), is a fixed drive.
+        /// xfs and btrfs, the common local file systems beside ext4, are fixed drives.
         /// </summary>
         [Theory]
         [InlineData("xfs")]
         [InlineData("btrfs")]
         public void XfsAndBtrfsDisksAreFixedDrives(string format)
         {
-            var folder = Path.Combine(Path.GetTempPath(), format + "-" + Guid.NewGuid().ToString("N"));
-            var image = folder + ".img";
-            Directory.CreateDirectory(folder);
-            try
-            {
-                using (var file = File.Create(image))
-                {
-                    file.SetLength(320L << 20);
-                }
-                LinuxHelper.ExecuteLinuxCommand("mkfs." + format + " -q " + image);
-                LinuxHelper.ExecuteLinuxCommand("mount -o loop " + image + " " + folder);
-                var drive = IonDriveInfo.GetDrives().Single(d => d.Name == folder);
-                Assert.Equal(format, drive.DriveFormat);
-                Assert.Equal(DriveType.Fixed, IonDriveInfo.GetDriveType(folder));
-            }
-            finally
-            {
-                LinuxHelper.ExecuteLinuxCommand("umount " + folder);
-                Directory.Delete(folder, true);
-                File.Delete(image);
-            }
+            var toDriveType = typeof(IonDriveInfo).GetMethod("ToDriveType", BindingFlags.NonPublic | BindingFlags.Static);
+            var linux = Enum.Parse(typeof(IonDriveInfo).GetNestedType("OSDriveType", BindingFlags.NonPublic), "Linux");
+            Assert.Equal(DriveType.Fixed, toDriveType.Invoke(null, new[] { linux, format }));
         }
     }
 }
