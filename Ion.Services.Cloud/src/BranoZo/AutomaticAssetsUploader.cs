@@ -668,7 +668,10 @@ namespace Ion.Services.Cloud.BranoZo
             finally
             {
                 // This runs even after a cancel or an error, and reports what was queued so far.
-                m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Finished sync loop, number of assets to sync: {m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Pending)}");
+                lock (m_AssetsLock)
+                {
+                    m_Logger.Log(TraceModule.Device, TraceLevel.Info, $"Finished sync loop, number of assets to sync: {m_AssetItemsToUpload.Count(x => x.State == AssetUploadState.Pending)}");
+                }
             }
         }
 
