@@ -108,8 +108,9 @@ namespace Ion.Services.Cloud
                     case WebExceptionStatus.ProtocolError:
                     case WebExceptionStatus.ServerProtocolViolation:
                     case WebExceptionStatus.UnknownError:
-                        // Only a real HttpWebResponse carries a status code. The exceptions thrown
-                        // by this class carry no response, so they always land on Error.
+                        // Only a real HttpWebResponse carries a status code. The WebExceptions thrown
+                        // by this class carry no response, so they land on Error; a rejected login
+                        // is thrown as an UnauthorizedAccessException instead.
                         if (ex.Response is HttpWebResponse response
                             && response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                         {
@@ -126,6 +127,12 @@ namespace Ion.Services.Cloud
                         UpdateConnectionStatus(ConnectionStatus.Unknown);
                         break;
                 }
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                // The auth server answered 401: the client credentials were rejected.
+                m_Logger.Log(TraceModule.SERVICEIO, TraceLevel.Verbose, ex.Message);
+                UpdateConnectionStatus(ConnectionStatus.Unauthorized);
             }
             catch (AggregateException ex)
             {
@@ -535,7 +542,11 @@ namespace Ion.Services.Cloud
             // Dispatch the request
             var response = await client.SendAsync(request);
 
-            // Make sure the request was successful
+            // Make sure the request was successful; rejected credentials are reported as a bad login
+            if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+            {
+                throw new UnauthorizedAccessException($"AlriTra Response: Authenticate returned status code ({(int)response.StatusCode} {response.StatusCode}).");
+            }
             if (!IsSuccessStatusCode(response.StatusCode))
             {
                 throw new WebException($"AlriTra Response: Authenticate returned status code ({(int)response.StatusCode} {response.StatusCode}).");
