@@ -147,12 +147,17 @@ namespace Ion.FirmwareUpdate
                 IntPtr dataStream = Marshal.AllocCoTaskMem(fileSize);
                 Marshal.Copy(fileBytes, 0, dataStream, fileSize);
 
-                // The native return code is ignored. If this call throws, the memory allocated
-                // above is not freed.
-                SlaveFwUpdateLibWrap.UnmanagedFwUpdateUtilSendFile(m_SlaveFwUpdater, m_SlaveBoard,
+                // A non-zero native return code is a failed send. If this call throws, the memory
+                // allocated above is not freed.
+                int sendResult = SlaveFwUpdateLibWrap.UnmanagedFwUpdateUtilSendFile(m_SlaveFwUpdater, m_SlaveBoard,
                     BoardInfoCpu.CpuTypeUnknown, installPath, dataStream, (uint)fileSize);
 
                 Marshal.FreeCoTaskMem(dataStream);
+
+                if (sendResult != 0)
+                {
+                    return false;
+                }
             }
 
             using (System.IO.FileStream stream = System.IO.File.OpenRead(filePath + ".sig"))
@@ -164,13 +169,18 @@ namespace Ion.FirmwareUpdate
                 IntPtr dataStream = Marshal.AllocCoTaskMem(fileSize);
                 Marshal.Copy(fileBytes, 0, dataStream, fileSize);
 
-                SlaveFwUpdateLibWrap.UnmanagedFwUpdateUtilSendFile(m_SlaveFwUpdater, m_SlaveBoard,
+                int sendResult = SlaveFwUpdateLibWrap.UnmanagedFwUpdateUtilSendFile(m_SlaveFwUpdater, m_SlaveBoard,
                     BoardInfoCpu.CpuTypeUnknown, installPath + ".sig", dataStream, (uint)fileSize);
 
                 Marshal.FreeCoTaskMem(dataStream);
+
+                if (sendResult != 0)
+                {
+                    return false;
+                }
             }
 
-            // Always returns true, whether or not the sends succeeded.
+            // Both sends succeeded.
             return true;
         }
         
