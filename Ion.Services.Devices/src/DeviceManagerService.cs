@@ -1071,34 +1071,43 @@ namespace Ion.Services.Devices
 
                         foreach (IDevice device in devices)
                         {
-                            if (!device.IsStarted)
+                            try
                             {
-                                // The service key is pushed before every start attempt, so a key
-                                // set after registration still reaches devices that are not yet
-                                // started.
-                                if (device is IDeviceSecurity secuDevice && !string.IsNullOrEmpty(SecurityKey))
+                                if (!device.IsStarted)
                                 {
-                                    secuDevice.SecurityKey = SecurityKey;
-                                }
+                                    // The service key is pushed before every start attempt, so a key
+                                    // set after registration still reaches devices that are not yet
+                                    // started.
+                                    if (device is IDeviceSecurity secuDevice && !string.IsNullOrEmpty(SecurityKey))
+                                    {
+                                        secuDevice.SecurityKey = SecurityKey;
+                                    }
 
-                                if (device.Start())
-                                {
-                                    EventManagerArgs args = new EventManagerArgs("DeviceManager");
-                                    args.Args.Add(EventArgsNames.BoardId, device.Id);
-                                    args.Args.Add(EventArgsNames.IsNew, true);
-                                    args.Args.Add(EventArgsNames.IsExternal, true);
+                                    if (device.Start())
+                                    {
+                                        EventManagerArgs args = new EventManagerArgs("DeviceManager");
+                                        args.Args.Add(EventArgsNames.BoardId, device.Id);
+                                        args.Args.Add(EventArgsNames.IsNew, true);
+                                        args.Args.Add(EventArgsNames.IsExternal, true);
 
-                                    EventManager.GetInstance().Fire(this, "System/BoardStarted", args);
-                                }
-                                else
-                                {
-                                    EventManagerArgs args = new EventManagerArgs("DeviceManager");
-                                    args.Args.Add(EventArgsNames.BoardId, device.Id);
-                                    args.Args.Add(EventArgsNames.IsExternal, true);
-                                    args.Args.Add(EventArgsNames.ConnectionState, device.DeviceState.ToString());
+                                        EventManager.GetInstance().Fire(this, "System/BoardStarted", args);
+                                    }
+                                    else
+                                    {
+                                        EventManagerArgs args = new EventManagerArgs("DeviceManager");
+                                        args.Args.Add(EventArgsNames.BoardId, device.Id);
+                                        args.Args.Add(EventArgsNames.IsExternal, true);
+                                        args.Args.Add(EventArgsNames.ConnectionState, device.DeviceState.ToString());
 
-                                    EventManager.GetInstance().Fire(this, "System/BoardStartFailed", args);
+                                        EventManager.GetInstance().Fire(this, "System/BoardStartFailed", args);
+                                    }
                                 }
+                            }
+                            catch (Exception ex)
+                            {
+                                // A device whose start throws is logged and the pass goes on
+                                // with the others; it is tried again on the next pass.
+                                IonLogger.GetInstance().Log(TraceModule.Devices, ex);
                             }
                         }
                     }

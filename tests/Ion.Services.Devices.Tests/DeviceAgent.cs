@@ -103,6 +103,48 @@ namespace Ion.Services.Devices.Tests
                 return device?.GetType().FullName + " " + device?.Name;
             }
 
+            /// <summary>
+            /// Behind the licence check: the device manager with a device whose start throws, added
+            /// before a generic camera that nothing answers. Gives whether a start pass of the
+            /// manager still tried the camera (fired its BoardStarted or BoardStartFailed) within
+            /// ten seconds.
+            /// </summary>
+            public bool StartPassTriesCameraAfterThrowingDevice()
+            {
+                DeviceManagerService manager = new DeviceManagerService();
+                ServiceManager.GetInstance().RegisterService(manager, "DeviceServicesProviders");
+                var cfg = Ion.Framework.Service.Configuration.Retrieve<Ion.Common.Protocol.DeviceConfiguration>("-1", "Device", true);
+                manager.RegisterDevice(new ThrowingDevice(900, cfg));
+                IDevice camera = manager.RegisterDevice("Camera", "127.0.0.1", 1, string.Empty, string.Empty, DeviceProtocol.Generic);
+
+                ManualResetEvent tried = new ManualResetEvent(false);
+                Action<object, string, EventArgs> onStartTried = (sender, topic, e) =>
+                {
+                    if (Convert.ToInt32((e as EventManagerArgs)[EventArgsNames.BoardId]) == camera.Id)
+                    {
+                        tried.Set();
+                    }
+                };
+                EventManager.GetInstance().Register(tried, new EventSubscriberAttribute("System/BoardStarted", onStartTried));
+                EventManager.GetInstance().Register(tried, new EventSubscriberAttribute("System/BoardStartFailed", onStartTried));
+                return tried.WaitOne(10000);
+            }
+
+            /// <summary>
+            /// A generic camera whose start throws.
+            /// </summary>
+            private sealed class ThrowingDevice : Ion.Generic.Protocol.GenericDevice
+            {
+                public ThrowingDevice(int id, Ion.Common.Protocol.DeviceConfiguration cfg) : base(id, cfg)
+                {
+                }
+
+                protected override bool StartInternal()
+                {
+                    throw new InvalidOperationException("start failed");
+                }
+            }
+
             public bool Stop()
             {
                 IonAgent.Stop();
