@@ -62,6 +62,8 @@ namespace Ion.Dot3Api
 
         /// <summary>
         /// Gets the XML representation of an 802.1X profile associated with the Dot3 interface.
+        /// The string is allocated by the API: read it with Marshal.PtrToStringUni and release it
+        /// with Dot3FreeMemory.
         ///
         /// https://docs.microsoft.com/en-us/previous-versions/windows/desktop/medianetdevn/dot3-get-profile
         /// </summary>
@@ -72,7 +74,7 @@ namespace Ion.Dot3Api
           [In] IntPtr clientHandle,
           [In, MarshalAs(UnmanagedType.LPStruct)] Guid interfaceGuid,
           [In] IntPtr pReserved,
-          [MarshalAs(UnmanagedType.LPWStr)] out String profileXml);
+          out IntPtr profileXml);
 
         /// <summary>
         /// Sets the XML representation of an 802.1X profile associated with the Dot3 interface, and returns an action code.
