@@ -617,9 +617,8 @@ namespace Ion.Services.Core
                         {
                             try
                             {
-                                // When the primary server is disabled, nothing is sent, even if
-                                // the secondary is enabled; the loop only burns through its
-                                // retries.
+                                // When the primary server is disabled, the secondary is used
+                                // alone if it is enabled.
                                 if (primaryEnabled)
                                 {
                                     if (false == IonSmtpClient.SendOnPrimary(info.Message))
@@ -634,6 +633,12 @@ namespace Ion.Services.Core
                                     }
                                     sent = true;
                                     Console.WriteLine("Message sent to: {0} with primary", info.Notif.SmtpTo);
+                                    break;
+                                }
+                                else if (secondaryEnabled && IonSmtpClient.SendOnSecondary(info.Message))
+                                {
+                                    sent = true;
+                                    Console.WriteLine("Message sent to: {0} with secondary", info.Notif.SmtpTo);
                                     break;
                                 }
                             }
