@@ -1347,7 +1347,7 @@ namespace Ion.Services.Core.PerceptServices.EvraLix2
             //
             // This feature is usefull to provide a helping hand to customers to have access to the device
             // in case the box is also acting as a DHCP server. In this specific mode when the battery pack
-            // is plugged, the box becomes an AccessPoint. When on battery, the box acts as DHCP server.
+            // is plugged, the box acts as DHCP server. When on battery, the box becomes an AccessPoint.
             //
             PropertyDescription apProperty = m_ServiceManager.GetPropertyDescription("system.networkinterface_1.accesspoint");
             if (apProperty != null)
