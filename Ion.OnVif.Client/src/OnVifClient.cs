@@ -118,6 +118,10 @@ namespace Ion.OnVif.Client
                 {
                     WriteSecurityHeader(writer, soapCallHelper);
                 }
+                if (soapCallHelper.AdditionalHeader != null)
+                {
+                    soapCallHelper.AdditionalHeader.WriteTo(writer);
+                }
                 writer.WriteEndElement();
                 writer.WriteStartElement("s", "Body", Namespaces.SoapEnvelope);
                 if (soapCallHelper.RequestObject != null)

@@ -3226,7 +3226,8 @@ namespace Ion.OnVif.Client
                             Password = m_Password,
                             WSSecurityDateTime = WSSecurityDateTime,
                             Timeout = c_LongTimeout,
-                            UseDigestAuthentication = m_UseDigestAuthentication
+                            UseDigestAuthentication = m_UseDigestAuthentication,
+                            AdditionalHeader = additionalHeader
                         });
                 }
             }
@@ -3277,7 +3278,8 @@ namespace Ion.OnVif.Client
                             Password = m_Password,
                             WSSecurityDateTime = WSSecurityDateTime,
                             Timeout = c_Timeout,
-                            UseDigestAuthentication = m_UseDigestAuthentication
+                            UseDigestAuthentication = m_UseDigestAuthentication,
+                            AdditionalHeader = additionalHeader
                         });                        
                 }
             }
@@ -3328,7 +3330,8 @@ namespace Ion.OnVif.Client
                             Password = m_Password,
                             WSSecurityDateTime = WSSecurityDateTime,
                             Timeout = c_Timeout,
-                            UseDigestAuthentication = m_UseDigestAuthentication
+                            UseDigestAuthentication = m_UseDigestAuthentication,
+                            AdditionalHeader = additionalHeader
                         });
                 }
             }
@@ -3400,7 +3403,8 @@ namespace Ion.OnVif.Client
 											Password = m_Password,
 											WSSecurityDateTime = WSSecurityDateTime,
 											Timeout = (timeout + 10) * 1000,
-											UseDigestAuthentication = m_UseDigestAuthentication
+											UseDigestAuthentication = m_UseDigestAuthentication,
+											AdditionalHeader = additionalHeader
 										}) as PullMessagesResponse;
 
 									if (response != null)

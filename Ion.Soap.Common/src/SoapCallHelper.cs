@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 
 namespace Ion.Soap.Common
 {
@@ -34,6 +35,11 @@ namespace Ion.Soap.Common
         /// </summary>
         public DateTime WSSecurityDateTime = DateTime.UtcNow;
         public bool UseDigestAuthentication = true;
+        /// <summary>
+        /// An element sent as it is in the SOAP header, such as the reference parameter of a
+        /// subscription; null sends none.
+        /// </summary>
+        public XmlElement AdditionalHeader;
 
         public SoapCallHelper()
         {

@@ -25,6 +25,7 @@ namespace Ion.OnVif.Client.Tests
         private readonly string m_Password;
 
         public readonly List<XmlElement> Bodies = new List<XmlElement>();
+        public readonly List<XmlElement> Headers = new List<XmlElement>();
         public int VerifiedTokens;
         public int FailedTokens;
 
@@ -75,6 +76,7 @@ namespace Ion.OnVif.Client.Tests
                 lock (Bodies)
                 {
                     Bodies.Add(body);
+                    Headers.Add((XmlElement)request.SelectSingleNode("/s:Envelope/s:Header", ns));
                     if (token != null)
                     {
                         byte[] nonce = Convert.FromBase64String(token.SelectSingleNode("wsse:Nonce", ns).InnerText);
@@ -184,6 +186,41 @@ namespace Ion.OnVif.Client.Tests
 
                 Assert.Contains(device.Bodies, b => b.LocalName == "AddVideoSourceConfiguration");
                 Assert.DoesNotContain(device.Bodies, b => b.LocalName == "DeleteProfile");
+            }
+        }
+
+        /// <summary>
+        /// The calls on a pull point subscription carry the reference parameter the device gave with
+        /// the subscription in their header.
+        /// </summary>
+        [Fact]
+        public void SubscriptionCalls_SendTheReferenceParameterInTheirHeader()
+        {
+            using (TestDevice device = new TestDevice("secret", baseUrl => new Dictionary<string, string>
+            {
+                ["PullMessages"] = "<tev:PullMessagesResponse xmlns:tev=\"http://www.onvif.org/ver10/events/wsdl\"/>"
+            }))
+            {
+                OnVifClientHelper helper = OnVifClientHelper.GetInstance("127.0.0.1", device.Port);
+                helper.Username = "admin";
+                helper.Password = "secret";
+                XmlDocument reference = new XmlDocument();
+                reference.LoadXml("<dom0:SubscriptionId xmlns:dom0=\"http://www.example.com/subscription\">7</dom0:SubscriptionId>");
+                string endpoint = string.Format("http://127.0.0.1:{0}/onvif/subscription", device.Port);
+
+                ManualResetEvent pulled = new ManualResetEvent(false);
+                helper.BeginPullMessages(endpoint, reference.DocumentElement, 1, 1, result => pulled.Set());
+                Assert.True(pulled.WaitOne(30000));
+                helper.SetSynchronizationPoint(endpoint, reference.DocumentElement);
+                helper.Renew(endpoint, 60, reference.DocumentElement);
+                helper.Unsubscribe(endpoint, reference.DocumentElement);
+
+                string[] calls = { "PullMessages", "SetSynchronizationPoint", "Renew", "Unsubscribe" };
+                foreach (string call in calls)
+                {
+                    XmlElement header = device.Headers[device.Bodies.FindIndex(b => b.LocalName == call)];
+                    Assert.Equal("7", header["SubscriptionId", "http://www.example.com/subscription"]?.InnerText);
+                }
             }
         }
 
