@@ -92,6 +92,10 @@ namespace Ion.Services.Web.OnVif.Media
                                 list.Add(profile);
                             }
                         }
+                        else
+                        {
+                            list.Add(profile);
+                        }
                     }
                 }
 
