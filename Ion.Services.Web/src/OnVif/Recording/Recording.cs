@@ -221,12 +221,12 @@ namespace Ion.Services.Web.OnVif.Recording {
                 throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
 
-            trackConfiguration.Description = this.TrackConfiguration.Description;
-
             if (trackConfiguration.TrackType != this.TrackConfiguration.TrackType)
             {
                 throw new Ion.Soap.Common.SoapException(Ion.Soap.Common.SoapErrorCode.Sender, Ion.Soap.Common.SoapErrorSubCode.InvalidArgs, Ion.Soap.Common.SoapErrorSubSubCode.BadConfiguration, Ion.Soap.Common.SoapFaultDetail.BadConfiguration);
             }
+
+            trackConfiguration.Description = this.TrackConfiguration.Description;
 
             return GenerateSetParamsPayload(paramList.ToString());
         }
