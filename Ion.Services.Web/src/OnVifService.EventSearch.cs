@@ -288,7 +288,7 @@ namespace Ion.Services.Web
         {
             /// flatten sources
             List<string> sources = new List<string>();
-            ss.Scope.IncludedSources?.ToList().ForEach(x => sources.Add(x.Token));
+            ss.Scope?.IncludedSources?.ToList().ForEach(x => sources.Add(x.Token));
 
             List<IEnumerable<FindEventResult>> resultList = new List<IEnumerable<FindEventResult>>();
 
