@@ -212,6 +212,18 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// The token and description of the video track of the recording of an input, as the recording
+        /// service keeps them.
+        /// </summary>
+        public string GetVideoTrack(string recordingToken)
+        {
+            OnVifService service = (OnVifService)ServiceManager.GetInstance().GetService("OnVifService");
+            service.UpdateTrackConfiguration(recordingToken);
+            string track = service.GetMediaProfile(service.GetRecordingConfiguration(recordingToken).Source.SourceId).Configurations.VideoEncoder.token;
+            return track + " " + service.GetTrackConfiguration(recordingToken, track).Description;
+        }
+
+        /// <summary>
         /// Deletes a profile of the OnVif service.
         /// </summary>
         public void DeleteProfile(string token)
@@ -556,6 +568,67 @@ namespace Ion.Services.Web.OnVif.Tests
                 .First(x => (string)x.Attribute("token") == "videoinput_1:0.h264_2").Element(s_Schema + "RateControl");
             Assert.Equal(30, (int)rateControl.Element(s_Schema + "FrameRateLimit"));
             Assert.Equal(2000, (int)rateControl.Element(s_Schema + "BitrateLimit"));
+        }
+
+        /// <summary>
+        /// A profile a client made, which holds no video source yet, is listed with the others.
+        /// </summary>
+        [Fact]
+        public void GetProfilesListsAProfileMadeWithoutVideoSource()
+        {
+            Post("/onvif/device_service", "<trt:CreateProfile xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"><trt:Name>Empty</trt:Name><trt:Token>Empty</trt:Token></trt:CreateProfile>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+            Assert.Equal(HttpStatusCode.OK, status);
+            try
+            {
+                XElement body = Post("/onvif/device_service", "<trt:GetProfiles xmlns:trt=\"http://www.onvif.org/ver10/media/wsdl\"/>", OnVifAgentFixture.Password, out status);
+
+                Assert.Equal(HttpStatusCode.OK, status);
+                Assert.Contains("Empty", body.Element(s_Media + "GetProfilesResponse").Elements(s_Media + "Profiles").Select(profile => (string)profile.Attribute("token")));
+            }
+            finally
+            {
+                m_Agent.Run.DeleteProfile("Empty");
+            }
+        }
+
+        /// <summary>
+        /// A track configuration of the other track type is refused and leaves the track's description as it was.
+        /// </summary>
+        [Fact]
+        public void SetTrackConfigurationOfAnotherTypeKeepsTheDescription()
+        {
+            string recording = "videoinput_1:0:" + m_Agent.Run.GetProperty("system.serialnum");
+            string track = m_Agent.Run.GetVideoTrack(recording);
+
+            XElement body = Post("/onvif/device_service", "<trc:SetTrackConfiguration xmlns:trc=\"http://www.onvif.org/ver10/recording/wsdl\" xmlns:tt=\"http://www.onvif.org/ver10/schema\">" +
+                "<trc:RecordingToken>" + recording + "</trc:RecordingToken><trc:TrackToken>" + track.Split(' ')[0] + "</trc:TrackToken>" +
+                "<trc:TrackConfiguration><tt:TrackType>Audio</tt:TrackType><tt:Description>Changed</tt:Description></trc:TrackConfiguration></trc:SetTrackConfiguration>",
+                OnVifAgentFixture.Password, out HttpStatusCode status);
+
+            Assert.Equal(HttpStatusCode.BadRequest, status);
+            Assert.NotNull(body.Element(s_Envelope + "Fault"));
+            Assert.Equal(track, m_Agent.Run.GetVideoTrack(recording));
+        }
+
+        /// <summary>
+        /// An event search made without a scope searches the recordings of every source: its results are
+        /// not the fault of an unexpected error ("Action failed").
+        /// </summary>
+        [Fact]
+        public void GetEventSearchResultsSearchesASearchWithoutScope()
+        {
+            XNamespace search = "http://www.onvif.org/ver10/search/wsdl";
+            XElement found = Post("/onvif/device_service", "<tse:FindEvents xmlns:tse=\"http://www.onvif.org/ver10/search/wsdl\"><tse:StartPoint>2020-01-01T00:00:00Z</tse:StartPoint>" +
+                "<tse:IncludeStartState>false</tse:IncludeStartState><tse:KeepAliveTime>PT30S</tse:KeepAliveTime></tse:FindEvents>", OnVifAgentFixture.Password, out HttpStatusCode status);
+            Assert.Equal(HttpStatusCode.OK, status);
+            string token = (string)found.Element(search + "FindEventsResponse").Element(search + "SearchToken");
+
+            XElement body = Post("/onvif/device_service", "<tse:GetEventSearchResults xmlns:tse=\"http://www.onvif.org/ver10/search/wsdl\"><tse:SearchToken>" + token +
+                "</tse:SearchToken><tse:WaitTime>PT1S</tse:WaitTime></tse:GetEventSearchResults>", OnVifAgentFixture.Password, out status);
+
+            XElement code = body.Element(s_Envelope + "Fault")?.Element(s_Envelope + "Code");
+            Assert.NotEqual("ter:Action", (string)code?.Element(s_Envelope + "Subcode").Element(s_Envelope + "Value"));
         }
 
         /// <summary>
