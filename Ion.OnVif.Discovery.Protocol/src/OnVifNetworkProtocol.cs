@@ -1166,11 +1166,8 @@ namespace Ion.OnVif.Discovery.Protocol
 
 		public void Renew(string subscriptionEndpoint, int timeout, XmlElement additionalHeader)
         {
-            // The header is created but never attached to the request, so additionalHeader has no
-            // effect on the call.
             if (additionalHeader != null)
             {
-				// The header is built but not added to any request.
 				MessageHeader messageHeader = MessageHeader.CreateHeader(additionalHeader.LocalName, additionalHeader.NamespaceURI, additionalHeader.InnerText, true);
             }
 			lock (this.m_LockSubscriptionManagerChannel)
@@ -1199,7 +1196,8 @@ namespace Ion.OnVif.Discovery.Protocol
 						Password = m_Device.Password,
 						WSSecurityDateTime = this.WSSecurityDateTime,
 						Timeout = Timeout * 2,
-						UseDigestAuthentication = m_DigestAuthSupported
+						UseDigestAuthentication = m_DigestAuthSupported,
+						AdditionalHeader = additionalHeader
 					});
 				}
 			}
@@ -1236,7 +1234,8 @@ namespace Ion.OnVif.Discovery.Protocol
 						Password = m_Device.Password,
 						WSSecurityDateTime = this.WSSecurityDateTime,
 						Timeout = Timeout,
-						UseDigestAuthentication = m_DigestAuthSupported
+						UseDigestAuthentication = m_DigestAuthSupported,
+						AdditionalHeader = additionalHeader
 					});
 				}
 			}
@@ -1274,7 +1273,8 @@ namespace Ion.OnVif.Discovery.Protocol
 							Password = m_Device.Password,
 							WSSecurityDateTime = this.WSSecurityDateTime,
 							Timeout = Timeout,
-							UseDigestAuthentication = m_DigestAuthSupported
+							UseDigestAuthentication = m_DigestAuthSupported,
+							AdditionalHeader = additionalHeader
 						});
 					}
 				}
@@ -1488,7 +1488,8 @@ namespace Ion.OnVif.Discovery.Protocol
 										Password = m_Device.Password,
 										WSSecurityDateTime = this.WSSecurityDateTime,
 										Timeout = (timeout + 10) * 1000,
-										UseDigestAuthentication = m_DigestAuthSupported
+										UseDigestAuthentication = m_DigestAuthSupported,
+										AdditionalHeader = additionalHeader
 									}) as PullMessagesResponse;
 
 									if (response != null)
