@@ -9,10 +9,14 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Xml.Linq;
 using Ion.Agent;
+using Ion.Clearance.Common;
+using Ion.Clearance.GARSAVIK;
 using Ion.Common;
 using Ion.Framework;
 using Ion.Framework.Core;
+using Ion.Framework.Logging;
 using Ion.Framework.UnitDiscovery;
+using Ion.Framework.VideoArchive;
 using Mono.Security.Cryptography;
 using Mono.Security.X509;
 using Mono.Security.X509.Extensions;
@@ -139,6 +143,18 @@ namespace Ion.Services.ThirdParties.Tests
             Assert.Contains("Type=\"Video\" Format=\"Mp4\"", spans);
             Assert.Contains("Type=\"Metadata\" Format=\"Xmlw\"", spans);
             Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(m_Drive, "GarsavikAssetsArchiver", "InProgress")));
+        }
+
+        [Fact]
+        public void AWindowWithNoRecordingIsPackagedWithoutTheRecordingKeys()
+        {
+            DateTime start = DateTime.UtcNow.AddDays(-1);
+            string[] keys = m_Agent.PackageClearanceMetadata(start, start.AddMinutes(1));
+
+            Assert.Contains("SerialNum", keys);
+            Assert.Contains("CameraIn", keys);
+            Assert.DoesNotContain("RecStart", keys);
+            Assert.DoesNotContain("RecordingBitRate", keys);
         }
 
         [Fact]
@@ -295,6 +311,21 @@ namespace Ion.Services.ThirdParties.Tests
                     Thread.Sleep(100);
                 }
                 recorder.Enabled = false;
+            }
+
+            /// <summary>
+            /// The keys of the clearance metadata GarsavikMetadataPackager makes for the window,
+            /// from the agent's services.
+            /// </summary>
+            public string[] PackageClearanceMetadata(DateTime start, DateTime end)
+            {
+                var login = new GarsavikLogin("Ann", null, "Lee", "7", start);
+                var fields = Enumerable.Range(0, GarsavikUserMetadata.GARSAVIK_FIELD_SLOTS).Select(i => new GarsavikField("L" + i, "V" + i)).ToArray();
+                var packager = new GarsavikMetadataPackager(new BaseLogger(),
+                    (IMetadataRecorderService)ServiceManager.GetInstance().GetService("MetadataRecorderService"),
+                    (Ion.Services.Core.Common.ISystemService)ServiceManager.GetInstance().GetService("SystemService"),
+                    VideoArchiveIndex.GetInstance(), StorageManager.GetInstance());
+                return packager.PackageMetadata(start, end, new GarsavikUserMetadata(login, fields)).Metadata.Keys.ToArray();
             }
 
             public void StopDiscoveryListeners()
