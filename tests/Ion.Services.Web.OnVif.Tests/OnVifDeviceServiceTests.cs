@@ -612,8 +612,8 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
-        /// An event search made without a scope searches the recordings of every source: its results are
-        /// not the fault of an unexpected error ("Action failed").
+        /// An event search made without a scope searches the recordings of every video input and
+        /// completes.
         /// </summary>
         [Fact]
         public void GetEventSearchResultsSearchesASearchWithoutScope()
@@ -627,8 +627,9 @@ namespace Ion.Services.Web.OnVif.Tests
             XElement body = Post("/onvif/device_service", "<tse:GetEventSearchResults xmlns:tse=\"http://www.onvif.org/ver10/search/wsdl\"><tse:SearchToken>" + token +
                 "</tse:SearchToken><tse:WaitTime>PT1S</tse:WaitTime></tse:GetEventSearchResults>", OnVifAgentFixture.Password, out status);
 
-            XElement code = body.Element(s_Envelope + "Fault")?.Element(s_Envelope + "Code");
-            Assert.NotEqual("ter:Action", (string)code?.Element(s_Envelope + "Subcode").Element(s_Envelope + "Value"));
+            Assert.Equal(HttpStatusCode.OK, status);
+            XNamespace schema = "http://www.onvif.org/ver10/schema";
+            Assert.Equal("Completed", (string)body.Descendants(schema + "SearchState").Single());
         }
 
         /// <summary>

@@ -567,7 +567,7 @@ namespace Ion.Framework.Core
                 if (nameBoardId >= 0 && entry.BoardId != nameBoardId)
                     continue;
                 bool match = useWildcard
-                    ? entry.ComponentName.StartsWith(wanted, StringComparison.OrdinalIgnoreCase)
+                    ? entry.ComponentName.StartsWith(wanted, StringComparison.OrdinalIgnoreCase) && entry.ComponentName.IndexOf('.', wanted.Length) < 0
                     : string.Equals(entry.ComponentName, wanted, StringComparison.OrdinalIgnoreCase);
                 string instanceName = InstanceNameOf(entry, entry.ComponentName);
                 if (match && !names.Contains(instanceName, StringComparer.OrdinalIgnoreCase))
