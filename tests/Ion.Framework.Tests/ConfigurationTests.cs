@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Transactions;
 using System.Xml;
@@ -158,6 +159,46 @@ namespace Ion.Framework.Tests
                 Assert.Equal(AttributeStatus.noaccess, Assert.Single(config.Reset(names)).Status);
                 Assert.Equal(AttributeStatus.noaccess, Assert.Single(config.Refresh(names)).Status);
                 Assert.Equal(7, config["Brightness"]);
+            }
+        }
+
+        [Fact]
+        public void SaveOfAnInstanceThatCannotBePersistedFails()
+        {
+            Assert.Throws<IOException>(() => new UnwritableInstanceService().SaveProperties(null));
+        }
+
+        /// <summary>
+        /// A service with one instance, which cannot be written to disk.
+        /// </summary>
+        private sealed class UnwritableInstanceService : BaseMultipleInstanceService<IDatabase>
+        {
+            public UnwritableInstanceService()
+                : base("unwritable", false)
+            {
+                m_InstanceDictionaryUID[1] = new UnwritableInstance();
+            }
+
+            public override bool Validate()
+            {
+                return true;
+            }
+        }
+
+        private sealed class UnwritableInstance : IDatabase
+        {
+            public List<PropertyDescription> Refresh(PropertyNameList propertyNames)
+            {
+                return new List<PropertyDescription>();
+            }
+
+            public List<PropertyDescription> Persist(PropertyNameList propertyNames)
+            {
+                throw new IOException("No space left on device");
+            }
+
+            public void Export(StreamWriter writer, bool memory)
+            {
             }
         }
     }

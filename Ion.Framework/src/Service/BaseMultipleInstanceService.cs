@@ -231,8 +231,8 @@ namespace Ion.Framework.Service
             SetPropertyOwner(propertyNames);
          }
 
-         // Joins an ambient transaction if there is one. Failures are swallowed, so the returned
-         // list may be partial with no error raised.
+         // Joins an ambient transaction if there is one. A failure rolls the whole save back and
+         // reaches the caller, as it does for a single-instance service.
          using (TransactionScope scope = new TransactionScope(TransactionScopeOption.Required))
          {
             try
@@ -258,7 +258,7 @@ namespace Ion.Framework.Service
             }
             catch
             {
-
+               throw;
             }
          }
          return propertyDescriptions;
