@@ -931,13 +931,19 @@ namespace Ion.Services.Devices
                     // The "-1" entry is the template and is never turned into a device.
                     if (cfg.UniqueId != "-1")
                     {
-                        // If a protocol plugin is missing, LoadProtocol returns null and the
-                        // exception ends the whole loop, so later devices are not created either;
-                        // the error is only logged.
-                        Type assembly = LoadProtocol((DeviceProtocol)Enum.Parse(typeof(DeviceProtocol), (string)cfg["Protocol"]));
+                        try
+                        {
+                            // If a protocol plugin is missing, LoadProtocol returns null; the
+                            // device is then logged and the loop goes on with the others.
+                            Type assembly = LoadProtocol((DeviceProtocol)Enum.Parse(typeof(DeviceProtocol), (string)cfg["Protocol"]));
 
-                        Device device = Reflection.CreateInstance(assembly.AssemblyQualifiedName, cfg) as Device;
-                        AddDeviceToList(device, DeviceState.Added);
+                            Device device = Reflection.CreateInstance(assembly.AssemblyQualifiedName, cfg) as Device;
+                            AddDeviceToList(device, DeviceState.Added);
+                        }
+                        catch (Exception ex)
+                        {
+                            IonLogger.GetInstance().Log(TraceModule.Devices, ex);
+                        }
                     }
                 }
             }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Transactions;
 using Ion.Agent;
 using Ion.Framework;
 using Ion.Framework.Core;
@@ -128,6 +129,39 @@ namespace Ion.Services.Devices.Tests
                 EventManager.GetInstance().Register(tried, new EventSubscriberAttribute("System/BoardStarted", onStartTried));
                 EventManager.GetInstance().Register(tried, new EventSubscriberAttribute("System/BoardStartFailed", onStartTried));
                 return tried.WaitOne(10000);
+            }
+
+            /// <summary>
+            /// Behind the licence check: a stored device of a protocol with no plugin here, stored
+            /// before a generic camera, then the main board's start, upon which the device manager
+            /// creates the stored devices. Gives whether the camera was created within ten seconds.
+            /// </summary>
+            public bool StoredCameraAfterDeviceWithoutPluginIsCreated()
+            {
+                DeviceManagerService manager = new DeviceManagerService();
+                ServiceManager.GetInstance().RegisterService(manager, "DeviceServicesProviders");
+                using (TransactionScope scope = new TransactionScope())
+                {
+                    var noPlugin = Ion.Framework.Service.Configuration.CreateNewFromTemplate("150", "-1", "Device", typeof(Ion.Common.Protocol.DeviceConfiguration));
+                    noPlugin["BoardId"] = 150;
+                    noPlugin["Protocol"] = DeviceProtocol.PSIA.ToString();
+                    var camera = Ion.Framework.Service.Configuration.CreateNewFromTemplate("151", "-1", "Device", typeof(Ion.Common.Protocol.DeviceConfiguration));
+                    camera["BoardId"] = 151;
+                    camera["Protocol"] = DeviceProtocol.Generic.ToString();
+                    camera["Host"] = "127.0.0.1";
+                    camera["Port"] = 1;
+                    scope.Complete();
+                }
+
+                EventManagerArgs args = new EventManagerArgs("Test");
+                args.Args.Add(EventArgsNames.BoardId, 0);
+                args.Args.Add(EventArgsNames.IsNew, true);
+                EventManager.GetInstance().Fire(this, "System/BoardStarted", args);
+                for (int i = 0; i < 100 && !manager.DeviceList.Any(d => d.Id == 151); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                return manager.DeviceList.Any(d => d.Id == 151);
             }
 
             /// <summary>

@@ -16,5 +16,18 @@ namespace Ion.Services.Devices.Tests
                 Assert.True(agent.Run.StartPassTriesCameraAfterThrowingDevice());
             }
         }
+
+        /// <summary>
+        /// A stored device whose protocol has no plugin does not keep the stored devices after it
+        /// from being created at startup.
+        /// </summary>
+        [Fact]
+        public void StoredDeviceWithoutPluginDoesNotStopTheCreationOfTheOthers()
+        {
+            using (DeviceAgent agent = new DeviceAgent())
+            {
+                Assert.True(agent.Run.StoredCameraAfterDeviceWithoutPluginIsCreated());
+            }
+        }
     }
 }
