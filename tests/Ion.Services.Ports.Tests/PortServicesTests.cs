@@ -45,6 +45,13 @@ namespace Ion.Services.Ports.Tests
         }
 
         [Fact]
+        public void RelayManagerSavesItsRelays()
+        {
+            // Saving every relay is what a client's saveparams of outputrelay_1 does.
+            ServiceManager.GetInstance().GetService("IOManager").SaveProperties(null);
+        }
+
+        [Fact]
         public void KeyboardOnItsAddressIsAnsweredOnItsDisplay()
         {
             ServiceManager sm = ServiceManager.GetInstance();

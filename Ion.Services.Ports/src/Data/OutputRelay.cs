@@ -15,7 +15,7 @@ namespace Ion.Services.Ports.Data
     /// <summary>
     /// Represents an Output Relay component.
     /// </summary>
-    public class OutputRelay : DataObject
+    public class OutputRelay : DataObject, IDatabase
     {
         private static int s_Id = 1;
         private OutputRelayConfiguration m_ORConfiguration;

@@ -13,7 +13,7 @@ namespace Ion.Services.Ports.Pwm
     /// One PWM output backed by a PwmOutputConfiguration entry; its component name is "pwmoutput_"
     /// plus the board input key.
     /// </summary>
-    public class PwmOutput : DataObject
+    public class PwmOutput : DataObject, IDatabase
     {
         private PwmOutputConfiguration m_PwmConfiguration;
         /// <summary>
