@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Ion.Framework.AsfFileParser;
 using Ion.Framework.VideoArchive;
@@ -157,6 +158,30 @@ namespace Ion.Framework.Tests
             {
                 file.Write(header, 0, header.Length);
                 file.Write(data, 0, data.Length);
+            }
+        }
+
+        [Fact]
+        public void RebuildKeepsAUserLockedClipWhoseHeaderCannotBeRead()
+        {
+            string basePath = Path.Combine(Path.GetTempPath(), "ion-framework-test-" + Guid.NewGuid().ToString("N"));
+            string clip = Path.Combine(basePath, "unit", "videoinput_1", "2021-05-04", "clip.asf");
+            Directory.CreateDirectory(Path.GetDirectoryName(clip));
+            try
+            {
+                // The clip ends inside its file properties, as one cut short does.
+                WriteFile("officer-17");
+                File.WriteAllBytes(clip, File.ReadAllBytes(m_File).Take(60).ToArray());
+                File.WriteAllText(clip + ".lock", "");
+
+                VideoArchiveIndex.GetInstance().RebuildIndexFromPath(basePath);
+
+                Assert.True(File.Exists(clip));
+                Assert.True(File.Exists(clip + ".lock"));
+            }
+            finally
+            {
+                Directory.Delete(basePath, true);
             }
         }
 

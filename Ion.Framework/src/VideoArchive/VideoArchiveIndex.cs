@@ -257,11 +257,12 @@ namespace Ion.Framework.VideoArchive {
                                             if (videoClip.Length > 0) {
                                                 // A false result, meaning no start time or a start
                                                 // on a different UTC day than this folder, falls
-                                                // through to deleting the clip and its lock file. A
-                                                // clip whose header day differs from its folder name
-                                                // is therefore removed from disk here.
+                                                // through to deleting the clip. A clip whose header
+                                                // day differs from its folder name is therefore
+                                                // removed from disk here, unless the user locked it:
+                                                // a locked clip is kept, as OnFileRemoved keeps it.
                                                 bool resyncStatus = OnFileResync(basePath.FullName, unitDir.Name, fullInputName, day, videoClip, lockState);
-                                                if (!resyncStatus) {
+                                                if (!resyncStatus && (lockState == LockState.Unlocked)) {
                                                     m_Logger.Log(TraceModule.VideoArchive, TraceLevel.Warn, "Unable to resync video file: {0}.  Removing video file.", videoClip.Name);
 
                                                     OnFileRemoved(basePath.FullName, unitDir.Name, fullInputName, day, videoClip);
@@ -1013,7 +1014,7 @@ namespace Ion.Framework.VideoArchive {
                     ReadMediaInfo(origRange, file);
 
                     // The clip is stored only if its start lies on the folder's day. On false,
-                    // RebuildIndexFromPath deletes the file.
+                    // RebuildIndexFromPath deletes the file unless the user locked it.
                     if ((origRange.Start != DateTime.MinValue) && (origRange.Start.Date == day)) {
                         videoDate.Persisted = false;
                         // The entry is stored under its current Start, which may differ from the
