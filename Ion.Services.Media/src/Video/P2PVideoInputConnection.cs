@@ -1,5 +1,6 @@
 using Ion.Services.Core.Common;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Ion.Framework;
@@ -19,8 +20,8 @@ namespace Ion.Services.Media.Video
         private IVideoInput m_VideoInput;
 
 		/// <summary>
-		/// This constructor leaves m_VideoInput unset, so VideoInput and FullName have no parent
-		/// input to use.
+		/// This constructor leaves m_VideoInput unset, so VideoInput is null, FullName is the
+		/// instance name alone and no video source is known.
 		/// </summary>
 		public
         P2PVideoInputConnection(
@@ -143,8 +144,9 @@ namespace Ion.Services.Media.Video
         public override string FullName
         {
             // This is the prefix for the validation keys, for example FullName + ".description".
-            // It needs m_VideoInput to be set.
-            get { return string.Format("{0}.{1}", VideoInput.ToString(), InstanceName); }
+            // A connection built with the id-only constructor has no parent input, so only the
+            // instance name is available for it.
+            get { return VideoInput == null ? InstanceName : string.Format("{0}.{1}", VideoInput.ToString(), InstanceName); }
         }
 
 		[PropertyAttribute(
@@ -211,7 +213,7 @@ namespace Ion.Services.Media.Video
 			{
 				string value = string.Empty;
 				//look at the possible values and compare them to the index
-				foreach (IVideoSource vs in m_VideoInput.VideoSourceList)
+				foreach (IVideoSource vs in m_VideoInput?.VideoSourceList ?? new List<IVideoSource>())
 				{
 					// When no source matches, the result is an empty string. When several match,
 					// the last one wins.
@@ -243,10 +245,10 @@ namespace Ion.Services.Media.Video
 			get
 			{
 				// Names are joined in VideoSourceList order with commas and no spaces. With no
-				// sources the result is an empty string.
+				// sources, or no parent input, the result is an empty string.
 				StringBuilder s = new StringBuilder();
 	            bool first = true;
-				foreach (IVideoSource vs in m_VideoInput.VideoSourceList)
+				foreach (IVideoSource vs in m_VideoInput?.VideoSourceList ?? new List<IVideoSource>())
 	            {
 	                if (first)
 	                {
@@ -299,7 +301,7 @@ namespace Ion.Services.Media.Video
 			{
 				StringBuilder s = new StringBuilder();
 	            bool first = true;
-				foreach (IVideoSource vs in m_VideoInput.VideoSourceList)
+				foreach (IVideoSource vs in m_VideoInput?.VideoSourceList ?? new List<IVideoSource>())
 	            {
 	                if (first)
 	                {
