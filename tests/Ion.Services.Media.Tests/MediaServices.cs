@@ -305,6 +305,17 @@ namespace Ion.Services.Media.Tests
             }
 
             /// <summary>
+            /// Stores a preset of a Hitachi camera, as the camera does when a preset is set on
+            /// it (sensor 99 is none of the board's); the preset's number.
+            /// </summary>
+            public int CreateHitachiPreset(int preset)
+            {
+                Video.VideoSensorPresetHitachi stored = new Video.VideoSensorPresetsHitachi(99).CreatePreset(preset);
+                stored.Save();
+                return stored.PresetId;
+            }
+
+            /// <summary>
             /// Sets a component attribute through the service manager, which saves it.
             /// </summary>
             public void SetAttribute(string name, string value)

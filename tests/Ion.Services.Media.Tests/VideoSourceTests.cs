@@ -37,6 +37,12 @@ namespace Ion.Services.Media.Tests
         }
 
         [Fact]
+        public void ACameraPresetIsStoredFromTheShippedTemplate()
+        {
+            Assert.Equal(4, m_Services.Agent.CreateHitachiPreset(4));
+        }
+
+        [Fact]
         public void EveryListedGopStructureIsAccepted()
         {
             MediaServices.AgentRun agent = m_Services.Agent;
