@@ -42,9 +42,14 @@ namespace Ion.Services.Media.VideoPlayback
         private IntPtr m_UnmanagedSource = IntPtr.Zero;
         /// <summary>
         /// Stays -1 while no buffering thread runs. The thread resets it to -1 on exit, so the next
-        /// SetPlaybackParameters can start a new one.
+        /// SetPlaybackParameters can start a new one, unless it starts one itself.
         /// </summary>
         private int m_VideoBufferingThreadId = -1;
+        /// <summary>
+        /// Set when SetPlaybackParameters finds a buffering thread running. The thread clears it
+        /// each time it takes up the time line; ending with it set, it starts a new thread.
+        /// </summary>
+        private bool m_VideoBufferingPending;
         /// <summary>
         /// Guards swaps of m_VideoTimeLine between SetPlaybackParameters, Stop and the buffering
         /// thread.
@@ -379,18 +384,23 @@ namespace Ion.Services.Media.VideoPlayback
             startTime = GetStartTime(start32, m_VideoTimeLine[0]);
 
             // Only one buffering thread per source. A second call while one is running updates the
-            // native parameters only, and the running thread picks up the new timeline.
-            if (m_VideoBufferingThreadId == -1)
+            // native parameters only, and the running thread picks up the new timeline, or starts
+            // a new thread for it when it is ending.
+            lock (m_VideoTimeLineLock)
             {
-                string threadName = string.Format("PbSrcBuffer_{0}", m_VideoStreamId);
+                if (m_VideoBufferingThreadId == -1)
+                {
+                    string threadName = string.Format("PbSrcBuffer_{0}", m_VideoStreamId);
 
-                m_VideoBufferingThreadId = ThreadManager.GetInstance().CreateThread(threadName,
-                    new ThreadStart(VideoBufferingThread),
-                    true, null);
-            }
-            else
-            {
-                m_Logger.Log(TraceModule.VideoService, TraceLevel.Debug, "Try to use a VideoPlaybackSource that doesn't have been released. Please verify if a pause has been executed before");
+                    m_VideoBufferingThreadId = ThreadManager.GetInstance().CreateThread(threadName,
+                        new ThreadStart(VideoBufferingThread),
+                        true, null);
+                }
+                else
+                {
+                    m_VideoBufferingPending = true;
+                    m_Logger.Log(TraceModule.VideoService, TraceLevel.Debug, "Try to use a VideoPlaybackSource that doesn't have been released. Please verify if a pause has been executed before");
+                }
             }
 
             return true;
@@ -519,6 +529,7 @@ namespace Ion.Services.Media.VideoPlayback
                     {
                         lock (m_VideoTimeLineLock)
                         {
+                            m_VideoBufferingPending = false;
                             //check if entries has been changed and will return to index 0
                             if (!Object.ReferenceEquals(entries, m_VideoTimeLine))
                             {
@@ -586,8 +597,18 @@ namespace Ion.Services.Media.VideoPlayback
 
             m_Logger.Log(TraceModule.VideoService, TraceLevel.Debug, "Release the VideoBuffering thread");
             // Reset even after an exception, so a later SetPlaybackParameters can start a new
-            // thread.
-            m_VideoBufferingThreadId = -1;
+            // thread. Parameters set while this thread was ending get a new thread here.
+            lock (m_VideoTimeLineLock)
+            {
+                m_VideoBufferingThreadId = -1;
+                if (m_VideoBufferingPending)
+                {
+                    m_VideoBufferingPending = false;
+                    m_VideoBufferingThreadId = ThreadManager.GetInstance().CreateThread(string.Format("PbSrcBuffer_{0}", m_VideoStreamId),
+                        new ThreadStart(VideoBufferingThread),
+                        true, null);
+                }
+            }
         }
 
         public bool Play()
