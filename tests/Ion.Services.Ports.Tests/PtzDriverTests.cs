@@ -81,6 +81,22 @@ namespace Ion.Services.Ports.Tests
             Assert.Equal(0xff, data[255]);
         }
 
+        [Fact]
+        public void PtzManagerKeepsThePositionAndStatusQueriesOfEachCamera()
+        {
+            // Not started, so the queued commands stay in the queue.
+            PtzManager ptz = new PtzManager();
+            ptz.QueryPosition("videoinput_1:0");
+            ptz.GetStatus("videoinput_2:0");
+            ptz.QueryPosition("videoinput_2:0");
+            ptz.QueryPosition("videoinput_2:0");
+
+            object queue = typeof(PtzManager).GetField("m_PtzCommandQueue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ptz);
+            IEnumerable commands = (IEnumerable)queue.GetType().GetField("m_List", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(queue);
+            Assert.Equal(new[] { PtzCommandType.QueryPosition + " videoinput_1:0", PtzCommandType.GetStatus + " videoinput_2:0", PtzCommandType.QueryPosition + " videoinput_2:0" },
+                commands.Cast<object>().Select(c => c.GetType().GetField("m_CommandType").GetValue(c) + " " + ((object[])c.GetType().GetField("m_Args").GetValue(c))[0]));
+        }
+
         private static string Text(IPtzCommandBuffer command)
         {
             return Encoding.ASCII.GetString(command.Buffer, 0, command.ValidSize);

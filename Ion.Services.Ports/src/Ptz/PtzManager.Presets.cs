@@ -424,9 +424,9 @@ namespace Ion.Services.Ports.Ptz
         #region IPtzManager Members
 
         /// <summary>
-        /// Only one QueryPosition is kept in the queue. A newer request replaces the first queued
-        /// one in place, keeping its position in the queue, so continuous polling cannot make the
-        /// queue grow.
+        /// Only one QueryPosition per source is kept in the queue. A newer request replaces the
+        /// source's queued one in place, keeping its position in the queue, so continuous polling
+        /// cannot make the queue grow.
         /// </summary>
         public void QueryPosition( string source )
         {
@@ -443,7 +443,7 @@ namespace Ion.Services.Ports.Ptz
                         // i is always below Count inside this loop, so this check never triggers.
                         if( i > m_PtzCommandQueue.Count ) break;
 
-                        if( m_PtzCommandQueue[ i ].m_CommandType == PtzCommandType.QueryPosition )
+                        if( m_PtzCommandQueue[ i ].m_CommandType == PtzCommandType.QueryPosition && string.Compare( (String)m_PtzCommandQueue[ i ].m_Args[ 0 ], source, true ) == 0 )
                         {
                             if( m_LogsActive )
                                 m_Logger.Log( TraceModule.VIDEOPTZMANAGER, TraceLevel.DEBUG, "PtzManager::QueryPosition: new command found, replacing the old QueryPosition command" );
@@ -463,8 +463,8 @@ namespace Ion.Services.Ports.Ptz
 
         /// <summary>
         /// GetStatus is deduplicated the same way. It is also skipped completely when a
-        /// QueryPosition is already queued, because that reply updates the status. Whichever of the
-        /// two appears first in the queue decides the outcome.
+        /// QueryPosition of the same source is already queued, because that reply updates the
+        /// status. Whichever of the two appears first in the queue decides the outcome.
         /// </summary>
         public void GetStatus( string source )
         {
@@ -479,14 +479,14 @@ namespace Ion.Services.Ports.Ptz
                     {
                         if( i > m_PtzCommandQueue.Count ) break;
 
-                        if( m_PtzCommandQueue[ i ].m_CommandType == PtzCommandType.GetStatus )
+                        if( m_PtzCommandQueue[ i ].m_CommandType == PtzCommandType.GetStatus && string.Compare( (String)m_PtzCommandQueue[ i ].m_Args[ 0 ], source, true ) == 0 )
                         {
                             if( m_LogsActive )
                                 m_Logger.Log( TraceModule.VIDEOPTZMANAGER, TraceLevel.DEBUG, "PtzManager::GetStatus: new command found, replacing the old GetStatus command" );
                             m_PtzCommandQueue.ReplaceItem( i, cmd );
                             return;
                         }
-                        if( m_PtzCommandQueue[ i ].m_CommandType == PtzCommandType.QueryPosition )
+                        if( m_PtzCommandQueue[ i ].m_CommandType == PtzCommandType.QueryPosition && string.Compare( (String)m_PtzCommandQueue[ i ].m_Args[ 0 ], source, true ) == 0 )
                         {
                             if( m_LogsActive )
                                 m_Logger.Log( TraceModule.VIDEOPTZMANAGER, TraceLevel.DEBUG, "PtzManager::GetStatus: doing nothing, QueryPosition command will update the status" );
