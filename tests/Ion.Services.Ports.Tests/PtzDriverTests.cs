@@ -82,6 +82,19 @@ namespace Ion.Services.Ports.Tests
         }
 
         [Fact]
+        public void ZenvoniaFirmwareUpdateThatFailsDoesNotHoldTheShutdown()
+        {
+            // No bus here, so the update fails at its first message.
+            ZenvoniaCanPtzDriver driver = new ZenvoniaCanPtzDriver("videoinput_1:0", Lists, m_Buffers, null);
+            string hex = ":10010000" + new string('0', 32) + "EF\n:00000001FF\n";
+            int waitTimeMs = 0;
+            Assert.ThrowsAny<System.Exception>(() => driver.CmdFwUpdate(new Dictionary<string, string> { { "_data", System.Convert.ToBase64String(Encoding.ASCII.GetBytes(hex)) } }, ref waitTimeMs));
+
+            // Shutdown waits while an update runs; it then fails on the missing bus too.
+            Assert.True(System.Threading.Tasks.Task.Run(() => Record.Exception(() => driver.Shutdown())).Wait(3000), "Shutdown still waits for the failed update");
+        }
+
+        [Fact]
         public void PtzManagerKeepsThePositionAndStatusQueriesOfEachCamera()
         {
             // Not started, so the queued commands stay in the queue.

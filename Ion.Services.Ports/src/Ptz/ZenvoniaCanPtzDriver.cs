@@ -1812,15 +1812,21 @@ namespace Ion.Services.Ports.Ptz
 
             m_Logger.Log(TraceModule.BUSSTANDARD, TraceLevel.TLVL_INFO, "ZenvoniaCanPtzDriver CmdFwUpdate Processing Data");
             m_UpdateInProgress = true;
-            var dataSections = ProcessUpdateData(rawData);
-            FireFwUpdateEvent(10);
-
-            m_Logger.Log(TraceModule.BUSSTANDARD, TraceLevel.TLVL_INFO, "ZenvoniaCanPtzDriver CmdFwUpdate Start");
-            if (dataSections != null)
+            try
             {
-                PerformUpdate(dataSections);
+                var dataSections = ProcessUpdateData(rawData);
+                FireFwUpdateEvent(10);
+
+                m_Logger.Log(TraceModule.BUSSTANDARD, TraceLevel.TLVL_INFO, "ZenvoniaCanPtzDriver CmdFwUpdate Start");
+                if (dataSections != null)
+                {
+                    PerformUpdate(dataSections);
+                }
             }
-            m_UpdateInProgress = false;
+            finally
+            {
+                m_UpdateInProgress = false;
+            }
             m_Logger.Log(TraceModule.BUSSTANDARD, TraceLevel.TLVL_INFO, "ZenvoniaCanPtzDriver CmdFwUpdate Done");
             FireFwUpdateEvent(100);
 
