@@ -2231,7 +2231,7 @@ namespace Ion.Services.Web
                     }
                     writer.WriteElementString("sessionid", sessionId.ToString());
 
-                    if (maxResults != UInt16.MaxValue && files.Count >= maxResults)
+                    if (maxResults != UInt16.MaxValue && files.Count - nextResult > maxResults)
                     {
                         writer.WriteElementString("moreresults", "True");
                     }
@@ -2248,7 +2248,7 @@ namespace Ion.Services.Web
 
                     string httpScheme = context.Request.Secure ? "https" : "http";
 
-                    foreach (SnapshotInputDateFile currentFile in files.Cast<SnapshotInputDateFile>())
+                    foreach (SnapshotInputDateFile currentFile in files.Cast<SnapshotInputDateFile>().Skip((int)nextResult))
                     {
                         if (currentId < nextResult)
                         {

@@ -21,6 +21,7 @@ using Ion.Services.Core;
 using Ion.Services.Core.Common;
 using Ion.Services.Devices;
 using Ion.Services.Media;
+using Ion.Services.Media.SnapshotRecorder;
 using Xunit;
 
 // The tests share one agent (service manager, event manager, data folder).
@@ -237,6 +238,24 @@ namespace Ion.Services.Web.OnVif.Tests
         public void PublishProfileChanged(string token)
         {
             ((OnVifService)ServiceManager.GetInstance().GetService("OnVifService")).SendMediaProfileChangedEvent(token);
+        }
+
+        /// <summary>
+        /// Files five snapshots of the first video input, a minute apart from 10:00, in the snapshot index
+        /// as the snapshot recorder files those it stores.
+        /// </summary>
+        public void StoreSnapshots()
+        {
+            string archive = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IonSnapshotArchive");
+            string day = Path.Combine(archive, "videoinput_1-0", "2024-01-01");
+            Directory.CreateDirectory(day);
+            for (int minute = 0; minute < 5; minute++)
+            {
+                DateTime time = new DateTime(2024, 1, 1, 10, minute, 0, DateTimeKind.Utc);
+                FileInfo file = new FileInfo(Path.Combine(day, "videoinput_1-0_2024-01-01_10.0" + minute + ".00.000.jpg"));
+                File.WriteAllBytes(file.FullName, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                ((SnapshotIndex)SnapshotIndex.GetInstance()).OnFileCreated(archive, "videoinput_1:0", time.Date, file, time, LockState.Unlocked, true);
+            }
         }
 
         /// <summary>
@@ -630,6 +649,29 @@ namespace Ion.Services.Web.OnVif.Tests
             Assert.Equal(HttpStatusCode.OK, status);
             XNamespace schema = "http://www.onvif.org/ver10/schema";
             Assert.Equal("Completed", (string)body.Descendants(schema + "SearchState").Single());
+        }
+
+        /// <summary>
+        /// The snapshot list from the fourth of five snapshots, two at a time, gives the fourth and the fifth
+        /// and no more.
+        /// </summary>
+        [Fact]
+        public void SnapshotInfoFromANextResultGivesTheSnapshotsFromThere()
+        {
+            m_Agent.Run.StoreSnapshots();
+
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + m_Agent.HttpPort +
+                "/services/media.ion?action=snapshotinfo&sources=videoinput_1&nextresult=3&maxresults=2&showsnapshotnames=false");
+            request.Credentials = new NetworkCredential(OnVifAgentFixture.UserName, OnVifAgentFixture.Password);
+            string page;
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                page = reader.ReadToEnd();
+            }
+
+            Assert.Equal(new[] { "2024-01-01T10:03:00.000Z", "2024-01-01T10:04:00.000Z" }, Regex.Matches(page, "time=\"([^\"]+)\"").Cast<Match>().Select(match => match.Groups[1].Value));
+            Assert.Contains("<moreresults>False</moreresults>", page);
         }
 
         /// <summary>
