@@ -103,10 +103,11 @@ namespace Ion.Services.Web.Core
             {
                 m_Name = componentName;
                 // Once a service name is set, the Where filter stops further assignments, so the
-                // first instance wins. Its Attributes[0] must exist.
+                // first instance wins. An instance with attributes of its subcomponents only gives
+                // its own HTTP service, as the collection does.
                 foreach (AlternatePropertyAttribute apa in listAltPropAtts.Cast<AlternatePropertyAttribute>().Where(apa => String.IsNullOrEmpty(IonServiceName)))
                 {
-                    IonServiceName = apa.Attributes[0].HttpServiceName;
+                    IonServiceName = apa.Attributes.Count > 0 ? apa.Attributes[0].HttpServiceName : apa.HttpServiceName;
                 }
             }
         }
