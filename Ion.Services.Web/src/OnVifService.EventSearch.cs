@@ -501,9 +501,9 @@ namespace Ion.Services.Web
 
             List<string> sources = GetSearchEventSources(ss);
 
-            // Time ranges are built only on the first call of a session, while it is still Idle.
-            // Later calls reuse the cached ranges under the same lock.
-            if (state == SearchState.Idle)
+            // Time ranges are built only on the first call of a session, while it is still Queued
+            // as FindEvents made it. Later calls reuse the cached ranges under the same lock.
+            if (state == SearchState.Queued)
             {
                 lock (m_LockEVTR)
                 {
@@ -632,9 +632,9 @@ namespace Ion.Services.Web
         private void GenerateRecordingHistoryNotificationMessage(NotificationMessageHolderType messageHolder, OnvifEventMessageBuilder builder, string topic)
         {
             var bodyXelement = XElement.Parse(builder.ToString());
-            // Only the inner schema Message element is kept as the event body. The topic is set
-            // separately below.
-            messageHolder.Message = bodyXelement.Element(XName.Get("Message", "http://docs.oasis-open.org/wsn/b-2"))
+            // Only the inner schema Message element is kept as the event body, from the notification
+            // message within the stream's event. The topic is set separately below.
+            messageHolder.Message = bodyXelement.Descendants(XName.Get("Message", "http://docs.oasis-open.org/wsn/b-2")).First()
                                                 .Element(XName.Get("Message", "http://www.onvif.org/ver10/schema"))
                                                 .ToXmlElement();
 
