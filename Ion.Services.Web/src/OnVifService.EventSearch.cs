@@ -318,9 +318,9 @@ namespace Ion.Services.Web
                 // this search token, so the session resumes where the previous batch stopped.
                 if (ss.LastSearchEntry.ContainsKey(searchToken))
                 {
-                    // StartPoint is exclusive
+                    // StartPoint is exclusive: the search resumes at the second after the last result.
                     var adjustedLastSearchedTime = ss.LastSearchEntry[searchToken];
-                    startpoint = new DateTime(adjustedLastSearchedTime.Ticks - (adjustedLastSearchedTime.Ticks % TimeSpan.TicksPerSecond), adjustedLastSearchedTime.Kind);
+                    startpoint = new DateTime(adjustedLastSearchedTime.Ticks - (adjustedLastSearchedTime.Ticks % TimeSpan.TicksPerSecond), adjustedLastSearchedTime.Kind).AddSeconds(1);
                 }
 
                 int index, resultCount;
@@ -548,6 +548,9 @@ namespace Ion.Services.Web
             bool searchForGps = (itemTopics.Contains("tns1:Monitoring/GeoLocation") || String.Equals(trackTypeFilter, "gps", StringComparison.OrdinalIgnoreCase));
             bool searchForSnapshot = (itemTopics.Contains("tns1:Monitoring/Snapshot") || String.Equals(trackTypeFilter, "image", StringComparison.OrdinalIgnoreCase));
 
+            // Whether a source's range walk stopped before its last range: each walk clears More
+            // when it reads all its ranges, so it is kept here for the source alone.
+            bool more = false;
             if (searchForRecordingState)
             {
                 foreach (string sourceToken in sources)
@@ -560,6 +563,8 @@ namespace Ion.Services.Web
                     // walk, and its change to More, therefore run here and not during the merge
                     // below.
                     IEnumerator<IEnumerable<FindEventResult>> enumerator = GetNextRecordingEvents(ss, searchTokenForSource, recordingToken, maxResult).GetEnumerator();
+                    more |= ss.More;
+                    ss.More = true;
                     bool hasValue = enumerator.MoveNext();
                     enumeratorList.Add(new NextEventSearch() { Token = searchTokenForSource, Enumerator = enumerator, HasValue = hasValue });
                 }
@@ -609,7 +614,8 @@ namespace Ion.Services.Web
                     oldestEvent.HasValue = oldestEvent.Enumerator.MoveNext();
                 }
 
-                /// more to check?
+                /// more to check? A source's walk not done or a group left unread keeps the search on
+                ss.More = more || enumeratorList.Any(s => s.HasValue);
                 if (!ss.More)
                 {
                     ss.State = SearchState.Completed;

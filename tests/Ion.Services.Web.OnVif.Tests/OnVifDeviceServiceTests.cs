@@ -14,6 +14,7 @@ using System.Xml.Linq;
 using Ion.Agent;
 using Ion.Framework;
 using Ion.Framework.Core;
+using Ion.Framework.Helpers;
 using Ion.Framework.Service;
 using Ion.OnVif.Protocol;
 using Ion.Services.Analytics.Common;
@@ -259,6 +260,18 @@ namespace Ion.Services.Web.OnVif.Tests
         }
 
         /// <summary>
+        /// Registers (or, with false, removes) an archive of recordings, as a device's archive registers
+        /// itself: one recording of the first video input and three of the second, 30 s each, a minute apart.
+        /// </summary>
+        public void SetArchive(bool add)
+        {
+            if (add)
+                VideoClipRangeBuilder.RegisterEventVideoTimeRangeBuilder(TestArchive.Instance);
+            else
+                VideoClipRangeBuilder.UnregisterEventVideoTimeRangeBuilder(TestArchive.Instance);
+        }
+
+        /// <summary>
         /// Registers (or, with false, removes) an analytic manager whose engine "Engine" has a rule and a
         /// module of each type A and B; gives the values each was last updated with.
         /// </summary>
@@ -269,6 +282,24 @@ namespace Ion.Services.Web.OnVif.Tests
             else
                 ServiceManager.GetInstance().UnregisterService("AnalyticManagerService", true, true);
             return string.Join(" ", TestAnalyticManager.Items.Select(item => item.Updated));
+        }
+    }
+
+    public class TestArchive : IEventVideoTimeRangeBuilder
+    {
+        public static readonly TestArchive Instance = new TestArchive();
+
+        public void BuildEventVideoTimeRange(IDictionary<string, List<VideoClipRangeBuilder.EventVideoTimeRange>> eventVideoTimeRanges, DateTime? inputStartPoint = null, DateTime? inputEndPoint = null, string desiredSource = null)
+        {
+            string recording = desiredSource + ":" + Convert.ToString(ServiceManager.GetInstance().GetPropertyDescription("system.serialnum").Value).ToLower();
+            DateTime start = new DateTime(2024, 1, 1, 10, 0, 0, DateTimeKind.Utc);
+            eventVideoTimeRanges[recording] = Enumerable.Range(desiredSource == "videoinput_1:0" ? 0 : 1, desiredSource == "videoinput_1:0" ? 1 : 3).Select(minute =>
+            {
+                VideoClipRangeBuilder.EventVideoTimeRange range = new VideoClipRangeBuilder.EventVideoTimeRange { RecordingToken = recording };
+                range.StartEventResult.Time = start.AddMinutes(minute);
+                range.EndEventResult.Time = start.AddMinutes(minute).AddSeconds(30);
+                return range;
+            }).ToList();
         }
     }
 
@@ -649,6 +680,41 @@ namespace Ion.Services.Web.OnVif.Tests
             Assert.Equal(HttpStatusCode.OK, status);
             XNamespace schema = "http://www.onvif.org/ver10/schema";
             Assert.Equal("Completed", (string)body.Descendants(schema + "SearchState").Single());
+        }
+
+        /// <summary>
+        /// An event search over the recordings of both video inputs, read two results at a time, gives
+        /// the end of each recording once and completes.
+        /// </summary>
+        [Fact]
+        public void GetEventSearchResultsGivesTheRecordingsOfEveryInputTwoAtATime()
+        {
+            XNamespace search = "http://www.onvif.org/ver10/search/wsdl";
+            List<string> times = new List<string>();
+            string state = null;
+            m_Agent.Run.SetArchive(true);
+            try
+            {
+                XElement found = Post("/onvif/device_service", "<tse:FindEvents xmlns:tse=\"http://www.onvif.org/ver10/search/wsdl\"><tse:StartPoint>2020-01-01T00:00:00Z</tse:StartPoint>" +
+                    "<tse:IncludeStartState>false</tse:IncludeStartState><tse:KeepAliveTime>PT30S</tse:KeepAliveTime></tse:FindEvents>", OnVifAgentFixture.Password, out HttpStatusCode status);
+                string token = (string)found.Element(search + "FindEventsResponse").Element(search + "SearchToken");
+                for (int i = 0; i < 10 && state != "Completed"; i++)
+                {
+                    XElement body = Post("/onvif/device_service", "<tse:GetEventSearchResults xmlns:tse=\"http://www.onvif.org/ver10/search/wsdl\"><tse:SearchToken>" + token +
+                        "</tse:SearchToken><tse:MaxResults>2</tse:MaxResults></tse:GetEventSearchResults>", OnVifAgentFixture.Password, out status);
+                    state = (string)body.Descendants(s_Schema + "SearchState").Single();
+                    times.AddRange(body.Descendants(s_Schema + "Result").Select(result => (string)result.Element(s_Schema + "Time")));
+                }
+            }
+            finally
+            {
+                m_Agent.Run.SetArchive(false);
+            }
+
+            Assert.Equal("Completed", state);
+            // The track's and the recording's state at each recording's end.
+            Assert.Equal(8, times.Count);
+            Assert.Equal(4, times.Distinct().Count());
         }
 
         /// <summary>
