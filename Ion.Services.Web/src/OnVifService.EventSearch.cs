@@ -368,7 +368,8 @@ namespace Ion.Services.Web
 
                 if (ss.LastSearchEntry.ContainsKey(token))
                 {
-                    beginPoint = ss.LastSearchEntry[token];
+                    // The query's bounds are inclusive: resume after the last result returned.
+                    beginPoint = ss.LastSearchEntry[token].AddTicks(1);
                 }
 
                 var predicate = "@status = \"Online\"";
@@ -421,7 +422,8 @@ namespace Ion.Services.Web
 
                 if (ss.LastSearchEntry.ContainsKey(searchToken))
                 {
-                    beginPoint = ss.LastSearchEntry[searchToken];
+                    // The query's bounds are inclusive: resume after the last result returned.
+                    beginPoint = ss.LastSearchEntry[searchToken].AddTicks(1);
                 }
 
                 var searchResults = index.QueryForEntries("*", source, beginPoint, endPoint, true);
