@@ -364,8 +364,8 @@ namespace Ion.Services.Core
 
                     lock (s_LockObject)
                     {
-                        m_LastGpsPosition.Latitude = Convert.ToDouble(gpxItem.Attribute("lat").Value);
-                        m_LastGpsPosition.Longitude = Convert.ToDouble(gpxItem.Attribute("lon").Value);
+                        m_LastGpsPosition.Latitude = Convert.ToDouble(gpxItem.Attribute("lat").Value, CultureInfo.InvariantCulture);
+                        m_LastGpsPosition.Longitude = Convert.ToDouble(gpxItem.Attribute("lon").Value, CultureInfo.InvariantCulture);
                         m_LastGpsPosition.Speed = spd;
                         m_LastGpsPosition.Elevation = elevation;
                         m_LastGpsPosition.Satellite = sat;
@@ -373,7 +373,7 @@ namespace Ion.Services.Core
 
                         if (gpxItem.Element("magvar") != null)
                         {
-                            m_LastGpsPosition.Heading = Convert.ToDouble(gpxItem.Element("magvar").Value);
+                            m_LastGpsPosition.Heading = Convert.ToDouble(gpxItem.Element("magvar").Value, CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -410,8 +410,8 @@ namespace Ion.Services.Core
                     {
                         lock (s_LockObject)
                         {
-                            m_LastGpsPosition.Latitude = Convert.ToDouble(gpxItem.Attribute("lat").Value);
-                            m_LastGpsPosition.Longitude = Convert.ToDouble(gpxItem.Attribute("lon").Value);
+                            m_LastGpsPosition.Latitude = Convert.ToDouble(gpxItem.Attribute("lat").Value, CultureInfo.InvariantCulture);
+                            m_LastGpsPosition.Longitude = Convert.ToDouble(gpxItem.Attribute("lon").Value, CultureInfo.InvariantCulture);
                             m_LastGpsPosition.Speed = spd;
                             m_LastGpsPosition.Elevation = elevation;
                             m_LastGpsPosition.Satellite = sat;
@@ -419,7 +419,7 @@ namespace Ion.Services.Core
 
                             if (gpxItem.Element("magvar") != null)
                             {
-                                m_LastGpsPosition.Heading = Convert.ToDouble(gpxItem.Element("magvar").Value);
+                                m_LastGpsPosition.Heading = Convert.ToDouble(gpxItem.Element("magvar").Value, CultureInfo.InvariantCulture);
                             }
 
                             spd = rnd.Next(10, 25);
