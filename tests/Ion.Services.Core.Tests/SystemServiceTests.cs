@@ -113,7 +113,19 @@ namespace Ion.Services.Core.Tests
             File.WriteAllBytes(file, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
             try
             {
-                return Await("System/FirmwareUpgradeFailed", () => Service.FirmwareUpgrade(file, true)) + " " + Service.FirmwareUpgradeInProgress();
+                string failure = "none";
+                string fired = Await("System/FirmwareUpgradeFailed", () =>
+                {
+                    try
+                    {
+                        Service.FirmwareUpgrade(file, true);
+                    }
+                    catch (InvalidOperationException e)
+                    {
+                        failure = e.Message;
+                    }
+                });
+                return fired + " " + failure + " " + Service.FirmwareUpgradeInProgress();
             }
             finally
             {
@@ -124,8 +136,8 @@ namespace Ion.Services.Core.Tests
         [Fact]
         public void CorruptFirmwareArchiveIsRefused()
         {
-            // Published as failed, and no upgrade is left in progress.
-            Assert.Equal("System/FirmwareUpgradeFailed False", Check(CorruptFirmware));
+            // Published as failed, the caller is told, and no upgrade is left in progress.
+            Assert.Equal("System/FirmwareUpgradeFailed Firmware upgrade failed False", Check(CorruptFirmware));
         }
 
         private static string SystemInformation()

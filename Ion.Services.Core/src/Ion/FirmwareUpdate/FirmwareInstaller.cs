@@ -1369,9 +1369,8 @@ namespace Ion.FirmwareUpdate
         }
 
         /// <summary>
-        /// All failures, including the one thrown here, are logged and swallowed. The returned task
-        /// therefore always completes successfully, and callers cannot tell a failed install from a
-        /// successful one.
+        /// All failures, including the one thrown here, are logged and passed on, so the returned
+        /// task fails when the install fails.
         /// </summary>
         private async Task HandleFirmwareUpgradeAsync(string firmwareArchivePath)
         {
@@ -1389,6 +1388,7 @@ namespace Ion.FirmwareUpdate
             catch (Exception ex)
             {
                 m_Logger.Log(TraceModule.ModuleService, TraceLevel.Error, "HandleFirmwareUpgradeAsync failed: " + ex.Message);
+                throw;
             }
         }
 
