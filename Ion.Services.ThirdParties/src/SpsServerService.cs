@@ -545,19 +545,19 @@ namespace Ion.Services.ThirdParties
 
             mediaManager.RequestStream("videoinput_1", VideoSourceType.mjpeg, 0);
 
-            var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            var rtpSourceAddr = new IPEndPoint(IPAddress.Any, 0);
-            socket.Bind(rtpSourceAddr);
-            socket.Blocking = false;
-
-            uint maxSendBufferSize = 1024 * 512; // Set MaximumSendBufferSize to 512 KB
-            socket.SendBufferSize = (int)maxSendBufferSize;
-
-            var rtpDestAddr = new IPEndPoint(IPAddress.Parse(dstAddress), dstPort);
-            socket.Connect(rtpDestAddr);
-
             try
             {
+                var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+                var rtpSourceAddr = new IPEndPoint(IPAddress.Any, 0);
+                socket.Bind(rtpSourceAddr);
+                socket.Blocking = false;
+
+                uint maxSendBufferSize = 1024 * 512; // Set MaximumSendBufferSize to 512 KB
+                socket.SendBufferSize = (int)maxSendBufferSize;
+
+                var rtpDestAddr = new IPEndPoint(IPAddress.Parse(dstAddress), dstPort);
+                socket.Connect(rtpDestAddr);
+
                 var sink = LibWrap.RtpSinkCreateInstance(26, 1, 1400, 0);
                 if (sink != IntPtr.Zero)
                 {
