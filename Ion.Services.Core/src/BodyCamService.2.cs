@@ -654,7 +654,7 @@ namespace Ion.Services.Core
                                 }
                                 var content = node.InnerText.Trim(' ');
                                 // Deal with invalid
-                                var isValid = ("01234,567                                                Valid").Equals(content);
+                                var isValid = !string.IsNullOrEmpty(content);
                                 // Parse content and settings 
                                 var scannedConfig = ManageQRCode(content, isValid, BCSettings.QrScanningErrorPrefix + "01", BCSettings.ScanningValidMsg);
                                 ScanningFinalResult(scannedConfig);
