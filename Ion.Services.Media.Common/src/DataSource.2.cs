@@ -682,7 +682,7 @@ namespace Ion.Services.Media.Common
 
         using (var conn = new HttpConnection(ConnectionRole.Client))
         {
-          SourceConnectionStatus = conn.TestConnection()
+          SourceConnectionStatus = conn.TestConnection(SourceUri)
             ? SourceConnectionStatusHelper.Option.Connected
             : SourceConnectionStatusHelper.Option.Failed;
         }
@@ -706,7 +706,7 @@ namespace Ion.Services.Media.Common
 
         using (var conn = new HttpConnection(ConnectionRole.Client))
         {
-          SourceConnectionStatus = conn.TestConnection()
+          SourceConnectionStatus = conn.TestConnection(SourceUri)
             ? SourceConnectionStatusHelper.Option.Connected
             : SourceConnectionStatusHelper.Option.Failed;
         }
