@@ -610,8 +610,9 @@ namespace Ion.BranoZo.Client.Protocol
 
                         m_Logger.Log(TraceModule.PROTOCOL, TraceLevel.Info, "SessionID = " + sessionId);
                         // Playback instances are keyed by the session id from the cloud. A session
-                        // id that repeats under the same key makes Add throw, and the exception is
-                        // logged by the catch below.
+                        // id that repeats under the same key makes Add throw, as does a failed start
+                        // of the instance, and the exception is logged by the catch below, which
+                        // returns no session id.
                         m_VideoStreamingInstanceDictionary[key].Add(sessionId,
                             new BranoZoVideoPlaybackStreamingInstance(cloudVideoSourceId, key,
                                 playbackInfoResponseObject, m_PlaybackSessionManager, streamId));
@@ -627,6 +628,7 @@ namespace Ion.BranoZo.Client.Protocol
                 catch (Exception ex)
                 {
                     LogMessage(System.Diagnostics.TraceLevel.Error, string.Format("Could not connect to cloud properly : {0}", ex));
+                    sessionId = null;
                 }
             }
 

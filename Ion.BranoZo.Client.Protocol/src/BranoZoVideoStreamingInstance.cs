@@ -156,6 +156,7 @@ namespace Ion.BranoZo.Client.Protocol
             catch (Exception e)
             {
                 Console.WriteLine(string.Format("Exception : {0}", e));
+                throw;
             }
         }
 

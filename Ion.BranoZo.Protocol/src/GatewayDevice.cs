@@ -262,13 +262,14 @@ namespace Ion.BranoZo.Protocol
                             m_VideoStreamingInstanceDictionary.Add(videoSourceId, new Dictionary<string, GatewayVideoStreamingInstance>());
                         }
                         // Keyed by the session id from the cloud response; a repeated session id
-                        // makes Add throw, which is logged and still returns that id.
+                        // or a failed start of the instance throws, which is logged and returns no id.
                         m_VideoStreamingInstanceDictionary[videoSourceId].Add(sessionId, new GatewayVideoPlaybackStreamingInstance(videoSourceId, newStream, m_PlaybackSessionManager, videoStreamManagerStreamId));
                     }
                 }
                 catch (Exception ex)
                 {
                     m_Logger.Log(TraceModule.Device, TraceLevel.Warning, string.Format("Could not connect to cloud properly : {0}", ex));
+                    sessionId = null;
                 }
             }
 

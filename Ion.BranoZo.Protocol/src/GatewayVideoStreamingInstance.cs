@@ -122,12 +122,13 @@ namespace Ion.BranoZo.Protocol
         {
             try
             {
-                // Blocks until start finishes; failures are only written to the console.
+                // Blocks until start finishes; a failure is written to the console and rethrown.
                 m_PlaybackSessionManager.Start(m_SubscribeStream, m_SubscribeStream.StreamId, m_SessionId, m_VideoStreamManagerStreamId).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
                 Console.WriteLine(string.Format("Exception : {0}", ex));
+                throw;
             }
         }
         #endregion

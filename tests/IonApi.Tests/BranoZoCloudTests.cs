@@ -137,4 +137,38 @@ namespace IonApi.Tests
             }
         }
     }
+
+    /// <summary>
+    /// A cloud device's playback against the stand-in, which describes a stream but no media server
+    /// to view it at.
+    /// </summary>
+    public class BranoZoCloudPlaybackTests : IClassFixture<AgentFixture>, IClassFixture<BranoZoCloudFixture>
+    {
+        private readonly AgentFixture m_Agent;
+        private readonly BranoZoCloudFixture m_Cloud;
+
+        public BranoZoCloudPlaybackTests(AgentFixture agent, BranoZoCloudFixture cloud)
+        {
+            m_Agent = agent;
+            m_Cloud = cloud;
+        }
+
+        /// <summary>
+        /// The cloud opens the playback session, but its stream cannot be viewed: the start fails
+        /// and gives no session id to play.
+        /// </summary>
+        [Fact]
+        public void PlaybackSessionWhoseStreamCannotBeViewedGivesNoSessionId()
+        {
+            using (IOpenPlatformClient client = OpenPlatformSolution.GetClientInstance(IPAddress.Loopback, (ushort)m_Agent.HttpPort, "admin", "admin"))
+            {
+                Assert.True(client.Connect());
+                Assert.Equal("org-standin-1", client.AddSecurityKey(m_Cloud.AppKey("standin-secret-1")));
+                Assert.True(client.ActivateDevice("org-standin-1", "dev-lobby-1").IsActive);
+                Assert.True(m_Agent.CloudDeviceStarted("dev-lobby-1"), "The agent's device of dev-lobby-1 did not start");
+
+                Assert.Null(m_Agent.StartPlaybackSession("dev-lobby-1", "1"));
+            }
+        }
+    }
 }

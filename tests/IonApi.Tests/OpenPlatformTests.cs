@@ -71,6 +71,11 @@ namespace IonApi.Tests
             return m_Run.CloudDeviceStarted(cloudDeviceId);
         }
 
+        public string StartPlaybackSession(string cloudDeviceId, string cloudVideoSourceId)
+        {
+            return m_Run.StartPlaybackSession(cloudDeviceId, cloudVideoSourceId);
+        }
+
         public void Dispose()
         {
             try
@@ -142,6 +147,17 @@ namespace IonApi.Tests
                 Thread.Sleep(500);
             }
             return manager.DeviceList.Any(device => device.IsStarted && (device as ICloudDevice)?.CloudDeviceId == cloudDeviceId);
+        }
+
+        /// <summary>
+        /// Starts a playback session of a cloud device's video source an hour back, as its playback
+        /// source does, and gives the session id it returns.
+        /// </summary>
+        public string StartPlaybackSession(string cloudDeviceId, string cloudVideoSourceId)
+        {
+            var manager = (IDeviceManager)ServiceManager.GetInstance().GetService("DeviceManagerService");
+            var device = manager.DeviceList.OfType<ICloudDevice>().First(x => x.CloudDeviceId == cloudDeviceId);
+            return device.StartPlaybackSession(cloudVideoSourceId, DateTime.UtcNow.AddHours(-1), 0);
         }
 
         public bool Stop()
